@@ -1,0 +1,10 @@
+namespace PriviNia.Core.Plugins.EventProcessor
+{
+	/// <summary>
+	/// PartnerName is the metadata value for the processor.
+	/// </summary>
+	public interface IEventProcessorMetadata
+	{
+		string PartnerName { get; }
+	}
+}

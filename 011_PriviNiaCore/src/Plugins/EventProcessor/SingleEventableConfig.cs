@@ -1,0 +1,10 @@
+namespace PriviNia.Core.Plugins.EventProcessor
+{
+    /// <summary>
+    /// Configuration carrying the Ids of records to process.
+    /// </summary>
+    public class SingleEventableConfig
+    {
+        public int[] Ids { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PriviNia.Core.Plugins.IntegrationScenario
+{
+	public interface IIntegrationScenarioProvider
+	{
+		IDictionary<string, IIntegrationScenario> GetIntegrationScenarios();
+	}
+}

@@ -1,0 +1,7 @@
+namespace PriviNia.Core.Plugins.ObjectProcessor
+{
+	public interface IObjectProcessorMetadata
+	{
+		string PartnerName { get; }
+	}
+}

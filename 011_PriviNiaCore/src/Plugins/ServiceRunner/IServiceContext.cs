@@ -1,0 +1,11 @@
+using PriviNia.Core.ApiSystemModels;
+
+namespace PriviNia.Core.Plugins.ServiceRunner
+{
+	public interface IServiceContext
+	{
+		Service GetService();
+
+		int GetServiceId();
+	}
+}

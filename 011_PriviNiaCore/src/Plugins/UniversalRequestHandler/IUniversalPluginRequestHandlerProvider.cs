@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PriviNia.Core.Plugins.UniversalRequestHandler
+{
+	public interface IUniversalPluginRequestHandlerProvider
+	{
+		IDictionary<string, IUniversalPluginRequestHandler> GetUniversalPluginRequestHandlers();
+	}
+}

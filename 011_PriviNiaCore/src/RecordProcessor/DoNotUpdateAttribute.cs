@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace PriviNia.Core.RecordProcessor
+{
+    /// <summary>
+    /// Property-level marker with no settings of its own.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class DoNotUpdateAttribute : Attribute
+    {
+        public DoNotUpdateAttribute()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PriviNia.Core.RecordProcessor
+{
+    /// <summary>
+    /// Resolves table metadata by entity Type.
+    /// </summary>
+    public interface ITableMetadataProvider
+    {
+        ITableMetadata GetTableMetadata(System.Type type);
+    }
+}

@@ -1,0 +1,6 @@
+namespace PriviNia.Core.Rules
+{
+    public class QueueManager
+    {
+    }
+}

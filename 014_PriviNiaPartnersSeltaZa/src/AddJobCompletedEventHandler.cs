@@ -1,0 +1,2 @@
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.6.1055.0")]
+public delegate void AddJobCompletedEventHandler(object sender, AddJobCompletedEventArgs e);

@@ -1,0 +1,23 @@
+namespace PriviNia.Partners.SeltaZa.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    public partial class FKToJobOnJobPhases : DbMigration
+    {
+        public override void Up()
+        {
+            AddColumn("dbo.JobPhases", "JobSdbId", c => c.Int(nullable: false));
+            CreateIndex("dbo.JobPhases", "JobSdbId");
+            // Each phase must then point at an existing Jobs.ServiceDbId.
+            AddForeignKey("dbo.JobPhases", "JobSdbId", "dbo.Jobs", "ServiceDbId");
+        }
+        
+        public override void Down()
+        {
+            // The key and index come off first, since they depend on the column.
+            DropForeignKey("dbo.JobPhases", "JobSdbId", "dbo.Jobs");
+            DropIndex("dbo.JobPhases", new[] { "JobSdbId" });
+            DropColumn("dbo.JobPhases", "JobSdbId");
+        }
+    }
+}

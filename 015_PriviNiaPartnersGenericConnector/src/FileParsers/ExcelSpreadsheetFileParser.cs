@@ -1,0 +1,26 @@
+using System.IO;
+using System.Data.OleDb;
+using System.Data;
+
+namespace PriviNia.Partners.GenericConnector.FileParsers
+{
+    
+    /// <summary>
+    /// Parses an Open XML Spreadsheet
+    /// </summary>
+    public class ExcelSpreadsheetFileParser : JetOledbFileParser
+    {
+        public ExcelSpreadsheetFileParser(Stream stream) : base(stream)
+        {
+        }
+
+        public override string FileExtension => "xlsx";
+
+        protected override string GetQuery(string filePath, OleDbConnection connection)
+        {
+            // The first table returned by the schema query is read; any other sheets are ignored.
+            var worksheetsTable = connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+            return $"SELECT * FROM [{worksheetsTable.Rows[0].Field<string>("TABLE_NAME")}]";
+        }
+    }
+}

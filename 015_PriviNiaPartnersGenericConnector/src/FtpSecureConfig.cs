@@ -1,0 +1,5 @@
+public enum FtpSecureConfig
+{
+    Implicit = 1,
+    Explicit = 3
+}

@@ -1,0 +1,7 @@
+namespace PriviNia.Partners.GenericConnector
+{
+    public interface ITableNameProvider
+    {
+        string GetTableName(string objectName);
+    }
+}

@@ -1,0 +1,5 @@
+public enum ProtocolConfig 
+{
+    Sftp = 0,
+    Ftp = 2
+}

@@ -1,0 +1,26 @@
+namespace PriviNia.Partners.Sage100Contractor.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    public partial class AddClientKeyToJob : DbMigration
+    {
+        public override void Up()
+        {
+            AlterColumn("dbo.Jobs", "ClientRef_ServiceId", c => c.Int());
+            CreateIndex("dbo.Jobs", "ClientRef_ServiceId");
+            AddForeignKey("dbo.Jobs", "ClientRef_ServiceId", "dbo.Clients", "ServiceDbId");
+
+            // Runs after the key is added. Values come from Clients, so they satisfy the key.
+            // Matching on organization as well keeps equal refs in different organizations apart.
+            Sql("\r\nUPDATE j\r\nSET ClientRef_ServiceId = c.ServiceDbId\r\nFROM Jobs j\r\nINNER JOIN Clients c ON c.ObjectRef = j.ClientRef AND c.OrganizationId = j.OrganizationId");
+        }
+        
+        public override void Down()
+        {
+            DropForeignKey("dbo.Jobs", "ClientRef_ServiceId", "dbo.Clients");
+            DropIndex("dbo.Jobs", new[] { "ClientRef_ServiceId" });
+            AlterColumn("dbo.Jobs", "ClientRef_ServiceId", c => c.String());
+        }
+    }
+}

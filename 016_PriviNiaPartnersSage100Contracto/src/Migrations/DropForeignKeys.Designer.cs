@@ -1,0 +1,27 @@
+namespace PriviNia.Partners.Sage100Contractor.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class DropForeignKeys : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(DropForeignKeys));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201805241613145_DropForeignKeys"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

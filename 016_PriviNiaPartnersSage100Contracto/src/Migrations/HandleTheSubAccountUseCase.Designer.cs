@@ -1,0 +1,28 @@
+namespace PriviNia.Partners.Sage100Contractor.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class HandleTheSubAccountUseCase : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(HandleTheSubAccountUseCase));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201711271619407_HandleTheSubAccountUseCase"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace PriviNia.Partners.Sage100Contractor.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class theSdb : DbMigration, IMigrationMetadata
+    {
+    }
+}

@@ -1,0 +1,79 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using PriviNia.Core.Contracts;
+
+namespace PriviNia.Partners.Sage100Contractor.Models
+{
+    /// <summary>
+    /// Vendor record exposing ObjectRef through IObjectRef; purchase orders and subcontracts both
+    /// require one.
+    /// </summary>
+    public class Vendor : Sage100ContractorBase, IObjectRef
+    {
+        public string ObjectRef { get; set; }
+
+        public string Name { get; set; }
+        public string ShortName { get; set; }
+
+        public string OwnerName { get; set; }
+        public string Addr1 { get; set; }
+        public string Addr2 { get; set; }
+        public string City { get; set; }
+        public string State { get; set; }
+        public string PostalCode { get; set; }
+        public string FederalIDNumber { get; set; }
+        public string StateIDNumber { get; set; }
+        public string ResaleNumber { get; set; }
+        public string AccountNumber { get; set; }
+        public string LicenseNumber { get; set; }
+        public string UserDefined1 { get; set; }
+        public string UserDefined2 { get; set; }
+        /// <summary>
+        /// Numeric and flag values on this type are all stored as strings, so parsing is left to
+        /// the callers.
+        /// </summary>
+        public string DiscountRate { get; set; }
+        public string DiscountTerms { get; set; }
+        public string DueTerms { get; set; }
+        public string AccountRef { get; set; }
+        public string CostCodeRef { get; set; }
+        public string CostTypeRef { get; set; }
+        public string InvoiceStatus { get; set; }
+        public string PurchaseOrderWarningStatus { get; set; }
+        public string IRS1099Balance { get; set; }
+        public string YTDActivity { get; set; }
+        public string LastYearActivity { get; set; }
+
+        /// <summary>
+        /// References to other records are held as plain strings here, not as mapped foreign keys.
+        /// </summary>
+        public string VendorTypeRef { get; set; }
+
+        /// <summary>
+        /// Kept apart from VendorTypeRef; nothing here keeps the two in step.
+        /// </summary>
+        public string VendorTypeRef_ServiceId { get; set; }
+
+        public string IRS1099Type { get; set; }
+        public string MinorityStatus { get; set; }
+
+        public string SalesTaxDistrictRef { get; set; }
+        public string InternalVendor { get; set; }
+        public string CompensationRate { get; set; }
+        public string UseTaxRate { get; set; }
+        public string DefaultToHotList { get; set; }
+
+        public string PurchaseOrderTypeRef { get; set; }
+        public string PurchaseOrderDescription { get; set; }
+
+        public string SubcontractTypeRef { get; set; }
+        public string SubcontractDescription { get; set; }
+        public string Memo { get; set; }
+        public string ImageFile { get; set; }
+        public string AllowDuplicateInvoiceNumbers { get; set; }
+
+        public string RFPTypeRef { get; set; }
+        public string RFPDescription { get; set; }
+        public string PrintSeparateChecks { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+namespace PriviNia.Partners.Sage300Cre.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class FixedCommitmentTimeSpan : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(FixedCommitmentTimeSpan));
+
+        string IMigrationMetadata.Id
+        {
+            get { return "201707212220494_FixedCommitmentTimeSpan"; }
+        }
+
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

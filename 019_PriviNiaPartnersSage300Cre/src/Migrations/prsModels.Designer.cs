@@ -1,0 +1,26 @@
+namespace PriviNia.Partners.Sage300Cre.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class prsModels : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(prsModels));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201808212015207_prsModels"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace PriviNia.Partners.Sage300Cre.XmlMessagingApi.GlMessagingModels
+{
+    /// <summary>
+    /// Post envelope carrying the process, reserve or release GL request.
+    /// </summary>
+    public class Post
+    {
+        public Process Process { get; set; }
+
+        public ReserveResources ReserveResources { get; set; }
+
+        public ReleaseResources ReleaseResources { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PriviNia.Partners.Viewpoint.Models
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class PurchaseOrder
+    {
+    }
+}

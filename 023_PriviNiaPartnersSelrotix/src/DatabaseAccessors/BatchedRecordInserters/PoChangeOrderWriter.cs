@@ -1,0 +1,463 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading.Tasks;
+using Dapper;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters.BatchModels;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
+using PriviNia.Partners.Selrotix.Models.RecordBases;
+using PriviNia.Partners.Selrotix.Models;
+using GnetLogger;
+
+namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
+{
+	internal class ApInvoiceLineTaxRateDetails
+	{
+		public bool Taxable { get; set; }
+		public string TaxCode { get; set; }
+		public decimal TaxRate { get; set; }
+		public int? TaxType { get; set; }
+		public int? TaxGroup { get; set; }
+	}
+	public class InventoryLineMaterialDetail
+	{
+		public char LastECM { get; set; }
+		public string Taxable { get; set; }
+		public int? TaxGroup { get; set; }
+		public string TaxCode { get; set; }
+	}
+	public class EquipmentWorkOrderItemDetail
+	{
+		public string Equipment { get; set; }
+		public string CostCode { get; set; }
+		public string WorkOrder { get; set; }
+	}    public class SmWorkOrderScopeDetail
+	{
+		public int WorkOrder { get; set; }
+		public int SMCo { get; set; }
+		public int Scope { get; set; }
+		public int? TaxGroup { get; set; }
+		public int? TaxType { get; set; }
+		public string TaxCode { get; set; }
+		public decimal? TaxRate { get; set; }
+	}
+	public class SubcontractItemDetail
+	{
+		public string SL { get; set; }
+		public int JCCo { get; set; }
+		public string Job { get; set; }
+		public int SLItem { get; set; }
+		public int JCCType { get; set; }
+		public string Phase { get; set; }
+		public int? TaxGroup { get; set; }
+		public int? TaxType { get; set; }
+		public string TaxCode { get; set; }
+		public decimal? TaxRate { get; set; }
+		public string PayTerms { get; set; }
+	}
+	public class PurchaseOrderItemDetail
+	{
+		public int POCo { get; set; }
+		public string PO { get; set; }
+		public int? JCCo { get; set; }
+		public string Job { get; set; }
+		public int POItem { get; set; }
+		public int POItemLine { get; set; }
+		public int ItemType { get; set; }
+		public int? JCCType { get; set; }
+		public string Phase { get; set; }
+		public int? TaxGroup { get; set; }
+		public int? TaxType { get; set; }
+		public string TaxCode { get; set; }
+		public decimal? TaxRate { get; set; }
+		public int? SMCo { get; set; }
+		public int? EMCo { get; set; }
+		public int? EMGroup { get; set; }
+		public int? MatlGroup { get; set; }
+		public int? INCo { get; set; }
+		public int? GLCo { get; set; }
+		public string Material { get; set; }
+		public string UM { get; set; }
+		public string Loc { get; set; }
+		public string Equip { get; set; }
+		public string CostCode { get; set; }
+		public int? EMCType { get; set; }
+		public string CompType { get; set; }
+		public string Component { get; set; }
+		public string WO { get; set; }
+		public int? WOItem { get; set; }
+		public int? SMWorkOrder { get; set; }
+		public int? SMScope { get; set; }
+		public char? CurECM { get; set; }
+		public string GLAcct { get; set; }
+		public decimal? CurUnits { get; set; }
+		public decimal? CurUnitCost { get; set; }
+		public string PayTerms { get; set; }
+	}
+}
+
+namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
+{
+	/// <summary>
+	/// Exception containing information about errors used to insert a batch into Viewpoint.
+	/// </summary>
+	public class MultipleBatchInsertException : Exception
+	{
+		/// <summary>
+		/// List of various exmplanations of errors that occurred.
+		/// </summary>
+		public Dictionary<ViewpointRecordBase, BatchInsertException> BatchInsertExceptions { get; }
+
+		/// <inheritdoc />
+		public MultipleBatchInsertException(string message, Dictionary<ViewpointRecordBase, BatchInsertException> batchInsertExceptions) : base(message)
+		{
+			BatchInsertExceptions = batchInsertExceptions;
+		}
+	}
+}
+
+namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
+{
+    /// <summary>
+    /// Handles all of the logic to insert records into Viewpoint via SQL.
+    /// </summary>
+    public class PoChangeOrderWriter : BatchModels.BatchInserterBase<PurchaseOrderChangeOrder>
+    {
+        public ViewpointDatabaseMutator DatabaseMutator { get; }
+        private List<PurchaseOrderItem> ItemsToSetKeyIdOn { get; set; }
+
+        /// <inheritdoc />
+        public PoChangeOrderWriter(ILogger logger, string connectionString, HQCoRecord companyConfig, ViewpointDatabaseMutator databaseMutator, DateTime batchMonth) : base(logger, connectionString, companyConfig, "PO Change", "PO", "POCB", batchMonth)
+        {
+            DatabaseMutator = databaseMutator;
+            ItemsToSetKeyIdOn = new List<PurchaseOrderItem>();
+        }
+
+        private long InsertPoChangeOrder(IDbTransaction trans, int company, string poNumber, int poItem, PurchaseOrderChangeBatch changeOrder)
+        {
+            // The trailing SELECT SCOPE_IDENTITY() returns the identity generated by this insert
+            // in the current scope, which ExecuteScalar reads as the new row's key; triggers
+            // writing other tables do not change it.
+            var qry = "insert bPOCB ( Mth, BatchId, [Co],[ChgToTax],[BatchSeq],[BatchTransType],[POTrans],[PO],[POItem],[POCONum],[ChangeOrder],[ActDate],[Description],[UM],[ChangeCurUnits],[Notes],[CurUnitCost],[ECM],[ChangeCurCost],[ChangeBOUnits],[ChangeBOCost],[ChgTotCost]) \r\nvalues (@Mth, @BatchId,@Co,@ChgToTax,@BatchSeq,@BatchTransType,@POTrans,@PO,@POItem,@POCONum,@ChangeOrder,@ActDate,@Description,@UM2,@ChangeCurUnits,@Notes,@CurUnitCost,@ECM,@ChangeCurCost,@ChangeBOUnits,@ChangeBOCost,@ChgTotCost);\r\nSELECT SCOPE_IDENTITY()";
+            var changeOrderObj = new DynamicParameters(changeOrder);
+            changeOrderObj.Add("@PO", poNumber, null, null);
+            changeOrderObj.Add("@Co", company, null, null);
+            changeOrderObj.Add("@POItem", poItem, null, null);
+            // The changeOrder object already supplies a UM property through DynamicParameters, so
+            // the unit of measure is bound a second time under the separate name @UM2, and the
+            // insert text uses @UM2.
+            changeOrderObj.Add("@UM2", changeOrder.UM, null, null);
+            return trans.Connection.ExecuteScalar<long>(sql: qry, param: changeOrderObj, transaction: trans, commandTimeout: null);
+        }
+
+        private long AddPoItem(IDbTransaction trans, int batchId, string description, int company, string poNumber, int poItem, string jobNumber, string phaseNumber, int costType, string glAccount, string uom, decimal unitCost, string ecmType, CommitmentTaxInfo taxInfo)
+        {
+            var conn = trans.Connection;
+            var dbName = "vspPOAddItem";
+            int expectedParameterCount;
+            using (var command = new System.Data.SqlClient.SqlCommand(dbName, conn as System.Data.SqlClient.SqlConnection, trans as System.Data.SqlClient.SqlTransaction))
+            {
+                command.CommandType = CommandType.StoredProcedure;
+                // DeriveParameters asks the server for the procedure's real parameter list, so the
+                // call below can adapt when the installed procedure takes one parameter more than
+                // the set built here.
+                System.Data.SqlClient.SqlCommandBuilder.DeriveParameters(command);
+                expectedParameterCount = command.Parameters.Count;
+            }
+            DynamicParameters qryObj = new DynamicParameters(new
+            {
+                Co = company,
+                PO = poNumber,
+                POItem = poItem,
+                ItemType = 1,
+                MatlGroup = CompanyConfig.MatlGroup,
+
+                Material = (string)null,
+                VendorMatId = (string)null,
+                Description = description?.Substring(0, description.Length > 60 ? 60 : description.Length),
+                UM = uom,
+                FromOpenPO = "N",
+                PayType = (string)null,
+                Job = jobNumber,
+                PhaseGroup = CompanyConfig.PhaseGroup,
+                Phase = phaseNumber,
+                JCCType = costType,
+
+                Equip = (string)null,
+                CostCode = (string)null,
+                CompType = (string)null,
+                Component = (string)null,
+                WO = (string)null,
+                WOItem = (string)null,
+
+                Loc = (string)null,
+                INCo = (string)null,
+                GLCo = company,
+                GLAcct = glAccount,
+                ReqDate = (DateTime?)null,
+
+                TaxGroup = CompanyConfig.TaxGroup,
+                TaxCode = taxInfo.TaxCode,
+                TaxType = taxInfo.TaxType,
+                CurUnitCost = unitCost,
+                ECM = ecmType,
+
+                RecvYN = (string)null,
+                Notes = (string)null,
+                Supplier = (string)null,
+                BuyerGroup = (string)null,
+                Buyer = (string)null,
+
+                HQCo = CompanyConfig.HQCo,
+                BatchId = batchId,
+                BatchMth = BatchMonth,
+                BatchSeq = (int?)null,
+                VendorGroup = CompanyConfig.VendorGroup,
+                TaxRate = taxInfo.TaxRate,
+                GSTRate = taxInfo.GstTaxRate,
+                SMCo = (int?)null,
+
+                OldMatl = (string)null,
+                OldVendor = (string)null,
+                OldDesc = (string)null,
+                OldJob = (string)null,
+                OldWO = (string)null,
+            });
+            qryObj.Add("@msg", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
+            // When the server reports more parameters than were supplied, the extra one is taken
+            // to be @SMCostType and is sent as null; this relies on that being the only parameter
+            // that can be missing. @rcode is added afterwards so the return value does not count
+            // toward the comparison.
+            if (expectedParameterCount > qryObj.ParameterNames.Count())
+            {
+                qryObj.Add("@SMCostType", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Input), new int?());
+            }
+            qryObj.Add("@rcode", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.ReturnValue), new int?());
+            conn.Execute(dbName, param: qryObj, transaction: trans, commandTimeout: null, commandType: CommandType.StoredProcedure);
+            // The procedure signals failure through a nonzero return code rather than an
+            // exception, with the reason in @msg; without this check a failed add would go
+            // unnoticed until the KeyID lookup below.
+            if (qryObj.Get<int>("@rcode") != 0)
+            {
+                var errMsg = qryObj.Get<string>("@msg");
+                throw new BatchInsertException(
+                    $"Error inserting Po Item for the Change Order to effect. PO: {poNumber} Item: {poItem} Error" +
+                    $"{errMsg}");
+            }
+
+            // The procedure does not return the new row's key, so the item is read back by its
+            // natural key (company, PO, item number) inside the same transaction.
+            var itemLookupStatement = "SELECT KeyID FROM bPOIT WHERE PO = @poNumber AND POCo = @Company AND POItem = @poItem";
+            var keyId = conn.ExecuteScalar<long?>(itemLookupStatement, new { poNumber = poNumber, Company, poItem }, transaction: trans);
+            if (keyId is null)
+            {
+                throw new BatchInsertException($"Error getting KeyId for Po Item related Change Order to effect. PO: {poNumber} Item: {poItem}");
+            }
+
+            return keyId.Value;
+        }
+
+        private int MarkPoAsInUseAndGetNextPoChangeOrderNumber(IDbTransaction trans, int poCompany, string poNumber, int poItemNumber, int batchId, DateTime batchMonth, string source)
+        {
+            var conn = trans.Connection;
+            var dbName = "bspPOItemValForPOCB";
+            DynamicParameters qryObj = new DynamicParameters(new
+            {
+                POCo = poCompany,
+                PO = poNumber,
+                POItem = poItemNumber,
+                CBId = batchId,
+                BatchMth = batchMonth,
+                Source = source,
+            });
+            qryObj.Add("@ItemType", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Output));
+            qryObj.Add("@POItemExists", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
+            qryObj.Add("@POCONum", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Output));
+            qryObj.Add("@msg", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
+            qryObj.Add("@rcode", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.ReturnValue));
+            conn.Execute(dbName, param: qryObj, transaction: trans, commandTimeout: null, commandType: CommandType.StoredProcedure);
+            if (qryObj.Get<int>("@rcode") != 0)
+            {
+                var errorMsg = qryObj.Get<string>("@msg");
+                throw new BatchInsertException($"Error checking if the PO Item exists (PO: {poNumber} Item:{poItemNumber}): {errorMsg}");
+            }
+            return qryObj.Get<int>("@POCONum");
+        }
+
+        /// <summary>
+        /// Maps a change order onto a batch row. ECM maps Each, Hundred and Thousand to "E", "C"
+        /// and "M", and any other value to null. Current and back-order cost changes are filled
+        /// only for lump-sum ("LS") lines and are 0 otherwise.
+        /// </summary>
+        private PurchaseOrderChangeBatch ConvertPoCdToPoCb(PurchaseOrderChangeOrder changeOrder, string batchTransType, int sequenceId, int batchNumber)
+        {
+            return new PurchaseOrderChangeBatch
+            {
+                Co = Company,
+                Mth = BatchMonth,
+                BatchId = batchNumber,
+
+                BatchTransType = batchTransType,
+                BatchSeq = sequenceId,
+
+                ActDate = DateTime.Now,
+                Description = changeOrder.Description?.Substring(0, changeOrder.Description.Length > 60 ? 60 : changeOrder.Description.Length),
+                UM = changeOrder.UnitsOfMeasureAbbrev,
+                ChangeCurUnits = changeOrder.ChangeCurrentUnits,
+                CurUnitCost = changeOrder.CurrentUnitCost,
+                ECM = changeOrder.ItemCountBy == EachHundredThousand.Each
+                    ? "E"
+                    : changeOrder.ItemCountBy == EachHundredThousand.Hundred
+                        ? "C"
+                        : changeOrder.ItemCountBy == EachHundredThousand.Thousand
+                            ? "M"
+                            : null,
+                ChangeCurCost = changeOrder.UnitsOfMeasureAbbrev == "LS" ? (changeOrder.ChangeToTotalCost ?? 0) : 0,
+                ChgTotCost = changeOrder.ChangeToTotalCost,
+                ChangeBOCost = changeOrder.UnitsOfMeasureAbbrev == "LS" ? (changeOrder.ChangeToTotalCost ?? 0) : 0,
+                Notes = changeOrder.Notes,
+                ChgToTax = changeOrder.ChangeToTax ?? 0,
+                ChangeBOUnits = changeOrder.ChangeCurrentUnits,
+            };
+        }
+
+        /// <inheritdoc />
+        protected override async Task InsertBatchRecordAsync(PurchaseOrderChangeOrder changeOrder, int sequenceId, int batchNumber, IDbTransaction trans)
+        {
+            var conn = trans.Connection;
+
+            // When no unit of measure is given, a positive unit change means "EA" and zero or a
+            // negative change means "LS".
+            changeOrder.UnitsOfMeasureAbbrev =
+                ValidateUnitOfMeasure(changeOrder.UnitsOfMeasureAbbrev ?? (changeOrder.ChangeCurrentUnits > 0 ? "EA" : "LS"), trans);
+
+            var poChangeOrder = ConvertPoCdToPoCb(changeOrder, "A", sequenceId, batchNumber);
+            var poItem = changeOrder.PurchaseOrderItem;
+            // The cost type comes from the first source present, in this order: the change order's
+            // number, the change order's cost type reference, the PO item's code, then the PO
+            // item's cost type reference. The reference strings are parsed with int.Parse, so a
+            // non-numeric reference throws FormatException.
+            var costType = changeOrder.CostTypeNumber ?? (!string.IsNullOrEmpty(changeOrder.CostType?.CostTypeReferenceId) ? int.Parse(changeOrder.CostType?.CostTypeReferenceId) : (poItem?.CostTypeCode ?? (!string.IsNullOrEmpty(poItem?.CostType?.CostTypeReferenceId) ? int.Parse(poItem.CostType?.CostTypeReferenceId) : (int?)null)));
+            if (costType == null)
+            {
+                throw new BatchInsertException(
+                    $"PO change order with SDB ID {changeOrder.ServiceDbId} has no cost type associated to anything related to it.");
+            }
+
+            int poCo;
+            string poNumber;
+            int poItemNumber;
+            // If the PO item has no KeyId yet, it has not been written to Viewpoint. It is added
+            // first under the parent PO, which must already have a KeyId, and the change order
+            // then attaches to it.
+            if (poItem != null)
+            {
+                if (poItem?.KeyId == null)
+                {
+                    var po = changeOrder.PurchaseOrder;
+                    if (po?.KeyId == null)
+                    {
+                        throw new BatchInsertException($"The attached Purchase Order (service DB ID {po?.ServiceDbId}) does not yet exist in Viewpoint.");
+                    }
+                    var jobPhase = changeOrder.JobPhase;
+                    if (jobPhase == null)
+                    {
+                        throw new BatchInsertException($"The attached Purchase Order (service DB ID {po?.ServiceDbId}) does not have a job phase attached.");
+                    }
+                    var poMain = conn.QuerySingleOrDefault<PurchaseOrderQueryObject>("SELECT PO,POCo,Job FROM bPOHD WHERE KeyID = @purchaseOrderKeyId", new { purchaseOrderKeyId = po.KeyId }, transaction: trans);
+                    if (poMain is null)
+                    {
+                        throw new BatchInsertException("The attached Purchase Order was deleted from Viewpoint.");
+                    }
+                    poNumber = poMain.PO;
+                    poCo = poMain.POCo;
+                    // The next item number is one past the highest existing item on the PO. MAX
+                    // over no rows gives NULL, which ExecuteScalar<int> does not read as 1.
+                    var newPoItemNumber = conn.ExecuteScalar<int>("SELECT MAX(POItem) + 1 FROM bPOIT WHERE POCo = @Co AND PO = @PO", new { poChangeOrder.Co, PO= poNumber }, transaction: trans);
+                    var job = DatabaseMutator.JobFormatter.GetFormattedValue(changeOrder.JobNumber ?? poMain.Job ?? jobPhase.Job.JobCode);
+                    var phase = DatabaseMutator.PhaseFormatter.GetFormattedValue(jobPhase.PhaseCode);
+                    var glAccount = GetDefaultGlAccount(job, Company, phase, CompanyConfig.PhaseGroup, costType.Value, trans);
+                    var unitOfMeasure = ValidateUnitOfMeasure(changeOrder.UnitsOfMeasureAbbrev, trans);
+                    var taxInfo = GetTaxInfo(job, Company, po.VendorCode, CompanyConfig.VendorGroup, CompanyConfig.TaxGroup, false);
+                    // Lump-sum items are added with a unit cost of 0 and no ECM; all other items
+                    // are added as Each at the change order's unit cost.
+                    poItem.KeyId = AddPoItem(trans, batchNumber, poChangeOrder.Description, poCo, poNumber, newPoItemNumber, job, phase, costType.Value, glAccount, unitOfMeasure, unitOfMeasure != "LS" ? changeOrder.CurrentUnitCost : 0, unitOfMeasure != "LS" ? "E" : null, taxInfo);
+                    // The newly created item is remembered so FindKeyIdsAsync can report its key
+                    // back to its source record along with the change orders.
+                    ItemsToSetKeyIdOn.Add(poItem);
+                }
+                var poItemData = conn.QuerySingleOrDefault<PurchaseOrderItemQueryObject>("SELECT PO,POCo, POItem,TaxRate  FROM bPOIT WHERE KeyID = @poItemKeyId", new { poItemKeyId = poItem.KeyId }, transaction: trans);
+                if (poItemData is null)
+                {
+                    throw new BatchInsertException($"For some reason, PO Item with KeyID {poItem.KeyId} no longer exists in the Viewpoint database.");
+                }
+                poNumber = poItemData.PO;
+                poCo = poItemData.POCo;
+                poItemNumber = poItemData.POItem;
+                // Tax is the cost change times the item's stored rate, so a change of 500 at a
+                // rate of 0.0825 gives 41.25. When there is no cost change, tax stays null. This
+                // value replaces the ChgToTax set during conversion.
+                poChangeOrder.ChgToTax = poChangeOrder.ChgTotCost.HasValue ? (poChangeOrder.ChgTotCost.GetValueOrDefault() * (poItemData.TaxRate)) : (decimal?)null;
+                poChangeOrder.CurUnitCost = 0;
+            }
+            else
+            {
+                throw new BatchInsertException(
+                    "The Purchase Order Change Order did not have an Attached Purchase Order Item when insert was attempted in Viewpoint.");
+            }
+            // The change order number is taken only after the item is known to exist, because the
+            // procedure is called with the item's PO and item number.
+            var newChangeOrderNumber = MarkPoAsInUseAndGetNextPoChangeOrderNumber(trans, Company, poNumber, poItemNumber, batchNumber, BatchMonth, FormName);
+            poChangeOrder.POCONum = newChangeOrderNumber;
+            var domainIdKeyId = changeOrder.KeyId;
+            // Only change orders without a KeyId get a batch row; the others still consume a
+            // change order number from the call above.
+            if (domainIdKeyId == null)
+            {
+                InsertPoChangeOrder(trans, poCo, poNumber, poItemNumber, poChangeOrder);
+            }
+        }
+
+
+        /// <inheritdoc />
+        protected override Task<IEnumerable<KeyIdContainer>> FindKeyIdsAsync(IEnumerable<PurchaseOrderChangeOrder> purchaseOrderChangeOrders, int batchNumber, IDbConnection conn)
+        {
+            // Keys from this batch are taken in KeyID order and paired with the inputs by
+            // position. This assumes one bPOCD row per input, in input order. Fewer rows than
+            // inputs throws IndexOutOfRangeException.
+            var keyIds = conn.Query<long>("SELECT KeyID FROM bPOCD WHERE POCo = @Company AND Mth = @BatchMonth AND BatchId = @BatchId ORDER BY KeyID",
+                new { Company, BatchMonth, BatchId = batchNumber }).ToArray();
+            var keyIdContainer = new List<KeyIdContainer>();
+            var purchaseOrderChangeOrderArray = purchaseOrderChangeOrders as PurchaseOrderChangeOrder[] ?? purchaseOrderChangeOrders.ToArray();
+            for (var i = 0; i < purchaseOrderChangeOrderArray.Length; i++)
+            {
+                keyIdContainer.Add(new KeyIdContainer(purchaseOrderChangeOrderArray[i], keyIds[i]));
+            }
+
+            // PO items created during insert are appended after the change orders, so their new
+            // keys are mapped back as well.
+            foreach (var poItem in ItemsToSetKeyIdOn)
+            {
+                keyIdContainer.Add(new KeyIdContainer(poItem, poItem.KeyId.Value));
+            }
+            return Task.FromResult(keyIdContainer.AsReadOnly().AsEnumerable());
+        }
+
+        
+        private class PurchaseOrderQueryObject
+        {
+            public string PO { get; set; }
+            public int POCo { get; set; }
+            public string Job { get; set; }
+        }
+
+        private class PurchaseOrderItemQueryObject
+        {
+            public string PO { get; set; }
+            public int POCo { get; set; }
+            public int POItem { get; set; }
+            public decimal TaxRate { get; set; }
+        }
+    }
+}

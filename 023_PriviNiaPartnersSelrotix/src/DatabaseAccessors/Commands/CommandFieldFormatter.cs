@@ -1,0 +1,9 @@
+namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands
+{
+    public class CommandFieldFormatter
+    {
+    }
+
+
+
+}

@@ -1,0 +1,29 @@
+namespace PriviNia.Partners.Selrotix.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Infrastructure.Annotations;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class Attachments : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(Attachments));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201606082132209_Attachments"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace PriviNia.Partners.Selrotix.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class CacheJobInfoInHQAttachments : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(CacheJobInfoInHQAttachments));
+        
+        string IMigrationMetadata.Id {
+            get { return "201805012036515_CacheJobInfoInHQAttachments"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace PriviNia.Partners.Selrotix.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Builders;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Data.Entity.Migrations.Model;
+    using System.Linq.Expressions;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class LiabilityTempAndCompGroup : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(LiabilityTempAndCompGroup));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201812171311563_LiabilityTempAndCompGroup"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace PriviNia.Partners.Selrotix.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class ManagerEmailOnJob : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(ManagerEmailOnJob));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201711140621453_ManagerEmailOnJob"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

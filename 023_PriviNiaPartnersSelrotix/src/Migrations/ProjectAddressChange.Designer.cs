@@ -1,0 +1,23 @@
+namespace PriviNia.Partners.Selrotix.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class ProjectAddressChange : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(ProjectAddressChange));
+        
+        string IMigrationMetadata.Id {
+            get { return "201701201812038_ProjectAddressChange"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,163 @@
+namespace PriviNia.Partners.Selrotix.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class SlItemsPoItemsAndChangeOrderUpdates : DbMigration, IMigrationMetadata
+    {
+        public override void Up()
+        {
+            AddColumn("IntEgr.norm_SLItems", "Alloc1", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_SLItems", "Alloc2", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_SLItems", "Alloc3", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_SLItems", "Alloc4", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "AllocAccount1", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "AllocAccount2", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "AllocAccount3", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "AllocAccount4", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "Alloc1", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "Alloc2", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "Alloc3", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "Alloc4", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "PhaseGroup", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_POItems", "Phase", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_POItems", "CostType", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_POItems", "ProjCostType", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_POItems", "JCCostType", c => c.Int(nullable: false, defaultValue: null));
+            AddColumn("IntEgr.norm_POItems", "Job", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_SLItems", "ProjCostType", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_SLItems", "JCCostType", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_SLItems", "Job", c => c.Int(defaultValue: null));
+            AddColumn("IntEgr.norm_ChangeOrders", "POChangeOrder", c => c.Boolean(defaultValue: null));
+            AddColumn("IntEgr.norm_ChangeOrders", "ARTransType", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_ChangeOrders", "ApprovedTotal", c => c.Decimal(nullable: false, precision: 18, scale: 2, defaultValue: null));
+            AddColumn("IntEgr.norm_ChangeOrders", "ApprovedChangedBy", c => c.String(nullable: false, maxLength: 30));
+            AddColumn("IntEgr.norm_ChangeOrders", "InitiationDate", c => c.DateTime(nullable: false, defaultValue: null));
+            AddColumn("IntEgr.norm_ChangeOrders", "DueDate", c => c.DateTime(defaultValue: null));
+            AddColumn("IntEgr.norm_ChangeOrders", "VendorGroup", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_ChangeOrders", "Vendor", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_ChangeOrders", "VendorName", c => c.String(maxLength: 60));
+            AddColumn("IntEgr.norm_ChangeOrders", "Addon", c => c.String(maxLength: 10));
+            AddColumn("IntEgr.norm_ChangeOrders", "AddonDate", c => c.DateTime());
+            AddColumn("IntEgr.norm_ChangeOrders", "AddonChangedBy", c => c.String(maxLength: 30));
+            AddColumn("IntEgr.norm_ChangeOrders", "ECOPLID", c => c.Int());
+            AddColumn("IntEgr.norm_ChangeOrders", "Notes", c => c.String(unicode: false, storeType: "text"));
+            AddColumn("IntEgr.norm_ChangeOrders", "CreatedBy", c => c.String(maxLength: 30));
+            AddColumn("IntEgr.norm_POHeaders", "ECO", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "COPending", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "COPendingRev", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "BOBackordersExist", c => c.Boolean(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "ApprovalRequestID", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "FreightCode", c => c.String(maxLength: 10));
+            AddColumn("IntEgr.norm_POHeaders", "PaymentType", c => c.String(maxLength: 10));
+            AddColumn("IntEgr.norm_POHeaders", "PrePaid", c => c.Boolean(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "PrePaidChkRev", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "TotalWH", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POHeaders", "CreatedBy", c => c.String(nullable: false, maxLength: 30));
+            AddColumn("IntEgr.norm_POHeaders", "MatlLocation", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "MatlGroup", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POHeaders", "Material", c => c.String(nullable: false, maxLength: 20));
+            AddColumn("IntEgr.norm_POHeaders", "Plant", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "POPLCo", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "Plant", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "DoNotBackorder", c => c.Boolean(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "PO", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "QtyType", c => c.String(nullable: false, maxLength: 1));
+            AddColumn("IntEgr.norm_POItems", "CurrentCost", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "CurrentUnitCost", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "CurrentTotalCost", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "CurrentECM", c => c.String(nullable: false, maxLength: 1));
+            AddColumn("IntEgr.norm_POItems", "TaxGroup", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "TaxCode", c => c.String(nullable: false, maxLength: 10));
+            AddColumn("IntEgr.norm_POItems", "TaxType", c => c.Int(nullable: false));
+            AddColumn("IntEgr.norm_POItems", "TaxBasis", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "TaxRate", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("IntEgr.norm_POItems", "TaxAmt", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AlterColumn("IntEgr.norm_POItems", "Item", c => c.Int(nullable: false));
+            AlterColumn("IntEgr.norm_POItems", "UM", c => c.String(nullable: false, maxLength: 3));
+            AlterColumn("IntEgr.norm_POItems", "Description", c => c.String(nullable: false, maxLength: 30));
+            AlterColumn("IntEgr.norm_POItems", "CurrentVendor", c => c.Int(nullable: false));
+            AlterColumn("IntEgr.norm_POItems", "CurrentMatlCostCode", c => c.String(nullable: false, maxLength: 1));
+            AlterColumn("IntEgr.norm_POItems", "ReqDate", c => c.DateTime(defaultValue: null));
+        }
+        
+        public override void Down()
+        {
+            AlterColumn("IntEgr.norm_POItems", "ReqDate", c => c.DateTime(nullable: false));
+            AlterColumn("IntEgr.norm_POItems", "CurrentMatlCostCode", c => c.String(unicode: false, storeType: "char", fixedLength: true));
+            AlterColumn("IntEgr.norm_POItems", "CurrentVendor", c => c.Int());
+            AlterColumn("IntEgr.norm_POItems", "Description", c => c.String(unicode: false, storeType: "char", fixedLength: true));
+            AlterColumn("IntEgr.norm_POItems", "UM", c => c.String(unicode: false, storeType: "char", fixedLength: true));
+            AlterColumn("IntEgr.norm_POItems", "Item", c => c.Int());
+            DropColumn("IntEgr.norm_POItems", "TaxAmt");
+            DropColumn("IntEgr.norm_POItems", "TaxRate");
+            DropColumn("IntEgr.norm_POItems", "TaxBasis");
+            DropColumn("IntEgr.norm_POItems", "TaxType");
+            DropColumn("IntEgr.norm_POItems", "TaxCode");
+            DropColumn("IntEgr.norm_POItems", "TaxGroup");
+            DropColumn("IntEgr.norm_POItems", "CurrentECM");
+            DropColumn("IntEgr.norm_POItems", "CurrentTotalCost");
+            DropColumn("IntEgr.norm_POItems", "CurrentUnitCost");
+            DropColumn("IntEgr.norm_POItems", "CurrentCost");
+            DropColumn("IntEgr.norm_POItems", "QtyType");
+            DropColumn("IntEgr.norm_POItems", "PO");
+            DropColumn("IntEgr.norm_POItems", "DoNotBackorder");
+            DropColumn("IntEgr.norm_POItems", "Plant");
+            DropColumn("IntEgr.norm_POItems", "POPLCo");
+            DropColumn("IntEgr.norm_POHeaders", "Plant");
+            DropColumn("IntEgr.norm_POHeaders", "Material");
+            DropColumn("IntEgr.norm_POHeaders", "MatlGroup");
+            DropColumn("IntEgr.norm_POHeaders", "MatlLocation");
+            DropColumn("IntEgr.norm_POHeaders", "CreatedBy");
+            DropColumn("IntEgr.norm_POHeaders", "TotalWH");
+            DropColumn("IntEgr.norm_POHeaders", "PrePaidChkRev");
+            DropColumn("IntEgr.norm_POHeaders", "PrePaid");
+            DropColumn("IntEgr.norm_POHeaders", "PaymentType");
+            DropColumn("IntEgr.norm_POHeaders", "FreightCode");
+            DropColumn("IntEgr.norm_POHeaders", "ApprovalRequestID");
+            DropColumn("IntEgr.norm_POHeaders", "BOBackordersExist");
+            DropColumn("IntEgr.norm_POHeaders", "COPendingRev");
+            DropColumn("IntEgr.norm_POHeaders", "COPending");
+            DropColumn("IntEgr.norm_POHeaders", "ECO");
+            DropColumn("IntEgr.norm_ChangeOrders", "CreatedBy");
+            DropColumn("IntEgr.norm_ChangeOrders", "Notes");
+            DropColumn("IntEgr.norm_ChangeOrders", "ECOPLID");
+            DropColumn("IntEgr.norm_ChangeOrders", "AddonChangedBy");
+            DropColumn("IntEgr.norm_ChangeOrders", "AddonDate");
+            DropColumn("IntEgr.norm_ChangeOrders", "Addon");
+            DropColumn("IntEgr.norm_ChangeOrders", "VendorName");
+            DropColumn("IntEgr.norm_ChangeOrders", "Vendor");
+            DropColumn("IntEgr.norm_ChangeOrders", "VendorGroup");
+            DropColumn("IntEgr.norm_ChangeOrders", "DueDate");
+            DropColumn("IntEgr.norm_ChangeOrders", "InitiationDate");
+            DropColumn("IntEgr.norm_ChangeOrders", "ApprovedChangedBy");
+            DropColumn("IntEgr.norm_ChangeOrders", "ApprovedTotal");
+            DropColumn("IntEgr.norm_ChangeOrders", "ARTransType");
+            DropColumn("IntEgr.norm_ChangeOrders", "POChangeOrder");
+            DropColumn("IntEgr.norm_SLItems", "Job");
+            DropColumn("IntEgr.norm_SLItems", "JCCostType");
+            DropColumn("IntEgr.norm_SLItems", "ProjCostType");
+            DropColumn("IntEgr.norm_POItems", "Job");
+            DropColumn("IntEgr.norm_POItems", "JCCostType");
+            DropColumn("IntEgr.norm_POItems", "ProjCostType");
+            DropColumn("IntEgr.norm_POItems", "CostType");
+            DropColumn("IntEgr.norm_POItems", "Phase");
+            DropColumn("IntEgr.norm_POItems", "PhaseGroup");
+            DropColumn("IntEgr.norm_POItems", "Alloc4");
+            DropColumn("IntEgr.norm_POItems", "Alloc3");
+            DropColumn("IntEgr.norm_POItems", "Alloc2");
+            DropColumn("IntEgr.norm_POItems", "Alloc1");
+            DropColumn("IntEgr.norm_POItems", "AllocAccount4");
+            DropColumn("IntEgr.norm_POItems", "AllocAccount3");
+            DropColumn("IntEgr.norm_POItems", "AllocAccount2");
+            DropColumn("IntEgr.norm_POItems", "AllocAccount1");
+            DropColumn("IntEgr.norm_SLItems", "Alloc4");
+            DropColumn("IntEgr.norm_SLItems", "Alloc3");
+            DropColumn("IntEgr.norm_SLItems", "Alloc2");
+            DropColumn("IntEgr.norm_SLItems", "Alloc1");
+        }
+    }
+}

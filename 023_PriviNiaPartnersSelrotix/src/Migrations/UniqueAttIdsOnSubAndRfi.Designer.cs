@@ -1,0 +1,27 @@
+namespace PriviNia.Partners.Selrotix.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class UniqueAttIdsOnSubAndRfi : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(UniqueAttIdsOnSubAndRfi));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201712070147163_UniqueAttIdsOnSubAndRfi"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace PriviNia.Partners.Selrotix.Models
+{
+    public enum InclusionExclusion
+    {
+        /// <summary>
+        /// Implicit 0 and 1.
+        /// </summary>
+        Inclusion,
+        Exclusion
+    }
+}

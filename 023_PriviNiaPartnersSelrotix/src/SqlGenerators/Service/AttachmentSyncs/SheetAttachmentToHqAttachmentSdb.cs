@@ -1,0 +1,130 @@
+using PriviNia.Core;
+using PriviNia.Core.ApiClient;
+using PriviNia.Core.ConformedDbModels;
+using PriviNia.Core.ConfigModels.Synchronizer;
+using PriviNia.Core.CrudEntities;
+using PriviNia.Core.CrudEntities.ApplicationSettings;
+using PriviNia.Core.CrudEntities.Procedures;
+using PriviNia.Core.CrudEntities.Synchronization;
+using PriviNia.Core.CrudEntities.Synchronization.Sql;
+using PriviNia.Core.Extensions;
+using PriviNia.Core.Instrumentation;
+using PriviNia.Core.Reports;
+using PriviNia.Core.ScriptCommands;
+using PriviNia.Core.Scripts;
+using PriviNia.Core.Services;
+using PriviNia.Core.SqlGenerator;
+using PriviNia.Core.Sync;
+using PriviNia.Core.Sync.Edit;
+using PriviNia.Core.TaskExecution;
+using PriviNia.Partners.Selrotix.CommandDefinitions;
+using PriviNia.Partners.Selrotix.Extensions.SqlGenerator;
+using PriviNia.Partners.Selrotix.Models;
+using PriviNia.Partners.Selrotix.Scripting.Selrotix.Service;
+using PriviNia.Partners.Selrotix.Scripting.Selrotix.Sql;
+using PriviNia.Processors;
+using Dapper;
+using Dapper.Contrib.Extensions;
+using Microsoft.CodeAnalysis.CSharp.Scripting;
+using Microsoft.CodeAnalysis.Scripting;
+using MoreLinq;
+using Newtonsoft.Json;
+using SqlGenerator;
+using SqlGenerator.FieldRelationships;
+using SqlGenerator.FieldRelationships.Joins;
+using SqlGenerator.Sql;
+using System;
+using System.ComponentModel.Composition;
+using System.Data.Entity;
+using System.Data.SqlClient;
+using System.Dynamic;
+using System.Linq.Expressions;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Web;
+using Category = PriviNia.Partners.Selrotix.Models.Category;
+using CostAccount = PriviNia.Core.ConformedDbModels.CostAccount;
+using Employee = PriviNia.Partners.Selrotix.Models.Employee;
+using Job = PriviNia.Partners.Selrotix.Models.Job;
+using Note = PriviNia.Partners.Selrotix.Models.Note;
+using Notes = PriviNia.Partners.Selrotix.Models.Notes;
+using MimeTypes = System.Net.Mime.MediaTypeNames;
+
+namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
+{
+    /// <summary>
+    /// Maps conformed attachments whose related record is a drawing-log revision into HQAttachment
+    /// rows in the integration database.
+    /// </summary>
+    public class SheetAttachmentToHqAttachmentSdb : ViewpointConformedToSdbRelationship<PriviNia.Core.ConformedDbModels.Attachment, Models.HQAttachment>
+    {
+        private Models.CompanyGroupConfiguration CompanyConfig { get; }
+
+        public SheetAttachmentToHqAttachmentSdb(int serviceId, int organizationId, CompanyGroupConfiguration companyConfig,
+            PriviNia.Core.ConfigModels.Synchronizer.SyncOptions syncOptions, PriviNia.Core.AccountDbContext conformedContext = null)
+            : base(serviceId, organizationId, syncOptions, conformedContext)
+        {
+            CompanyConfig = companyConfig;
+        }
+
+        /// <summary>
+        /// Used when the framework supplies the execution context; CompanyConfig stays null on this
+        /// path, so the insert mapping would fail if it ran from here.
+        /// </summary>
+        public SheetAttachmentToHqAttachmentSdb(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider,
+            AccountDbContext conformedContext, ViewpointContext sdbContext)
+            : base(executionContext, tableProvider, conformedContext, sdbContext)
+        {
+        }
+
+        /// <summary>
+        /// Values set only when the row is first written; later syncs leave them as they are.
+        /// </summary>
+        public override void DefineObjectRelationshipForInsertsOnly()
+        {
+            base.DefineObjectRelationshipForInsertsOnly();
+
+            // DateTime.Today has no time part, and it is taken when this mapping is defined, not
+            // per row.
+            DestinationField(b => b.AddDate).TransformsDirectlyTo(DateTime.Today);
+            DestinationField(b => b.AddedBy).TransformsDirectlyTo("VELRILIN");
+            DestinationField(b => b.IsEmail).TransformsDirectlyTo(false);
+            DestinationField(b => b.DocAttchYN).TransformsDirectlyTo(true);
+            DestinationField(b => b.CurrentState).TransformsDirectlyTo("A");
+            // TableName and FormName together mark the attachment as belonging to drawing-log
+            // revisions; the issue mapping uses a different pair.
+            DestinationField(b => b.TableName).TransformsDirectlyTo("PMDR");
+            DestinationField(b => b.FormName).TransformsDirectlyTo("PMDrawingLogsRev");
+            DestinationField(b => b.FileMovedFromUploadedFiles).TransformsDirectlyTo(true);
+            // Needs CompanyConfig, which only the first constructor sets.
+            DestinationField(b => b.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
+        }
+
+        public override void DefineObjectRelationship()
+        {
+            // The source file URL goes into LocalFilePath as it stands, with no path conversion.
+            DestinationField(b => b.LocalFilePath).From(SourceTable, a => a.FileUrl);
+            DestinationField(b => b.Description).From(SourceTable, a => a.Description);
+            DestinationField(b => b.OrigFileName).From(SourceTable, b => b.FileName);
+            DestinationField(b => b.FileExtension).From(SourceTable, a => a.FileType);
+
+            // Inner join: attachments whose RelatedRecordId matches no Sheet are dropped from the
+            // sync.
+            var sheets = InnerJoin<Sheet>()
+                .On(SourceTable, (sheet, att) => sheet.Id == att.RelatedRecordId);
+            // Left join: a sheet that has no revision row yet still passes, and the two
+            // related-record fields below come out null.
+            var revision = SdbTableFor<PmDrawingLogRevision>(sheets, JoinType.Left);
+            // Part of change compare, so an attachment is updated again once its revision gets a
+            // key.
+            DestinationField(b => b.RelatedRecordServiceDbId).From(revision, i => i.ServiceDbId).IsUsedInChangeCompare();
+            DestinationField(b => b.RelatedTableKeyId).From(revision, i => i.KeyId).IsUsedInChangeCompare();
+
+            // Limits the source to attachments of drawing revisions; the issue mapping covers a
+            // different table name.
+            SourceWhere(a => a.ConformedRecordTableName == ConformedTableName.PmDrawingLogRevision);
+        }
+    }
+}

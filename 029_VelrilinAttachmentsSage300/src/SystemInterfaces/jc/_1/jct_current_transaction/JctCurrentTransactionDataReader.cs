@@ -1,0 +1,78 @@
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Sage300.ActionProcessors;
+using Velrilin.Attachments.Sage300.ActionProcessors.Models;
+using Velrilin.Attachments.Sage300.CacheWriters;
+using Velrilin.Attachments.Sage300.ConfigModels;
+using Velrilin.Attachments.Sage300.DataApi;
+using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.jct_current_transaction.refresh_cache;
+using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1._Models;
+using System.Collections.Generic;
+
+namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.jct_current_transaction
+{
+    /// <summary>
+    /// Reads current job-cost transactions, either all of them or one job's, for the full load and
+    /// for per-job cache refreshes.
+    /// </summary>
+    public class JctCurrentTransactionDataReader : Sage300DataReaderBase, IRefreshCacheDataReader
+    {
+        /// <summary>
+        /// Six columns together identify one transaction. With fewer, two transactions from the
+        /// same run could collide on one cache key.
+        /// </summary>
+        public static readonly string[] PRIMARY_KEY_COLUMNS = new[] {
+            "Job",
+            "Cost_Code",
+            "Category",
+            "Transaction_Type",
+            "Run",
+            "Sequence",
+        };
+
+        protected override IEnumerable<string> UniqueProperties => PRIMARY_KEY_COLUMNS;
+
+        private readonly ISageData<JctDto> _sageDataJob;
+
+        public JctCurrentTransactionDataReader(Sage300SystemConfig systemConfig, ISageData<JctDto> sageData)
+            : base(systemConfig)
+        {
+            _sageDataJob = sageData;
+        }
+
+        protected override IEnumerable<JToken> GetSage300Objects()
+        {
+            return GetSage300ObjectsFilteredByJob();
+        }
+
+        /// <summary>
+        /// Any input that is not a job refresh input falls back to reading every transaction.
+        /// </summary>
+        public IEnumerable<JObject> GetObjects(IRefreshCacheInput input)
+        {
+            if (!(input is JctRefreshCacheInput data))
+                return GetSage300ObjectsFilteredByJob();
+
+            return GetSage300ObjectsFilteredByJob(data.Job);
+        }
+
+        /// <summary>
+        /// An empty or null job means no filter, so all transactions are read.
+        /// </summary>
+        private IEnumerable<JObject> GetSage300ObjectsFilteredByJob(string job = "")
+        {
+            var jobRequest = new SageDataReadParameters
+            {
+                TableName = "JCT_CURRENT__TRANSACTION",
+                OrderByFields = PRIMARY_KEY_COLUMNS,
+                WhereClause = string.IsNullOrEmpty(job) ? string.Empty : $"Job = '{job.Replace("'", "''")}'"
+            };
+
+            var objectsFromSage300 = _sageDataJob.ReadJObject(jobRequest);
+
+            foreach (var obj in objectsFromSage300)
+            {
+                yield return obj.ConcatenatedKeyBuilder(PRIMARY_KEY_COLUMNS);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Velrilin.Attachments.Sage300.DataApi
+{
+    public class NoKeysProvidedException : Exception
+    {
+        public NoKeysProvidedException()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Velrilin.Attachments.Spectrum.Api.Handlers;
+using Velrilin.Core.Data;
+
+namespace Velrilin.Attachments.Spectrum.Api
+{
+    public interface IApiClientResolver
+    {
+        IApiClient GetApiClientByName(string name);
+
+        /// <summary>
+        /// Returns the OAuth client by its concrete type, apart from the named IApiClient lookup.
+        /// </summary>
+        OAuthClientSecretApiClient GetOAuthClient();
+    }
+}

@@ -1,0 +1,18 @@
+using System.Data.SqlClient;
+using Velrilin.Attachments.Spectrum.ConfigModels;
+
+namespace Velrilin.Attachments.Spectrum.Extensions
+{
+    public static class SpectrumCompanyConfigExtension
+    {
+        /// <summary>
+        /// Returns a new connection built from the company connection string. The caller owns it
+        /// and must dispose it.
+        /// </summary>
+        public static SqlConnection GetOpenConnection(SpectrumCompanyConfig spectrumCompanyConfig)
+        {
+            var connection = new SqlConnection(spectrumCompanyConfig.ConnectionString);
+            return connection;
+        }
+    }
+}

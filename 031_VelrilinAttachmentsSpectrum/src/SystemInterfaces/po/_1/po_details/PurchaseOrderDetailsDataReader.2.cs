@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Data;
+using ChangeAndDeletionTooling.Extensions;
+using Dapper;
+using PriviNia.Core.SystemInterface;
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Spectrum.ConfigModels;
+using GnetLogger;
+
+namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_details
+{
+    /// <summary>
+    /// Reads PO detail rows for one company through the shared purchase order reader.
+    /// </summary>
+    public class PurchaseOrderDetailsDataReader : SpectrumDataReaderBase
+    {
+        private readonly IPurchaseOrderDataReader _purchaseOrderDataReader;
+
+        public PurchaseOrderDetailsDataReader(SpectrumSystemConfig systemConfig, ILogger logger, IPurchaseOrderDataReader purchaseOrderDataReader) : base(systemConfig, logger)
+        {
+            _purchaseOrderDataReader = purchaseOrderDataReader;
+        }
+
+        protected override IEnumerable<JToken> GetSpectrumObjects(SpectrumCompanyConfig systemConfigSpectrumCompanyConfig, IDbConnection connection)
+        {
+            var dynamicParameters = new DynamicParameters();
+            // The company code is the only filter, so every detail of the company is read on each
+            // run.
+            dynamicParameters.Add("@CompanyCode", systemConfigSpectrumCompanyConfig.CompanyCode);
+            return _purchaseOrderDataReader.GetSpectrumPurchaseOrderDetails(dynamicParameters, connection, JsonSerializer);
+        }
+    }
+}

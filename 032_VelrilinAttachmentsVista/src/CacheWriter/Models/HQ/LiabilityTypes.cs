@@ -1,0 +1,30 @@
+using System;
+using Newtonsoft.Json;
+using System.ComponentModel.DataAnnotations;
+
+namespace Velrilin.Attachments.Vista.CacheWriter.Models.HQ
+{
+    /// <summary>
+    /// A liability type keyed by an int code, which reads back as 0 when missing.
+    /// </summary>
+    public class LiabilityTypes {
+        [JsonProperty("LiabType")]
+        public int LiabType { get; set; }
+
+        [JsonProperty("Description", NullValueHandling = NullValueHandling.Ignore)]
+        [MaxLength(30)]
+        public string Description { get; set; }
+
+        [JsonProperty("Notes", NullValueHandling = NullValueHandling.Ignore)]
+        public string Notes { get; set; }
+
+        [JsonProperty("UniqueAttchID", NullValueHandling = NullValueHandling.Ignore)]
+        public Guid? UniqueAttchId { get; set; }
+
+        /// <summary>
+        /// A missing KeyID reads back as 0.
+        /// </summary>
+        [JsonProperty("KeyID")]
+        public int KeyId { get; set; }
+    }
+}

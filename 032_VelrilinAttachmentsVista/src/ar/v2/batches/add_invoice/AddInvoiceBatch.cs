@@ -1,0 +1,25 @@
+#region ---Using Directives---
+
+using System;
+using Dapper;
+using GnetLogger;
+using PriviNia.Core;
+using PriviNia.Core.SystemInterface;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
+using Velrilin.Attachments.Vista.ConfigModels;
+using Velrilin.Attachments.Vista.dm.v2.attachments.@add;
+using Velrilin.Core.InterfaceSystem.Models.Actions;
+using Action = Velrilin.Attachments.Vista.ActionProcessor.Action;
+
+#endregion
+
+namespace Velrilin.Attachments.Vista.ar.v2.batches.add_invoice;
+public class AddInvoiceBatch : BatchAddHandlerBase
+{
+    public AddInvoiceBatch(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)
+        : base(systemConfig, logger, organizationContext, "AR Invoice", "ARBH", "ar/2/data/batches")
+    {
+    }
+}

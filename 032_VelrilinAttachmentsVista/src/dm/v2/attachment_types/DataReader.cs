@@ -1,0 +1,43 @@
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ConfigModels;
+using GnetLogger;
+using PriviNia.Core.SystemInterface;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Velrilin.Attachments.Vista.dm.v2.attachment_types
+{
+    /// <summary>
+    /// Reads every attachment type row into JSON objects for the base reader to process.
+    /// </summary>
+    public class DataReader : DataReaderBase
+    {
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
+        {
+            
+        }
+
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            // There is no WHERE clause, so inactive types are returned too; NOLOCK allows
+            // uncommitted reads.
+            const string sqlQuery = @"
+SELECT AttachmentType,
+       Type_Desc,
+       Module,
+       SearchPath,
+       DWMaintained,
+       ActiveFlag,
+       BudgetRequiredFlag,
+       Notes
+FROM dbo.vDMAttachmentTypes WITH (NOLOCK)";
+
+            // The connection stays open until the caller finishes enumerating, because the yield
+            // keeps the using block alive.
+            using (var conn = GetOpenConnection(ViewpointSystemConfig.ConnectionString))
+            foreach (var viewpointObject in Dapper.SqlMapper.Query(conn, sqlQuery).Select<dynamic, JObject>(row => JObject.FromObject(row)))
+                yield return viewpointObject;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using Velrilin.Attachments.Vista.CacheWriter;
+using System;
+using System.Collections.Generic;
+using Dapper;
+using System.Data.SqlClient;
+using Newtonsoft.Json.Linq;
+using static Velrilin.Attachments.Vista.ExtensionMethods.JPropertyExtensions;
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
+using Velrilin.Attachments.Vista.ConfigModels;
+using GnetLogger;
+using PriviNia.Core.SystemInterface;
+
+namespace Velrilin.Attachments.Vista.em.v2.rev_breakdown_codes
+{
+    /// <summary>
+    /// Emits the EMBC revenue breakdown codes for each company as flat objects with no nested
+    /// children.
+    /// </summary>
+    public class DataReader : DataReaderBase
+    {
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
+        {
+        }
+
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            foreach (var co in companyConfigSquashed.Companies)
+            {
+                // One connection per company, held open across the yields for that company.
+                using (var conn = GetOpenConnection())
+                {
+
+                    // RevBdownCode is trimmed so that it compares equal to the trimmed breakdown
+                    // codes nested by the rate and template readers.
+                    var parentTable = conn.QueryForJObjectWithCustomFields(@"SELECT *
+                                FROM EMBC WITH (NOLOCK)
+                                WHERE EMCo = @Co
+                                ORDER BY EMCo, RevBdownCode", new
+                    {
+                        Co = co
+                    },
+                        replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                        {
+                            { "RevBdownCode", TrimTrailingWhiteSpace }
+                        });
+
+                    foreach (var j in parentTable)
+                    {
+                        yield return j;
+                    }
+
+                }
+            }
+        }
+    }
+}

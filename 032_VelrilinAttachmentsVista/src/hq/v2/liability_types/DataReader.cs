@@ -1,0 +1,33 @@
+using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ConfigModels;
+using GnetLogger;
+using Newtonsoft.Json.Linq;
+
+namespace Velrilin.Attachments.Vista.hq.v2.liability_types
+{
+    /// <summary>
+    /// Reads every liability type row from HQLT, sorted by LiabType.
+    /// </summary>
+    public class DataReader : DataReaderBase
+    {
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, PriviNia.Core.SystemInterface.CacheWriterObjectConfig config) : base(systemConfig, logger) { }
+
+        /// <summary>
+        /// The connection stays open while the caller enumerates, and closes when enumeration ends
+        /// or is disposed.
+        /// </summary>
+        protected override System.Collections.Generic.IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            using (var conn = GetOpenConnection())
+            {
+                foreach (var p in conn.QueryForJObjectWithCustomFields(@"
+                    SELECT * 
+                    FROM HQLT WITH (NOLOCK) 
+                    ORDER BY LiabType"))
+                {
+                    yield return p;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using GnetLogger;
+using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ConfigModels;
+using PriviNia.Core.SystemInterface;
+using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+
+namespace Velrilin.Attachments.Vista.hq.v2.standard_notes
+{
+    /// <summary>
+    /// Reads standard notes from HQNT with no per-company filter.
+    /// </summary>
+    public class DataReader : DataReaderBase
+    {
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
+            : base(systemConfig, logger)
+        {
+        }
+
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            using (var conn = this.GetOpenConnection())
+            {
+                // Rows come ordered by StdNote, so the cached objects keep that order.
+                var viewpointObjects = conn.QueryForJObjectWithCustomFields(@"
+                    SELECT * 
+                    FROM HQNT WITH (NOLOCK)
+                    ORDER BY StdNote",
+                    timeoutSeconds: 60);
+
+                // The connection is released only once the caller finishes reading or disposes the
+                // enumerator.
+                foreach (var viewpointObject in viewpointObjects)
+                {
+                    yield return viewpointObject;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Velrilin.Attachments.Vista.po.v2
+{
+    public static partial class Constants
+    {
+        /// <summary>
+        /// Read-only lookup with no actions.
+        /// </summary>
+        public static class po_headers
+        {
+            public const string ObjectCacheEndpoint = "vista/po/2/po_headers";
+            public const string CacheChanges = "po/2/data/po_headers";
+        }
+    }
+
+}

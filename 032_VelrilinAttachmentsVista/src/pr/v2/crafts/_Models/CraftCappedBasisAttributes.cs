@@ -1,0 +1,32 @@
+using PriviNia.Core.ServiceConfigSchema.Attributes;
+using PriviNia.Core.SchemaTools;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Schema;
+using System;
+
+namespace Velrilin.Attachments.Vista.pr.v2.crafts._Models
+{
+    /// <summary>
+    /// Row shape of PRCB, nested under a craft as CappedBasis and sorted by ELType, then ELCode.
+    /// </summary>
+    public class CraftCappedBasisAttributes
+    {
+        [JsonProperty("PRCo")]
+        public int PRCo { get; set; }
+        [JsonProperty("Craft")]
+        [MaxLength(10)]
+        public string Craft { get; set; }
+        /// <summary>
+        /// A single-character type code paired with ELCode.
+        /// </summary>
+        [JsonProperty("ELType")]
+        [MaxLength(1)]
+        public string ELType { get; set; }
+        [JsonProperty("ELCode")]
+        public int ELCode { get; set; }
+        [JsonProperty("UniqueAttchID", NullValueHandling = NullValueHandling.Include)]
+        public Guid? UniqueAttchID { get; set; }
+        [JsonProperty("KeyID")]
+        public long KeyID { get; set; }
+    }
+}

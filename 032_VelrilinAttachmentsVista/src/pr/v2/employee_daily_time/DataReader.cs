@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ConfigModels;
+using GnetLogger;
+using Newtonsoft.Json.Linq;
+using System.Data.SqlClient;
+
+namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time
+{
+    /// <summary>
+    /// Reads employee daily time rows for the data cache, choosing the column list that the
+    /// installed schema supports.
+    /// </summary>
+    public class DataReader : DataReaderBase
+    {
+        private readonly string QUERY_NO_EMPLOYEE_PORTAL = @"
+            SELECT
+                [PRCo]          [PRCo],
+                [Employee]      [Employee],
+                [Date]          [Date],
+                [Seq]           [Seq],
+                [StartTime]     [StartTime],
+                [StopTime]      [StopTime],
+                [BreakHours]    [BreakHours],
+                [Notes]         [Notes],
+                [UniqueAttchID] [UniqueAttchID],
+                [KeyID]         [KeyID]
+            FROM
+                [vPREmployeeDailyTime] (NOLOCK)";
+
+        /// <summary>
+        /// Adds the job, service, GPS and audit columns; selecting them where they do not exist
+        /// would fail the query.
+        /// </summary>
+        private readonly string QUERY_WITH_EMPLOYEE_PORTAL = @"
+            SELECT
+                [PRCo]                [PRCo],
+                [Employee]            [Employee],
+                [Date]                [Date],
+                [Seq]                 [Seq],
+                [StartTime]           [StartTime],
+                [StopTime]            [StopTime],
+                [BreakHours]          [BreakHours],
+                [Notes]               [Notes],
+                [UniqueAttchID]       [UniqueAttchID],
+                [KeyID]               [KeyID],
+
+                -- JCJMKeyID to ModifiedByUserKeyID are avaiable only for systems with KDS/Keystyle/Employee Portal installed.
+                [JCJMKeyID]           [JCJMKeyID],
+                [JCJPKeyID]           [JCJPKeyID],
+                [SMWorkOrderScopeID]  [SMWorkOrderScopeID],
+                [SMPayType]           [SMPayType],
+                [SMTripID]            [SMTripID],
+                [StartGPSLong]        [StartGPSLong],
+                [StartGPSLat]         [StartGPSLat],
+                [StopGPSLong]         [StopGPSLong],
+                [StopGPSLat]          [StopGPSLat],
+                [AddedToHQBCKeyID]    [AddedToHQBCKeyID],
+                [DateCreated]         [DateCreated],
+                [DateModified]        [DateModified],
+                [CreatedByUserKeyID]  [CreatedByUserKeyID],
+                [ModifiedByUserKeyID] [ModifiedByUserKeyID]
+            FROM
+                [vPREmployeeDailyTime] (NOLOCK)";
+
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger)
+            : base(systemConfig, logger)
+        {
+        }
+
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            using (SqlConnection conn = GetOpenConnection())
+            {
+                // The column set is checked on each read, per connection, so the extra columns are
+                // requested only when the view has them.
+                string QUERY = KDS.IsEmployeePortalInstalled(conn.EmployeeDailyTimeColumns()) ? QUERY_WITH_EMPLOYEE_PORTAL : QUERY_NO_EMPLOYEE_PORTAL;
+
+                // No company filter is applied, so rows for every company in the view are
+                // returned.
+                foreach (var entity in conn.QueryForJObjectWithCustomFields(QUERY))
+                    yield return entity;
+            }
+        }
+    }
+}

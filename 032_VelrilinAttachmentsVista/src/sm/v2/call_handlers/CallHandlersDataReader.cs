@@ -1,0 +1,35 @@
+using GnetLogger;
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ConfigModels;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+
+
+namespace Velrilin.Attachments.Vista.sm.v2.call_handlers
+{
+    public class CallHandlersDataReader : DataReaderBase
+    {
+        private const string CALL_HANDLER_QUERY = "select * from SMCall with (nolock) order by SMCo, Call";
+
+        public CallHandlersDataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterConfig config) : base(systemConfig, logger) { }
+
+        /// <summary>
+        /// The company configuration is not used: every SMCall row for all companies is read,
+        /// ordered by SMCo and Call.
+        /// </summary>
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            // The connection stays open until enumeration finishes or the enumerator is disposed,
+            // because it is disposed inside the iterator.
+            using (var sqlConn = this.GetOpenConnection())
+            {
+                foreach (var res in sqlConn.QueryForJObjectWithCustomFields(CALL_HANDLER_QUERY))
+                {
+                    yield return res;
+                }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SqlGenerator.Exceptions
+{
+    public class NoChangeCompareMappingsDefinedException : Exception
+    {
+        public NoChangeCompareMappingsDefinedException()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SqlGenerator.Exceptions
+{
+    public class TransformIncompleteException : Exception
+    {
+        public TransformIncompleteException()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace SqlGenerator.FieldRelationships.Joins
+{
+    /// <summary>
+    /// The kind of SQL join to produce.
+    /// </summary>
+    public enum JoinType
+    {
+        Left,
+        Inner
+    }
+}
