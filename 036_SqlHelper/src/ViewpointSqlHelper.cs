@@ -226,14 +226,14 @@ namespace SqlHelper
 
         public void CleanIMTables(string importId, LogContext logContext)
         {
-            var spClearIMWM = new StoredProc(spName: "bspIMClearIMWM", connectionString: connectionString, log: log);
+            var spClearIMWM = new StoredProc(name: "bspIMClearIMWM", connectionString: connectionString, log: log);
             spClearIMWM.AddParameterValue(new Dictionary<string, object>
             {
                 {"@importid", importId },
                 {"@msg", "" }
             });
 
-            var spClearIMWE = new StoredProc(spName: "bspIMClearIMWEImportId", connectionString: connectionString, log: log);
+            var spClearIMWE = new StoredProc(name: "bspIMClearIMWEImportId", connectionString: connectionString, log: log);
             spClearIMWE.AddParameterValue(new Dictionary<string, object>
             {
                 {"@importid", importId },

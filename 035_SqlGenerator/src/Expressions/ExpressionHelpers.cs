@@ -4,7 +4,7 @@ namespace SqlGenerator.Expressions
 {
     public static class ExpressionHelpers
     {
-        public static System.Type GetLambdaExpressionObjectReturnType(LambdaExpression expr)
+        public static System.Type GetLambdaExpressionObjectReturnType(this LambdaExpression expr)
         {
             // Boxing a value type to object inserts a Convert node, so a lambda such as x => x.Id
             // reports object unless unwrapped.

@@ -41,6 +41,14 @@ namespace SqlGenerator.TempTables
 
         public RelationshipContainer RelationshipContainer { get; private set; }
 
+        /// <summary>
+        /// A temp table declares its fields and filters in its constructor, and GetSetupScripts
+        /// reads them from there, so there is nothing left to define here.
+        /// </summary>
+        public override void DefineObjectRelationship()
+        {
+        }
+
         protected override ICollection<string> GetCurrentWhereClauseContainer()
         {
             return _whereClauses;
