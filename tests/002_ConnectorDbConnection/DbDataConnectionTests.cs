@@ -10,10 +10,10 @@ using Xunit;
 
 namespace PriviNia.Tests.ConnectorDbConnection
 {
-    // Mono registers its SQLite provider in machine.config, so DbProviderFactories finds it here.
+    // tests/App.config registers the SQLite provider, so DbProviderFactories finds it here.
     public class DbDataConnectionTests : IDisposable
     {
-        private const string Provider = "Mono.Data.Sqlite";
+        private const string Provider = "System.Data.SQLite";
         private readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
 
         public DbDataConnectionTests()
