@@ -45,6 +45,7 @@ namespace Velrilin.Core
         /// <param name="cancellationToken">A CancellationToken instance.</param>
         /// <returns>An UpdateDataObjectResponse instance.</returns>
         Task<UpdateDataObjectResponse> UpdateDataObjectAsync(string subscriberCode, DataObjectPath dataObjectPath, object dataObjectBody, string key, string keyName = null, CancellationToken cancellationToken = default);
+        Task<CreateDataObjectResponse> CreateDataObjectAsync(string subscriberCode, DataObjectPath dataObjectPath, object dataObjectBody, CancellationToken cancellationToken = default);
     }
 
     public partial class VelrilinNetworkApiClient : IVelrilinNetworkApiClient

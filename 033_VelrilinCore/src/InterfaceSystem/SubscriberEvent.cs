@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Velrilin.Core.SubscriberManagement;
 
 namespace Velrilin.Core.InterfaceSystem
 {
