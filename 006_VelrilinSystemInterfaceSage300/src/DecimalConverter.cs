@@ -1,0 +1,55 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+
+namespace Velrilin.SystemInterface.Sage300
+{
+    /// <summary>
+    /// The shared decimal converter of the data objects (Job, ExtrasSubJob, Employee, ...): reads
+    /// decimals from JSON numbers or numeric strings and writes them as strings, e.g. 12.50m
+    /// becomes "12.50". It stands in this namespace so that it, not System.ComponentModel's
+    /// DecimalConverter, is the one the attributes name.
+    /// </summary>
+    public class DecimalConverter : JsonConverter
+    {
+        public override bool CanConvert(Type objectType)
+        {
+            return objectType == typeof(decimal) || objectType == typeof(decimal?);
+        }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            var value = JToken.Load(reader);
+            if (value.Type == JTokenType.Float || value.Type == JTokenType.Integer)
+            {
+                return value.ToObject<decimal>();
+            }
+            else if (value.Type == JTokenType.String)
+            {
+                // Parsed with the current culture's number format.
+                if (decimal.TryParse(value.ToString(), out decimal result))
+                {
+                    return result;
+                }
+
+                throw new JsonSerializationException(
+                        $"Could not parse provided value ({reader.Path} : {value} : {reader.ValueType}) to decimal. Please provide valid decimal.");
+            }
+            else if (value.Type == JTokenType.Null && objectType == typeof(decimal?))
+            {
+                return null;
+            }
+            else
+            {
+                throw new JsonSerializationException(
+                        $"Could not parse provided value ({reader.Path} : {value} : {reader.ValueType}) to decimal. Please provide valid decimal.");
+            }
+        }
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            if (value != null)
+                JToken.FromObject(value.ToString()).WriteTo(writer);
+        }
+    }
+}
