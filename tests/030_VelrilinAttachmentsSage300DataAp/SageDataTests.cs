@@ -130,7 +130,7 @@ namespace PriviNia.Tests.Sage300DataApi
         {
             var columns = new List<SageColumn> { new SageColumn { Name = "Union", DefaultName = "Union" }, new SageColumn { Name = "Local", DefaultName = "Local" } };
 
-            Assert.Equal("SELECT [Union],Local FROM PRM_T", new SqlGenerator().Read(columns, new SageDataReadParameters { TableName = "PRM_T" }));
+            Assert.Equal("SELECT [Union],Local FROM PRM_T", new Velrilin.Attachments.Sage300.DataApi.SqlGenerator().Read(columns, new SageDataReadParameters { TableName = "PRM_T" }));
         }
     }
 }
