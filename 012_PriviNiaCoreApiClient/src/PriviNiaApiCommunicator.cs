@@ -736,7 +736,7 @@ namespace PriviNia.Core.ApiClient
                 {
                     ServiceConfigurationId = serviceConfigurationId,
                     JobId = random,
-                    JobStatus = JobStatus.Scheduled,
+                    JobStatus = JobStatus.Queued,
                     ServiceSequenceJobId = serviceSequenceJobLogId,
                     ExpirationDateUtc = DateTime.UtcNow.AddMinutes(5)
                 });
@@ -802,7 +802,7 @@ namespace PriviNia.Core.ApiClient
                 {
                     ServiceConfigurationId = serviceConfigurationId,
                     StartDateUtc = DateTime.UtcNow,
-                    JobStatus = JobStatus.InFlight,
+                    JobStatus = JobStatus.Started,
                     JobId = random,
                     ServiceSequenceJobId = serviceSequenceJobLogId,
                     ExpirationDateUtc = DateTime.UtcNow.AddMinutes(5)
@@ -893,7 +893,7 @@ namespace PriviNia.Core.ApiClient
                     JobId = random,
                     ExpirationDateUtc = DateTime.UtcNow.AddMinutes(5),
                     StartDateUtc = DateTime.UtcNow,
-                    JobStatus = JobStatus.InFlight
+                    JobStatus = JobStatus.Started
                 });
             
             if (!response.IsSuccessStatusCode)

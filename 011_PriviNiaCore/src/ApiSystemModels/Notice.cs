@@ -1,6 +1,5 @@
 using PriviNia.Core.RecordProcessor;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
-using PriviNia.Core.ServiceConfigSchema.Types;
 using Newtonsoft.Json;
 using System;
 using System.Collections;

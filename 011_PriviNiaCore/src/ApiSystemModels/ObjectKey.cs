@@ -178,13 +178,13 @@ namespace PriviNia.Core.ApiSystemModels
             // Horrible feeling that there is a more direct way of doing this but google says not.
             var serviceDbObjects = sourceServiceDbContext.Set<TSourceModel>();
             var primaryKeyName = mappedInfo.Pks.Single().PropertyName;
-            var parameter = System.Linq.Expressions.Expression.Parameter(typeof(TSourceModel));
-            var member = System.Linq.Expressions.Expression.Property(parameter, primaryKeyName);
-            var method = System.Linq.Expressions.Expression.Call(
-                           System.Linq.Expressions.Expression.Constant(sourceSystemIds),
+            var parameter = global::System.Linq.Expressions.Expression.Parameter(typeof(TSourceModel));
+            var member = global::System.Linq.Expressions.Expression.Property(parameter, primaryKeyName);
+            var method = global::System.Linq.Expressions.Expression.Call(
+                           global::System.Linq.Expressions.Expression.Constant(sourceSystemIds),
                            "Contains", new Type[] { typeof(int) },
                            member);
-            var predicate = System.Linq.Expressions.Expression.Lambda<Func<TSourceModel, bool>>(method, parameter);
+            var predicate = global::System.Linq.Expressions.Expression.Lambda<Func<TSourceModel, bool>>(method, parameter);
 
             // SingleOrDefault throws if more than one linked source record is found.
             return serviceDbObjects.SingleOrDefault(predicate);

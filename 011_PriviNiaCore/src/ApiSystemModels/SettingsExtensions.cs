@@ -15,7 +15,7 @@ namespace PriviNia.Core.ApiSystemModels
         /// The expression must be a property access on SettingsForm, such as f =&gt; f.Name; its
         /// member name is the stored setting name.
         /// </summary>
-        public static T GetSetting<T>(this AccountDbContext context, Expression<System.Func<SettingsForm, T>> settingExpression)
+        public static T GetSetting<T>(this AccountDbContext context, Expression<global::System.Func<SettingsForm, T>> settingExpression)
         {
             var memberName = settingExpression.GetPropertyAccessor();
 
@@ -31,7 +31,7 @@ namespace PriviNia.Core.ApiSystemModels
             return JsonConvert.DeserializeObject<T>(setting.Value);
         }
 
-        public static async Task<T> GetSettingAsync<T>(this AccountDbContext context, Expression<System.Func<SettingsForm, T>> settingExpression, CancellationToken cancellationToken)
+        public static async Task<T> GetSettingAsync<T>(this AccountDbContext context, Expression<global::System.Func<SettingsForm, T>> settingExpression, CancellationToken cancellationToken)
         {
             var memberName = settingExpression.GetPropertyAccessor();
 

@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using PriviNia.Core.ConformedDbModels;
 using Newtonsoft.Json.Linq;
-using Velrilin.Core.Security.AttributeBasedSecurity;
 
 namespace PriviNia.Core.ApiSystemModels
 {

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using PriviNia.Core.Plugins;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Velrilin.Core.Security.AttributeBasedSecurity;
 
 namespace PriviNia.Core.ApiSystemModels
 {

@@ -1,5 +1,4 @@
 using PriviNia.Core.ApiSystemModels;
-using Velrilin.Core.HostedService;
 using System.ComponentModel.DataAnnotations;
 
 namespace PriviNia.Core.Commands

@@ -9,7 +9,6 @@ using System.Text;
 using System.Net.Http.Headers;
 using System.Linq;
 using System.IO;
-using Velrilin.Core.Extensions;
 using System.Web;
 
 namespace PriviNia.Core.Extensions

@@ -12,12 +12,12 @@ namespace PriviNia.Core.Extensions
         /// A null source returns null, which the cast turns into default only for reference or
         /// nullable types and makes throw for non-nullable value types.
         /// </summary>
-        public static T Deserialize<T>(object source)
+        public static T Deserialize<T>(this object source)
         {
             return (T)Deserialize(source, typeof(T));
         }
 
-        public static object Deserialize(object source, Type type)
+        public static object Deserialize(this object source, Type type)
         {
             if (source == null)
             {

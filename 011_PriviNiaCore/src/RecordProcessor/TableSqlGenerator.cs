@@ -6,7 +6,7 @@ namespace PriviNia.Core.RecordProcessor
     using System.Data.SqlTypes;
     using System.Linq;
     using PriviNia.Core.Extensions;
-    using SqlGenerator.Extensions;
+    using global::SqlGenerator.Extensions;
 
     public class TableSqlGenerator
     {

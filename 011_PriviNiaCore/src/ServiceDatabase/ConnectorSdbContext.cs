@@ -1,7 +1,6 @@
 namespace PriviNia.Core.ServiceDatabase
 {
     using PriviNia.Core.ApiSystemModels;
-    using PriviNia.Core.ConnectorModels;
     using System.Data.Entity;
 
     public class ConnectorSdbContext : SdbContextBase

@@ -1,11 +1,10 @@
 namespace PriviNia.Core.ServiceDatabase
 {
     using GnetLogger;
-    using PriviNia.Core.ConfigurationModels;
     using PriviNia.Core.Extensions;
-    using PriviNia.Core.Models;
     using PriviNia.Core.Plugins.EventProcessor;
     using PriviNia.Core.RecordProcessor;
+    using EventType = PriviNia.Core.Plugins.EventProcessor.EventType;
     using System;
     using System.Data;
     using System.Data.Common;

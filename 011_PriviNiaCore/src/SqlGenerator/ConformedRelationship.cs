@@ -14,9 +14,7 @@ using PriviNia.Core.ServiceDatabase;
 using SqlGenerator;
 using SqlGenerator.Extensions;
 using SqlGenerator.FieldRelationships;
-using SqlGenerator.FieldRelationships.DateMaps;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.SqlQuery;
 
 namespace PriviNia.Core.SqlGenerator
 {

@@ -56,7 +56,7 @@ namespace PriviNia.Core.SqlGenerator
             string targetType = typeof(TConformedType).FullName;
 
             // A new context is created on every call and is not disposed here.
-            var conformedDb = new ConformedDbModels.AccountDbContext();
+            var conformedDb = new AccountDbContext();
 
             var sourceSystemObjInfo = conformedDb.SystemObjectInfos.Single(i => i.ClrTypeName == sourceType);
             var targetSystemObjInfo = conformedDb.SystemObjectInfos.Single(i => i.ClrTypeName == targetType);

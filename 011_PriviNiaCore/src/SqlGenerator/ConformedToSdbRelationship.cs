@@ -9,6 +9,7 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Extensions;
 using PriviNia.Core.ServiceDatabase;
 using SqlGenerator;
+using SqlGenerator.Exceptions;
 using SqlGenerator.Extensions;
 
 namespace PriviNia.Core.SqlGenerator
@@ -24,7 +25,7 @@ namespace PriviNia.Core.SqlGenerator
    {
       [Obsolete("Use ExecutionContext constructor instead")]
       protected ConformedToSdbRelationship(int serviceId, int organizationId, SyncOptions syncOptions)
-         : this(serviceId, organizationId, syncOptions, typeof(TDestination).GetContextForType(), new AccountDbContext())
+         : this(serviceId, organizationId, syncOptions, (SdbContextBase)typeof(TDestination).GetContextForType(), new AccountDbContext())
       {
       }
 

@@ -86,9 +86,9 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 		// Setup runs from every constructor, so these mappings and the organisation filter apply
 		// to both inserts and updates. Organization_Id is marked as a business key so rows are
 		// only ever matched within one organisation.
-		this.DestinationField(b => b.ModifiedSourceServiceId, isFixedValue: false).TransformsDirectlyToParameter("@ServiceId");
-		this.DestinationField(b => b.Organization_Id, isFixedValue: false).TransformsDirectlyToParameter("@OrganizationId").IsPartOfBusinessKey();
-		this.DestinationField(b => b.ModifiedUtc, isFixedValue: false).TransformsDirectlyToParameter("@UtcNow");
+		this.DestinationField(b => b.ModifiedSourceServiceId).TransformsDirectlyToParameter("@ServiceId");
+		this.DestinationField(b => b.Organization_Id).TransformsDirectlyToParameter("@OrganizationId").IsPartOfBusinessKey();
+		this.DestinationField(b => b.ModifiedUtc).TransformsDirectlyToParameter("@UtcNow");
 		// Limits the source rows to the organisation being synchronised.
 		this.Where("[source].OrganizationId = @OrganizationId");
 	}
@@ -182,10 +182,10 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 				.IsEqualTo(destination => destination.OriginalSourceObjectId);
 		}
 
-		this.DestinationField(b => b.OriginalSourceServiceId, isFixedValue: false)
+		this.DestinationField(b => b.OriginalSourceServiceId)
 			.TransformsDirectlyToParameter("@ServiceId");
 
-		this.DestinationField(b => b.CreatedUtc, isFixedValue: false)
+		this.DestinationField(b => b.CreatedUtc)
 			.TransformsDirectlyToParameter("@UtcNow");
 
 		this.DefineObjectRelationshipForInsertsOnly();

@@ -1,17 +1,14 @@
 using Autofac;
 using GnetLogger;
-using PriviNia.Core.Api;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.Partners;
-using Velrilin.Core.Encoding;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
-using PriviNia.Core.Api.V2;
 using System.Linq;
 using Formatting = Newtonsoft.Json.Formatting;
 using Newtonsoft.Json;

@@ -155,7 +155,7 @@ namespace PriviNia.Core.SystemInterface
                                     {
                                         switch (changeDetectionResult.Type)
                                         {
-                                            case ChangeDetectionResultType.New:
+                                            case ChangeDetectionResultType.Created:
                                                 newRecords++;
                                                 buffer.Add(changeDetectionResult);
                                                 break;
@@ -321,7 +321,7 @@ namespace PriviNia.Core.SystemInterface
             {
                 switch (result.Type)
                 {
-                    case ChangeDetectionResultType.New:
+                    case ChangeDetectionResultType.Created:
                     case ChangeDetectionResultType.Updated:
                         return new SyncOperation("upsert", result.Object);
                     case ChangeDetectionResultType.Deleted:

@@ -10,11 +10,9 @@ using System.Threading.Tasks;
 using Autofac;
 using ChangeAndDeletionTooling;
 using PriviNia.Core.ConfigModels;
-using PriviNia.Core.Configuration;
 using PriviNia.Core.Extensions;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.Partners;
-using PriviNia.Core.SystemInterface.Attributes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Core.InterfaceSystem;
@@ -195,11 +193,11 @@ namespace PriviNia.Core.SystemInterface
                                 {
                                     switch (result.Type)
                                     {
-                                        case ChangeDetectionResultType.NotFound:
+                                        case ChangeDetectionResultType.Created:
                                             newRecords++;
                                             buffer.Add(result);
                                             break;
-                                        case ChangeDetectionResultType.Modified:
+                                        case ChangeDetectionResultType.Updated:
                                             updatedRecords++;
                                             buffer.Add(result);
                                             break;
@@ -342,8 +340,8 @@ namespace PriviNia.Core.SystemInterface
             {
                 switch (result.Type)
                 {
-                    case ChangeDetectionResultType.NotFound:
-                    case ChangeDetectionResultType.Modified:
+                    case ChangeDetectionResultType.Created:
+                    case ChangeDetectionResultType.Updated:
                         return new SyncOperation("upsert", result.Object);
                     case ChangeDetectionResultType.Deleted:
                         // A delete carries only the key and an upsert only the data; null members

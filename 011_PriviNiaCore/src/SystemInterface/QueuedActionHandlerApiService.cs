@@ -375,7 +375,7 @@ namespace PriviNia.Core.SystemInterface
             {
                 status = outcome.Type == QueuedActionHandlerOutcomeType.Failed
                     ? ActionStatus.Failed.ToString()
-                    : ActionStatus.Complete.ToString(),
+                    : ActionStatus.Successful.ToString(),
 
                 resultContent = outcome.Data,
                 cacheChanges = outcome.CacheChanges
@@ -462,7 +462,7 @@ namespace PriviNia.Core.SystemInterface
                     {
                         UrlPart = dataObjectPointer.DataObjectCode,
                         Keys = action.Keys,
-                        SystemInterface = new SystemInterface
+                        SystemInterface = new Velrilin.Core.InterfaceSystem.SystemInterface
                         {
                             Code = dataObjectPointer.SystemInterfaceCode,
                             Version = dataObjectPointer.SystemInterfaceVersion,

@@ -363,11 +363,11 @@ namespace PriviNia.Core.SystemInterface
         {
             var requestUri = $"appnetwork/actions/{queuedAction.ActionInstanceId.ToString()}";
 
-            // A Failed outcome is reported as Error, and every other outcome that reaches here as
-            // Closed.
+            // A Failed outcome is reported as Failed, and every other outcome that reaches here as
+            // Successful.
             var requestBody = new
             {
-                status = outcome.Type == QueuedActionHandlerOutcomeType.Failed ? ActionStatus.Error.ToString() : ActionStatus.Closed.ToString(),
+                status = outcome.Type == QueuedActionHandlerOutcomeType.Failed ? ActionStatus.Failed.ToString() : ActionStatus.Successful.ToString(),
                 resultData = outcome.Data,
                 cacheChanges = outcome.CacheChanges
             };

@@ -146,7 +146,7 @@ namespace PriviNia.Core.SystemInterface
                         {
                             status = result.Type == QueuedActionHandlerOutcomeType.Failed
                                 ? ActionStatus.Failed.ToString()
-                                : ActionStatus.Complete.ToString(),
+                                : ActionStatus.Successful.ToString(),
 
                             resultContent = result.Data,
                             cacheChanges = result.CacheChanges
@@ -212,7 +212,7 @@ namespace PriviNia.Core.SystemInterface
                     DataObject = new DataObject
                     {
                         UrlPart = dataObjectPointer.DataObjectCode,
-                        SystemInterface = new SystemInterface
+                        SystemInterface = new Velrilin.Core.InterfaceSystem.SystemInterface
                         {
                             Code = dataObjectPointer.SystemInterfaceCode,
                             Version = dataObjectPointer.SystemInterfaceVersion

@@ -17,7 +17,7 @@ namespace PriviNia.Core.ConfigModels.Synchronizer
         public CaseSensitivitySetting CaseSensitivitySetting { get; set; }
 
         /// <summary>
-        /// Defaults to EqualIfBothNull, so two null keys still match. Normal follows plain SQL,
+        /// Defaults to NullValuesAreConsideredEqual, so two null keys still match. Normal follows plain SQL,
         /// where null never equals null.
         /// </summary>
         [Title("Equality option")]
@@ -25,6 +25,6 @@ namespace PriviNia.Core.ConfigModels.Synchronizer
                      "equal. For example: if Email from the source table and Email in the destination table are both null, " +
                      "then the records are considered equal, unless set to Normal (SQL does not normally treat two null " +
                      "columns as equal.)")]
-        public EqualitySetting BusinessKeyEqualitySetting { get; set; } = EqualitySetting.EqualIfBothNull;
+        public EqualitySetting BusinessKeyEqualitySetting { get; set; } = EqualitySetting.NullValuesAreConsideredEqual;
     }
 }

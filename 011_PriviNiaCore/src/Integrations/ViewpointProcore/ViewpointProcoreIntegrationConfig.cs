@@ -1,4 +1,3 @@
-using PriviNia.Core.ConfigModels.Attributes;
 
 namespace PriviNia.Core.Integrations.ViewpointProcore
 {

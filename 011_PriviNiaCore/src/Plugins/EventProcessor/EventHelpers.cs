@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.Models.ViewpointSql;
 
 namespace PriviNia.Core.Plugins.EventProcessor
 {

@@ -51,7 +51,7 @@ namespace PriviNia.Core.SqlGenerator.Legacy
             // The destination join is cut out of the required joins so it can be added again below
             // as a LEFT JOIN, and appears only once.
             var reqJoins = GetJoinStatements().Replace(
-                GetJoinToDestinationTableStatement(), string.Empty);
+                GetJoinToDestinationTable(), string.Empty);
 
             var destinationTableJoinToObjKey = GetJoinToDestinationTableStatement(JoinType.Left);
 

@@ -71,7 +71,7 @@ namespace PriviNia.Core.SqlGenerator.Legacy
             // conformed type name, the same columns the insert sets.
             var lambda = Expression.Lambda(Expression.AndAlso(equality, Expression.AndAlso(tableName, Expression.AndAlso(databaseName, conformedType))),
                 key, entity);
-            ObjectKeyTableJoin = JoinFactory.Create(objectKeyTable, JoinType.Inner, lambda, table);
+            ObjectKeyTableJoin = new TableJoinWithPredicate(objectKeyTable, JoinType.Inner, lambda, table);
 
             var keyTableParam = Expression.Parameter(typeof(ObjectKey), "key");
             var thisTableParam = Expression.Parameter(typeof(TConformedType), "conformed");

@@ -8,9 +8,7 @@ using SqlGenerator;
 using SqlGenerator.Exceptions;
 using SqlGenerator.Extensions;
 using SqlGenerator.FieldRelationships;
-using SqlGenerator.FieldRelationships.FieldTransformations;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.FilterFragments;
 
 namespace PriviNia.Core.SqlGenerator.Legacy
 {

@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a Contract in your source ERP.
+    /// </summary>
+    public class Contract : ConformedBase
+    {
+    }
+}

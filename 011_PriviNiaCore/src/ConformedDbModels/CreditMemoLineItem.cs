@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a CreditMemoLineItem in your source ERP.
+    /// </summary>
+    public class CreditMemoLineItem : ConformedBase
+    {
+    }
+}

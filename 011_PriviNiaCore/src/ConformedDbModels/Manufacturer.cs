@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a Manufacturer in your source ERP.
+    /// </summary>
+    public class Manufacturer : ConformedBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a StandardCostCodeCostType in your source ERP.
+    /// </summary>
+    public class StandardCostCodeCostType : ConformedBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a TimeEntry in your source ERP.
+    /// </summary>
+    public class TimeEntry : ConformedBase
+    {
+    }
+}

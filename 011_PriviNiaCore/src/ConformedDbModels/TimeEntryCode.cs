@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a TimeEntryCode in your source ERP.
+    /// </summary>
+    public class TimeEntryCode : ConformedBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a Timesheet in your source ERP.
+    /// </summary>
+    public class Timesheet : ConformedBase
+    {
+    }
+}

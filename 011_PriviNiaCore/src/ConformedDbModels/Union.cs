@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a Union in your source ERP.
+    /// </summary>
+    public class Union : ConformedBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a VendorInsuranceCoverageSetsVendorInsuranceCoverages in your source ERP.
+    /// </summary>
+    public class VendorInsuranceCoverageSetsVendorInsuranceCoverages : ConformedBase
+    {
+    }
+}

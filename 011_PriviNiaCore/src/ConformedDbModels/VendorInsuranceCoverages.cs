@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a VendorInsuranceCoverages in your source ERP.
+    /// </summary>
+    public class VendorInsuranceCoverages : ConformedBase
+    {
+    }
+}

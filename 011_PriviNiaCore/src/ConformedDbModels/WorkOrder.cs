@@ -1,0 +1,9 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Represents a WorkOrder in your source ERP.
+    /// </summary>
+    public class WorkOrder : ConformedBase
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace PriviNia.Core.SystemInterface
+{
+    /// <summary>
+    /// Error body returned for a failed action: one of the <see cref="ActionErrorResponseCodes"/>
+    /// and the errors found.
+    /// </summary>
+    public class ActionErrorResponseV1
+    {
+        public string Code { get; set; }
+
+        public List<ActionError> Errors { get; set; } = new List<ActionError>();
+    }
+
+    public class ActionError
+    {
+        public string Text { get; set; }
+    }
+}
