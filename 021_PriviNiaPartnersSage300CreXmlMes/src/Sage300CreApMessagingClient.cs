@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi.ApMessagingModels;
-using PriviNia.Partners.Sage300Cre.XmlMessagingApi.MessagingClientExtensions;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi.VeltevexModels;
 using PriviNia.Tools.RXml;
 using Message = PriviNia.Partners.Sage300Cre.XmlMessagingApi.ApMessagingModels.Message;

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Linq;
 using Sage.Messaging;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi.GlMessagingModels;
-using PriviNia.Partners.Sage300Cre.XmlMessagingApi.MessagingClientExtensions;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi.VeltevexModels;
 using PriviNia.Tools.RXml;
 using Message = PriviNia.Partners.Sage300Cre.XmlMessagingApi.GlMessagingModels.Message;

@@ -1,4 +1,3 @@
-using dap;
 using System;
 
 namespace PriviNia.Partners.Sage300Cre.Odbc.Models.Timberline
