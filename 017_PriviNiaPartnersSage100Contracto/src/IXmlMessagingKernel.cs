@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Linq;
 using PriviNia.Partners.Sage100Contractor.Api.Logging;
-using PriviNia.Partners.Sage100Contractor.Api.Messages;
 using Sage.CRE.Integration;
 
 namespace PriviNia.Partners.Sage100Contractor.Api

@@ -9,12 +9,6 @@ using PriviNia.Partners.Sage100Contractor.Api.RXml;
 
 namespace PriviNia.Partners.Sage100Contractor.Api
 {
-    public interface ISage100ContractorApiClient
-    {
-        void Open();
-        ApiPostSingleResponse<ARInvoice> Post(Models.ToXml.ARInvoice arInvoice);
-    }
-
     public class Sage100ContractorApiClient : ISage100ContractorApiClient, IDisposable
     {
         public Sage100ContractorXmlApiClient XmlClient { get; }

@@ -545,7 +545,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
         public XElement GetXmlForPostSingle(DailyPayroll dailyPayroll)
         {
             // A work date is required for both the add and the modify form.
-            if (!dailyPayroll.ObjectRef.WorkDate.HasValue)
+            if (dailyPayroll.ObjectRef.WorkDate == null)
             {
                 throw new Exception("DailyPayroll requires a WorkDate to be set");
             }

@@ -87,6 +87,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database
                 .ForMember(inv => inv.PostingYear, opt => { opt.ResolveUsing(src => src.postyr); })
                 .ForMember(inv => inv.TaxCode, opt => { opt.ResolveUsing(src => src.taxcde); })
                 .ForMember(inv => inv.RecieptAmount, opt => { opt.ResolveUsing(src => src.rcpamt); })
+                .ForMember(inv => inv.ApInvoiceLineItems, opt => opt.Ignore())
                 ;
 
                 // Line items carry their parent invoice through _idref, which becomes ApInvoiceId.
@@ -125,6 +126,8 @@ namespace PriviNia.Partners.Sage100Contractor.Database
                 .ForMember(inv => inv.HoldbackOverriden, opt => { opt.ResolveUsing(src => src.hldovr); })
                 .ForMember(inv => inv.SubcontractLineReferenceNum, opt => { opt.ResolveUsing(src => src.linref); })
                 .ForMember(inv => inv.RelatedInvoiceRecordNum, opt => { opt.ResolveUsing(src => src.invrec); })
+                .ForMember(inv => inv.CostType, opt => opt.Ignore())
+                .ForMember(inv => inv.CostCode, opt => opt.Ignore())
                 ;
             });
             // Runs once, inside the static constructor, so any destination member left without a

@@ -350,7 +350,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                     apPayment.AccountPaymentReference,
                     apInvoice.RecordNumber,
                     apPayment.PaymentType,
-                    TransactionNumber = apPayment.TransNumber ?? (atxrec != null ? atxrec.ToString() : lastTransactionRec.ToString()),
+                    TransNumber = apPayment.TransNumber ?? (atxrec != null ? atxrec.ToString() : lastTransactionRec.ToString()),
                     apPayment.Date,
                     apPayment.Period,
                     apPayment.AmountPaid,

@@ -230,7 +230,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                     var arLine = accountsReceivableLine;
                     // A separate object is written rather than arLine itself, so only the listed
                     // fields reach the insert.
-                    database.Insert(new LedgerTransactionLine
+                    database.Insert<LedgerTransactionLine>(new LedgerTransactionLine
                     {
                         Id = arLine.Id,
                         LineNum = arLine.LineNum,
@@ -248,7 +248,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                     // The receivable account's ending balance is raised by the invoice total
                     // before tax. Sales tax is added to InvoiceTotal only later.
                     account.EndingBalance = account.EndingBalance + newArInvoice.InvoiceTotal;
-                    database.Update<LedgerAccount>(new { EndingBalance = accountsreceivable.EndingBalance }, new { AccountNumber = accountsreceivable.AccountNum });
+                    database.Update<LedgerAccount>(new { EndingBalance = accountsreceivable.EndingBalance }, new { AccountNum = accountsreceivable.AccountNum });
 
                     // credit lines
                     foreach (var detail in consolidatedLines)
@@ -288,13 +288,13 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 
                         var ledger = database.GetByRecnumOrDefault<LedgerAccount>(detail.LedgerAccount.Value);
                         ledger.EndingBalance = ledger.EndingBalance + arInvoiceLine.DebitAmount;
-                        database.Update<LedgerAccount>(new { EndingBalance = ledger.EndingBalance }, new { AccountNumber = ledger.AccountNum });
+                        database.Update<LedgerAccount>(new { EndingBalance = ledger.EndingBalance }, new { AccountNum = ledger.AccountNum });
                     }
 
                     // update account balance for subaccounting
                     var subactAccount = accountsreceivable;
                     subactAccount.EndingBalance = subactAccount.EndingBalance + newArInvoice.InvoiceTotal;
-                    database.Update<LedgerAccount>(new { EndingBalance = accountsreceivable.EndingBalance }, new { AccountNumber = accountsreceivable.AccountNum });
+                    database.Update<LedgerAccount>(new { EndingBalance = accountsreceivable.EndingBalance }, new { AccountNum = accountsreceivable.AccountNum });
 
 
                     //create and insert subsidiary subaccount fills
@@ -391,7 +391,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                     // update job
                     var job = database.GetByRecnumOrDefault<Job>(newArInvoice.JobId.Value);
                     job.EndingBalance += newArInvoice.InvoiceTotal;
-                    database.Update<Job>(new { EndingBalance = job.EndingBalance }, new { AcctRecord = job.Recnum });
+                    database.Update<Job>(new { EndingBalance = job.EndingBalance }, new { Recnum = job.Recnum });
 
                     // create armain fills for ARInvoice, ARInvoicedetail, and ARInvoicetax, as well as any other tables needed to be filled
                     //get currently un-accounted for object fields

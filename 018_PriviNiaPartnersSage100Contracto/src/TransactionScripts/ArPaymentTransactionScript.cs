@@ -246,12 +246,12 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 
                 var balance = new
                 {
-                    guidColumnValue = Guid.NewGuid(),
-                    amountColumnValue = mainLedgerAccount.EndingBalance,
-                    nonZeroAccountColumnValue = mainLedgerAccount.AccountNum,
-                    parentRecordLinkId = mainLedgerAccount.Id,
-                    periodColumnValue = i,
-                    yearColumnValue = payment.PostingYear
+                    Id = Guid.NewGuid(),
+                    Balance = mainLedgerAccount.EndingBalance,
+                    LedgerAccount = mainLedgerAccount.AccountNum,
+                    LedgerReference = mainLedgerAccount.Id,
+                    Period = i,
+                    PostYear = payment.PostingYear
                 };
                 Database.Execute(new InsertLedgerBalance(balance));
             }
@@ -299,7 +299,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                 new UpdateArInvoice(
                     new
                     {
-                        discountTaken = invoice.DisccountAvailableAmount,
+                        disccountAvailableAmount = invoice.DisccountAvailableAmount,
                         paidAmount = invoice.PaidAmount,
                         discOrCreditAmount = invoice.DiscOrCreditAmount,
                         balance = invoice.Balance,

@@ -33,7 +33,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 			=> new Dictionary<Type, (string invoiceMenu, string paymentMenu, string objectPath)>
 			{
 				//Accounts Payable
-				[typeof(ApInvoice)] = ("acpinv", "actpay", "Vendors"),
+				[typeof(DatabaseModels.ApInvoice)] = ("acpinv", "actpay", "Vendors"),
 				[typeof(ApPayment)] = ("acppmt", "actpay", "Vendors"),
 
 				//Accounts Receivable
@@ -46,7 +46,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 			// Throws KeyNotFoundException for any type outside the four listed.
 			var values = AncillaryValues[invoiceType];
 			// The category path is the type name plus "s", e.g. ApPayment gives "ApPayments".
-			return new AncillaryData(values.invoiceMenu, values.paymentMenu, values.objectPath, invoiceType.Name + "s");
+			return new AncillaryData(values.invoiceMenu, values.paymentMenu, invoiceType.Name + "s", values.objectPath);
 		}
 
 		public AttachmentTransactionScript(IDbConnection connection, string companyName)

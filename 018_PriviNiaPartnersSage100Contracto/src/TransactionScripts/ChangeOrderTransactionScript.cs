@@ -24,8 +24,8 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
             {
                 using (IDbTransaction transaction = conn.BeginTransaction())
                 {
-                    var gateway = new DatabaseGateway(conn: conn, transaction: transaction);
-                    var databaseService = new DatabaseService(gateway: gateway);
+                    var gateway = new DatabaseGateway(connection: conn, transaction: transaction);
+                    var databaseService = new DatabaseService(dbGateway: gateway);
 
                     newChangeOrder.Id = Guid.NewGuid();
                     // When no record number is given, the next one is the current maximum plus
@@ -111,7 +111,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                     // The header is read back by its new Id so the returned object reflects what
                     // was stored. The detail collections are saved first and put back because they
                     // are not part of the header row.
-                    newChangeOrder = gateway.GetByIdnumOrDefault<ChangeOrder>(id: newChangeOrder.Id.Value);
+                    newChangeOrder = gateway.GetByIdnumOrDefault<ChangeOrder>(_idnum: newChangeOrder.Id.Value);
                     newChangeOrder.PrimeChangeDetails = primeDetails;
                     newChangeOrder.BudgetAndSubChangeDetails = budgetAndSubDetails;
 
