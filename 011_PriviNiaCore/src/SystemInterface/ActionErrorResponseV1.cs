@@ -16,5 +16,15 @@ namespace PriviNia.Core.SystemInterface
     public class ActionError
     {
         public string Text { get; set; }
+
+        /// <summary>
+        /// Where the error comes from: input fields or the system that raised it.
+        /// </summary>
+        public List<string> Source { get; set; }
+
+        /// <summary>
+        /// Free-form detail of the error (the failed record, the service's message, ...).
+        /// </summary>
+        public object Details { get; set; }
     }
 }

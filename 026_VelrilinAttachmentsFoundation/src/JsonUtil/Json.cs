@@ -22,7 +22,7 @@ namespace Velrilin.Attachments.Foundation.JsonUtil
         /// Both null and empty input return default(T), which is null for classes and zero for
         /// value types, instead of throwing.
         /// </summary>
-        public static T Deserialize<T>(string json)
+        public static T Deserialize<T>(this string json)
         {
             if (string.IsNullOrEmpty(json))
             {

@@ -40,12 +40,12 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.gl.v1
             // back to false, which registers the reader but turns off uploading. Registering still
             // happens either way.
             RegisterDataReader<AccountDataReader>(
-                dataObjectPointer: GlConstants.AccountDataObject,
-                cacheWriterObjectConfig: new CacheWriterObjectConfig()
+                fullyQualifiedDataObjectPath: GlConstants.AccountDataObject,
+                config: new CacheWriterObjectConfig()
                 {
                     UploadObject = Config?.CacheWriterServiceConfig?.Accounts?.Enable ?? false
                 },
-                lifetimeScope: null);
+                instanceResolver: null);
         }
         /// <summary>
         /// Called by the base class with the pointer that was registered, for example

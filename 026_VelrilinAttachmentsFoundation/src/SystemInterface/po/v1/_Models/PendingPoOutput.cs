@@ -4,7 +4,6 @@ using PriviNia.Core.SchemaTools;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Schema;
 using Autofac;
-using Velrilin.Core.DependencyInjection;
 
 
 namespace Velrilin.Attachments.Foundation.SystemInterface.po.v1._Models

@@ -1,6 +1,4 @@
 using GnetLogger;
-using PriviNia.Core.ActionContracts;
-using PriviNia.Core.InterfaceSystem;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Foundation.Clients;
@@ -130,12 +128,12 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.po.v1.pending_pos {
         // The output repeats the key fields with defaults of 0 and empty string when the stored
         // record lacks them.
         return QueuedActionHandlerOutcome.Successful(
-          outputObj: new PendingPoOutput {
+          data: new PendingPoOutput {
             row_unique_id = newRecord["row_unique_id"]?.Value<int>() ?? 0,
             company_no = newRecord["company_no"]?.Value<int>() ?? 0,
             po_no = newRecord["po_no"]?.Value<string>() ?? string.Empty
           },
-          outputDiffyKey: Upsert(actionInstance,
+          cacheChanges: Upsert(actionInstance,
                     $"row_unique_id/{row_unique_id}",
                     newRecord));
       } catch (System.Exception ex) {
