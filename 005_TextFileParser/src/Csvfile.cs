@@ -58,7 +58,7 @@ namespace TextFileParser
                                 // The return value is ignored; if the field cannot be read or
                                 // converted, val is whatever TryGetField leaves in it, and an
                                 // empty val picks up the configured default below.
-                                csv.TryGetField<object>(fld.Position, TypeConverterFactory.GetConverter(typ), out val);
+                                csv.TryGetField<object>(fld.Position, csv.Configuration.TypeConverterCache.GetConverter(typ), out val);
 
                                 //note that this check is only looking at whether or not there's something in the text file.
                                 //It doesn't concern itself with whether or not that has meaning.

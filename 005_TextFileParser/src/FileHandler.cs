@@ -106,10 +106,10 @@ namespace TextFileParser
                         case ".tsv":
                             // The tsv reader gets a fixed 1 while the csv reader gets 0 plus
                             // startingRow, so startingRow only applies to csv files.
-                            dResultList = fileType.ReadDelimitedFile(typeof(T), file.FileLocation, config, 1);
+                            dResultList = (List<dynamic>)fileType.ReadDelimitedFile(typeof(T), file.FileLocation, config, 1);
                             break;
                         case ".csv":
-                            dResultList = csvFile.ReadDelimitedFile(typeof(T), file.FileLocation, config, 0, startingRow);
+                            dResultList = (List<dynamic>)csvFile.ReadDelimitedFile(typeof(T), file.FileLocation, config, 0, startingRow);
                             break;
                     }
 

@@ -3,7 +3,6 @@ using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.ObjectRepository;
 using PriviNia.Core.RecordProcessor;
-using PriviNia.Core.RecordProcessor.ObjectSelect;
 using PriviNia.Core.ServiceDatabase;
 using Newtonsoft.Json;
 using System;

@@ -6,6 +6,12 @@ namespace PriviNia.Core.ApiSystemModels
 	public enum StreamUploadMode
 	{
 		SendFullRecordSets = 0,
-		SendDeltas = 1
+		SendDeltas = 1,
+		// Every cache is applied in upload order (the upload processor's per-record path).
+		Bulk = 2,
+		// Rows that already failed are filtered out by the processor.
+		FilterFailed = 3,
+		// Every upload of the object is processed, not only those of its latest run (generic connector).
+		Stream = 4
 	}
 }

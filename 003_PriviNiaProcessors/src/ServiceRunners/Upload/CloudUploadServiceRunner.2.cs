@@ -1,4 +1,3 @@
-using GnetLogger.LogWrapper;
 using GnetLogger.Models;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;

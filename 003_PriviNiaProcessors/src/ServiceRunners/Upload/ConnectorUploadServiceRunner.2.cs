@@ -273,7 +273,7 @@ namespace PriviNia.Processors.ServiceRunners.Upload
 
         protected async Task<int> PostFile(string fileName, byte[] file)
         {
-            var response = await ApiCommunicator.UploadFilesAsync(new[] { new KeyValuePair<string, byte[]>(fileName, file) }, "Upload");
+            var response = await ApiCommunicator.UploadFilesAsync(new[] { new KeyValuePair<string, byte[]>(fileName, file) }, "Upload", 0);
 
             response.EnsureSuccessStatusCode();
 
