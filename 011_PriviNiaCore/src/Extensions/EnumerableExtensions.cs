@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PriviNia.Core.Extensions
 {
@@ -29,6 +30,14 @@ namespace PriviNia.Core.Extensions
             {
                 yield return batch;
             }
+        }
+
+        /// <summary>
+        /// True when the sequence is not null and holds at least one item.
+        /// </summary>
+        public static bool IsAny<T>(this IEnumerable<T> source)
+        {
+            return source != null && source.Any();
         }
     }
 }
