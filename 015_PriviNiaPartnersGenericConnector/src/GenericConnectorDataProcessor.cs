@@ -429,6 +429,7 @@ Delete opertation: { actionDescription }";
         {
             //this will hold all our records deserialized from the process caches
             var schemas = new Dictionary<IDataSchema, object[]>();
+            var tableNameProvider = new SchemaAndOrganizationTableNameProvider(OrganizationContext.GetOrganization().OrganizationName);
 
             //go through the process caches and get their schema back so that we can pass the schema into CSharpWriter
 
@@ -451,22 +452,28 @@ Delete opertation: { actionDescription }";
                     //at this point, we may not have the full file type for say - look at a file like: Sample_Team.json.zip
                     //the full file type here should be 'json.zip'
 
-                    var parser = GetParser(memoryStream, record.ObjectName);
+                    // The object's model configuration may override the parser and carries its parser options.
+                    var modelConfiguration = Config.VelrilinAssemblyGeneratorConfiguration?.ModelConfigurations?.SingleOrDefault(m => m.ObjectName == record.ObjectName);
+                    var parser = GetParser(memoryStream, string.IsNullOrWhiteSpace(modelConfiguration?.ObjectTypeParserOverride) ? record.FileType : modelConfiguration.ObjectTypeParserOverride);
 
                     //we parse the uploaded files and get back the schemas and arrays of json objects
-                    var parseResult = await parser.ParseObjectsAsync();
+                    var parseResult = await parser.ParseAsync(modelConfiguration?.FileParserOptions == null ? null : new FileParserOptions(modelConfiguration.FileParserOptions), modelConfiguration?.PropertyNameOverrides);
 
-                    if (parseResult.ObjectSchema == null || parseResult.SerializedJsonObjects == null)
+                    // A zipped JSON file has no schema of its own: it comes with the upload.
+                    var schemaFields = parseResult.SchemaFields ?? JsonConvert.DeserializeObject<Connector.DataSchemaField[]>(record.ObjectSchemaFieldsJson ?? "null");
+                    var objectSchema = schemaFields == null ? null : new Connector.DataSchema(record.ObjectName, schemaFields, tableNameProvider.GetTableName(record.ObjectName));
+
+                    if (objectSchema == null || parseResult.Objects == null)
                     {
                         throw new InvalidOperationException("Could not determine JSON object schema.");
                     }
 
                     // Add throws if two caches return a schema that compares equal as a key.
-                    schemas.Add(parseResult.ObjectSchema, parseResult.SerializedJsonObjects);
+                    schemas.Add(objectSchema, parseResult.Objects);
 
                     //need to add or update an object info entry for this schema
 
-                    await InsertOrUpdateOrganizationObjectInfo(parseResult.ObjectSchema.Name, parseResult.ObjectSchema.Fields, context);
+                    await InsertOrUpdateOrganizationObjectInfo(objectSchema.Name, objectSchema.Fields, context);
                 }
             }
 

@@ -2,18 +2,12 @@ using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.GenericConnector.Models;
-using PriviNia.Partners.GenericConnector.Tooling;
 using System;
 using System.ComponentModel.Composition;
 using System.Data.Entity;
 using ChangeAndDeletionTooling;
 using System.Data.Entity.Migrations;
-using PriviNia.Partners.GenericConnector.ClassCreationModels;
 using PriviNia.Partners.GenericConnector.ConfigModels;
-using PriviNia.Partners.GenericConnector.Job;
-using Velrilin.Core.Serialization;
-using PriviNia.Core.ApiClientConfig;
-using Velrilin.Core.DirectorySystem;
 
 namespace PriviNia.Partners.GenericConnector
 {
@@ -37,5 +31,15 @@ namespace PriviNia.Partners.GenericConnector
         /// Nothing in this class sets this property, so it stays null unless the host assigns it.
         /// </summary>
         public IPriviNiaApiCommunicator ApiCommunicator { get; set; }
+
+        /// <summary>
+        /// The download config holds no settings, so there is nothing for this runner to fetch:
+        /// the job finishes at once.
+        /// </summary>
+        public override System.Threading.Tasks.Task RunAsync()
+        {
+            Log.Info("Nothing is configured to download.");
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

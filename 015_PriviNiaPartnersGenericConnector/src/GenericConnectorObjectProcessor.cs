@@ -2,18 +2,11 @@ using PriviNia.Core.Plugins.ObjectProcessor;
 using System;
 using System.Data.Entity;
 using PriviNia.Partners.GenericConnector.Models;
-using SqlGenerator.SqlGeneration;
 using PriviNia.Core.ServiceDatabase;
 using System.Data.SqlClient;
 using PriviNia.Core.ApiClient.Models;
-using PriviNia.Partners.GenericConnector.JobObjectTypes;
-using PriviNia.Partners.GenericConnector.SystemModels;
-using Velrilin.Core.Serialization;
 using ChangeAndDeletionTooling;
 using Microsoft.CSharp.RuntimeBinder;
-using Velrilin.Core.DirectorySystem;
-using PriviNia.Core.Exceptions;
-using PriviNia.Partners.GenericConnector.Tooling;
 using Velrilin.Core;
 
 namespace PriviNia.Partners.GenericConnector

@@ -6,9 +6,7 @@ using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.GenericConnector.CodeGen;
 using PriviNia.Partners.GenericConnector.CodeGen.SqlGenerators;
-using PriviNia.Partners.GenericConnector.CodeGen.SyncableEntityGeneration;
 using PriviNia.Partners.GenericConnector.ConfigModels;
-using PriviNia.Partners.GenericConnector.CustomSync;
 using PriviNia.Partners.GenericConnector.Models;
 using Newtonsoft.Json;
 using System;
@@ -115,7 +113,7 @@ namespace PriviNia.Partners.GenericConnector
             {
                 // The hash code has to come from the same mapping instance that was handed to the
                 // class generator, because the compiled type names are looked up by it.
-                var hashCode = synchronizer.GetHashCode().ToString();
+                var hashCode = unchecked((uint) synchronizer.GetHashCode()).ToString();
                 // Each generated sync type is located by its name ending in this mapping's hash
                 // code, so exactly one type must match; zero or several matches make Single throw
                 // and stop the remaining syncs.

@@ -59,7 +59,7 @@ namespace PriviNia.Partners.GenericConnector
 		}
 
 
-		private bool IsDeltaStreamUploadMode => Config?.StreamUploadMode == StreamUploadMode.Delta;
+		private bool IsDeltaStreamUploadMode => Config?.StreamUploadMode == StreamUploadMode.SendDeltas;
 
 		/// <summary>
 		/// The entry point. If you want to create another uploader that extends this one,
@@ -392,7 +392,7 @@ namespace PriviNia.Partners.GenericConnector
                 // Rows are passed one at a time, which relies on DetectChanges returning exactly
                 // one result for each input.
                 var changeType = changeDetector.DetectChanges(new[] { changeDetectionItem }).Single();
-                if (changeType.Type == ChangeDetectionResultType.Create || changeType.Type == ChangeDetectionResultType.Update)
+                if (changeType.Type == ChangeDetectionResultType.Created || changeType.Type == ChangeDetectionResultType.Updated)
                 {
                     // The identifier is computed before it is added, so it does not include
                     // itself.
@@ -498,7 +498,7 @@ namespace PriviNia.Partners.GenericConnector
 					Count = count,
 					FileType = fileType,
 					CorrelationId = this.CorrelationId,
-					StreamUploadMode = IsDeltaStreamUploadMode ? StreamUploadMode.Delta : StreamUploadMode.Refresh
+					StreamUploadMode = IsDeltaStreamUploadMode ? StreamUploadMode.SendDeltas : StreamUploadMode.SendFullRecordSets
 				});
 				sw.Stop();
 				// The format shows days, hours, minutes and seconds, so fractions of a second are

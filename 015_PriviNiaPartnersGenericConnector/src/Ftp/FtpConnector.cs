@@ -25,7 +25,7 @@ namespace PriviNia.Partners.GenericConnector.Ftp
         {
             _sessionOptions = new SessionOptions
             {
-                Protocol = ftpConfiguration.Protocol,
+                Protocol = (Protocol) ftpConfiguration.Protocol,
                 HostName = ftpConfiguration.Server,
                 UserName = ftpConfiguration.Username,
                 Password = ftpConfiguration.Password,

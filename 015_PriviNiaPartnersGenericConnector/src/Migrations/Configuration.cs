@@ -4,6 +4,7 @@ namespace PriviNia.Partners.GenericConnector.Migrations
     using System.Data.Entity.Migrations;
     using System.Linq;
     using EntityFramework.Metadata.Extensions;
+    using PriviNia.Core;
     using PriviNia.Core.Extensions;
     using PriviNia.Partners.GenericConnector.Models;
 

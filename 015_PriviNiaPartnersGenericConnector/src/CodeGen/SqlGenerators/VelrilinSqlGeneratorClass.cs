@@ -34,9 +34,9 @@ namespace PriviNia.Partners.GenericConnector.CodeGen.SqlGenerators
         {
             var direction = mappingConfiguration.Direction;
             // The suffix is the hash code of this configuration instance, so it can differ between
-            // runs and may be negative, which puts a '-' into the class name.
-            var hashcode = "_" + mappingConfiguration.GetHashCode().ToString();
-            if (direction == Direction.ConformedToSdb)
+            // runs; read unsigned, so a negative one puts no '-' into the class name.
+            var hashcode = "_" + unchecked((uint) mappingConfiguration.GetHashCode()).ToString();
+            if (direction == Direction.ConformedToServiceDatabase)
                 return "Conformed" + conformedType.Name + "ToSdb" + serviceDatabaseType.Name + hashcode;
 
             return "Sdb" + serviceDatabaseType.Name + "ToConformed" + conformedType.Name + hashcode;
@@ -47,7 +47,7 @@ namespace PriviNia.Partners.GenericConnector.CodeGen.SqlGenerators
         /// </summary>
         private static CSharpTypeReference GetType(CSharpTypeReference serviceDatabaseType, CSharpTypeReference conformedType, Direction direction)
         {
-            if (direction == Direction.ConformedToSdb)
+            if (direction == Direction.ConformedToServiceDatabase)
                 return new CSharpGenericTypeReference(typeof(ConformedToSdbRelationship<,>).ToTypeReference(), conformedType, serviceDatabaseType);
 
             return new CSharpGenericTypeReference(typeof(SdbToConformedRelationship<,>).ToTypeReference(), serviceDatabaseType, conformedType);

@@ -1,0 +1,9 @@
+namespace Connector.Core
+{
+    /// <summary>
+    /// A table of a data source.
+    /// </summary>
+    public interface ITable
+    {
+    }
+}
