@@ -1,3 +1,6 @@
+using Velrilin.Attachments.Spectrum.DataExchange;
+using Velrilin.Attachments.Spectrum.UpdateSubcontractService;
+
 /// <remarks/>
 [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
 public delegate void ARChangeRequestCompletedEventHandler(object sender, ARChangeRequestCompletedEventArgs e);

@@ -30,11 +30,11 @@ namespace Velrilin.Attachments.Spectrum
                 "AND c.name = @ColumnName";
         
         public SpectrumSystemConfig SystemConfig { get; }
-        public CustomAuth CustomAuth { get; }
+        public BasicAuthentication CustomAuth { get; }
         public ILogger Logger { get; }
         public JsonSerializer JsonSerializer { get; }
 
-        protected SpectrumDataReaderBase(SpectrumSystemConfig systemConfig, ILogger logger, CustomAuth customAuth = null)
+        protected SpectrumDataReaderBase(SpectrumSystemConfig systemConfig, ILogger logger, BasicAuthentication customAuth = null)
         {
             SystemConfig = systemConfig ?? throw new ArgumentNullException(nameof(systemConfig));
             Logger = logger ?? throw new ArgumentNullException(nameof(logger));

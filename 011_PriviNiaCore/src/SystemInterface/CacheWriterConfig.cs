@@ -24,5 +24,15 @@ namespace PriviNia.Core.SystemInterface
     public class CacheWriterObjectConfig
     {
         public bool UploadObject { get; set; }
+
+        /// <summary>
+        /// Path of the object's JSON schema file, where the data object names one.
+        /// </summary>
+        public string Schema { get; set; }
+
+        /// <summary>
+        /// Path of the object's sample JSON file, where the data object names one.
+        /// </summary>
+        public string Sample { get; set; }
     }
 }

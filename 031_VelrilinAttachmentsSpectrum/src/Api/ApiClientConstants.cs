@@ -5,9 +5,6 @@ using Velrilin.Attachments.Spectrum.Api.Handlers;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.DataExchange;
 using Velrilin.Attachments.Spectrum.SystemInterfaces;
-using Velrilin.Attachments.Spectrum.Web;
-using Velrilin.Core.Data;
-using Velrilin.Core.Integrations;
 
 namespace Velrilin.Attachments.Spectrum.Api
 {

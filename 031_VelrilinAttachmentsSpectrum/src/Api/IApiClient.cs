@@ -12,6 +12,6 @@ namespace Velrilin.Attachments.Spectrum.Api
         /// Each client posts one JSON payload. Some clients accept a null authenticationToken and
         /// build their own header.
         /// </summary>
-        Task<ApiResponse<JToken>> PostAllAsync(JToken jToken, CancellationToken cancellationToken, string authenticationToken);
+        Task<ApiResponse<JToken>> PostAllAsync(JToken jToken, CancellationToken cancellationToken, string authenticationToken = null);
     }
 }

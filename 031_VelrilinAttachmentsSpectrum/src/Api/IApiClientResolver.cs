@@ -1,5 +1,4 @@
 using Velrilin.Attachments.Spectrum.Api.Handlers;
-using Velrilin.Core.Data;
 
 namespace Velrilin.Attachments.Spectrum.Api
 {

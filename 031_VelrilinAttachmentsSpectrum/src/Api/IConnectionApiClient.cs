@@ -1,8 +1,6 @@
 using Dapper;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.Connections;
-using Velrilin.Core.Data;
-using Velrilin.Core.Integrations;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,6 +13,6 @@ namespace Velrilin.Attachments.Spectrum.Api
         /// Checks the connection for the authorization identified by authorizationId; the boolean
         /// result is wrapped in ApiResponse.
         /// </summary>
-        Task<ApiResponse<bool>> TestConnection(string authorizationId, CancellationToken cancellationToken);
+        Task<ApiResponse<bool>> TestConnection(string authorizationId, CancellationToken cancellationToken = default);
     }
 }

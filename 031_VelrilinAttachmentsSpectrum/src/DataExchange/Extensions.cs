@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Spectrum.DataExchange
             {
                 Text = b.xmlElement.GetElementsByTagName("desc")[0]?.InnerText,
                 Source = new System.Collections.Generic.List<string>() { b.xmlElement.GetElementsByTagName("column")[0]?.InnerText },
-                Details =
+                Details = new System.Collections.Generic.Dictionary<string, object>
                 {
                     { "Description", "Spectrum Error Code: " + b.xmlElement.GetElementsByTagName("error_code")[0]?.InnerText }
                 },

@@ -17,7 +17,7 @@ namespace Velrilin.Attachments.Spectrum.Extensions
         public static async Task<IEnumerable<T>> GetKeyValuesFromCacheRecords<T>(this IAppNetworkExplorerClient appNetworkExplorerClient, int subscriberId,
             string[] outputFields, int dataObjectId, List<ExplorerFilter> explorerFilters)
         {
-            PaginatedResponse<InterfaceSystem.CacheRecord<T>> firstPage = await appNetworkExplorerClient.GetCacheRecords<T>(subscriberId, dataObjectId, explorerFilters,
+            PaginatedResponse<Velrilin.Core.InterfaceSystem.CacheRecord<T>> firstPage = await appNetworkExplorerClient.GetCacheRecords<T>(subscriberId, dataObjectId, explorerFilters,
                 1, PageSize, outputFields);
             if (firstPage == null)
             {

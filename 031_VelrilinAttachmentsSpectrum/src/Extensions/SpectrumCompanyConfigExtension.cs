@@ -9,7 +9,7 @@ namespace Velrilin.Attachments.Spectrum.Extensions
         /// Returns a new connection built from the company connection string. The caller owns it
         /// and must dispose it.
         /// </summary>
-        public static SqlConnection GetOpenConnection(SpectrumCompanyConfig spectrumCompanyConfig)
+        public static SqlConnection GetOpenConnection(this SpectrumCompanyConfig spectrumCompanyConfig)
         {
             var connection = new SqlConnection(spectrumCompanyConfig.ConnectionString);
             return connection;

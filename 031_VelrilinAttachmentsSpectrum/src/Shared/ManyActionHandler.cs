@@ -12,7 +12,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.Api;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.ApiModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -49,6 +49,11 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
 
         public IEnumerable<JObject> Data { get; private set; }
 
+        protected virtual T GetInput(string jsonInput)
+        {
+            return JObject.Parse(jsonInput).ToObject<T>();
+        }
+
         public RefreshCacheHandlerBase(ILogger logger, SpectrumSystemConfig spectrumSystemConfig, IApiClientResolver apiClientResolver, ServiceConfigurationBase serviceConfig, IDataObjectChangeDetectorProvider dataObjectChangeDetectorProvider, IHttpClientFactory httpClientFactory, IOrganizationContext organizationContext)
             : base(logger, spectrumSystemConfig, apiClientResolver, serviceConfig)
         {
@@ -66,7 +71,7 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
                 var pointer = new DataObjectPath(_objectCacheEndpoint);
                 // The input type T is deserialised from the action's JSON. A company code is
                 // needed next to open the SQL connection.
-                var input = JObject.Parse(actionInstance.InputJson).ToObject<T>();
+                var input = GetInput(actionInstance.InputJson);
                 //End of parsing input data
 
                 using (var connection = GetOpenConnection(input.CompanyCode))

@@ -4,8 +4,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.DataExchange;
 using Velrilin.Attachments.Spectrum.DataExchange.AP.Subcontract;
-using Spectrum.SymApi.AP.Subcontract;
-using Spectrum.SymApi.AP.UnpostedInvoice;
 using System.Net.Http;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1
@@ -22,7 +20,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1
         /// </summary>
         public SpectrumDataExchangeResult AddSubcontract(JObject request, string authenticationToken)
         {
-            UpdateSubcontractService service = new UpdateSubcontractService(SystemConfig.ApiRootUrl);
+            UpdateSubcontractService.UpdateSubcontractService service = new UpdateSubcontractService.UpdateSubcontractService(SystemConfig.ApiRootUrl);
             service.AuthenticationToken = authenticationToken;
             
             var spectrumCompanyConfig = GetSpectrumCompanyConfig(request["Company_Code"].ToString());

@@ -19,7 +19,6 @@ using Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.vendor_contacts;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.vendors;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Services.Cache;
 using PriviNia.Core.SystemInterface;
 
 

@@ -11,7 +11,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1
     {
         protected abstract string GetHeaderSQL();
 
-        public InvoicesDataReaderBase(SpectrumSystemConfig systemConfig, ILogger logger, CustomAuth customAuth = null) : base(systemConfig, logger, customAuth) { }
+        public InvoicesDataReaderBase(SpectrumSystemConfig systemConfig, ILogger logger, BasicAuthentication customAuth = null) : base(systemConfig, logger, customAuth) { }
 
         protected virtual InvoiceChildSQL GetChild1SQL()
         {

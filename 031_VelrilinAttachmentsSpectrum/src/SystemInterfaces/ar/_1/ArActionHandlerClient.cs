@@ -18,6 +18,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1
         SpectrumDataExchangeResult AddCustomerBillto(JObject request, string authenticationToken);
         SpectrumDataExchangeResult AddReceipts(JObject entryObject, string entryToken);
         SpectrumDataExchangeResult ARChangeRequest(JObject request, string authenticationToken);
+        SpectrumDataExchangeResult UpsertChangeOrder(JObject request, string authenticationToken);
     }
     /// <summary>
     /// Each method follows the same order: build the service with the caller's token, look up the

@@ -12,7 +12,6 @@ using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Console = GnetLogger.ConsoleHelper;
 
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.cm._1

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.DataExchange;
 using Velrilin.Attachments.Spectrum.Exceptions;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.equipment.GetEquipment;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.meter_histories.@add;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1

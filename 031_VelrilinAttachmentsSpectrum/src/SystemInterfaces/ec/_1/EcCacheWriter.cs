@@ -10,18 +10,7 @@ using Newtonsoft.Json.Linq;
 using System.Data.SqlClient;
 using System.Net.Http;
 using System.Threading;
-using PriviNia.Core.Hosting;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
-using PriviNia.Core.SystemInterface.ExternalConfig.V26.Methods.ConfigCapture;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.AvailableOperatingSchedules;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.DefaultFunctionalAreas;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.Equipment.GetEquipment_old;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.equipment_transfers.GetEquipTransfers;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.meter_histories.get_meter_history;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.rates;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.sew_strt_prepaid.GetStewardshipPrePaid;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1.stewardship_returned.GetStewardshipReturned;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.EC;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ec._1
 {

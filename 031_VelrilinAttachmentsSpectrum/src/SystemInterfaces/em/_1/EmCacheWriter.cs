@@ -1,8 +1,6 @@
 using GnetLogger;
-using Velrilin.Attachments.Spectrum.ApiContractCore;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 
-using PriviNia.Core.Database;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Core.Plugins.ServiceRunner;
 using ChangeAndDeletionTooling;

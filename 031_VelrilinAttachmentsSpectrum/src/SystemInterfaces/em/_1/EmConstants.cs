@@ -1,5 +1,4 @@
 using System;
-using PriviNia.Core.CacheWriter;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.em._1
 {

@@ -12,7 +12,6 @@ using Velrilin.Attachments.Spectrum.SystemInterfaces.gl._1.departments;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.gl._1.processing_dates;
 using System.Data.SQLite;
 using Newtonsoft.Json;
-using Velrilin.Attachments.Spectrum.Configuration;
 using System.Net.Http;
 using System.Threading;
 using PriviNia.Core.ConfigModels;

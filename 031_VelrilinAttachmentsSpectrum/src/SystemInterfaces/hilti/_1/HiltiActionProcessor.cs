@@ -8,15 +8,10 @@ using PriviNia.Core.Plugins;
 using PriviNia.Core.Plugins.ServiceRunner;
 using System.Net.Http;
 
-using PriviNia.Core.Storage;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.Provisioning;
 
-using PriviNia.Core.Utility;
-using PriviNia.Core.Database;
 
-using PriviNia.Core.EventProcessing.CloudEvents;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.hilti._1
 {

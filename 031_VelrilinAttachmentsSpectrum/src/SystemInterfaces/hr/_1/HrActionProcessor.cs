@@ -1,6 +1,5 @@
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.V2;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using GnetLogger;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.hr._1.employee_dependent.Upsert;
@@ -14,9 +13,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.hr._1;
 /// Represents a class that handles API operations for the Human Resources system.
 /// </summary>
 [ServiceRunner(
-    displayName: "spectrum/hr/1 Action Processor",
-    configType: typeof(HrActionProcessorConfig),
-    systemConfigType: typeof(SpectrumSystemConfig))]
+    serviceName: "spectrum/hr/1 Action Processor",
+    configSchemaType: typeof(HrActionProcessorConfig),
+    systemSchemaType: typeof(SpectrumSystemConfig))]
 public class CloudServiceActionProcessor : HrActionProcessor
 {
     public CloudServiceActionProcessor(
@@ -47,13 +46,13 @@ public abstract class HrActionProcessor : QueuedActionHandlerApiServiceV2<HrActi
         // When the config or any part of it is null, the handler is still registered but its
         // events are not processed.
         RegisterHandlerForDataObjectAction<AddEmployeeInsuranceActionHandler>(
-            dataObjectPointer: "spectrum/hr/1/employee_insurance/upsert",
+            dataObjectActionEndpoint: "spectrum/hr/1/employee_insurance/upsert",
             new QueuedActionHandlerConfig
             {
                 ProcessQueuedEvent = Config?.ApiConfig?.Employee_insurance?.Enable_upsert ?? false
             });
         RegisterHandlerForDataObjectAction<UpsertEmployeeDependentActionHandler>(
-            dataObjectPointer: "spectrum/hr/1/empl_dep/upsert",
+            dataObjectActionEndpoint: "spectrum/hr/1/empl_dep/upsert",
             new QueuedActionHandlerConfig
             {
                 ProcessQueuedEvent = Config?.ApiConfig?.Employee_dependent?.Enable_upsert ?? false

@@ -1,11 +1,8 @@
 using PriviNia.Core;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.HttpClient;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Services;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.V2;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using GnetLogger;
 using GnetLogger.Models;
@@ -23,9 +20,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.hr._1;
 /// Represents a cache writer for the HR system.
 /// </summary>
 [ServiceRunner(
-    displayName: "spectrum/hr/1 Cache Writer",
-    configType: typeof(HrCacheWriterConfig),
-    systemConfigType: typeof(SpectrumSystemConfig))]
+    serviceName: "spectrum/hr/1 Cache Writer",
+    configSchemaType: typeof(HrCacheWriterConfig),
+    systemSchemaType: typeof(SpectrumSystemConfig))]
 public class CloudServiceCacheWriter : HrCacheWriter
 {
     #region CONSTRUCTORS
@@ -45,9 +42,9 @@ public class CloudServiceCacheWriter : HrCacheWriter
 /// Represents a cache writer for the HR system for the Connector App.
 /// </summary>
 [ServiceRunner(
-    displayName: "spectrum/hr/1 Cache Writer - Connector App",
-    configType: typeof(HrCacheWriterConfig),
-    systemConfigType: typeof(SpectrumSystemConfig))]
+    serviceName: "spectrum/hr/1 Cache Writer - Connector App",
+    configSchemaType: typeof(HrCacheWriterConfig),
+    systemSchemaType: typeof(SpectrumSystemConfig))]
 public class ConnectorAppCacheWriter : HrCacheWriter
 {
     #region CONSTRUCTORS

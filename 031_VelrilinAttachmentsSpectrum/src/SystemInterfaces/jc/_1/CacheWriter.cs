@@ -5,7 +5,6 @@ using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.Sql;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.cost_phase_periods;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.cost_phases;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.cost_types;

@@ -16,7 +16,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1
         /// <summary>
         /// Tuple holds headers first, then details.
         /// </summary>
-        Task<(IEnumerable<JToken>, IEnumerable<JToken>)> GetCachedSpectrumPurchaseOrders(string connectionString, string companyCode, string poNumber, JsonSerializer jsonSerializer, CancellationToken cancellationToken);
+        Task<(IEnumerable<JToken> PurchaseOrderHeaders, IEnumerable<JToken> PurchaseOrderDetails)> GetCachedSpectrumPurchaseOrders(string connectionString, string companyCode, string poNumber, JsonSerializer jsonSerializer, CancellationToken cancellationToken);
 
         /// <summary>
         /// Runs on a caller-supplied open connection and parameters, so the caller owns the

@@ -1,10 +1,8 @@
 using Autofac;
 using GnetLogger;
 using PriviNia.Core;
-using PriviNia.Core.Logging;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.Velrilin;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;

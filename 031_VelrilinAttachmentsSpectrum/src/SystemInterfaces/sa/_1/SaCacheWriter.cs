@@ -2,7 +2,6 @@ using ChangeAndDeletionTooling;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.Api;
-using Velrilin.Attachments.Spectrum.Configuration;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.SystemInterfaces;
 using PriviNia.Core.Plugins;

@@ -13,7 +13,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.approval_invoices
     {
         public ApprovalnvoicesDataReader(SpectrumSystemConfig systemConfig, 
                                              ILogger logger, 
-                                             CustomAuth customAuth = null) : base(systemConfig, logger, customAuth) { }
+                                             BasicAuthentication customAuth = null) : base(systemConfig, logger, customAuth) { }
 
 
 

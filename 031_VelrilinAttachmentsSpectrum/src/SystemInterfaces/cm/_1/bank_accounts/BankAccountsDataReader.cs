@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Dapper;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Console = GnetLogger.ConsoleHelper;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.cm._1.bank_accounts
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using PriviNia.Core.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using PriviNia.Core.Serialization;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.Extensions;

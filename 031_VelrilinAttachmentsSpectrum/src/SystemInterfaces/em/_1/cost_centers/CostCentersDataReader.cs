@@ -6,7 +6,6 @@ using GnetLogger;
 using Newtonsoft.Json.Linq;
 
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.Database;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.em._1.cost_centers
 {

@@ -4,7 +4,6 @@ using System.Data;
 using Dapper;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Newtonsoft.Json.Linq;
-using Console = GnetLogger.ConsoleHelper;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.gl._1.Accounts
 {

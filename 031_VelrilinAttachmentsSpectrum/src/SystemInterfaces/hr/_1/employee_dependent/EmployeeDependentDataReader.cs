@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.Database;
 using Velrilin.Attachments.Spectrum.SystemInterfaces;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.hr._1.employee_dependent

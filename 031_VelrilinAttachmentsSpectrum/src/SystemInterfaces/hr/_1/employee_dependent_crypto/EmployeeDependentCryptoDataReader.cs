@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.ic._1.inventory_receipts;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.hr._1.employee_dependent_crypto;
 
@@ -69,8 +68,8 @@ public class EmployeeDependentCryptoDataReader : SpectrumDataReaderBase
             """;
 
         return QueryToJObjectEnumerable(
-            sql: sql,
-            param: new 
+            sqlQuery: sql,
+            parameters: new 
             {
                 CompanyCode = CompanyCode, 
                 EmployeeCode = EmployeeCode,

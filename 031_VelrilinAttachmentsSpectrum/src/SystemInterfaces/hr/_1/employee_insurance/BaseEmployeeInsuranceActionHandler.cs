@@ -10,10 +10,7 @@ using Velrilin.Attachments.Spectrum.Api.Models.Token;
 using Velrilin.Attachments.Spectrum.Api.V1.Models;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.Extensions;
-using Velrilin.Attachments.Spectrum.Models.Employee;
-using Velrilin.Attachments.Spectrum.Models.JobCosting;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.ic._1.inv_transactions;
-using Velrilin.Core.Extensions;
 using Velrilin.Core.InterfaceSystem;
 using Newtonsoft.Json.Linq;
 

@@ -1,7 +1,6 @@
 using Dapper;
 using GnetLogger;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.ExchangeModels;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.Api;

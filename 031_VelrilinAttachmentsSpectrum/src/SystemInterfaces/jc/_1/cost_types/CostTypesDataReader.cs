@@ -4,7 +4,6 @@ using Dapper;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.Sql;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.cost_types
 {

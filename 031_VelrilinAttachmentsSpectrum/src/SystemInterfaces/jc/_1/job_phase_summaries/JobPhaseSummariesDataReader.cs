@@ -6,7 +6,6 @@ using PriviNia.Core.Plugins;
 using PriviNia.Core.Plugins.ServiceRunner;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.Sql;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phase_summaries
 {
@@ -17,7 +16,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phase_summari
         public JobPhaseSummariesDataReader(SpectrumSystemConfig systemConfig, IServiceJobContext serviceJobContext, ILogger logger) : base(systemConfig, logger)
         {
             // Reads the config once at construction, so changes take effect only on a new reader.
-            var config = (JcCacheWriterConfig)((IJobContext) serviceJobContext).ConfigurationProvider.ConfigurationAs<JcCacheWriterConfig>();
+            var config = (JcCacheWriterConfig)serviceJobContext.ConfigurationProvider.ConfigurationAs<JcCacheWriterConfig>();
             _jobPhaseSummariesConfig = config.ApiConfig.JobPhaseSummaryConfig;
         }
 

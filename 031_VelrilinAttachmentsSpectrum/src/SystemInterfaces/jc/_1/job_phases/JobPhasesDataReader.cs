@@ -8,7 +8,6 @@ using Velrilin.Attachments.Spectrum.Shared.refresh_cache;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phases._Model;
 using Velrilin.Core;
 using Velrilin.Core.Client;
-using Velrilin.Core.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -224,8 +223,8 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phases
         private IEnumerable<JObject> JoinParentAndChildren(IEnumerable<JObject> mainResult, IEnumerable<JObject> childResult)
         {
             return JoinParentAndChildren(
-                parentRecords: mainResult, 
-                childs: new ChildForJoin {
+                parent: mainResult, 
+                child1: new ChildForJoin {
                     Child = childResult,
                     ParentPropertyNameToCreate = "__custom_objects",
                     ChildPropertiesToRemove = new[] { "Company_Code", "Job_Number", "Phase_Code", "Cost_Type" },

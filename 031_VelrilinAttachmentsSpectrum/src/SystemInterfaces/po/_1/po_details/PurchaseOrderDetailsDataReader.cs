@@ -4,7 +4,6 @@ using Dapper;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.Shared;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_details
 {

@@ -12,7 +12,6 @@ using Velrilin.Attachments.Spectrum.Extensions;
 using Velrilin.Attachments.Spectrum.Shared.refresh_cache;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refresh_cache.input_filter;
 using Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refresh_cache;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.Shared;
 using Velrilin.Core;
 using Velrilin.Core.Client;
 

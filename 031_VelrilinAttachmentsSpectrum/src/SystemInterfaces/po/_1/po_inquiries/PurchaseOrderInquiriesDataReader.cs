@@ -3,7 +3,6 @@ using System.Data;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.ConfigModels;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.Shared;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_inquiries
 {

@@ -2,7 +2,6 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees
 {
     using ConfigModels;
     using Dapper;
-    using EntityChange;
     using GnetLogger;
     using PriviNia.Core.ApiClient;
     using PriviNia.Core.ApiSystemModels;
@@ -21,7 +20,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees
             SpectrumSystemConfig spectrumSystemConfig,
             IPrActionHandlerClient actionHandlerClient,
             IEmployeeDataReader employeeDataReader,
-            Api.IApiClientResolver apiClientResolver,
+            Spectrum.Api.IApiClientResolver apiClientResolver,
             ServiceConfigurationBase serviceConfig) : base(logger, spectrumSystemConfig, apiClientResolver, serviceConfig)
         {
             _actionHandlerClient = actionHandlerClient;

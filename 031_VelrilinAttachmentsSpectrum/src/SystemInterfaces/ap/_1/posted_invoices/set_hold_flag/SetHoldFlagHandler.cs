@@ -252,7 +252,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.posted_invoices.s
                                 // The text shows the raw values as returned, not the trimmed key
                                 // values.
                                 Text = $"Error in Company_Code: {entry[COMPANY_CODE_TOKEN]} Vendor_Code: {entry[VENDOR_CODE_TOKEN]} Invoice_Number:{entry[INVOICE_NUMBER_TOKEN]} Invoice_Type_Code: {entry[INVOICE_TYPE_CODE_TOKEN]} Selection_Flag: {entry[SELECTION_FLAG_TOKEN]}",
-                                Details = new()
+                                Details = new Dictionary<string, object>()
                                 {
                                     [ERROR_MESSAGE_TOKEN] = entry[ERROR_MESSAGE_TOKEN]?.ToString()
                                 },

@@ -28,7 +28,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1.change_order.upse
         public ArChangeOrderUpsertHandler(
                 ILogger logger,
                 SpectrumSystemConfig spectrumSystemConfig,
-                Api.IApiClientResolver apiClientResolver,
+                Spectrum.Api.IApiClientResolver apiClientResolver,
                 PriviNia.Core.ApiSystemModels.ServiceConfigurationBase serviceConfig,
                 IArActionHandlerClient arActionHandlerClient
                 )

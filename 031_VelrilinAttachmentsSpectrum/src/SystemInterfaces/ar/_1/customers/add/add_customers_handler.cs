@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using GnetLogger;
 using Velrilin.Attachments.Spectrum.Api;
-using Velrilin.Attachments.Spectrum.AttachmentCore;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.DataExchange;
 using Velrilin.Attachments.Spectrum.Extensions;
@@ -61,7 +60,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1.customers.add
                             {
                                 Text = errMsgOption, 
                                 Source = new List<string> {"AddCustomerHandler"}, 
-                                Details = {{"Description", $"Spectrum Error: Company_Code: {companyCode} | Customer_Code: {customerCode}"}}
+                                Details = new Dictionary<string, object> {{"Description", $"Spectrum Error: Company_Code: {companyCode} | Customer_Code: {customerCode}"}}
                             }
                         }
                     }

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using GnetLogger;
 using Velrilin.Attachments.Spectrum.Api;
-using Velrilin.Attachments.Spectrum.AttachmentCore;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.DataExchange;
 using Newtonsoft.Json;

@@ -13,7 +13,6 @@ using Velrilin.Attachments.Spectrum.Api.Models.Token;
 using Velrilin.Attachments.Spectrum.Api.V1.Models;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.Extensions;
-using Velrilin.Core.Extensions;
 using Velrilin.Core.InterfaceSystem;
 using Newtonsoft.Json.Linq;
 

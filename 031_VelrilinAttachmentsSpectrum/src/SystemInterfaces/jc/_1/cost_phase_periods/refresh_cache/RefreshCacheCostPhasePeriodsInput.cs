@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.cost_phase_period
         /// <summary>
         /// Accepts every input and ignores the connection, so no field is checked here.
         /// </summary>
-        public (bool Success, string Key, string ErrorMessage) Validate(IDbConnection connection = null)
+        public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
         {
           return (true, "", "");
         }

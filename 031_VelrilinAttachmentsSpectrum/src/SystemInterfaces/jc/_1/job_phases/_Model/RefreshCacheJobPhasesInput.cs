@@ -22,7 +22,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phases._Model
         /// <summary>
         /// Performs no checks and always reports success.
         /// </summary>
-        public (bool success, string errorCode, string errorMessage) Validate(IDbConnection connection = null)
+        public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
         {
             return (true, string.Empty, string.Empty);
         }

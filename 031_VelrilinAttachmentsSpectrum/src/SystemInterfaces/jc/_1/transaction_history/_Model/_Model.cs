@@ -1,5 +1,4 @@
 using Velrilin.Attachments.Spectrum.Shared.refresh_cache;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1._ModelBase;
 using System.Data;
 
 namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.transaction_history._Model
@@ -22,7 +21,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.transaction_histo
         /// Always reports success. Empty or missing dates are not rejected here and simply lead to
         /// empty queries.
         /// </summary>
-        public (bool result,string message,string errorCode) Validate(IDbConnection connection = null)
+        public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
         {
             return (true, string.Empty, string.Empty);
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ChangeAndDeletionTooling.Extensions;
 using PriviNia.Core;
 using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.SystemInterface;

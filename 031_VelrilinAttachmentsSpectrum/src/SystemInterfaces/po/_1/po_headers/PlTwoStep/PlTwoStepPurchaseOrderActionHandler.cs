@@ -13,7 +13,6 @@ using Velrilin.Attachments.Spectrum.Api.Models.Token;
 using Velrilin.Attachments.Spectrum.Api.PO.V1.PurchaseOrder;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.Extensions;
-using Velrilin.Attachments.Spectrum.SystemInterfaces.Shared;
 using Velrilin.Core.InterfaceSystem;
 
 

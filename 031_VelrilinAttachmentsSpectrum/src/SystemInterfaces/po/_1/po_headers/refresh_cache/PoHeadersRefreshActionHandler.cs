@@ -123,7 +123,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refres
             /// An empty string counts as missing, the same as null. The connection argument is not
             /// used.
             /// </summary>
-            public (bool valid, string errorMessage, string invalidPropertyName) Validate(IDbConnection connection = null)
+            public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
             {
                 if (string.IsNullOrEmpty(CompanyCode))
                 {
@@ -152,7 +152,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refres
             public string JobNumber { get; set; }
 
         
-            public (bool valid, string errorMessage, string invalidPropertyName) Validate(IDbConnection connection = null)
+            public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
             {
                 if (string.IsNullOrEmpty(JobNumber))
                 {
@@ -188,7 +188,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refres
             public string VendorCode { get; set; }
 
         
-            public (bool valid, string errorMessage, string invalidPropertyName) Validate(IDbConnection connection = null)
+            public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
             {
                 if (string.IsNullOrEmpty(JobNumber))
                 {
@@ -226,7 +226,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refres
             public string PONumber { get; set; }
 
         
-            public (bool valid, string errorMessage, string invalidPropertyName) Validate(IDbConnection connection = null)
+            public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
             {
                 if (string.IsNullOrEmpty(PONumber))
                 {
@@ -259,7 +259,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refres
             public string VendorCode { get; set; }
 
         
-            public (bool valid, string errorMessage, string invalidPropertyName) Validate(IDbConnection connection = null)
+            public (bool Successful, string MessageCode, string Message) Validate(IDbConnection connection = null)
             {
                 if (string.IsNullOrEmpty(VendorCode))
                 {

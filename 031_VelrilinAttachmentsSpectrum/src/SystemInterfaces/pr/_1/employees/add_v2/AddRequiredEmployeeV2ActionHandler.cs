@@ -81,7 +81,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.add_v2
             {
                 var responseObject = JObject.FromObject(apiResponse.ResponseObject);
 
-                errorResponse.Errors = new List<Api.V1.Models.Error>()
+                errorResponse.Errors = new List<Spectrum.Api.V1.Models.Error>()
                 {
                     responseObject.SelectToken(ERRORS_TOKEN) != null
                         ? CreateErrorObject(responseObject.SelectToken(ERRORS_TOKEN))
@@ -91,7 +91,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.add_v2
             catch (Exception exception)
             {
                 Logger.Error(exception);
-                errorResponse.Errors = new List<Api.V1.Models.Error>()
+                errorResponse.Errors = new List<Spectrum.Api.V1.Models.Error>()
                 {
                     CreateErrorObject(apiResponse.ResponseObject)
                 };
@@ -102,9 +102,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.add_v2
         /// The text differs from the tax handler so callers can tell which action failed. Details
         /// are wrapped under "errorObject".
         /// </summary>
-        private static Api.V1.Models.Error CreateErrorObject(object errorObject)
+        private static Spectrum.Api.V1.Models.Error CreateErrorObject(object errorObject)
         {
-            return new Api.V1.Models.Error()
+            return new Spectrum.Api.V1.Models.Error()
             {
                 Text = "Add PR Employee Error",
                 Source = new List<string>() { ERROR_SOURCE },

@@ -95,7 +95,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.change_
 			{
 				var apiErrors = JObject.FromObject(apiResponse.ResponseObject);
 
-				var errors = new List<Api.V1.Models.Error> { apiErrors.SelectToken(ERRORS_TOKEN) != null ? CreateErrorObject(apiErrors.SelectToken(ERRORS_TOKEN)) : CreateErrorObject(apiErrors) };
+				var errors = new List<Spectrum.Api.V1.Models.Error> { apiErrors.SelectToken(ERRORS_TOKEN) != null ? CreateErrorObject(apiErrors.SelectToken(ERRORS_TOKEN)) : CreateErrorObject(apiErrors) };
 
 				errorResult.Errors = errors;
 			}
@@ -103,7 +103,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.change_
 			{
 				Logger.Error(e);
 
-				var errors = new List<Api.V1.Models.Error> { CreateErrorObject(apiResponse.ResponseObject) };
+				var errors = new List<Spectrum.Api.V1.Models.Error> { CreateErrorObject(apiResponse.ResponseObject) };
 
 				// set the error object
 				errorResult.Errors = errors;
@@ -112,9 +112,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.change_
 			return QueuedActionHandlerOutcome.Failed(errorResult);
 		}
 
-		private static Api.V1.Models.Error CreateErrorObject(object errorObject)
+		private static Spectrum.Api.V1.Models.Error CreateErrorObject(object errorObject)
 		{
-			return new Api.V1.Models.Error()
+			return new Spectrum.Api.V1.Models.Error()
 			{
 				Text = "Change PR Employee Error",
 				Source = new List<string>() { ERROR_SOURCE },

@@ -98,7 +98,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.change_
                 // raw response object.
                 var responseObject = JObject.FromObject(apiResponse.ResponseObject);
 
-                errorResponse.Errors = new List<Api.V1.Models.Error>()
+                errorResponse.Errors = new List<Spectrum.Api.V1.Models.Error>()
                 {
                     responseObject.SelectToken(ERRORS_TOKEN) != null
                         ? CreateErrorObject(responseObject.SelectToken(ERRORS_TOKEN))
@@ -108,7 +108,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.change_
             catch (Exception exception)
             {
                 Logger.Error(exception);
-                errorResponse.Errors = new List<Api.V1.Models.Error>()
+                errorResponse.Errors = new List<Spectrum.Api.V1.Models.Error>()
                 {
                     CreateErrorObject(apiResponse.ResponseObject)
                 };
@@ -119,9 +119,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.change_
         /// Details are wrapped in an anonymous object, so the payload serializes under an
         /// "errorObject" property.
         /// </summary>
-        private static Api.V1.Models.Error CreateErrorObject(object errorObject)
+        private static Spectrum.Api.V1.Models.Error CreateErrorObject(object errorObject)
         {
-            return new Api.V1.Models.Error()
+            return new Spectrum.Api.V1.Models.Error()
             {
                 Text = "Change PR Employee Payroll Tax API Error",
                 Source = new List<string>() { ERROR_SOURCE },

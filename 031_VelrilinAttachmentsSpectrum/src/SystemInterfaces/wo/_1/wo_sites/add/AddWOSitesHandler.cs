@@ -4,7 +4,6 @@ using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Spectrum.Api;
-using Velrilin.Attachments.Spectrum.Configuration;
 using Velrilin.Attachments.Spectrum.ConfigModels;
 using Velrilin.Attachments.Spectrum.DataExchange;
 using Velrilin.Attachments.Spectrum.Extensions;
@@ -163,7 +162,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.wo._1.wo_sites.add
                     SpectrumDataExchangeResult errorResult = new SpectrumDataExchangeResult
                     {
                         Succeeded = false,
-                        Error = new ActionErrorResponseV1 { Code = "CACHE_CHANGE_ERROR", Errors = { new ActionError { Text = "Error when retrieving the record from database", Source = new List<string> { "AddWOSitesHandler" }, Details = { { "Description", $"Spectrum Error: Company_Code: {companyCode} | Site_ID: {siteID}" } } } } }
+                        Error = new ActionErrorResponseV1 { Code = "CACHE_CHANGE_ERROR", Errors = { new ActionError { Text = "Error when retrieving the record from database", Source = new List<string> { "AddWOSitesHandler" }, Details = new Dictionary<string, object> { { "Description", $"Spectrum Error: Company_Code: {companyCode} | Site_ID: {siteID}" } } } } }
                     };
 
                     return QueuedActionHandlerOutcome.Failed(errorResult.Error);

@@ -1,0 +1,65 @@
+namespace Velrilin.Attachments.Spectrum.SpectrumDataExchange.jc.Jobs {
+    using System;
+    using System.Web.Services;
+    using System.Diagnostics;
+    using System.Web.Services.Protocols;
+    using System.Xml.Serialization;
+    using System.Xml;
+    using Velrilin.Attachments.Spectrum.DataExchange;
+
+
+    /// <summary>
+    /// Proxy of the Spectrum Data Exchange UpdateJob web service, in the form of the other generated
+    /// proxies. Its parameters are the fields the callers name; InvokeFromJObject fills them by name from the request.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="UpdateJobSoapBinding", Namespace="http://www.northgate-is.com/proiv/webservices/wsdl")]
+    public class UpdateJobService : System.Web.Services.Protocols.SoapHttpClientProtocol, IAuthenticatedService {
+
+        /// <summary>
+        /// Current Authentication Token added to each request as a bearer Authorization header.
+        /// </summary>
+        public string AuthenticationToken {get;set;}
+
+        /// <remarks/>
+        public UpdateJobService(string rootUrl) {
+            this.Url = rootUrl?.Trim() + "/ws/UpdateJob";
+        }
+
+        public void SetAuthenticationHeader(System.Net.WebHeaderCollection headers)
+        {
+            headers.Add("Authorization", "Bearer " + this.AuthenticationToken);
+        }
+
+        protected override System.Net.WebRequest GetWebRequest(System.Uri uri) {
+            System.Net.WebRequest result = base.GetWebRequest(uri);
+
+            this.SetAuthenticationHeader(result.Headers);
+
+            return result;
+        }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("/ws/UpdateJob", RequestNamespace="http://www.northgate-is.com/proiv/webservices/types", ResponseNamespace="http://www.northgate-is.com/proiv/webservices/types", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [return: System.Xml.Serialization.XmlArrayAttribute("returnArray", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [return: System.Xml.Serialization.XmlArrayItemAttribute("returnData", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        public System.Xml.XmlElement[] UpdateJob([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Authorization_ID, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string GUID, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Company_Code, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Job_Number, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Phone, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Fax_Phone, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Job_Site_Phone, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Est_Start_Date, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Est_Complete_Date, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Start_Date, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Complete_Date, [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)] string Create_Date) {
+            object[] results = this.Invoke("UpdateJob", new object[] {
+                        Authorization_ID,
+                        GUID,
+                        Company_Code,
+                        Job_Number,
+                        Phone,
+                        Fax_Phone,
+                        Job_Site_Phone,
+                        Est_Start_Date,
+                        Est_Complete_Date,
+                        Start_Date,
+                        Complete_Date,
+                        Create_Date});
+            return ((System.Xml.XmlElement[])(results[0]));
+        }
+    }
+}
