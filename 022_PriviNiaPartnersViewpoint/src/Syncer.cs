@@ -47,7 +47,7 @@ namespace PriviNia.Partners.Viewpoint
         /// it, directly or transitively, each pulled in through a recursive call. The depth and
         /// loop limits turn a dependency cycle into an exception instead of endless recursion.
         /// </summary>
-        public static List<Syncer> GetDependentSyncers(Type type, List<Syncer> remainingSyncers, int depth)
+        public static List<Syncer> GetDependentSyncers(Type type, List<Syncer> remainingSyncers, int depth = 0)
         {
             if (depth > 40)
             {

@@ -61,7 +61,7 @@ namespace PriviNia.Partners.Viewpoint
                             record.KeyId = (long) reader["KeyId"];
                             record.CreatedUtc = (DateTime) reader["CreatedUtc"];
                             record.SourceTable = reader["SourceTable"].ToString();
-                            record.Company = reader["Company"].FromDBTinyInt();
+                            record.Company = DBConv.FromDBTinyInt(reader["Company"]);
                             records.Add(record);
                         }
                     }
@@ -120,7 +120,7 @@ namespace PriviNia.Partners.Viewpoint
                 {
                     log.Debug($"Creating Monitor table with name '{TableName}'");
 
-                    Helper.ExecuteInsertString($"CREATE TABLE {TableName} (\t[KeyId] BIGINT, [SourceTable] varchar(MAX), [Company] tinyint, [CreatedUtc] DateTime)", Helper.CreateNewConnection());
+                    Helper.ExecuteInsertString($"CREATE TABLE {TableName} (\t[KeyId] BIGINT, [SourceTable] varchar(MAX), [Company] tinyint, [CreatedUtc] DateTime)", Helper.CreateNewConnection(), null);
                 }
                 else
                 {
@@ -133,7 +133,7 @@ namespace PriviNia.Partners.Viewpoint
                 {
                     log.Debug($"Creating Monitor table with name '{TableName}'");
 
-                    Helper.ExecuteInsertString($"CREATE TABLE {TableName} (\t[KeyId] BIGINT, [SourceTable] varchar(MAX), [Company] tinyint, [CreatedUtc] DateTime)", connection);
+                    Helper.ExecuteInsertString($"CREATE TABLE {TableName} (\t[KeyId] BIGINT, [SourceTable] varchar(MAX), [Company] tinyint, [CreatedUtc] DateTime)", connection, null);
                 }
                 else
                 {
@@ -182,7 +182,7 @@ END";
                 log.Debug($"Trigger '{triggerName}' not found on table '{sourceTableName}'. Creating.");
 
                 string createTriggerSql = BuildSqlTriggerCreateScript(sourceTableName, companyFieldName);
-                Helper.ExecuteInsertString(createTriggerSql, connection);
+                Helper.ExecuteInsertString(createTriggerSql, connection, null);
             }
         }
 

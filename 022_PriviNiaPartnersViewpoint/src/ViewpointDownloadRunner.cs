@@ -14,6 +14,8 @@ using PriviNia.Partners.Viewpoint.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates;
 using PriviNia.Partners.Viewpoint.Extensions;
 using PriviNia.Partners.Viewpoint.Models;
+using Customer = PriviNia.Core.ConformedDbModels.Customer;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 using LibFileSystem;
 using Newtonsoft.Json;
 using System;
@@ -612,7 +614,8 @@ namespace PriviNia.Partners.Viewpoint
 
                 // The mapping is looked up by T, not by the item's runtime type. A T with no
                 // mapping passes null editable values to InsertOrUpdate.
-                dictionaryUpsertable.TryGetValue(typeof(T), out Dictionary<string, object> editableValues);
+                dictionaryUpsertable.TryGetValue(typeof(T), out var getEditableValues);
+                var editableValues = getEditableValues?.Invoke(item);
                 if (editableValues != null)
                     editableValueNames = editableValues.Keys.ToList();
 
@@ -620,10 +623,11 @@ namespace PriviNia.Partners.Viewpoint
 
                 try
                 {
-                    // The Viewpoint table is chosen from the runtime type name of the item, so
-                    // derived types must match a name InsertOrUpdate recognises.
-                    switch (ViewpointDataOperations.InsertOrUpdate(dbMutator.databaseConnectionString, item.GetType().Name,
-                            keyId, mutable: editableValues, doInsert: doInsert, doUpdate: doUpdate))
+                    // The Viewpoint table is chosen from the runtime type of the item, so derived
+                    // types must match a type the mutator's Insert and Update recognise. An
+                    // insert sets keyId to the new record's KeyID, which the tracking then carries.
+                    switch (ViewpointDataOperations.InsertOrUpdate(dbMutator, item, thisCompanyGroup,
+                            ref keyId, mutable: editableValues, doInsert: doInsert, doUpdate: doUpdate))
                     {
                         case ViewpointDbMutationType.Added:
                             log.Debug($"Successfully inserted {item.GetType().Name} conformed id {item.Id}");
@@ -780,7 +784,7 @@ namespace PriviNia.Partners.Viewpoint
 
                             switch (itemModel.ModelType)
                             {
-                                case ModelType.Equipment:
+                                case ModelType.Tool:
                                     //Again, assign a per line sequence of 0 - will be re-assigned later
                                     int equipImportSeq = 0;
                                     var equipRecord = EMBFRecord.CreateFromConformedRecord(line, DefaultCompanyId,

@@ -9,12 +9,9 @@ using GnetLogger.Models;
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.ApiSystemModels.ListingModels;
-using PriviNia.Core.Enums;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Viewpoint.ConfigModels;
 using PriviNia.Partners.Viewpoint.DatabaseAccessors;
-using PriviNia.Partners.Viewpoint.DatabaseAccessors.UploadAssist;
 using PriviNia.Partners.Viewpoint.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Viewpoint.Models;
 using Newtonsoft.Json;
@@ -152,13 +149,13 @@ namespace PriviNia.Partners.Viewpoint
                 // Add the job keyIds found in the equipment to a separate list as these may not otherwise be included in the job upload but are needed when uploading to TraxTrac
                 additionalJobIds.AddRange(equipment
                     .Where(e => e.JobKeyID != null)
-                    .Select( e => e.JobKeyID ?? 0)
+                    .Select( e => (long)(e.JobKeyID ?? 0))
                     .Distinct()
                 );
                 // Add the employee keyIds found in the equipment to a separate list as these may not otherwise be included in the employee upload but are needed when uploading to TraxTrac
                 additionalEmployeeIds.AddRange(equipment
                     .Where(e => e.EmployeeKeyID != null)
-                    .Select( e => e.EmployeeKeyID ?? 0)
+                    .Select( e => (long)(e.EmployeeKeyID ?? 0))
                     .Distinct()
                 );
 
@@ -185,7 +182,7 @@ namespace PriviNia.Partners.Viewpoint
                 // Add customers referenced by the jobs to the list of those keys to upload
                 additionalCustomerIds.AddRange(jobs
                     .Where(e => e.CustomerKeyId != null)
-                    .Select( e => e.CustomerKeyId ?? 0)
+                    .Select( e => (long)(e.CustomerKeyId ?? 0))
                     .Distinct()
                 );
             }

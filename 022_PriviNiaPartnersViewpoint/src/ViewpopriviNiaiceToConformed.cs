@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using PriviNia.Core;
 using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Viewpoint.ConfigModels;

@@ -31,7 +31,7 @@ namespace Velrilin.Attachments.Sage100
             this.SystemConfig = sage100SystemConfig;
         }
 
-        protected static object GetCacheChanges(ActionInstance actionInstance, JToken changes, string operation)
+        protected static object GetCacheChanges(ActionInstance actionInstance, JToken changes, string operation = "upsert")
         {
             // Cache key is "{Code}/{Version}/data/{UrlPart}", e.g. code "abc", version 3, url part
             // "items" gives "abc/3/data/items".

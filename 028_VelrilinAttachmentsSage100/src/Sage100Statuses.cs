@@ -33,5 +33,21 @@ namespace Velrilin.Attachments.Sage100
             Open = 1,
             Cleared = 2
         }
+
+        /// <summary>
+        /// Status of a ledger transaction (lgrtrn) that the AP invoice writer posts.
+        /// </summary>
+        public enum GlTransactionStatus
+        {
+            Posted = 1
+        }
+
+        /// <summary>
+        /// Status of an equipment cost (eqpcst) that the AP invoice writer adds.
+        /// </summary>
+        public enum EquipmentCostStatus
+        {
+            Active = 1
+        }
     }
 }

@@ -154,14 +154,20 @@ namespace Sage.CRE.Integration
                 : string.Join("|", objectRef.Elements().Select(e => e.Value));
         }
 
-        /// <summary>A record added without an id gets the next numeric ObjectID in its ObjectRef.</summary>
+        /// <summary>
+        /// A record added without an id gets the next numeric ObjectID in its ObjectRef; one keyed by
+        /// a WorkDate (a daily payroll entry) gets the next LineID of that date instead.
+        /// </summary>
         private static void AssignId(XElement record, List<XElement> records)
         {
-            var next = records.Select(r => int.TryParse((string)r.Element("ObjectRef")?.Element("ObjectID"), out var id) ? id : 0)
+            var workDate = (string)record.Element("ObjectRef")?.Element("WorkDate");
+            var idName = workDate == null ? "ObjectID" : "LineID";
+            var next = records.Where(r => workDate == null || (string)r.Element("ObjectRef")?.Element("WorkDate") == workDate)
+                .Select(r => int.TryParse((string)r.Element("ObjectRef")?.Element(idName), out var id) ? id : 0)
                 .DefaultIfEmpty(0).Max() + 1;
             if (record.Element("ObjectRef") == null)
                 record.AddFirst(new XElement("ObjectRef"));
-            record.Element("ObjectRef").Add(new XElement("ObjectID", next));
+            record.Element("ObjectRef").Add(new XElement(idName, next));
         }
 
         private List<XElement> Records(string objectName)

@@ -5,7 +5,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace PriviNia.Core.ApiSystemModels
 {
-    public class Connection : IConfigurable
+    public class Connection : IConfigurableConnection
     {
         public Guid Id { get; set; }
 
@@ -20,6 +20,9 @@ namespace PriviNia.Core.ApiSystemModels
         public string Configuration { get; set; }
 
         public bool IsConnected { get; set; }
+
+        [NotMapped]
+        public bool IsDisconnected => !IsConnected;
 
         public DateTimeOffset CreatedOn { get; set; }
 

@@ -50,7 +50,22 @@ namespace PriviNia.Core.Commands
 		/// The parameters are not provided via the request (such as comes from the UI). Instead, they should come
 		/// from the target server as the result of invoking different service endpoints.
 		/// </summary>
-		TargetSystem = 3
+		TargetSystem = 3,
+
+		/// <summary>
+		/// The error lies in the data given to the command (its system config or request).
+		/// </summary>
+		InputData = 4,
+
+		/// <summary>
+		/// The error was found by the command's own checks or code.
+		/// </summary>
+		Internal = 5,
+
+		/// <summary>
+		/// The error came back from the partner system's API.
+		/// </summary>
+		PartnerApi = 6
 	}
 
 	/// <summary>
@@ -68,6 +83,16 @@ namespace PriviNia.Core.Commands
 		/// Indicates a poorly formatted or missing required field.
 		/// </summary>
 		Required = 2,
+
+		/// <summary>
+		/// A value did not pass the command's validation.
+		/// </summary>
+		ValidationException = 3,
+
+		/// <summary>
+		/// The application (the command or the partner system it called) reported an error.
+		/// </summary>
+		AppError = 4,
 	}
 
 	/// <summary>
@@ -118,6 +143,11 @@ namespace PriviNia.Core.Commands
 		/// The command took longer than the maximum allotted time to execute.
 		/// </summary>
 		TimedOut = 17,
+
+		/// <summary>
+		/// The partner system's API refused or failed the request that the command sent it.
+		/// </summary>
+		BadRequestToPartnerApi = 19,
 
 		#endregion
 	}

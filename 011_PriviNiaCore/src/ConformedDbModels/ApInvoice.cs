@@ -301,5 +301,6 @@ namespace PriviNia.Core.ConformedDbModels
         public InvoiceStatus? Status { get; set; }
 
         #endregion // Header
+        public string Number { get; set; }
     }
 }

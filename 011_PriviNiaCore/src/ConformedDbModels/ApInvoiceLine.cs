@@ -307,5 +307,6 @@ namespace PriviNia.Core.ConformedDbModels
         [ForeignKey("ChartOfAccount_Id")]
         public ChartOfAccount ChartOfAccount { get; set; }
         #endregion //Line
+        public string Number { get; set; }
     }
 }

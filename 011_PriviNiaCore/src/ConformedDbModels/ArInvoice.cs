@@ -253,5 +253,6 @@ namespace PriviNia.Core.ConformedDbModels
         /// </summary>
         public InvoiceStatus? Status { get; set; }
         #endregion //Header
+        public string Number { get; set; }
     }
 }

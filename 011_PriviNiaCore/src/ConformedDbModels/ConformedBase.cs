@@ -35,5 +35,6 @@ namespace PriviNia.Core.ConformedDbModels
         public int ModifiedSourceServiceId { get; set; }
 
         public int ModifiedSourceObjectId { get; set; }
+        public bool Deleted { get; set; }
     }
 }

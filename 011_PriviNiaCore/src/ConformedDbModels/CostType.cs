@@ -5,5 +5,9 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class CostType : ConformedBase
     {
+        public string Number { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public CostTypeCategory BaseCostTypeCategory { get; set; }
     }
 }

@@ -31,5 +31,6 @@ namespace PriviNia.Core.ConformedDbModels
         /// </summary>
         public virtual ICollection<JournalEntryLineItem> LineItems { get; set; } = new List<JournalEntryLineItem>();
 
+        public string Number { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class Manufacturer : ConformedBase
     {
+        public string Name { get; set; }
+        public string Description { get; set; }
     }
 }

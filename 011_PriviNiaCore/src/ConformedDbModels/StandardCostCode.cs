@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class StandardCostCode : ConformedBase
     {
+        public string Number { get; set; }
+        public string Description { get; set; }
     }
 }

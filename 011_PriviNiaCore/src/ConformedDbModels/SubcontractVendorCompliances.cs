@@ -5,5 +5,8 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class SubcontractVendorCompliances : ConformedBase
     {
+        public Subcontract Subcontract { get; set; }
+        public int? VendorCompliances_Id { get; set; }
+        public string Number { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class TaxRate : ConformedBase
     {
+        public string Number { get; set; }
+        public string Description { get; set; }
+        public decimal? Rate { get; set; }
     }
 }

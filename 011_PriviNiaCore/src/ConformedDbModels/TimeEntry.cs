@@ -5,5 +5,9 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class TimeEntry : ConformedBase
     {
+        public System.DateTime? Date { get; set; }
+        public string Notes { get; set; }
+        public int? Employee_Id { get; set; }
+        public int? Timesheet_Id { get; set; }
     }
 }

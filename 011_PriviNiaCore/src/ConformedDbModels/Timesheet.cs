@@ -5,5 +5,6 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class Timesheet : ConformedBase
     {
+        public string Notes { get; set; }
     }
 }

@@ -3,7 +3,47 @@ namespace PriviNia.Core.ConformedDbModels
     /// <summary>
     /// Represents a Vendor in your source ERP.
     /// </summary>
-    public class Vendor : ConformedBase
+    public class Vendor : ConformedBase, ITrackingEnabled
     {
+        public string Number { get; set; }
+        public string Name { get; set; }
+        public string Fax { get; set; }
+        public string Phone { get; set; }
+        public string ContactName { get; set; }
+        public string Email { get; set; }
+        public string PaymentTerms { get; set; }
+        public string Notes { get; set; }
+        public int? BillingAddress_Id { get; set; }
+        public int? ShippingAddress_Id { get; set; }
+        public Address BillingAddress { get; set; }
+        public Address ShippingAddress { get; set; }
+        public System.Collections.Generic.IList<Tracking> Trackings { get; set; }
+        public string DisplayName { get; set; }
+        public string AccountNumber { get; set; }
+        public string BillingAddress1 { get; set; }
+        public string BillingAddress2 { get; set; }
+        public string BillingCity { get; set; }
+        public string BillingState { get; set; }
+        public string BillingZip { get; set; }
+        public decimal? DiscountRate { get; set; }
+        public string DiscountTerms { get; set; }
+        public string DueTerms { get; set; }
+        public string DbaName { get; set; }
+        public string PrimaryEmail { get; set; }
+        public string PaymentMethod { get; set; }
+        public string Phone2 { get; set; }
+        public decimal? Balance { get; set; }
+        public string BillingAddressLabel { get; set; }
+        public string BillingContactFirstName { get; set; }
+        public string BillingContactLastName { get; set; }
+        public string BillingContactEmail { get; set; }
+        public string BillingContactPhoneNumber { get; set; }
+        public string ShippingAddress1 { get; set; }
+        public string ShippingAddress2 { get; set; }
+        public string ShippingCity { get; set; }
+        public string ShippingState { get; set; }
+        public string ShippingZip { get; set; }
+        public string TaxId { get; set; }
+        public bool Active { get; set; }
     }
 }

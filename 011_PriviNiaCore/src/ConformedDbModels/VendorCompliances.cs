@@ -5,5 +5,9 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class VendorCompliances : ConformedBase
     {
+        public string Number { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string Note { get; set; }
     }
 }

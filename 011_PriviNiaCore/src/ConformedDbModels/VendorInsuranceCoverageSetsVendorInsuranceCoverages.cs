@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class VendorInsuranceCoverageSetsVendorInsuranceCoverages : ConformedBase
     {
+        public VendorInsuranceCoverageSets VendorInsuranceCoverageSet { get; set; }
+        public VendorInsuranceCoverages VendorInsuranceCoverage { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace PriviNia.Core.SystemInterface {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class LogMessages {
+    public class LogMessages {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -68,7 +68,7 @@ namespace PriviNia.Core.SystemInterface {
         /// <summary>
         ///   Looks up a localized string similar to Fetched dataObjects from DB, atempting to write them to cache.
         /// </summary>
-        internal static string FetchedDataObjectsFromDb {
+        public static string FetchedDataObjectsFromDb {
             get {
                 return ResourceManager.GetString("FetchedDataObjectsFromDb", resourceCulture);
             }

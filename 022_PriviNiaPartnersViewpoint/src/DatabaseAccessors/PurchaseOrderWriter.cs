@@ -224,7 +224,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                                     Logger.Warn(
                                         $"Purchase Order number {p.Number} cannot be inserted: " +
                                         $"one of the line items doesn't have a Cost Center.",
-                                        context: LogContext);
+                                        logContext: LogContext);
 
                                     continue;
                                 }
@@ -234,7 +234,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                                     Logger.Warn(
                                         $"Purchase Order number {p.Number} cannot be inserted: " +
                                         $"one of the line items doesn't have a Cost Code.",
-                                        context: LogContext);
+                                        logContext: LogContext);
 
                                     continue;
                                 }
@@ -275,7 +275,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                                         $"Purchase Order number {p.Number} cannot be inserted: " +
                                         $"one of the line items has a Cost Center that cannot be found as a " +
                                         $"Job in Viewpoint.",
-                                        context: LogContext);
+                                        logContext: LogContext);
 
                                     continue;
                                 }
@@ -286,7 +286,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                                         $"Purchase Order number {p.Number} cannot be inserted: " +
                                         $"one of the line items has a Cost Code that cannot be found as a " +
                                         $"Job Phase in Viewpoint.",
-                                        context: LogContext);
+                                        logContext: LogContext);
 
                                     continue;
                                 }

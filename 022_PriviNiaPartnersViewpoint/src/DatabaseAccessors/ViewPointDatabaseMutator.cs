@@ -7,6 +7,8 @@ using PriviNia.Core.Extensions;
 using PriviNia.Partners.Viewpoint.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates;
 using PriviNia.Partners.Viewpoint.Models;
+using Customer = PriviNia.Core.ConformedDbModels.Customer;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 using SqlHelper;
 using System;
 using System.Collections.Generic;
@@ -898,27 +900,27 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             {
                 { "CustGroup", c => customerGroup },
                 { "Customer", c => GetNextCustomerNumberForGroup(customerGroup) },
-                { "Name", c => c.Name.Truncate(MaxLength: 60) },
-                { "SortName", c => c.Name.Truncate(MaxLength: 15).ToUpper() },
+                { "Name", c => c.Name.Truncate(maxLength: 60) },
+                { "SortName", c => c.Name.Truncate(maxLength: 15).ToUpper() },
                 { "TempYN", c => "N" },
                 { "Status", c => "A" },
                 { "SelPurge", c => "N" },
                 { "StmntPrint", c => "N" },
                 { "StmtType", c => "O" },
                 { "FCType", c => "N" },
-                { "Contact", c => c.ContactName.Truncate(MaxLength: 30) },
-                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(MaxLength: 60) },
-                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(MaxLength: 60) },
-                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(MaxLength: 30) },
-                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(MaxLength: 4) },
-                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(MaxLength: 12) },
-                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(MaxLength: 2) },
-                { "BillAddress", c => c.BillingAddress?.Address1.Truncate(MaxLength: 60) },
-                { "BillAddress2", c => c.BillingAddress?.Address2.Truncate(MaxLength: 60) },
-                { "BillCity", c => c.BillingAddress?.City.Truncate(MaxLength: 30) },
-                { "BillState", c => c.BillingAddress?.State.Truncate(MaxLength: 4) },
-                { "BillZip", c => c.BillingAddress?.Zip.Truncate(MaxLength: 12) },
-                { "BillCountry", c => c.BillingAddress?.Country.Truncate(MaxLength: 2) }
+                { "Contact", c => c.ContactName.Truncate(maxLength: 30) },
+                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(maxLength: 60) },
+                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(maxLength: 60) },
+                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(maxLength: 30) },
+                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(maxLength: 4) },
+                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(maxLength: 12) },
+                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(maxLength: 2) },
+                { "BillAddress", c => c.BillingAddress?.Address1.Truncate(maxLength: 60) },
+                { "BillAddress2", c => c.BillingAddress?.Address2.Truncate(maxLength: 60) },
+                { "BillCity", c => c.BillingAddress?.City.Truncate(maxLength: 30) },
+                { "BillState", c => c.BillingAddress?.State.Truncate(maxLength: 4) },
+                { "BillZip", c => c.BillingAddress?.Zip.Truncate(maxLength: 12) },
+                { "BillCountry", c => c.BillingAddress?.Country.Truncate(maxLength: 2) }
             };
         }
 
@@ -927,21 +929,21 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             return new Dictionary<string, Func<Customer, object>>
             {
                 { "KeyID", c => keyId },
-                { "Name", c => c.Name.Truncate(MaxLength: 60) },
-                { "SortName", c => c.Name.Truncate(MaxLength: 15).ToUpper() },
-                { "Contact", c => c.ContactName.Truncate(MaxLength: 30) },
-                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(MaxLength: 60) },
-                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(MaxLength: 60) },
-                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(MaxLength: 30) },
-                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(MaxLength: 4) },
-                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(MaxLength: 12) },
-                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(MaxLength: 2) },
-                { "BillAddress", c => c.BillingAddress?.Address1.Truncate(MaxLength: 60) },
-                { "BillAddress2", c => c.BillingAddress?.Address2.Truncate(MaxLength: 60) },
-                { "BillCity", c => c.BillingAddress?.City.Truncate(MaxLength: 30) },
-                { "BillState", c => c.BillingAddress?.State.Truncate(MaxLength: 4) },
-                { "BillZip", c => c.BillingAddress?.Zip.Truncate(MaxLength: 12) },
-                { "BillCountry", c => c.BillingAddress?.Country.Truncate(MaxLength: 2) }
+                { "Name", c => c.Name.Truncate(maxLength: 60) },
+                { "SortName", c => c.Name.Truncate(maxLength: 15).ToUpper() },
+                { "Contact", c => c.ContactName.Truncate(maxLength: 30) },
+                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(maxLength: 60) },
+                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(maxLength: 60) },
+                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(maxLength: 30) },
+                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(maxLength: 4) },
+                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(maxLength: 12) },
+                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(maxLength: 2) },
+                { "BillAddress", c => c.BillingAddress?.Address1.Truncate(maxLength: 60) },
+                { "BillAddress2", c => c.BillingAddress?.Address2.Truncate(maxLength: 60) },
+                { "BillCity", c => c.BillingAddress?.City.Truncate(maxLength: 30) },
+                { "BillState", c => c.BillingAddress?.State.Truncate(maxLength: 4) },
+                { "BillZip", c => c.BillingAddress?.Zip.Truncate(maxLength: 12) },
+                { "BillCountry", c => c.BillingAddress?.Country.Truncate(maxLength: 2) }
             };
         }
 
@@ -969,8 +971,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             {
                 { "VendorGroup", c => vendorGroup },
                 { "Vendor", c => GetNextVendorNumberForGroup(vendorGroup) },
-                { "Name", c => c.Name.Truncate(MaxLength: 60) },
-                { "SortName", c => c.Name.Truncate(MaxLength: 15).ToUpper() },
+                { "Name", c => c.Name.Truncate(maxLength: 60) },
+                { "SortName", c => c.Name.Truncate(maxLength: 15).ToUpper() },
                 { "TempYN", c => "N" },
                 { "Type", c => "R" },
                 { "Purge", c => "N" },
@@ -979,13 +981,13 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 { "ActiveYN", c => "Y" },
                 { "EFT", c => "N" },
                 { "AuditYN", c => "Y" },
-                { "Contact", c => c.ContactName.Truncate(MaxLength: 30) },
-                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(MaxLength: 60) },
-                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(MaxLength: 60) },
-                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(MaxLength: 30) },
-                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(MaxLength: 4) },
-                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(MaxLength: 12) },
-                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(MaxLength: 2) }
+                { "Contact", c => c.ContactName.Truncate(maxLength: 30) },
+                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(maxLength: 60) },
+                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(maxLength: 60) },
+                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(maxLength: 30) },
+                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(maxLength: 4) },
+                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(maxLength: 12) },
+                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(maxLength: 2) }
             };
         }
 
@@ -994,15 +996,15 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             return new Dictionary<string, Func<Vendor, object>>
             {
                 { "KeyID", c => keyId },
-                { "Name", c => c.Name.Truncate(MaxLength: 60) },
-                { "SortName", c => c.Name.Truncate(MaxLength: 15).ToUpper() },
-                { "Contact", c => c.ContactName.Truncate(MaxLength: 30) },
-                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(MaxLength: 60) },
-                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(MaxLength: 60) },
-                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(MaxLength: 30) },
-                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(MaxLength: 4) },
-                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(MaxLength: 12) },
-                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(MaxLength: 2) }
+                { "Name", c => c.Name.Truncate(maxLength: 60) },
+                { "SortName", c => c.Name.Truncate(maxLength: 15).ToUpper() },
+                { "Contact", c => c.ContactName.Truncate(maxLength: 30) },
+                { "Address", c => (c.ShippingAddress ?? c.BillingAddress)?.Address1.Truncate(maxLength: 60) },
+                { "Address2", c => (c.ShippingAddress ?? c.BillingAddress)?.Address2.Truncate(maxLength: 60) },
+                { "City", c => (c.ShippingAddress ?? c.BillingAddress)?.City.Truncate(maxLength: 30) },
+                { "State", c => (c.ShippingAddress ?? c.BillingAddress)?.State.Truncate(maxLength: 4) },
+                { "Zip", c => (c.ShippingAddress ?? c.BillingAddress)?.Zip.Truncate(maxLength: 12) },
+                { "Country", c => (c.ShippingAddress ?? c.BillingAddress)?.Country.Truncate(maxLength: 2) }
             };
         }
 
@@ -1061,7 +1063,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             {
                 { "MatlGroup", c => materialGroup },
                 { "Category", c => GetNextMaterialCategoryNumberForGroup(materialGroup) },
-                { "Description", c => c.Description.Truncate(MaxLength: 30) }
+                { "Description", c => c.Description.Truncate(maxLength: 30) }
             };
         }
 
@@ -1070,7 +1072,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             return new Dictionary<string, Func<CategoryModel, object>>
             {
                 { "KeyID", c => keyId },
-                { "Description", c => c.Description.Truncate(MaxLength: 30) }
+                { "Description", c => c.Description.Truncate(maxLength: 30) }
             };
         }
 
@@ -1082,7 +1084,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
         {
             return new Dictionary<string, Func<ModelModel, object>>
             {
-                { "Description", c => c.Description.Truncate(MaxLength: 30) },
+                { "Description", c => c.Description.Truncate(maxLength: 30) },
                 { "MatlGroup", c => materialGroup },
                 { "Material", c => GetNextMaterialNumberForGroup(materialGroup) },
                 { "StdUM", c => "EA" },
@@ -1106,7 +1108,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             return new Dictionary<string, Func<ModelModel, object>>
             {
                 { "KeyID", c => keyId },
-                { "Description", c => c.Description.Truncate(MaxLength: 30) }
+                { "Description", c => c.Description.Truncate(maxLength: 30) }
             };
         }
 

@@ -270,8 +270,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             var jobNodes = ReadJobList(logContext);
 
             // Find any keys that jobNodes or empNodes need, then load them.
-            var jkeysToLoad = equipments.Where(ec => ec.JobKeyID != null).Select(ec => ec.JobKeyID.Value).Except(jobNodes.Select(e => e.KeyId)).ToList().Distinct().ToList();
-            var ekeysToLoad = equipments.Where(ec => ec.EmployeeKeyID != null).Select(ec => ec.EmployeeKeyID.Value).Except(empNodes.Select(j => j.KeyId)).ToList().Distinct().ToList();
+            var jkeysToLoad = equipments.Where(ec => ec.JobKeyID != null).Select(ec => (long)ec.JobKeyID.Value).Except(jobNodes.Select(e => e.KeyId)).ToList().Distinct().ToList();
+            var ekeysToLoad = equipments.Where(ec => ec.EmployeeKeyID != null).Select(ec => (long)ec.EmployeeKeyID.Value).Except(empNodes.Select(j => j.KeyId)).ToList().Distinct().ToList();
 
             if (jkeysToLoad.Any())
             {
@@ -497,11 +497,11 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
 
                 // Without keys, phases are selected by PhaseGroup, chosen the same way as in
                 // ReadPhaseList.
-                queryWhereClauses.Add(helper.ConvertListToINStatement(phaseGrpsToPull.ToList(), "PhaseGroup", lineBreaks: false));
+                queryWhereClauses.Add(helper.ConvertListToINStatement(phaseGrpsToPull.ToList(), "PhaseGroup", surroundWithQuotes: false));
             }
             else
             {
-                queryWhereClauses.Add(helper.ConvertListToINStatement(keyIds, "KeyID", lineBreaks: false));
+                queryWhereClauses.Add(helper.ConvertListToINStatement(keyIds, "KeyID", surroundWithQuotes: false));
             }
 
             var result = helper.QueryForDataTable(helper.BuildQueryString(JobPhase.QueryString(false), queryWhereClauses), logContext);
@@ -582,12 +582,12 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             // For pulling by key(s), the query should be the same as a typical select-style query pull
             if (keyIds != null && keyIds.Any())
             {
-                whereClause = helper.ConvertListToINStatement(keyIds, keyIdFieldName, lineBreaks: false);
+                whereClause = helper.ConvertListToINStatement(keyIds, keyIdFieldName, surroundWithQuotes: false);
             }
             // Else we have to build a query manually to use an IN statement for each company code
             else if (companyCodeList != null && companyCodeList.Any())
             {
-                whereClause = helper.ConvertListToINStatement(companyCodeList, companyOrGroupIdentifier, lineBreaks: false);
+                whereClause = helper.ConvertListToINStatement(companyCodeList, companyOrGroupIdentifier, surroundWithQuotes: false);
             }
             else
             {
@@ -596,7 +596,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 throw new System.InvalidOperationException("Must specify a set of key IDs to pull or a set of group/companies to pull");
             }
 
-            return helper.QueryForDataTable(helper.BuildQueryString(queryString, whereClause));
+            return helper.QueryForDataTable(helper.BuildQueryString(queryString, whereClause), null);
         }
 
         #endregion Helper Functions

@@ -12,6 +12,8 @@ using GnetLogger;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Viewpoint.Extensions;
 using PriviNia.Partners.Viewpoint.Models;
+using Customer = PriviNia.Core.ConformedDbModels.Customer;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 
 // For db migrations:
 namespace PriviNia.Partners.Viewpoint.Migrations
@@ -410,7 +412,7 @@ namespace PriviNia.Partners.Viewpoint.Extensions
         /// Properties are sorted by name so the output order is the same across calls; null values
         /// are shown as NULL.
         /// </summary>
-        public static string PropertiesToString(object obj)
+        public static string PropertiesToString(this object obj)
         {
             if (obj == null)
                 return "null";
@@ -482,7 +484,7 @@ namespace PriviNia.Partners.Viewpoint.Extensions
             if (!(obj is Model vehicle))
                 throw new ArgumentException("Object is of an incorrect type", nameof(obj));
 
-            if (vehicle.ModelType == ModelType.Unit)
+            if (vehicle.ModelType == ModelType.Material)
                 return "HQMT";
 
             throw new NotSupportedException();
@@ -510,7 +512,7 @@ namespace PriviNia.Partners.Viewpoint.Extensions
         /// <param name="viewpointTableName">The Viewpoint table to search.</param>
         /// <param name="trans">The active transaction.</param>
         [Obsolete("Use Extensions.FindViewpointObject instead")]
-        public static object FindViewpointObjectFromConformedObject<T>(this T obj, IDbConnection conn,
+        public static dynamic FindViewpointObjectFromConformedObject<T>(this T obj, IDbConnection conn,
             IEnumerable<int> viewpointIds, string viewpointTableName, IDbTransaction trans)
             where T : IConformedObject
         {
@@ -533,12 +535,12 @@ namespace PriviNia.Partners.Viewpoint.Extensions
                 .SingleOrDefault();
         }
 
-        public static object FindByKeyId(this IDbConnection conn, string viewpointTableName, int keyId)
+        public static dynamic FindByKeyId(this IDbConnection conn, string viewpointTableName, int keyId)
         {
             return FindByKeyIdInternal(conn, null, viewpointTableName, keyId);
         }
 
-        public static object FindByKeyId(this IDbTransaction trans, string viewpointTableName, int keyId)
+        public static dynamic FindByKeyId(this IDbTransaction trans, string viewpointTableName, int keyId)
         {
             return FindByKeyIdInternal(trans.Connection, trans, viewpointTableName, keyId);
         }
@@ -559,7 +561,7 @@ namespace PriviNia.Partners.Viewpoint.Extensions
         /// <param name="obj">The conformed object.</param>
         /// <param name="conn">The current database connection.</param>
         /// <param name="viewpopriviNiaiceIds">The Atlas service ids that represent Viewpoint instances.</param>
-        public static object FindViewpointObject<T>(this IDbConnection conn, T obj,
+        public static dynamic FindViewpointObject<T>(this IDbConnection conn, T obj,
             IEnumerable<int> viewpopriviNiaiceIds)
             where T : IConformedObject
         {
@@ -581,7 +583,7 @@ namespace PriviNia.Partners.Viewpoint.Extensions
         /// <param name="obj">The conformed object.</param>
         /// <param name="conn">The current database connection.</param>
         /// <param name="viewpopriviNiaiceIds">The Atlas service ids that represent Viewpoint instances.</param>
-        public static object FindViewpointObject<T>(this IDbConnection conn, T obj,
+        public static dynamic FindViewpointObject<T>(this IDbConnection conn, T obj,
             string viewpointTableName,
             IEnumerable<int> viewpopriviNiaiceIds)
             where T : IConformedObject
@@ -589,7 +591,7 @@ namespace PriviNia.Partners.Viewpoint.Extensions
             return conn.FindViewpointObjectInternal(null, obj, viewpointTableName, viewpopriviNiaiceIds);
         }
 
-        public static object FindViewpointObject<T>(this IDbTransaction trans, T obj,
+        public static dynamic FindViewpointObject<T>(this IDbTransaction trans, T obj,
             string viewpointTableName,
             IEnumerable<int> viewpopriviNiaiceIds)
             where T : IConformedObject

@@ -3,7 +3,6 @@ namespace PriviNia.Partners.Viewpoint.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class prod_004_PriviNiaViewpointData : DbMigration
     {
         public override void Up()

@@ -4,8 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data;
 using SqlHelper;
-using Core = SqlGenerator.Core;
-using Sql = SqlGenerator.Sql;
 
 namespace PriviNia.Partners.Viewpoint.Models
 {

@@ -1,8 +1,6 @@
 using System.Data;
-using Core = SqlGenerator.Core;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Sql = SqlGenerator.Sql;
 using SqlHelper;
 using SqlGenerator;
 

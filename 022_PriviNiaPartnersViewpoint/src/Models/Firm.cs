@@ -1,13 +1,14 @@
 using System.Data;
-using Core = SqlGenerator.Core;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Sql = SqlGenerator.Sql;
 using SqlHelper;
 using SqlGenerator;
 
 namespace PriviNia.Partners.Viewpoint.Models
 {
+    // Inside the namespace, so that Core names these Vista tables rather than PriviNia.Core.
+    using Core = SqlGenerator.Core;
+
     /// <summary>
     /// A firm is grouped by VendorGroup rather than by a company column; that group is stored as
     /// Company.

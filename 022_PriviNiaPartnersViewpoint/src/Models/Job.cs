@@ -3,14 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data;
-using Core = SqlGenerator.Core;
-using Sql = SqlGenerator.Sql;
 using SqlHelper;
 using SqlGenerator;
 using PriviNia.Core.Contracts;
 
 namespace PriviNia.Partners.Viewpoint.Models
 {
+    // Inside the namespace, so that Core names these Vista tables rather than PriviNia.Core.
+    using Core = SqlGenerator.Core;
+
     /// <summary>
     /// Customers must be copied before jobs because Customer_Id refers to them.
     /// </summary>

@@ -1,13 +1,14 @@
-using Core = SqlGenerator.Core;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.ComponentModel.DataAnnotations.Schema;
-using Sql = SqlGenerator.Sql;
 using SqlHelper;
 using SqlGenerator;
 
 namespace PriviNia.Partners.Viewpoint.Models
 {
+    // Inside the namespace, so that Core names these Vista tables rather than PriviNia.Core.
+    using Core = SqlGenerator.Core;
+
     /// <summary>
     /// A phase code is a master record grouped by PhaseGroup, stored as Company; it is not tied to
     /// a job.

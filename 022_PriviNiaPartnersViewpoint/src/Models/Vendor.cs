@@ -5,7 +5,6 @@ using System.Data;
 using PriviNia.Partners.Viewpoint.ConfigModels;
 using SqlHelper;
 using PriviNia.Core.ConformedDbModels;
-using SqlGenerator.SqlWritingExtensionMethods;
 
 namespace PriviNia.Partners.Viewpoint.Models {
     /// <summary>

@@ -216,7 +216,7 @@ namespace PriviNia.Partners.Viewpoint.Models
                     conn.Open();
 
                     if ((configDataSource.CostCenterEntrySetting
-                         == CostCenterEntrySetting.JobCompanyAndJobNumber)
+                         == CostCenterEntrySetting.Jobs)
                         && !string.IsNullOrWhiteSpace(costCenterNumber))
                     {
                         try

@@ -5,7 +5,6 @@ using System.Text;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Viewpoint.ConfigModels;
 using PriviNia.Partners.Viewpoint.Extensions;
-using SqlGenerator.SqlWritingExtensionMethods;
 
 namespace PriviNia.Partners.Viewpoint.Models
 {

@@ -1,7 +1,5 @@
-using GnetLogger.Interfaces;
 using PriviNia.Core.ConformedDbModels;
 using SqlGenerator.FieldRelationships;
-using SqlGenerator.Sets;
 using SqlGenerator.TempTables;
 
 namespace PriviNia.Partners.Viewpoint.SqlGenerators

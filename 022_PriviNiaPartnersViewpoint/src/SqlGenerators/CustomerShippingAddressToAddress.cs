@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Viewpoint.Models;
+using Customer = PriviNia.Partners.Viewpoint.Models.Customer;
 
 namespace PriviNia.Partners.Viewpoint.SqlGenerators
 {

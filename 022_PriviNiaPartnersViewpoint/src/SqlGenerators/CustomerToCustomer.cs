@@ -1,7 +1,8 @@
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Partners.Viewpoint.SqlFormatters;
 using PriviNia.Partners.Viewpoint.Models;
+using SqlGenerator;
+using Address = PriviNia.Core.ConformedDbModels.Address;
 using System;
 
 namespace PriviNia.Partners.Viewpoint.SqlGenerators
@@ -35,7 +36,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
                     .When<Models.Customer>(SourceTable, c => c.Company == _companyConfiguration.CustomerGroup)
                           .Then<Models.Customer>(SourceTable, c => c.Code.ToString())
                     .Else<Models.Customer>(SourceTable, c => c.Code.ToString() + _numberSeparator + "G" + c.Company)
-                        .IsPartOfBusinessKey(EqualitySetting.EqualToCaseInsensitive, CaseSensitivitySetting.EitherCaseWillWork);
+                        .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
                 SourceField(s => s.Name)
                     .IsEqualTo(s => s.Name)

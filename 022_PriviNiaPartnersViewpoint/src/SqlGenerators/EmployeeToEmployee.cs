@@ -2,6 +2,8 @@ using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Viewpoint.ConfigModels;
 using PriviNia.Partners.Viewpoint.Models;
+using SqlGenerator;
+using Address = PriviNia.Core.ConformedDbModels.Address;
 
 namespace PriviNia.Partners.Viewpoint.SqlGenerators
 {
@@ -32,7 +34,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
                 .When<Models.Employee>(SourceTable, c => c.Company == _companyConfiguration.DefaultCompany)
                       .Then<Models.Employee>(SourceTable, c => c.EmployeeCode.ToString())
                 .Else<Models.Employee>(SourceTable, c => c.EmployeeCode.ToString() + _numberSeparator + "C" + c.Company)
-                .IsPartOfBusinessKey(EqualitySetting.EqualToCaseInsensitive, CaseSensitivitySetting.EitherCaseWillWork);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
             SourceField(s => s.FirstName)
                 .IsEqualTo(t => t.FirstName)

@@ -1,7 +1,7 @@
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Partners.Viewpoint.SqlFormatters;
 using PriviNia.Partners.Viewpoint.Models;
+using SqlGenerator;
 
 namespace PriviNia.Partners.Viewpoint.SqlGenerators
 {
@@ -22,7 +22,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
              // The trimmed category code is the category number and part of the key.
              SourceField(s => s.EquipCatCode)
                 .TrimsTo(t => t.Number)
-                .IsPartOfBusinessKey(EqualitySetting.EqualToCaseInsensitive, CaseSensitivitySetting.CaseSensitive);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.IsCaseSensitive);
 
                 // Rows with a null code are dropped, since they would have no key.
                 SourceWhere(s => s.EquipCatCode != null);
@@ -35,8 +35,8 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
              // only "Tool" categories are matched.
              DestinationField(t => t.CategoryType, false)
                 .TransformsDirectlyTo("Tool")
-                .IsPartOfBusinessKey(EqualitySetting.EqualToCaseInsensitive, CaseSensitivitySetting.EitherCaseWillWork)
-                .IsPartOfBusinessKey(EqualitySetting.EqualToCaseInsensitive, CaseSensitivitySetting.EitherCaseWillWork);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal)
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
         }
         

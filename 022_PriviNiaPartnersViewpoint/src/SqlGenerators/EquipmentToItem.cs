@@ -49,7 +49,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
 					.When(SourceTable, c => c.Company == _companyConfiguration.DefaultCompany)
 						.Then(SourceTable, c => c.EquipmentCode.Trim())
 				.Else(SourceTable, c => c.EquipmentCode.Trim() + _numberSeparator + "C" + c.Company)
-				.IsPartOfBusinessKey(EqualitySetting.EqualTo, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			// Rows without an equipment code are skipped, because the item number is built from
 			// that code.

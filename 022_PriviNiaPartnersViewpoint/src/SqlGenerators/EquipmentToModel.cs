@@ -30,11 +30,11 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
                 .On(SourceTable, (tma, s) => (string.IsNullOrEmpty(s.Make) ? string.Empty : s.Make.Trim()) == tma.Name && tma.Organization_Id == s.OrganizationId);
             // Equipment with no matching manufacturer or category still forms a key, because null
             // counts as equal to null.
-            SourceField(manufacturerTable, m => m.Id).IsEqualTo(t => t.Manufacturer_Id).IsPartOfBusinessKey(EqualitySetting.EqualToOrBothNull).IsUsedInChangeCompare();
+            SourceField(manufacturerTable, m => m.Id).IsEqualTo(t => t.Manufacturer_Id).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual).IsUsedInChangeCompare();
 
             var categoryTable = LeftJoin<Category>()
                 .On(SourceTable, (tc, s) => tc.Organization_Id == s.OrganizationId && tc.Number.Trim() == s.CategoryCode.Trim() && tc.CategoryType == "Tool");
-            SourceField(categoryTable, c => c.Id).IsEqualTo(t => t.Category_Id).IsPartOfBusinessKey(EqualitySetting.EqualToOrBothNull).IsUsedInChangeCompare();
+            SourceField(categoryTable, c => c.Id).IsEqualTo(t => t.Category_Id).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual).IsUsedInChangeCompare();
 
             DestinationField(t => t.OriginalClientObjectId).TransformsDirectlyTo("Equipments");
             DestinationField(t => t.OriginalSourceObjectId).TransformsDirectlyTo(0);

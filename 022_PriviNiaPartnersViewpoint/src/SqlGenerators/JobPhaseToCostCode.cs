@@ -29,7 +29,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
 					.When(SourceTable, c => c.Company == _companyConfiguration.PhaseGroup)
 						.Then(SourceTable, c => c.PhaseCode.Trim())
 				.Else(SourceTable, c => c.PhaseCode.Trim() + _numberSeparator + "G" + c.Company)
-				.IsPartOfBusinessKey(EqualitySetting.EqualTo, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			SourceField(s => s.Description).IsEqualTo(t => t.description).IsUsedInChangeCompare();
 

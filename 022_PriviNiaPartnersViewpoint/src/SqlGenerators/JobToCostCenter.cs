@@ -1,5 +1,4 @@
 using System;
-using GnetLogger.Interfaces;
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Viewpoint.ConfigModels;
@@ -31,7 +30,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
             // same as in JobToLocation, or a location will not find its cost center.
             DestinationField(t => t.Number, false).Case().
                     When(SourceTable, c => c.Company == _companyConfiguration.DefaultCompany).Then(SourceTable, c => c.JobCode.Trim()).
-                    Else(SourceTable, c => c.JobCode.Trim() + _numberSeparator + "C" + c.Company).IsPartOfBusinessKey(caseSensitivity: CaseSensitivitySetting.CaseInsensitive);
+                    Else(SourceTable, c => c.JobCode.Trim() + _numberSeparator + "C" + c.Company).IsPartOfBusinessKey(caseSensitivitySetting: CaseSensitivitySetting.Normal);
             SourceWhere(s => s.JobCode != null);
             SourceField(s => s.Description).IsEqualTo(t => t.Description).IsUsedInChangeCompare();
             SourceField(s => s.StartMonth).IsEqualTo(t => t.StartDate).IsUsedInChangeCompare();

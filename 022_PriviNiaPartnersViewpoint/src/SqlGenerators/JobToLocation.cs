@@ -1,5 +1,4 @@
 using System;
-using GnetLogger.Interfaces;
 using PriviNia.Core;
 using SqlGenerator;
 using PriviNia.Core.ConformedDbModels;
@@ -36,7 +35,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
             // code, others get separator, "C" and company, e.g. "J1-C3". The key ignores case.
             DestinationField(t => t.Number, false).Case().
                     When(SourceTable, c => c.Company == _companyConfiguration.DefaultCompany).Then(SourceTable, c => c.JobCode.Trim()).
-                    Else(SourceTable, c => c.JobCode.Trim() + _numberSeparator + "C" + c.Company).IsPartOfBusinessKey(caseSensitivity: CaseSensitivitySetting.CaseInsensitive);
+                    Else(SourceTable, c => c.JobCode.Trim() + _numberSeparator + "C" + c.Company).IsPartOfBusinessKey(caseSensitivitySetting: CaseSensitivitySetting.Normal);
             SourceWhere(s => s.JobCode != null);
             // The bar code is the trimmed job code with no company suffix, so jobs from different
             // companies can share one.

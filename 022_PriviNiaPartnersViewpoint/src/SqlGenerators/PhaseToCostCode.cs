@@ -1,5 +1,4 @@
 using System;
-using GnetLogger.Interfaces;
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Viewpoint.Models;
@@ -29,7 +28,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
             // one cost code.
             DestinationField(t => t.Number, false).Case().
                     When(SourceTable, c => c.Company == _companyConfiguration.PhaseGroup).Then(SourceTable, c => c.PhaseCode.Trim()).
-                    Else(SourceTable, c => c.PhaseCode.Trim() + _numberSeparator + "G" + c.Company).IsPartOfBusinessKey(caseSensitivity: CaseSensitivitySetting.CaseInsensitive);
+                    Else(SourceTable, c => c.PhaseCode.Trim() + _numberSeparator + "G" + c.Company).IsPartOfBusinessKey(caseSensitivitySetting: CaseSensitivitySetting.Normal);
             SourceField(s => s.Description).IsEqualTo(t => t.description).IsUsedInChangeCompare();
             // Phases without a code are skipped, since the number could not be built.
             SourceWhere(s => s.PhaseCode != null);

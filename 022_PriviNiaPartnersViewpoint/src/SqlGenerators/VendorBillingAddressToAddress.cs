@@ -1,4 +1,3 @@
-using GnetLogger.Interfaces;
 using PriviNia.Core;
 using SqlGenerator;
 using PriviNia.Core.ConformedDbModels;

@@ -56,7 +56,7 @@ namespace Velrilin.Attachments.Sage100.Mbxml
         /// Sends a single request with stopOnError and returns the wrapped request too, so callers
         /// can log exactly what was sent.
         /// </summary>
-        public (XElement completeRequest, XElement response) SubmitRequest(XElement partialRequest)
+        public (XElement requestXML, XElement responseXML) SubmitRequest(XElement partialRequest)
         {
             lock (_lock)
             {
@@ -70,7 +70,7 @@ namespace Velrilin.Attachments.Sage100.Mbxml
         /// Sends several requests in one message set with continueOnError. The extended list only
         /// holds DailyPayrollAddRs elements found anywhere in the response.
         /// </summary>
-        public (XElement completeRequest, XElement response, IEnumerable<XElement> extendedReponse) SubmitMany(IEnumerable<XElement> partialRequest)
+        public (XElement, XElement, IEnumerable<XElement>) SubmitMany(IEnumerable<XElement> partialRequest)
         {
             lock (_lock)
             {

@@ -1,13 +1,10 @@
 using System.Net.Http;
 using System.Threading;
-using PriviNia.Core.Data;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Autofac;
 using Autofac.Core;
 using ChangeAndDeletionTooling;
-using ChangeAndDeletionTooling.ChangeDetection.Files;
-using PriviNia.Core.ServiceConfigSchema.Validation;
 using GnetLogger;
 using Velrilin.Attachments.Sage100.ConfigModels;
 

@@ -1,7 +1,5 @@
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
-using PriviNia.Core.ServiceConfigSchema.Validation;
-using PriviNia.Core.ServiceConfigSchema.Validation.Results;
 using Velrilin.Attachments.Sage100.ConfigModels;
 
 namespace Velrilin.Attachments.Sage100.TemplateClasses

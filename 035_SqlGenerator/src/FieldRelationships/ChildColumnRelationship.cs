@@ -68,6 +68,15 @@ namespace SqlGenerator.FieldRelationships
         }
 
         /// <summary>
+        /// The case written inside one call: the builder gets the new case transform and returns
+        /// what its Else gives back, so chaining continues on this relationship.
+        /// </summary>
+        public ChildColumnRelationship<TDestination> Case(Func<CaseTransform<TDestination>, ChildColumnRelationship<TDestination>> buildCase)
+        {
+            return buildCase(Case());
+        }
+
+        /// <summary>
         /// The overloads for one to four foreign tables differ only in arity; the lambda's
         /// parameters line up with the tables in the order they are passed.
         /// </summary>

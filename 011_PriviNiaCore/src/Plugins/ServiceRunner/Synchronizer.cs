@@ -38,6 +38,65 @@ namespace PriviNia.Core.Plugins.ServiceRunner
             where TTarget : ConformedDbModels.ConformedBase
             => ExecuteAsync(relationship.GetType().Name, relationship.ExecuteSafeInsertAsync, relationship.ExecuteSafeUpdateAsync);
 
+        /// <summary>
+        /// Inserts the missing records of the relationship and updates none, for records (such as
+        /// headers whose lines follow) that are only ever added.
+        /// </summary>
+        protected Task ExecuteInsertAsync<TSource, TDestination>(ConformedToSdbRelationship<TSource, TDestination> relationship)
+            where TSource : ConformedDbModels.ConformedBase
+            where TDestination : class, ServiceDatabase.IServiceDatabaseObject
+            => ExecuteInsertAsync(relationship.GetType().Name, relationship.ExecuteSafeInsertAsync);
+
+        /// <summary>
+        /// Inserts the missing records of the relationship and updates none.
+        /// </summary>
+        protected Task ExecuteInsertAsync<TSource, TTarget>(SdbToConformedRelationship<TSource, TTarget> relationship)
+            where TSource : class, ServiceDatabase.IServiceDatabaseObject
+            where TTarget : ConformedDbModels.ConformedBase
+            => ExecuteInsertAsync(relationship.GetType().Name, relationship.ExecuteSafeInsertAsync);
+
+        /// <summary>
+        /// Updates the changed records of the relationship and inserts none; returns what the
+        /// update reported.
+        /// </summary>
+        protected async Task<UpdateSynchronizerResult> ExecuteUpdateAsync<TSource, TDestination>(ConformedToSdbRelationship<TSource, TDestination> relationship)
+            where TSource : ConformedDbModels.ConformedBase
+            where TDestination : class, ServiceDatabase.IServiceDatabaseObject
+        {
+            var name = relationship.GetType().Name;
+            Log.Info($"Starting {name}.");
+
+            var updated = await relationship.ExecuteSafeUpdateAsync();
+            Log.Info($"{name} updated {updated.RowsUpdated} records. {string.Join(" ", updated.Messages)}");
+            return updated;
+        }
+
+        /// <summary>
+        /// Runs the C# script of a sync option (when there is one) against the relationship before
+        /// it is executed, so the script can change its mappings; the script sees the relationship
+        /// as ConformedRelationship and its SyncOptions. A null or blank script does nothing.
+        /// </summary>
+        protected async Task TryExecuteScriptAsync<TSource, TTarget>(ConformedRelationship<TSource, TTarget> relationship, string script)
+            where TSource : class
+            where TTarget : class
+        {
+            if (string.IsNullOrWhiteSpace(script))
+            {
+                return;
+            }
+
+            Log.Info($"Running the script of {relationship.GetType().Name}.");
+            await RunScript(script, new RelationshipScriptGlobals<TSource, TTarget> { ConformedRelationship = relationship, SyncOptions = relationship.SyncOptions });
+        }
+
+        private async Task ExecuteInsertAsync(string name, Func<Task<InsertSynchronizerResult>> insert)
+        {
+            Log.Info($"Starting {name}.");
+
+            var inserted = await insert();
+            Log.Info($"{name} inserted {inserted.RowsInserted} records ({inserted.MatchedSystemKeysInserted} matched on business keys). {string.Join(" ", inserted.Messages)}");
+        }
+
         private async Task ExecuteAsync(string name, Func<Task<InsertSynchronizerResult>> insert, Func<Task<UpdateSynchronizerResult>> update)
         {
             Log.Info($"Starting {name}.");

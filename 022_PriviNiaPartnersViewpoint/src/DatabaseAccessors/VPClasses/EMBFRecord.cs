@@ -52,7 +52,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPClasses
             var retRecord = new EMBFRecord(line, company);
 
             ModelType? lineType = line.Item?.Model?.ModelType;
-            if (lineType != ModelType.Equipment)
+            if (lineType != ModelType.Tool)
             {
                 throw new ArgumentOutOfRangeException(
                     "Error converting Ap Invoice Line to Equipment Usage record: " +

@@ -23,6 +23,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 
         public string importDefaultsProc => "vspIMViewpointDfltsAPUnappInv";
 
+        public string importUploadProc => "vspIMUploadHeaderDetailDirect";
+
         public string templateName => "VelrilinAPUI";
 
         public string tableName => "APUL";
@@ -305,6 +307,11 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
         public int GetConformedRecordNumber(object obj)
         {
             return ((ViewpointApInvoice)obj).Id;
+        }
+
+        public string GenerateKeyFieldString(ViewpointDocument doc)
+        {
+            throw new NotImplementedException();
         }
     }
 }

@@ -35,6 +35,12 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 
         public bool postBatchAfterInsert => false;
 
+        public string batchPostProc => "bspARBHPost";
+
+        public string batchValidationProc => "bspARBHVal";
+
+        public string module => "AR";
+
 		public ARBHTemplate()
 		{
 			// modifyValuesOnImport is constant true, so the list is always created.

@@ -137,5 +137,10 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
         {
             return ((ViewpointArInvoice)obj).Id;
         }
+
+        public string GenerateKeyFieldString(ViewpointDocument doc)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -158,5 +158,10 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 		{
 			return ((EMBFRecord)obj).Id;
 		}
+
+		public string GenerateKeyFieldString(ViewpointDocument doc)
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

@@ -10,7 +10,7 @@ using PriviNia.Partners.Viewpoint.Models;
 
 namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 {
-    public class JCCBTemplate : IVPBatchTemplate
+    public class JCCBTemplate : IVPBatchTemplate, IVPImportTemplate
     {
         public ViewpointBillType recordType => ViewpointBillType.JCCB;
         public string formName => "JCMatUse";

@@ -31,7 +31,7 @@ namespace Velrilin.Attachments.Sage100.TemplateClasses.TODOobject
                     FROM TODO WITH (NOLOCK)
                     WHERE TODO Co in (@TODOCO_List)
                     ORDER BY TODO
-                    ", customFieldProcessors: new Dictionary<string, System.Func<JProperty, JProperty>>
+                    ", propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>
                     {
                         {
                             "TODO",
@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Sage100.TemplateClasses.TODOobject
 
                 // Each child whose key deep-equals the parent's key is attached under the new
                 // parent property, and the key is then removed from the child.
-                var joinedObjects = objects.JoinParentAndChildren(new ChildForJoin
+                var joinedObjects = objects.JoinChildren(new ChildForJoin
                 {
                     ParentPropertyNameToCreate = "<TODO>",
                     Child = conn.QueryForJObjectWithCustomFields(@"
@@ -51,7 +51,7 @@ namespace Velrilin.Attachments.Sage100.TemplateClasses.TODOobject
                         FROM TODO WITH (NOLOCK)
                         WHERE TODO Co in (@TODOCO_List)
                         ORDER BY TODO
-                        ", customFieldProcessors: new Dictionary<string, System.Func<JProperty, JProperty>>
+                        ", propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>
                         {
                             {
                                 "TODO",

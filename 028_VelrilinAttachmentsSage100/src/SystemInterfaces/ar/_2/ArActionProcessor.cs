@@ -3,6 +3,7 @@ using GnetLogger;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Sage100.ConfigModels;
+using Velrilin.Attachments.Sage100.ar.v2;
 using System.Threading;
 using Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients.add;
 using Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients.change;
@@ -28,26 +29,26 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ar._2
             : base(jobContext, cancellationToken, httpClientFactory, logger)
         {
             //clients
-            RegisterHandlerForDataObjectAction<AddReceivableClientActionHandler>(ArConstants.Clients.AddActionEndpoint, new QueuedActionHandlerConfig
+            RegisterHandlerForDataObjectAction<AddReceivableClientActionHandler>(ArConstants.Clients.Actions.add, new QueuedActionHandlerConfig
             {
                 ProcessQueuedEvent = Config.ApiConfig?.Clients?.Enable_add ?? false
             });
 
             // A missing Clients section resolves to false, so client change requests stay
             // unprocessed.
-            RegisterHandlerForDataObjectAction<ChangeReceivableClientActionHandler>(ArConstants.Clients.ChangeActionEndpoint, new QueuedActionHandlerConfig
+            RegisterHandlerForDataObjectAction<ChangeReceivableClientActionHandler>(ArConstants.Clients.Actions.change, new QueuedActionHandlerConfig
             {
                 ProcessQueuedEvent = Config.ApiConfig?.Clients?.Enable_change ?? false
             });
 
             //jobs
-            RegisterHandlerForDataObjectAction<AddJobActionHandler>(ArConstants.Jobs.AddActionEndpoint, new QueuedActionHandlerConfig
+            RegisterHandlerForDataObjectAction<AddJobActionHandler>(ArConstants.Jobs.actions.add, new QueuedActionHandlerConfig
             {
                 ProcessQueuedEvent = Config.ApiConfig?.Jobs?.Enable_add ?? false
             });
 
             // A missing Jobs section resolves to false, so job change requests stay unprocessed.
-            RegisterHandlerForDataObjectAction<ChangeJobActionHandler>(ArConstants.Jobs.ChangeActionEndpoint, new QueuedActionHandlerConfig
+            RegisterHandlerForDataObjectAction<ChangeJobActionHandler>(ArConstants.Jobs.actions.change, new QueuedActionHandlerConfig
             {
                 ProcessQueuedEvent = Config.ApiConfig?.Jobs?.Enable_change ?? false
             });

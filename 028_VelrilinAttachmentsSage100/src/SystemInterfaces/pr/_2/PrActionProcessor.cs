@@ -7,7 +7,6 @@ using PriviNia.Core.SystemInterface;
 using System.Data.SqlClient;
 using ChangeAndDeletionTooling;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
-using PriviNia.Core.ServiceRunnerApi;
 using System.Threading;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls.add;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls.add_many;

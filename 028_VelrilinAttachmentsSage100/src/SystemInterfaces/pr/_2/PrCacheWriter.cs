@@ -9,7 +9,6 @@ using System.Threading;
 using ChangeAndDeletionTooling;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
-using PriviNia.Core.ServiceRunnerApi;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.employee_positions;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.pay_groups;

@@ -1,4 +1,3 @@
-using Velrilin.GallaLix.SignalR;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices
 {

@@ -52,7 +52,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices
                                                                   IEnumerable<JObject> secondaryPayees,
                                                                   IEnumerable<JObject> payments)
         {
-            return invoices.JoinParentAndChildren(new[] {
+            return invoices.JoinChildren(new[] {
                 new ChildForJoin()
                 {
                     ParentPropertyNameToCreate = "line_items",

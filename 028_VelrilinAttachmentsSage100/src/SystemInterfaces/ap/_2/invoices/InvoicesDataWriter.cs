@@ -2,7 +2,6 @@ using Dapper;
 using GnetLogger;
 using PriviNia.Core.Extensions;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using Velrilin.Attachments.Sage100.Extensions;
 using Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices.add;
@@ -449,7 +448,7 @@ WHERE [_idref] = @invoiceIdNum";
                        duedte = dueDate,
                        refnum = "",
                        dscdte = discountDate,
-                       invtyp = ApInvoiceType.Standard,
+                       invtyp = ApInvoiceType.Contract,
                        status = Sage100Statuses.ApInvoiceStatus.Open,
                        usrdf1 = invoice.user_def1 ?? "",
                        usrdf2 = invoice.user_def2 ?? "",

@@ -1,4 +1,3 @@
-extern alias SlxObjectModel;
 
 using GnetLogger;
 using Newtonsoft.Json.Linq;
@@ -32,9 +31,6 @@ FROM [pchtyp] WITH (NOLOCK)
 ORDER BY [_idnum]";
 
         public PurchaseOrderTypesDataReader(Sage100SystemConfig systemConfig, ILogger logger)
-            : base(
-                logger,
-                new EnumerableHashKeyGenerator("idnum"))
         {
             _systemConfig = systemConfig;
         }

@@ -1,4 +1,3 @@
-extern alias SlxObjectModel;
 
 using System.Collections.Generic;
 using GnetLogger;
@@ -115,9 +114,6 @@ FROM [pcorln] WITH (NOLOCK)
 
 
         public PurchaseOrdersDataReader(Sage100SystemConfig systemConfig, ILogger logger)
-            : base(
-                logger,
-                new EnumerableHashKeyGenerator("idnum"))
         {
             _systemConfig = systemConfig;
         }
@@ -131,7 +127,7 @@ FROM [pcorln] WITH (NOLOCK)
                 
                 var purchaseOrders = conn.QueryForJObjectWithCustomFields(PurchaseOrderSelectSql);
 
-                var allPurchaseOrders = purchaseOrders.JoinParentAndChildren(
+                var allPurchaseOrders = purchaseOrders.JoinChildren(
                     new ChildForJoin()
                     {
                         ParentPropertyNameToCreate = "line_items",

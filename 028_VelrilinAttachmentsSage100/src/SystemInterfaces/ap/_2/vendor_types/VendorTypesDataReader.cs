@@ -1,7 +1,6 @@
 using Dapper;
 using GnetLogger;
 using PriviNia.Core.ConfigModels;
-using PriviNia.Core.Plugins.DataReaders;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using Velrilin.Attachments.Sage100.DataAccess;

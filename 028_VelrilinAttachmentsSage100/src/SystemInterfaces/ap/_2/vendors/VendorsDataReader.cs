@@ -1,4 +1,3 @@
-extern alias SlxObjectModel;
 
 using System.Collections.Generic;
 using GnetLogger;
@@ -156,9 +155,6 @@ ORDER BY [_idref], [_idnum]";
         /// Records are keyed by "idnum", so every query aliases its row id to that name.
         /// </summary>
         public VendorsDataReader(Sage100SystemConfig systemConfig, ILogger logger)
-            : base(
-                logger,
-                new EnumerableHashKeyGenerator("idnum"))
         {
             _systemConfig = systemConfig;
         }
@@ -174,7 +170,7 @@ ORDER BY [_idref], [_idnum]";
                 // Child queries are issued on the same open connection; each vendor gains
                 // "contacts" and "certificates" arrays built from rows whose vendor_idnum equals
                 // its idnum.
-                var allVendors = vendors.JoinParentAndChildren(
+                var allVendors = vendors.JoinChildren(
                     new ChildForJoin()
                     {
                         ParentPropertyNameToCreate = "contacts",

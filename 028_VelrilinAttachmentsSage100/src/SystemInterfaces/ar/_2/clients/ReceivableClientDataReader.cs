@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients
                 };
                 // Every customer is returned, including those with no matching contacts.
                 return conn.QueryForJObjectWithCustomFields(ClientSqlString)
-                    .JoinParentAndChildren(contactsForJoin)
+                    .JoinChildren(contactsForJoin)
                     .ToList();
             }
 
@@ -76,7 +76,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients
                 // then reads client_id as an int, so a recnum beyond the int range would throw or
                 // never match.
                 return conn.QueryForJObjectWithCustomFields(ClientSqlString)
-                    .JoinParentAndChildren(contactsForJoin)
+                    .JoinChildren(contactsForJoin)
                     .ToList()
                     .FirstOrDefault(r => r["client_id"].Value<int>() == recNum);
             }

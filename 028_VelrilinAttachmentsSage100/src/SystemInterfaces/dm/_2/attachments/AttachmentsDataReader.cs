@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage100.ConfigModels;
-using Velrilin.Attachments.Sage100.Models;
 using Velrilin.Attachments.Sage100.Extensions;
 using Velrilin.Attachments.JsonUtilities;
 using System.Linq.Expressions;
@@ -71,7 +70,7 @@ FROM [attdtl] WITH (NOLOCK)
                 // Details are matched to their parent by comparing the parent's idnum with the
                 // detail's attachment_idnum as JSON tokens, so both sides must carry the same
                 // type.
-                var objects= conn.QueryForJObjectWithCustomFields(AttachmentSelectSql).JoinParentAndChildren(
+                var objects= conn.QueryForJObjectWithCustomFields(AttachmentSelectSql).JoinChildren(
                     new ChildForJoin
                     {
                         ParentPropertyNameToCreate = "details",

@@ -10,7 +10,6 @@ using System.IO.Compression;
 using System.Net.Http;
 using Velrilin.Attachments.Sage100.Extensions;
 using Velrilin.Attachments.JsonUtilities;
-using GallaLix.ApiInteraction;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.budgets
 {

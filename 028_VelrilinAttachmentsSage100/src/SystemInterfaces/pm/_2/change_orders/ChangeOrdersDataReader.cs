@@ -180,7 +180,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.change_orders
             IEnumerable<JObject> primeChangeDetailsData,
             IEnumerable<JObject> budgetSubChangeDetailsData)
         {
-            return changeOrderData.JoinParentAndChildren(new ChildForJoin[]
+            return changeOrderData.JoinChildren(new ChildForJoin[]
             {
                 new ChildForJoin
                 {

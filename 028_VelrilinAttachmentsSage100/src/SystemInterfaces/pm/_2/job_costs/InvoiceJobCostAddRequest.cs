@@ -10,9 +10,7 @@ using System.Net.Http;
 using System.IO.Compression;
 using ChangeAndDeletionTooling;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Plugins.Base.DiffyChangeDetectorProvider;
 using Autofac;
-using GallaLix.ApiInteraction;
 using Velrilin.Attachments.Sage100.Extensions;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.job_costs

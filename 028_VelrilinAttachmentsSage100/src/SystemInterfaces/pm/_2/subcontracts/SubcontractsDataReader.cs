@@ -9,7 +9,6 @@ using System.IO.Compression;
 using System.Net.Http;
 using Velrilin.Attachments.Sage100.Extensions;
 using Velrilin.Attachments.JsonUtilities;
-using GallaLix.ApiInteraction;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.subcontracts
 {

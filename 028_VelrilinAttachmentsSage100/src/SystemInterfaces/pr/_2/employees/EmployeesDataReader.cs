@@ -15,10 +15,7 @@ using Velrilin.Attachments.Sage100.Mbxml;
 using Velrilin.Attachments.Sage100.Mbxml.Requests;
 using Velrilin.Attachments.Sage100.Mbxml.Responses;
 using Velrilin.Attachments.Sage100.VelrilinPlatform;
-using Velrilin.Attachments.Sage100.VelrilinPlatform.VelrilinDataTypes.Sage100;
-using OrganizationPreload = Velrilin.Attachments.Sage100.VelrilinPlatform.OrganizationPreload;
 using AutoMapper;
-using Velrilin.Attachments.Sage100.Exceptions;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.employees
 {

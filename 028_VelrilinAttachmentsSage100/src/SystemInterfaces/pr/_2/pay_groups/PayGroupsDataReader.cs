@@ -6,7 +6,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using Velrilin.Attachments.Sage100.Extensions;
-using Velrilin.Attachments.Sage100.Models;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.pay_groups
 {

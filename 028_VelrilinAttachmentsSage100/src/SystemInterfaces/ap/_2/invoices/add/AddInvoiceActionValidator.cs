@@ -3,7 +3,6 @@ using FluentValidation;
 using PriviNia.Core.Extensions;
 using JetBrains.Annotations;
 using Velrilin.Attachments.Sage100.Validation;
-using Velrilin.Attachments.Sage100.Validation.Integrity;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices.add
 {
@@ -82,7 +81,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices.add
                 .WithMessage("Only invoice status 1-Open is currently supported.");
 
             RuleFor(inv => inv.type)
-                .Equal(invoices.ApInvoiceType.Contract)
+                .Equal(ApInvoiceType.Contract)
                 .WithMessage("Only invoice type 1-Contract is currently supported.");
 
             When(inv => inv.posting_period != null, () =>
@@ -149,7 +148,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices.add
                 {
                     RuleFor(inv => inv)
                         .MustAsync((invoice, _) => _entityValidator.PurchaseOrderPhaseMatchesPhaseId(invoice.ap_reference.purchase_order_num, invoice.phase_id.Value))
-                            .UnlessAsync(invoice => _entityValidator.PurchaseOrderPhaseIsNullOrDefaultValue(invoice.ap_reference.purchase_order_num))
+                            .UnlessAsync((invoice, _) => _entityValidator.PurchaseOrderPhaseIsNullOrDefaultValue(invoice.ap_reference.purchase_order_num))
                                 .WithMessage("Provided phase_id does not match phase from provided purchase_order_num.");
                 });
             });

@@ -1,7 +1,6 @@
 using FluentValidation;
 using GnetLogger;
 using PriviNia.Core;
-using PriviNia.Core.Services;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using Velrilin.Attachments.Sage100.Extensions;
@@ -9,7 +8,6 @@ using Velrilin.Attachments.Sage100.Mbxml;
 using Velrilin.Attachments.Sage100.Mbxml.Requests;
 using Velrilin.Attachments.Sage100.Mbxml.Responses;
 using Velrilin.Attachments.Sage100.SystemInterfaces.ap._2._Models;
-using Velrilin.Attachments.Sage100.SystemInterfaces.Shared;
 using Velrilin.Core.InterfaceSystem;
 using System;
 using System.Threading;
@@ -52,7 +50,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices.add_v2
                     int data;
                     // The first submission never acknowledges warnings; a warning comes back as an
                     // Error severity status.
-                    XElement partialRequest = Requests.APInvoiceAddRq.GetPartialRequest(inputData);
+                    XElement partialRequest = APInvoiceAddRq.GetPartialRequest(inputData);
                     (XElement completeRequest, XElement response) = _mbxmlApiClient.SubmitRequest(partialRequest);
                     MbxmlStatus status = new MbxmlStatus(response);
                     if (status.IsError())
@@ -70,7 +68,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ap._2.invoices.add_v2
                             // The captured warning text is carried into the second request so the
                             // API treats it as acknowledged.
                             inputData.APIWarningMessage = APIWarningMessage;
-                            XElement partialRequestWarning = Requests.APInvoiceAddWithWarningRq.GetPartialRequest(inputData);
+                            XElement partialRequestWarning = APInvoiceAddWithWarningRq.GetPartialRequest(inputData);
                             (completeRequest, response) = _mbxmlApiClient.SubmitRequest(partialRequestWarning);
                             status = new MbxmlStatus(response);
                             if (status.IsError())

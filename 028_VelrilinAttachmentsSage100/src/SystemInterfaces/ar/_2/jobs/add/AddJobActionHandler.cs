@@ -7,7 +7,6 @@ using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Sage100.ActionHandlers.osg._3.SupportingModels;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using Velrilin.Attachments.Sage100.DataAccess;
 using Velrilin.Attachments.Sage100.Extensions;

@@ -9,6 +9,7 @@ using Velrilin.Attachments.Sage100.dm.v2.attachments;
 using Velrilin.Core.InterfaceSystem;
 using System.Threading.Tasks;
 using ActionInstance = Velrilin.Core.InterfaceSystem.ActionInstance;
+using SystemInterface = PriviNia.Core.SystemInterface;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.dm._2.attachments.add
 {

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using Velrilin.Attachments.Sage100.pm._2.Models;
 using Velrilin.Attachments.Sage100.Extensions;
-using Velrilin.Attachments.Sage100.QueryBuilders;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.change_orders;
 
 namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.change_orders._Validation
@@ -112,7 +111,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.change_orders._Val
         {
             // A null status compares unequal to 1, so an approved date with no status fails this
             // rule.
-            if (changeOrder.ApprovedDate.HasValue && changeOrder.PrimeChangeStatus != APPROVED_STATUS)
+            if (changeOrder.ApprovedDate != null && changeOrder.PrimeChangeStatus != APPROVED_STATUS)
             {
                 return false;
             }

@@ -7,8 +7,6 @@ using GnetLogger;
 using Velrilin.Attachments.Sage100.ConfigModels;
 using PriviNia.Core;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.SecurityTokens;
-using PriviNia.Core.SystemDetection;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Sage100.Extensions;
 using Velrilin.Attachments.Sage100.Mbxml;
@@ -17,9 +15,7 @@ using Velrilin.Attachments.Sage100.Mbxml.Responses;
 using Newtonsoft.Json;
 using Velrilin.Attachments.Sage100.pr._2.Models;
 using Velrilin.Attachments.Sage100.VelrilinPlatform;
-using Velrilin.Attachments.Sage100.VelrilinPlatform.VelrilinDataTypes.Sage100;
 using Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.DataAccess;
-using OrganizationPreload = Velrilin.Attachments.Sage100.VelrilinPlatform.OrganizationPreload;
 using Dapper;
 using Newtonsoft.Json.Linq;
 using AutoMapper;
@@ -54,7 +50,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls.add
         public override async Task<QueuedActionHandlerOutcome> HandleQueuedActionAsync(
            ActionInstance actionInstance, CancellationToken cancellationToken)
         {
-            var dailyPayroll = JsonConvert.DeserializeObject<Models.DailyPayroll>(actionInstance.InputJson);
+            var dailyPayroll = JsonConvert.DeserializeObject<DailyPayroll>(actionInstance.InputJson);
 
             // This clears the Certified value on Canadian installations, matching the note in
             // AddManyHandler that those versions do not use the <Certified> tag.

@@ -6,6 +6,7 @@ using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
+using Velrilin.Core.InterfaceSystem;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage100.ConfigModels;

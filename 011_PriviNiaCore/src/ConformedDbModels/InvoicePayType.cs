@@ -1,0 +1,10 @@
+namespace PriviNia.Core.ConformedDbModels
+{
+    /// <summary>
+    /// Pay type of an AP invoice line (ApInvoiceLine.PayType).
+    /// </summary>
+    public enum InvoicePayType
+    {
+        Referenced
+    }
+}
