@@ -1,4 +1,3 @@
-using PriviNia.Core.ConnectorService.Common.Utils;
 
 using System;
 using System.Threading.Tasks;

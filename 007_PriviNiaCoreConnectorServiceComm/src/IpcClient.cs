@@ -13,7 +13,9 @@ namespace PriviNia.Core.ConnectorService.Common
         public IpcClient()
         {
 
-            ClientChannel = new IpcClientChannel();
+            // Named as .NET names it by default: under Mono an unnamed IPC channel is "unix", the
+            // name of the IpcServer's channel, and a second channel of one name is refused.
+            ClientChannel = new IpcClientChannel(new System.Collections.Hashtable { ["name"] = "ipc client" }, null);
             ChannelServices.RegisterChannel(ClientChannel);
 
            var remoteType= new WellKnownClientTypeEntry(typeof (UpdateInfo), IpcConstants.GetObjectUri("UpdateInfo"));

@@ -17,8 +17,9 @@ namespace PriviNia.Core.ConnectorService.Common
             ChannelServices.RegisterChannel(ServerChannel);
 
             // The port name is fixed, and one instance is marshalled under it. Every client
-            // therefore reads and writes the same flags held in this process.
-            RemotingConfiguration.RegisterWellKnownServiceType(typeof(UpdateInfo), "UpdateInfo.rem", WellKnownObjectMode.Singleton);
+            // therefore reads and writes the same flags held in this process. (No well-known
+            // service type is registered for the URI: Mono makes its identity at once, so the
+            // Marshal below would find the URI in use; .NET serves the marshalled instance anyway.)
             UpdateInfo = new UpdateInfo();
             RemotingServices.Marshal(UpdateInfo, "UpdateInfo.rem");
         }

@@ -1,6 +1,5 @@
 using Autofac;
 using Connector.DbConnection;
-using PriviNia.Core;
 using PriviNia.Core.Plugins;
 using PriviNia.Core.Plugins.ServiceRunner;
 using System.Threading.Tasks;
@@ -10,13 +9,11 @@ namespace PriviNia.Partners.GenericConnector
 	public class GenericConnectorStartup : IPartnerLibraryStartup
 	{
 		/// <summary>
-		/// Registers the database connection factory that the uploader constructors need, and the
-		/// job's organization that the cache writers' readers and the FTP action handler take.
+		/// Registers the database connection factory that the uploader constructors need.
 		/// </summary>
 		public Task ConfigureServicesAsync(ContainerBuilder containerBuilder, IServiceJobContext serviceJobContext)
 		{
             containerBuilder.RegisterType<DbConnectionFactory>().AsImplementedInterfaces();
-            containerBuilder.RegisterInstance(serviceJobContext.OrganizationContext).As<IOrganizationContext>();
 
 			return Task.CompletedTask;
 		}

@@ -1,4 +1,3 @@
-using PriviNia.Core.OperationResults;
 using PriviNia.Partners.Sage100Contractor.ConfigModels;
 using PriviNia.Partners.Sage100Contractor.Models;
 using System.Threading.Tasks;

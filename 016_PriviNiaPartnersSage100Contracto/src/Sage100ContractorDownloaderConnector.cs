@@ -22,6 +22,8 @@ using PriviNia.Partners.Sage100Contractor.Keys;
 using PriviNia.Partners.Sage100Contractor.Models;
 using Newtonsoft.Json;
 using AutoMapper;
+using ApInvoice = PriviNia.Partners.Sage100Contractor.Models.ApInvoice;
+using LedgerTransaction = PriviNia.Partners.Sage100Contractor.Models.LedgerTransaction;
 
 namespace PriviNia.Partners.Sage100Contractor
 {

@@ -1,5 +1,4 @@
 using AutoMapper;
-using Gnet;
 using PriviNia.Core;
 using PriviNia.Partners.Sage100Contractor.Database;
 
@@ -7,12 +6,6 @@ namespace PriviNia.Partners.Sage100Contractor
 {
     public static partial class Sage100ContractorMapper
     {
-        /// <summary>
-        /// One configuration shared by every mapper handed out; assign it before GetMapper is
-        /// called.
-        /// </summary>
-        private static MapperConfiguration MapperConfiguration { get; set; }
-
         /// <summary>
         /// <para>Builds an automapper instance as per the map configuration</para>
         /// </summary>

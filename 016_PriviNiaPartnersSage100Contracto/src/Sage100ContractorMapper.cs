@@ -1,34 +1,6 @@
 using AutoMapper;
 using GnetLogger;
-using PriviNia.Core.Configuration;
-using PriviNia.Core.Constants;
-using PriviNia.Core.Database;
-using PriviNia.Core.Exceptions;
-using PriviNia.Core.Model;
-using PriviNia.Core.StateManagement.Core;
-using PriviNia.Core.Utilities;
 using PriviNia.Partners.Sage100Contractor.Database;
-using PriviNia.Partners.Sage100Contractor.Endpoint.Job;
-using PriviNia.Partners.Sage100Contractor.Endpoint.JobItem;
-using PriviNia.Partners.Sage100Contractor.Endpoint.JobItemLabor;
-using PriviNia.Partners.Sage100Contractor.Endpoint.JobItemMaterial;
-using PriviNia.Partners.Sage100Contractor.Endpoint.JobItemNote;
-using PriviNia.Partners.Sage100Contractor.Endpoint.JobNote;
-using PriviNia.Partners.Sage100Contractor.Endpoint.JobPhase;
-using PriviNia.Partners.Sage100Contractor.Endpoint.Material;
-using PriviNia.Partners.Sage100Contractor.Endpoint.MaterialBin;
-using PriviNia.Partners.Sage100Contractor.Endpoint.MaterialType;
-using PriviNia.Partners.Sage100Contractor.Endpoint.Service;
-using PriviNia.Partners.Sage100Contractor.Endpoint.Tax;
-using PriviNia.Partners.Sage100Contractor.Endpoint.User;
-using PriviNia.Partners.Sage100Contractor.Model.Job;
-using PriviNia.Partners.Sage100Contractor.Model.Job.Enum;
-using PriviNia.Partners.Sage100Contractor.Model.JobCost;
-using PriviNia.Partners.Sage100Contractor.Model.JobCost.Enum;
-using PriviNia.Partners.Sage100Contractor.Model.JobItem;
-using PriviNia.Partners.Sage100Contractor.Model.JobItemCost;
-using PriviNia.Partners.Sage100Contractor.Model.JobPhase;
-using PriviNia.Partners.Sage100Contractor.Utilities;
 
 namespace PriviNia.Partners.Sage100Contractor
 {

@@ -1,5 +1,4 @@
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Models.Jobs;
 using PriviNia.Core.Plugins.ObjectProcessor;
 using PriviNia.Partners.Sage100Contractor.Models;
 using System;

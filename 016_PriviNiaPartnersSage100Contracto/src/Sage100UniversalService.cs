@@ -22,5 +22,14 @@ namespace PriviNia.Partners.Sage100Contractor
         {
            
         }
+
+        /// <summary>
+        /// The service's work is done by its universal request handlers; a queued run only logs.
+        /// </summary>
+        public override System.Threading.Tasks.Task RunAsync()
+        {
+            Log.Info("Sage 100 Universal Service: RunAsync called.");
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

@@ -105,7 +105,7 @@ namespace PriviNia.Partners.Sage100Contractor
         }
 
         #region GetUpdateQueries
-        public static System.Reflection.Assembly GetSage100ContractorAssembly()
+        public static global::System.Reflection.Assembly GetSage100ContractorAssembly()
         {
             return typeof(Sage100UploadProcessor).Assembly;
         }
@@ -231,21 +231,21 @@ namespace PriviNia.Partners.Sage100Contractor
         }
         #endregion
 
-        public static string GetTableName(Type type, System.Data.Entity.DbContext context)
+        public static string GetTableName(Type type, global::System.Data.Entity.DbContext context)
         {
-            var metadata = ((System.Data.Entity.Infrastructure.IObjectContextAdapter) context).ObjectContext.MetadataWorkspace;
-            var objectItemCollection = ((System.Data.Entity.Core.Metadata.Edm.ObjectItemCollection) (metadata.GetItemCollection(System.Data.Entity.Core.Metadata.Edm.DataSpace.OSpace)));
+            var metadata = ((global::System.Data.Entity.Infrastructure.IObjectContextAdapter) context).ObjectContext.MetadataWorkspace;
+            var objectItemCollection = ((global::System.Data.Entity.Core.Metadata.Edm.ObjectItemCollection) (metadata.GetItemCollection(global::System.Data.Entity.Core.Metadata.Edm.DataSpace.OSpace)));
 
             // Single throws if the CLR type is not mapped in this context, or if it is mapped more
             // than once.
             var entityType = metadata
-                    .GetItems<System.Data.Entity.Core.Metadata.Edm.EntityType>(System.Data.Entity.Core.Metadata.Edm.DataSpace.OSpace)
+                    .GetItems<global::System.Data.Entity.Core.Metadata.Edm.EntityType>(global::System.Data.Entity.Core.Metadata.Edm.DataSpace.OSpace)
                     .Single(e => objectItemCollection.GetClrType(e) == type);
 
             // This assumes the model has exactly one entity container and one entity set whose
             // element type name matches.
             var entitySet = metadata
-                    .GetItems<System.Data.Entity.Core.Metadata.Edm.EntityContainer>(System.Data.Entity.Core.Metadata.Edm.DataSpace.CSpace)
+                    .GetItems<global::System.Data.Entity.Core.Metadata.Edm.EntityContainer>(global::System.Data.Entity.Core.Metadata.Edm.DataSpace.CSpace)
                     .Single()
                     .EntitySets
                     .Single(s => s.ElementType.Name == entityType.Name);
@@ -253,7 +253,7 @@ namespace PriviNia.Partners.Sage100Contractor
             // This only works for a type mapped to a single table through a single fragment;
             // entity splitting or inheritance mappings make Single throw.
             var mappingFragment = 
-                metadata.GetItems<System.Data.Entity.Core.Mapping.EntityContainerMapping>(System.Data.Entity.Core.Metadata.Edm.DataSpace.CSSpace)
+                metadata.GetItems<global::System.Data.Entity.Core.Mapping.EntityContainerMapping>(global::System.Data.Entity.Core.Metadata.Edm.DataSpace.CSSpace)
                 .Single()
                 .EntitySetMappings
                 .Single(s => s.EntitySet == entitySet)

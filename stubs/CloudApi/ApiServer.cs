@@ -1,6 +1,7 @@
 // Stand-in for the vendor's cloud API: the HTTP side. Listens with HttpListener, turns each
 // request into an ApiRequest, finds the first route of the table (verb, path pattern) that
-// matches, answers with its ApiResponse and records the exchange. Unknown routes answer 404.
+// matches, answers with its ApiResponse and records the exchange. Unknown routes answer 404. The
+// SignalR hub's requests (signalr/...) go to SignalRHub.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -92,12 +93,14 @@ namespace CloudApi
         private readonly Store _store;
         private readonly Recorder _recorder;
         private readonly List<Route> _routes;
+        private readonly SignalRHub _hub;
 
         public ApiServer(string url, Store store, Recorder recorder, string seedDirectory)
         {
             _store = store;
             _recorder = recorder;
             _routes = new Routes(store, recorder, seedDirectory).Table;
+            _hub = new SignalRHub(store);
             _listener.Prefixes.Add(url);
         }
 
@@ -131,15 +134,27 @@ namespace CloudApi
             ApiResponse response;
             try
             {
-                lock (_store)
-                    response = Dispatch(request);
+                // The SignalR hub (SignalRHub.cs) answers outside the store's lock: its event
+                // streams stay open, and a system command waits for its result.
+                if (SignalRHub.Handles(request))
+                {
+                    response = _hub.Serve(request, context.Response);
+                    if (response == null)
+                    {
+                        _recorder.Add(Record(request, new ApiResponse()));
+                        return;
+                    }
+                }
+                else
+                    lock (_store)
+                        response = Dispatch(request);
             }
             catch (Exception e)
             {
                 response = ApiResponse.Error(500, e.ToString());
             }
 
-            if (!request.Path.StartsWith("_stub/", StringComparison.OrdinalIgnoreCase))
+            if (!request.Path.StartsWith("_stub/", StringComparison.OrdinalIgnoreCase) || SignalRHub.Handles(request))
                 _recorder.Add(Record(request, response));
 
             Write(context.Response, response);
@@ -217,6 +232,8 @@ namespace CloudApi
                     ["files"] = new JArray(request.Files.Select(f => new JObject
                         { ["name"] = f.Name, ["fileName"] = f.FileName, ["length"] = f.Content.Length }))
                 };
+            else if (request.Path.Equals("signalr/send", StringComparison.OrdinalIgnoreCase))
+                body = JToken.Parse(request.Form["data"] ?? "null");
             else if (request.ContentType?.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase) == true)
                 body = ToJson(request.Form);
             else if (request.Body.Length > 0)

@@ -5,5 +5,17 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class Contact : ConformedBase
     {
+    
+        public string FirstName { get; set; }
+        public string MiddleName { get; set; }
+        public string LastName { get; set; }
+        public string JobTitle { get; set; }
+        public string Email { get; set; }
+        public string CellPhone { get; set; }
+        public string Notes { get; set; }
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Customer Customer { get; set; }
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Address Address { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class Contract : ConformedBase
     {
+    
+        public string Number { get; set; }
     }
 }

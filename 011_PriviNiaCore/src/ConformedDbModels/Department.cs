@@ -5,5 +5,9 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class Department : ConformedBase
     {
+    
+        public string Number { get; set; }
+        public string Description { get; set; }
+        public int? ParentDepartment_Id { get; set; }
     }
 }

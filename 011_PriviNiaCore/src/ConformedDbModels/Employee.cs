@@ -32,5 +32,17 @@ namespace PriviNia.Core.ConformedDbModels
         public string Department { get; set; }
         public string PrimaryEmail { get; set; }
         public string Country { get; set; }
+    
+        public int? CostCenter_Id { get; set; }
+        public int? Department_Id { get; set; }
+        public string Description { get; set; }
+        public System.DateTime? EffectiveDate { get; set; }
+        public int? EmployeeClass_Id { get; set; }
+        public bool? Management { get; set; }
+        public string Occupation { get; set; }
+        public string Shift { get; set; }
+        public string Trade { get; set; }
+        public int? Supervisor_Id { get; set; }
+        public int? Union_Id { get; set; }
     }
 }

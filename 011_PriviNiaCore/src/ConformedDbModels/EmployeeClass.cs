@@ -21,5 +21,7 @@ namespace PriviNia.Core.ConformedDbModels
 
         /// <exclude />
         public int? Union_Id { get; set; }
+    
+        public string Number { get; set; }
     }
 }

@@ -33,5 +33,8 @@ namespace PriviNia.Core.ConformedDbModels
         public int? CostCenter_Id { get; set; }
         public string Name { get; set; }
         public decimal? MeterLevel { get; set; }
+    
+        public int? Department_Id { get; set; }
+        public int? Location_Id { get; set; }
     }
 }

@@ -25,5 +25,8 @@ namespace PriviNia.Core.ConformedDbModels
         public System.DateTime? ProjectedStartDate { get; set; }
         public System.DateTime? ProjectedEndDate { get; set; }
         public bool Active { get; set; }
+    
+        public string Department { get; set; }
+        public int? Manager_Id { get; set; }
     }
 }

@@ -9,5 +9,14 @@ namespace PriviNia.Core.ConformedDbModels
         public string Notes { get; set; }
         public int? Employee_Id { get; set; }
         public int? Timesheet_Id { get; set; }
+    
+        public string Number { get; set; }
+        public decimal? Hours { get; set; }
+        public int? Contract_Id { get; set; }
+        public int? CostCode_Id { get; set; }
+        public int? Department_Id { get; set; }
+        public int? Project_Id { get; set; }
+        public int? TimeEntryCode_Id { get; set; }
+        public int? WorkOrder_Id { get; set; }
     }
 }

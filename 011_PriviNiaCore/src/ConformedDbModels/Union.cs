@@ -5,5 +5,8 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class Union : ConformedBase
     {
+    
+        public string Number { get; set; }
+        public string Description { get; set; }
     }
 }

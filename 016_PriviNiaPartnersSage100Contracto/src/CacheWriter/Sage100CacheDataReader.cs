@@ -53,7 +53,7 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
             T[] array = objectsToUpload as T[] ?? objectsToUpload.ToArray();
             Type type = typeof(T);
             // Only Delta mode filters. Full mode, or a null mode, sends every record.
-            if (UploadConfig.StreamUploadMode == StreamUploadMode.Delta)
+            if (UploadConfig.StreamUploadMode == StreamUploadMode.SendDeltas)
             {
                 try
                 {

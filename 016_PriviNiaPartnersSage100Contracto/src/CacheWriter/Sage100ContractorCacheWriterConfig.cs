@@ -22,6 +22,8 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
 
         public CacheWriterObjectConfig ClientTypeConfig { get; set; }
 
+        public SystemInterfaceConfig SystemInterfaceConfig { get; set; }
+
         /// <summary>
         /// A null mode is treated like Full, because the delta filter runs only on an exact Delta
         /// value.

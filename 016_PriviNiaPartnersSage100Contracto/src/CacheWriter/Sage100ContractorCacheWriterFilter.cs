@@ -243,7 +243,7 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
                     {
                         // This Update is not given the transaction, unlike the deletes and
                         // inserts.
-                        conn.Update(update);
+                        SqlMapperExtensions.Update(conn, update);
                     }
 
                     trans.Commit();
@@ -370,7 +370,7 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
 
                     foreach (var update in uploadHashesToUpdate)
                     {
-                        conn.Update(update);
+                        SqlMapperExtensions.Update(conn, update);
                     }
 
                     trans.Commit();

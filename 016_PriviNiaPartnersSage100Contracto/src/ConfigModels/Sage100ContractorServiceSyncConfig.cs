@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
-using PriviNia.Partners.Sage100Contractor.Enums;
 
 namespace PriviNia.Partners.Sage100Contractor.ConfigModels
 {

@@ -2,7 +2,6 @@ using Dapper;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage100Contractor.Database.DatabaseModels;
 using PriviNia.Partners.Sage100Contractor.Database.TransactionScripts;
-using PriviNia.Partners.Sage100Contractor.Models;
 using Newtonsoft.Json;
 using System;
 using System.Data;
@@ -48,8 +47,8 @@ namespace PriviNia.Partners.Sage100Contractor.Download
 				LineNum = index + 1,
 				Description = line.Description,
 				Account = line.Subaccount?.ControlAccount ?? int.Parse(line.Account.Id),
-				CreditAmount =  line.Type == JournalEntryLineItemType.Cr ? line.Amount : 0,
-				DebitAmount =  line.Type == JournalEntryLineItemType.Dr ? line.Amount : 0,
+				CreditAmount =  line.Type == JournalEntryLineItemType.Credit ? line.Amount : 0,
+				DebitAmount =  line.Type == JournalEntryLineItemType.Debit ? line.Amount : 0,
 				Subaccount = line.Subaccount?.RecordNumber
 			});
 			

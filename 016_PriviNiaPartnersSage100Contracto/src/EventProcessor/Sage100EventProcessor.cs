@@ -31,5 +31,14 @@ namespace PriviNia.Partners.Sage100Contractor.EventProcessor
 			base(serviceConfiguration, jobId, null, "Sage100ContractorActionProcessor")
 		{
 		}
+
+		/// <summary>
+		/// Only writes a log line, as the action processor runner does.
+		/// </summary>
+		public override System.Threading.Tasks.Task RunAsync()
+		{
+			Log.Info($"{ServiceName}: RunAsync called.");
+			return System.Threading.Tasks.Task.CompletedTask;
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
-using Sage100ContractorDownloaderConnector;
+using static PriviNia.Partners.Sage100Contractor.Sage100ContractorDownloaderConnector;
 using PriviNia.Partners.Sage100Contractor.Models;
 using System.Data.Entity.Core.Objects;
 using System.Collections.Generic;
@@ -65,8 +65,8 @@ namespace PriviNia.Partners.Sage100Contractor.Keys
             string typeName = ObjectContext.GetObjectType(sage100Object.GetType()).Name;
 
             return Communicator.PostAsync(
-                path: string.Format("api/Organization/{0}/Partners/{1}/{2}", Organization.GetOrganizationId(), "Sage100Contractor", "SetSdbResponse"),
-                content: new Sage100ContractorObjectProcessor.SdbResponse
+                url: string.Format("api/Organization/{0}/Partners/{1}/{2}", Organization.GetOrganizationId(), "Sage100Contractor", "SetSdbResponse"),
+                data: new Sage100ContractorObjectProcessor.SdbResponse
                 {
                     ServiceDbId = sage100Object.ServiceDbId,
                     EntityTypeName = typeName,
@@ -112,8 +112,8 @@ namespace PriviNia.Partners.Sage100Contractor.Keys
             // The whole batch goes in a single request, so one failure fails every item and the
             // caller must retry or fall back with the full set.
             return Communicator.PostAsync(
-                path: string.Format("api/Organization/{0}/Partners/{1}/{2}", Organization.GetOrganizationId(), "Sage100Contractor", "SetSdbResponseBatch"),
-                content: postData);
+                url: string.Format("api/Organization/{0}/Partners/{1}/{2}", Organization.GetOrganizationId(), "Sage100Contractor", "SetSdbResponseBatch"),
+                data: postData);
         }
     }
 }

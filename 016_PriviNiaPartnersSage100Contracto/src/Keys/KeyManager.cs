@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using PriviNia.Partners.Sage100Contractor.Models;
 using System.Collections.Generic;
-using Sage100ContractorDownloaderConnector;
+using static PriviNia.Partners.Sage100Contractor.Sage100ContractorDownloaderConnector;
 
 namespace PriviNia.Partners.Sage100Contractor.Keys
 {

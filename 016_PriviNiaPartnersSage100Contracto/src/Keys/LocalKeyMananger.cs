@@ -1,5 +1,5 @@
 using PriviNia.Partners.Sage100Contractor.Models;
-using Sage100ContractorDownloaderConnector;
+using static PriviNia.Partners.Sage100Contractor.Sage100ContractorDownloaderConnector;
 using System;
 using System.Collections.Generic;
 using System.IO;

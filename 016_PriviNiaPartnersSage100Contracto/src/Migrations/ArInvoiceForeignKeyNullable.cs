@@ -2,7 +2,6 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
 {
     using System.Data.Entity.Migrations;
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class ArInvoiceForeignKeyNullable : DbMigration
     {
         public override void Up()

@@ -6,7 +6,6 @@ using System.Linq;
 
 namespace PriviNia.Partners.Sage100Contractor.Migrations
 {
-    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class Commitments : DbMigration, IMigrationMetadata
     {
         public override void Up()

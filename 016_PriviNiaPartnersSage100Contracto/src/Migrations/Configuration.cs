@@ -5,6 +5,7 @@ using System.Data.Entity.Migrations.History;
 using System.Data.Entity.Migrations.Model;
 using System.Data.Entity.Migrations.Utilities;
 using System.Linq;
+using PriviNia.Core;
 using PriviNia.Core.Extensions;
 using EntityFramework.Metadata.Extensions;
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using PriviNia.Core.Contracts;
-using PriviNia.Core.ConformedModels;
 
 namespace PriviNia.Partners.Sage100Contractor.Models
 {

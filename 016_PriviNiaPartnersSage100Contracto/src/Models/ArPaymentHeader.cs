@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PriviNia.Core.ConformedModels;
 using System.Linq;
 
 namespace PriviNia.Partners.Sage100Contractor.Models

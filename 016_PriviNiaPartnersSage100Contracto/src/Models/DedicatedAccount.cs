@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations.Schema;
-using PriviNia.Core.ConformedModels;
 using PriviNia.Core.Contracts;
 
 namespace PriviNia.Partners.Sage100Contractor.Models

@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using PriviNia.Core;
 using PriviNia.Core.Contracts;
 using PriviNia.Core.ServiceDatabase;
-using PriviNia.Partners.Sage100Contractor.ServiceDatabase;
 
 namespace PriviNia.Partners.Sage100Contractor.Models
 {

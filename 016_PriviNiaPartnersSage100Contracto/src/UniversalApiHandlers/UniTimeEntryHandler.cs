@@ -1,13 +1,10 @@
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.LoggingExtensions;
 using PriviNia.Core.Plugins.UniversalRequestHandler;
 using PriviNia.Core.UniApiModels;
 using PriviNia.Core.UniApiModels.TimeTracking;
 using PriviNia.Partners.Sage100Contractor.ConfigModels;
 using PriviNia.Partners.Sage100Contractor.Models;
 using PriviNia.Partners.Sage100Contractor.Repositories;
-using PriviNia.Partners.Sage100Contractor.Resources;
-using PriviNia.Partners.Sage100Contractor.Services;
 using System;
 using System.ComponentModel.Composition;
 using System.Data.Entity;

@@ -1,12 +1,8 @@
 using AutoMapper;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.ApiSystemModels.ApiClient;
-using PriviNia.Core.ApiSystemModels.Database.DbModels;
-using PriviNia.Core.LoggingExtensions;
 using PriviNia.Core.Plugins.UniversalRequestHandler;
 using PriviNia.Core.UniApiModels;
 using PriviNia.Partners.Sage100Contractor.ConfigModels;
-using PriviNia.Partners.Sage100Contractor.Resources;
 using Newtonsoft.Json;
 using System.Data.SqlClient;
 

@@ -61,8 +61,8 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
                 .IsEqualTo(confInvoice => confInvoice.DiscountDate)
                 .IsUsedInChangeCompare();
 
-            // Every synced invoice is written with Final status.
-            DestinationField(invoice => invoice.Status).TransformsDirectlyTo((int) InvoiceStatus.Final);
+            // Every synced invoice is written with Posted status.
+            DestinationField(invoice => invoice.Status).TransformsDirectlyTo((int) InvoiceStatus.Posted);
 
             // Amount
             SourceField(apInvoice => apInvoice.InvoiceTotal)

@@ -2,6 +2,7 @@ using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage100Contractor.Models;
+using ArInvoiceLine = PriviNia.Partners.Sage100Contractor.Models.ArInvoiceLine;
 using SqlGenerator.FieldRelationships.Joins;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed

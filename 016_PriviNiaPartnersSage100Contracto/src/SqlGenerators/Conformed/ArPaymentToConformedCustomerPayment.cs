@@ -26,7 +26,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
 				.When(SourceTable, (src) => src.PaymentType == Sage100PaymentType.CreditCard)
 				.Then(CustomerPaymentType.CreditCard)
 				.When(SourceTable, (src) => src.PaymentType == Sage100PaymentType.Electronic)
-				.Then(CustomerPaymentType.ElectronicFundsTransfer)
+				.Then(CustomerPaymentType.Electronic)
 				.When(SourceTable, (src) => src.PaymentType == Sage100PaymentType.Check)
 				.Then(CustomerPaymentType.Other)
 				.Else(CustomerPaymentType.Other);

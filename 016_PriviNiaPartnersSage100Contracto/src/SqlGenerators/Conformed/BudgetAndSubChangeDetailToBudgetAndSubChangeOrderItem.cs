@@ -1,18 +1,14 @@
 using System;
 using System.Linq;
 using PriviNia.Core;
-using PriviNia.Core.ConfigModels.Loggers;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.Models;
-using PriviNia.Core.RuleSetModels;
 using PriviNia.Partners.Sage100Contractor.Database;
 using PriviNia.Partners.Sage100Contractor.Models;
 using SqlGenerator.FieldRelationships.Joins;
 
 using GS = System.Guid;
 using GN = System.Nullable<System.Guid>;
-using SQ = PriviNia.Core.Models.SynqAPI;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
 {

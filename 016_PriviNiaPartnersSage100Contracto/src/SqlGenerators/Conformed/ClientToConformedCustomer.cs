@@ -1,10 +1,7 @@
 using System;
 using PriviNia.Core;
-using PriviNia.Core.ConfigModels.Loggers;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.Models;
-using PriviNia.Core.RuleSetModels;
 using PriviNia.Partners.Sage100Contractor.Database;
 using PriviNia.Partners.Sage100Contractor.Models;
 using SqlGenerator;
@@ -12,7 +9,6 @@ using SqlGenerator.FieldRelationships.Joins;
 
 using GS = System.Guid;
 using GN = System.Nullable<System.Guid>;
-using SQ = PriviNia.Core.Models.SynqAPI;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
 {
@@ -31,7 +27,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             // ObjectRef is the business key and is matched case-insensitively, so client refs that
             // differ only in case resolve to the same customer.
             SourceField(a => a.ObjectRef).IsEqualTo(b => b.Number).IsUsedInChangeCompare()
-                .IsPartOfBusinessKey(EqualitySetting.EqualTo, CaseSensitivitySetting.IgnoreCase);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
             SourceField(a => a.ShortName).IsEqualTo(b => b.InternalName).IsUsedInChangeCompare();
             SourceField(a => a.Name).IsEqualTo(b => b.Name).IsUsedInChangeCompare();
             SourceField(a => a.BillingAddr1).IsEqualTo(b => b.BillingAddress1).IsUsedInChangeCompare();

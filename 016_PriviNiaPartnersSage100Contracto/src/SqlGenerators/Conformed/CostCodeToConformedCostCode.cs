@@ -33,7 +33,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             // A left join keeps cost codes whose division is missing, so they still sync with no
             // standard cost code.
             var j = LeftJoin<Division>()
-                .On((division, costCode) => division.OrganizationId == costCode.OrganizationId && division.ServiceDbId == costCode.CostDivisionRef_ServiceId);
+                .On(SourceTable, (division, costCode) => division.OrganizationId == costCode.OrganizationId && division.ServiceDbId == costCode.CostDivisionRef_ServiceId);
 
 
             // The join matches on the division's service id within the same organization, not on

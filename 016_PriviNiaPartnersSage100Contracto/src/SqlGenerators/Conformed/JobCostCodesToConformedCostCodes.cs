@@ -35,7 +35,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
 
             // A job matches when its reference text equals the job id as a string, within the
             // current organization only.
-            var j = LeftJoin<Job>().On((job, src) => job.ObjectRef == src.JobId.ToString() && job.OrganizationId == this.OrganizationId);
+            var j = LeftJoin<Job>().On(SourceTable, (job, src) => job.ObjectRef == src.JobId.ToString() && job.OrganizationId == this.OrganizationId);
             var x = ConformedTableFor<Project>(j);
             // Project_Id has no change comparison, so a record moved to another job is not seen as
             // changed through it.

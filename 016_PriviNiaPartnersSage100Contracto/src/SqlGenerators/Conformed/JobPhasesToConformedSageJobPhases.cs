@@ -51,7 +51,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
 
             // A left join keeps phases whose job has no project, so they sync with no project
             // link.
-            var j = LeftJoin<Job>().On((job, src) => job.ObjectRef == src.JobId.ToString() && job.OrganizationId == this.OrganizationId);
+            var j = LeftJoin<Job>().On(SourceTable, (job, src) => job.ObjectRef == src.JobId.ToString() && job.OrganizationId == this.OrganizationId);
             var x = ConformedTableFor<Project>(j);
             SourceField(x, p => p.Id).IsEqualTo(b => b.Project_Id);
         }

@@ -26,13 +26,13 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             var costCodeJoin = this.LeftJoin<Models.CostCode>().On(this.SourceTable, (costCode, purchaseOrderLineItem) => (purchaseOrderLineItem.CostCodeSdbId == costCode.ServiceDbId && purchaseOrderLineItem.OrganizationId == costCode.OrganizationId));
             // The inner join on the conformed cost code drops a line whose cost code is missing or
             // not yet conformed, even though the source join is left.
-            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.InnerJoin);
+            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
             this.SourceField(costCode1, a => a.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
 
             var costTypeJoin = this.LeftJoin<Models.CostType>().On(this.SourceTable, (costType, purchaseOrderLineItem) => (purchaseOrderLineItem.CostTypeSdbId == costType.ServiceDbId && purchaseOrderLineItem.OrganizationId == costType.OrganizationId));
             // Same rule as the cost code: a line without a conformed cost type is not
             // synchronised.
-            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.InnerJoin);
+            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
             this.SourceField(costType1, a => a.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
 
             this.SourceField(a => a.LineNumber).IsEqualTo(b => b.Number).IsUsedInChangeCompare();

@@ -17,6 +17,11 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
 
         protected Sage100ContractorConformedRelationship(int serviceId, int organizationId, Core.ConfigModels.Synchronizer.SyncOptions syncOptions, Core.AccountDbContext conformedContext) : base(serviceId, organizationId, syncOptions, new Sage100ContractorContext(), conformedContext) { }
 
+        /// <summary>
+        /// The service database context given to the base, as the Sage 100 context it is.
+        /// </summary>
+        protected new Sage100ContractorContext ServiceDatabaseContext => (Sage100ContractorContext)base.ServiceDatabaseContext;
+
 
         public override void DefineObjectRelationship()
         {

@@ -24,12 +24,12 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             var costCodeJoin = this.LeftJoin<Models.CostCode>().On(this.SourceTable, (costCode, subcontractItem) => (subcontractItem.CostCodeSdbId == costCode.ServiceDbId && subcontractItem.OrganizationId == costCode.OrganizationId));
             // Unlike the purchase order lines, the conformed cost code is a left join here, so a
             // line still maps with an empty cost code when none is found.
-            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.LeftJoin);
+            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
             this.SourceField(costCode1, a => a.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
 
             var costTypeJoin = this.LeftJoin<Models.CostType>().On(this.SourceTable, (costType, subcontractItem) => (subcontractItem.CostTypeSdbId == costType.ServiceDbId && subcontractItem.OrganizationId == costType.OrganizationId));
             // The cost type is also a left join, so a line may map with no cost type.
-            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.LeftJoin);
+            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
             this.SourceField(costType1, a => a.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
 
             this.SourceField(a => a.LineNumber).IsEqualTo(b => b.Number).IsUsedInChangeCompare();

@@ -143,7 +143,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 			).IsUsedInChangeCompare();
 
 			// Every mapped line is flagged for download, whatever the source holds.
-			DestinationField (dest => dest.Download, transformsSourceValue: false)
+			DestinationField (dest => dest.Download, false)
 				.TransformsDirectlyTo (true);
 		}
 	}

@@ -1,6 +1,7 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Partners.Sage100Contractor.Models;
 using PriviNia.Core.ConformedDbModels;
+using ArInvoice = PriviNia.Core.ConformedDbModels.ArInvoice;
 using System;
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 {
@@ -8,7 +9,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 	/// Maps a conformed receivable invoice to the contractor system's invoice record, joining its
 	/// project and tax district so their service ids can be compared.
 	/// </summary>
-	public class ConformedArInvoiceToARInvoice : SaveApi.Models.Relationship.Sage100ContractorServiceRelationship<ArInvoice, Models.ArInvoice>
+	public class ConformedArInvoiceToARInvoice : Sage100ContractorServiceRelationship<ArInvoice, Models.ArInvoice>
 	{
         public ConformedArInvoiceToARInvoice(int serviceId, int organizationId, SyncOptions syncOptions) : base(serviceId, organizationId, syncOptions) { }
 		

@@ -2,6 +2,10 @@ using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage100Contractor.Models;
 using SqlGenerator.FieldRelationships.Joins;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
+using Subcontract = PriviNia.Core.ConformedDbModels.Subcontract;
+using CostCode = PriviNia.Core.ConformedDbModels.CostCode;
+using CostType = PriviNia.Core.ConformedDbModels.CostType;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 {

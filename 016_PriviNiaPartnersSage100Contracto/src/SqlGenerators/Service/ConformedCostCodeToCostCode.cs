@@ -1,7 +1,5 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Partners.Sage100Contractor.Models;
 using PriviNia.Core.ConformedDbModels;
-using SaveApi.Models.Relationship;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 {

@@ -35,7 +35,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 			// An inner join, so a line whose payment has no matching header row in the service
 			// database yields no AR payment.
 			ITable<ArPaymentHeader> arPaymentHeader =
-				SdbTableFor<ArPaymentHeader>(customerPaymentJoinedWithline, JoinType.InnerJoin);
+				SdbTableFor<ArPaymentHeader>(customerPaymentJoinedWithline, JoinType.Inner);
 
 			SourceField(arPaymentHeader,
 				pmts => pmts.ServiceDbId)
@@ -73,7 +73,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 					=> custline.ArInvoice_Id == arInvoice.Id);
 
 			ITable<Models.ArInvoice> arInvoiceTable =
-				SdbTableFor<Models.ArInvoice> (arInvoiceJoinedWithLine, JoinType.InnerJoin);
+				SdbTableFor<Models.ArInvoice> (arInvoiceJoinedWithLine, JoinType.Inner);
 
 			// A left join, so a payment with no chart of account still maps, with null ledger
 			// values.
@@ -148,7 +148,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 				.IsUsedInChangeCompare();
 
 			// Wire payments and any type not listed both map to Check.
-			DestinationField (dest => dest.PaymentType, transformsSourceValue: false)
+			DestinationField (dest => dest.PaymentType, false)
 				.Case()
 				.When<CustomerPayment> (
 					customerPaymentJoinedWithLineItem,

@@ -1,8 +1,6 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Partners.Sage100Contractor.Models;
 using PriviNia.Core.ConformedDbModels;
 using System;
-using SaveApi.Models.Relationship;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 {

@@ -1,5 +1,4 @@
 using System;
-using PriviNia.Core.ServicePoll;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 using PriviNia.Core.ConformedDbModels;
@@ -27,7 +26,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
             var journalEntryWithLine = InnerJoin<JournalEntry>().On<JournalEntryLineItem>(SourceTable, (journalEntry, journalEntryLineItem) => journalEntry.Id == journalEntryLineItem.JournalEntry_Id && journalEntry.Organization_Id == OrganizationId );
             // The parent transaction's service id becomes the line's LedgerTransaction_Id, so a
             // change of parent counts as a change to the line.
-            var ledgerTransaction = SdbTableFor<LedgerTransaction>(journalEntryWithLine, JoinType.DontCare);
+            var ledgerTransaction = SdbTableFor<LedgerTransaction>(journalEntryWithLine);
             SourceField<LedgerTransaction>(ledgerTransaction, ledger => ledger.ServiceDbId).IsEqualTo(ledgerTransactionLineItem => ledgerTransactionLineItem.LedgerTransaction_Id).IsUsedInChangeCompare();
 
             // Left join so a line with no matching chart of accounts row is still carried over,

@@ -1,4 +1,3 @@
-using PriviNia.Core.ServicePoll;
 using SqlGenerator;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage100Contractor.Models;

@@ -5,7 +5,6 @@ using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 using System;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.Configuration.BaseClasses;
 using PurchaseOrder = PriviNia.Core.ConformedDbModels.PurchaseOrder;
 using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 

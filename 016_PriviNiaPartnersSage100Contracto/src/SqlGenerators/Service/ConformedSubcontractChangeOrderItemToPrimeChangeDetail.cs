@@ -31,12 +31,12 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
             SourceField(sdbChangeOrder, src => src.Id).IsEqualTo(dest => dest.ParentChangeOrderRef).IsPartOfBusinessKey();
             SourceField(sdbChangeOrder, src => src.ServiceDbId).IsEqualTo(dest => dest.SdbChangeOrderId).IsPartOfBusinessKey();
 
-            SourceField<SubcontractChangeOrderItem>(src => src.Description).IsEqualTo(dest => dest.Description).IsUsedInChangeCompare();
-            SourceField<SubcontractChangeOrderItem>(src => src.Amount).IsEqualTo(dest => dest.EstimatedCost).IsUsedInChangeCompare();
-            SourceField<SubcontractChangeOrderItem>(src => src.OverheadPercentageRate).IsEqualTo(dest => dest.OverheadPercentageRate).IsUsedInChangeCompare();
-            SourceField<SubcontractChangeOrderItem>(src => src.ProfitPercentageRate).IsEqualTo(dest => dest.ProfitPercentageRate).IsUsedInChangeCompare();
-            SourceField<SubcontractChangeOrderItem>(src => src.ApprovedChangeAmount).IsEqualTo(dest => dest.ApprovedChangeAmount).IsUsedInChangeCompare();
-            SourceField<SubcontractChangeOrderItem>(src => src.Notes).IsEqualTo(dest => dest.Notes).IsUsedInChangeCompare();
+            SourceField(src => src.Description).IsEqualTo(dest => dest.Description).IsUsedInChangeCompare();
+            SourceField(src => src.Amount).IsEqualTo(dest => dest.EstimatedCost).IsUsedInChangeCompare();
+            SourceField(src => src.OverheadPercentageRate).IsEqualTo(dest => dest.OverheadPercentageRate).IsUsedInChangeCompare();
+            SourceField(src => src.ProfitPercentageRate).IsEqualTo(dest => dest.ProfitPercentageRate).IsUsedInChangeCompare();
+            SourceField(src => src.ApprovedChangeAmount).IsEqualTo(dest => dest.ApprovedChangeAmount).IsUsedInChangeCompare();
+            SourceField(src => src.Notes).IsEqualTo(dest => dest.Notes).IsUsedInChangeCompare();
 
             // A left join keeps the item when it has no cost code; the mapped cost code is then
             // empty rather than the row being dropped.

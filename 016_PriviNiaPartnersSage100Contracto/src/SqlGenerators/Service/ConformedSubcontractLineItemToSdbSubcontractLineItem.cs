@@ -44,7 +44,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
             base.DefineObjectRelationship();
             // The line number is copied but not compared, so a change to it alone does not trigger
             // an update.
-            SourceField<SubcontractItem>(src => src.LineNumber).IsEqualTo(dest => dest.LineNumber);
+            SourceField(src => src.LineNumber).IsEqualTo(dest => dest.LineNumber);
 
             var subContractJoin = LeftJoin<Subcontract>().On<SubcontractItem>(SourceTable, (subcon, line) => subcon.Id == line.SubContract_Id && subcon.Organization_Id == line.Organization_Id);
             var sdbSubContract = SdbTableFor<Models.Subcontract>(subContractJoin);
@@ -53,10 +53,10 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
             SourceField(sdbSubContract, subcon => subcon.ObjectID).IsEqualTo(line => line.ParentSubcontractRef).IsPartOfBusinessKey();
             SourceField(sdbSubContract, subcon => subcon.ServiceDbId).IsEqualTo(line => line.SubcontractSdbId).IsPartOfBusinessKey();
 
-            SourceField<SubcontractItem>(src => src.Description).IsEqualTo(dest => dest.Description).IsUsedInChangeCompare();
+            SourceField(src => src.Description).IsEqualTo(dest => dest.Description).IsUsedInChangeCompare();
             // The remaining amount is set to the full item Amount, and BilledAmount is zeroed
             // below, so the two stay consistent.
-            SourceField<SubcontractItem>(src => src.Amount).IsEqualTo(dest => dest.RemainingAmount).IsUsedInChangeCompare();
+            SourceField(src => src.Amount).IsEqualTo(dest => dest.RemainingAmount).IsUsedInChangeCompare();
             // Notes are copied but not compared for changes.
             SourceField(src => src.Notes).IsEqualTo(dest => dest.Notes);
 

@@ -1,15 +1,11 @@
 using System;
 using System.Linq;
-using PriviNia.Classes.MapperProcessor;
 using PriviNia.Partners.Sage100Contractor.Models;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Processors.AppDatabase.SqlRepository;
-using PriviNia.Core.Tables.AppDbTables;
 using GnetLogger;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using AutoMapper.Configuration;
 using SqlGenerator.FieldRelationships.Joins;
-using PriviNia.Core.MapperProcessor;
 using Subcontract = PriviNia.Core.ConformedDbModels.Subcontract;
 using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 

@@ -2,9 +2,7 @@ using System.Linq;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage100Contractor.Models;
-using PriviNia.Processors.AppDatabase.SqlRepository;
 using SqlGenerator.FieldRelationships.Joins;
-using Constants = PriviNia.Core.ConfigModels.Synchronizer.Constants;
 using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 
 namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
@@ -27,7 +25,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 			// Inner joins drop any line whose payment, vendor, invoice or account is missing, so
 			// such a line is never written.
 			var vendorPaymentHeaderDbIdJoin = this.InnerJoin<VendorPayment>().On<VendorPaymentLineItem>(this.SourceTable, (vendorPmt, vendorPmtLine) => vendorPmt.Id == vendorPmtLine.VendorPayment_Id && vendorPmt.Organization_Id == this.OrganizationId);
-			var paymentHeader = SdbTableFor<ApPaymentHeader>(vendorPaymentHeaderDbIdJoin, JoinType.INNER);
+			var paymentHeader = SdbTableFor<ApPaymentHeader>(vendorPaymentHeaderDbIdJoin, JoinType.Inner);
 			this.SourceField(paymentHeader, pmts => pmts.ServiceDbId).IsEqualTo(paymentLine => paymentLine.ApPaymentHeaderSdbId).IsUsedInChangeCompare();
 
 
@@ -41,7 +39,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 
 
 			var invoiceJoin = this.InnerJoin<PriviNia.Core.ConformedDbModels.ApInvoice>().On<VendorPaymentLineItem>(this.SourceTable, (arInvoice, custline) => custline.ApInvoice_Id == arInvoice.Id);
-			var invoice = SdbTableFor<Partners.Sage100Contractor.Models.ApInvoice>(invoiceJoin, JoinType.INNER);
+			var invoice = SdbTableFor<Partners.Sage100Contractor.Models.ApInvoice>(invoiceJoin, JoinType.Inner);
 
 			var chartOfAccountJoin = this.InnerJoin<ChartOfAccount>().On<VendorPayment>(vendorPaymentVendorDbIdJoin, (account, customerPayment) => customerPayment.ChartOfAccount_Id == account.Id);
 			var gLDetail = SdbTableFor<LedgerSubaccount>(chartOfAccountJoin);

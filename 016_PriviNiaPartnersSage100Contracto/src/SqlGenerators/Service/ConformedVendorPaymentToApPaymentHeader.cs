@@ -24,7 +24,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 
             // The inner join with the service filter on a null service id limits inserts to
             // payments whose AP payment rows have not yet been synced.
-            var apPaymentsJoined = SdbTableFor<ApPayment>(SourceTable, SqlGenerator.FieldRelationships.Joins.JoinType.INNER);
+            var apPaymentsJoined = SdbTableFor<ApPayment>(SourceTable, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
             Where(apPaymentsJoined, li => li.ServiceDbId == null);
         }
 
