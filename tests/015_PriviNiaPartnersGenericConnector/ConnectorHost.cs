@@ -123,6 +123,7 @@ namespace PriviNia.Tests.GenericConnectorPart
             var builder = new ContainerBuilder();
             builder.RegisterType(runnerType).As<IServiceRunner>().AsSelf();
             builder.RegisterInstance(jobContext).As<IServiceJobContext>().AsSelf();
+            builder.RegisterInstance(jobContext.OrganizationContext).As<IOrganizationContext>();
             builder.RegisterInstance(new Logger(runnerType)).As<ILogger>();
             builder.Register(c => CancellationToken.None).As<CancellationToken>();
             builder.Register(c => jobContext.JobId).As<Guid>();
