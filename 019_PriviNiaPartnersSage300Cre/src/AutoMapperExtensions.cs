@@ -1,3 +1,4 @@
+using System;
 using System.Linq.Expressions;
 using AutoMapper;
 using PriviNia.Partners.Sage300Cre.Models;
@@ -34,14 +35,25 @@ namespace PriviNia.Partners.Sage300Cre
       where TSource : Sage300CreBase
     {
       // Ignore Sage300CreBase source properties
-      mappingExpression.ForSourceMember(p => p.ServiceDbId, opt => opt.Ignore());
-      mappingExpression.ForSourceMember(p => p.OrganizationId, opt => opt.Ignore());
-      mappingExpression.ForSourceMember(p => p.CreatedUtc, opt => opt.Ignore());
-      mappingExpression.ForSourceMember(p => p.ModifiedUtc, opt => opt.Ignore());
-      mappingExpression.ForSourceMember(p => p.OriginalConformedObjectId, opt => opt.Ignore());
-      mappingExpression.ForSourceMember(p => p.Download, opt => opt.Ignore());
+      mappingExpression.ForSourceMember(p => p.ServiceDbId, opt => opt.DoNotValidate());
+      mappingExpression.ForSourceMember(p => p.OrganizationId, opt => opt.DoNotValidate());
+      mappingExpression.ForSourceMember(p => p.CreatedUtc, opt => opt.DoNotValidate());
+      mappingExpression.ForSourceMember(p => p.ModifiedUtc, opt => opt.DoNotValidate());
+      mappingExpression.ForSourceMember(p => p.OriginalConformedObjectId, opt => opt.DoNotValidate());
+      mappingExpression.ForSourceMember(p => p.Download, opt => opt.DoNotValidate());
       // Returns the same expression so further mapping calls can be chained.
       return mappingExpression;
+    }
+
+    /// <summary>
+    /// The mapping profiles configure members with ResolveUsing, which the AutoMapper versions
+    /// served for net48 (8.0 and later) no longer have: the value comes from the function alone,
+    /// through the source-and-destination form of MapFrom.
+    /// </summary>
+    public static void ResolveUsing<TSource, TDestination, TMember, TResult>(
+      this IMemberConfigurationExpression<TSource, TDestination, TMember> opt, Func<TSource, TResult> resolver)
+    {
+      opt.MapFrom((src, dest) => resolver(src));
     }
   }
 }

@@ -10,14 +10,9 @@ using CsvHelper;
 using CsvHelper.Configuration;
 using EntityFramework.Extensions;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.ParameterObjects;
-using PriviNia.Core.Plugins.JobProcessor;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Plugins.Serviceworker;
 using PriviNia.Partners.Sage300Cre.ConfigModels;
 using PriviNia.Partners.Sage300Cre.Models.FlatFile;
-using PriviNia.Partners.Sage300Cre.Models.EF;
-using PriviNia.Partners.Sage300Cre.Models.EF.FlatFile;
 using PriviNia.Tools.Notifier;
 using PriviNia.Tools.Notifier.ConfigModels;
 using System.Collections;
@@ -68,7 +63,7 @@ namespace PriviNia.Partners.Sage300Cre
         public async Task GenerateJobCostCsv()
         {
             var importSettings = Config.CsvDownloadOptions;
-            var config = new CsvConfiguration {HasHeaderRecord = false};
+            var config = new CsvHelper.Configuration.Configuration {HasHeaderRecord = false};
             // Common ts for files
             string ts;
             using (var context = new Sage300CreContext())
@@ -118,10 +113,10 @@ namespace PriviNia.Partners.Sage300Cre
         /// the TMap layout, emails them as one .jcc file, and marks them as sent. When none are
         /// pending it sends a "no new records" email instead and leaves the data unchanged.
         /// </summary>
-        public async Task GenerateCsv<TEntity, TMap>() where TEntity : Sage300CreBase, new() where TMap : CsvClassMap<TEntity>
+        public async Task GenerateCsv<TEntity, TMap>() where TEntity : Sage300CreBase, new() where TMap : ClassMap<TEntity>
         {
             var importSettings = Config.CsvDownloadOptions;
-            var config = new CsvConfiguration {HasHeaderRecord = false};
+            var config = new CsvHelper.Configuration.Configuration {HasHeaderRecord = false};
             // Common ts for files
             string ts;
             using (var context = new Sage300CreContext())
@@ -232,7 +227,7 @@ namespace PriviNia.Partners.Sage300Cre
                     await
                         _notifier.SendMessage(importSettings.EmailAddresses, emailMessage, false,
                             emailSubject,
-                            new Tuple<Stream, string>(ms, filename));
+                            new[] { new Tuple<Stream, string>(ms, filename) });
                 }
                 // Set whenever SendEmail is on, even when the address list is empty and no mail is
                 // sent; in that case the caller still clears the Download flag and those records

@@ -2,7 +2,6 @@ using AutoMapper;
 using GnetLogger;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.Models;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Sage300Cre.ConfigModels;
 using PriviNia.Partners.Sage300Cre.Odbc;
@@ -19,7 +18,6 @@ using System.Net.Http.Formatting;
 using System.Threading.Tasks;
 using System.Linq;
 using System.IO;
-using PriviNia.Partners.Sage300Cre.Odbc.StoredProcedures;
 
 namespace PriviNia.Partners.Sage300Cre
 {
@@ -28,9 +26,9 @@ namespace PriviNia.Partners.Sage300Cre
     /// the accounting system over ODBC. Employee upsert and attachment download are defined here
     /// but RunAsync only reaches UpdateObjects.
     /// </summary>
-    [ServiceRunner(displayName: @"Sage300Cre Downloader - Connector Service",
-        serviceRunnerConfigType: typeof(Sage300CreDownloadConfig),
-        organizationSystemConfigType: typeof(Sage300CreSystemConfig))]
+    [ServiceRunner(@"Sage300Cre Downloader - Connector Service",
+        typeof(Sage300CreDownloadConfig),
+        typeof(Sage300CreSystemConfig))]
     public class Sage300CreDownloaderConnector : ServiceRunner<Sage300CreDownloadConfig>
     {
         private Sage300CreMessagingClient XmlMessagingClient { get; set; }
@@ -264,11 +262,11 @@ namespace PriviNia.Partners.Sage300Cre
                 var commitments = await GetFromObjectProcessor<Models.Timberline.JcmMasterCommitmentTm>("GetJcmMasterCommitmentTms");
                 var x = MapObjects<Models.Timberline.JcmMasterCommitmentTm, Odbc.Models.Timberline.JcmMasterCommitmentTm>(commitments);
                 Client.UpdateJcmMasterCommitmentTm(x);
-                // Registers a query for commitments with a where clause of "0", which selects no
-                // rows, so later reads of this type return nothing.
+                // Re-registers commitments under database "0" and table " ", which hold no rows,
+                // so later reads of this type through this client return nothing.
                 Client.TimberlineQueryMap.AddQueryFor<Odbc.Models.Timberline.JcmMasterCommitmentTm>(
-                    whereClause: "0",
-                    orderByClause: " ");
+                    "0",
+                    " ");
             }
         }
 

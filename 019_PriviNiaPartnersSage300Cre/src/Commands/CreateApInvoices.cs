@@ -32,16 +32,16 @@ namespace PriviNia.Partners.Sage300Cre.Commands {
                 // case. A missing path throws and lands in the catch below.
                 if (jsonized["ProcessResponseMessage"]["MessageResponses"]["MessageResponse"]["@Status"].ToString().ToLowerInvariant() != "succeeded") {
                     return new SystemCommandResult(SystemCommandRequestResultType.BadRequestToPartnerApi, response,
-                        new ErrorDescription() { DescriptionType = ErrorDescriptionType.AppError, Messages = new[] { jsonized["Error"].ToString() }, SourceType = SourceType.PartnerApi, SourcePath = "Response Object" });
+                        new[] { new ErrorDescription() { DescriptionType = ErrorDescriptionType.AppError, Messages = new[] { jsonized["Error"].ToString() }, SourceType = SourceType.PartnerApi, SourcePath = "Response Object" } });
                 }
             } catch (Exception ex) {
                 // A response that cannot be read by path is also reported as a bad partner
                 // request, carrying the raw response.
                 return new SystemCommandResult(SystemCommandRequestResultType.BadRequestToPartnerApi, response,
-                    new ErrorDescription() { DescriptionType = ErrorDescriptionType.AppError, Messages = new[] { ex.ToString() }, SourceType = SourceType.Internal, SourcePath = "Exception parsing result." });
+                    new[] { new ErrorDescription() { DescriptionType = ErrorDescriptionType.AppError, Messages = new[] { ex.ToString() }, SourceType = SourceType.Internal, SourcePath = "Exception parsing result." } });
             }
             // Reached only when the first message response reports success.
-            return new SystemCommandResult(SystemCommandRequestResultType.OK, response, null);
+            return new SystemCommandResult(SystemCommandRequestResultType.Succeeded, response, null);
         }
 
         public override async Task<IEnumerable<ErrorDescription>> ValidateAsync(CancellationToken cancellationToken) {

@@ -1,11 +1,8 @@
 using CsvHelper.Configuration;
 using PriviNia.Core;
-using PriviNia.Core.Payloads;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PriviNia.Core.XmlModels;
 using System.ComponentModel.DataAnnotations;
-using static PriviNia.Core.Utility.XmlConverter;
 using System.Xml.Serialization;
 
 namespace PriviNia.Partners.Sage300Cre.Models {

@@ -1,4 +1,3 @@
-using PriviNia.Core.Model;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;

@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.EntityFramework.Entities;
 using System;
 using CsvHelper.Configuration;
 

@@ -9,7 +9,7 @@ namespace PriviNia.Partners.Sage300Cre.Models.FlatFile
     /// Maps a commitment to fixed column positions, starting at column 1, and applies the length
     /// limits of the target system to text fields.
     /// </summary>
-    public sealed class CommitmentCsvMap : CsvClassMap<CommitmentCsv>
+    public sealed class CommitmentCsvMap : ClassMap<CommitmentCsv>
     {
         /// <summary>
         /// The column order is the file layout. Shifting an index moves every later field, so it

@@ -10,7 +10,7 @@ namespace PriviNia.Partners.Sage300Cre.Models.FlatFile
     /// </summary>
     public class GetDateOnly : DefaultTypeConverter
     {
-        public override string ConvertToString(TypeConverterOptions options, object value)
+        public override string ConvertToString(object value, IWriterRow row, MemberMapData memberMapData)
         {
             // A null date writes an empty column instead of a placeholder.
             if (value == null)

@@ -32,7 +32,7 @@ namespace PriviNia.Partners.Sage300Cre.Models.FlatFile
     /// Unlike the commitment map, these column positions start at 0. The mappings have no
     /// converters, so text is not truncated and dates use CsvHelper's default date formatting.
     /// </summary>
-    public sealed class JobCostCsvMap : CsvClassMap<JobCostCsv>
+    public sealed class JobCostCsvMap : ClassMap<JobCostCsv>
     {
         /// <summary>
         /// The indices 0 to 16 must stay unique and in order, because they fix the column layout of

@@ -20,14 +20,14 @@ namespace PriviNia.Partners.Sage300Cre.Models.FlatFile
             Limit = limit;
         }
 
-        public override string ConvertToString(TypeConverterOptions options, object value)
+        public override string ConvertToString(object value, IWriterRow row, MemberMapData memberMapData)
         {
             // Any value is first turned into text with ToString, then truncated. A null value
             // stays null.
             var str = value != null ? value.ToString().Truncate(Limit) : null;
             // The base converter then writes the truncated text. A null value goes through the
             // base handling unchanged.
-            return base.ConvertToString(options, str);
+            return base.ConvertToString(str, row, memberMapData);
         }
     }
 }

@@ -1,5 +1,3 @@
-using PriviNia.Partners.Sage300Cre.XmlMessagingApi.Entities.GlMessaging;
-using PriviNia.Partners.Sage300Cre.XmlMessagingApi.Processors.GlMessaging;
 
 namespace PriviNia.Partners.Sage300Cre.Models.GlMessaging
 {

@@ -23,46 +23,46 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
         {
             // The accounting vendor Id becomes the conformed vendor Number; the insurance policy
             // and subcontract mappings join back on this value.
-            this.SourceField<ApmMasterVendorTm>(s => s.Id).IsEqualTo(d => d.Number).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Recipient_Account_Number).IsEqualTo(d => d.AccountNumber)
+            this.SourceField(s => s.Id).IsEqualTo(d => d.Number).IsUsedInChangeCompare();
+            this.SourceField(s => s.Recipient_Account_Number).IsEqualTo(d => d.AccountNumber)
                 .IsUsedInChangeCompare();
             // Address_1 feeds both BillingAddress and BillingAddress1, so the two always hold the
             // same value.
-            this.SourceField<ApmMasterVendorTm>(s => s.Address_1).IsEqualTo(d => d.BillingAddress).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Contact_1_Name).IsEqualTo(d => d.ContactName).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Contact_1_Email_Address).IsEqualTo(d => d.Email).IsUsedInChangeCompare();
+            this.SourceField(s => s.Address_1).IsEqualTo(d => d.BillingAddress).IsUsedInChangeCompare();
+            this.SourceField(s => s.Contact_1_Name).IsEqualTo(d => d.ContactName).IsUsedInChangeCompare();
+            this.SourceField(s => s.Contact_1_Email_Address).IsEqualTo(d => d.Email).IsUsedInChangeCompare();
             // Name is copied to both Name and DisplayName.
-            this.SourceField<ApmMasterVendorTm>(s => s.Name).IsEqualTo(d => d.Name).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Name).IsEqualTo(d => d.DisplayName).IsUsedInChangeCompare();
+            this.SourceField(s => s.Name).IsEqualTo(d => d.Name).IsUsedInChangeCompare();
+            this.SourceField(s => s.Name).IsEqualTo(d => d.DisplayName).IsUsedInChangeCompare();
             // One contact email feeds Email, PrimaryEmail and BillingContactEmail alike.
-            this.SourceField<ApmMasterVendorTm>(s => s.Contact_1_Email_Address).IsEqualTo(d => d.PrimaryEmail).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Payment_Days).IsEqualTo(d => d.PaymentTerms).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Default_Payment_Type).IsEqualTo(d => d.PaymentMethod).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Telephone).IsEqualTo(d => d.Phone).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Contact_1_Telephone).IsEqualTo(d => d.Phone2).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Fax_Number).IsEqualTo(d => d.Fax).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Outstndg_Amount).IsEqualTo(d => d.Balance).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Vendor_Notes).IsEqualTo(d => d.Notes).IsUsedInChangeCompare();
+            this.SourceField(s => s.Contact_1_Email_Address).IsEqualTo(d => d.PrimaryEmail).IsUsedInChangeCompare();
+            this.SourceField(s => s.Payment_Days).IsEqualTo(d => d.PaymentTerms).IsUsedInChangeCompare();
+            this.SourceField(s => s.Default_Payment_Type).IsEqualTo(d => d.PaymentMethod).IsUsedInChangeCompare();
+            this.SourceField(s => s.Telephone).IsEqualTo(d => d.Phone).IsUsedInChangeCompare();
+            this.SourceField(s => s.Contact_1_Telephone).IsEqualTo(d => d.Phone2).IsUsedInChangeCompare();
+            this.SourceField(s => s.Fax_Number).IsEqualTo(d => d.Fax).IsUsedInChangeCompare();
+            this.SourceField(s => s.Outstndg_Amount).IsEqualTo(d => d.Balance).IsUsedInChangeCompare();
+            this.SourceField(s => s.Vendor_Notes).IsEqualTo(d => d.Notes).IsUsedInChangeCompare();
             // The whole source row, not one column, is mapped to BillingAddressLabel.
-            this.SourceField<ApmMasterVendorTm>(s => s).IsEqualTo(d => d.BillingAddressLabel).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Address_1).IsEqualTo(d => d.BillingAddress1).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Address_2).IsEqualTo(d => d.BillingAddress2).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.City).IsEqualTo(d => d.BillingCity).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.State).IsEqualTo(d => d.BillingState).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.ZIP).IsEqualTo(d => d.BillingZip).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.First_Name).IsEqualTo(d => d.BillingContactFirstName).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Last_Name).IsEqualTo(d => d.BillingContactLastName).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Contact_1_Email_Address).IsEqualTo(d => d.BillingContactEmail).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Contact_1_Telephone).IsEqualTo(d => d.BillingContactPhoneNumber).IsUsedInChangeCompare();
+            this.SourceField(s => s).IsEqualTo(d => d.BillingAddressLabel).IsUsedInChangeCompare();
+            this.SourceField(s => s.Address_1).IsEqualTo(d => d.BillingAddress1).IsUsedInChangeCompare();
+            this.SourceField(s => s.Address_2).IsEqualTo(d => d.BillingAddress2).IsUsedInChangeCompare();
+            this.SourceField(s => s.City).IsEqualTo(d => d.BillingCity).IsUsedInChangeCompare();
+            this.SourceField(s => s.State).IsEqualTo(d => d.BillingState).IsUsedInChangeCompare();
+            this.SourceField(s => s.ZIP).IsEqualTo(d => d.BillingZip).IsUsedInChangeCompare();
+            this.SourceField(s => s.First_Name).IsEqualTo(d => d.BillingContactFirstName).IsUsedInChangeCompare();
+            this.SourceField(s => s.Last_Name).IsEqualTo(d => d.BillingContactLastName).IsUsedInChangeCompare();
+            this.SourceField(s => s.Contact_1_Email_Address).IsEqualTo(d => d.BillingContactEmail).IsUsedInChangeCompare();
+            this.SourceField(s => s.Contact_1_Telephone).IsEqualTo(d => d.BillingContactPhoneNumber).IsUsedInChangeCompare();
 
             // Only an on-hold status of exactly "1" marks the vendor inactive; any other value,
             // including null, yields Active = true.
-            this.DestinationField<Vendor>(d => d.Active)
+            this.DestinationField(d => d.Active)
                 .Case()
                 .When<ApmMasterVendorTm>(this.SourceTable, s => s.Onhold_Status == "1")
                 .Then(false)
                 .Else(true).IsUsedInChangeCompare();
-            this.SourceField<ApmMasterVendorTm>(s => s.Recipient_ID).IsEqualTo(d => d.TaxId).IsUsedInChangeCompare();
+            this.SourceField(s => s.Recipient_ID).IsEqualTo(d => d.TaxId).IsUsedInChangeCompare();
         }
     }
 }

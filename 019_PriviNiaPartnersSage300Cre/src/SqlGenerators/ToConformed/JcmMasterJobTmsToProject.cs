@@ -3,7 +3,6 @@ using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage300Cre.Models.Timberline;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.SourceToDestinationConverters;
 using SqlGenerator.FieldRelationships;
 
 namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed

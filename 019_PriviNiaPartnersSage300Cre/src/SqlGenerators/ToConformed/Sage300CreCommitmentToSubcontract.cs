@@ -24,21 +24,21 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
 
         public override void DefineObjectRelationship()
         { 
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Description)
+            this.SourceField(s => s.Description)
                 .IsEqualTo(d => d.Description).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Id)
+            this.SourceField(s => s.Id)
                 .IsEqualTo(d => d.Number).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Commitment_Notes)
+            this.SourceField(s => s.Commitment_Notes)
                 .IsEqualTo(d => d.Notes).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Scheduled_Start_Date)
+            this.SourceField(s => s.Scheduled_Start_Date)
                 .IsEqualTo(d => d.StartDate).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Scheduled_Completion_Date)
+            this.SourceField(s => s.Scheduled_Completion_Date)
                 .IsEqualTo(d => d.EndDate).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Retainage_Percent)
+            this.SourceField(s => s.Retainage_Percent)
                 .IsEqualTo(d => d.RetainagePercent).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Amount_Being_Retained)
+            this.SourceField(s => s.Amount_Being_Retained)
                 .IsEqualTo(d => d.RetainageAmount).IsUsedInChangeCompare();
-            this.SourceField<JcmMasterCommitmentTm>(s => s.Scope_of_Work)
+            this.SourceField(s => s.Scope_of_Work)
                 .IsEqualTo(d => d.Inclusions).IsUsedInChangeCompare();
 
             // Vendor and job joins are scoped to this generator's OrganizationId, so a commitment
@@ -50,7 +50,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
             // matches, Vendor_Id is left null instead of dropping the subcontract.
             var conformedVendor = this.ConformedTableFor<Vendor>(vendorJoin);
             this.SourceField<Vendor>(conformedVendor, s => s.Id)
-            .IsEqualTo<Subcontract>(d => d.Vendor_Id)
+            .IsEqualTo(d => d.Vendor_Id)
                 .IsUsedInChangeCompare();
 
             var project = this.LeftJoin<JcmMasterJobTm>().On<JcmMasterCommitmentTm>(
@@ -58,7 +58,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
                 (job, subcontract) => job.OrganizationId == OrganizationId && job.Id == subcontract.Job);
             var conformedProject = this.ConformedTableFor<Project>(project);
             this.SourceField<Project>(conformedProject, s => s.Id)
-            .IsEqualTo<Subcontract>(d => d.Project_Id)
+            .IsEqualTo(d => d.Project_Id)
                 .IsUsedInChangeCompare();
 
             // Coverage is matched on its standard-database id within the commitment's own
@@ -71,11 +71,11 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
 
             var vendorInsuranceCoverageConformed = this.ConformedTableFor<VendorInsuranceCoverages>(vendorInsuranceCoverageJoin);
             this.SourceField<VendorInsuranceCoverages>(vendorInsuranceCoverageConformed, s => s.Id)
-                .IsEqualTo<Subcontract>(d => d.VendorInsuranceCoverages_Id).IsUsedInChangeCompare();
+                .IsEqualTo(d => d.VendorInsuranceCoverages_Id).IsUsedInChangeCompare();
 
             // Every synced subcontract is written as not deleted, so a row that reappears in the
             // source is restored.
-            this.DestinationField<Subcontract>(d => d.Deleted)
+            this.DestinationField(d => d.Deleted)
                 .TransformsDirectlyTo(false);
         }
         #endregion

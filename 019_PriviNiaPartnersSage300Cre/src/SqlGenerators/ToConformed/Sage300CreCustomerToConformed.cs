@@ -23,7 +23,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
             // The customer Id is the only business key, and matching ignores case.
             SourceField(timbCust => timbCust.Id)
                 .IsEqualTo(confCust => confCust.Number)
-                .IsPartOfBusinessKey(EqualitySetting.MUST_EQUAL, CaseSensitivitySetting.INSETIVE);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
             SourceField(timbCust => timbCust.Name)
                 .IsEqualTo(confCust => confCust.Name)

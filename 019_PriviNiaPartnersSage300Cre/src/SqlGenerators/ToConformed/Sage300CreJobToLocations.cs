@@ -26,7 +26,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
             // differing only in letter case would resolve to the same location.
             SourceField(sdbJobCode => sdbJobCode.Id)
                 .IsEqualTo(location => location.Number)
-                .IsPartOfBusinessKey(EqualitySetting.MUST_EQUAL, CaseSensitivitySetting.INSETIVE);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 
 

@@ -24,7 +24,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
             // The job Id is the only business key, and matching ignores case.
             SourceField(job => job.Id)
                 .IsEqualTo(project => project.Number)
-                .IsPartOfBusinessKey(EqualitySetting.MUST_EQUAL, CaseSensitivitySetting.INSETIVE);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
                 // The job address fills the project's nested BillingAddress, one field per line.
                 SourceField(job => job.Address_1)
                     .IsEqualTo(project => project.BillingAddress.Address1)

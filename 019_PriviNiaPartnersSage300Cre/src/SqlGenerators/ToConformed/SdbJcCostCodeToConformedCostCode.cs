@@ -4,7 +4,6 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage300Cre.Models.Timberline;
 using PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.SourceToDestinationConverters;
 using SqlGenerator.FieldRelationships;
 
 namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed

@@ -1,6 +1,5 @@
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.ConfigModels.Metadata;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Sage300Cre.Models.Timberline;
 using SqlGenerator;

@@ -2,7 +2,6 @@ using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Sage300Cre.ConfigModels;
-using PriviNia.Partners.Sage300Cre.Extensions.TableJoin;
 using PriviNia.Partners.Sage300Cre.Models.Insurance;
 using PriviNia.Partners.Sage300Cre.Models.Timberline;
 using SqlGenerator;
@@ -267,7 +266,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb {
             // resolve to the same commitment.
             SourceField(s => s.Number)
                 .IsEqualTo(d => d.Id)
-                .IsPartOfBusinessKey(EqualitySetting.EqualTo, CaseSensitivitySetting.CaseInsensitive);
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
             SourceField(s => s.Notes)
                 .IsEqualTo(d => d.Commitment_Notes)
                 .IsUsedInChangeCompare();

@@ -48,10 +48,10 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb.Insurance
             var vendorSdb = this.LeftJoin<Sage300Cre.Models.Timberline.ApmMasterVendorTm>().On<Vendor>(
                 vendorJoin, (apmVendor, vendor) => apmVendor.OrganizationId == vendor.Organization_Id && apmVendor.Vendor == vendor.Number);
             this.SourceField<Sage300Cre.Models.Timberline.ApmMasterVendorTm>(vendorSdb, a => a.ServiceDbId)
-                .IsEqualTo<VendorInsurancePolicy>(b => b.VendorSdbId)
+                .IsEqualTo(b => b.VendorSdbId)
                     .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.PolicyNumber).IsEqualTo<VendorInsurancePolicy>(b => b.PolicyNumber)
+            this.SourceField(a => a.PolicyNumber).IsEqualTo(b => b.PolicyNumber)
                 .IsUsedInChangeCompare();
 
             var vendorInsuranceCoveragesJoin = this.LeftJoin<VendorInsuranceCoverages>().On<VendorInsurancePolicies>(
@@ -61,36 +61,36 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb.Insurance
             // must be synced before policies or InsuranceCoverageSdbId stays null.
             var vendorInsuranceCoveragesSdb = this.SdbTableFor<VendorInsuranceCoverage>(vendorInsuranceCoveragesJoin);
             this.SourceField<VendorInsuranceCoverage>(vendorInsuranceCoveragesSdb, a => a.ServiceDbId)
-                .IsEqualTo<VendorInsurancePolicy>(b => b.InsuranceCoverageSdbId)
+                .IsEqualTo(b => b.InsuranceCoverageSdbId)
                     .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.Provider).IsEqualTo<VendorInsurancePolicy>(b => b.Provider)
+            this.SourceField(a => a.Provider).IsEqualTo(b => b.Provider)
                 .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.EffectiveDate).IsEqualTo<VendorInsurancePolicy>(b => b.EffectiveDate)
+            this.SourceField(a => a.EffectiveDate).IsEqualTo(b => b.EffectiveDate)
                 .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.ExpirationDate).IsEqualTo<VendorInsurancePolicy>(b => b.ExpirationDate)
+            this.SourceField(a => a.ExpirationDate).IsEqualTo(b => b.ExpirationDate)
                 .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.Expired).IsEqualTo<VendorInsurancePolicy>(b => b.Expired)
+            this.SourceField(a => a.Expired).IsEqualTo(b => b.Expired)
                 .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.Amount).IsEqualTo<VendorInsurancePolicy>(b => b.Amount)
+            this.SourceField(a => a.Amount).IsEqualTo(b => b.Amount)
                 .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(a => a.Notes).IsEqualTo<VendorInsurancePolicy>(b => b.Notes)
+            this.SourceField(a => a.Notes).IsEqualTo(b => b.Notes)
                 .IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(s => s.PolicyLine)
-                .IsEqualTo<VendorInsurancePolicy>(d => d.PolicyLine).IsUsedInChangeCompare();
+            this.SourceField(s => s.PolicyLine)
+                .IsEqualTo(d => d.PolicyLine).IsUsedInChangeCompare();
 
-            this.SourceField<VendorInsurancePolicies>(s => s.PolicyLineCompliance)
-                .IsEqualTo<VendorInsurancePolicy>(d => d.PolicyLineCompliance).IsUsedInChangeCompare();
+            this.SourceField(s => s.PolicyLineCompliance)
+                .IsEqualTo(d => d.PolicyLineCompliance).IsUsedInChangeCompare();
 
             // The conformed policy Number becomes the destination Id, so it is the value that
             // identifies the policy on the standard-database side.
-            this.SourceField<VendorInsurancePolicies>(s => s.Number).IsEqualTo<VendorInsurancePolicy>(d => d.Id)
+            this.SourceField(s => s.Number).IsEqualTo(d => d.Id)
                 .IsUsedInChangeCompare();
 
         }
