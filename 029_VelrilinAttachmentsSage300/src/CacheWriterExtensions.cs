@@ -13,7 +13,7 @@ namespace Velrilin.Attachments.Sage300
         /// keyName; a property that is absent from the object throws rather than producing a
         /// partial key.
         /// </summary>
-        public static (string, string[]) KeyResolver(object arg, string keyName, params string[] propNames)
+        public static (string, string[]) KeyResolver(this object arg, string keyName, params string[] propNames)
         {
             var jObj = JObject.FromObject(arg);
             var keyValues = new List<string>();
@@ -61,7 +61,7 @@ namespace Velrilin.Attachments.Sage300
         /// Function to check equality of JObject fields
         /// </summary>
         /// <param name="keys">Property names to compare if you know that the object their keys are included in the JObject </param>
-        public static Func<JToken, JToken, bool> GetJoinEqualityFunction(string[] keys, int?[] truncatedAmount)
+        public static Func<JToken, JToken, bool> GetJoinEqualityFunction(this string[] keys, params int?[] truncatedAmount)
         {
             // Each key needs its own truncation entry; a null entry means that key is compared in
             // full.
@@ -97,7 +97,7 @@ namespace Velrilin.Attachments.Sage300
         /// Pairs parentKeys[i] with childKeys[i], so the two arrays must line up position by
         /// position when the property names differ between parent and child.
         /// </summary>
-        public static Func<JToken, JToken, bool> GetJoinEqualityFunction(string[] parentKeys, string[] childKeys)
+        public static Func<JToken, JToken, bool> GetJoinEqualityFunction(this string[] parentKeys, string[] childKeys)
         {
             if (parentKeys.Length != childKeys.Length)
                 throw new ArgumentException("Parent and Child keys must have the same size");

@@ -11,6 +11,14 @@ using Velrilin.Attachments.Sage300.DataApi;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoices;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.posted_invoices;
 using System;
+using AutoMapper;
+using PriviNia.Core;
+using PriviNia.Partners.Sage300Cre.XmlMessagingApi;
+using Velrilin.Attachments.Sage300.DataAccess;
+using Velrilin.Attachments.Sage300.Services;
+using Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes;
+using Velrilin.Attachments.Sage300.Validations;
+using Velrilin.Core;
 using System.Threading.Tasks;
 
 namespace Velrilin.Attachments.Sage300
@@ -20,9 +28,9 @@ namespace Velrilin.Attachments.Sage300
         public async Task ConfigureServicesAsync(ContainerBuilder containerBuilder, IServiceCollection serviceCollection, IServiceJobContext serviceJobContext)
         {
 
-            var sage300SystemConfig = serviceJobContext?.SystemConfig?.Extended as Sage300SystemConfig;
+            var sage300SystemConfig = serviceJobContext?.JobSystemConfigurationProvider?.ConfigurationAs<Sage300SystemConfig>();
 
-            serviceCollection.AddHttpClient<CaltefenExplorerApiClient>(c =>
+            serviceCollection.AddHttpClient<IAppNetworkExplorerClient, AppNetworkExplorerClient>(c =>
             {
                 if (sage300SystemConfig != null)
                     c.BaseAddress = new Uri(sage300SystemConfig.SystemInterfaceConfig?.BaseVelrilinUrl?.Replace("api2", "api").TrimEnd('/') + "/explorer/");
@@ -38,6 +46,39 @@ namespace Velrilin.Attachments.Sage300
                     Password = api.ApiConfig.Password
                 };
             });
+
+            // What the readers and handlers of the Sage 300 jobs take: the Sage 300 database (the
+            // system config's ODBC connection string) with its tables as ISageData<T>, the lookups
+            // the validators run there, the file API and disk for attachments, and the XML messaging
+            // client that posts AP batches.
+            containerBuilder.Register(c => new SageConnection(c.Resolve<Sage300SystemConfig>().ConnectionString, c.Resolve<IOrganizationContext>().GetOrganizationId()))
+                .As<ISageConnection>();
+            containerBuilder.RegisterGeneric(typeof(SageData<>)).As(typeof(ISageData<>));
+            containerBuilder.RegisterType<SageDataValidator>().As<ISageDataValidator>();
+            containerBuilder.RegisterAssemblyTypes(typeof(Sage300AttachmentLibraryStartup).Assembly)
+                .Where(t => t.IsClosedTypeOf(typeof(SageValidator<>))).AsSelf();
+            containerBuilder.RegisterType<EmployeeTaxUtils>().As<IEmployeeTaxUtils>();
+            containerBuilder.RegisterType<FileApiDataAccess>().As<IFileApiDataAccess>();
+            containerBuilder.RegisterType<FileWrapper>().As<IFileWrapper>();
+            containerBuilder.Register(c => new Sage300ApOdbcAccessor(c.Resolve<Sage300SystemConfig>().ConnectionString)).As<ISage300ApOdbcAccessor>();
+            containerBuilder.Register(c => new Sage300CreMessagingClient(c.Resolve<Sage300SystemConfig>().Sage300XmlApiConfig)).As<ISage300CreMessagingClient>();
+            containerBuilder.RegisterInstance(ModelMapper.GetMapper()).As<IMapper>();
+            containerBuilder.RegisterType<AccountsPayableService>().As<IAccountsPayableService>();
+
+            // The jobs that detect changes themselves get the change detectors of their data
+            // objects.
+            switch (serviceJobContext?.ServiceContext?.GetService()?.ServiceName)
+            {
+                case CacheWriters.Sage300CacheWriter.ServiceRunnerName:
+                    containerBuilder.AddDataObjectSqliteChangeDetectorV2(ConfigureSage300Stage);
+                    break;
+                case "sage300/jc/1 Action Processor":
+                    containerBuilder.AddDataObjectSqliteChangeDetectorV2(ConfigureSage300SIStage);
+                    break;
+                case "sage300/ap/1 Action Processor":
+                    containerBuilder.AddDataObjectSqliteChangeDetectorV2(ConfigureSage300SIStagePostedInvoices);
+                    break;
+            }
 
             // Each data object path registers the properties that make up its identity in the
             // change cache; the key values keep the order given, and an object missing any of them

@@ -37,5 +37,13 @@ namespace Velrilin.Attachments.Sage300
             : base(serviceConfiguration, systemConfiguration, jobId)
         {
         }
+
+        /// <summary>
+        /// The registration has no job of its own: running it fails.
+        /// </summary>
+        public override System.Threading.Tasks.Task RunAsync()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

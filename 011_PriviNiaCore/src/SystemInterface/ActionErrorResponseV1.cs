@@ -20,7 +20,7 @@ namespace PriviNia.Core.SystemInterface
         /// <summary>
         /// Where the error comes from: input fields or the system that raised it.
         /// </summary>
-        public List<string> Source { get; set; }
+        public List<string> Source { get; set; } = new List<string>();
 
         /// <summary>
         /// Free-form detail of the error (the failed record, the service's message, ...).

@@ -147,13 +147,13 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
                 {
                     switch (record.Type)
                     {
-                        case ChangeDetectionResultType.CreateObject:
+                        case ChangeDetectionResultType.Created:
                             appnetworkSummary.AddCreatedSuccessful();
                             break;
-                        case ChangeDetectionResultType.UpdateObject:
+                        case ChangeDetectionResultType.Updated:
                             appnetworkSummary.AddUpdatedSuccessful();
                             break;
-                        case ChangeDetectionResultType.DeleteObject:
+                        case ChangeDetectionResultType.Deleted:
                             appnetworkSummary.AddDeletedSuccessful();
                             break;
                         default:
@@ -165,13 +165,13 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
                 {
                     switch (record.Type)
                     {
-                        case ChangeDetectionResultType.CreateObject:
+                        case ChangeDetectionResultType.Created:
                             appnetworkSummary.AddCreatedFailed();
                             break;
-                        case ChangeDetectionResultType.UpdateObject:
+                        case ChangeDetectionResultType.Updated:
                             appnetworkSummary.AddUpdatedFailed();
                             break;
-                        case ChangeDetectionResultType.DeleteObject:
+                        case ChangeDetectionResultType.Deleted:
                             appnetworkSummary.AddDeletedFailed();
                             break;
                         default:
@@ -243,15 +243,15 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
             {
                 switch (objectData.Type)
                 {
-                    case ChangeDetectionResultType.CreateObject:
+                    case ChangeDetectionResultType.Created:
                         diffyCacheSummary.AddCreated();
                         buffer.Add(objectData);
                         break;
-                    case ChangeDetectionResultType.UpdateObject:
+                    case ChangeDetectionResultType.Updated:
                         diffyCacheSummary.AddUpdated();
                         buffer.Add(objectData);
                         break;
-                    case ChangeDetectionResultType.NoChange:
+                    case ChangeDetectionResultType.Unchanged:
                         diffyCacheSummary.AddUnchanged();
                         break;
                     default:
@@ -292,7 +292,7 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
                 o => new ChangeDetectionResult(
                     null,
                     GetDiffCacheKey(o)
-                    , ChangeDetectionResultType.DeleteObject))
+                    , ChangeDetectionResultType.Deleted))
                     .ToList();
 
             var deletedRecordsBatch = new List<ChangeDetectionResult>();
@@ -363,18 +363,18 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
             {
                 switch (result.Type)
                 {
-                    case ChangeDetectionResultType.CreateObject:
-                    case ChangeDetectionResultType.UpdateObject:
+                    case ChangeDetectionResultType.Created:
+                    case ChangeDetectionResultType.Updated:
                         return new SyncOperation(
                             operation: "upsert",
                             key: null,
                             result.Object);
-                    case ChangeDetectionResultType.DeleteObject:
+                    case ChangeDetectionResultType.Deleted:
                         return new SyncOperation(
                             operation: "delete",
                             result.UniqueValue,
                             null);
-                    case ChangeDetectionResultType.NoChange:
+                    case ChangeDetectionResultType.Unchanged:
                     default:
                         return null;
                 }

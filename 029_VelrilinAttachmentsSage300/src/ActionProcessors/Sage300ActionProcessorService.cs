@@ -23,14 +23,14 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
             // Each data object action string routes queued actions to one handler, so these paths
             // must match what callers enqueue exactly.
             RegisterHandlerForDataObjectAction<AddInvoiceBatchActionHandler>(
-                dataObjectAction: "sage300/ap/1/invoice_batches/add",
-                handlerConfig: Config.InvoiceBatch_Add_Config);
+                dataObjectActionEndpoint: "sage300/ap/1/invoice_batches/add",
+                config: Config.InvoiceBatch_Add_Config);
 
             // Attachment actions go to AddInvoiceActionHandler even though the path ends in
             // add_attachments.
             RegisterHandlerForDataObjectAction<AddInvoiceActionHandler>(
-                dataObjectAction: "sage300/ap/1/invoices/add_attachments", 
-                handlerConfig: Config.Invoice_AddAttachment_Config);
+                dataObjectActionEndpoint: "sage300/ap/1/invoices/add_attachments", 
+                config: Config.Invoice_AddAttachment_Config);
 
         }
     }

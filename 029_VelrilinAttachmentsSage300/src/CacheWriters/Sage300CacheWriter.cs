@@ -8,14 +8,8 @@ using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.Messaging;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.Cache;
-using PriviNia.Core.SystemInterface.Cache.RequestCriteria;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Plugins.ServiceRunner.Configuration;
-using Velrilin.SystemInterface.Cache.Data;
 using Velrilin.Attachments.Sage300.ConfigModels;
-using Velrilin.Attachments.Sage300.AutofacModules;
-using Velrilin.Attachments.Sage300.DataReaders;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.jobs;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.standard_cost_codes;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.cost_codes;
@@ -29,7 +23,6 @@ using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.payments;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.payment_line_items;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.accounting_periods;
 using ChangeAndDeletionTooling;
-using Velrilin.Attachments.Sage300.CacheSystemInterface;
 
 namespace Velrilin.Attachments.Sage300.CacheWriters
 {

@@ -21,13 +21,13 @@ namespace Velrilin.Attachments.Sage300.Extensions
                 Invoice = source.ID,
                 Vendor = source.Vendor,
                 Status = string.Equals(source.Status, "Succeeded", System.StringComparison.InvariantCultureIgnoreCase)
-                    ? Sage300InvoiceStatus.Submitted
-                    : Sage300InvoiceStatus.Error
+                    ? Sage300InvoiceStatus.Succeeded
+                    : Sage300InvoiceStatus.Failed
             };
 
             // Errors stays null for submitted invoices, and a failed invoice gets exactly one
             // error holding the response's message.
-            invoiceResult.Errors = invoiceResult.Status != Sage300InvoiceStatus.Error
+            invoiceResult.Errors = invoiceResult.Status != Sage300InvoiceStatus.Failed
                 ? null
                 : new List<AddInvoiceBatchInvoiceError>
                 {

@@ -20,7 +20,7 @@ namespace Velrilin.Attachments.Sage300.Extensions
                 // key is "invoice/42". Null properties are left out of the cached JSON.
                 result.Add(new CacheChange
                 {
-                    Operation = CacheChange.Operations.Insert.ToString(),
+                    Operation = CacheChange.Operations.insert.ToString(),
                     Key = $"invoice/{invoice.ID}",
                     Data = JObject.FromObject(invoice, new Newtonsoft.Json.JsonSerializer
                     {

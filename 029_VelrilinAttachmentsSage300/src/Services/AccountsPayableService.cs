@@ -162,7 +162,7 @@ namespace Velrilin.Attachments.Sage300.Services
                 case SystemInterfaceSage300.CollisionResolution.Overwrite:
                     // Do Nothing
                     break;
-                case SystemInterfaceSage300.CollisionResolution.Rename:
+                case SystemInterfaceSage300.CollisionResolution.Unique:
                     if (hadOverlap)
                     {
                         filePath = CreateUniqueFilename(filePath);
@@ -234,7 +234,7 @@ namespace Velrilin.Attachments.Sage300.Services
             {
                 new CacheChange
                 {
-                    Operation = CacheChange.Operations.Update.ToString(),
+                    Operation = CacheChange.Operations.update.ToString(),
                     Key = $"batch/{sageBatch.ApplicationofOrigin}/{sageBatch.Batch}",
                     Data = JObject.FromObject(sageBatch, new JsonSerializer { NullValueHandling = NullValueHandling.Ignore })
                 },
@@ -252,7 +252,7 @@ namespace Velrilin.Attachments.Sage300.Services
 
                 invoiceChanges.Add(new CacheChange
                 {
-                    Operation = CacheChange.Operations.Update.ToString(),
+                    Operation = CacheChange.Operations.update.ToString(),
                     Key = $"invoice/{sageInvoice.InvoiceInvoice}",
                     Data = JObject.FromObject(sageInvoice, new JsonSerializer { NullValueHandling = NullValueHandling.Ignore }),
                 });

@@ -3,7 +3,6 @@ using Autofac;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Sage300.ConfigModels;
-using Velrilin.Attachments.Sage300.Infrastructure.SystemInterface.v2;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.posted_invoices.refresh_cache;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendor_misc_compl.change;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendors.change;

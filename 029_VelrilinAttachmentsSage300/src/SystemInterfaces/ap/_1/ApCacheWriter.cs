@@ -4,7 +4,6 @@ using ChangeAndDeletionTooling;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Sage300.ConfigModels;
-using Velrilin.Attachments.Sage300.Infrastructure.SystemInterface.v2;
 using IHttpClientFactory = System.Net.Http.IHttpClientFactory;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.check;
 using Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_payments;

@@ -1,7 +1,6 @@
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.Interfaces;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitment_change_orders.add_attachment;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitments.add_attachment;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitments.change;

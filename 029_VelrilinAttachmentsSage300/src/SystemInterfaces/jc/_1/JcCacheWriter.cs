@@ -45,42 +45,42 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1
                 });
 
             this.RegisterDataReader<CategoriesBasicDataReader>(
-                dataObjectPointer: "sage300/jc/1/categories_basic",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/categories_basic",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.CategoriesBasic?.Enable ?? default
                 });
 
             this.RegisterDataReader<JobDataReader>(
-                dataObjectPointer: "sage300/jc/1/jobs",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/jobs",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.Jobs?.Enable ?? default
                 });
 
             this.RegisterDataReader<JobBasicDataReader>(
-                dataObjectPointer: "sage300/jc/1/jobs_basic",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/jobs_basic",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.JobsBasic?.Enable ?? default
                 });
 
             this.RegisterDataReader<ExtrasSubJobDataReader>(
-                dataObjectPointer: "sage300/jc/1/extras_sub_jobs",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/extras_sub_jobs",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.ExtrasSubJobs?.Enable ?? default
                 });
 
             this.RegisterDataReader<ExtrasSubJobsBasicDataReader>(
-                dataObjectPointer: "sage300/jc/1/extras_sub_jobs_bsc",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/extras_sub_jobs_bsc",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.ExtrasSubJobsBasics?.Enable ?? default
                 });
 
             this.RegisterDataReader<Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.cost_codes_basic.CostCodesBasicDataReader>(
-                dataObjectPointer: "sage300/jc/1/cost_codes_basic",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/cost_codes_basic",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.CostCodesBasic?.Enable ?? default
@@ -89,14 +89,14 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1
             // This is the reader that nests line items under each change order, so the whole order
             // is one cached object.
             this.RegisterDataReader<CommitmentChangeOrderDataReader>(
-                dataObjectPointer: "sage300/jc/1/commitment_co",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/commitment_co",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.CommitmentChangeOrders?.Enable ?? default
                 });
 
             this.RegisterDataReader<JctCurrentTransactionDataReader>(
-                dataObjectPointer: "sage300/jc/1/jct_current_transact",
+                fullyQualifiedDataObjectPath: "sage300/jc/1/jct_current_transact",
                 new CacheWriterObjectConfig
                 {
                     UploadObject = Config?.ApiConfig?.JctCurrentTransactions?.Enable ?? default

@@ -3,7 +3,6 @@ using Velrilin.Attachments.Sage300.SystemInterfaces.pj._1.commitment_change_orde
 using GnetLogger;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.DataReaders;
 using System.Net.Http;
 using System.Threading;
 
@@ -35,7 +34,7 @@ public class PjCacheWriter : CacheWriterServiceWithDiffySupportV2<PjCacheWriterC
 		// If Config, ApiConfig or the Enable setting resolves to nothing, UploadObject falls back
 		// to false. The reader is still registered, but nothing is uploaded for it.
 		this.RegisterDataReader<CommitmentChangeOrderDataReader>(
-			dataObjectPointer: PjConstants.CommitmentChangeOrder.ObjectCacheEndpoint,
+			fullyQualifiedDataObjectPath: PjConstants.CommitmentChangeOrder.ObjectCacheEndpoint,
 			config: new CacheWriterObjectConfig
 			{
 				UploadObject = Config?.ApiConfig?.CommitmentChangeOrder.Enable ?? default

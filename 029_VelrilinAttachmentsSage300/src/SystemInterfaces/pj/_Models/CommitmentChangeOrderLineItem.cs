@@ -17,7 +17,7 @@ public class CommitmentChangeOrderLineItem
     /// Unique key.
     /// </summary>
     [JsonProperty("Commitment_CO_Detail_Index"), MaxLength(15)]
-    public bool CommitmentCoDetailIndex { get; set; }
+    public string CommitmentCoDetailIndex { get; set; }
 
     /// <summary>
     /// Unique key of parent CO record.

@@ -1,4 +1,3 @@
-using PriviNia.Core.CommonObjModels.ApiModels;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
 using Velrilin.Attachments.Sage300.SystemInterfaces.pr._1;

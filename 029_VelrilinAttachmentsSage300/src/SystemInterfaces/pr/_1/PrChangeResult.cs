@@ -1,4 +1,3 @@
-using PriviNia.Core.CommonObjModels;
 using Newtonsoft.Json;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using Velrilin.Attachments.Sage300.Utilities;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoices
 {

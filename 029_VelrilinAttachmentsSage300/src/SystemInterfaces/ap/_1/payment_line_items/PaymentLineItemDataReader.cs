@@ -3,9 +3,6 @@ using System.Data.Odbc;
 using Velrilin.Attachments.Sage300.ConfigModels;
 using Dapper;
 using Velrilin.Attachments.Sage300.CacheWriters;
-using Velrilin.Attachments.Sage300.CacheWriters.Models;
-using Velrilin.Attachments.Sage300.SqlUtils;
-using Velrilin.Attachments.Sage300.SqlUtils.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -413,12 +413,12 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.posted_invoices
         {
             // Each invoice gains a Dist_Line_Items array holding its lines. Vendor and Invoice are
             // removed from each line because the parent record already carries them.
-            ChildForJoin childForJoinDetails = new ChildForJoin
+            JsonUtilities.ChildForJoin childForJoinDetails = new JsonUtilities.ChildForJoin
             {
                 Child = postedInvoiceDetails,
                 ParentPropertyNameToCreate = "Dist_Line_Items",
                 ChildPropertiesToRemove = new[] { "Vendor", "Invoice" },
-                Match = new[] { "Vendor", "Invoice" }.GetJoinEqualityFunction()
+                Match = CacheWriterExtensions.GetJoinEqualityFunction("Vendor", "Invoice")
             };
 
             return postedInvoices.JoinChildren(childForJoinDetails);

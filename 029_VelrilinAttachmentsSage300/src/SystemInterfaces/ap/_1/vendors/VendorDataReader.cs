@@ -91,7 +91,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendors
                     new Velrilin.SystemInterface.Sage300.CacheChange
                     {
                         Key = $"vendor/{sageObject.Vendor}",
-                        Operation = Velrilin.SystemInterface.Sage300.CacheChange.Operations.add_replace.ToString(),
+                        Operation = Velrilin.SystemInterface.Sage300.CacheChange.Operations.upsert.ToString(),
                         Data = dto,
                     },
                 },

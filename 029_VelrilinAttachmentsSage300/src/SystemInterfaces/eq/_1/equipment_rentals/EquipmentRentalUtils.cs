@@ -39,7 +39,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.equipment_rentals
                         new CacheChange {
                             // Example: equipment "EX1" gives the key "natural/EX1".
                             Key = $"natural/{sageObject.Equipment}",
-                            Operation = CacheChange.Operations.Upsert.ToString(), 
+                            Operation = CacheChange.Operations.upsert.ToString(), 
                             Data = cacheData
                         }
                     }

@@ -50,7 +50,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.license_permits
                             // Example: equipment "EX1" with permit "P-22" gives the key
                             // "natural/EX1/P-22".
                             Key = $"natural/{sageObject.Equipment}/{sageObject.License__Permit}",
-                            Operation = CacheChange.Operations.Upsert.ToString(),
+                            Operation = CacheChange.Operations.upsert.ToString(),
                             Data = cacheData
                         }
                     }

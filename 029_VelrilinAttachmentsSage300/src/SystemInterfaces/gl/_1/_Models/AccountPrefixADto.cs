@@ -1,5 +1,4 @@
 using Velrilin.Attachments.Sage300.DataApi;
-using Velrilin.SystemInterface.Sage300.Clients;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using Velrilin.Attachments.Sage300.SystemInterfaces.Converters;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1._Models
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Core;
 using Velrilin.Attachments.JsonUtilities;
 using Velrilin.Attachments.Sage300.ConfigModels;
 using Velrilin.Attachments.Sage300.DataApi;

@@ -8,8 +8,6 @@ using Velrilin.Attachments.Sage300.ConfigModels;
 using Velrilin.Attachments.Sage300.DataApi;
 using Velrilin.Attachments.Sage300.DataAccess;
 using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1._Models;
-using Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitment_cos;
-using Velrilin.Core.Database.Models;
 using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Linq;
@@ -131,7 +129,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitment_change_
             // be read after the using block has disposed it.
             using (OdbcConnection connection = GetOpenConnection())
             {
-                return QueryToJObjectEnumerable<CommitmentChangeOrderItem>(query, connection: connection).ToList();
+                return QueryToJObjectEnumerable<CommitmentChangeOrderItem>(query, null, connection).ToList();
             }
         }
     }

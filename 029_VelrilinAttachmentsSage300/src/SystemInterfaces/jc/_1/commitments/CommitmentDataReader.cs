@@ -11,6 +11,7 @@ using System.Data;
 using System.Data.Odbc;
 using System.Linq;
 using System.Threading;
+using Velrilin.Attachments.JsonUtilities;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitments
 {

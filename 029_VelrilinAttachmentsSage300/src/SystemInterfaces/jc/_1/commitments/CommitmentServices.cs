@@ -24,7 +24,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.commitments
                                 // number, for example "commitment/1001", and the change is an add
                                 // or update under "jc/1/data/commitments".
                                 Key = $"commitment/{sageObject.Commitment}",
-                                Operation = CacheChange.Operations.AddOrUpdate.ToString(),
+                                Operation = CacheChange.Operations.upsert.ToString(),
                                 Data = cachedObject
                             }
                         }

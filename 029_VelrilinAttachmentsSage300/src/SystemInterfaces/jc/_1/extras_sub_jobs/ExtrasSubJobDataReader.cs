@@ -51,7 +51,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.extras_sub_jobs
 
             var masterWithCustomFields = JoinParentAndChildren(
 			    parent: GetMasterExtrasSubJob(),
-				findChild: custFieldsJoin);
+				child1: custFieldsJoin);
 
             // The custom-field columns other than the keys are used to add empty fields to extras
             // with no custom-field row, so every record gets the same shape.

@@ -6,13 +6,10 @@ using Velrilin.Attachments.Sage300.ConfigModels;
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
-using Velrilin.Core.Database.Models;
 using System.Linq;
-using Velrilin.Core.Database;
 using PriviNia.Tools.RXml;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Autofac.Features.Indexed;
-using Velrilin.Attachments.Sage300.SystemInterfaceWorkers.Models;
 using static Velrilin.Attachments.Sage300.CacheWriterExtensions;
 using Velrilin.Attachments.JsonUtilities;
 
@@ -66,7 +63,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.extras_sub_jobs_ba
                 Match = GetJoinEqualityFunction(pkCols)
             };
 
-            var dtos = JoinParentAndChildren(jobs, child : child);
+            var dtos = JoinParentAndChildren(jobs, child1: child);
 
             // Every non-key custom-field column is passed on so records with no custom-field row
             // still get the full set of fields.

@@ -17,9 +17,9 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.standard_categorie
         /// </summary>
         public static readonly string[] PRIMARY_KEY_COLUMNS = new[] { "Category" };
 
-        private readonly ISageData<StandardCategory> _sageData;
+        private readonly ISageData<_Models.StandardCategory> _sageData;
 
-        public StandardCategoryDataReader(Sage300SystemConfig systemConfig, ISageData<StandardCategory> sageData)
+        public StandardCategoryDataReader(Sage300SystemConfig systemConfig, ISageData<_Models.StandardCategory> sageData)
             : base(systemConfig)
         {
             _sageData = sageData;

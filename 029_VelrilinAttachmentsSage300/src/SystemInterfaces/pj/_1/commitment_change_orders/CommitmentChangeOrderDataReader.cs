@@ -37,7 +37,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pj._1.commitment_change_
             // Each item is matched to its parent on Commitment_CO_Index and the key is stripped
             // from the nested copy, since the parent already carries it.
             return commitmentsMaster.JoinChildren(
-                new ChildForJoin
+                new JsonUtilities.ChildForJoin
                 {
                     Child = commitmentsItems,
                     ParentPropertyNameToCreate = "Line_Items",

@@ -1,4 +1,3 @@
-using Velrilin.Attachments.Sage300.SystemInterfaces.pr._2._XmlParsing;
 using System;
 using System.ComponentModel.DataAnnotations;
 

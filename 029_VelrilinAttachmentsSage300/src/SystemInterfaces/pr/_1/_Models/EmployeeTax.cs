@@ -3,7 +3,6 @@
 using System;
 using Dapper;
 using System.Data.SqlClient;
-using Velrilin.Core.Extensions;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 

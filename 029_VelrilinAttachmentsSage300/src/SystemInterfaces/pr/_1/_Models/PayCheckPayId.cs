@@ -33,14 +33,14 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [UNITS] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? Units { get; set; }
 
         /// <summary>
         /// Gets and sets the [AMOUNT] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? Amount { get; set; }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [AMOUNT] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? Amount { get; set; }
 
         /// <summary>
@@ -67,21 +67,21 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [SUBJECTTO] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? Subjectto { get; set; }
 
         /// <summary>
         /// Gets and sets the [SUI HOURS] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? SUI_Hours { get; set; }
 
         /// <summary>
         /// Gets and sets the [SUI WEEKS] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? SUI_Weeks { get; set; }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [TAXABLE] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? Taxable { get; set; }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [SALARY HOURS] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal? Salary_Hours { get; set; }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [AMOUNT] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal Amount { get; set; }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models {
         /// Gets and sets the [LIMIT] column.
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-        [Newtonsoft.Json.JsonConverter(typeof(CustomComponents.DecimalConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(DecimalConverter))]
         public decimal Limit { get; set; }
 
         /// <summary>

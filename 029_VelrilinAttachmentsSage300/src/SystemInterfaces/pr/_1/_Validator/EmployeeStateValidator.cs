@@ -1,5 +1,4 @@
 using FluentValidation;
-using Velrilin.Attachments.Sage300.Module;
 using Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models;
 using Velrilin.Attachments.Sage300.Validations;
 using System;

@@ -3,13 +3,10 @@ using FluentValidation;
 using FluentValidation.Results;
 using Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models;
 using Velrilin.Attachments.Sage300.Validations;
-using Velrilin.Core.DirectStore;
-using Velrilin.SystemInterface.Models;
 using Velrilin.SystemInterface.Sage300;
 using System;
 using System.Linq;
 using AutoMapper;
-using Velrilin.Attachments.Sage300.AutoMapperConfiguration;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Validator
 {

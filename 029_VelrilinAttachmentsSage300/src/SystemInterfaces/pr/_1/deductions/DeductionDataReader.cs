@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GnetLogger;
 using PriviNia.Tools.RXml;
-using PriviNia.Tools.RXml.Models;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;

@@ -6,7 +6,6 @@ using Velrilin.Attachments.Sage300.ConfigModels;
 using Velrilin.Attachments.Sage300.DataApi;
 using Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Sage300.Utilities;
 using Velrilin.SystemInterface.Sage300;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_deductions
@@ -63,7 +62,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_deduction
             {
                 {
                     "pr/1/data/employee_deductions",
-                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Deduction_ID}", Operation = CacheChange.Operations.CHANGE.ToString(), Data = cacheChanges } }
+                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Deduction_ID}", Operation = CacheChange.Operations.update.ToString(), Data = cacheChanges } }
                 }
             };
             return result;

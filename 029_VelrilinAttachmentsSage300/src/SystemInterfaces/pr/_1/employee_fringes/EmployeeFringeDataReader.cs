@@ -5,7 +5,6 @@ using Velrilin.Attachments.Sage300.ConfigModels;
 using Velrilin.Attachments.Sage300.DataApi;
 using Velrilin.Attachments.Sage300.SystemInterfaces.pr._1._Models;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Sage300.Utilities;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_fringes
 {

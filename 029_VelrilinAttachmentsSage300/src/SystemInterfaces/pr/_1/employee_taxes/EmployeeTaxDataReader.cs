@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -54,7 +53,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes
                 }
             };
             
-            var masterEmployees = _sageDataEmployeeFederalTax.ReadJObject(readParameters, readDbSchema: true);
+            var masterEmployees = _sageDataEmployeeFederalTax.ReadJObject(readParameters);
 
             return masterEmployees;
         }

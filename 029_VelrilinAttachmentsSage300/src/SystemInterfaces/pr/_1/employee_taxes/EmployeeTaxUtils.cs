@@ -1,5 +1,4 @@
 using Dapper;
-using PriviNia.Core.Db;
 using System.Data.Odbc;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes

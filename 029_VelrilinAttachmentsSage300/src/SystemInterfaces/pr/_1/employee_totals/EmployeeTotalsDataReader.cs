@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -143,7 +142,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_totals
                 }
             };
 
-            var masterEmployees = _sageDataEmployeeTotals.ReadJObject(readParameters, readDbSchema: true);
+            var masterEmployees = _sageDataEmployeeTotals.ReadJObject(readParameters);
 
             return masterEmployees;
         }

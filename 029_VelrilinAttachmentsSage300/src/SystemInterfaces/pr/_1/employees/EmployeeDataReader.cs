@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using GnetLogger;
 using PriviNia.Tools.RXml;
-using PriviNia.Tools.RXml.Models;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -139,7 +138,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employees
             var masterEmployee = GetMasterEmployee(employee);
             var customFields = string.IsNullOrEmpty(employee)
                 ? GetMasterCustomFields("PRM_MASTER__EMPLOYEE_CUSTOM_FIELDS", "PRM_MASTER__EMPLOYEE", PRIMARY_KEY_COLUMNS)
-                : GetMasterCustomFields("PRM_MASTER__EMPLOYEE_CUSTOM_FIELDS", "PRM_MASTER__EMPLOYEE", PRIMARY_KEY_COLUMNS, employee);
+                : GetMasterCustomFields("PRM_MASTER__EMPLOYEE_CUSTOM_FIELDS", "PRM_MASTER__EMPLOYEE", PRIMARY_KEY_COLUMNS, new[] { employee });
 
             // The key column is removed from each joined custom-field object because the parent
             // already holds it.

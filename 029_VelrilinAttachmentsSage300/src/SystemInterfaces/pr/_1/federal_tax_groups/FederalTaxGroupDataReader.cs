@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -41,7 +40,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.federal_tax_groups
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var federalTaxGroups = _sageData.ReadJObject(readParameters, readDbSchema: true);
+            var federalTaxGroups = _sageData.ReadJObject(readParameters);
 
             return federalTaxGroups;
         }

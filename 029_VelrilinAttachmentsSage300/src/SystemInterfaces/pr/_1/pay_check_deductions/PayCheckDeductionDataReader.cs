@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -55,7 +54,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_deductio
                 }
             };
 
-            var payCheckDeductions = _sageData.ReadJObject(readParameters, readDbSchema: true);
+            var payCheckDeductions = _sageData.ReadJObject(readParameters);
 
             return payCheckDeductions;
         }

@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -43,7 +42,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_fringes
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var payCheckFringes = _sageDataPayCheckFringe.ReadJObject(readParameters, readDbSchema: true);
+            var payCheckFringes = _sageDataPayCheckFringe.ReadJObject(readParameters);
 
             return payCheckFringes;
         }

@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -40,7 +39,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_pay_ids
                 TableName = "PRT_CURRENT__CHECK_PAY"
             };
 
-            var checkPays = _sageData.ReadJObject(readParameters, readDbSchema: true);
+            var checkPays = _sageData.ReadJObject(readParameters);
 
             return checkPays;
         }

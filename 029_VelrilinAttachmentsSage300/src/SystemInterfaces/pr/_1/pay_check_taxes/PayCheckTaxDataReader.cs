@@ -1,5 +1,4 @@
 using PriviNia.Core;
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Polly;
 using Velrilin.Attachments.Sage300.CacheWriters;
@@ -46,7 +45,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_taxes
             };
 
             // Reads the whole table with no filter, so every run loads all current check taxes.
-            var payCheckTaxes = _sageData.ReadJObject(readParameters, readDbSchema: true);
+            var payCheckTaxes = _sageData.ReadJObject(readParameters);
 
             return payCheckTaxes;
         }

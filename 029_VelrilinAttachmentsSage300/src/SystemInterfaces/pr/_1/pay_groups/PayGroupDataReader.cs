@@ -1,4 +1,3 @@
-using PriviNia.Partners.Sage300Cre.RestApiModels.SystemInterfaces.pr._1;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.CacheWriters;
 using Velrilin.Attachments.Sage300.ConfigModels;
@@ -45,9 +44,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_groups
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            // readDbSchema asks the data layer to read the table schema so columns come back as
-            // typed JSON properties.
-            var payGroups = _sageDataPayGroup.ReadJObject(readParameters, readDbSchema: true);
+            var payGroups = _sageDataPayGroup.ReadJObject(readParameters);
 
             return payGroups;
         }

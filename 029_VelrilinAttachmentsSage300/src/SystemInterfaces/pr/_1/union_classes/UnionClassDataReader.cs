@@ -1,5 +1,4 @@
 using ChangeAndDeletionTooling;
-using PriviNia.Core.Cache;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi;
 using Velrilin.Attachments.Sage300.CacheWriters;
@@ -48,8 +47,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_classes
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            // Keys are camel-cased on the way out.
-            var unionClassJson = _sageData.ReadJObject(parameters, convertKeysToCamelCase: true);
+            var unionClassJson = _sageData.ReadJObject(parameters);
             return unionClassJson;
 
         }

@@ -1,5 +1,4 @@
 using ChangeAndDeletionTooling;
-using PriviNia.Core.Cache;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi;
 using Velrilin.Attachments.Sage300.CacheWriters;
@@ -49,8 +48,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_items
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            // Keys are camel-cased on the way out.
-            var unionJson = _sageDataUnionItem.ReadJObject(parameters, convertKeysToCamelCase: true);
+            var unionJson = _sageDataUnionItem.ReadJObject(parameters);
             return unionJson;
 
         }

@@ -1,5 +1,4 @@
 using ChangeAndDeletionTooling;
-using PriviNia.Core.Cache;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Partners.Sage300Cre.XmlMessagingApi;
 using Velrilin.Attachments.Sage300.CacheWriters;
@@ -50,9 +49,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_locals
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            // Keys are camel-cased, so downstream property names differ from the PascalCase column
-            // names used in the sort.
-            var unionLocalJson = _sageData.ReadJObject(parameters, convertKeysToCamelCase: true);
+            var unionLocalJson = _sageData.ReadJObject(parameters);
             return unionLocalJson;
 
         }

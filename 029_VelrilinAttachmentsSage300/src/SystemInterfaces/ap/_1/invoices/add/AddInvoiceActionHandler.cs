@@ -12,10 +12,6 @@ using Velrilin.Attachments.Sage300.DataAccess;
 using Velrilin.Attachments.Sage300.Extensions;
 using Velrilin.Attachments.Sage300.ActionProcessors;
 using Velrilin.Attachments.Sage300.Services;
-using Velrilin.Attachments.Sage300.Services.Workflow;
-using Velrilin.Attachments.Sage300.SystemInterfaces._Common.actions;
-using Velrilin.Attachments.Sage300.SystemInterfaces._Generic.actions.show;
-using Velrilin.Attachments.Sage300.Utilities;
 using Velrilin.Core.InterfaceSystem;
 
 namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoices.add

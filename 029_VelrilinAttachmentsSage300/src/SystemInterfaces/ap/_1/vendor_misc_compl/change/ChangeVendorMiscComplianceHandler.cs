@@ -58,7 +58,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendor_misc_compl.
         /// Starts from the current stored row and overlays the request, so fields the request omits
         /// keep their stored values.
         /// </summary>
-        protected override (VendorMiscComplianceDto SageObject, HashSet<string> ChangedPropertyNames, bool ObjectIsNew) GetObjectWithChanges(ActionInstance actionInstance)
+        protected override (VendorMiscComplianceDto, HashSet<string>, bool) GetObjectWithChanges(ActionInstance actionInstance)
         {
             var actionData = JObject.Parse(actionInstance.InputJson);
 
@@ -130,7 +130,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendor_misc_compl.
                         // Cache key example: id 42 becomes "id/42" under
                         // "ap/1/data/vendor_misc_compl".
                         Key = $"id/{sageObject.Vendor_Misc_Compliance_Id}",
-                        Operation = CacheChange.Operations.add_replace.ToString(),
+                        Operation = CacheChange.Operations.upsert.ToString(),
                         Data = dto,
                     },
                 },

@@ -65,7 +65,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.equipment_rentals.
         /// A missing "__key" object throws here. A missing Equipment inside it becomes empty, which
         /// makes the reader fetch every row, and the first row is then taken.
         /// </summary>
-        protected override (EquipmentRental SageObject, HashSet<string> Properties, bool ChildCollectionProvided) GetObjectWithChanges(ActionInstance actionInstance)
+        protected override (EquipmentRental, HashSet<string>, bool) GetObjectWithChanges(ActionInstance actionInstance)
         {
             var inputData = JObject.Parse(actionInstance.InputJson);
 

@@ -58,7 +58,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.license_permits.ch
         /// copy. A null return tells the base the record does not exist. The third value reports
         /// whether custom fields were sent.
         /// </summary>
-        protected override (LicensePermit SageObject, HashSet<string> Properties, bool ChildCollectionProvided) GetObjectWithChanges(ActionInstance actionInstance)
+        protected override (LicensePermit, HashSet<string>, bool) GetObjectWithChanges(ActionInstance actionInstance)
         {
             var inputData = JObject.Parse(actionInstance.InputJson);
 

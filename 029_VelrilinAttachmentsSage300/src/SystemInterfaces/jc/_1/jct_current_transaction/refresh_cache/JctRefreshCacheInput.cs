@@ -18,7 +18,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.jct_current_transa
         [JsonProperty("__EnableRefreshCacheDeleteDetection")]
         public bool EnableRefreshDeletedRecords { get; set; }
 
-        public (bool validated, string errorMessage, string propertyName) Validate(IDbConnection connection)
+        public (bool, string, string) Validate(IDbConnection connection)
         {
             // Only an exact empty string is rejected; a null Job passes validation.
             if (Job == string.Empty)

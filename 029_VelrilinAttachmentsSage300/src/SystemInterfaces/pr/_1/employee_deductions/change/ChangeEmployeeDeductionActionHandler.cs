@@ -87,7 +87,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_deduction
         /// The custom-field flag is always false here, because deductions have no custom-field
         /// table.
         /// </summary>
-        protected override (EmployeeDeduction sageObject, HashSet<string> fieldsToUpdate, bool customFieldChanged) GetObjectWithChanges(
+        protected override (EmployeeDeduction, HashSet<string>, bool) GetObjectWithChanges(
             ActionInstance actionInstance)
         {
             var input = JObject.Parse(actionInstance.InputJson);

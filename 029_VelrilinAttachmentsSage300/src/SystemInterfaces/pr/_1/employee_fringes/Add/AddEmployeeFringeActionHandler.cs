@@ -63,7 +63,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_fringes.A
             {
                 {
                     "pr/1/data/employee_fringes",
-                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Fringe_ID}", Operation = CacheChange.Operations.CHANGE.ToString(), Data = cacheChanges } }
+                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Fringe_ID}", Operation = CacheChange.Operations.update.ToString(), Data = cacheChanges } }
                 }
             };
             return result;

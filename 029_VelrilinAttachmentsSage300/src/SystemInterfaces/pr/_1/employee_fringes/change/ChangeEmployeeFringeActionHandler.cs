@@ -87,7 +87,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_fringes.c
             {
                 {
                     "pr/1/data/employee_fringes",
-                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Fringe_ID}", Operation = CacheChange.Operations.CHANGE.ToString(), Data = cacheChanges } }
+                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Fringe_ID}", Operation = CacheChange.Operations.update.ToString(), Data = cacheChanges } }
                 }
             };
             return result;
@@ -103,7 +103,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_fringes.c
             };
         }
 
-        protected override (EmployeeFringe updateObject, HashSet<string> fieldsToUpdate, bool overwriteEmptyFields) GetObjectWithChanges(ActionInstance actionInstance)
+        protected override (EmployeeFringe, HashSet<string>, bool) GetObjectWithChanges(ActionInstance actionInstance)
         {
             var inputObject = JObject.Parse(actionInstance.InputJson);
             var employeeFringeKey = inputObject["__key"].ToObject<EmployeeFringe>();

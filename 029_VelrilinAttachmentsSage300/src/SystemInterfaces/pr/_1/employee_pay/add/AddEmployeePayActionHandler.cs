@@ -69,7 +69,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_pay.@add
             {
                 {
                     "pr/1/data/employee_pays",
-                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Pay_ID}/{sageObject.Pay_Type}", Operation = CacheChange.Operations.CHANGE.ToString(), Data = cacheChanges } }
+                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Pay_ID}/{sageObject.Pay_Type}", Operation = CacheChange.Operations.update.ToString(), Data = cacheChanges } }
                 }
             };
             return result;

@@ -85,7 +85,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_pay.chang
             {
                 {
                     "pr/1/data/employee_pays",
-                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Pay_ID}/{sageObject.Pay_Type}", Operation = CacheChange.Operations.CHANGE.ToString(), Data = cacheChanges } }
+                    new List<CacheChange> { new CacheChange { Key = $"natural/{sageObject.Employee}/{sageObject.Pay_ID}/{sageObject.Pay_Type}", Operation = CacheChange.Operations.update.ToString(), Data = cacheChanges } }
                 }
             };
             return result;
@@ -102,7 +102,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_pay.chang
             };
         }
 
-        protected override (EmployeePay updateObject, HashSet<string> fieldsToUpdate, bool overwriteEmptyFields) GetObjectWithChanges(ActionInstance actionInstance)
+        protected override (EmployeePay, HashSet<string>, bool) GetObjectWithChanges(ActionInstance actionInstance)
         {
             var inputObject = JObject.Parse(actionInstance.InputJson);
             // The __key object identifies the row; a missing __key makes prkey null and the change

@@ -65,7 +65,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_states.ad
                         {
                             // This must match the key format of the change handler.
                             Key = $"natural/{sageObject.Employee}/{sageObject.Work_State}",
-                            Operation = CacheChange.Operations.add.ToString(),
+                            Operation = CacheChange.Operations.insert.ToString(),
                             Data = cachedChanges
                         }
                     }

@@ -161,7 +161,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_states.ch
                             // The cache key follows "natural/{Employee}/{Work_State}", the same
                             // format the add handler uses.
                             Key = $"natural/{sageObject.Employee}/{sageObject.Work_State}",
-                            Operation = CacheChange.Operations.add.ToString(),
+                            Operation = CacheChange.Operations.insert.ToString(),
                             Data = cachedChanges
                         }
                     }

@@ -83,7 +83,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes.add
                             // This key must match the format used by the change handler, so that
                             // later changes land on the same cache entry.
                             Key = $"natural/{sageObject.Employee}/{sageObject.Tax_ID}",
-                            Operation = CacheChange.Operations.add.ToString(),
+                            Operation = CacheChange.Operations.insert.ToString(),
                             Data = cachedChanges
                         }
                     }

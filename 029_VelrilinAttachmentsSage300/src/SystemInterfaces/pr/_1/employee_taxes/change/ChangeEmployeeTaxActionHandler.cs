@@ -149,7 +149,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes.cha
                             // The key is built from the natural key, so the cache entry for
                             // Employee "100" and Tax_ID "FED" becomes "natural/100/FED".
                             Key = "natural/" + sageObject.Employee + "/" + sageObject.Tax_ID,
-                            Operation = CacheChange.Operations.add.ToString(),
+                            Operation = CacheChange.Operations.insert.ToString(),
                             Data = cachedChanges
                         }
                     }

@@ -58,7 +58,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employees.add
                         new CacheChange
                         {
                             Key = "employee/" + sageObject.Employee,
-                            Operation = CacheChange.Operations.Upsert.ToString(),
+                            Operation = CacheChange.Operations.upsert.ToString(),
                             Data = changes
                         }
                     }

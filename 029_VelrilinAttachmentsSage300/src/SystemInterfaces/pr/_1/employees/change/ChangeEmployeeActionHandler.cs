@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using FluentValidation;
 using GnetLogger;
 using PriviNia.Core;
-using PriviNia.Core.ApiClient.Exceptions;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.ActionProcessors;
@@ -122,7 +121,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employees.change
                         new CacheChange
                         {
                             Key = "employee/" + sageObject.Employee,
-                            Operation = CacheChange.Operations.Upsert.ToString(),
+                            Operation = CacheChange.Operations.upsert.ToString(),
                             Data = changes
                         }
                     }
@@ -144,7 +143,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employees.change
             };
         }
 
-        protected override (EmployeeDto sageObject, HashSet<string> fieldsToUpdate, bool customFieldChanged)
+        protected override (EmployeeDto, HashSet<string>, bool)
             GetObjectWithChanges(ActionInstance actionInstance)
         {
             var input = JObject.Parse(actionInstance.InputJson);
