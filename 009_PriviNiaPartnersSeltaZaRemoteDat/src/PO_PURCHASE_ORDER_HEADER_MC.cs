@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using PriviNia.Core.Entities;
 using PriviNia.Core.RecordProcessor;
 namespace PriviNia.Partners.SeltaZa.RemoteDatabase
 {

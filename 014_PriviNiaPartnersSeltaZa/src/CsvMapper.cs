@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PriviNia.Partners.SeltaZa.Csv;
 using PriviNia.Partners.SeltaZa.Models;
+using ApInvoice = PriviNia.Partners.SeltaZa.Csv.ApInvoice;
 
 namespace PriviNia.Partners.SeltaZa
 {
@@ -19,7 +20,7 @@ namespace PriviNia.Partners.SeltaZa
         private IEnumerable<Models.PoReceivingHeader> PoReceivingHeaders { get; }
         private IEnumerable<Models.PoReceivingDetail> PoReceivingDetails { get; }
 
-        public CsvImportMapper(IEnumerable<Models.ApInvoiceHeader> headers, IEnumerable<Models.ApInvoiceDetail> details, int orgId, CsvImportMapperOptions options)
+        public CsvImportMapper(IEnumerable<Models.ApInvoiceHeader> headers, IEnumerable<Models.ApInvoiceDetail> details, int orgId, CsvImportMapperOptions options = null)
         {
             ApInvoiceHeaders = headers;
             ApInvoiceDetails = details;

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
+using System.Linq;
 using System.Threading.Tasks;
 using PriviNia.Core;
 using PriviNia.Core.ApiSystemModels;
@@ -62,9 +63,9 @@ namespace PriviNia.Partners.SeltaZa
 
             // Each permission is checked per data type for this system. The checks run once,
             // before any step, and the same values apply to the whole run.
-            var projectSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.Project, systemId);
-            var costCodeSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.CostCode, systemId);
-            var employeeSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.Employee, systemId);
+            var projectSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.Projects, systemId);
+            var costCodeSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.CostCodes, systemId);
+            var employeeSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.Employees, systemId);
             var equipmentSyncConfigured = integrationConfiguration.ConfSyncAllowed(IntegrationConfigHack.Datatype.Equipment, systemId);
 
             if (Config?.CustomerSyncOptions?.Sync == true)
@@ -197,6 +198,47 @@ namespace PriviNia.Partners.SeltaZa
             if (Config?.CostCodeOptions?.Sync == true && costCodeSyncConfigured)
             {
                 await ExecuteAsync<JobPhase, Core.ConformedDbModels.CostCode>(new JobPhaseToCostCode(ServiceId, OrganizationId, Config?.CostCodeOptions, GetConformedContext(), _costCodeIntegrationComponent));
+            }
+        }
+
+        private AccountDbContext GetConformedContext()
+        {
+            return new AccountDbContext();
+        }
+
+        // The base class's insert of service database records into the conformed database,
+        // declared again beside the insert below so the compiler picks between them by their
+        // types and constraints.
+        private new Task ExecuteInsertAsync<TSource, TTarget>(SdbToConformedRelationship<TSource, TTarget> relationship)
+            where TSource : class, Core.ServiceDatabase.IServiceDatabaseObject
+            where TTarget : ConformedBase
+            => base.ExecuteInsertAsync(relationship);
+
+        /// <summary>
+        /// Runs a plain relationship (service database to service database, or to the conformed
+        /// addresses) on the database that holds its destination table: its setup scripts, then
+        /// the insert of the missing rows, in one transaction.
+        /// </summary>
+        private async Task ExecuteInsertAsync<TSource, TDestination>(SqlGenerator.FieldRelationships.TableRelationshipDefinition<TSource, TDestination> relationship)
+            where TSource : class
+            where TDestination : class
+        {
+            var name = relationship.GetType().Name;
+            Log.Info($"Starting {name}.");
+
+            var context = ((SqlGenerator.EntityTableProvider)relationship.TableProvider).Contexts
+                .First(c => c.GetType().GetDbSetTypes().Contains(typeof(TDestination)));
+
+            using (var transaction = context.Database.BeginTransaction())
+            {
+                foreach (var script in relationship.GetSetupScripts())
+                {
+                    await context.Database.ExecuteSqlCommandAsync(script);
+                }
+
+                var inserted = await context.Database.ExecuteSqlCommandAsync(relationship.GenerateInsertSql());
+                transaction.Commit();
+                Log.Info($"{name} inserted {inserted} records.");
             }
         }
     }

@@ -22,6 +22,8 @@ namespace PriviNia.Partners.SeltaZa
     using PriviNia.Partners.SeltaZa.RemoteDatabase;
     using PriviNia.Partners.SeltaZa.Sdx;
     using PriviNia.Partners.SeltaZa.SdxPartials;
+    using PriviNia.Partners.SeltaZa.WebServices.AddJob;
+    using PriviNia.Partners.SeltaZa.Webservices.AddPhase;
 
     /// <summary>
     /// Base job that pulls pending records for each enabled config flag, pushes them to the
@@ -259,7 +261,7 @@ namespace PriviNia.Partners.SeltaZa
         {
             int successful = 0, failed = 0;
             this.Log.Info($"Downloading Equipment Revenue transactions.");
-            var service = new AddEquip_RevenueService(this.Config.BaseUrl);
+            var service = new AddEquip_RevenueService.AddEquip_RevenueService(this.Config.BaseUrl);
 
             foreach (var revTrans in apInvoiceLines)
             {

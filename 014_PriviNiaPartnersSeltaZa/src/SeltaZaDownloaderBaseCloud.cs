@@ -10,18 +10,18 @@ using Dapper;
 using EntityFramework.Extensions;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.Plugins.ServiceCatalogue;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Plugins.Services;
 using PriviNia.Core.Tools.Ftp;
 using PriviNia.Partners.SeltaZa.Csv;
 using PriviNia.Partners.SeltaZa.Models;
 using PriviNia.Tools.Notifier;
 using PriviNia.Tools.Notifier.ConfigModels;
-using CsvConfiguration = CsvHelper.Configuration.CsvConfiguration;
+using CsvConfiguration = CsvHelper.Configuration.Configuration;
 using PriviNia.Partners.SeltaZa.ConfigModels;
+using ApInvoice = PriviNia.Partners.SeltaZa.Csv.ApInvoice;
+using ApInvoiceHeader = PriviNia.Partners.SeltaZa.Models.ApInvoiceHeader;
+using ApInvoiceDetail = PriviNia.Partners.SeltaZa.Models.ApInvoiceDetail;
 using GnetLogger.Models;
-using PriviNia.Core.Tools.Ssh;
 using CsvHelper;
 using System.Text;
 using System.IO;
@@ -290,7 +290,7 @@ namespace PriviNia.Partners.SeltaZa
                         "New " + processName + " for " + DateTime.Now.ToString("d"),
                         false,
                         "Spectrum " + processName,
-                        new Tuple<System.IO.Stream, string>(ms, filename));
+                        new[] { new Tuple<System.IO.Stream, string>(ms, filename) });
                 }
                 downloadAttempted = true;
             }

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using AutoMapper;
 using CsvHelper;
 using CsvHelper.Configuration;
+using CsvConfiguration = CsvHelper.Configuration.Configuration;
 using CsvHelper.TypeConversion;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
@@ -21,6 +22,7 @@ using PriviNia.Partners.SeltaZa.RemoteDatabase;
 using PriviNia.Partners.SeltaZa.Sdx;
 using WO_ADDRESS_MC = PriviNia.Partners.SeltaZa.RemoteDatabase.WO_ADDRESS_MC;
 using ScaleTicket = PriviNia.Partners.SeltaZa.Models.ScaleTicket;
+using PreTimeCard = PriviNia.Partners.SeltaZa.Models.PreTimeCard;
 
 namespace PriviNia.Partners.SeltaZa
 {
@@ -374,7 +376,7 @@ namespace PriviNia.Partners.SeltaZa
             // CR_CUSTOMER_MASTER_MC.
             List<string> customerCodes = FetchCodes(customerCodesFromDB, "Customer_Code");
 
-            var service = new AddWOSiteAddressService(Config.BaseUrl);
+            var service = new AddWOSiteAddressService.AddWOSiteAddressService(Config.BaseUrl);
 
             using (var conn = new SqlConnection(Config.ConnectionString))
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
+using EntityFramework.Extensions;
 using System.Linq;
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
@@ -9,7 +10,6 @@ using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.Extensions;
 using PriviNia.Core.Plugins.ObjectProcessor;
 using PriviNia.Partners.SeltaZa.Models;
-using EntityFramework.Extensions;
 
 namespace PriviNia.Partners.SeltaZa
 {

@@ -130,9 +130,9 @@ namespace PriviNia.Partners.SeltaZa
                 var typeMap = Mapper.ConfigurationProvider.GetAllTypeMaps().Single(s => s.SourceType == sourceType);
                 // Source field names are translated to destination property names via the
                 // AutoMapper map for the source type.
-                var propMap = typeMap.GetPropertyMaps().Single(s => s.SourceMember?.Name == pair.Key);
+                var propMap = typeMap.PropertyMaps.Single(s => s.SourceMember?.Name == pair.Key);
 
-                MemberExpression prop = Expression.Property(tuple, propMap.DestinationProperty.Name);
+                MemberExpression prop = Expression.Property(tuple, propMap.DestinationMember.Name);
 
                 // An empty value becomes null, which only compiles into the comparison for
                 // nullable or reference properties.

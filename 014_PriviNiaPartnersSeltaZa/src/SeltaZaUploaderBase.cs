@@ -249,15 +249,15 @@ namespace PriviNia.Partners.SeltaZa
                             var objs = this.QueryObjects<TSourceEntity>(conn, offset, threshold).ToArray();
 
                             if (Config.StreamUploadMode ==
-                                StreamUploadMode.UploadAllRecordsWithoutIdentifyingDeleteOperations)
+                                StreamUploadMode.SendDeltas)
                             {
                                 try
                                 {
                                     var changed = filter
                                                     .DetectChanges(objs)
                                                     .Where(
-                                                        d => d.Type == ChangeDetectionResultType.Added
-                                                             || d.Type == ChangeDetectionResultType.Changed)
+                                                        d => d.Type == ChangeDetectionResultType.Created
+                                                             || d.Type == ChangeDetectionResultType.Updated)
                                                     .ToArray();
 
                                     var changedLength = changed.Length;
@@ -292,7 +292,7 @@ namespace PriviNia.Partners.SeltaZa
                             iteration++;
                         }
 
-                        if (Config.StreamUploadMode == StreamUploadMode.UploadAllRecordsWithoutIdentifyingDeleteOperations)
+                        if (Config.StreamUploadMode == StreamUploadMode.SendDeltas)
                         {
                             // Rows seen in an earlier accepted run but absent from every page of
                             // this run are reported as deleted; this relies on every page having
@@ -516,7 +516,7 @@ OFFSET {offset} ROWS FETCH NEXT {threshold} ROWS ONLY";
                         UploadFileId = uploadFileId,
                         UploadDateUtc = DateTime.UtcNow,
                         Count = count,
-                        StreamUploadMode = StreamUploadMode.UploadAllRecordsWithoutIdentifyingDeleteOperations
+                        StreamUploadMode = StreamUploadMode.SendDeltas
                     });
                 sw.Stop();
                 this.Log.Info($"Finished uploading objects of type {typeName}.");

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.Plugins.Attributes;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.SeltaZa.ConfigModels;
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using CsvHelper;
 using CsvHelper.Configuration;
+using CsvConfiguration = CsvHelper.Configuration.Configuration;
 
 namespace PriviNia.Partners.SeltaZa.Csv {
     /// <summary>
@@ -29,6 +30,7 @@ namespace PriviNia.Partners.SeltaZa.Csv {
                 using (var csvWriter = new CsvWriter(writer, csvConfiguration)) {
                     csvWriter.Configuration.RegisterClassMap<ApInvoiceHeaderMap>();
                     csvWriter.WriteRecord(Header);
+                    csvWriter.NextRecord();
                     writer.Flush();
                     // Rewind so the reader starts at the first written byte rather than the end of
                     // the stream.
@@ -46,6 +48,7 @@ namespace PriviNia.Partners.SeltaZa.Csv {
                 using (var csvWriter = new CsvWriter(writer, csvConfiguration)) {
                     csvWriter.Configuration.RegisterClassMap<ApInvoiceDetailMap>();
                     csvWriter.WriteRecord(apInvoiceDetail);
+                    csvWriter.NextRecord();
                     writer.Flush();
                     mem.Position = 0;
                     builder.Append(reader.ReadToEnd());
@@ -99,7 +102,7 @@ namespace PriviNia.Partners.SeltaZa.Csv {
     /// Column positions are the import layout; reordering or renumbering indexes shifts every field
     /// in the file.
     /// </summary>
-    public sealed class ApInvoiceHeaderMap : CsvClassMap<ApInvoiceHeader> {
+    public sealed class ApInvoiceHeaderMap : ClassMap<ApInvoiceHeader> {
         public ApInvoiceHeaderMap() {
             Map(m => m.RecordId).Index(0);
             Map(m => m.VendorCode).Index(1);
@@ -133,7 +136,7 @@ namespace PriviNia.Partners.SeltaZa.Csv {
     /// Detail records use their own 36-column layout, indexes 0 to 35, and share positions 0 to 3
     /// with the header.
     /// </summary>
-    public sealed class ApInvoiceDetailMap : CsvClassMap<ApInvoiceDetail> {
+    public sealed class ApInvoiceDetailMap : ClassMap<ApInvoiceDetail> {
         public ApInvoiceDetailMap() {
             Map(m => m.RecordId).Index(0);
             Map(m => m.VendorCode).Index(1);

@@ -1,5 +1,6 @@
 using CsvHelper;
 using CsvHelper.Configuration;
+using CsvConfiguration = CsvHelper.Configuration.Configuration;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -39,6 +40,7 @@ namespace PriviNia.Partners.SeltaZa.Csv
                             // default mapping instead of the fixed index order.
                             csvWriter.Configuration.RegisterClassMap<PoReceivingHeaderMap>();
                             csvWriter.WriteRecord(Header);
+                            csvWriter.NextRecord();
                             // Flush before rewinding, or the buffered row is not yet in the stream
                             // and ReadToEnd returns nothing.
                             writer.Flush();
@@ -64,6 +66,7 @@ namespace PriviNia.Partners.SeltaZa.Csv
                             {
                                 csvWriter.Configuration.RegisterClassMap<PoReceivingDetailMap>();
                                 csvWriter.WriteRecord(poReceivingDetail);
+                                csvWriter.NextRecord();
                                 writer.Flush();
                                 ms.Position = 0;
                                 sb.Append(reader.ReadToEnd());

@@ -30,7 +30,7 @@ namespace PriviNia.Partners.SeltaZa.Csv
     /// Index fixes the column position, 0 to 8. Changing any index reorders the file the importer
     /// reads.
     /// </summary>
-    public class PoReceivingDetailMap : CsvClassMap<PoReceivingDetail>
+    public class PoReceivingDetailMap : ClassMap<PoReceivingDetail>
     {
         public PoReceivingDetailMap()
         {

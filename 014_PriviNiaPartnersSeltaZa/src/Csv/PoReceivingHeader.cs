@@ -54,7 +54,7 @@ namespace PriviNia.Partners.SeltaZa.Csv
     /// <summary>
     /// Sixteen columns in fixed positions 0 to 15. The order here is the order of the output row.
     /// </summary>
-    public class PoReceivingHeaderMap : CsvClassMap<PoReceivingHeader>
+    public class PoReceivingHeaderMap : ClassMap<PoReceivingHeader>
     {
         public PoReceivingHeaderMap()
         {

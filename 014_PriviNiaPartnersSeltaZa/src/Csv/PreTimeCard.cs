@@ -47,7 +47,7 @@ namespace PriviNia.Partners.SeltaZa.Csv
     /// Column names are written exactly as given, including the asterisks and the slash. Renaming
     /// one changes the header text the import expects.
     /// </summary>
-    public sealed class PreTimeCardCsvMap : CsvClassMap<PreTimeCard>
+    public sealed class PreTimeCardCsvMap : ClassMap<PreTimeCard>
     {
         public PreTimeCardCsvMap()
         {

@@ -209,7 +209,7 @@ namespace PriviNia.Partners.SeltaZa.Models
                     .ForMember(dest => dest.EmployeeExtension, opt => opt.Ignore())
                     .ForMember(dest => dest.PurposedEmployeeCode, opt => opt.MapFrom(src => src.Employee_Code))
                     .ForMember(dest => dest.OriginEmployeeId, opt => opt.Ignore())
-                    .ForMember(dest => dest.ReHired, opt => opt.UseValue(false));
+                    .ForMember(dest => dest.ReHired, opt => opt.MapFrom(src => false));
 
                 CreateMap<PR_PAY_CYCLE_CALENDAR, PayCycleCalendar>()
                     .IgnoreAllSdbBaseDest()

@@ -8,6 +8,10 @@ using PriviNia.Partners.SeltaZa.SdxPartials;
 
 namespace PriviNia.Partners.SeltaZa.Sdx
 {
+    using AddEquip_RevenueService = PriviNia.Partners.SeltaZa.AddEquip_RevenueService.AddEquip_RevenueService;
+    using AddWOSiteAddressService = PriviNia.Partners.SeltaZa.AddWOSiteAddressService.AddWOSiteAddressService;
+    using AddJobService = PriviNia.Partners.SeltaZa.WebServices.AddJob.AddJobService;
+    using AddPhaseService = PriviNia.Partners.SeltaZa.Webservices.AddPhase.AddPhaseService;
     public static class SdxExtensions
     {
         #region Job Cost Transactions
@@ -436,7 +440,7 @@ namespace PriviNia.Partners.SeltaZa.Sdx
             return ParseResponse(service.AddWOSiteAddress(authorizationId, sessionGuid.ToString(), companyCode,
                 woAddress.Code, woAddress.ShipToName ?? string.Empty, woAddress.ShipToAddress1 ?? string.Empty, woAddress.ShipToAddress2 ?? string.Empty, 
                 woAddress.ShipToCity ?? string.Empty, woAddress.ShipToState ?? string.Empty, woAddress.ShipToZipCode ?? string.Empty, woAddress.ShipToPhone1, "", woAddress.ShipToPhone2, 
-                "", "", woAddress.ShipToCustomerCode, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", ""));
+                "", "", woAddress.ShipToCustomerCode, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", ""));
         }
 
         /// <summary>
@@ -593,7 +597,7 @@ namespace PriviNia.Partners.SeltaZa.Sdx
                 workOrder.Code, "S", workOrder.WoJobNumber ?? string.Empty, workOrder.WoJobDivision ?? string.Empty, workOrder.BillCustomerCode ?? string.Empty, workOrder.ContractNumber ?? string.Empty, string.Empty, 
                 string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, workOrder.DispatchStatusCode ?? string.Empty, workOrder.Description ?? string.Empty, string.Empty,
                 string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, "N",
-                string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty));
+                string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty));
         }
         
         #endregion

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using PriviNia.Partners.SeltaZa.Models;
 using PriviNia.Partners.SeltaZa.Models.ApiModels;
 using Newtonsoft.Json;
+using EmployeeImage = PriviNia.Partners.SeltaZa.Models.ApiModels.EmployeeImage;
 
 namespace PriviNia.Partners.SeltaZa.SdxPartials
 {

@@ -1,6 +1,4 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.Enums;
-using PriviNia.Core.SqlGenerator.StrongTyped;
 using PriviNia.Partners.SeltaZa.Models;
 using CostCenter = PriviNia.Partners.SeltaZa.Models.CostCenter;
 

@@ -1,7 +1,4 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.Enums;
-using PriviNia.Core.SqlGenerator.StrongTyped;
-using PriviNia.Core.StringExt;
 using PriviNia.Partners.SeltaZa.Models;
 using Customer = PriviNia.Partners.SeltaZa.Models.Customer;
 

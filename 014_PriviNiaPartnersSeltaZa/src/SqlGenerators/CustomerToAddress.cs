@@ -1,6 +1,3 @@
-using SqlGenerator.OnDemand;
-using PriviNia.Core.SqlGenerator.StrongTyped;
-using PriviNia.Core.StringExt;
 using PriviNia.Partners.SeltaZa.Models;
 using Customer = PriviNia.Partners.SeltaZa.Models.Customer;
 

@@ -9,7 +9,6 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Integrations.SpectrumApeMobile;
 using PriviNia.Partners.SeltaZa.ConfigModels;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.Repositories;
 using IntModels = PriviNia.Core.ConformedDbModels;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators

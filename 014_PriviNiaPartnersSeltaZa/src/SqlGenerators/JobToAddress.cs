@@ -22,23 +22,23 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
 			// business key.
 			SourceField(s => string.IsNullOrEmpty(s.Address1) ? null : s.Address1)
 				.TrimsTo(address => address.Address1)
-				.IsPartOfBusinessKey(EqualitySetting.SameAsSql, CaseSensitivitySetting.IgnoreCase);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			SourceField(s => string.IsNullOrEmpty(s.Address2) ? null : s.Address2)
 				.TrimsTo(address => address.Address2)
-				.IsPartOfBusinessKey(EqualitySetting.SameAsSql, CaseSensitivitySetting.IgnoreCase);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			SourceField(s => string.IsNullOrEmpty(s.City) ? null : s.City)
 				.TrimsTo(address => address.City)
-				.IsPartOfBusinessKey(EqualitySetting.SameAsSql, CaseSensitivitySetting.IgnoreCase);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			SourceField(s => string.IsNullOrEmpty(s.State) ? null : s.State)
 				.TrimsTo(address => address.State)
-				.IsPartOfBusinessKey(EqualitySetting.SameAsSql, CaseSensitivitySetting.IgnoreCase);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			SourceField(s => string.IsNullOrEmpty(s.ZipCode) ? null : s.ZipCode)
 				.TrimsTo(address => address.Zip)
-				.IsPartOfBusinessKey(EqualitySetting.SameAsSql, CaseSensitivitySetting.IgnoreCase);
+				.IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal);
 
 			// Jobs with no Address1, State, City or ZipCode produce no address row; a job with
 			// only Address2 set is skipped too.

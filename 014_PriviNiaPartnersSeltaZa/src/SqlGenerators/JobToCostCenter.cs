@@ -2,6 +2,7 @@ using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.SeltaZa.Models;
+using CostCenter = PriviNia.Core.ConformedDbModels.CostCenter;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators
 {

@@ -2,6 +2,8 @@ using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.SeltaZa.Models;
+using Location = PriviNia.Core.ConformedDbModels.Location;
+using CostCenter = PriviNia.Core.ConformedDbModels.CostCenter;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators
 {

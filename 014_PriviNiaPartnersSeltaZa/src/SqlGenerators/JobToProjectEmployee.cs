@@ -1,5 +1,4 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.Enums;
 using PriviNia.Partners.SeltaZa.Models;
 using ConformedEmployee = PriviNia.Core.ConformedDbModels.Employee;
 using ConformedProject = PriviNia.Core.ConformedDbModels.Project;

@@ -1,6 +1,4 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.Enums;
-using PriviNia.Core.SqlGenerator.StrongTyped;
 using PriviNia.Partners.SeltaZa.Models;
 using Location = PriviNia.Partners.SeltaZa.Models.Location;
 

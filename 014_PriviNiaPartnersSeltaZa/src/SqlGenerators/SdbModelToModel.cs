@@ -43,7 +43,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
             // whose manufacturer is null.
             this.SourceField(conformedManufacturerTable, (manufacturer) => manufacturer.Id)
                 .IsEqualTo(d => d.Manufacturer_Id)
-                .IsPartOfBusinessKey(EqualitySetting.IsNull);
+                .IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
 
             // Same scoped left join for the category, keyed on the model's equipment type.
             ITable categoryTable =
@@ -59,26 +59,26 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
 
             this.SourceField(conformedCategoryTable, (category) => category.Id)
                 .IsEqualTo(d => d.Category_Id)
-                .IsPartOfBusinessKey(EqualitySetting.IsNull);
+                .IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
 
             // Empty strings become null so that they compare equal to null shared values under
             // IsNull keying.
             this.SourceField(model => string.IsNullOrEmpty(model.Year) ? null : model.Year)
                 .IsEqualTo(d => d.Year)
-                .IsPartOfBusinessKey(EqualitySetting.IsNull);
+                .IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
 
             this.SourceField(s => string.IsNullOrEmpty(s.EquipmentModel) ? null : s.EquipmentModel)
                 .IsEqualTo(d => d.Description)
-                .IsPartOfBusinessKey(EqualitySetting.IsNull);
+                .IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
 
             // The model text feeds both Description and Name, so both carry the same key value.
             this.SourceField(s => string.IsNullOrEmpty(s.EquipmentModel) ? null : s.EquipmentModel)
                 .IsEqualTo(d => d.Name)
-                .IsPartOfBusinessKey(EqualitySetting.IsNull);
+                .IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
 
             // Fixed type keeps these rows apart from shared models of other types.
             this.DestinationField(d => d.ModelType).TransformsDirectlyTo(PriviNia.Core.ConformedDbModels.ModelType.Equipment)
-                .IsPartOfBusinessKey(EqualitySetting.IsEqual);
+                .IsPartOfBusinessKey(EqualitySetting.Normal);
         }
     }
 }

@@ -22,10 +22,10 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
         {
             // Applied only on insert: new rows start as not deleted, and updates leave Deleted as
             // it is.
-            DestinationField<bool>(c => c.Deleted).TransformsDirectlyTo(false);
+            DestinationField(c => c.Deleted).TransformsDirectlyTo(false);
             // The trimmed Code is kept as OriginalClientObjectId, matching the business key used
             // in CustomerToCustomer.
-            SourceField<string>(c => c.Code.Trim()).IsEqualTo(c => c.OriginalClientObjectId);
+            SourceField(c => c.Code.Trim()).IsEqualTo(c => c.OriginalClientObjectId);
 
             base.DefineObjectRelationshipForInsertsOnly();
         }

@@ -20,24 +20,24 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
             // keying.
             this.SourceField(s => string.IsNullOrEmpty(s.Address1) ? null : s.Address1)
                 .TrimsTo(address => address.Address1)
-                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.IsNull);
+                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.NullValuesAreConsideredEqual);
 
             this.SourceField(s => string.IsNullOrEmpty(s.Address2) ? null : s.Address2)
                 .TrimsTo(address => address.Address2)
-                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.IsNull); ;
+                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.NullValuesAreConsideredEqual); ;
 
             // Address3 is stored as the city.
             this.SourceField(s => string.IsNullOrEmpty(s.Address3) ? null : s.Address3)
                 .TrimsTo(address => address.City)
-                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.IsNull); ;
+                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.NullValuesAreConsideredEqual); ;
 
             this.SourceField(s => string.IsNullOrEmpty(s.State) ? null : s.State)
                 .TrimsTo(address => address.State)
-                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.IsNull); ;
+                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.NullValuesAreConsideredEqual); ;
 
             this.SourceField(s => string.IsNullOrEmpty(s.ZipCode) ? null : s.ZipCode)
                 .TrimsTo(address => address.Zip)
-                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.IsNull); ;
+                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.NullValuesAreConsideredEqual); ;
 
             // Vendors whose Address1, Address3, State and ZipCode are all empty produce no address
             // row; Address2 alone is not enough.

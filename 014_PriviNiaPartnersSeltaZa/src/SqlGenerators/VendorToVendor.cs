@@ -60,7 +60,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
             // updates.
             this.SourceField(s => s.Code.Trim())
                 .IsEqualTo(t => t.Number)
-                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.IsEqual); ;
+                .IsPartOfBusinessKey(SqlGenerator.EqualitySetting.Normal); ;
 
             this.SourceField(s => s.TermsDays)
                 .IsEqualTo(v => v.PaymentTerms)

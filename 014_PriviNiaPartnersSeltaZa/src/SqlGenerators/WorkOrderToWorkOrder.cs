@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using SqlGenerator;
-using SqlGenerator.Clauses;
 using SqlGenerator.FieldRelationships;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core;

@@ -601,7 +601,7 @@ namespace PriviNia.Partners.SeltaZa.Models.MappingProfiles
                     opt => opt.Ignore())
                 .ForMember(
                    dest => dest.Employee_Code,
-                   opt => opt.ResolveUsing(src =>
+                   opt => opt.MapFrom((src, dest) =>
                    {
                        // Employee_Code falls back to PurposedEmployeeCode when Code is null, empty
                        // or only whitespace. For example, Code "  " with PurposedEmployeeCode
@@ -612,7 +612,7 @@ namespace PriviNia.Partners.SeltaZa.Models.MappingProfiles
                    }))
                   .ForMember(
                     dest => dest.AddEmp_ReqStatus,
-                     opt => opt.ResolveUsing(src =>
+                     opt => opt.MapFrom((src, dest) =>
                     {
                        // AddEmp_ReqStatus is true only when Code has a non-whitespace value, which
                        // is the same test that picks the code on the line above. A record that
@@ -630,7 +630,7 @@ namespace PriviNia.Partners.SeltaZa.Models.MappingProfiles
             CreateMap<EmployeeOnBoard, EmployeeServiceRequestObject>()
                 .ForMember(
                    dest => dest.Employee_Code,
-                   opt => opt.ResolveUsing(src =>
+                   opt => opt.MapFrom((src, dest) =>
                    {
                        return string.IsNullOrWhiteSpace(src.Code) ? src.PurposedEmployeeCode : src.Code;
                    }));

@@ -3,6 +3,7 @@ using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.SeltaZa.Models;
 using ApInvoice = PriviNia.Core.ConformedDbModels.ApInvoice;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 {

@@ -5,6 +5,9 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.SeltaZa.ConfigModels;
 using PriviNia.Partners.SeltaZa.Models;
 using SqlGenerator;
+using ApInvoice = PriviNia.Core.ConformedDbModels.ApInvoice;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
+using WorkOrder = PriviNia.Core.ConformedDbModels.WorkOrder;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 {
@@ -50,7 +53,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
             // Company code comes from the GL department when one matches and falls back to the PR
             // department. If neither matches, it is null even though it is part of the business
             // key.
-            DestinationField<ApInvoiceDetail>(d => d.CompanyCode).
+            DestinationField(d => d.CompanyCode).
                 From(joinToGlDepartmentDetails, joinToPrDepartmentDetails, (t1, t2) => t1.CompanyCode ?? t2.CompanyCode).
                 IsPartOfBusinessKey();
 
@@ -84,20 +87,20 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 
             // Every row is written as a "D" record of type "I" with a quantity of "1". The full
             // amount is carried in Amount rather than in a unit price.
-            DestinationField<ApInvoiceDetail>(spectrumDetail => spectrumDetail.RecordId).TransformsDirectlyTo("D");
+            DestinationField(spectrumDetail => spectrumDetail.RecordId).TransformsDirectlyTo("D");
             // The header id ties each detail row to its invoice header row.
-            SourceField<ApInvoiceLine>(conformedLine => conformedLine.Invoice_Id).IsEqualTo<ApInvoiceDetail>(spectrumApInvoice => spectrumApInvoice.ApInvoiceHeaderId);
+            SourceField(conformedLine => conformedLine.Invoice_Id).IsEqualTo(spectrumApInvoice => spectrumApInvoice.ApInvoiceHeaderId);
             // The vendor is taken from the line first. When the line has no vendor, the vendor on
             // the invoice header is used instead.
-            SourceField(joinToVendor, joinToVendorDetails, (vendor, vendor1) => vendor.Number ?? vendor1.Number).IsEqualTo<ApInvoiceDetail>(spectrumApInvoice => spectrumApInvoice.VendorCode);
-            SourceField(joinToInvoice, conformedHeader => conformedHeader.InvoiceDate).IsEqualTo<ApInvoiceDetail>(spectrumHeader => spectrumHeader.InvoiceNumber);
-            DestinationField<ApInvoiceDetail>(spectrumDetail => spectrumDetail.Type).TransformsDirectlyTo("I");
+            SourceField(joinToVendor, joinToVendorDetails, (vendor, vendor1) => vendor.Number ?? vendor1.Number).IsEqualTo(spectrumApInvoice => spectrumApInvoice.VendorCode);
+            SourceField(joinToInvoice, conformedHeader => conformedHeader.InvoiceDate).IsEqualTo(spectrumHeader => spectrumHeader.InvoiceNumber);
+            DestinationField(spectrumDetail => spectrumDetail.Type).TransformsDirectlyTo("I");
 
             // In this branch, GlDistAccount and Remarks are not marked for change comparison. A
             // change to only those two fields is therefore not seen as a change to the row.
             if (_options.UsePrePaidExpenseLogic)
             {
-                DestinationField<ApInvoiceDetail>(spectrumDetail => spectrumDetail.GlDistAccount).
+                DestinationField(spectrumDetail => spectrumDetail.GlDistAccount).
                     Case().
                     When<ApInvoice>(joinToInvoice, ch => ch.IsPrePaidExpense == true).Then(_options.PrePaidGlAccount).
                     Else(SourceTable, sl => sl.GLAccount);
@@ -112,49 +115,49 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
                                     apil.Description.Replace(",", "/") + '-' +
                                     ap.PrePaidDate
                                 : apil.Description.Replace(",", "/")).
-                        IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.Remarks);
+                        IsEqualTo(spectrumDetail => spectrumDetail.Remarks);
             }
             else
             {
                 // Without the prepaid option, the account and remarks come straight from the line
                 // and take part in change comparison.
                 SourceField(conformedInvoiceLine => conformedInvoiceLine.GLAccount).
-                    IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.GlDistAccount).IsUsedInChangeCompare();
+                    IsEqualTo(spectrumDetail => spectrumDetail.GlDistAccount).IsUsedInChangeCompare();
 
                 SourceField(conformedLine => conformedLine.Description.Replace(",", "/")).
-                    IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.Remarks).IsUsedInChangeCompare();
+                    IsEqualTo(spectrumDetail => spectrumDetail.Remarks).IsUsedInChangeCompare();
             }
 
             SourceField(joinToCostCodeDetails, conformedCostcode => conformedCostcode.Number).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.PhaseCode).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.PhaseCode).IsUsedInChangeCompare();
 
             SourceField(conformedLine => conformedLine.LineType).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.CostType).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.CostType).IsUsedInChangeCompare();
 
-            DestinationField<ApInvoiceDetail>(spectrumDetail => spectrumDetail.Quantity).TransformsDirectlyTo("1");
+            DestinationField(spectrumDetail => spectrumDetail.Quantity).TransformsDirectlyTo("1");
 
             SourceField(joinToItemDetails, conformedItem => conformedItem.Number).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.ItemCode).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.ItemCode).IsUsedInChangeCompare();
             // Any '!' characters are stripped from the item number before it is used as the item
             // description.
             SourceField(joinToItemDetails, conformedItem => conformedItem.Number.Replace("!", "")).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.ItemDesc).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.ItemDesc).IsUsedInChangeCompare();
 
             SourceField(conformedDetail => conformedDetail.ExtendedPrice).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.Amount).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.Amount).IsUsedInChangeCompare();
 
             SourceField(joinToWorkOrderDetails, conformedWorkOrder => conformedWorkOrder.Number).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.WorkOrder).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.WorkOrder).IsUsedInChangeCompare();
 
             SourceField(joinToProjectDetails, conformedProject => conformedProject.Number).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.JobNumber).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.JobNumber).IsUsedInChangeCompare();
 
             SourceField(joinContractDetails, conformedContract => conformedContract.Number).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.ServiceContract).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.ServiceContract).IsUsedInChangeCompare();
 
             // The line Number is carried in SourceFilename and is part of change comparison.
             SourceField(conformedApInvoiceLine => conformedApInvoiceLine.Number).
-                IsEqualTo<ApInvoiceDetail>(spectrumDetail => spectrumDetail.SourceFilename).IsUsedInChangeCompare();
+                IsEqualTo(spectrumDetail => spectrumDetail.SourceFilename).IsUsedInChangeCompare();
         }
     }
 }

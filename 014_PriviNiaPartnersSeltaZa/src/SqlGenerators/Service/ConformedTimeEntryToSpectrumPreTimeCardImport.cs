@@ -2,6 +2,8 @@ using System;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Partners.SeltaZa.Models;
+using Employee = PriviNia.Core.ConformedDbModels.Employee;
+using WorkOrder = PriviNia.Core.ConformedDbModels.WorkOrder;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 {

@@ -26,7 +26,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
         {
             // Download on every destination row is a constant taken from the sync options, not
             // from source data.
-            DestinationField(b => b.Download).TransformsDirectlyTo(ExpressionHelper.GetBooleanValueFromConfigField(() =>Options.SeltaZaSyncOptions().Download));
+            DestinationField(b => b.Download).TransformsDirectlyTo(ExpressionHelper.GetBooleanValueFromConfigField(() =>SyncOptions.SeltaZaSyncOptions().Download));
         }
     }
 }

@@ -2,6 +2,7 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.SeltaZa.Models;
 using System;
 using PriviNia.Partners.SeltaZa.ConfigModels;
+using CostCenter = PriviNia.Core.ConformedDbModels.CostCenter;
 
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service

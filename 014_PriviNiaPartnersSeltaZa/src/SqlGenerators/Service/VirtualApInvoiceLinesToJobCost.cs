@@ -1,4 +1,5 @@
 using PriviNia.Partners.SeltaZa.ConfigModels;
+using CostCenter = PriviNia.Core.ConformedDbModels.CostCenter;
 using PriviNia.Partners.SeltaZa.Models;
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
@@ -7,7 +8,6 @@ using SqlGenerator.FieldRelationships.Joins;
 
 using System;
 
-using SqlTools = SqlGenerator.SqlTools;
 
 namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 {

@@ -1,0 +1,24 @@
+namespace PriviNia.Partners.SeltaZa.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    // The designer half of this migration was not in the source; the id's time stamp places it
+    // among the others by the tables it creates.
+    public sealed partial class AddPayCycleCalendar : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddPayCycleCalendar));
+        
+        string IMigrationMetadata.Id {
+            get { return "201905200000000_AddPayCycleCalendar"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}
