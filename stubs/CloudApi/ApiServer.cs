@@ -162,10 +162,6 @@ namespace CloudApi
 
         private ApiResponse Dispatch(ApiRequest request)
         {
-            var canned = Canned(request);
-            if (canned != null)
-                return canned;
-
             var matches = _routes.Where(r => r.Pattern.IsMatch(request.Path)).ToList();
             var route = matches.FirstOrDefault(r => r.Method == request.Method);
             if (route == null)
@@ -178,22 +174,6 @@ namespace CloudApi
                 return ApiResponse.Error(401, "Authorization has been denied for this request.");
 
             return route.Handler(request);
-        }
-
-        /// <summary>
-        /// The seed's "responses" answer before the routes: { "method", "path" (* matches
-        /// anything), "status", "body" }.
-        /// </summary>
-        private ApiResponse Canned(ApiRequest request)
-        {
-            foreach (var response in _store.Items("responses"))
-            {
-                var path = "^" + Regex.Escape(((string)response["path"] ?? "").Trim('/')).Replace(@"\*", ".*") + "$";
-                if (Store.Same(response["method"], request.Method) && Regex.IsMatch(request.Path, path, RegexOptions.IgnoreCase))
-                    return new ApiResponse { Status = (int?)response["status"] ?? 200, Json = response["body"] ?? JValue.CreateNull() };
-            }
-
-            return null;
         }
 
         private ApiRequest Read(HttpListenerRequest http)

@@ -42,6 +42,7 @@ namespace CloudApi
                 new Route("POST", "api/Notifications", true, r => Keep("notifications", r)),
                 new Route("PUT", "Notifications", true, r => Keep("notifications", r)),
                 new Route("POST", "api/Organization/{organizationId}/Events/{eventName}", true, QueueEvent),
+                new Route("POST", "api/Organization/{organizationId}/Partners/{processor}/SetUploadedFile", true, r => Keep("processCaches", r)),
                 new Route("GET", "api/Organization/{organizationName}/QueuedEvents", true, QueuedEvents),
                 new Route("POST", "api/Events/{eventJobId}/EventLog", true, EventLog),
                 new Route("GET", "api/{collection}", true, Collection),
