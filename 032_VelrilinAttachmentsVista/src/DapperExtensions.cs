@@ -1,3 +1,4 @@
+using Polly;
 using System.Collections.Generic;
 using System.Data;
 using System.ComponentModel;

@@ -1,6 +1,6 @@
 using Dapper;
 using System.Data;
-using Velrilin.Attachments.Vista.StoredProcedures;
+using static Velrilin.Attachments.Vista.StoredProcedures;
 
 namespace Velrilin.Attachments.Vista
 {

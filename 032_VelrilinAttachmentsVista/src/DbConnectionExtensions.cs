@@ -31,6 +31,17 @@ namespace Velrilin.Attachments.Vista
         /// to every row unless the query already selects a column with that name. That list is
         /// changed in place.
         /// </summary>
+        /// <summary>
+        /// The same query with the parameters given as an object, each property one "@"-named
+        /// parameter, as Dapper takes them.
+        /// </summary>
+        public static IEnumerable<JObject> QueryForJObjectWithCustomFields(this IDbConnection dbConnection, string sql, object parameters, List<string> propertiesToExclude = null, List<JProperty> propertiesToAddIfNotSelected = null, IDictionary<string, Func<JProperty, JProperty>> propertyOperations = null, IDbTransaction transaction = null, int timeout = 60)
+        {
+            var dictionary = parameters as Dictionary<string, object> ?? parameters?.GetType().GetProperties().ToDictionary(p => "@" + p.Name, p => p.GetValue(parameters));
+            return QueryForJObjectWithCustomFields(dbConnection, sql, dictionary, propertiesToExclude, propertiesToAddIfNotSelected,
+                propertyOperations == null ? null : new Dictionary<string, Func<JProperty, JProperty>>(propertyOperations), transaction, timeout);
+        }
+
         public static IEnumerable<JObject> QueryForJObjectWithCustomFields(this IDbConnection dbConnection, string sql, Dictionary<string, object> parameters = null, List<string> propertiesToExclude = null, List<JProperty> propertiesToAddIfNotSelected = null, Dictionary<string, Func<JProperty, JProperty>> propertyOperations = null, IDbTransaction transaction = null, int timeout = 60)
         {
             var cmd = dbConnection.CreateCommand();

@@ -15,7 +15,7 @@ namespace Velrilin.Attachments.Vista
             return new DateTime(dateTime.Year, dateTime.Month, 1).ToString("yyyy-MM-ddTHH:mm:ss");
         }
 
-        public static string GetEnumDescription(Enum value)
+        public static string GetEnumDescription(this Enum value)
         {
             // Falls back to the enum name when there is no Description attribute. A value that
             // names no single member, such as a combined flag, has no field, and GetField returns

@@ -1,5 +1,4 @@
 using Dapper;
-using Velrilin.Core.Api.Sellefen;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -149,7 +149,7 @@ namespace Velrilin.Attachments.Vista
                     //if switching char (aka 0) then just return it (no need to do anything to it), otherwise go through each chr individually
                     switch (type)
                     {
-                        case DataObjectInputType.SwitchChar:
+                        case DataObjectInputType.String:
                             // The mask "R" pads on the right to InputLength. For example, "12"
                             // with length 5 becomes "12   ".
                             maskedString = viewpointInputMask.Trim() == "R"

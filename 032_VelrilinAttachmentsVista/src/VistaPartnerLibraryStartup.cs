@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using Autofac;
 using PriviNia.Core.Plugins;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Queues;
-using PriviNia.Core.SIF;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Core.Tools;
 using PriviNia.Core.Tools.TokenApiClient;

@@ -7,7 +7,6 @@ using Velrilin.Attachments.Vista.ActionProcessor.DownloadValidators;
 using Velrilin.Attachments.Vista.ActionProcessor.DatabaseAccessors;
 using PriviNia.Core;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.JsonUtilities;
 using System.Linq;
 using System.Collections.Generic;
 using System.Threading;
@@ -15,7 +14,6 @@ using Velrilin.Attachments.Vista.CacheWriter;
 using System.Net.Http;
 using System.IO;
 using Dapper;
-using PriviNia.API;
 using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;
 using System.Data;
@@ -68,6 +66,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor
         /// Returns true when validation found errors, false when it passed or no validators were
         /// given; the name reads the other way, so check callers before changing it.
         /// </summary>
+        protected Task<bool> ValidateRecordAsync<T>(T obj, params IDownloadValidator<T>[] downloadValidators) => ValidateRecordAsync(obj, (IEnumerable<IDownloadValidator<T>>)downloadValidators);
+
         protected async Task<bool> ValidateRecordAsync<T>(T obj, IEnumerable<IDownloadValidator<T>> downloadValidators)
         {
             var validators = downloadValidators as IDownloadValidator<T>[] ?? downloadValidators?.ToArray();

@@ -6,7 +6,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Core.BackendData.ChangesDetection;
 using Velrilin.Core.InterfaceSystem;
 using System;
 using System.Collections.Generic;

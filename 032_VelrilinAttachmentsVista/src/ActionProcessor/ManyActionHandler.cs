@@ -5,7 +5,6 @@ using PriviNia.Core.Extensions;
 using PriviNia.Core.Plugins;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.YmlPlugin;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
@@ -19,7 +18,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
-using ActionMetadata = Velrilin.Core.InterfaceSystem.ActionMetadata;
 
 namespace Velrilin.Attachments.Vista.ActionProcessor
 {

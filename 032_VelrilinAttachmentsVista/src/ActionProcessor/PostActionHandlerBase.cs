@@ -12,7 +12,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Polly;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Attachments.Vista.ActionProcessor.Actions.Results;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.shared;

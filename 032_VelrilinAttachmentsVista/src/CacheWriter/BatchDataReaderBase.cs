@@ -15,7 +15,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter
     public abstract class BatchDataReaderBase : DataReaderBase, IBatchDataReader
     {
         protected string[] _Sources { get; private set; }
-        public BatchDataReaderBase(ViewpointSystemConfig systemConfig, ILogger logger, string[] sources) : base(systemConfig, logger)
+        public BatchDataReaderBase(ViewpointSystemConfig systemConfig, ILogger logger, params string[] sources) : base(systemConfig, logger)
         {
             _Sources = sources;
         }

@@ -188,6 +188,16 @@ namespace Velrilin.Attachments.Vista.CacheWriter
         }
 
         /// <summary>
+        /// Turns the rows of a query into JObjects and joins the given children to them (at most
+        /// five, in order) as JoinParentAndChildren does.
+        /// </summary>
+        protected IEnumerable<JObject> RunQuery_HandleJoinsAndConvertToJObject(IEnumerable<dynamic> mainResult, List<ChildForJoin> joins)
+        {
+            var parents = mainResult.Select(row => JObject.FromObject((object)row));
+            return JoinParentAndChildren(parents, joins[0], joins.ElementAtOrDefault(1), joins.ElementAtOrDefault(2), joins.ElementAtOrDefault(3), joins.ElementAtOrDefault(4));
+        }
+
+        /// <summary>
         /// Takes matching children from the shared enumerator's current position. It stops on the
         /// first non-match and leaves that child current for the next parent, so it never rewinds.
         /// Returns whether a property was added.

@@ -1,16 +1,10 @@
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.DataStorage;
-using PriviNia.Core.DataAccess.SqlDb;
 
 using Dapper;
 using System.Data.SqlClient;
 
-using PriviNia.Core.Enums;
-using PriviNia.Core.Job;
-using PriviNia.Core.Logging;
 using Autofac;
-using Velrilin.Attachments.Core;
 using PriviNia.Core.Tools;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ServiceConfigSchema.Attributes;

@@ -172,7 +172,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter
 
         protected abstract bool AuditCheck();
 
-        protected abstract CompanyConfigSquashed FindChangedRecordParametersViaAudit();
+        protected virtual CompanyConfigSquashed FindChangedRecordParametersViaAudit() => throw new NotImplementedException();
 
         protected abstract IEnumerable<JToken> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed);
     }

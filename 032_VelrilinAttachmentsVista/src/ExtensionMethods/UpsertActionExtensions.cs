@@ -13,14 +13,14 @@ namespace Velrilin.Attachments.Vista.ExtensionMethods
         /// Locks the batch before it is created, within the given transaction; a null batch is
         /// skipped and still reports success.
         /// </summary>
-        internal static async Task<BaseEventReturn> BeforeBatchCreate(Batch batch, Locker locker, IDbTransaction transaction)
+        internal static async Task<BaseEventReturn> BeforeBatchCreate(this Batch batch, Locker locker, IDbTransaction transaction)
         {
             if (batch != null)
                 await locker.Lock(new LockInput(batch.Co, batch.Mth.ToString("s"), batch.BatchId), transaction);
             return new BaseEventReturn() { Success = true };
         }
 
-        internal static async Task<BaseEventReturn> AfterBatchCreate(JObject inputJObject, Batch after, Locker locker, IDbTransaction transaction)
+        internal static async Task<BaseEventReturn> AfterBatchCreate(this JObject inputJObject, Batch after, Locker locker, IDbTransaction transaction)
         {
             var lockInput = new LockInput(after.Co, after.Mth.ToString("s"), after.BatchId);
             // A missing "__lockBatch" reads as false, so the batch is unlocked after creation

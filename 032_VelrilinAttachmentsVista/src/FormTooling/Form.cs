@@ -1,6 +1,4 @@
 using Velrilin.Attachments.Vista.Exceptions;
-using PriviNia.Core.AttributeTooling.CSharp;
-using PriviNia.Core.AttributeTooling.CSharp.ValueValidation;
 using PriviNia.Core.Extensions;
 using System;
 using System.Collections.Generic;
@@ -43,6 +41,14 @@ namespace Velrilin.Attachments.Vista.FormTooling
 
         protected Dictionary<int, FormValue> ActiveRecord { get; set; }
         private bool IsValidated { get; set; }
+
+        public (bool, String) ActivateFormProperties(params string[] propertyNames) => ActivateFormProperties((IEnumerable<string>)propertyNames);
+
+        public (bool, String) ActivateFormProperties(params int[] sequences) => ActivateFormProperties((IEnumerable<int>)sequences);
+
+        public (bool, String) DeactivateFormProperties(params int[] sequences) => DeactivateFormProperties((IEnumerable<int>)sequences);
+
+        public (bool, String) DeactivateFormProperties(params string[] propertyNames) => DeactivateFormProperties((IEnumerable<string>)propertyNames);
 
         public (bool,String) ActivateFormProperties(IEnumerable<string> propertyNames)
         {

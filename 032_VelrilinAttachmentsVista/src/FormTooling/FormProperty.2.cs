@@ -1,9 +1,6 @@
 namespace Velrilin.Attachments.Vista.FormTooling
 {
-    using Velrilin.Attachments.Vista.FormTooling.Client;
-    using Velrilin.Attachments.Vista.FormTooling.Exceptions;
     using Velrilin.Attachments.Vista.FormTooling.VistaDataTypeFormatting;
-    using Velrilin.Attachments.Vista.FormTooling.Validation;
 
     /// <summary>
     /// Describes one field of an entry form, keyed by form name and sequence number.

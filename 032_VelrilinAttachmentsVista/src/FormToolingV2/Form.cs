@@ -92,7 +92,15 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
     ///   Success boolean value set to true if all form properties identified are found.  Message returned where succeeded is a success message where columns 
     ///   successfully activated are identified.  However, if not successful the message provides information on where the activation failed.
     /// </returns>
-    public (bool Success, string Message) ActivateFormProperties(IEnumerable<string> propertyNames)
+    public (bool success, string errorMessage) ActivateFormProperties(params string[] propertyNames) => ActivateFormProperties((IEnumerable<string>)propertyNames);
+
+    public (bool Success, string Message) ActivateFormProperties(params int[] sequences) => ActivateFormProperties((IEnumerable<int>)sequences);
+
+    public (bool Success, string Message) DeactivateFormProperties(params int[] sequences) => DeactivateFormProperties((IEnumerable<int>)sequences);
+
+    public (bool Success, string Message) DeactivateFormProperties(params string[] propertyNames) => DeactivateFormProperties((IEnumerable<string>)propertyNames);
+
+    public (bool success, string errorMessage) ActivateFormProperties(IEnumerable<string> propertyNames)
     {
       //Ensures an active record been constructed
       CheckActiveRecordSet();
@@ -202,7 +210,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
       return (true, "The following properties were successfully activated " + string.Join(",", LogMessage) + ".");
     }
 
-    public (bool Success, string Message) SetProperty(string propName, object value, IDbTransaction transaction)
+    public (bool success, string errorMessage) SetProperty(string propName, object value, IDbTransaction transaction)
     {
       //Ensures an active record been constructed
       CheckActiveRecordSet();
@@ -221,7 +229,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
     /// <param name="value">Value to set it to.</param>
     /// <param name="transaction">The current database transaction to use.</param>
     /// <returns></returns>
-    public (bool Success, string Message) SetProperty(int sequence, object value, IDbTransaction transaction)
+    public (bool success, string errorMessage) SetProperty(int sequence, object value, IDbTransaction transaction)
     {
       //Ensures an active record been constructed
       CheckActiveRecordSet();
@@ -411,9 +419,9 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
       var LoadResult = LoadProcedure?.ExecuteValidation(ActiveRecord);
 
       //Turn the load result into a Exception expression.  This when triggered will be caught in the FormFactory where the appropriate Http Message with this message will be sent back to getvista.
-      if (LoadResult.HasValue && !LoadResult.Value.Success)
+      if (LoadResult.HasValue && !LoadResult.Value.success)
       {
-        throw new FormLoadException(LoadResult.Value.Message);
+        throw new FormLoadException(LoadResult.Value.message);
       }
     }
 
@@ -423,7 +431,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
     /// <param name="keyId">The identity key value of the record to be loaded.</param>
     /// <param name="transaction">The database transaction to be used.</param>
     /// <param name="markLoadedPropertiesAsSet">Allows all the properties loaded from viewpoint to be marked as loaded or not.  Reason for this is so that they will not be written back during row/record save scenarios.</param>
-    public (bool success, string message) Load(long keyId, IDbTransaction transaction, bool markLoadedPropertiesAsSet = false)
+    public (bool success, string errorMessage) Load(long keyId, IDbTransaction transaction, bool markLoadedPropertiesAsSet = false)
     {
       //Add any saved records
       if (ActiveRecord != null)
@@ -489,7 +497,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
     /// </summary>
     /// <param name="transaction">Database transaction to use.</param>
     /// <param name="overrideValidation">If true any validation issues will be overridden and the form will save.</param>
-    public (bool Success, IEnumerable<IDictionary<string, object>> SuccessMessage, IEnumerable<ValidationResult> FailureMessages)
+    public (bool success, IEnumerable<IDictionary<string, object>> rows, IEnumerable<ValidationResult> validationResults)
             Save(IDbTransaction transaction, bool? overrideValidation = null)
     {
       //Once we make it here to be saved its done...  We only allow the form to save values set.
@@ -590,7 +598,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
       }
     }
 
-    public (bool Success, string Message) ValidateProperty(int sequence)
+    public (bool success, string errorMessage) ValidateProperty(int sequence)
     {
       //Initialize outcome as success being true.
       (bool, string) Outcome = (true, "");
@@ -608,9 +616,9 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
       {
         var ValidationRun = ValidatedFormProperty.ValidationProcedure.ExecuteValidation(ActiveRecord);
 
-        if (Outcome.Item1) { Outcome.Item1 = ValidationRun.Success; }
+        if (Outcome.Item1) { Outcome.Item1 = ValidationRun.success; }
 
-        Outcome.Item2 = ValidationRun.Message;
+        Outcome.Item2 = ValidationRun.message;
       }
 
       return Outcome;
@@ -623,7 +631,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
       return ValidatedFormProperty?.ValidationProcedure == null ? (false, "Property is not found or does not have validation to trigger.") : ValidateProperty(ValidatedFormProperty.Seq);
     }
 
-    public (bool Success, IEnumerable<ValidationResult> ValidationResults) ValidateActiveRecord()
+    public (bool success, IEnumerable<ValidationResult> validationResults) ValidateActiveRecord()
     {
       var Outcome = (true, new List<ValidationResult>());
 
@@ -707,7 +715,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
           if (!Value.IsActive) { continue; }
 
           // ReSharper disable once ExplicitCallerInfoArgument
-          if (Outcome.Item1 && !ValidationResult.Success && ValidatedFormProperty.ValLevel != ValLevel.None &&
+          if (Outcome.Item1 && !ValidationResult.Success && ValidatedFormProperty.ValLevel != ValLevel.NoWarningAllowSave &&
               ValidatedFormProperty.ValLevel != ValLevel.WarningAllowSave)
           {
             Outcome.Item1 = false;

@@ -107,7 +107,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
         {
             return new ActionErrorResponse
             {
-                Code = ActionErrorResponseCode.ActionFailed,
+                Code = ActionErrorResponseCode.BadRequest,
                 Errors = validationResults.Select(x => new DetailedError
                 {
                     Source = new List<string> { x.ValidatedPropertyName },

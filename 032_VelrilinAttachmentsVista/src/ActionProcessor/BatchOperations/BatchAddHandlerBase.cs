@@ -186,6 +186,15 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
         }
         //End Handle Queued Action
 
+        /// <summary>
+        /// An error nothing above expected: logged, and the action fails with its message.
+        /// </summary>
+        private QueuedActionHandlerOutcome UnexpectedFailureOutcome(Exception exception)
+        {
+            Logger.Error(exception.Message, exception);
+            return ActionFailed(exception.Message);
+        }
+
         protected virtual Dictionary<string, List<CacheChange>> GetCacheChanges(Batch batch)
         {            
             // One entry keyed "keyid/{KeyId}", so a batch with KeyId 42 gives "keyid/42" with

@@ -41,7 +41,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
             string batchClearProcName,
             string cacheChangesHeader,
             string cacheChangesLineItems,
-            IEnumerable<Parameters> batchClearParams
+            IEnumerable<Parameters> batchClearParams = null
         )
         : base
         (

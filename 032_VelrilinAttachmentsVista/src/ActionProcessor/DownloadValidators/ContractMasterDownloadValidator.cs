@@ -36,7 +36,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.DownloadValidators
                 validationResults.Add(new ValidationResult(
                     $"A Contract already exists in Viewpoint with the Contract Number: {objToValidate.Contract}. Please select another Contract Number.",
                     "Contract",
-                    DownloadErrorCode.DuplicateSourceObjectError));
+                    DownloadErrorCode.DuplicateCode));
             }
 
             return Task.FromResult(validationResults.AsEnumerable());

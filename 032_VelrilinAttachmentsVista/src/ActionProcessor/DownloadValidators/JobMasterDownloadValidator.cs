@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.DownloadValidators
                 // field error.
                 validationResults.Add(new ValidationResult(
                     $"A Job already exists in Viewpoint with the Job Number: {objToValidate.Job}. Please select another Job Number.",
-                    "Job", DownloadErrorCode.DuplicateSourceObjectError));
+                    "Job", DownloadErrorCode.DuplicateCode));
             }
 
             return Task.FromResult(validationResults.AsEnumerable());

@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.DownloadValidators
                         validationResults.Add(new ValidationResult(
                             $"A vendor with code {objToValidate.VendorId} already exists in Viewpoint Vista. Please specify a different Vendor code.",
                             "VendorId",
-                            DownloadErrorCode.DuplicateSourceObjectError));
+                            DownloadErrorCode.DuplicateCode));
                     }
                     else if (DatabaseValidator.VendorExistsBySortName(objToValidate.VendorGroup, objToValidate.Name.Truncate(15).ToUpper()))
                     {

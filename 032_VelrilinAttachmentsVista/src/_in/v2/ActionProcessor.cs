@@ -1,5 +1,4 @@
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.ProcessingClient;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ConfigModels;
 using System.Threading;

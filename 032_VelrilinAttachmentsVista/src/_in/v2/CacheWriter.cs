@@ -1,8 +1,6 @@
 using ChangeAndDeletionTooling;
 using PriviNia.Core;
-using PriviNia.Core.Dtos;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.ProcessingClient;
 using PriviNia.Core.SystemInterface;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;

@@ -3,7 +3,6 @@
 using System.Data;
 
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Attachments.Vista.FormToolingV2.Models.Mappings;
 using Velrilin.Attachments.Vista.FormToolingV2.Validation;
 
 #endregion

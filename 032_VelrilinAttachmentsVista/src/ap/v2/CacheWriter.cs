@@ -13,9 +13,9 @@ namespace Velrilin.Attachments.Vista.ap.v2
     /// constants.
     /// </summary>
     [ServiceRunner(
-        serviceRunnerName: ServiceRunnerName,
-        serviceConfigType: typeof(CacheWriterConfig),
-        systemConfigType: typeof(ConfigModels.ViewpointSystemConfig)
+        serviceName: ServiceRunnerName,
+        configSchemaType: typeof(CacheWriterConfig),
+        systemSchemaType: typeof(ConfigModels.ViewpointSystemConfig)
     )]
     public class CacheWriter :
         CacheWriterServiceWithDiffySupportV2<CacheWriterConfig,

@@ -60,7 +60,7 @@ namespace Velrilin.Attachments.Vista.gl.v2
                                 
             // Transactions use a dedicated TransactionDataReader instead of the generic DataReader
             // used by the other objects.
-            RegisterDataReader<transactions.TransactionDataReader>("vista/gl/2/transactions", new CacheWriterObjectConfig { UploadObject = Config?.ApiConfig?.transactions?.Enable == true });
+            RegisterDataReader<transactions.TransactionDataReader>("vista/gl/2/transactions", new transactions.TransactionDataReaderConfig { UploadObject = Config?.ApiConfig?.transactions?.Enable == true, MthFilter = Config?.ApiConfig?.transactions?.MthFilter, GLAcctFilter = Config?.ApiConfig?.transactions?.GLAcctFilter });
                                 
         }
 

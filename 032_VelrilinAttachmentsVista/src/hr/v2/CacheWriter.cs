@@ -1,6 +1,5 @@
 using Autofac;
 using ChangeAndDeletionTooling;
-using ChangeAndDeletionTooling.MelletixDataObjects;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.Plugins.ServiceRunner;

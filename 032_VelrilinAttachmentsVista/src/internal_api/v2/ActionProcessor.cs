@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Threading;
 using PriviNia.Core;
-using PriviNia.Core.Infrastructure.Data;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
 using PriviNia.Core.SystemInterface;

@@ -1,3 +1,4 @@
+using Velrilin.Attachments.Vista.jc.v2.original_estimates.remove;
 using System;
 using System.ComponentModel.Composition;
 using System.Threading;
@@ -48,7 +49,6 @@ using Velrilin.Attachments.Vista.jc.v2.mat_use_batches.post;
 using Velrilin.Attachments.Vista.jc.v2.original_estimates.add;
 using Velrilin.Attachments.Vista.jc.v2.original_estimates.change;
 using Velrilin.Attachments.Vista.jc.v2.original_estimates.refresh_cache;
-using Velrilin.Attachments.Vista.jc.v2.original_estimates.remove;
 using Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change;
 using Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many;
 using Velrilin.Attachments.Vista.jc.v2.proj_batches.add;

@@ -1,6 +1,5 @@
 using PriviNia.Core.ServiceConfigSchema.Attributes;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Core.Vista.Config;
 
 namespace Velrilin.Attachments.Vista.po.v2
 {

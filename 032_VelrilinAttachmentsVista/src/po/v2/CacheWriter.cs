@@ -24,7 +24,6 @@ using Velrilin.Attachments.Vista.po.v2.change_orders;
 using Velrilin.Attachments.Vista.po.v2.vendor_materials;
 using Velrilin.Attachments.Vista.po.v2.category_discounts;
 using Velrilin.Attachments.Vista.po.v2.company_parameters;
-using Velrilin.Attachments.Vista.po.v2.register_codes;
 using Velrilin.Attachments.Vista.po.v2.shipping_locations;
 using Velrilin.Attachments.Vista.shared.data_reader.filters;
 

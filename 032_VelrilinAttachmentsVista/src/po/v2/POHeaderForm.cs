@@ -6,7 +6,6 @@ using System.Data;
 using System.Linq;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.Vista.FormToolingV2.Validation;
-using Velrilin.Attachments.Vista.FormToolingV2.Parsing;
 
 namespace Velrilin.Attachments.Vista.po.v2
 {

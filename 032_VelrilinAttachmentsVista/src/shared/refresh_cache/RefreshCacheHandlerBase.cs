@@ -283,9 +283,9 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
                 {
                     switch (successfulRecord.Type)
                     {
-                        case ChangeDetectionResultType.Create: appnetworkSummary.AddCreatedSuccessful(); break;
-                        case ChangeDetectionResultType.Update: appnetworkSummary.AddUpdatedSuccessful(); break;
-                        case ChangeDetectionResultType.Delete: appnetworkSummary.AddDeletedSuccessful(); break;
+                        case ChangeDetectionResultType.Created: appnetworkSummary.AddCreatedSuccessful(); break;
+                        case ChangeDetectionResultType.Updated: appnetworkSummary.AddUpdatedSuccessful(); break;
+                        case ChangeDetectionResultType.Deleted: appnetworkSummary.AddDeletedSuccessful(); break;
                     }
                 }
 
@@ -293,9 +293,9 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
                 {
                     switch (errorRecord.Type)
                     {
-                        case ChangeDetectionResultType.Create: appnetworkSummary.AddCreatedFailed(); break;
-                        case ChangeDetectionResultType.Update: appnetworkSummary.AddUpdatedFailed(); break;
-                        case ChangeDetectionResultType.Delete: appnetworkSummary.AddDeletedFailed(); break;
+                        case ChangeDetectionResultType.Created: appnetworkSummary.AddCreatedFailed(); break;
+                        case ChangeDetectionResultType.Updated: appnetworkSummary.AddUpdatedFailed(); break;
+                        case ChangeDetectionResultType.Deleted: appnetworkSummary.AddDeletedFailed(); break;
                     }
                 }
 
@@ -360,10 +360,10 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
             {
                 switch (changedRecord.Type)
                 {
-                    case ChangeDetectionResultType.Create:
+                    case ChangeDetectionResultType.Created:
                         diffyCacheSummary.AddCreated();
                         buffer.Add(changedRecord); break;
-                    case ChangeDetectionResultType.Update:
+                    case ChangeDetectionResultType.Updated:
                         diffyCacheSummary.AddUpdated();
                         buffer.Add(changedRecord); break;
                     case ChangeDetectionResultType.Unchanged:
@@ -465,10 +465,10 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
             {
                 switch (result.Type)
                 {
-                    case ChangeDetectionResultType.Create:
-                    case ChangeDetectionResultType.Update:
+                    case ChangeDetectionResultType.Created:
+                    case ChangeDetectionResultType.Updated:
                         return new SyncOperation("upsert", default, result.Object);
-                    case ChangeDetectionResultType.Delete:
+                    case ChangeDetectionResultType.Deleted:
                         return new SyncOperation("delete", result.UniqueValue, default);
                     default: return null;
                 }
@@ -538,7 +538,7 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
         {
             IEnumerable<int> cachedKeyIds = await _refreshCacheDataReader.GetKeyIdsOfCachedRecordsAsync(input);
             IEnumerable<int> newKeyids = data.Select(k => k["KeyID"].Value<int>());
-            return cachedKeyIds.Except(newKeyids).Select(o => new ChangeDetectionResult(null, $@"keyid/{o}", ChangeDetectionResultType.Delete)).ToList();
+            return cachedKeyIds.Except(newKeyids).Select(o => new ChangeDetectionResult(null, $@"keyid/{o}", ChangeDetectionResultType.Deleted)).ToList();
         }
     }
 }

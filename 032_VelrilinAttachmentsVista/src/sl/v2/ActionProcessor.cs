@@ -25,9 +25,9 @@ namespace Velrilin.Attachments.Vista.sl.v2
     /// ViewpointSystemConfig as the shared system settings.
     /// </summary>
     [ServiceRunner(
-        name: ServiceName,
-        configclass: typeof(ActionProcessorConfig),
-        globalconfigclass: typeof(ViewpointSystemConfig))]
+        serviceName: ServiceName,
+        configSchemaType: typeof(ActionProcessorConfig),
+        systemSchemaType: typeof(ViewpointSystemConfig))]
     public class ActionProcessor : QueuedActionHandlerApiServiceV2<ActionProcessorConfig, ViewpointSystemConfig>
     {
         /// <summary>

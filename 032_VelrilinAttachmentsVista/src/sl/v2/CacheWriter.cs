@@ -4,7 +4,6 @@ using System.Dynamic;
 using System.Threading;
 using Autofac;
 using GnetLogger;
-using Velrilin.Attachments.JsonUtilities.CacheModels;
 using ChangeAndDeletionTooling;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Core.Plugins.ServiceRunner;
@@ -27,9 +26,9 @@ namespace Velrilin.Attachments.Vista.sl.v2
     /// the shared Viewpoint system configuration.
     /// </summary>
     [ServiceRunner(
-        name: ServiceRunnerName,
-        configclass: typeof(CacheWriterConfig),
-        globalconfigclass: typeof(ViewpointSystemConfig))]
+        serviceName: ServiceRunnerName,
+        configSchemaType: typeof(CacheWriterConfig),
+        systemSchemaType: typeof(ViewpointSystemConfig))]
     public class CacheWriter : CacheWriterServiceWithDiffySupportV2<CacheWriterConfig, ViewpointSystemConfig>
     {
         /// <summary>

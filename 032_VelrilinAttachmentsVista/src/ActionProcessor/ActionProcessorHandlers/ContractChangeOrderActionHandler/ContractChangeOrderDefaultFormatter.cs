@@ -82,7 +82,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Con
         private string GetApprovedChangeOrderNumber(CreateContractChangeOrderRequest createContractChangeOrderRequest, IDbTransaction trans)
         {
             //If Y use the Sequence number of the ApprovedChangeOrder
-            if (createContractChangeOrderRequest.AppendAcoSequenceToApprovedChangeOrderNumber == YesNo.Y) { 
+            if (createContractChangeOrderRequest.AppendAcoSequenceToApprovedChangeOrderNumber == Model.YNBoolean.Y) { 
             
                 // Appends the sequence as text, so number "CO" with sequence 3 becomes "CO3"
                 // before padding to 10.

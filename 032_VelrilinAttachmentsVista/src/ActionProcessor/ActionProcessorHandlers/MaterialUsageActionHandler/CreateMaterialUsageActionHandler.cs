@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Mat
                 }
 
                 return materialUsageToCreate.KeyId != 0 ?
-                    QueuedActionHandlerOutcome.Successful(dataObject: GetDataObject(materialUsageToCreate),
+                    QueuedActionHandlerOutcome.Successful(data: GetDataObject(materialUsageToCreate),
                         cacheChanges: GetCacheChanges(materialUsageToCreate, actionInstance)) :
                     GetFailedQueuedActionHandlerOutcome("Error during creation of Job Phase object in Viewpoint");
             }

@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Mat
 
                         trans.Commit();
 
-                        return QueuedActionHandlerOutcome.Successful(dataObject: GetDataObject(materialUsageToUpdate),
+                        return QueuedActionHandlerOutcome.Successful(data: GetDataObject(materialUsageToUpdate),
                         cacheChanges: GetCacheChanges(materialUsageToUpdate, actionInstance));
                     }
                 }

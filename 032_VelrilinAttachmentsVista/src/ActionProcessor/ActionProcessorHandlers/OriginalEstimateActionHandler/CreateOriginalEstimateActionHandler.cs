@@ -1,17 +1,14 @@
 using Velrilin.Attachments.Vista.ActionProcessor.DatabaseAccessors;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using Velrilin.Attachments.Vista.ActionProcessor.QueuedActionHandlers;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Newtonsoft.Json.Linq;
 using GnetLogger;
-using Velrilin.Core.DatabaseAccess;
 using PriviNia.Core;
 using System;
 using System.Threading.Tasks;
 using Velrilin.Core.InterfaceSystem;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Extensions.DiagTracking;
 using System.Collections.Generic;
 using System.Threading;
 using System.Data.SqlClient;

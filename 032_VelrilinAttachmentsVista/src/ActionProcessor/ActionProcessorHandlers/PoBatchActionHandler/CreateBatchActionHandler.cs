@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Velrilin.Core.DatabaseAccess;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using Velrilin.Attachments.Vista.ActionProcessor.QueuedActionHandlers;
 using Velrilin.Attachments.Vista.CacheWriter.DataReaders.PO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -49,7 +47,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PoB
                         // PrEndDate are forwarded unchanged.
                         CreateBatchRequest request = JObject.Parse(actionInstance.InputJson).ToObject<CreateBatchRequest>();
 
-                        var batchOperations = new BatchOperations.BatchOperations(transaction, formName: "PO Entry", table: "POHB", Logger);
+                        var batchOperations = new BatchOperations.BatchOperations(transaction, source: "PO Entry", tableName: "POHB", Logger);
                         InsertBatchResultV1 createdBatchResult = await batchOperations.CreateBatchAsync(request.Co, (BatchMonth)request.Mth, new CreateBatchOptions
                         {
                             PrGroup = request.PrGroup,

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Velrilin.Core.DatabaseAccess;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using Velrilin.Attachments.Vista.ActionProcessor.QueuedActionHandlers;
 using Velrilin.Attachments.Vista.CacheWriter.DataReaders.PO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -43,7 +41,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PoB
                 {
                     PostBatchRequest batch = JObject.Parse(actionInstance.InputJson).ToObject<PostBatchRequest>();
 
-                    var batchOperations = new BatchOperations.BatchOperations(transaction, formName: "PO Entry", table: "POHB", Logger);
+                    var batchOperations = new BatchOperations.BatchOperations(transaction, source: "PO Entry", tableName: "POHB", Logger);
                     // Validation must succeed before posting; both steps share the transaction, so
                     // a later failure undoes the earlier one.
                     ValidateBatchResult validateBatchResult = await batchOperations.ValidateBatchAsync(batch.KeyId, "co");

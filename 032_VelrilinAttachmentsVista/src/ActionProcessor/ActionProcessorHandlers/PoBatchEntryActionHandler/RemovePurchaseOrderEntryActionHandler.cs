@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
-using Velrilin.Attachments.Vista.CacheReader;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Dapper;
 using GnetLogger;

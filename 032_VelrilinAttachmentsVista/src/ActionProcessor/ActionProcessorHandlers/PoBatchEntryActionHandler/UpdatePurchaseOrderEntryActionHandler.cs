@@ -139,7 +139,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PoB
                                 "BatchId",
                                 "BatchSeq",
                                 "POItem"
-                                 }, jObject.ToObject<Dictionary<string, object>>(), conn: conn, trans: trans);
+                                 }, jObject.ToObject<Dictionary<string, object>>(), null, conn, trans);
             }
         }
 

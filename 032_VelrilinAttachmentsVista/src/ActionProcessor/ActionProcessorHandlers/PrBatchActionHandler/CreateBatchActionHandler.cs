@@ -1,7 +1,6 @@
-using Velrilin.Core.DatabaseAccess;
 using GnetLogger;
+using PriviNia.Core;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
-using Velrilin.Attachments.Vista.ActionProcessor.QueuedActionHandlers;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Core.InterfaceSystem;
 using System;
@@ -13,7 +12,6 @@ using Newtonsoft.Json;
 using System.Data.SqlClient;
 using PriviNia.Core.SystemInterface;
 using System.Threading;
-using Velrilin.Attachments.Vista.Utilities;
 using Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR;
 using Dapper;
 using Velrilin.Attachments.Vista.shared;
@@ -48,7 +46,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PrB
                         // throws before any batch work is done.
                         CreateBatchRequest request = JObject.Parse(actionInstance.InputJson).ToObject<CreateBatchRequest>();
 
-                        var batchOperations = new BatchOperations.BatchOperations(transaction, formName: "PR Entry", table: "PRTB", Logger);
+                        var batchOperations = new BatchOperations.BatchOperations(transaction, source: "PR Entry", tableName: "PRTB", Logger);
                         // Mth is cast to BatchMonth; PrGroup and PrEndDate are passed so the batch
                         // is scoped to a payroll group and period end.
                         InsertBatchResultV1 createdBatchResult = await batchOperations.CreateBatchAsync(request.Co, (BatchMonth)request.Mth, new CreateBatchOptions

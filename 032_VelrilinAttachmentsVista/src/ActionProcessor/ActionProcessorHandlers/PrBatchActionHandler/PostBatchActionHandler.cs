@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Velrilin.Core.DatabaseAccess;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using Velrilin.Attachments.Vista.ActionProcessor.QueuedActionHandlers;
 using Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -44,7 +42,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PrB
                 {
                     PostBatchRequest batch = JObject.Parse(actionInstance.InputJson).ToObject<PostBatchRequest>();
 
-                    BatchOperations.BatchOperations batchOperations = new BatchOperations.BatchOperations(transaction, formName: "PR Entry", table: "PRTB", Logger);
+                    BatchOperations.BatchOperations batchOperations = new BatchOperations.BatchOperations(transaction, source: "PR Entry", tableName: "PRTB", Logger);
                     // Validation runs before posting inside the same transaction; the "co"
                     // argument is passed through as given.
                     ValidateBatchResult res = await batchOperations.ValidateBatchAsync(batch.KeyId, "co");

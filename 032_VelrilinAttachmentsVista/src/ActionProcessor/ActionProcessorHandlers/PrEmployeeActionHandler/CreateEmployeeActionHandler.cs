@@ -70,7 +70,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PrE
 						foreach (var directDeposit in prEmp.AdditionalDirectDeposits)
 						{
 							if (await ValidateRecordAsync(directDeposit, new AdditionalDirectDepositsDownloadValidator(new AdditionalDirectDepositsDatabaseValidator(this.DatabaseMutator)))) { trans.Rollback(); return GetFailedOutcome("Validation failed during creation of additional Direct Deposit object in Viewpoint");  }
-							if (await this.DatabaseMutator.Insert(directDeposit, JObject.FromObject(directDeposit).ToObject<Dictionary<string, object>>(), connection: conn, transaction: trans) == 0)
+							if (await this.DatabaseMutator.Insert(directDeposit, JObject.FromObject(directDeposit).ToObject<Dictionary<string, object>>(), beforeQueryExecute: null, connection: conn, transaction: trans) == 0)
 							{
 								trans.Rollback();
 								return GetFailedOutcome("Error while inserting additional direct deposit in Viewpoint");

@@ -66,7 +66,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PrE
 				updateJsonDict = updateJsonDict.Where(p => employeeColumns.Contains(p.Key)).ToDictionary(p => p.Key, p => p.Value);
 
                 await DatabaseMutator.Update(
-					prEmpToUpdate, updateJsonDict.Where(p => p.Key != "KeyID").Select(p => p.Key).ToList(), new List<string>() { "KeyID" }, updateJsonDict, transaction: trans, connection: conn);
+					prEmpToUpdate, updateJsonDict.Where(p => p.Key != "KeyID").Select(p => p.Key).ToList(), new List<string>() { "KeyID" }, updateJsonDict, beforeQueryExecute: null, transaction: trans, connection: conn);
 
 				if (prEmp.AdditionalDirectDeposits != null)
 				{

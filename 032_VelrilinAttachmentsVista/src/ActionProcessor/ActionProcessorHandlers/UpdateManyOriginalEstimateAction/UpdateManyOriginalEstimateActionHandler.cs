@@ -7,10 +7,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Dapper;
 using Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers;
-using Velrilin.Attachments.Vista.CacheReader;
 using Velrilin.Attachments.Vista.CacheWriter.Models.JC;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Json;
 using Velrilin.Core.InterfaceSystem;
 using Optional;
 using Optional.Unsafe;
@@ -18,6 +16,7 @@ using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
+using Velrilin.Attachments.Vista.Json;
 using Newtonsoft.Json.Serialization;
 using Option = Optional.Option;
 

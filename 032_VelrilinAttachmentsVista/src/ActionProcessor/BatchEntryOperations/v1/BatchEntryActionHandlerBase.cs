@@ -151,7 +151,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1
                 return new BaseEventReturn(false, $"Batch: {_BatchEntryConfig.BatchId} does not exist.", nameof(_BatchEntryConfig.BatchId));
             }
 
-            if (status != (int)BatchStatus.OpenToAdds)
+            if (status != (int)BatchStatus.Open)
             {
                 errors.Add(new ActionError
                 {
@@ -236,7 +236,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1
                 return $"Company: {_BatchEntryConfig.Co} Month: {_BatchEntryConfig.Mth} BatchId: {_BatchEntryConfig.BatchId} does not exist";
             }
 
-            if (statusOpt != (int)BatchStatus.OpenToAdds)
+            if (statusOpt != (int)BatchStatus.Open)
             {
                 return $"Company: {_BatchEntryConfig.Co} Month: {_BatchEntryConfig.Mth} BatchId: {_BatchEntryConfig.BatchId} is not open";
             }

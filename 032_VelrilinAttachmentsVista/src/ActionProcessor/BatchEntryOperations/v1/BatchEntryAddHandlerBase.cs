@@ -111,15 +111,15 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1
                 if(!busEventReturnAddRecord.Success) return ActionFailed(transaction, busEventReturnAddRecord.Errors, "Unexpected Error");
 
                 var batchEntrySaveResult = form.Save(transaction, OverrideValidation);
-                if (!batchEntrySaveResult.saveSuccessful)
+                if (!batchEntrySaveResult.Item1)
                 {
                     transaction.Rollback();
-                    return QueuedActionHandlerOutcome.Failed(batchEntrySaveResult.status.ConvertToActionErrorResponse());
+                    return QueuedActionHandlerOutcome.Failed(batchEntrySaveResult.Item3.ConvertToActionErrorResponse());
                 }
 
                 // A save reported as successful that still returns no records is treated as a
                 // failure, and the transaction is not committed.
-                if (batchEntrySaveResult.records == null || !batchEntrySaveResult.records.Any()) 
+                if (batchEntrySaveResult.Item2 == null || !batchEntrySaveResult.Item2.Any()) 
                 {
                     var message = "Batch Entry save status was true, but was not found in the saved record set.";
                     Logger.Error(message);
@@ -128,7 +128,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1
 
                 // Only the first saved record goes to the after-hook and to the output, even when
                 // AddFormRecords added several.
-                var busEventReturnAfterBatchEntry = await AfterBatchEntryAction(_BatchEntryConfig, batchEntryObject, batchEntrySaveResult.records.FirstOrDefault(), transaction);
+                var busEventReturnAfterBatchEntry = await AfterBatchEntryAction(_BatchEntryConfig, batchEntryObject, batchEntrySaveResult.Item2.FirstOrDefault(), transaction);
                 if (!busEventReturnAfterBatchEntry.Success) return ActionFailed(transaction, busEventReturnAfterBatchEntry.Errors, "Unexpected Error");
 
                 //Clear InUse flags

@@ -83,15 +83,15 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1
                 if (!busEventReturnBeforeBatchEntry.Success) return ActionFailed(transaction, busEventReturnBeforeBatchEntry.Errors, "Unexpected Error");
 
                 var batchEntrySaveResult = form.Save(transaction);
-                if (!batchEntrySaveResult.saveSuccessful)
+                if (!batchEntrySaveResult.Item1)
                 {
                     transaction.Rollback();
-                    return QueuedActionHandlerOutcome.Failed(batchEntrySaveResult.status.ConvertToActionErrorResponse());
+                    return QueuedActionHandlerOutcome.Failed(batchEntrySaveResult.Item3.ConvertToActionErrorResponse());
                 }
 
                 // SingleOrDefault throws if more than one record is saved; the catch below reports
                 // that as a general failure.
-                var savedBatchEntryRecord = batchEntrySaveResult.records.SingleOrDefault();
+                var savedBatchEntryRecord = batchEntrySaveResult.Item2.SingleOrDefault();
 
                 if (savedBatchEntryRecord == null) 
                 {

@@ -5,13 +5,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dapper;
 using PriviNia.Core;
-using PriviNia.Core.CommonModels;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Attachments.Vista.Integration;
 using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using GnetLogger.Models;
@@ -88,7 +86,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v2
             var batchItem = conn.QueryForJObjectWithCustomFields($@"
                     SELECT * 
                     FROM {this._BatchEntryConfig.TableName} WITH (NOLOCK) 
-                    WHERE KeyID = {keyID}", excludedProperties: this._BatchEntryConfig.ExcludedProperties);
+                    WHERE KeyID = {keyID}", propertiesToExclude: this._BatchEntryConfig.ExcludedProperties);
 
 
             var cacheChanges = new Dictionary<string, List<CacheChange>>();
@@ -255,7 +253,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v2
             return FormFactory.LoadForm<Form>(
                 this._BatchEntryConfig.FormName,
                 transaction,
-                formValProcParamsOverride: formValProcParamsOverride);
+                valProcParamsOverrides: formValProcParamsOverride);
         }
         /// <summary>
         /// This overload loads the form without overriding validation-procedure parameters.

@@ -1,12 +1,9 @@
 using Dapper;
 using FluentValidation;
 using GnetLogger;
-using PriviNia.Core.DataSeed.Constants;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.Validaiton;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
-using Velrilin.Attachments.Vista.ActionProcessor.Exceptions;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;

@@ -9,13 +9,10 @@ using Newtonsoft.Json.Linq;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
-using JsonUtilities;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using Velrilin.Attachments.Vista.ActionProcessor.SystemInterface.v2;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using GallaLix.Models;
 
 namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3
 {
@@ -188,7 +185,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3
 
         protected virtual Form GetBatchEntryForm(IDbTransaction transaction, List<FormValProcParams> formValProcParamsOverride = null)
         {
-            return FormFactory.LoadForm<Form>(_BatchEntryConfig.FormName, transaction, null, formValProcParamsOverride: formValProcParamsOverride);
+            return FormFactory.LoadForm<Form>(_BatchEntryConfig.FormName, transaction, null, valProcParamsOverrides: formValProcParamsOverride);
         }
 
         protected BatchEntryKeyFilter GetFiltersFromInput(JObject inputJObject)
@@ -259,11 +256,11 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3
                     SELECT * 
                     FROM {_BatchEntryConfig.TableName} WITH (NOLOCK) 
                     WHERE KeyID = {keyID}"
-                , excludedProperties: _BatchEntryConfig.ExcludedProperties
-                , BeforeLambda: null
-                , AfterLambda: null
+                , propertiesToExclude: _BatchEntryConfig.ExcludedProperties
+                , propertiesToAddIfNotSelected: null
+                , propertyOperations: null
                 , 
-                fieldFormatters: null
+                transaction: null
                 );
 
             var result = new Dictionary<string, List<CacheChange>>();

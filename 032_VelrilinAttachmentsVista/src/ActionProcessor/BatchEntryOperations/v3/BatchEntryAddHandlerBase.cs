@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
-using Velrilin.Attachments.Vista.ActionProcessor.Exceptions;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;

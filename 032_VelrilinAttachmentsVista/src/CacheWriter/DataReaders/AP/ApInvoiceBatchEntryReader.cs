@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using Autofac;
 using Dapper;
-using GeneralVelrilinTemplates.ViewpointHelpers;
 using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;

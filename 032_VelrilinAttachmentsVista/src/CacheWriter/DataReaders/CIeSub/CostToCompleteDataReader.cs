@@ -7,8 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using Velrilin.Attachments.Vista.Common;
-using Velrilin.Attachments.Vista.ActionProcessor.Logging;
 using PriviNia.Core;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;

@@ -8,7 +8,6 @@ using PriviNia.Core;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using Velrilin.Attachments.Vista.Common;
 using System.Data.SqlClient;
 
 //***Requirements***

@@ -3,7 +3,6 @@ using Dapper;
 using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.CacheWriter.Models.Data;
 using Velrilin.Attachments.Vista.CacheWriter.Models.GL;
 using Velrilin.Attachments.Vista.ConfigModels;
 using System;

@@ -1,6 +1,5 @@
 using GnetLogger;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.LogicalIds;
 using Velrilin.Attachments.Vista.CacheWriter.Models.HQ;
 using System;
 using System.Net.Http;

@@ -4,7 +4,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
 using Polly;
-using Velrilin.Attachments.Vista.CacheWriter.Models.Data;
 using Velrilin.Attachments.Vista.CacheWriter.Models.HQ;
 using Velrilin.Attachments.Vista.ConfigModels;
 using System;

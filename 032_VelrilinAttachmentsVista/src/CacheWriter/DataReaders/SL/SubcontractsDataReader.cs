@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using Autofac;
 using Dapper;
-using Gnet.DataSourceProviders;
 using GnetLogger;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.CacheWriter.Models.SL;

@@ -72,30 +72,4 @@ namespace Velrilin.Attachments.Vista.CacheWriter.Models.HQ
         [JsonProperty("Users")]
         public HQReviewerUser[] Users { get; set; }
     }
-
-    /*
-          {
-      "$id": "5",
-      "UniqueAttchID": "F25C82FF-5990-E811-8242-000D608637AE",
-      "KeyID": 597154,
-      "Active": "Y"
-    },
-*/
-    public class HQReviewerUser
-    {
-        /// <summary>
-        /// The sample user entries carry no UserName, so this can be null even on a valid record.
-        /// </summary>
-        [JsonProperty("UserName"), MaxLength(128)]
-        public string UserName { get; set; }
-        /// <summary>
-        /// Unlike the parent, a null here is assigned directly; the result is the same null Guid?.
-        /// </summary>
-        [JsonProperty("UniqueAttchID")]
-        public Guid? UniqueAttchId { get; set; }
-        [JsonProperty("KeyID")]
-        public int KeyId { get; set; }
-        [JsonProperty("Active"), MaxLength(1)]
-        public string Active { get; set; }
-    }
 }

@@ -1,13 +1,9 @@
 using System.Data.SqlClient;
 using Dapper;
 using GnetLogger;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Connections.Sql;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.MaterialHandling;
-using Velrilin.Attachments.Vista.ViewpointObjectClients.ViewpointObjects;
 
 namespace Velrilin.Attachments.Vista._in.v2.adj_batch_entries;
 

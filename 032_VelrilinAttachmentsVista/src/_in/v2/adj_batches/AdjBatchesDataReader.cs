@@ -2,14 +2,8 @@ using System.Data.SqlClient;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Connections.Sql;
-using Velrilin.Attachments.Vista.MaterialHandling;
-using Velrilin.Attachments.Vista.Tools;
-using Velrilin.Attachments.Vista.ViewpointObjectClients.ViewpointObjects;
-using Velrilin.Attachments.Vista.ViewpointObjectClients.ViewpointObjects.BatchHeader;
 
 namespace Velrilin.Attachments.Vista._in.v2.adj_batches;
 

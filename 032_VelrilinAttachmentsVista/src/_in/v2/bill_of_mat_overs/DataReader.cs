@@ -6,7 +6,6 @@ using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;
-using Velrilin.Attachments.Vista.CacheWriter.BuildQueryParams;
 using System.Data.SqlClient;
 using Newtonsoft.Json.Linq;
 
@@ -36,7 +35,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mat_overs
                         {
                             { "@Co", company },
                         }, 
-                        propertyConfigDelegates: new Dictionary<string, Func<JProperty,JProperty>>
+                        propertyOperations: new Dictionary<string, Func<JProperty,JProperty>>
                         {
                             { nameof(BillOfMat.Loc), JPropertyExtensions.TrimTrailingWhiteSpace },
                             { nameof(BillOfMat.FinMatl), JPropertyExtensions.TrimTrailingWhiteSpace },
@@ -53,7 +52,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mat_overs
                         {
                             { "@Co", company },
                         }, 
-                        propertyConfigDelegates: new Dictionary<string, Func<JProperty,JProperty>>
+                        propertyOperations: new Dictionary<string, Func<JProperty,JProperty>>
                         {
                             { nameof(BillOfMatOverrides.Loc), JPropertyExtensions.TrimTrailingWhiteSpace },
                             { nameof(BillOfMatOverrides.FinMatl), JPropertyExtensions.TrimTrailingWhiteSpace },
@@ -65,8 +64,8 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mat_overs
                     // values. The shared keys are removed from each child because they repeat the
                     // parent's.
                     var results = JoinParentAndChildren(
-                        parents: billOfMatParentResults,
-                        child: new ChildForJoin 
+                        billOfMatParentResults,
+                        new ChildForJoin 
                         {
                             ParentPropertyNameToCreate = nameof(BillOfMat.Components),
                             Child = billOfMatChildResults,

@@ -39,7 +39,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                                 FROM INBH (NOLOCK)
                                 WHERE INCo = @Co
                                 ORDER BY INCo, LocGroup, MatlGroup, FinMatl", new Dictionary<string, object>() { { "@Co", company } },
-                        trimProperties: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
 
                     // Components are read for the whole company in one query instead of per
                     // header, and are matched to their header in memory.
@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                             FROM INBM (NOLOCK)
                             WHERE INCo = @Co
                             ORDER BY INCo, LocGroup, MatlGroup, FinMatl, CompMatl", new Dictionary<string, object>() { { "@Co", company } },
-                        trimProperties: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace }, { "CompMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace }, { "CompMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
 
                     // Joining happens only after both result sets for this company have been read.
                     var billOfMatsAndComponentsJoined = JoinParentAndChildren(billOfMats, billOfMatsComponents);
@@ -72,7 +72,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                             FROM INBH (NOLOCK)
                             WHERE KeyID = @KeyID
                             ORDER BY INCo, LocGroup, MatlGroup, FinMatl", new Dictionary<string, object>() { { "@KeyID", keyID } },
-                        trimProperties: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
 
                 return GetBillOfMatsComponentAndJoinWithParent(keyID, conn, billOfMats);
             }
@@ -94,7 +94,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                     h.FinMatl = d.FinMatl
                   WHERE h.KeyID = @KeyID
                   ORDER BY h.INCo, h.LocGroup, h.MatlGroup, h.FinMatl, d.CompMatl", new Dictionary<string, object>() { { "@KeyID", keyID } },
-                  trimProperties: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace }, { "CompMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
+                  propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace }, { "CompMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
 
 
             // Only the first joined bill is returned; a KeyID selects at most one header.
@@ -143,7 +143,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                     { "@LocGroup", objectKey.LocGroup },
                     { "@MatlGroup", objectKey.MatlGroup },
                     { "@FinMatl", objectKey.FinMatl }
-                      }, trimProperties: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
+                      }, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>() { { "FinMatl", JPropertyExtensions.TrimTrailingWhiteSpace } });
 
                 if (!billOfMats.Any() || billOfMats.First()["KeyID"] == null)
                 {

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
 using System.Web;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 
 
 

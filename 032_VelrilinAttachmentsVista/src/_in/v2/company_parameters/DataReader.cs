@@ -7,7 +7,6 @@ using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.CacheWriter.BuildQueryParams;
 using System.Data.SqlClient;
 
 namespace Velrilin.Attachments.Vista._in.v2.company_parameters
@@ -33,13 +32,13 @@ namespace Velrilin.Attachments.Vista._in.v2.company_parameters
                         {
                             { "@Co", company },
                         },
-                        customFields: new List<JProperty>
+                        propertiesToAddIfNotSelected: new List<JProperty>
                         {
                             //reconcile GL Close val = 'N' as we get errors when processing some transactions that were brought
                             //in during a prior migration with this config set to yes
                             new JProperty(nameof(InCompanyParameters.ReconcileGLCloseVal), "N"),
                         },
-                        propertyConfigDelegates: new Dictionary<string, Func<JProperty,JProperty>>
+                        propertyOperations: new Dictionary<string, Func<JProperty,JProperty>>
                         {
                             { nameof(InCompanyParameters.LastMO), JPropertyExtensions.TrimTrailingWhiteSpace },
                         });
@@ -54,7 +53,7 @@ namespace Velrilin.Attachments.Vista._in.v2.company_parameters
                         {
                             { "@Co", company },
                         },
-                        propertyConfigDelegates: new Dictionary<string, Func<JProperty,JProperty>>
+                        propertyOperations: new Dictionary<string, Func<JProperty,JProperty>>
                         {
                             { nameof(HQCompanyProcess.DocType), JPropertyExtensions.TrimTrailingWhiteSpace },
                             { nameof(HQCompanyProcess.Process), JPropertyExtensions.TrimTrailingWhiteSpace },
@@ -62,8 +61,8 @@ namespace Velrilin.Attachments.Vista._in.v2.company_parameters
                     // Each INCO row gets a Components array of its matching HQCompanyProcess rows.
                     // HQCo is dropped from each child because it repeats the parent's INCo.
                     var results = JoinParentAndChildren(
-                        parents: inCompanyParametersResults,
-                        child: new ChildForJoin 
+                        inCompanyParametersResults,
+                        new ChildForJoin 
                         {
                             ParentPropertyNameToCreate = nameof(InCompanyParameters.Components),
                             Child = hqCompanyProcessResults,

@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_co_cat_over
                     {
                         { "@Companies", inCompanies },
                     },
-                    propertyConfigDelegates: new Dictionary<string, Func<JProperty,JProperty>>
+                    propertyOperations: new Dictionary<string, Func<JProperty,JProperty>>
                     {
                         { "Loc", JPropertyExtensions.TrimTrailingWhiteSpace },
                         { "Category", JPropertyExtensions.TrimTrailingWhiteSpace },

@@ -2,10 +2,10 @@ using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using static DbConnectionExtensions;
 using Newtonsoft.Json.Linq;
 
 namespace Velrilin.Attachments.Vista._in.v2.location_groups

@@ -29,7 +29,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats
                             {
                                 { "@Co", companyNumber }
                             },
-                            propertiesToAdd: GetINMTPropertiesToAddIfNotSelected(),
+                            propertiesToAddIfNotSelected: GetINMTPropertiesToAddIfNotSelected(),
                             propertyOperations: GetINMTPropertyOperations());
 
                     var iNMU = conn.QueryForJObjectWithCustomFields(
@@ -108,7 +108,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats
                         {
                                 { "@KeyID", keyID }
                         },
-                        propertiesToAdd: GetINMTPropertiesToAddIfNotSelected(),
+                        propertiesToAddIfNotSelected: GetINMTPropertiesToAddIfNotSelected(),
                         propertyOperations: GetINMTPropertyOperations());
 
                 // Unit rows are found by joining through the parent's KeyID, because INMU is keyed

@@ -101,22 +101,22 @@ namespace Velrilin.Attachments.Vista._in.v2.locations
                     // children in the same key order for the join.
                     var results = JoinParentAndChildren(
                         conn.QueryForJObjectWithCustomFields(
-                            query: @"SELECT *
+                            sql: @"SELECT *
                             FROM INLM (NOLOCK)
                             WHERE INCo = @Co
                             ORDER BY INCo, Loc",
                             parameters: CoQueryParameter(company),
-                            jpropertyRenameDictionary: _locationPropertiesTrimDictionary),
+                            propertyOperations: _locationPropertiesTrimDictionary),
                             new DataReaderBase.ChildForJoin
                             {
                                 ParentPropertyNameToCreate = "Roles",
                                 Child = conn.QueryForJObjectWithCustomFields(
-                                    query: @"SELECT *
+                                    sql: @"SELECT *
                                 FROM INLocationRole (NOLOCK)
                                 WHERE INCo = @Co
                                 ORDER BY INCo, Loc, VPUserName, Role",
                                     parameters: CoQueryParameter(company),
-                                    jpropertyRenameDictionary: _locationRolesPropertiesTrimDictionary),
+                                    propertyOperations: _locationRolesPropertiesTrimDictionary),
                                 Match = LocationParentChildMatchFunction(),
                                 ChildPropertiesToRemove = _locationChildPropertiesToRemove
                             },
@@ -124,12 +124,12 @@ namespace Velrilin.Attachments.Vista._in.v2.locations
                             {
                                 ParentPropertyNameToCreate = "Workflow",
                                 Child = conn.QueryForJObjectWithCustomFields(
-                                    query: @"SELECT *
+                                    sql: @"SELECT *
                                 FROM INLocationApprovalProcess (NOLOCK)
                                 WHERE INCo = @Co
                                 ORDER BY INCo, Loc, DocType",
                                     parameters: CoQueryParameter(company),
-                                    jpropertyRenameDictionary: _locationWorkFlowsPropertiesTrimDictionary),
+                                    propertyOperations: _locationWorkFlowsPropertiesTrimDictionary),
                                 Match = LocationParentChildMatchFunction(),
                                 ChildPropertiesToRemove = _locationChildPropertiesToRemove
                             },
@@ -186,13 +186,13 @@ namespace Velrilin.Attachments.Vista._in.v2.locations
                 {
                     ParentPropertyNameToCreate = "Roles",
                     Child = conn.QueryForJObjectWithCustomFields(
-                        query: @"SELECT *
+                        sql: @"SELECT *
                     FROM INLocationRole (NOLOCK)
                     WHERE INCo = @INCo AND Loc = @Loc
                     ORDER BY INCo, Loc, VPUserName, Role",
                         parameters: queryParameters,
 
-                        jpropertyRenameDictionary: _locationRolesPropertiesTrimDictionary),
+                        propertyOperations: _locationRolesPropertiesTrimDictionary),
                     Match = LocationParentChildMatchFunction(),
                     ChildPropertiesToRemove = _locationChildPropertiesToRemove
                 };
@@ -200,13 +200,13 @@ namespace Velrilin.Attachments.Vista._in.v2.locations
                 {
                     ParentPropertyNameToCreate = "Workflow",
                     Child = conn.QueryForJObjectWithCustomFields(
-                        query: @"SELECT *
+                        sql: @"SELECT *
                     FROM INLocationApprovalProcess (NOLOCK)
                     WHERE INCo = @INCo AND Loc = @Loc
                     ORDER BY INCo, Loc, DocType",
                         parameters: queryParameters,
 
-                        jpropertyRenameDictionary: _locationWorkFlowsPropertiesTrimDictionary),
+                        propertyOperations: _locationWorkFlowsPropertiesTrimDictionary),
                     Match = LocationParentChildMatchFunction(),
                     ChildPropertiesToRemove = _locationChildPropertiesToRemove
                 };

@@ -369,7 +369,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries
 
             // The total is recomputed only when the header arrived without InvTotal, and only
             // after a successful save, so that the stored procedure sees every line.
-            if(result.Success && ShouldCalculateInvoiceTotal)
+            if(result.Item1 && ShouldCalculateInvoiceTotal)
             {
                 // Update the invoice total 
                 UpdateInvoiceTotal(co, mth, batchId, batchSeq, transaction);

@@ -89,7 +89,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries
 			{
 				//these are set based defaults off of the vendor record
 				//but they have to be deactivated if the 1099 isn't active
-				headerForm.DeactivateFormProperties(new[] {APHB.V1099Type.ToString(), APHB.V1099Box.ToString()});
+				headerForm.DeactivateFormProperties(new[] {nameof(APHB.V1099Type), nameof(APHB.V1099Box)});
 			}
 
 			//APInv should be set to same as Invoice ID
@@ -387,7 +387,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries
 				}
 
 				//Misc handling
-				if (lineForm.GetProperty(APLB.UM)?.Value?.ToString().Trim() == "LS")
+				if (lineForm.GetProperty(nameof(APLB.UM))?.Value?.ToString().Trim() == "LS")
 				{
 					lineForm.SetProperty(nameof(APLB.Units), 0, transaction);
 					lineForm.SetProperty(nameof(APLB.UnitCost), 0, transaction);
@@ -411,7 +411,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries
             // form's response and skips the total update.
             var resp = lineForm.Save(transaction, overrideValidation);
             //if valid save is done
-			if (resp.resultSuccess && this.ShouldCalculateInvoiceTotal)
+			if (resp.success && this.ShouldCalculateInvoiceTotal)
 			{
 				this.UpdateInvoiceTotal(invCo, invMonth, invBatchId, invBatchSeq, transaction);
 			}

@@ -1,6 +1,5 @@
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.CacheWriter;
-using Velrilin.Attachments.Vista.CustomFields;
 using PriviNia.Core.SystemInterface;
 using GnetLogger;
 using System.Data.SqlClient;

@@ -2,7 +2,6 @@ using Dapper;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.TableSchemas;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -28,7 +27,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_holds
         protected override System.Collections.Generic.IEnumerable<Newtonsoft.Json.Linq.JObject> GetViewpointObjects(Velrilin.Attachments.Vista.CacheWriter.CompanyConfigSquashed companyConfigSquashed)
         {
             SqlConnection sqlConnection;
-            using (sqlConnection = companyConfigSquashed.GetOpenConnection())
+            foreach (var APCo in companyConfigSquashed.Companies)
+            using (sqlConnection = GetOpenConnection())
             {
                 // Dapper splits each row at the column aliased APCoRC, so the select list must
                 // emit that alias before the company columns or the mapping breaks.
@@ -44,7 +44,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_holds
                               return obj;
                           },
                           splitOn: "APCoRC=1",
-                          param: new { companyConfigSquashed.APCo }
+                          param: new { APCo }
                        ).GetEnumerator())
                 {
                     // Yielding inside the using blocks keeps the reader alive; an abandoned
@@ -59,12 +59,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_holds
         public IEnumerable<JObject> GetViewpointObjects(int apCo, String mth, int apTrans, string holdCode)
         {
             SqlConnection sqlConnection;
-            CompanyConfigSquashed companyConfig;
-
-            companyConfig = GetCompanyConfigSquashed(apCo);
             // Because this opens its own connection, rows written in an uncommitted transaction
             // elsewhere may not be visible here.
-            using (sqlConnection = companyConfig.GetOpenConnection())
+            using (sqlConnection = GetOpenConnection())
             {
                 using (IEnumerator<JObject> iter = sqlConnection.Query<InvoiceHolds_Schema, APCo_Schema, JObject>($@"SELECT {SqlRecordMaps.InvoiceHolds.SelectColumns}
                         FROM ({SqlRecordMaps.InvoiceHolds.FromClause}

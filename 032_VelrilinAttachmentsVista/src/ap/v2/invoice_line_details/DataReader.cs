@@ -90,7 +90,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_line_details
                 // cache writer.
                 var results = conn.QueryForJObjectWithCustomFields($@"
                         SELECT * FROM APTD WITH(NOLOCK) WHERE {whereClause} 
-                        ORDER BY APCo, Mth, APTrans, APLine, APSeq", parameters, jPropertyModifiers: new Dictionary<string, Func<JProperty, JProperty>>
+                        ORDER BY APCo, Mth, APTrans, APLine, APSeq", parameters, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                         {
                             { "Amount", DbConnectionExtensions.TrimRightIfString },
                             { "DiscOffer", DbConnectionExtensions.TrimRightIfString },
@@ -168,7 +168,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_line_details
                                 APTrans, 
                                 APLine, 
                                 APSeq"
-                                , parameters, jPropertyModifiers: new Dictionary<string, Func<JProperty, JProperty>>
+                                , parameters, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                         {
                             { "Amount", DbConnectionExtensions.TrimRightIfString },
                             { "DiscOffer", DbConnectionExtensions.TrimRightIfString },

@@ -1,6 +1,5 @@
 using Dapper;
 using GnetLogger;
-using PriviNia.Core.Models;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

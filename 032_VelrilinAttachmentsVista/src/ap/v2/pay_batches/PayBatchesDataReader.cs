@@ -1,7 +1,6 @@
 using System.Linq;
 using Dapper;
 using GnetLogger;
-using PriviNia.Core.Models;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

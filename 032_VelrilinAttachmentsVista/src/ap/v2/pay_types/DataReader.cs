@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.pay_types
                     ["@APCo_List"] = APCo_inClauseValues
                     
                 },
-                customFields: new Dictionary<string, Func<JProperty, JProperty>>()
+                propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                 {
                     ["GLAcct"] = DbConnectionExtensions.TrimRightIfString
                 }

@@ -9,6 +9,7 @@ using Velrilin.Core;
 using Velrilin.Core.Client;
 using PriviNia.Core;
 using PriviNia.Core.Extensions;
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -16,7 +17,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Velrilin.Attachments.Vista.ap.v2.payment_histories.refresh_cache;
-using static DbConnectionExtensions;
 
 namespace Velrilin.Attachments.Vista.ap.v2.payment_histories
 {
@@ -140,14 +140,14 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories
                             FROM APPH WITH (NOLOCK)
                             WHERE " + whereClause + @"
                             ORDER BY APCo, CMCo, CMAcct, PayMethod, CMRef, CMRefSeq, EFTSeq
-                            ", parameters, trans: trans
-                , propertyValueResolvers: new Dictionary<string, Func<JProperty, JProperty>>
+                            ", parameters, transaction: trans
+                , propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                 {
                     { "CMRef", TrimRightIfString },
                     { "State", TrimRightIfString },
                     { "CreditCardNum", TrimRightIfString }
                 },
-                commandTimeout: 120);
+                timeout: 120);
 
             // Detail lines are attached to the header sharing all seven key columns; those columns
             // are removed from each line since they repeat the header.
@@ -167,12 +167,12 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories
                                 AND APPH.EFTSeq = APPD.EFTSeq
                                 WHERE " + whereClause + @"
                                 ORDER BY APPH.APCo, APPH.CMCo, APPH.CMAcct, APPH.PayMethod, APPH.CMRef, APPH.CMRefSeq, APPH.EFTSeq, APPD.Mth, APPD.APTrans
-                                ", parameters, trans: trans
-                , propertyValueResolvers: new Dictionary<string, Func<JProperty, JProperty>>
+                                ", parameters, transaction: trans
+                , propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                 {
                     { "CMRef", TrimRightIfString },
                     { "APRef", TrimRightIfString }
-                }, commandTimeout: 120),
+                }, timeout: 120),
                 Match = delegate (JObject p, JObject c)
                 {
                     // Trimmed CMRef values are compared on both sides, so trailing padding cannot
@@ -224,7 +224,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories
                 }
 
                 var explorer = await _httpClientFactory.CreateClient("AppNetwork").GetProjectDataObjectId("vista/ap/2/payment_histories");
-                var objectsResult = await _appNetworkExplorerClient.GetObjectsFromCacheRecords<PaymentHistoryModel>(_organizationContext.GetOrganizationId(), explorer, filters, "KeyID", "APRef");
+                var objectsResult = await _appNetworkExplorerClient.GetObjectsFromCacheRecords<PaymentHistoryModel>(_organizationContext.GetOrganizationId(), explorer, filters, new[] { "KeyID", "APRef" });
 
                 // APRefs are not sent as a cache filter, so they are applied here against the
                 // detail lines each cached record carries.

@@ -1,5 +1,4 @@
 using Dapper;
-using PriviNia.Core.SqlHelpers;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
@@ -53,7 +52,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.rel_ret_bat_entries
                     conn.QueryForJObjectWithCustomFields(
                         SQL,
                         parameters,
-                        customFieldTransformation: new Dictionary<string, Func<JProperty, JProperty>>()
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                         {
                             { "BatchTransType", DbConnectionExtensions.TrimRightIfString }
                         }

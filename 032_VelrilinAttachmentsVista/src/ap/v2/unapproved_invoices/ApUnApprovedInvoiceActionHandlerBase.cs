@@ -35,8 +35,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
         protected ApHeaderForm GetApHeaderForm(IDbTransaction transaction)
         {
             var headerForm = FormFactory.LoadForm<ApHeaderForm>(formName: "APUnappInv"
-                , transaction: transaction, indexMapProperties: "APCo"
-                , columnMap: null, whereConditions: null, additionalWhereText: null);
+                , transaction: transaction, companyFieldOverride: "APCo"
+                , formPropertyOverrides: null, naturalKeyOverride: null, valProcParamsOverrides: null);
 
             return headerForm;
         }
@@ -119,7 +119,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
             if (headerForm.GetProperty("PayMethod").Value.ToString() == "S" && headerForm.GetProperty("SeparatePayYN").Value.ToString() != "N")
                 throw new ActionErrorException("SeparatePayYN", "If PayMethod is S this value must be N.");
             var save = headerForm.Save(transaction);
-            return (save.Saved, save.Records, save.Failures);
+            return (save.Item1, save.Item2, save.Item3);
         }
 
         /// <summary>
@@ -141,12 +141,12 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
             int.TryParse(apco.ToString(), out var apcoNum);
            
             var lineForm = FormFactory.LoadForm<ApLineForm>(formName: "APUnappInvItems", transaction: transaction
-                                                            , indexMapProperties: "APCo"
-                                                            , columnMap: new Dictionary<int, string>()
+                                                            , companyFieldOverride: "APCo"
+                                                            , formPropertyOverrides: new Dictionary<int, string>()
                                                             {
                                                                 { 103, "UIMth"}
                                                                 , { 104, "UISeq"}
-                                                            }, whereConditions: null, additionalWhereText: null);
+                                                            }, naturalKeyOverride: null, valProcParamsOverrides: null);
 
             var lineNumber = 1;
             // A missing LineItems token makes this loop throw rather than save an empty invoice.
@@ -306,7 +306,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
 
             // All lines are saved together once, after every line has been built.
             var save = lineForm.Save(transaction);
-            return (save.Saved, save.Records, save.Failures);
+            return (save.Item1, save.Item2, save.Item3);
         }
 
         /// <summary>

@@ -13,15 +13,10 @@ using Newtonsoft.Json.Linq;
 using Optional;
 using Velrilin.Attachments.JsonUtilities;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.Configs;
 using Velrilin.Attachments.Vista.Exceptions;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.Vista.ap.v2.unapproved_invoices.models;
-using Velrilin.Core.Extensions;
-using Velrilin.Tools;
-using Velrilin.Tools.Exceptions;
-using Velrilin.Tools.LoggingTool;
 using PriviNia.Core;
 using Velrilin.Core.InterfaceSystem;
 using GnetLogger;
@@ -151,9 +146,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
             // Vendor is validated separately after the save-ready defaults so a bad vendor fails
             // with a field-specific ActionErrorException rather than a generic save result.
             var vendorValidationResult = headerForm.ValidateProperty("Vendor");
-            if (!vendorValidationResult.valueIsValid)
+            if (!vendorValidationResult.Success)
             {
-                throw new ActionErrorException("Vendor", vendorValidationResult.message);
+                throw new ActionErrorException("Vendor", vendorValidationResult.Message);
             }
 
             // Value.ToString() throws if PayMethod or SeparatePayYN has no value. Both must be set

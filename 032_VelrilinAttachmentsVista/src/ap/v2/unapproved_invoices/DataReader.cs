@@ -6,7 +6,6 @@ using Dapper;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.JsonUtilities;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,6 +15,23 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
 {
     public class DataReader : DataReaderBase
     {
+        /// <summary>
+        /// How far the SQL Server's local clock is ahead of UTC.
+        /// </summary>
+        private static System.TimeSpan GetJsonToSqlTimeShift(IDbConnection connection) =>
+            System.TimeSpan.FromMinutes(connection.ExecuteScalar<int>("SELECT DATEDIFF(MINUTE, GETUTCDATE(), GETDATE())"));
+
+        /// <summary>
+        /// Turns every date of the object from the SQL Server's local time into UTC.
+        /// </summary>
+        private static void ConvertObjectTimesFromSqlToJson(JObject obj, System.TimeSpan timeShift)
+        {
+            foreach (var property in obj.Properties().Where(x => x.Value.Type == JTokenType.Date).ToList())
+            {
+                property.Value = new JValue(System.DateTime.SpecifyKind(property.Value.Value<System.DateTime>() - timeShift, System.DateTimeKind.Utc));
+            }
+        }
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
         }

@@ -18,6 +18,28 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances
     {
     }
 
+        /// <summary>
+        /// Reads the APVC rows of the configured companies, ordered by APCo, VendorGroup, Vendor, CompCode.
+        /// </summary>
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            using (var conn = GetOpenConnection())
+            {
+                var companies = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
+                var rows = conn.QueryForJObjectWithCustomFields(@"
+                    SELECT *
+                    FROM APVC WITH (NOLOCK)
+                    WHERE APCo in (@APCo_List)
+                    ORDER BY APCo, VendorGroup, Vendor, CompCode",
+                    new Dictionary<string, object> { { "@APCo_List", companies } },
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>> { { "CompCode", JPropertyExtensions.TrimTrailingWhiteSpace } });
+                foreach (var row in rows)
+                {
+                    yield return row;
+                }
+            }
+        }
+
     /// <summary>
     /// Returns the first APVC row for the KeyID, or null when none exists. CompCode has its
     /// trailing blanks trimmed so cached values compare without padding.
@@ -37,9 +59,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances
                   {
                             { "@KeyID", keyID }
                   },
-                  mapJsonPath: null,
-                  reverseMapJsonPath: null,
-                  customPropertyTrimmers: new Dictionary<string, Func<JProperty, JProperty>>()
+                  propertiesToExclude: null,
+                  propertiesToAddIfNotSelected: null,
+                  propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                   {
                             { "CompCode", jproperty => jproperty.TrimTrailingWhiteSpace() }
                   });

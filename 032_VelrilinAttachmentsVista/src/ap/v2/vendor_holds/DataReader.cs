@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dapper;
 using Velrilin.Attachments.Vista.CacheWriter;
-using Velrilin.Attachments.Vista.shared.data_reader.execution;
 using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
@@ -37,9 +36,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_holds
                 var viewpointObjects = sqlCon.QueryForJObjectWithCustomFields(query, new Dictionary<string, object>
                 {
                     {"@APCo", company},
-                }, customFields: new Dictionary<string, Func<JProperty, JProperty>>()
+                }, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                 {
-                    ["HoldCode"] = p => p.TrimRightIfString()
+                    ["HoldCode"] = p => DbConnectionExtensions.TrimRightIfString(p)
                 });
 
                 foreach (var viewpointObject in viewpointObjects)

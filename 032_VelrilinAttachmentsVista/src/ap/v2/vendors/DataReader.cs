@@ -58,7 +58,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors
                             {"GLAcct", DbConnectionExtensions.TrimRightIfString }
                         },
                         null,
-                        commandTimeout: 60);
+                        timeout: 60);
 
                     // Addresses are matched to vendors by VendorGroup and Vendor; those two fields
                     // are then removed from each child because the parent already holds them.
@@ -82,7 +82,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors
                                                         new Dictionary<string, System.Func<JProperty, JProperty>>
                                                         {
                                                             { "State", DbConnectionExtensions.TrimRightIfString }
-                                                        },null, commandTimeout: 60),
+                                                        },null, timeout: 60),
                             Match =
                                 (p, c) => JToken.DeepEquals(p["VendorGroup"], c["VendorGroup"]) &&
                                           JToken.DeepEquals(p["Vendor"], c["Vendor"]),
@@ -124,7 +124,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors
                             {"Reviewer", DbConnectionExtensions.TrimRightIfString },
                             {"ICState", DbConnectionExtensions.TrimRightIfString },
                             {"GLAcct", DbConnectionExtensions.TrimRightIfString }
-                            },null, commandTimeout: 60);
+                            },null, timeout: 60);
 
                 // Addresses are found through a join on APVM because APAA rows carry no vendor
                 // KeyID.
@@ -153,7 +153,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors
                             new Dictionary<string, System.Func<JProperty, JProperty>>
                             {
                                 {"State", DbConnectionExtensions.TrimRightIfString },
-                            }, null, commandTimeout: 60),
+                            }, null, timeout: 60),
                         Match =
                             (p, c) =>
                                 JToken.DeepEquals(p["VendorGroup"], c["VendorGroup"]) &&

@@ -40,14 +40,14 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
 
         protected override Form GetBatchEntryForm(IDbTransaction transaction)
         {
-            return FormFactory.LoadForm<Form>("ARInvoiceEntry", transaction, "Co", primaryKeys: new Dictionary<int, string> {
+            return FormFactory.LoadForm<Form>("ARInvoiceEntry", transaction, "Co", formPropertyOverrides: new Dictionary<int, string> {
                 [1] = nameof(BatchEntryConfig.Mth), [2] = nameof(BatchEntryConfig.BatchId)
             });
         }
 
         protected Form GetContractInvoiceLineForm(IDbTransaction transaction)
         {
-            return FormFactory.LoadForm<Form>("ARInvoiceEntryLines", transaction, "Co", primaryKeys: new Dictionary<int, string> {
+            return FormFactory.LoadForm<Form>("ARInvoiceEntryLines", transaction, "Co", formPropertyOverrides: new Dictionary<int, string> {
                 [1000] = nameof(BatchEntryConfig.Mth), [1010] = nameof(BatchEntryConfig.BatchId), [1020] = "BatchSeq"
             });
         }
@@ -77,31 +77,31 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
             {
                 // When property 84 is empty, RecType comes from property 26 (the customer value);
                 // otherwise it comes from property 85 (the contract value).
-                if (string.IsNullOrEmpty(form.PropValue<string>(84u)))
+                if (string.IsNullOrEmpty(form.PropValue<string>(84)))
                 {
-                    if (!string.IsNullOrEmpty(form.PropValue<string>(26u)))
+                    if (!string.IsNullOrEmpty(form.PropValue<string>(26)))
                     {
                         // A non-numeric source value fails the whole entry rather than being
                         // skipped.
-                        if (int.TryParse(form.PropValue<string>(26u), out var customerRecType))
+                        if (int.TryParse(form.PropValue<string>(26), out var customerRecType))
                         {
-                            form.SetProperty(81u, customerRecType, transaction);
+                            form.SetProperty(81, customerRecType, transaction);
                         }
                         else
                         {
-                            throw new Exception("Invalid RecType from Customer: " + form.PropValue<string>(26u));
+                            throw new Exception("Invalid RecType from Customer: " + form.PropValue<string>(26));
                         }
                     }
                 }
-                else if (!string.IsNullOrEmpty(form.PropValue<string>(85u)))
+                else if (!string.IsNullOrEmpty(form.PropValue<string>(85)))
                 {
-                    if (int.TryParse(form.PropValue<string>(85u), out var contractRecType))
+                    if (int.TryParse(form.PropValue<string>(85), out var contractRecType))
                     {
-                        form.SetProperty(81u, contractRecType, transaction);
+                        form.SetProperty(81, contractRecType, transaction);
                     }
                     else
                     {
-                        throw new Exception("Invalid RecType from Contract: " + form.PropValue<string>(85u));
+                        throw new Exception("Invalid RecType from Contract: " + form.PropValue<string>(85));
                     }
                 }
             }
@@ -165,7 +165,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
             // leaves the form default.
             if (!string.IsNullOrEmpty(baseAmount))
             {
-                form.SetFormPropertyAndActivate(245u, baseAmount, transaction);
+                form.SetFormPropertyAndActivate(245, baseAmount, transaction);
             }
             form.SetFormPropertyAndActivate(nameof(FormARIB.BatchId), batchEntryConfig.BatchId, transaction);
             form.SetFormPropertyAndActivate(nameof(FormARIB.Co), batchEntryConfig.Co, transaction);

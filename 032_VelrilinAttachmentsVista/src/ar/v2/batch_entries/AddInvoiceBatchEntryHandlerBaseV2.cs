@@ -6,7 +6,6 @@ using Velrilin.Attachments.Vista.ar.v2;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.TaxLookupStoredProcedures.TaxRates;
 using Velrilin.Attachments.Vista.ar.v2._Models;
 using Dapper;
 using GnetLogger;

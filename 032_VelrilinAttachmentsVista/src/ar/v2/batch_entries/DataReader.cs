@@ -1,7 +1,6 @@
 using Dapper;
 using GnetLogger;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.JsonUtilities.ExtensionMethods;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;

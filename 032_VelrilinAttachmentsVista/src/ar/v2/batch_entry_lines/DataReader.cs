@@ -193,9 +193,9 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entry_lines
             // row is returned, so values match without padding; other columns pass through
             // unchanged.
             return conn.QueryForJObjectWithCustomFields(sql, parameters
-                , customFieldNamesByParentName: null
-                , fieldsToDelete: null
-                , customTransforms: specialCaseTransforms);
+                , propertiesToExclude: null
+                , propertiesToAddIfNotSelected: null
+                , propertyOperations: specialCaseTransforms);
         }
     }
 }

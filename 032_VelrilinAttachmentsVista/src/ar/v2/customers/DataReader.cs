@@ -42,8 +42,8 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers
 						{
 							{"@CustGroup_List", customerGroups}
 						},
-						operations: GetOperations(),
-						commandTimeout: 60);
+						propertyOperations: GetOperations(),
+						timeout: 60);
 
 				foreach (var arcm in ar)
 				{
@@ -70,8 +70,8 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers
 							{ "@custGroup", custGroup },
 							{ "@customer", customer }
 						},
-						operations: GetOperations(),
-						commandTimeout: 60);
+						propertyOperations: GetOperations(),
+						timeout: 60);
 
 				return ar.FirstOrDefault();
 			}

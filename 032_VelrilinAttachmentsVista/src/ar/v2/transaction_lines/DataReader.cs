@@ -67,7 +67,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.transaction_lines
 						ORDER BY ARCo, Mth, ARTrans, ARLine"
 					,
 						parameters,
-						operations: new Dictionary<string, Func<JProperty, JProperty>>
+						propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
 						{
 							["TaxCode"] = JPropertyExtensions.TrimTrailingWhiteSpace,
 							["Contact"] = JPropertyExtensions.TrimTrailingWhiteSpace,
@@ -86,7 +86,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.transaction_lines
 							["Component"] = JPropertyExtensions.TrimTrailingWhiteSpace,
 
 						},
-						commandTimeout: 60);
+						timeout: 60);
 
 					foreach (var obj in artlAr)
 					{

@@ -29,7 +29,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.transactions
                                 FROM ARTH WITH (NOLOCK) 
                                 WHERE ARCo = @ARCo
                                 ORDER BY ARCo, Mth, ARTrans", new Dictionary<string, object> { { "@ARCo", ARCo } }
-                                , customFields: new Dictionary<string, System.Func<JProperty, JProperty>>
+                                , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>
                                 {
                                     { "CustRef", (prop) => prop.TrimTrailingWhiteSpace() },
                                     { "CustPO", (prop) => prop.TrimTrailingWhiteSpace() },

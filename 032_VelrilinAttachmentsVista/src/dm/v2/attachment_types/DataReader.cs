@@ -35,7 +35,7 @@ FROM dbo.vDMAttachmentTypes WITH (NOLOCK)";
 
             // The connection stays open until the caller finishes enumerating, because the yield
             // keeps the using block alive.
-            using (var conn = GetOpenConnection(ViewpointSystemConfig.ConnectionString))
+            using (var conn = GetOpenConnection())
             foreach (var viewpointObject in Dapper.SqlMapper.Query(conn, sqlQuery).Select<dynamic, JObject>(row => JObject.FromObject(row)))
                 yield return viewpointObject;
         }

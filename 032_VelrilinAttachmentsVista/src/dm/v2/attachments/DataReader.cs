@@ -60,7 +60,7 @@ namespace Velrilin.Attachments.Vista.dm.v2.attachments
                     {extendedWhere}
                     ORDER BY AttachmentID";
 
-                    var references = conn.QueryForJObjectWithCustomFields(query, parameters, customColumnFunctions: new Dictionary<string, Func<JProperty, JProperty>>{
+                    var references = conn.QueryForJObjectWithCustomFields(query, parameters, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>{
                         { "FormName", JPropertyExtensions.TrimTrailingWhiteSpace},
                         { "KeyField", JPropertyExtensions.TrimTrailingWhiteSpace},
                         { "AddedBy", JPropertyExtensions.TrimTrailingWhiteSpace},

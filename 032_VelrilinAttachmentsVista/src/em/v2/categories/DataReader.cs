@@ -12,8 +12,10 @@ namespace Velrilin.Attachments.Vista.em.v2.categories
   /// Supplies equipment categories from EMCM, each carrying its EMRR revenue rates under
   /// RevenueRates.
   /// </summary>
-  public class DataReader : CacheWriter.DataReaderBase
+  public class DataReader : Vista.CacheWriter.DataReaderBase
   {
+      public const string Pointer = Constants.categories.ObjectCacheEndpoint;
+
     public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
     {
     }
@@ -23,12 +25,12 @@ namespace Velrilin.Attachments.Vista.em.v2.categories
     /// </summary>
     /// <param name="companyConfigSquashed"></param>
     /// <returns></returns>
-    protected override IEnumerable<JObject> GetViewpointObjects(CacheWriter.CompanyConfigSquashed companyConfigSquashed)
+    protected override IEnumerable<JObject> GetViewpointObjects(Vista.CacheWriter.CompanyConfigSquashed companyConfigSquashed)
     {
       using (var vistaConnection = GetOpenConnection())
       {
         var allowedCompanies = companyConfigSquashed.Companies
-          .Select(i => new Dapper.DbConnectionExtensions.InClauseValue() { Value = i })
+          .Select(i => new DbConnectionExtensions.InClauseValue() { Value = i })
           .ToList();
 
         // Instead of manually attempting to maintain a date, record count, max id, etc...
@@ -70,15 +72,15 @@ namespace Velrilin.Attachments.Vista.em.v2.categories
           // text.
           viewpointObjects = vistaConnection.QueryForJObjectWithCustomFields(
                       sql: query,
-                      param: parameters,
-                    customStringTrims: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                      parameters: parameters,
+                    propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                 {"Category", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))  },
                     },
-                      timing: 60);
+                      timeout: 60);
 
           // **** SELECT THE CHILD ****
-          var childForRevenueRates = new CacheWriter.DataReaderBase.ChildForJoin()
+          var childForRevenueRates = new Vista.CacheWriter.DataReaderBase.ChildForJoin()
           {
             ParentPropertyNameToCreate = "RevenueRates",
             Child = vistaConnection.QueryForJObjectWithCustomFields(
@@ -89,15 +91,15 @@ namespace Velrilin.Attachments.Vista.em.v2.categories
         AND KeyID <= {emRRMaxKeyId.GetValueOrDefault()}
         ORDER BY EMCo, Category, RevCode, EMGroup
         ",
-                    param: new Dictionary<string, object>() {
+                    parameters: new Dictionary<string, object>() {
           {"@EMCo_List", allowedCompanies},
                     },
-                    customStringTrims: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                 {"Category", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))  },
                 {"RevCode", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))  },
                     },
-                    timing: 60),
+                    timeout: 60),
             Match = (p, c) =>
                 JToken.DeepEquals(p["EMCo"], c["EMCo"])
                 && JToken.DeepEquals(p["Category"], c["Category"]),

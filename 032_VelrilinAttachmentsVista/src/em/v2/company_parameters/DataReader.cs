@@ -12,8 +12,10 @@ namespace Velrilin.Attachments.Vista.em.v2.company_parameters
   /// Supplies equipment company settings from EMCO, each carrying its labour liabilities and its EM
   /// workflows as child arrays.
   /// </summary>
-  public class DataReader : CacheWriter.DataReaderBase
+  public class DataReader : Vista.CacheWriter.DataReaderBase
   {
+      public const string Pointer = Constants.company_parameters.ObjectCacheEndpoint;
+
     public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
     {
     }
@@ -22,14 +24,14 @@ namespace Velrilin.Attachments.Vista.em.v2.company_parameters
     /// Runs as an iterator, so the connection stays open until the caller finishes enumerating or
     /// disposes the sequence.
     /// </summary>
-    protected override IEnumerable<JObject> GetViewpointObjects(CacheWriter.CompanyConfigSquashed companyConfigSquashed)
+    protected override IEnumerable<JObject> GetViewpointObjects(Vista.CacheWriter.CompanyConfigSquashed companyConfigSquashed)
     {
       using (var vistaConnection = GetOpenConnection())
       {
         // Companies go in as in-clause values so the one list parameter expands to every company
         // id; all three queries share it.
         var allowedCompanies = companyConfigSquashed.Companies
-          .Select(i => new Dapper.DbConnectionExtensions.InClauseValue() { Value = i })
+          .Select(i => new DbConnectionExtensions.InClauseValue() { Value = i })
           .ToList();
 
         var query = @"
@@ -45,12 +47,12 @@ namespace Velrilin.Attachments.Vista.em.v2.company_parameters
 
         var viewpointObjects = vistaConnection.QueryForJObjectWithCustomFields(
                     sql: query,
-                    param: parameters,
-                    timing: 60);
+                    parameters: parameters,
+                    timeout: 60);
 
         // Liabilities match on EMCo alone; the EMCo copy is removed from each child because the
         // parent already holds it.
-        var childForLaborLiabilities = new CacheWriter.DataReaderBase.ChildForJoin()
+        var childForLaborLiabilities = new Vista.CacheWriter.DataReaderBase.ChildForJoin()
         {
           ParentPropertyNameToCreate = "LaborLiabs",
           Child = vistaConnection.QueryForJObjectWithCustomFields(
@@ -60,8 +62,8 @@ namespace Velrilin.Attachments.Vista.em.v2.company_parameters
     WHERE EMCo in (@EMCO_List)
     ORDER BY EMCo, LiabType
     ",
-                    param: parameters,
-                    timing: 60),
+                    parameters: parameters,
+                    timeout: 60),
           Match = (p, c) =>
               JToken.DeepEquals(p["EMCo"], c["EMCo"]),
           ChildPropertiesToRemove = new List<string>() { "EMCo" }
@@ -69,7 +71,7 @@ namespace Velrilin.Attachments.Vista.em.v2.company_parameters
 
         // Workflows live in the shared HQ table keyed by HQCo, so the parent's EMCo is compared
         // with the child's HQCo and only EM-module rows are read.
-        var childForWorkflows = new CacheWriter.DataReaderBase.ChildForJoin()
+        var childForWorkflows = new Vista.CacheWriter.DataReaderBase.ChildForJoin()
         {
           ParentPropertyNameToCreate = "Workflows",
           Child = vistaConnection.QueryForJObjectWithCustomFields(
@@ -80,14 +82,14 @@ namespace Velrilin.Attachments.Vista.em.v2.company_parameters
       AND Mod = 'EM'
     ORDER by HQCo, DocType, Process    
     ",
-                    param: parameters,
-                    customStringTrims: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    parameters: parameters,
+                    propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                 {"LiabType", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))  },
                 {"DocType",  property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))  },
                 {"Process",  property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))  },
                     },
-                    timing: 60),
+                    timeout: 60),
           Match = (p, c) =>
               JToken.DeepEquals(p["EMCo"], c["HQCo"]),
           ChildPropertiesToRemove = new List<string>() { "HQCo" }

@@ -15,6 +15,8 @@ namespace Velrilin.Attachments.Vista.em.v2.component_transfers
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.component_transfers.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, GnetLogger.ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
 

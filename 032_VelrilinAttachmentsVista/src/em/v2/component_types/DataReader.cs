@@ -16,6 +16,8 @@ namespace Velrilin.Attachments.Vista.em.v2.component_types
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.component_types.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, GnetLogger.ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
 

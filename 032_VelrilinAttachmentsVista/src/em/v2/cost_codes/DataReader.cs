@@ -14,6 +14,8 @@ namespace Velrilin.Attachments.Vista.em.v2.cost_codes
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.cost_codes.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, GnetLogger.ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
 
@@ -45,7 +47,7 @@ namespace Velrilin.Attachments.Vista.em.v2.cost_codes
     ", new Dictionary<string, object>()
                 {
                     { "@EMGroup_List", emGroups },
-                }, customHandlers: customHandlers);
+                }, propertyOperations: customHandlers);
 
 
                 // A child row belongs to a parent only when both EMGroup and CostCode are deeply
@@ -61,7 +63,7 @@ namespace Velrilin.Attachments.Vista.em.v2.cost_codes
     ", new Dictionary<string, object>()
                     {
                         { "@EMGroup_List", emGroups },
-                    }, customHandlers: new Dictionary<string, System.Func<JProperty, JProperty>>
+                    }, propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>
                     {
                         {
                             "CostCode", property => property.Value<string>() == null

@@ -14,6 +14,8 @@ namespace Velrilin.Attachments.Vista.em.v2.departments
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.departments.ObjectCacheEndpoint;
+
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger)

@@ -16,6 +16,8 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.equipment.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, PriviNia.Core.SystemInterface.CacheWriterObjectConfig config) : base(
             systemConfig, logger)
         {
@@ -65,17 +67,17 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment
                             {
                                 {"@EMCo_List", companies},
                             },
-                            propertiesToAddIfMissing: new List<JProperty>
+                            propertiesToAddIfNotSelected: new List<JProperty>
                             {
                                 // They turned Warranty off in the UI.  However, they said they have never used it and will never use it
                                 // because all their repairs are done in house.
                                 new JProperty("CrossReferenceUsage", "N"),
                             },
-                            propertiesToTransform: new Dictionary<string, Func<JProperty, JProperty>>
+                            propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                             {
                                 {"Equipment", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                             },
-                            queryCommandTimeout: 60),
+                            timeout: 60),
                         new ChildForJoin
                         {
                             ParentPropertyNameToCreate = "Parts",
@@ -91,14 +93,14 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment
                                 {
                                     {"@EMCo_List", companies},
                                 },
-                                propertiesToTransform: new Dictionary<string, Func<JProperty, JProperty>>
+                                propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                                 {
                                     {"Equipment", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                     {"PartNo", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                     {"HQMatl", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                     {"UM", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                 },
-                                queryCommandTimeout: 60),
+                                timeout: 60),
                             Match = (p, c) => JToken.DeepEquals(p["EMCo"], c["EMCo"]) && JToken.DeepEquals(p["Equipment"], c["Equipment"]),
                             ChildPropertiesToRemove = new List<string>
                             {
@@ -148,18 +150,18 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment
                         {
                             {"@KeyID", keyId},
                         },
-                        propertiesToAddIfMissing: new List<JProperty>
+                        propertiesToAddIfNotSelected: new List<JProperty>
                         {
                             // They turned Warranty off in the UI.  However, they said they have never used it and will never use it
                             // because all their repairs are done in house.
                             new JProperty("CrossReferenceUsage", "N"),
                         },
-                        propertiesToTransform: new Dictionary<string, Func<JProperty, JProperty>>
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                         {
                             {"Equipment", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                         },
-                        memberNamesToDelete: null, 
-                        queryCommandTimeout: 60);
+                        transaction: null, 
+                        timeout: 60);
 
                 // Parts are found by joining through EMEM on company and equipment. This is needed
                 // because EMEP rows are not keyed by the equipment's KeyID.
@@ -181,14 +183,14 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment
                                 {
                                     {"@KeyID", keyId},
                                 },
-                                propertiesToTransform: new Dictionary<string, Func<JProperty, JProperty>>
+                                propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                                 {
                                     {"Equipment", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                     {"PartNo", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                     {"HQMatl", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                     {"UM", property => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd())},
                                 }, 
-                                queryCommandTimeout: 60),
+                                timeout: 60),
                             Match = (p, c) => JToken.DeepEquals(p["EMCo"], c["EMCo"]) && JToken.DeepEquals(p["Equipment"], c["Equipment"]),
                             ChildPropertiesToRemove = new List<string>
                             {

@@ -14,6 +14,8 @@ namespace Velrilin.Attachments.Vista.em.v2.fuel_batch_entries
     /// </summary>
     public class EmFuelBatchEntriesDataReader : DataReaderBase
     {
+        public const string Pointer = Constants.fuel_batch_entries.ObjectCacheEndpoint;
+
         public EmFuelBatchEntriesDataReader(ViewpointSystemConfig systemConfig, ILogger logger)
             : base(systemConfig, logger)
         {

@@ -1,6 +1,5 @@
 using Dapper;
 using GnetLogger;
-using Velrilin.Attachments.JsonUtilities.CacheDataModels.HistoricalLoad;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 
@@ -11,6 +10,8 @@ namespace Velrilin.Attachments.Vista.em.v2.fuel_batches
     /// </summary>
     public class EmFuelBatchesDataReader : BatchDataReaderBase
     {
+        public const string Pointer = Constants.fuel_batches.ObjectCacheEndpoint;
+
         public EmFuelBatchesDataReader(ViewpointSystemConfig systemConfig, ILogger logger) : base(systemConfig, logger, new []{"EMFuel"})
         {}
     }

@@ -18,6 +18,8 @@ namespace Velrilin.Attachments.Vista.em.v2.location_transfers
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.location_transfers.ObjectCacheEndpoint;
+
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger)
@@ -66,10 +68,10 @@ namespace Velrilin.Attachments.Vista.em.v2.location_transfers
                         new Dictionary<string, object>{
                             { "@Co", company}
                         },
-                        defaultToDBNullValue: null,
-                        customFieldOverrides: null,
-                        trimTrailingWhiteSpace: trimTrailingWhiteSpace,
-                        ignoreTrimTrailingWhiteSpaceList: null
+                        propertiesToExclude: null,
+                        propertiesToAddIfNotSelected: null,
+                        propertyOperations: trimTrailingWhiteSpace,
+                        transaction: null
                         );
 
                     // All attachments for the company come from a single query rather than one
@@ -82,10 +84,10 @@ namespace Velrilin.Attachments.Vista.em.v2.location_transfers
                         new Dictionary<string, object>{
                             { "@Co", company}
                         },
-                        defaultToDBNullValue: null,
-                        customFieldOverrides: null,
-                        trimTrailingWhiteSpace: childrenTrimTrailingWhiteSpace,
-                        ignoreTrimTrailingWhiteSpaceList: null
+                        propertiesToExclude: null,
+                        propertiesToAddIfNotSelected: null,
+                        propertyOperations: childrenTrimTrailingWhiteSpace,
+                        transaction: null
                         );
 
                     // DeepEquals compares the JSON tokens, so the ids match only if both queries
@@ -147,10 +149,10 @@ namespace Velrilin.Attachments.Vista.em.v2.location_transfers
                     new Dictionary<string, object>{
                         { "@LocationHistoryId", locationHistoryId}
                     },
-                    defaultToDBNullValue: null,
-                    customFieldOverrides: null,
-                    trimTrailingWhiteSpace: trimTrailingWhiteSpace,
-                    ignoreTrimTrailingWhiteSpaceList: null
+                    propertiesToExclude: null,
+                    propertiesToAddIfNotSelected: null,
+                    propertyOperations: trimTrailingWhiteSpace,
+                    transaction: null
                     );
 
                 var locationTransfersAttachments = conn
@@ -161,10 +163,10 @@ namespace Velrilin.Attachments.Vista.em.v2.location_transfers
                     new Dictionary<string, object>{
                         { "@LocationHistoryId", locationHistoryId}
                     },
-                    defaultToDBNullValue: null,
-                    customFieldOverrides: null,
-                    trimTrailingWhiteSpace: childrenTrimTrailingWhiteSpace,
-                    ignoreTrimTrailingWhiteSpaceList: null
+                    propertiesToExclude: null,
+                    propertiesToAddIfNotSelected: null,
+                    propertyOperations: childrenTrimTrailingWhiteSpace,
+                    transaction: null
                     );
 
                 var joinData = JoinParentAndChildren(locationTransfers, new ChildForJoin

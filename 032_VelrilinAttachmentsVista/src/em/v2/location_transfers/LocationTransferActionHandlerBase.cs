@@ -4,7 +4,6 @@ using System.Data;
 using GnetLogger;
 using Velrilin.Attachments.Vista.FormTooling;
 using PriviNia.Core;
-using PriviNia.Core.Errors;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ConfigModels;
 using JObject=Newtonsoft.Json.Linq.JObject;

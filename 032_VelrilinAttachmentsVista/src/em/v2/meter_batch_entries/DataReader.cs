@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.Utilities;
 using Newtonsoft.Json;
 
 namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
@@ -16,6 +15,8 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.meter_batch_entries.ObjectCacheEndpoint;
+
         /// <summary>
         /// NOLOCK lets the read run without waiting on writers, so rows from uncommitted batch work
         /// can appear in the results.

@@ -54,12 +54,12 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
             // Validation runs before the meter math, so the reads of properties 150 and 180 below
             // happen only on a valid record.
             var headerValidation = form.ValidateActiveRecord();
-            if (!headerValidation.valid)
+            if (!headerValidation.Item1)
             {
                 return new BaseEventReturn()
                 {
                     Success = false,
-                    Errors = headerValidation.errors.ConvertToActionErrorResponse().Errors,
+                    Errors = headerValidation.Item2.ConvertToActionErrorResponse().Errors,
                 };
             }
 

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.Utilities;
 using Newtonsoft.Json;
 
 namespace Velrilin.Attachments.Vista.em.v2.meter_batches
@@ -14,6 +13,8 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_batches
     /// </summary>
     public class DataReader : BatchDataReaderBase
     {
+        public const string Pointer = Constants.meter_batches.ObjectCacheEndpoint;
+
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger, new string[]{ "EMMeter" })

@@ -10,6 +10,8 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_readings
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.meter_readings.ObjectCacheEndpoint;
+
         /// <summary>
         /// NOLOCK reads without taking shared locks, so rows from uncommitted transactions may be
         /// returned.

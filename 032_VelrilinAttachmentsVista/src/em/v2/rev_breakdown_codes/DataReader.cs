@@ -1,4 +1,5 @@
 using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using Dapper;
@@ -18,6 +19,8 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_breakdown_codes
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.rev_breakdown_codes.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
         }
@@ -39,9 +42,9 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_breakdown_codes
                     {
                         Co = co
                     },
-                        replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                         {
-                            { "RevBdownCode", TrimTrailingWhiteSpace }
+                            { "RevBdownCode", JPropertyExtensions.TrimTrailingWhiteSpace }
                         });
 
                     foreach (var j in parentTable)

@@ -1,4 +1,5 @@
 using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using Dapper;
@@ -17,6 +18,8 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_codes
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.rev_codes.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
         }
@@ -38,9 +41,9 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_codes
                     {
                         Co = co
                     },
-                        replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                         {
-                            { "RevCode", TrimTrailingWhiteSpace }
+                            { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace }
                         });
 
                     foreach (var j in parentTable)

@@ -1,4 +1,5 @@
 using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using Dapper;
@@ -18,6 +19,8 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_equipment_rates
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.rev_equipment_rates.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
         }
@@ -40,11 +43,11 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_equipment_rates
                     {
                         Co = co
                     },
-                    replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
-                        { "Equipment", TrimTrailingWhiteSpace },
-                        { "RevCode", TrimTrailingWhiteSpace },
-                        { "WorkUM", TrimTrailingWhiteSpace },
+                        { "Equipment", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "WorkUM", JPropertyExtensions.TrimTrailingWhiteSpace },
                     });
 
                     // A breakdown attaches only when company, equipment, revenue code and group
@@ -60,11 +63,11 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_equipment_rates
                                     {
                                         Co = co
                                     },
-                                        replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                                         {
-                                            { "Equipment", TrimTrailingWhiteSpace },
-                                            { "RevCode", TrimTrailingWhiteSpace },
-                                            { "RevBdownCode", TrimTrailingWhiteSpace },
+                                            { "Equipment", JPropertyExtensions.TrimTrailingWhiteSpace },
+                                            { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace },
+                                            { "RevBdownCode", JPropertyExtensions.TrimTrailingWhiteSpace },
                                         }),
                                 Match = (JObject p, JObject c) =>
                                     JToken.DeepEquals(p["EMCo"], c["EMCo"])

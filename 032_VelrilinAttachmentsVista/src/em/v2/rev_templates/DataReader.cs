@@ -1,4 +1,5 @@
 using Velrilin.Attachments.Vista.CacheWriter;
+using Velrilin.Attachments.Vista.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using Dapper;
@@ -18,6 +19,8 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_templates
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.rev_templates.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
         }
@@ -39,9 +42,9 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_templates
                     {
                         Co = co
                     } ,
-                    replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
-                        { "RevTemplate", TrimTrailingWhiteSpace },
+                        { "RevTemplate", JPropertyExtensions.TrimTrailingWhiteSpace },
                     });
 
                     // Every key trimmed here must also be trimmed in EMTD, or the breakdown match
@@ -53,11 +56,11 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_templates
                         {
                             Co = co
                         },
-                    replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
-                        { "RevTemplate", TrimTrailingWhiteSpace },
-                        { "Category", TrimTrailingWhiteSpace },
-                        { "RevCode", TrimTrailingWhiteSpace },
+                        { "RevTemplate", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "Category", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace },
                     });
 
                     var categoryBreakdown = conn.QueryForJObjectWithCustomFields(@"SELECT *
@@ -67,12 +70,12 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_templates
                         {
                             Co = co
                         },
-                    replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {   
-                        { "RevTemplate", TrimTrailingWhiteSpace },
-                        { "Category", TrimTrailingWhiteSpace },
-                        { "RevCode", TrimTrailingWhiteSpace },
-                        { "RevBdownCode", TrimTrailingWhiteSpace },
+                        { "RevTemplate", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "Category", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevBdownCode", JPropertyExtensions.TrimTrailingWhiteSpace },
                     });
 
                     var equipment = conn.QueryForJObjectWithCustomFields(@"SELECT *
@@ -82,11 +85,11 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_templates
                         {
                             Co = co
                         },
-                    replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {   
-                        { "RevTemplate", TrimTrailingWhiteSpace },
-                        { "Equipment", TrimTrailingWhiteSpace },
-                        { "RevCode", TrimTrailingWhiteSpace },
+                        { "RevTemplate", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "Equipment", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace },
                     });
 
                     var equipmentBreakdown = conn.QueryForJObjectWithCustomFields(@"SELECT *
@@ -96,12 +99,12 @@ namespace Velrilin.Attachments.Vista.em.v2.rev_templates
                         {
                             Co = co
                         },
-                    replaceJProperties: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {   
-                        { "RevTemplate", TrimTrailingWhiteSpace },
-                        { "Equipment", TrimTrailingWhiteSpace },
-                        { "RevCode", TrimTrailingWhiteSpace },
-                        { "RevBdownCode", TrimTrailingWhiteSpace },
+                        { "RevTemplate", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "Equipment", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevCode", JPropertyExtensions.TrimTrailingWhiteSpace },
+                        { "RevBdownCode", JPropertyExtensions.TrimTrailingWhiteSpace },
                     });
 
                     // Breakdowns are nested into their rates first, so each template receives

@@ -13,6 +13,8 @@ namespace Velrilin.Attachments.Vista.em.v2.shops
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.shops.ObjectCacheEndpoint;
+
         public DataReader(
             ViewpointSystemConfig systemConfig,
             ILogger logger,

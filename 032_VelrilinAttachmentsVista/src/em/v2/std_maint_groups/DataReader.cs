@@ -13,6 +13,8 @@ namespace Velrilin.Attachments.Vista.em.v2.std_maint_groups
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.std_maint_groups.ObjectCacheEndpoint;
+
         public DataReader(
             ViewpointSystemConfig systemConfig,
             ILogger logger,
@@ -37,11 +39,11 @@ namespace Velrilin.Attachments.Vista.em.v2.std_maint_groups
                                 WHERE EMCo = @Co
                                 ORDER BY EMCo, Equipment, StdMaintGroup",
                         new Dictionary<string, object> { { "@Co", company } },
-                        customPropertyParsers: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                        propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                 { "Equipment", x => x.TrimTrailingWhiteSpace() },
                                 { "StdMaintGroup", x => x.TrimTrailingWhiteSpace() }
                         },
-                        commandTimeout: 60);
+                        timeout: 60);
 
                     // Every key column used in the match is trimmed. CostCode and RepairType are
                     // trimmed only for the output, since the match does not use them.
@@ -51,13 +53,13 @@ namespace Velrilin.Attachments.Vista.em.v2.std_maint_groups
                                     WHERE EMCo = @Co
                                     ORDER BY EMCo, Equipment, StdMaintGroup, StdMaintItem",
                         new Dictionary<string, object> { { "@Co", company } },
-                        customPropertyParsers: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                        propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                 { "Equipment", x => x.TrimTrailingWhiteSpace() },
                                 { "StdMaintGroup", x => x.TrimTrailingWhiteSpace() },
                                 { "CostCode", x => x.TrimTrailingWhiteSpace() },
                                 { "RepairType", x => x.TrimTrailingWhiteSpace() },
                         },
-                        commandTimeout: 60);
+                        timeout: 60);
 
                     // The match uses all three key columns. Joining on Equipment alone would merge
                     // items from different groups that belong to the same piece of equipment.
@@ -70,7 +72,7 @@ namespace Velrilin.Attachments.Vista.em.v2.std_maint_groups
                             && JToken.DeepEquals(p["Equipment"], c["Equipment"])
                             && JToken.DeepEquals(p["StdMaintGroup"], c["StdMaintGroup"]),
                         ChildPropertiesToRemove = new List<string>() { "EMCo", "Equipment", "StdMaintGroup" },
-                    }, customPropertyParsers: null);
+                    }, null);
 
                     foreach (var row in concatenatedRows) yield return row;
                 }

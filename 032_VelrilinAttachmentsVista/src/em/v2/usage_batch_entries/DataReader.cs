@@ -1,13 +1,14 @@
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Core.Extensions;
 using System.Collections.Generic;
 
 namespace Velrilin.Attachments.Vista.em.v2.usage_batch_entries
 {
   public class DataReader : DataReaderBase
   {
+      public const string Pointer = Constants.usage_batch_entries.ObjectCacheEndpoint;
+
     #region SQL Definitions
 
     /// <summary>

@@ -9,6 +9,8 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_batches {
     /// </summary>
     public class DataReader : BatchDataReaderBase
     {
+        public const string Pointer = Constants.usage_batches.ObjectCacheEndpoint;
+
         public DataReader(
             ViewpointSystemConfig systemConfig,
             ILogger logger,

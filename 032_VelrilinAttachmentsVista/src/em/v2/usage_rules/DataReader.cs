@@ -13,6 +13,8 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_rules
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.usage_rules.ObjectCacheEndpoint;
+
         public DataReader(
             ViewpointSystemConfig systemConfig,
             ILogger logger,
@@ -38,7 +40,7 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_rules
                                 WHERE EMCo = @Co
                                 ORDER BY EMCo, RulesTable",
                         new Dictionary<string, object> { { "@Co", company } },
-                        commandTimeout: 60);
+                        timeout: 60);
 
                     // Trimming matters for the join below. DeepEquals compares values exactly, so
                     // a RulesTable value carrying trailing padding on one side would fail to match
@@ -49,11 +51,11 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_rules
                                     WHERE EMCo = @Co
                                     ORDER BY EMCo, RulesTable, Sequence",
                         new Dictionary<string, object> { { "@Co", company } },
-                        customPropertyParsers: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                        propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                 { "RulesTable", x => x.TrimTrailingWhiteSpace() },
                                 { "RevCode", x => x.TrimTrailingWhiteSpace() }
                         },
-                        commandTimeout: 60);
+                        timeout: 60);
 
                     // Rows from EMUD that share EMCo and RulesTable are nested under the parent's
                     // "Rules" property. The key columns are removed from each child because the
@@ -67,7 +69,7 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_rules
                             JToken.DeepEquals(p["EMCo"], c["EMCo"])
                             && JToken.DeepEquals(p["RulesTable"], c["RulesTable"]),
                         ChildPropertiesToRemove = new List<string>() { "EMCo", "RulesTable" },
-                    }, customPropertyParsers: null);
+                    }, null);
 
                     foreach (var row in concatenatedRows) yield return row;
                 }

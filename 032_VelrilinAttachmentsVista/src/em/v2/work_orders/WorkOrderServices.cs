@@ -220,6 +220,8 @@ WHERE li.KeyID = @KeyID
 
     public class WorkOrderDataReader : DataReaderBase
     {
+        public const string Pointer = Constants.work_orders.ObjectCacheEndpoint;
+
         private static string EMWHQuery => @"SELECT * 
                 FROM
                     EMWH WITH (NOLOCK)

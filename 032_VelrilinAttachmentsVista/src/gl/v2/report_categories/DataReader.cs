@@ -29,7 +29,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.report_categories
                 // in the same key order for the join.
                 foreach (var obj in
                     JoinParentAndChildren(
-                        parents:
+                        
                             conn.QueryForJObjectWithCustomFields
                             (@"SELECT *
                             FROM GLMajorCategory WITH (NOLOCK)

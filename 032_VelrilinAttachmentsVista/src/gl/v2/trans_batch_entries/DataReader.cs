@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Vista.ExtensionMethods;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core.SystemInterface;
@@ -13,6 +18,28 @@ namespace Velrilin.Attachments.Vista.gl.v2.trans_batch_entries
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) :
             base(systemConfig, logger)
         {
+        }
+
+        /// <summary>
+        /// Reads the GLDB rows of the configured companies, ordered by Co, Mth, BatchId, BatchSeq.
+        /// </summary>
+        protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
+        {
+            using (var conn = GetOpenConnection())
+            {
+                var companies = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
+                var rows = conn.QueryForJObjectWithCustomFields(@"
+                    SELECT *
+                    FROM GLDB WITH (NOLOCK)
+                    WHERE Co in (@Co_List)
+                    ORDER BY Co, Mth, BatchId, BatchSeq",
+                    new Dictionary<string, object> { { "@Co_List", companies } },
+                    propertyOperations: null);
+                foreach (var row in rows)
+                {
+                    yield return row;
+                }
+            }
         }
     }
 }

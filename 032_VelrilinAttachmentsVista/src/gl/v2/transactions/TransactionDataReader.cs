@@ -12,7 +12,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using System.Net.Http;
 using Velrilin.Core;
 using Velrilin.Core.Client;
-using Velrilin.Model;
 using System.Threading.Tasks;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.ExtensionMethods;
@@ -157,7 +156,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.transactions
             };
 
             var records = conn.QueryForJObjectWithCustomFields(sql, (object)filterParams,
-                propertyTransformations: propertyTransformations);
+                propertyOperations: propertyTransformations);
             return records;
         }
 

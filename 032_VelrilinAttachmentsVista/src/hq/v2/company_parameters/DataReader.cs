@@ -1,5 +1,4 @@
 using GnetLogger;
-using PriviNia.Core.CacheWriter;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;

@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.material_categories
                     {
                         { "@MatlGroup_List",  materialGroups }
                     }
-                , jsonPropertyConverters: new Dictionary<string, Func<JProperty, JProperty>>
+                , propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                 {
                     { "GLAcct", DbConnectionExtensions.TrimRightIfString }
                 }))

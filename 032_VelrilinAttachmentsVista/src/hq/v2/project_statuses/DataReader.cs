@@ -26,7 +26,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.project_statuses
                     SELECT * 
                     FROM HQProjectStatusCodes WITH (NOLOCK)
                     ORDER BY ProjectStatusCode",
-                    timeoutSeconds: 60);
+                    timeout: 60);
 
                 // The connection is released only once the caller finishes reading or disposes the
                 // enumerator.

@@ -28,7 +28,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.reason_codes
                     SELECT * 
                     FROM HQRC WITH (NOLOCK)
                     ORDER BY ReasonCode",
-                    timeoutSeconds: 60);
+                    timeout: 60);
 
                 // The connection is released only once the caller finishes reading or disposes the
                 // enumerator.

@@ -31,11 +31,11 @@ namespace Velrilin.Attachments.Vista.hq.v2.reviewer_groups
                             {
                                 { "@MatlGroup_List", companyConfigSquashed.MaterialGroups.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() }
                             },
-                            ap: new List<JProperty>
+                            propertiesToAddIfNotSelected: new List<JProperty>
                             {
                                 new JProperty("Active", "Y")
                             },
-                            timeoutSeconds: 60);
+                            timeout: 60);
 
                 // Reviewers are matched to their group on ReviewerGroup, which is dropped from
                 // each child as the parent already holds it.
@@ -50,12 +50,12 @@ namespace Velrilin.Attachments.Vista.hq.v2.reviewer_groups
                                     {
                                         { "@MatlGroup_List", companyConfigSquashed.MaterialGroups.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() }
                                     },
-                                    ap: new List<JProperty>
+                                    propertiesToAddIfNotSelected: new List<JProperty>
                                     {
                                         new JProperty("Active", "Y"),
                                         new JProperty("OptionalReviewerYN", "N")
                                     },
-                                    timeoutSeconds: 60),
+                                    timeout: 60),
                     Match = (p, c) => JToken.DeepEquals(p["ReviewerGroup"], c["ReviewerGroup"]),
                     ChildPropertiesToRemove = new List<string> { "ReviewerGroup" }
                 });

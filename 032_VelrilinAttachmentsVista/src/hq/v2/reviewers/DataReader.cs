@@ -27,12 +27,12 @@ namespace Velrilin.Attachments.Vista.hq.v2.reviewers
                             SELECT * 
                             FROM HQRV WITH (NOLOCK) 
                             ORDER BY Reviewer",
-                            ap: new List<JProperty>
+                            propertiesToAddIfNotSelected: new List<JProperty>
                             {
                                 new JProperty("Active", "Y"),
                                 new JProperty("ApproveWithoutData", "N")
                             },
-                            timeoutSeconds: 60);
+                            timeout: 60);
 
                 // Users are matched on Reviewer, which is dropped from each child as the parent
                 // already holds it.
@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.reviewers
                                     SELECT * 
                                     FROM HQRP WITH (NOLOCK) 
                                     ORDER BY Reviewer, VPUserName",
-                                    timeoutSeconds: 60),
+                                    timeout: 60),
                     Match = (p, c) => JToken.DeepEquals(p["Reviewer"], c["Reviewer"]),
                     ChildPropertiesToRemove = new List<string> { "Reviewer" }
                 });

@@ -25,7 +25,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.roles
                             SELECT * 
                             FROM HQRoles WITH (NOLOCK) 
                             ORDER BY Role",
-                            timeoutSeconds: 60);
+                            timeout: 60);
 
                 // Both child sets match on Role and drop Role from each child, since the parent
                 // already holds it.
@@ -36,7 +36,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.roles
                                     SELECT * 
                                     FROM HQRoleLimit WITH (NOLOCK) 
                                     ORDER BY Role, Type, SubType",
-                                    timeoutSeconds: 60),
+                                    timeout: 60),
                     Match = (p, c) => JToken.DeepEquals(p["Role"], c["Role"]),
                     ChildPropertiesToRemove = new List<string> { "Role"}
                 }, new ChildForJoin
@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.roles
                                     SELECT * 
                                     FROM HQRoleMember WITH (NOLOCK) 
                                     ORDER BY Role, UserName",
-                                    timeoutSeconds: 60),
+                                    timeout: 60),
                     Match = (p, c) => JToken.DeepEquals(p["Role"], c["Role"]),
                     ChildPropertiesToRemove = new List<string> { "Role" }
                 });

@@ -26,7 +26,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.smsa_codes
                     SELECT * 
                     FROM HQSM WITH (NOLOCK)
                     ORDER BY SMSACode",
-                    timeoutSeconds: 60);
+                    timeout: 60);
 
                 // The connection is released only once the caller finishes reading or disposes the
                 // enumerator.

@@ -26,7 +26,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.standard_notes
                     SELECT * 
                     FROM HQNT WITH (NOLOCK)
                     ORDER BY StdNote",
-                    timeoutSeconds: 60);
+                    timeout: 60);
 
                 // The connection is released only once the caller finishes reading or disposes the
                 // enumerator.

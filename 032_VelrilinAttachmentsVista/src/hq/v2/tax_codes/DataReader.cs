@@ -31,11 +31,11 @@ namespace Velrilin.Attachments.Vista.hq.v2.tax_codes
                             WHERE TaxGroup IN (@TaxGroup_List)
                             ORDER BY TaxGroup, TaxCode",
                             new Dictionary<string, object> { { "@TaxGroup_List", companyConfigSquashed.TaxGroups.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() } },
-                            ptrim: new Dictionary<string, System.Func<JProperty, JProperty>>
+                            propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>
                             {
                                 { "GLAcct", JPropertyExtensions.TrimTrailingWhiteSpace }
                             },
-                            timeoutSeconds: 60);
+                            timeout: 60);
 
                 // Links are paired to their tax code on both TaxGroup and TaxCode, as a code is
                 // unique only within its group.
@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.tax_codes
                                     WHERE TaxGroup IN (@TaxGroup_List)
                                     ORDER BY TaxGroup, TaxCode, TaxLink",
                                     new Dictionary<string, object> { { "@TaxGroup_List", companyConfigSquashed.TaxGroups.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() } },
-                                    timeoutSeconds: 60),
+                                    timeout: 60),
                     Match = (p, c) => JToken.DeepEquals(p["TaxGroup"], c["TaxGroup"]) && JToken.DeepEquals(p["TaxCode"], c["TaxCode"]),
                     ChildPropertiesToRemove = new List<string> { "TaxGroup", "TaxCode" }
                 });

@@ -28,7 +28,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.unit_of_measures
                     SELECT * 
                     FROM HQUM WITH (NOLOCK)
                     ORDER BY UM",
-                    timeoutSeconds: 60);
+                    timeout: 60);
 
                 // The connection stays open until the caller has read every object or disposes the
                 // enumerator.

@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System.Linq;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.Models;
 using Velrilin.Attachments.Vista.CacheWriter;
 
 namespace Velrilin.Attachments.Vista.hr.v2.benefit_codes
@@ -63,10 +62,10 @@ namespace Velrilin.Attachments.Vista.hr.v2.benefit_codes
           var commandParams = new Dictionary<string, object>() { { "@HRCoList", companyConfigSquashed.Companies.Select(i => new DbConnectionExtensions.InClauseValue { Value = i }).ToList() } };
           using (var conn = GetOpenConnection())
           {
-            var HRBC = conn.QueryForJObjectWithCustomFields(QUERY_HRBC, commandParams, commandTimeout: 60);
-            var HRBI_EC = conn.QueryForJObjectWithCustomFields(QUERY_HRBI_EC, commandParams, commandTimeout: 60);
-            var HRBI_DL = conn.QueryForJObjectWithCustomFields(QUERY_HRBI_DL, commandParams, commandTimeout: 60);
-            var HRBenefitCodeOption = conn.QueryForJObjectWithCustomFields(QUERY_HRBENEFITCODEOPTION, commandParams, commandTimeout: 60);
+            var HRBC = conn.QueryForJObjectWithCustomFields(QUERY_HRBC, commandParams, timeout: 60);
+            var HRBI_EC = conn.QueryForJObjectWithCustomFields(QUERY_HRBI_EC, commandParams, timeout: 60);
+            var HRBI_DL = conn.QueryForJObjectWithCustomFields(QUERY_HRBI_DL, commandParams, timeout: 60);
+            var HRBenefitCodeOption = conn.QueryForJObjectWithCustomFields(QUERY_HRBENEFITCODEOPTION, commandParams, timeout: 60);
 
             // Children match on company and benefit code only, so every HRBI and option row for a
             // code attaches to that one parent.

@@ -1,6 +1,6 @@
-using DbConnectionExtensions;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System.Collections.Generic;
 using System.Linq;
 

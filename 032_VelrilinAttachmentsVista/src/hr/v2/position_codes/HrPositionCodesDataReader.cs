@@ -1,3 +1,4 @@
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;

@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System.Linq;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.Models;
 using Velrilin.Attachments.Vista.CacheWriter;
 
 namespace Velrilin.Attachments.Vista.hr.v2.resource_benefits
@@ -94,10 +93,10 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_benefits
           {
             // All four sequences are read on the same open connection before the joins, and all
             // are ordered by the same four keys.
-            var HREB = conn.QueryForJObjectWithCustomFields(QUERY_HREB, commandParams, commandTimeout: 60);
-            var HRBL = conn.QueryForJObjectWithCustomFields(QUERY_HRBL, commandParams, commandTimeout: 60);
-            var HRBE = conn.QueryForJObjectWithCustomFields(QUERY_HRBE, commandParams, commandTimeout: 60);
-            var HRACACoverageHist = conn.QueryForJObjectWithCustomFields(QUERY_HRRESBENACACOVERAGEHIST, commandParams, commandTimeout: 60);
+            var HREB = conn.QueryForJObjectWithCustomFields(QUERY_HREB, commandParams, timeout: 60);
+            var HRBL = conn.QueryForJObjectWithCustomFields(QUERY_HRBL, commandParams, timeout: 60);
+            var HRBE = conn.QueryForJObjectWithCustomFields(QUERY_HRBE, commandParams, timeout: 60);
+            var HRACACoverageHist = conn.QueryForJObjectWithCustomFields(QUERY_HRRESBENACACOVERAGEHIST, commandParams, timeout: 60);
 
             // A child matches a parent only when all four key values are equal, e.g. HRCo 1, HRRef
             // 200, BenefitCode MED, DependentSeq 0.

@@ -31,7 +31,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_dependents
           {
             // Rows are streamed, so the connection stays open until the caller finishes
             // enumerating or disposes the iterator.
-            foreach (var parsed in conn.QueryForJObjectWithCustomFields(query, commandParams, commandTimeout: 60))
+            foreach (var parsed in conn.QueryForJObjectWithCustomFields(query, commandParams, timeout: 60))
             {
               yield return parsed;
             }

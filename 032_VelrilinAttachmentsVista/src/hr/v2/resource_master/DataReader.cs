@@ -16,7 +16,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_master
     public class DataReader : DataReaderBase
     {
         public DataReader(ViewpointSystemConfig systemConfig
-            , ILogger logger, CacheWriterObjectConfig config)
+            , ILogger logger, CacheWriterObjectConfig config = null)
             : base(systemConfig, logger)
         {
 
@@ -59,7 +59,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_master
 
             using (var conn = GetOpenConnection())
             {
-                var res = conn.QueryForJObjectWithCustomFields(sqlTemplate: QUERY, parms).FirstOrDefault();
+                var res = conn.QueryForJObjectWithCustomFields(sql: QUERY, parms).FirstOrDefault();
                 return res;
             }
         }

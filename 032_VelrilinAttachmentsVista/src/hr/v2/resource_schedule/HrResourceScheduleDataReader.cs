@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_schedule
             // because it sits inside an iterator.
             using (var conn = GetOpenConnection())
             {
-                foreach (var item in conn.QueryForJObjectWithCustomFields(sqlTemplate: QUERY_HRES, parms))
+                foreach (var item in conn.QueryForJObjectWithCustomFields(sql: QUERY_HRES, parms))
                 {
                     yield return item;
                 }

@@ -1,12 +1,11 @@
 using Autofac;
-using ChangeAndDeletionTooling.MelletixDataObjects;
-using DbConnectionExtensions;
 using GnetLogger;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities;
 using Velrilin.Attachments.Vista.ConfigModels;
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;

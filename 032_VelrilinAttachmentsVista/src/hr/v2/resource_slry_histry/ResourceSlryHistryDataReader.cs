@@ -37,7 +37,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_slry_histry
             };
             using (var conn = GetOpenConnection())
             {
-                foreach (var item in conn.QueryForJObjectWithCustomFields(sqlTemplate: QUERY, parms))
+                foreach (var item in conn.QueryForJObjectWithCustomFields(sql: QUERY, parms))
                 {
                     yield return item;
                 }

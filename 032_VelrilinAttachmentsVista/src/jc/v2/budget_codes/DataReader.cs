@@ -32,7 +32,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.budget_codes
                         SELECT * 
                         FROM PMEC WITH (NOLOCK) 
                         WHERE PMCo in (@PMCo_List)
-                        ORDER BY PMCo, BudgetCode", new Dictionary<string, object> { { "@PMCo_List", companyNumbers } }, trim: new Dictionary<string, Func<JProperty, JProperty>>{
+                        ORDER BY PMCo, BudgetCode", new Dictionary<string, object> { { "@PMCo_List", companyNumbers } }, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>{
                             { "BudgetCode", property => property.Value<string>() == null? property: new JProperty(property.Name, property.Value<string>().TrimEnd(' '))},
                             { "Phase", property => property.Value<string>() == null? property: new JProperty(property.Name, property.Value<string>().TrimEnd(' '))},
                             { "UM", property => property.Value<string>() == null? property: new JProperty(property.Name, property.Value<string>().TrimEnd(' '))},

@@ -9,7 +9,6 @@ using Dapper;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
@@ -18,7 +17,6 @@ using Polly.Timeout;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Core.IntegratingSystemInterface;
 using Velrilin.Core.InterfaceSystem;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.jc.v2._Models;
@@ -83,12 +81,12 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
            return form;
        }
 
-       protected ActionProcessorHandlers.ContractChangeOrderActionHandler.PhaseAndTaxGroups GetPhaseAndTaxGroupsFromJobCompany
+       protected Vista.ActionProcessor.ActionProcessorHandlers.ContractChangeOrderActionHandler.PhaseAndTaxGroups GetPhaseAndTaxGroupsFromJobCompany
            (int jcco, IDbTransaction trans)
        {
            string sql = @"SELECT PhaseGroup, TaxGroup FROM HQCO WITH (NOLOCK)  WHERE HQCo = @jcco";
 
-           return trans.Connection.QuerySingle<ActionProcessorHandlers.ContractChangeOrderActionHandler.PhaseAndTaxGroups>(
+           return trans.Connection.QuerySingle<Vista.ActionProcessor.ActionProcessorHandlers.ContractChangeOrderActionHandler.PhaseAndTaxGroups>(
                 sql, new { jcco }, trans, 300);        
        }
 

@@ -151,7 +151,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
                 // Trailing spaces are trimmed from the key columns before joining. The same column
                 // can come back padded differently from the other tables, and DeepEquals compares
                 // strings exactly. Nulls pass through unchanged.
-                var jcohs = conn.QueryForJObjectWithCustomFields(jcohSqlCmd, parameters, customFields: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                var jcohs = conn.QueryForJObjectWithCustomFields(jcohSqlCmd, parameters, propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         {"Job", p => p.Value<string>() == null ? p : new JProperty(p.Name, p.Value<string>().TrimEnd(' '))},
                         {"ACO", p => p.Value<string>() == null ? p : new JProperty(p.Name, p.Value<string>().TrimEnd(' '))},
@@ -171,7 +171,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
                     Child = conn.QueryForJObjectWithCustomFields(
                         jcoiSqlCmd,
                         parameters,
-                        customFields: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                        propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                         {
                             { "Job", p => p.Value<string>() == null ? p : new JProperty(p.Name, p.Value<string>().TrimEnd(' ')) },
                             { "ACO", p => p.Value<string>() == null ? p : new JProperty(p.Name, p.Value<string>().TrimEnd(' ')) },
@@ -195,7 +195,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
                         JToken.DeepEquals(p["JCCo"], c["JCCo"]) && JToken.DeepEquals(p["Job"], c["Job"])
                         && JToken.DeepEquals(p["ACO"], c["ACO"]) && JToken.DeepEquals(p["ACOItem"], c["ACOItem"]),
                     Child = conn.QueryForJObjectWithCustomFields(jcodSqlCmd, parameters,
-                        customFields: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                        propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                         {
                             { "Job", p => p.Value<string>() == null ? p : new JProperty(p.Name, p.Value<string>().TrimEnd(' ')) },
                             { "ACO", p => p.Value<string>() == null ? p : new JProperty(p.Name, p.Value<string>().TrimEnd(' ')) },

@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.company_parameters
                         SELECT * 
                         FROM JCCO WITH (NOLOCK) 
                         WHERE JCCo in (@JCCo_List)
-                        ORDER BY JCCo", new Dictionary<string, object> { { "@JCCo_List", companyNumbers } }, customFields: new List<JProperty> { new JProperty("AutoCloseSLWithJob", "N"), new JProperty("AutoClosePOWithJob", "N") });
+                        ORDER BY JCCo", new Dictionary<string, object> { { "@JCCo_List", companyNumbers } }, propertiesToAddIfNotSelected: new List<JProperty> { new JProperty("AutoCloseSLWithJob", "N"), new JProperty("AutoClosePOWithJob", "N") });
                 // A workflow row belongs to the company whose JCCo equals its HQCo. Only rows with
                 // Mod 'JC' are read, and their DocType and Process lose trailing spaces.
                 var resultWithWorkflow = JoinParentAndChildren(result, new ChildForJoin
@@ -47,7 +47,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.company_parameters
                                     WHERE HQCo in (@HQCo_List)
                                       AND Mod = 'JC'
                                     ORDER by HQCo, DocType, Process", new Dictionary<string, object> { { "@HQCo_List", companyNumbers } },
-                        trim: new Dictionary<string, Func<JProperty, JProperty>> {
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>> {
                             { "DocType", property => property.Value<string>() == null? property: new JProperty(property.Name, property.Value<string>().TrimEnd(' '))},
                             { "Process", property => property.Value<string>() == null? property: new JProperty(property.Name, property.Value<string>().TrimEnd(' '))}
                         }

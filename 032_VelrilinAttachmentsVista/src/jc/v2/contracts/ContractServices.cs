@@ -1,6 +1,5 @@
 using Dapper;
 using GnetLogger;
-using Velrilin.Attachments.Utils.StatusCodes;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.jc.v2._Models;
 using System.Data;

@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_types
                         ORDER BY PhaseGroup, CostType",
                                 new Dictionary<string, object> {
                             { "@PhaseGroup_List", phaseGroupList},
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 );
 
                 foreach( var ct in costTypes )

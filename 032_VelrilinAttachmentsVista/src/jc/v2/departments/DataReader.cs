@@ -40,9 +40,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.departments
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Department", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 );
 
                 // All four children match on JCCo and Department and drop those two keys after
@@ -59,9 +59,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.departments
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Department", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 ),
                     Match = (p, c) => JToken.DeepEquals( p["JCCo"], c["JCCo"] ) && JToken.DeepEquals( p["Department"], c["Department"] ),
                     ChildPropertiesToRemove = new List<string>() { "JCCo", "Department" }
@@ -77,10 +77,10 @@ namespace Velrilin.Attachments.Vista.jc.v2.departments
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Department", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
                                     {"Phase", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 ),
                     Match = (p, c) => JToken.DeepEquals( p["JCCo"], c["JCCo"] ) && JToken.DeepEquals( p["Department"], c["Department"] ),
                     ChildPropertiesToRemove = new List<string>() { "JCCo", "Department" }
@@ -96,9 +96,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.departments
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Department", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 ),
                     Match = (p, c) => JToken.DeepEquals( p["JCCo"], c["JCCo"] ) && JToken.DeepEquals( p["Department"], c["Department"] ),
                     ChildPropertiesToRemove = new List<string>() { "JCCo", "Department" }
@@ -114,9 +114,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.departments
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Department", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 ),
                     Match = (p, c) => JToken.DeepEquals( p["JCCo"], c["JCCo"] ) && JToken.DeepEquals( p["Department"], c["Department"] ),
                     ChildPropertiesToRemove = new List<string>() { "JCCo", "Department" }

@@ -32,7 +32,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.fixed_rate_templates
                         ORDER BY JCCo, RateTemplate"
                         , new Dictionary<string, object>() {
                             { "@JCCo_List", jccoList }
-                        }, commandTimeout: (int?)60 );
+                        }, timeout: 60 );
 
                 // Detail rows are matched on both JCCo and RateTemplate. Ordering by Seq keeps the
                 // detail items in sequence order inside each template.
@@ -47,10 +47,10 @@ namespace Velrilin.Attachments.Vista.jc.v2.fixed_rate_templates
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Craft", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
                                     {"Class", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) }
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 ),
                     Match = (p, c) => JToken.DeepEquals( p["JCCo"], c["JCCo"] ) && JToken.DeepEquals( p["RateTemplate"], c["RateTemplate"] ),
                     ChildPropertiesToRemove = new List<string>() { "JCCo", "RateTemplate" }

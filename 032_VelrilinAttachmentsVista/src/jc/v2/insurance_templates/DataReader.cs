@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.insurance_templates
                         ORDER BY JCCo, InsTemplate"
                         , new Dictionary<string, object>() {
                             { "@JCCo_List", jccoList }
-                        }, commandTimeout: (int?)60 );
+                        }, timeout: 60 );
 
                 // The child rows are matched on both JCCo and InsTemplate, because template keys
                 // repeat across companies. JCCo and InsTemplate are then removed from each child,
@@ -54,11 +54,11 @@ namespace Velrilin.Attachments.Vista.jc.v2.insurance_templates
                                 new Dictionary<string, object> {
                             { "@JCCo_List", jccoList},
                                 },
-                                columnModifier: new Dictionary<string, System.Func<JProperty, JProperty>> {
+                                propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>> {
                                     {"Phase", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) },
                                     {"InsCode", (property) => property.Value.Value<string>()==null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' ')) }
 
-                                }, commandTimeout: (int?)60
+                                }, timeout: 60
                                 ),
                     Match = (p, c) => JToken.DeepEquals( p["JCCo"], c["JCCo"] ) && JToken.DeepEquals( p["InsTemplate"], c["InsTemplate"] ),
                     ChildPropertiesToRemove = new List<string>() { "JCCo", "InsTemplate" }

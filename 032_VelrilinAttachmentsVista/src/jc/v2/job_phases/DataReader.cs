@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Helpers;
 using Velrilin.Attachments.Vista.jc.v2.job_phases.refresh_cache;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using Velrilin.Core;
@@ -153,7 +152,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
 
                 // Trailing spaces are trimmed from fixed-width text keys, so that Job and Phase
                 // compare equal to the trimmed child values in the join.
-                var jobPhases = conn.QueryForJObjectWithCustomFields(sqlJobPhase, paramsJobPhase, customPropertyActionsByPropName: new Dictionary<string, Func<JProperty, JProperty>>
+                var jobPhases = conn.QueryForJObjectWithCustomFields(sqlJobPhase, paramsJobPhase, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                 {
                     {"Job", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
                     {"Phase", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
@@ -161,7 +160,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
                     {"Item", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
                     {"InsCode", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
 
-                }, commandTimeout: 60);
+                }, timeout: 60);
 
                 // Cost type columns whose names also appear on the phase row are listed here and
                 // dropped from a child that has no matching parent.
@@ -184,13 +183,13 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
                 var withJobPhaseCostTypes = JoinParentAndChildren(jobPhases, new ChildForJoin()
                 {
                     ParentPropertyNameToCreate = costTypesParentPropertyName,
-                    Child = conn.QueryForJObjectWithCustomFields(sqlJobPhaseCostType, paramsJobPhase, removeFieldsIfNoParent: removeFieldsIfNoJobPhase, customPropertyActionsByPropName: new Dictionary<string, Func<JProperty, JProperty>>
+                    Child = conn.QueryForJObjectWithCustomFields(sqlJobPhaseCostType, paramsJobPhase, propertiesToExclude: removeFieldsIfNoJobPhase, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                     {
                         {"Job", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
                         {"Phase", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
                         {"UM", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
 
-                    }, commandTimeout: 60),
+                    }, timeout: 60),
                     Match = (p,c) =>            p["JCCo"].DeepEquals(c["JCCo"]) 
                                             &&  p["Job"].DeepEquals(c["Job"]) 
                                             &&  p["PhaseGroup"].DeepEquals(c["PhaseGroup"]) 
@@ -199,13 +198,13 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
                 }, new ChildForJoin()
                 {
                     ParentPropertyNameToCreate = rolesParentPropertyName,
-                    Child = conn.QueryForJObjectWithCustomFields(sqlJobPhaseRole, paramsJobPhase, customPropertyActionsByPropName: new Dictionary<string, Func<JProperty, JProperty>>
+                    Child = conn.QueryForJObjectWithCustomFields(sqlJobPhaseRole, paramsJobPhase, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                     {
                         {"Job", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
                         {"Phase", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
                         {"Role", (property) => property.Value<string>() == null ? property : new JProperty(property.Name, property.Value<string>().TrimEnd()) },
 
-                    }, commandTimeout: 60)
+                    }, timeout: 60)
                     ,
                     Match = (p, c) => 
                                        p["JCCo"].DeepEquals(c["JCCo"]) 

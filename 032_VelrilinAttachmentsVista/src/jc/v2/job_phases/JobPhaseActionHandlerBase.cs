@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
         protected Form GetJobPhaseCostTypeForm(IDbTransaction transaction)
         {
             // Cost type batches are keyed by JCCo in the batch header.
-            return FormFactory.LoadForm<Form>("JCJPCostTypes", transaction: transaction, enforceBatchKeyListHeader: "JCCo");
+            return FormFactory.LoadForm<Form>("JCJPCostTypes", transaction: transaction, companyFieldOverride: "JCCo");
         }
 
         protected Dictionary<string, List<CacheChange>> GetCacheChanges(JobPhaseKey jobPhaseKey)

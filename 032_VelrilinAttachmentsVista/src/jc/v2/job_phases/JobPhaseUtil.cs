@@ -10,7 +10,6 @@ using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using Velrilin.Attachments.Vista.jc.v2.original_estimates;

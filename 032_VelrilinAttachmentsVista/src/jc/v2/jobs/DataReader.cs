@@ -14,7 +14,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs
         /// <summary>
         /// Only the system config and logger are passed on to the base class.
         /// </summary>
-        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, PriviNia.Core.SystemInterface.CacheWriterObjectConfig config)
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, PriviNia.Core.SystemInterface.CacheWriterObjectConfig config = null)
             : base(systemConfig, logger)
         {
             // Nothing more to do in this constructor
@@ -150,7 +150,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs
                     }
 
                     // Query rows into json objects (minimal transformation)
-                    var parentJObjectComParent = conn.QueryForJObjectWithCustomFields(parentSql, parentParms, customPropertiesOverride: new Dictionary<string, Func<JProperty, JProperty>>()
+                    var parentJObjectComParent = conn.QueryForJObjectWithCustomFields(parentSql, parentParms, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
                         {
                             "Job",
@@ -213,11 +213,11 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs
                         new ChildForJoin()
                         {
                             ParentPropertyNameToCreate = "Reviewers",
-                            Child = conn.QueryForJObjectWithCustomFields(reviewerSql, parentParms, customPropertiesToZapIfNullOrEmpty: new List<JProperty>()
+                            Child = conn.QueryForJObjectWithCustomFields(reviewerSql, parentParms, propertiesToAddIfNotSelected: new List<JProperty>()
                                 {
                                     new JProperty("OptionalReviewerYN", "N")
                                 }, 
-                                customPropertiesOverride: new Dictionary<string, Func<JProperty, JProperty>>()
+                                propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                                 {
                                     {
                                         "Job",
@@ -243,7 +243,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs
                         new ChildForJoin()
                         {
                             ParentPropertyNameToCreate = "Workflows",
-                            Child = conn.QueryForJObjectWithCustomFields(workflowSql, parentParms, customPropertiesOverride: new Dictionary<string, Func<JProperty, JProperty>>()
+                            Child = conn.QueryForJObjectWithCustomFields(workflowSql, parentParms, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                                 {
                                     {
                                         "Job",
@@ -271,7 +271,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs
                         new ChildForJoin()
                         {
                             ParentPropertyNameToCreate = "Roles",
-                            Child = conn.QueryForJObjectWithCustomFields(roleSql, parentParms, customPropertiesOverride: new Dictionary<string, Func<JProperty, JProperty>>()
+                            Child = conn.QueryForJObjectWithCustomFields(roleSql, parentParms, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                                 {
                                     {
                                         "Job",

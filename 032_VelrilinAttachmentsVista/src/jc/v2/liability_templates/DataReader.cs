@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.liability_templates
                     {
                         {"@JCCo_List", companies}
                     },
-                    customFieldMapping: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         {"Phase", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))}
                     });
@@ -52,7 +52,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.liability_templates
                         {
                             {"@JCCo_List", companies}
                         },
-                        customFieldMapping: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                        propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                         {
                             {"Phase", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))}
                         }),

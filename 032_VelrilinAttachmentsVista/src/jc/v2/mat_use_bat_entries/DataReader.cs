@@ -109,7 +109,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.mat_use_bat_entries {
                     new Dictionary<string, object>
                     {
                         {"@Co_List", executeRequestValues}
-                    }, excludedPropertyNames: _excludedProperties);
+                    }, propertiesToExclude: _excludedProperties);
 
                 foreach (var materialUseByBatchEntry in materialUseByBatchEntries) {
                     yield return materialUseByBatchEntry;

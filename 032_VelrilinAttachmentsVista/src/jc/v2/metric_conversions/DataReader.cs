@@ -31,7 +31,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.metric_conversions {
                         SELECT * 
                         FROM JCMC WITH (NOLOCK) 
                         ORDER BY UM, MUM",
-                        propertyValueTransformers: new Dictionary<string, Func<JProperty, JProperty>>
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                         {
                             {"UM", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))},
                             {"MUM", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))}

@@ -34,7 +34,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.phases {
                             new Dictionary<string, object>
                             {
                                 {"@PhaseGroup", phaseGroup}
-                            }, propertyValueTransformers: new Dictionary<string, Func<JProperty, JProperty>>
+                            }, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                             {
                                 {"Phase", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))}
                             });
@@ -55,7 +55,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.phases {
                                     new Dictionary<string, object>
                                     {
                                         {"@PhaseGroup", phaseGroup}
-                                    }, propertyValueTransformers: new Dictionary<string, Func<JProperty, JProperty>>
+                                    }, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                                     {
                                         {"Phase", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))},
                                         {"UM", property => property.Value.Value<string>() == null ? property : new JProperty(property.Name, property.Value.Value<string>().TrimEnd(' '))}

@@ -22,7 +22,6 @@ using BatchStatus = Velrilin.Attachments.Vista.ActionProcessor.BatchOperations.B
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.FormTooling;
 using Velrilin.Attachments.Vista.shared;
-using Velrilin.Attachments.Vista.sm.v2.workOrderTasks.@change;
 
 namespace Velrilin.Attachments.Vista.jc.v2.progress_bat_entries
 {
@@ -90,7 +89,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.progress_bat_entries
     /// Base for progress batch entry actions; gives them a way to build the cache change for one
     /// entry.
     /// </summary>
-    public abstract class ProgressBatchEntriesActionHandlerBase : ActionProcessor.ActionHandlerBase
+    public abstract class ProgressBatchEntriesActionHandlerBase : Vista.ActionProcessor.ActionHandlerBase
     {
         protected BatchOperations BatchOperations;
 

@@ -22,7 +22,6 @@ using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.jc.v2.progress_bat_entries;
 using Velrilin.Attachments.Vista.shared;
 using ProgressBatchEntryKey = Velrilin.Attachments.Vista.jc.v2.progress_bat_entries.ProgressBatchEntryKey;
-using Velrilin.Attachments.Vista.jc.v2.progress_batch_certs.change;
 
 namespace Velrilin.Attachments.Vista.jc.v2.progress_batches
 {
@@ -87,7 +86,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.progress_batches
     /// <summary>
     /// Base for progress batch actions; resolves keys and builds the cache change for one batch.
     /// </summary>
-    public abstract class ProgressBatchActionHandlerBase : ActionProcessor.ActionHandlerBase
+    public abstract class ProgressBatchActionHandlerBase : Vista.ActionProcessor.ActionHandlerBase
     {
         public abstract override Task<QueuedActionHandlerOutcome> HandleQueuedActionAsync(ActionInstance actionInstance, CancellationToken cancellationToken);
         protected ProgressBatchActionHandlerBase(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)

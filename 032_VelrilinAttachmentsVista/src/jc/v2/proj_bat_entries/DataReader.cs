@@ -40,11 +40,11 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries
                         SELECT * 
                         FROM [JCPB] WITH (NOLOCK) 
                         WHERE Co in (@Co_List)",
-                    param: new Dictionary<string, object>
+                    parameters: new Dictionary<string, object>
                     {
                         { "@Co_List", companies }
                     }
-                    , commandTimeout: 60);
+                    , timeout: 60);
 
                 foreach (var obj in objects)
                     yield return obj;
@@ -67,14 +67,14 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries
                             and BatchId = @BatchId
                             and BatchSeq = @BatchSeq
                         ORDER BY Co, Mth, BatchId, BatchSeq"
-                    , param: new Dictionary<string, object>
+                    , parameters: new Dictionary<string, object>
                     {
                         { "@Co", company },
                         { "@Mth", mth },
                         { "@BatchId", batchId },
                         { "@BatchSeq", batchSeq }
                     }
-                    , commandTimeout: 60);
+                    , timeout: 60);
 
                 // Enumeration is lazy, so the connection stays open until the caller finishes
                 // iterating or stops.
@@ -97,13 +97,13 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries
                             and Mth = @Mth
                             and BatchId = @BatchId
                         ORDER BY Co, Mth, BatchId, BatchSeq"
-                    , param: new Dictionary<string, object>
+                    , parameters: new Dictionary<string, object>
                     {
                         { "@Co", company },
                         { "@Mth", mth },
                         { "@BatchId", batchId }
                     }
-                    , commandTimeout: 60);
+                    , timeout: 60);
 
                 foreach (var obj in objects)
                     yield return obj;

@@ -42,7 +42,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.std_item_codes
                         SELECT * 
                         FROM JCSI WITH (NOLOCK) 
                         ORDER BY SIRegion, SICode",
-                    customFields: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                         {
                             {
                                 "SIRegion",
@@ -68,7 +68,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.std_item_codes
                                     ? property
                                     : new JProperty(property.Name, property.Value<string>().TrimEnd(' '))
                             }
-                        }, commandTimeout: 60);
+                        }, timeout: 60);
 
                 // The connection stays open until the caller finishes enumerating, because of
                 // yield inside using. Stopping early disposes it.

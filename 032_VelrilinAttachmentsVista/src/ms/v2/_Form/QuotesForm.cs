@@ -143,7 +143,7 @@ namespace Velrilin.Attachments.Vista.ms.v2._Form
             }
 
             var result = form.Save(tran);
-            var savedRecordSet = result.SavedRecordSet;
+            var savedRecordSet = result.rows;
 
             // Details are saved after the header so each detail refers to a quote that already
             // exists in the transaction.
@@ -248,8 +248,8 @@ namespace Velrilin.Attachments.Vista.ms.v2._Form
             }
 
             var result = form.Save(tran);
-            var savedRecordSet = result.SavedRecordSet;
-            var validationResults = result.ValidationResults;
+            var savedRecordSet = result.rows;
+            var validationResults = result.validationResults;
 
             if (validationResults != null)
             {

@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;
+using Dapper;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -90,9 +91,9 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
                   WHERE h.KeyID = @KeyID";
 
             var headerData = conn.QueryForJObjectWithCustomFields(headerSql, parameters,
-                commandTimeout: 60);
+                timeout: 60);
             var detailData = conn.QueryForJObjectWithCustomFields(detailsSql, parameters,
-                commandTimeout: 60);
+                timeout: 60);
             var joinedData = JoinParentAndChildren(headerData, detailData);
 
             return joinedData.FirstOrDefault();
@@ -137,7 +138,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
             {
                 { "Quote", x => x.TrimTrailingWhiteSpace() }
             };
-            return conn.QueryForJObjectWithCustomFields(sql, parameters, customJPropertyValuesReplacements: customJPropertyValuesReplacements, commandTimeout: 60);
+            return conn.QueryForJObjectWithCustomFields(sql, parameters, propertyOperations: customJPropertyValuesReplacements, timeout: 60);
         }
 
         private IEnumerable<JObject> GetDetailData(SqlConnection conn, Dictionary<string, object> parameters)
@@ -154,7 +155,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
             {
                 { "Quote", x => x.TrimTrailingWhiteSpace() }
             };
-            return conn.QueryForJObjectWithCustomFields(sql, parameters, customJPropertyValuesReplacements: customJPropertyValuesReplacements, commandTimeout: 60);
+            return conn.QueryForJObjectWithCustomFields(sql, parameters, propertyOperations: customJPropertyValuesReplacements, timeout: 60);
         }
 
 

@@ -4,7 +4,6 @@ using GnetLogger;
 using PriviNia.Core.Partners;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.CacheWriter;
-using Velrilin.Attachments.Vista.CacheWriters;
 using Velrilin.Attachments.Vista.ConfigModels;
 using static System.String;
 

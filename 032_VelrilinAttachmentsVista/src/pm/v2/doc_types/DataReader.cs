@@ -6,7 +6,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using GnetLogger;
 using PriviNia.Core.Partners;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.CacheWriters;
 using static System.String;
 
 namespace Velrilin.Attachments.Vista.pm.v2.doc_types

@@ -33,7 +33,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.imp_est_materials {
                     { "@PMCoList", inClauseValues }
                 };
 
-                foreach (var o in conn.QueryForJObjectWithCustomFields(query, parameters, commandTimeout: 60)) {
+                foreach (var o in conn.QueryForJObjectWithCustomFields(query, parameters, timeout: 60)) {
                     yield return o;
                 }
             }

@@ -31,7 +31,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly IOrganizationContext _organizationContext;
 
-        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config, IAppNetworkExplorerClient appNetworkExplorerClient, IHttpClientFactory httpClientFactory, IOrganizationContext organizationContext) : base(systemConfig, logger)
+        public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config = null, IAppNetworkExplorerClient appNetworkExplorerClient = null, IHttpClientFactory httpClientFactory = null, IOrganizationContext organizationContext = null) : base(systemConfig, logger)
         {
             _httpClientFactory = httpClientFactory;
             _appNetworkExplorerClient = appNetworkExplorerClient;
@@ -115,7 +115,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders
                     {whereClause}
                     ORDER BY PMCo, Project, PCOType, PCO
                 ",
-                parameters, idColumns: GetTrimRightIfString(_pmopKeyProperties));
+                parameters, propertyOperations: GetTrimRightIfString(_pmopKeyProperties));
         }
 
         private IEnumerable<JObject> QueryForPMOI(IDbConnection connection, string whereClause, Dictionary<string, object> parameters)
@@ -130,7 +130,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders
                     {whereClause}
                     ORDER BY i.PMCo, i.Project, i.PCOType, i.PCO, i.PCOItem
                 ",
-                parameters, idColumns: GetTrimRightIfString(_pmoiKeyProperties));
+                parameters, propertyOperations: GetTrimRightIfString(_pmoiKeyProperties));
         }
 
         private IEnumerable<JObject> QueryForPMOIChild(IDbConnection connection, string childTable, string whereClause, string orderByClause, Dictionary<string, object> parameters)
@@ -154,7 +154,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders
                     {whereClause}
                     {orderByClause}
                 ",
-                parameters, idColumns: GetTrimRightIfString(_pmoiKeyProperties));
+                parameters, propertyOperations: GetTrimRightIfString(_pmoiKeyProperties));
         }
 
         private ChildForJoin GetChildForJoin(IEnumerable<JObject> child, string parentPropertyNameToCreate, string[] keyProperties) => new()

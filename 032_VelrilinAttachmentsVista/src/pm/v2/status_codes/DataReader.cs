@@ -4,7 +4,6 @@ using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.CacheWriters;
 using static System.String;
 
 namespace Velrilin.Attachments.Vista.pm.v2.status_codes

@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.po.v2.category_discounts
                     {
                         { "@VendorGroup_List", vendorGroups },
                     },
-                    customJsonPropertyConversions: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
                         {"Category",DbConnectionExtensions.TrimRightIfString},
                     });

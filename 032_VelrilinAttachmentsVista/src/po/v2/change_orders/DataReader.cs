@@ -8,18 +8,14 @@ using System.Threading.Tasks;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core;
-using PriviNia.Core.Models;
-using PriviNia.Core.ProjectManifest.ProjectConfig;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.BatchMgmt;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using Velrilin.Core;
 using Velrilin.Core.Client;
-using Velrilin.Core.Remote;
 
 namespace Velrilin.Attachments.Vista.po.v2.change_orders
 {

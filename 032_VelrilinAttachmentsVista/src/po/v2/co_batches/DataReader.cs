@@ -73,7 +73,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batches
                 // InUseBy and CreatedBy have their trailing whitespace trimmed before they reach
                 // the cache.
                 var output = conn.QueryForJObjectWithCustomFields(sqlStatement, param,
-                    column: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
                         {"InUseBy", JPropertyExtensions.TrimTrailingWhiteSpace},
                         {"CreatedBy", JPropertyExtensions.TrimTrailingWhiteSpace},

@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.po.v2.company_parameters
                     {
                         {"@POCo_List", companies },
                     },
-                    customJsonPropertyConversions: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
                         {"LastPO", JPropertyExtensions.TrimTrailingWhiteSpace},
                         {"LastRQ", JPropertyExtensions.TrimTrailingWhiteSpace},

@@ -91,7 +91,7 @@ namespace Velrilin.Attachments.Vista.po.v2.compliances
         {
             using (SqlConnection conn = GetOpenConnection())
             {
-                var ret = conn.QueryForJObjectWithCustomFields(sql, par, customNameForProps: new Dictionary<string, Func<JProperty, JProperty>>()
+                var ret = conn.QueryForJObjectWithCustomFields(sql, par, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                 {
                     { "CompCode", JPropertyExtensions.TrimTrailingWhiteSpace }
                 });

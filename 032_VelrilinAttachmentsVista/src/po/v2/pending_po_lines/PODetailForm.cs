@@ -1,7 +1,6 @@
 using Dapper;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ap.v2;
-using Velrilin.Attachments.Vista.Context;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using System;
 using System.Collections.Generic;
@@ -207,7 +206,7 @@ namespace Velrilin.Attachments.Vista.po.v2.pending_po_lines
                         {
                             // A valid cost type supplies the equipment UM. Otherwise the location
                             // is validated and the instance default UM is used instead.
-                            if (validateCostTypeResult.IsValid)
+                            if (validateCostTypeResult.Success)
                             {
                                 this.SetFormPropertyAndActivate("UM", GetProperty(POProps.LineItem.EMUM).Value, transaction);
                             }

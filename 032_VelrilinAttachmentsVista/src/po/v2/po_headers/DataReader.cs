@@ -61,11 +61,11 @@ namespace Velrilin.Attachments.Vista.po.v2.po_headers
                           { "@POCo", c },
                           {"@OrderDate", orderDate }
                       },
-                      customFields: new List<JProperty>
+                      propertiesToAddIfNotSelected: new List<JProperty>
                       {
                           new JProperty("AutoCloseYN", "N")
                       },
-                      propertyValueOperations: new Dictionary<string, Func<JProperty, JProperty>>
+                      propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                       {
                           { "PO", p => p.TrimTrailingWhiteSpace() },
                           {"OrderedBy", p => p.TrimTrailingWhiteSpace() },

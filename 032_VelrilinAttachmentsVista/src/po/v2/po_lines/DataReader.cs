@@ -67,7 +67,7 @@ namespace Velrilin.Attachments.Vista.po.v2.po_lines
                           { "@POCo", c },
                           {"@OrderDate", orderDate }
                       },
-                      propertyValueOperations: new Dictionary<string, Func<JProperty, JProperty>>
+                      propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                       {
                           { "PO", p => p.TrimTrailingWhiteSpace() },
                           { "Material", p => p.TrimTrailingWhiteSpace() },

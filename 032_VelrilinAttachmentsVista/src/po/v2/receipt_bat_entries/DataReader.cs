@@ -60,8 +60,8 @@ namespace Velrilin.Attachments.Vista.po.v2.receipt_bat_entries
                         ORDER BY Co, Mth, BatchId, BatchSeq",
                       new Dictionary<string, object> {
                           { "@Co_List",companyValues }
-                      }, propertyValueOperations: _receiptHeaderPropertyOperations,
-                      timeout_seconds:60);
+                      }, propertyOperations: _receiptHeaderPropertyOperations,
+                      timeout:60);
 
                     foreach (var po in poReceiptBatchEntries)
                     {
@@ -89,8 +89,8 @@ namespace Velrilin.Attachments.Vista.po.v2.receipt_bat_entries
                       new Dictionary<string, object> {
                           { "@co",company },
                           {"@keyId",keyId }
-                      }, propertyValueOperations: _receiptHeaderPropertyOperations,
-                      timeout_seconds:60);
+                      }, propertyOperations: _receiptHeaderPropertyOperations,
+                      timeout:60);
                     foreach (var po in poReceiptBatchEntries)
                     {
                         yield return po;

@@ -1,6 +1,5 @@
 using GnetLogger;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.Vista.BatchMgmt;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 

@@ -51,7 +51,7 @@ namespace Velrilin.Attachments.Vista.po.v2.receipts
                       new Dictionary<string, object> { 
                           { "@Co",c },
                           {"@OrderDate",orderDate }
-                      }, propertyValueOperations: new Dictionary<string, Func<JProperty, JProperty>>{
+                      }, propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>{
                           {"PO",p=>p.TrimTrailingWhiteSpace() },
                           {"RecvdBy",p=>p.TrimTrailingWhiteSpace() },
                           {"Receiver#",p=>p.TrimTrailingWhiteSpace() }

@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Vista.po.v2.vendor_materials
                     {
                         {"@VendorGroup_List", vendorGroups },
                     },
-                    customJsonPropertyConversions: new Dictionary<string, Func<JProperty, JProperty>>()
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                     {
                         {"Material", JPropertyExtensions.TrimTrailingWhiteSpace},
                         {"UM", JPropertyExtensions.TrimTrailingWhiteSpace},

@@ -61,14 +61,14 @@ namespace Velrilin.Attachments.Vista.pr.v2.classes
                             , new Dictionary<string, object>
                             {
                                 { "@Co", company },
-                            }, customFieldGenerators: new List<JProperty>() {
+                            }, propertiesToAddIfNotSelected: new List<JProperty>() {
                                 new JProperty("CalcMethod", "S"),
                                 new JProperty("OldBasicHourlyRate", "0"),
                                 new JProperty("NewBasicHourlyRate", "0"),
                                 new JProperty("OldFringeBenefitRate", "0"),
                                 new JProperty("NewFringeBenefitRate", "0"),
                             }
-                            , propertySchemaNameMutations: new Dictionary<string, Func<JProperty, JProperty>>()
+                            , propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                             {
                                 {"Craft", JPropertyExtensions.TrimTrailingWhiteSpace},
                                 {"Class", JPropertyExtensions.TrimTrailingWhiteSpace},
@@ -91,7 +91,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.classes
                                     {
                                         { "@Co", company },
                                     },
-                                    propertySchemaNameMutations: new Dictionary<string, Func<JProperty, JProperty>>()
+                                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                                     {
                                         {"Craft", DbConnectionExtensions.TrimRightIfString},
                                         {"Class", DbConnectionExtensions.TrimRightIfString},
@@ -113,7 +113,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.classes
                                     {
                                         { "@Co", company },
                                     },
-                                    propertySchemaNameMutations: new Dictionary<string, Func<JProperty, JProperty>>()
+                                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                                     {
                                         {"Craft", DbConnectionExtensions.TrimRightIfString},
                                         {"Class", DbConnectionExtensions.TrimRightIfString},
@@ -135,7 +135,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.classes
                             {
                                 { "@Co", company },
                             },
-                            propertySchemaNameMutations: new Dictionary<string, Func<JProperty, JProperty>>()
+                            propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                             {
                                 {"Craft", DbConnectionExtensions.TrimRightIfString},
                                 {"Class", DbConnectionExtensions.TrimRightIfString},
@@ -157,7 +157,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.classes
                             {
                                 { "@Co", company },
                             },
-                            propertySchemaNameMutations: new Dictionary<string, Func<JProperty, JProperty>>()
+                            propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
                             {
                                 {"Craft", DbConnectionExtensions.TrimRightIfString},
                                 {"Class", DbConnectionExtensions.TrimRightIfString},

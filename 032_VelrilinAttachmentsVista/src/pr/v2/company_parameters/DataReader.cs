@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.company_parameters
                     {
                         { "@PRCo_List", companyNumberList }
                     },
-                    newProperties: new List<JProperty> 
+                    propertiesToAddIfNotSelected: new List<JProperty> 
                     {
                         new JProperty("GenerateACAXmlOnSchemaErrorYN", "N"),
                         new JProperty("Attach1095CYN", "N"),

@@ -1,4 +1,3 @@
-using DbConnectionExtensions;
 using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
@@ -8,6 +7,7 @@ using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.pr.v2.crafts._Models;
 using System;
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -96,7 +96,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                             ORDER by PRCo, Craft", new Dictionary<string, object>
                 {
                     { "@PRCo_List",companyInList },
-                }, cmdTimeoutSeconds: 60, trimCharsForStringColumns: GetTrimForStringProps<CraftAttributes>());
+                }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftAttributes>());
             return parentCrafts;
         }
 
@@ -104,12 +104,12 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
         /// Each child query takes its own KeyID cap; a null cap becomes 0 via GetValueOrDefault, so
         /// no child rows are returned.
         /// </summary>
-        private ChildForJoin GetChildClasses(SqlConnection conn, List<InClauseValue> companyInList)
+        private Velrilin.Attachments.JsonUtilities.ChildForJoin GetChildClasses(SqlConnection conn, List<InClauseValue> companyInList)
         {
 
             var prccMaxKeyId = conn.QueryMaxKeyIdFromView("PRCC", Logger);
 
-            var child = new ChildForJoin
+            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "Classes",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -122,7 +122,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                 {
                     { "@PRCo_List",companyInList },
                 },
-                additionalCustomFields: new List<JProperty>
+                propertiesToAddIfNotSelected: new List<JProperty>
                 {
                     new JProperty("CalcMethod", "S"),
                     new JProperty("OldBasicHourlyRate", "0"),
@@ -130,8 +130,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                     new JProperty("OldFringeBenefitRate", "0"),
                     new JProperty("NewFringeBenefitRate", "0")
                 },
-                cmdTimeoutSeconds: 60,
-                trimCharsForStringColumns: GetTrimForStringProps<CraftClassesAttributes>()),
+                timeout: 60,
+                propertyOperations: GetTrimForStringProps<CraftClassesAttributes>()),
                 Match = (p, c) => JToken.DeepEquals(p["PRCo"], c["PRCo"])
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                 ChildPropertiesToRemove = new List<string> { "PRCo", "Craft" },
@@ -143,11 +143,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
         /// Only earning rows (EDLType 'E') from PRCI go here; deductions and liabilities come from
         /// the same table in GetChildDednLIabs.
         /// </summary>
-        private ChildForJoin GetChildAddonEarnings(SqlConnection conn, List<InClauseValue> companyInList)
+        private Velrilin.Attachments.JsonUtilities.ChildForJoin GetChildAddonEarnings(SqlConnection conn, List<InClauseValue> companyInList)
         {
             var prciMaxKeyId = conn.QueryMaxKeyIdFromView("PRCI", Logger);
 
-            var child = new ChildForJoin
+            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "AddonEarnings",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -161,7 +161,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                  new Dictionary<string, object>
                  {
                      { "@PRCo_List",companyInList },
-                 }, cmdTimeoutSeconds: 60, trimCharsForStringColumns: GetTrimForStringProps<CraftAddonEarningsAttributes>()),
+                 }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftAddonEarningsAttributes>()),
                  Match = (p, c) => JToken.DeepEquals(p["PRCo"], c["PRCo"])
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                  ChildPropertiesToRemove = new List<string> { "PRCo", "Craft" },
@@ -173,13 +173,13 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
         /// Takes every PRCI row that is not an earning, so each PRCI row lands in exactly one of
         /// the two sets; rows with a NULL EDLType fall into neither.
         /// </summary>
-        private ChildForJoin  GetChildDednLIabs(SqlConnection conn, List<InClauseValue> companyInList)
+        private Velrilin.Attachments.JsonUtilities.ChildForJoin  GetChildDednLIabs(SqlConnection conn, List<InClauseValue> companyInList)
         {
             // PRCI's cap is queried again here, so the two PRCI reads can use different caps if
             // rows arrive between them.
             var prciMaxKeyId = conn.QueryMaxKeyIdFromView("PRCI", Logger);
 
-            var child = new ChildForJoin
+            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "DednLIabs",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -193,7 +193,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                 new Dictionary<string, object>
                 {
                     { "@PRCo_List",companyInList },
-                }, cmdTimeoutSeconds: 60, trimCharsForStringColumns: GetTrimForStringProps<CraftAddonEarningsAttributes>()),
+                }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftAddonEarningsAttributes>()),
                 Match = (p, c) => JToken.DeepEquals(p["PRCo"], c["PRCo"])
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                 ChildPropertiesToRemove = new List<string> { "PRCo", "Craft" },
@@ -201,11 +201,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
             return child;
         }
 
-        private ChildForJoin GetChildCappedCodes(SqlConnection conn, List<InClauseValue> companyInList)
+        private Velrilin.Attachments.JsonUtilities.ChildForJoin GetChildCappedCodes(SqlConnection conn, List<InClauseValue> companyInList)
         {
             var prcsMaxKeyId = conn.QueryMaxKeyIdFromView("PRCS", Logger);
 
-            var child = new ChildForJoin
+            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "CappedCodes",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -218,7 +218,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                 new Dictionary<string, object>
                 {
                     { "@PRCo_List",companyInList },
-                }, cmdTimeoutSeconds: 60, trimCharsForStringColumns: GetTrimForStringProps<CraftCappedCodesAttributes>()),
+                }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftCappedCodesAttributes>()),
                 Match = (p, c) => JToken.DeepEquals(p["PRCo"], c["PRCo"])
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                 ChildPropertiesToRemove = new List<string> { "PRCo", "Craft" },
@@ -226,11 +226,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
             return child;
         }
 
-        private ChildForJoin GetChildCappedBasis(SqlConnection conn, List<InClauseValue> companyInList)
+        private Velrilin.Attachments.JsonUtilities.ChildForJoin GetChildCappedBasis(SqlConnection conn, List<InClauseValue> companyInList)
         {
             var prcbMaxKeyId = conn.QueryMaxKeyIdFromView("PRCB", Logger);
 
-            var child = new ChildForJoin
+            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "CappedBasis",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -243,7 +243,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                 new Dictionary<string, object>
                 {
                     { "@PRCo_List",companyInList },
-                }, cmdTimeoutSeconds: 60, trimCharsForStringColumns: GetTrimForStringProps<CraftCappedBasisAttributes>()),
+                }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftCappedBasisAttributes>()),
                 Match = (p, c) => JToken.DeepEquals(p["PRCo"], c["PRCo"])
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                 ChildPropertiesToRemove = new List<string> { "PRCo", "Craft" },
@@ -252,11 +252,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
         }
 
 
-        private ChildForJoin GetChildHolidays(SqlConnection conn, List<InClauseValue> companyInList)
+        private Velrilin.Attachments.JsonUtilities.ChildForJoin GetChildHolidays(SqlConnection conn, List<InClauseValue> companyInList)
         {
             var prchMaxKeyId = conn.QueryMaxKeyIdFromView("PRCH", Logger);
 
-            var child = new ChildForJoin
+            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "Holidays",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -269,7 +269,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                 new Dictionary<string, object>
                 {
                     { "@PRCo_List",companyInList },
-                }, cmdTimeoutSeconds: 60, trimCharsForStringColumns: GetTrimForStringProps<CraftHolidaysAttributes>()),
+                }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftHolidaysAttributes>()),
                 Match = (p, c) => JToken.DeepEquals(p["PRCo"], c["PRCo"])
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                 ChildPropertiesToRemove = new List<string> { "PRCo", "Craft"},

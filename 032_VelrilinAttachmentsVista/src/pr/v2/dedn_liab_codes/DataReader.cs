@@ -49,11 +49,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.dedn_liab_codes
                         {
                             { "@PRCo_List", companyNumberList }
                         },
-                        newProperties: new List<JProperty>
+                        propertiesToAddIfNotSelected: new List<JProperty>
                         {
                             new JProperty("IncludeInSTPGross", "N")
                         },
-                        jPropertiesToModify: new Dictionary<string, Func<JProperty, JProperty>> {
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>> {
                             { "GLAcct", JPropertyExtensions.TrimTrailingWhiteSpace }
                         }
                 );

@@ -49,7 +49,7 @@ new List<JProperty>()
 {
     new JProperty("IncludeInSTPGross", "N")
 },
-propertyTransformationDictionary: new Dictionary<string, Func<JProperty, JProperty>>()
+propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
 {
     {"GLAcct", JPropertyExtensions.TrimTrailingWhiteSpace }
 }

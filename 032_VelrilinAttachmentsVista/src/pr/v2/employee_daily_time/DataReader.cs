@@ -74,7 +74,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time
             {
                 // The column set is checked on each read, per connection, so the extra columns are
                 // requested only when the view has them.
-                string QUERY = KDS.IsEmployeePortalInstalled(conn.EmployeeDailyTimeColumns()) ? QUERY_WITH_EMPLOYEE_PORTAL : QUERY_NO_EMPLOYEE_PORTAL;
+                string QUERY = KDS.IsEmployeePortalInstalled(Query.EmployeeDailyTimeColumns(conn)) ? QUERY_WITH_EMPLOYEE_PORTAL : QUERY_NO_EMPLOYEE_PORTAL;
 
                 // No company filter is applied, so rows for every company in the view are
                 // returned.

@@ -37,8 +37,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs
             var data = conn.QueryForJObjectWithCustomFields(@"SELECT * FROM PRED WITH (NOLOCK)
                         WHERE PRCo in (@PRCo_List) 
                         order by PRCo, DLCode, Employee",
-                commandTimeout: 60,
-                param: new Dictionary<string, object>()
+                timeout: 60,
+                parameters: new Dictionary<string, object>()
                 {
                     { "@PRCo_List", companies }
                 });
@@ -56,8 +56,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs
             var data = conn.QueryForJObjectWithCustomFields(@"SELECT * FROM PRED WITH (NOLOCK)
                         WHERE KeyID = @KeyID 
                         order by PRCo, DLCode, Employee",
-                commandTimeout: 60,
-                param: new Dictionary<string, object>()
+                timeout: 60,
+                parameters: new Dictionary<string, object>()
                 {
                     { "@KeyID", keyID }
                 });

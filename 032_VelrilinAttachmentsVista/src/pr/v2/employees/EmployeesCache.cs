@@ -1,9 +1,7 @@
 using Dapper;
-using Gnet;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;
-using PriviNia.Core.XdocConversionTooling;
 
 namespace Velrilin.Attachments.Vista.pr.v2.employees
 {

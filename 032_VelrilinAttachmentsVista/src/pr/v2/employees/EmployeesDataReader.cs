@@ -213,8 +213,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees
             };
 
             return conn.QueryForJObjectWithCustomFields(query, parameters,
-                customFields: customFields,
-                customFieldSettings: customFieldSettings);
+                propertiesToAddIfNotSelected: customFields,
+                propertyOperations: customFieldSettings);
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees
         private static IEnumerable<JObject> GetAdditionalDirDep(string query, Dictionary<string, object> parameters, SqlConnection conn)
         {
             return conn.QueryForJObjectWithCustomFields(query, parameters,
-                customFieldSettings: null);
+                propertiesToExclude: null);
         }
         #endregion Database Functions
 

@@ -33,7 +33,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees
             return FormFactory.LoadForm<Form>(
                 "PREmpl",
                 transaction,
-                primaryKeyName: "PRCo"
+                companyFieldOverride: "PRCo"
             );
         }
 

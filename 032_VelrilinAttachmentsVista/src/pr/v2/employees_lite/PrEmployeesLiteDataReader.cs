@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees_lite
                     {
                         { "@Co", inClause }
                     },
-                    commandTimeoutSeconds: 60
+                    timeout: 60
                     ))
                 {
                     yield return row;

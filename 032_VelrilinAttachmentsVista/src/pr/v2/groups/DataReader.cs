@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.groups
     {
         {"@PRCo_List", companyInClauseList }
     },
-    propertyTransformationDictionary: new Dictionary<string, Func<JProperty, JProperty>>()
+    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
     {
         {"GLAcct", JPropertyExtensions.TrimTrailingWhiteSpace }
     });

@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.states
     WHERE PRCo in (@PRCo_List) 
     ORDER by PRCo, State, DLCode", new Dictionary<string, object>{
                 {"@PRCo_List", companiesList}
-                }, customProperties: new List<JProperty>{ new JProperty("AlwaysCalcForResidentYN", "N") }
+                }, propertiesToAddIfNotSelected: new List<JProperty>{ new JProperty("AlwaysCalcForResidentYN", "N") }
                     );
 
                 // Child rows must share both PRCo and State with the parent; those two keys are

@@ -6,9 +6,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 using Newtonsoft.Json.Linq;
 using Velrilin.Core;
-using Velrilin.Core.ControllerExtensions;
-using Velrilin.Attachments.Vista.PriviNia.Models;
-using Velrilin.Attachments.Vista.PriviNia.Utilities;
 using Velrilin.Attachments.Vista.shared.data_reader;
 
 namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries

@@ -12,7 +12,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries
     /// Reads PRTB time-batch entries for every company in the squashed config and also supplies the
     /// SQL for single-entry lookups and inserts.
     /// </summary>
-    public class TimeBatchEntriesDataReader : CacheWriter.DataReaderBase
+    public class TimeBatchEntriesDataReader : Vista.CacheWriter.DataReaderBase
     {
         private readonly DataReaderConfig _config;
 
@@ -25,7 +25,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries
         }
 
         protected override IEnumerable<JObject> GetViewpointObjects(
-            CacheWriter.CompanyConfigSquashed companyConfigSquashed)
+            Vista.CacheWriter.CompanyConfigSquashed companyConfigSquashed)
         {
             DateTime dateTimePeriodStart;
             // The lookback start wins over PREndDateFilter. The filter string is used only when no
@@ -45,7 +45,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries
         /// Lets a caller pass the cutoff date directly instead of deriving it from config.
         /// </summary>
         protected IEnumerable<JObject> GetViewpointObjects(
-            CacheWriter.CompanyConfigSquashed companyConfigSquashed,
+            Vista.CacheWriter.CompanyConfigSquashed companyConfigSquashed,
             DateTime? periodStart)
         {
             // This is an iterator, so the connection opens only when enumeration starts. It is
@@ -68,7 +68,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries
                         {"@Co", companyConfigSquashedCompany},
                         {"@PREndDate", periodStartString }
                     },
-                        commandTimeout: 60))
+                        timeout: 60))
                 {
                     yield return jsonObject;
                 }

@@ -1,4 +1,5 @@
 using System;
+using static Velrilin.Attachments.Vista.StoredProcedures;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -6,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Core.InterfaceSystem;
-using static StoredProcedures;
 
 namespace Velrilin.Attachments.Vista.pr.v2.time_batches
 {
@@ -82,7 +82,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batches
             // replicating vspPRGroupValforBatchAdd from the PR Time Clock form in "Add" mode
             var x = vspPRGroupValforBatchAdd((bCompany) co, (bGroup) prGroup, conn, transaction);
             // Group validation always runs, even when PRGroup is null.
-            if (x.status != 0)
+            if (x.rcode != 0)
                 actionErrors.Add(new ActionError
                     {Source = {"Co", "PRGroup"}, Text = string.Format(
                         "Failed PRGroup validation for Co: {0} and PRGroup: {1}.  Vista Message: {2}", co, prGroup,
@@ -93,11 +93,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batches
             {
                 // Date validation needs the end date, so it is skipped when PREndDate is absent.
                 var datacheck = bspPRBatchDateVal((bCompany) co, (bGroup) prGroup, prEndDate.Value, mth.Value, conn, transaction);
-                if (datacheck.retVal != 0)
+                if (datacheck.rcode != 0)
                     actionErrors.Add(new ActionError
                         {Source = {"Co", "PRGroup", "PREndDate"}, Text = string.Format(
                             "Failed PR Batch Date validation for Co: {0}, PRGroup: {1} and PREndDate: {2}.  Vista Message: {3}",
-                            co, prGroup, prEndDate, datacheck.errMsg)});
+                            co, prGroup, prEndDate, datacheck.msg)});
             }
 
             // done

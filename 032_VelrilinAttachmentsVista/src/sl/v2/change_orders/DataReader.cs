@@ -7,7 +7,6 @@ using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.ViewpointExtensions;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using Newtonsoft.Json;
 using Velrilin.Attachments.Vista.sl.v2.change_orders.__Model;
@@ -16,7 +15,6 @@ using Velrilin.Core.Client;
 using System.Net.Http;
 using System.Threading.Tasks;
 using PriviNia.Core;
-using Velrilin.Attachments.Vista.Extensions;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 
 namespace Velrilin.Attachments.Vista.sl.v2.change_orders
@@ -28,6 +26,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.change_orders
     {
         public string MthClosed { get; set; }
         public bool BasedOnSubcontracts { get; set; }
+        public int JobCode { get; set; }
     }
 
     public class DataReader : DataReaderBase, IRefreshCacheDataReader
@@ -109,7 +108,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.change_orders
             var result = await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(
                 _organizationContext.GetOrganizationId(),
                 await httpClient.GetProjectDataObjectId("vista/sl/2/subcontracts"),
-                explorerFilters
+                explorerFilters.ToList()
             );
 
             return result;
@@ -155,10 +154,10 @@ namespace Velrilin.Attachments.Vista.sl.v2.change_orders
                        {whereCondition}
                        ORDER BY SLCo, Mth, SLTrans",
                     parameters,
-                    computedProperties: null,
+                    propertiesToExclude: null,
                     propertyOperations: _propertyOperations,
-                    queryParser: null,
-                    commandTimeout: 60
+                    transaction: null,
+                    timeout: 60
                     ))
                     yield return record;
         }
@@ -200,7 +199,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.change_orders
                 await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(
                     _organizationContext.GetOrganizationId(),
                     projectDataObjectId,
-                    explorerFilters
+                    explorerFilters.ToList()
                 )
             );
 

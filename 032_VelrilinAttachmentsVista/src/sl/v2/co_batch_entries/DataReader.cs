@@ -1,3 +1,4 @@
+using static Velrilin.Attachments.Vista.DbConnectionExtensions;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -5,10 +6,8 @@ using System.Linq;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Core.Extensions;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.CacheWriter;
-using static Velrilin.Attachments.Vista.CacheWriter.DbConnectionExtensions;
 using System.Data.SqlClient;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 
@@ -40,7 +39,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.co_batch_entries
                     {
                         {"@Co_List", companyList}
                     },
-                    jPropertyManipulations: new Dictionary<string, Func<JProperty, JProperty>>
+                    propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>
                     {
                         {"SL", x => x.TrimTrailingWhiteSpace()},
                         {"AppChangeOrder", x => x.TrimTrailingWhiteSpace()},

@@ -7,11 +7,9 @@ using GnetLogger;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.ViewpointExtensions;
 using Newtonsoft.Json;
 using System.Net.Http;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
-using Velrilin.Attachments.Vista.Extensions;
 using Velrilin.Core;
 
 namespace Velrilin.Attachments.Vista.sl.v2.company_parameters
@@ -45,7 +43,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.company_parameters
                 var data = conn.QueryForJObjectWithCustomFields(query, new Dictionary<string, object>
                 {
                     {"@SLCo_List", companies },
-                }, computedProperties: computedProperties, commandTimeout: 60);
+                }, propertiesToAddIfNotSelected: computedProperties, timeout: 60);
 
                 // Rows are yielded inside the using block, so the connection stays open until
                 // enumeration finishes or is disposed.

@@ -38,13 +38,13 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
                 // The constant AUQualifiedForPBA = "N" is added to every header object; it is not
                 // read from the table. The fields listed in the transformers have their trailing
                 // spaces trimmed, so padded values compare and cache consistently.
-                var data = conn.QueryForJObjectWithCustomFields(queryString: $@"SELECT *
+                var data = conn.QueryForJObjectWithCustomFields(sql: $@"SELECT *
                         FROM SLHB WITH (NOLOCK)
                         WHERE Co IN (@Co_List)
                         ORDER BY Co, Mth, BatchId, BatchSeq"
-                    , queryParams: new Dictionary<string, dynamic>() { { "@Co_List", companies } }
-                    , systemConstants: new List<JProperty>() { new JProperty("AUQualifiedForPBA", "N") }
-                    , transformers: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    , parameters: new Dictionary<string, dynamic>() { { "@Co_List", companies } }
+                    , propertiesToAddIfNotSelected: new List<JProperty>() { new JProperty("AUQualifiedForPBA", "N") }
+                    , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         { "SL", j => j.TrimTrailingWhiteSpace() },
                         { "HoldCode", j => j.TrimTrailingWhiteSpace() },
@@ -66,13 +66,13 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
 
                 // The ORDER BY on Seq fixes the order in which inclusions/exclusions appear under
                 // each header's array.
-                var childData = conn.QueryForJObjectWithCustomFields(queryString: $@"SELECT *
+                var childData = conn.QueryForJObjectWithCustomFields(sql: $@"SELECT *
                                 FROM SLInExclusionsBatch WITH (NOLOCK)
                                 WHERE Co IN (@Co_List)
                                 ORDER BY Co, Mth, BatchId, BatchSeq, Seq"
-                    , queryParams: new Dictionary<string, dynamic>() { { "@Co_List", companies } }
-                    , systemConstants: null
-                    , transformers: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    , parameters: new Dictionary<string, dynamic>() { { "@Co_List", companies } }
+                    , propertiesToExclude: null
+                    , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         { "Type", j => j.TrimTrailingWhiteSpace() },
                         { "Phase", j => j.TrimTrailingWhiteSpace() },
@@ -85,7 +85,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
                 // because the parent already carries them.
                 data = this.JoinParentAndChildren(
                     parent: data
-                    , child: new ChildForJoin
+                    , new ChildForJoin
                     {
                         ParentPropertyNameToCreate = "InExclusions"
                         , Child = childData
@@ -99,13 +99,13 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
                 #region SLIB
 
                 // The ORDER BY on SLItem fixes the order of line items within each header's array.
-                var childData_2 = conn.QueryForJObjectWithCustomFields(queryString: $@"SELECT *
+                var childData_2 = conn.QueryForJObjectWithCustomFields(sql: $@"SELECT *
                                 FROM SLIB WITH (NOLOCK)
                                 WHERE Co IN (@Co_List)
                                 ORDER BY Co, Mth, BatchId, BatchSeq, SLItem"
-                    , queryParams: new Dictionary<string, dynamic>() { { "@Co_List", companies } }
-                    , systemConstants: null
-                    , transformers: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    , parameters: new Dictionary<string, dynamic>() { { "@Co_List", companies } }
+                    , propertiesToExclude: null
+                    , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         { "Job", j => j.TrimTrailingWhiteSpace() },
                         { "Phase", j => j.TrimTrailingWhiteSpace() },
@@ -124,7 +124,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
                 // stripped from each line item.
                 data = this.JoinParentAndChildren(
                     parent: data
-                    , child: new ChildForJoin
+                    , new ChildForJoin
                     {
                         ParentPropertyNameToCreate = "LineItems"
                         , Child = childData_2
@@ -157,13 +157,13 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
 
                 // This uses the same constant and trimmed fields as the company-wide header read,
                 // so objects from both methods have the same shape.
-                var data = conn.QueryForJObjectWithCustomFields(queryString: $@"SELECT *
+                var data = conn.QueryForJObjectWithCustomFields(sql: $@"SELECT *
                         FROM SLHB WITH (NOLOCK)
                         WHERE KeyID = @keyId 
                         ORDER BY Co, Mth, BatchId, BatchSeq"
-                    , queryParams: new Dictionary<string, dynamic>() { { "@keyId", keyId } }
-                    , systemConstants: new List<JProperty>() { new JProperty("AUQualifiedForPBA", "N") }
-                    , transformers: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    , parameters: new Dictionary<string, dynamic>() { { "@keyId", keyId } }
+                    , propertiesToAddIfNotSelected: new List<JProperty>() { new JProperty("AUQualifiedForPBA", "N") }
+                    , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         { "SL", j => j.TrimTrailingWhiteSpace() },
                         { "HoldCode", j => j.TrimTrailingWhiteSpace() },
@@ -187,14 +187,14 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
 
                 // The child tables are filtered through an inner join to SLHB on KeyID, so only
                 // children of the requested header are read rather than every row for its company.
-                var childData = conn.QueryForJObjectWithCustomFields(queryString: $@"SELECT i.*
+                var childData = conn.QueryForJObjectWithCustomFields(sql: $@"SELECT i.*
                                 FROM SLInExclusionsBatch i WITH (NOLOCK)
                                 inner join SLHB h WITH (NOLOCK) on h.Co = i.Co and h.Mth = i.Mth and h.BatchId = i.BatchId and h.BatchSeq = i.BatchSeq
                                 WHERE h.KeyID = @keyId
                                 ORDER BY i.Co, i.Mth, i.BatchId, i.BatchSeq, i.Seq"
-                    , queryParams: new Dictionary<string, dynamic>() { { "@keyId", keyId } }
-                    , systemConstants: null
-                    , transformers: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    , parameters: new Dictionary<string, dynamic>() { { "@keyId", keyId } }
+                    , propertiesToExclude: null
+                    , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         { "Type", j => j.TrimTrailingWhiteSpace() },
                         { "Phase", j => j.TrimTrailingWhiteSpace() },
@@ -204,7 +204,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
 
                 data = this.JoinParentAndChildren(
                     parent: data
-                    , child: new ChildForJoin
+                    , new ChildForJoin
                     {
                         ParentPropertyNameToCreate = "InExclusions"
                         , Child = childData
@@ -218,14 +218,14 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
 
                 #region SLIB
 
-                var childData_2 = conn.QueryForJObjectWithCustomFields(queryString: $@"SELECT i.*
+                var childData_2 = conn.QueryForJObjectWithCustomFields(sql: $@"SELECT i.*
                                 FROM SLIB i WITH (NOLOCK)
                                 inner join SLHB h WITH (NOLOCK) on h.Co = i.Co and h.Mth = i.Mth and h.BatchId = i.BatchId and h.BatchSeq = i.BatchSeq
                                 WHERE h.KeyID = @keyId
                                 ORDER BY i.Co, i.Mth, i.BatchId, i.BatchSeq, i.SLItem"
-                    , queryParams: new Dictionary<string, dynamic>() { { "@keyId", keyId } }
-                    , systemConstants: null
-                    , transformers: new Dictionary<string, System.Func<JProperty, JProperty>>()
+                    , parameters: new Dictionary<string, dynamic>() { { "@keyId", keyId } }
+                    , propertiesToExclude: null
+                    , propertyOperations: new Dictionary<string, System.Func<JProperty, JProperty>>()
                     {
                         { "Job", j => j.TrimTrailingWhiteSpace() },
                         { "Phase", j => j.TrimTrailingWhiteSpace() },
@@ -241,7 +241,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries
 
                 data = this.JoinParentAndChildren(
                     parent: data
-                    , child: new ChildForJoin
+                    , new ChildForJoin
                     {
                         ParentPropertyNameToCreate = "LineItems"
                         , Child = childData_2

@@ -94,7 +94,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.agreements
         public static (bool, IEnumerable<ValidationResult>) UpdateTotalRemaining(Form form, int sMAgreementID, JObject inputObject, IDbTransaction transaction)
         {
             // The form has to be reloaded before the two input fields are applied.
-            form.Load(sMAgreementID, transaction, onlyByKey: false);
+            form.Load(sMAgreementID, transaction, false);
             if (inputObject["StartDate"] != null)
             {
                 form.SetFormPropertyAndActivate("StartDate", inputObject["StartDate"], transaction);

@@ -41,7 +41,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.invoice_headers
             // caller consumes the rows.
             using (var conn = GetOpenConnection())
             {
-                var results = conn.QueryForJObjectWithCustomFields(query, parameters, commandTimeout: 60);
+                var results = conn.QueryForJObjectWithCustomFields(query, parameters, timeout: 60);
                 foreach (var result in results)
                 {
                     yield return result;

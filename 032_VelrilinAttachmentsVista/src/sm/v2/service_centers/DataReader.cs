@@ -25,11 +25,11 @@ namespace Velrilin.Attachments.Vista.sm.v2.service_centers
                     var serviceCenters = conn.QueryForJObjectWithCustomFields(@"SELECT * 
                           FROM SMServiceCenter WITH(NOLOCK) 
                           WHERE SMCo = @SMCo 
-                          ORDER BY SMCo, ServiceCenter", new Dictionary<string, object> { { "@SMCo", company } }, commandTimeout: 60);
-                    var callTypesForSearch = conn.QueryForJObjectWithCustomFields(@"SELECT * FROM SMServiceCenterCallType WITH(NOLOCK) WHERE SMCo = @SMCo ORDER BY SMCo, ServiceCenter", new Dictionary<string, object> { { "@SMCo", company } }, commandTimeout: 60);
+                          ORDER BY SMCo, ServiceCenter", new Dictionary<string, object> { { "@SMCo", company } }, timeout: 60);
+                    var callTypesForSearch = conn.QueryForJObjectWithCustomFields(@"SELECT * FROM SMServiceCenterCallType WITH(NOLOCK) WHERE SMCo = @SMCo ORDER BY SMCo, ServiceCenter", new Dictionary<string, object> { { "@SMCo", company } }, timeout: 60);
                     // Only active divisions ('Y') are attached; inactive ones are left out of the
                     // cached service center.
-                    var divisionsForSearch = conn.QueryForJObjectWithCustomFields(@"SELECT * FROM SMDivision WITH(NOLOCK) WHERE SMCo = @SMCo AND Active = 'Y' ORDER BY SMCo, ServiceCenter", new Dictionary<string, object> { { "@SMCo", company } }, commandTimeout: 60);
+                    var divisionsForSearch = conn.QueryForJObjectWithCustomFields(@"SELECT * FROM SMDivision WITH(NOLOCK) WHERE SMCo = @SMCo AND Active = 'Y' ORDER BY SMCo, ServiceCenter", new Dictionary<string, object> { { "@SMCo", company } }, timeout: 60);
                     var answer = JoinParentAndChildren(serviceCenters,
                         new ChildForJoin
                         {

@@ -27,9 +27,9 @@ namespace Velrilin.Attachments.Vista.sm.v2.service_sites
             {
                 // All three result sets are read on one open connection, which stays open until
                 // the caller finishes enumerating.
-                var serviceSites = conn.QueryForJObjectWithCustomFields(_serviceSitesQuery, commandTimeout: 60);
-                var itemsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesItemsQuery, commandTimeout: 60);
-                var contactsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesContactQuery, commandTimeout: 60);
+                var serviceSites = conn.QueryForJObjectWithCustomFields(_serviceSitesQuery, timeout: 60);
+                var itemsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesItemsQuery, timeout: 60);
+                var contactsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesContactQuery, timeout: 60);
 
                 // Every item and contact whose SMCo and ServiceSite match a site is nested under
                 // that site. The two key columns are then removed from the child because the

@@ -13,9 +13,7 @@ using Dapper;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.DatabaseViews;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.UtilityClasses;
 
 namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds
 {

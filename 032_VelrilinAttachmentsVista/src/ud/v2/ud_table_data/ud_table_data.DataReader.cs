@@ -68,7 +68,7 @@ namespace Velrilin.Attachments.Vista.ud.v2.ud_table_data
             // are streamed through yield.
             using (var connection = GetOpenConnection())
             {
-                foreach (var currentRecord in connection.QueryForJObjectWithCustomFields(query: string.Format(QUERY_USER_TABLE_DATA, QuoteTableName(tableName)), new Dictionary<string, object> { { "@TableName", tableName } } )) {
+                foreach (var currentRecord in connection.QueryForJObjectWithCustomFields(sql: string.Format(QUERY_USER_TABLE_DATA, QuoteTableName(tableName)), new Dictionary<string, object> { { "@TableName", tableName } } )) {
                     yield return currentRecord;
                 }
             }

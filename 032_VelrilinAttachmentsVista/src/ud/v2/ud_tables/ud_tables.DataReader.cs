@@ -35,20 +35,20 @@ namespace Velrilin.Attachments.Vista.ud.v2.ud_tables
             using (var connection = GetOpenConnection())
             {
                 // get master records
-                var udthRecords = connection.QueryForJObjectWithCustomFields(query: QUERY_UDTH);
+                var udthRecords = connection.QueryForJObjectWithCustomFields(sql: QUERY_UDTH);
 
                 // get sub records
-                var udtcRecords = connection.QueryForJObjectWithCustomFields(query: QUERY_UDTC);
+                var udtcRecords = connection.QueryForJObjectWithCustomFields(sql: QUERY_UDTC);
 
                 // associate child sub records to parent master records.
                 var joinParentToChild = new[] { "TableName" };
                 // Each header gets an __columns array of its matching columns joined on TableName,
                 // and TableName is dropped from each child as redundant.
-                var udthAndUdtcJoined = JoinParentAndChildren(parentRecords: udthRecords, new ChildForJoin
+                var udthAndUdtcJoined = JoinParentAndChildren(udthRecords, new ChildForJoin
                 {
                     ParentPropertyNameToCreate = "__columns",
                     Child = udtcRecords,
-                    Match = joinParentToChild.GetJoinEqualityFunction(),
+                    Match = CacheWriterExtensions.GetJoinEqualityFunction(joinParentToChild),
                     ChildPropertiesToRemove = new List<string> {"TableName"}
                 });
 

@@ -19,14 +19,9 @@ using ChangeAndDeletionTooling;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Newtonsoft.Json.Converters;
-using PriviNia.Core.BuildTasks;
 
-using Velrilin.Core.BuildTasks;
-using Velrilin.Core.Exceptions;
-using Velrilin.Core.DataObjectsInterface;
 using Velrilin.Core.InterfaceSystem;
 using Velrilin.Attachments.Vista.ActionProcessor.Model.AR.Customers;
-using Velrilin.Attachments.Vista.Auditing.v3.Models;
 
 namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.AR.Customers
 {

@@ -5,13 +5,10 @@ using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.MaterialHandling;
-using Velrilin.Attachments.Vista.Tools;
 
 namespace Velrilin.Attachments.Vista._in.v2.adj_batch_entries.add;
 

@@ -2,7 +2,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;

@@ -2,7 +2,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.MaterialHandling;
 
 namespace Velrilin.Attachments.Vista._in.v2.adj_batches.add;
 

@@ -7,13 +7,11 @@ using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.Vista._in.v2.bill_of_mats.add_component;
 using Velrilin.Attachments.Vista._in.v2.bill_of_mats._Models;
-using Velrilin.Attachments.Vista.Extensions;
 using Velrilin.Core.InterfaceSystem;
 
 namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats.add;
@@ -98,7 +96,7 @@ public class AddBillOfMatsHandler : FormV2BasedActionHandler<BillOfMatsKey>
 
                     // The first terminal failure stops the loop and is returned; components
                     // already added stay in the transaction.
-                    if (result.Type == QueuedActionHandlerOutcomeType.FailedTerminal)
+                    if (result.Type == QueuedActionHandlerOutcomeType.Failed)
                     {
                         return new
                             FormResult<BillOfMatsKey, ActionErrorResponse>(result.Data as ActionErrorResponse);

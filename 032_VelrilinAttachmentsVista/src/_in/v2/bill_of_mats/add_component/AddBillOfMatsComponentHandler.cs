@@ -7,7 +7,6 @@ using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;

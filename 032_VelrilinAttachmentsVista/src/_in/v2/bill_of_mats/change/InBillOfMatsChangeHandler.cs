@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Linq;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.EntityExtensions;
 using Dapper;
 using Velrilin.Attachments.Vista._in.v2.bill_of_mats._Models;
 using Velrilin.Core.InterfaceSystem;

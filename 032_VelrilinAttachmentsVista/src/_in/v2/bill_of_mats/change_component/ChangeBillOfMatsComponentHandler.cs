@@ -1,6 +1,5 @@
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.EntityExtensions;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using System;

@@ -44,12 +44,12 @@ namespace Velrilin.Attachments.Vista._in.v2.locations.add
                 {
                     using (var transaction = conn.BeginTransaction())
                     {
-                        var inLocationForm = FormFactory.LoadForm<Form>(formCode: "INLocations", transaction: transaction);
+                        var inLocationForm = FormFactory.LoadForm<Form>(formName: "INLocations", transaction: transaction);
                         // The new record is started for the company in the input; a missing or
                         // non-numeric INCo fails here and lands in the catch below.
                         inLocationForm.Add(transaction, inputObject.Value<int>("INCo"));
                         inLocationForm.SetFormPropertiesAndActivateFromJToken(
-                            jToken: inputObject,
+                            token: inputObject,
                             transaction: transaction);
 
                         // GLCo and TaxGroup are activated explicitly even when the input did not

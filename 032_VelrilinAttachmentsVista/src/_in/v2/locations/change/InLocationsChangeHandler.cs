@@ -34,7 +34,7 @@ namespace Velrilin.Attachments.Vista._in.v2.locations.change
             return FormFactory.LoadForm<Form>("INLocations", transaction);
         }
 
-        protected override async Task<FormResult<ActionErrorResponse>> HandleQueuedActionAsync(Form form, IDbTransaction transaction, JObject inputObject)
+        protected override async Task<FormResult<ChangeRemoveActionSuccessOutput, ActionErrorResponse>> HandleQueuedActionAsync(Form form, IDbTransaction transaction, JObject inputObject)
         {
             var key = inputObject["__key"].ToObject<_Models.LocationsKey>();
             // The record is found before the input is flattened, so "__key" is read from the input
@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Vista._in.v2.locations.change
 
             if (viewPointObject is null)
             {
-                return NotFound().WithError(propertyName: "__key", errorMessage: "No records for provided key found in Vista DB");
+                return NotFound().WithError("__key", "No records for provided key found in Vista DB");
             }
 
             // The form is loaded by the KeyID found in the database, whichever key form the caller
@@ -53,7 +53,7 @@ namespace Velrilin.Attachments.Vista._in.v2.locations.change
             LocationsService.FlatInput(inputObject);
 
             form.SetFormPropertiesAndActivateFromJToken(
-                jToken: inputObject,
+                token: inputObject,
                 transaction: transaction);
 
             var (success, outputRecords, validationResults) = form.Save(transaction);
@@ -71,7 +71,7 @@ namespace Velrilin.Attachments.Vista._in.v2.locations.change
                 { "in/2/data/locations", new List<CacheChange> { new CacheChange { Data = loadedDatabaseObject, Key = $"{"keyid"}/{ loadedDatabaseObject["KeyID"]}", Operation = "upsert" } } }
             };
 
-            return Success(forOutput: new ChangeRemoveActionSuccessOutput(), cacheChanges: cacheChanges);
+            return Success(new ChangeRemoveActionSuccessOutput(), cacheChanges: cacheChanges);
         }
     }
 }

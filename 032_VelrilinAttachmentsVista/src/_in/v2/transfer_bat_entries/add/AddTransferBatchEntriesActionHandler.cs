@@ -18,7 +18,7 @@ namespace Velrilin.Attachments.Vista._in.v2.transfer_bat_entries.add
 	public class AddTransferBatchEntriesActionHandler : BatchEntryAddHandlerBase
 	{
 		public AddTransferBatchEntriesActionHandler(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext) 
-			: base(systemConfig, logger, organizationContext, "INTB", "in/2/data/transfer_bat_entries", "INTransfer", skipBatchStatusValidation: false)
+			: base(systemConfig, logger, organizationContext, "INTB", "in/2/data/transfer_bat_entries", "INTransfer", skipOldLockLogic: false)
 		{}
 
 		protected override Task<BaseEventReturn> BeforeBatchEntryAction(BatchEntryConfig batchEntryConfig, JObject inputJObject, Form form, IDbTransaction transaction)

@@ -16,7 +16,7 @@ namespace Velrilin.Attachments.Vista._in.v2.transfer_bat_entries.change
 	public class ChangeTransferBatchEntriesActionHandler : BatchEntryChangeHandlerBase
 	{
 		public ChangeTransferBatchEntriesActionHandler(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext) 
-			: base(systemConfig, logger, organizationContext, "INTB", "in/2/data/transfer_bat_entries", "INTransfer", skipBatchStatusValidation: false)
+			: base(systemConfig, logger, organizationContext, "INTB", "in/2/data/transfer_bat_entries", "INTransfer", skipOldLockLogic: false)
 		{}
 
 		/// <summary>

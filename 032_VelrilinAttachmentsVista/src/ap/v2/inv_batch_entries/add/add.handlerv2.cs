@@ -5,10 +5,8 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using GnetLogger;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.Vista.shared.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.ProjectChanges;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using System.Data;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
@@ -26,7 +24,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.add
         private ApInvoiceEntryUtilV2 _ApInvoiceEntryUtilV2 { get; set; }
 
         public HandlerV2(ViewpointSystemConfig systemConfig, ILogger logger, PriviNia.Core.IOrganizationContext organizationContext) 
-            : base(systemConfig, logger, organizationContext, Source: "APHB", CachingPath: "ap/2/data/inv_batch_entries", Service: "APEntry", Description: "AP Entry")
+            : base(systemConfig, logger, organizationContext, "APHB", "ap/2/data/inv_batch_entries", "APEntry", "AP Entry")
         {
             _ApInvoiceEntryUtilV2 = new ApInvoiceEntryUtilV2();
         }

@@ -70,7 +70,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.@remove
                         if (this._KeyDetails == null)
                         {
                             cacheChanges.Add(
-                                _BatchCacheContentType,
+                                _BatchEntryConfig.CacheChangesEndpoint,
                                 new List<CacheChange>(1)
                                     {
                                         new CacheChange()
@@ -94,7 +94,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.@remove
                         var locker = new Locker(this.SystemConfig, this.Logger, "AP Entry", this._BatchEntryConfig.TableName);
                         var lockInput = new LockInput(
                             this._BatchEntryConfig.Co,
-                            this._BatchEntryConfig.Mth,
+                            (DateTime)this._BatchEntryConfig.Mth,
                             this._BatchEntryConfig.BatchId);
 
                         // The lock state is captured before locking, so a batch that was already
@@ -115,7 +115,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.@remove
                             return this.ActionFailed(
                                 transaction,
                                 "No records for provided key found in Vista DB",
-                                errorType: "Not Found");
+                                "Not Found");
                         }
 
                         // Unlocking happens before Commit, so the lock release is part of the same
@@ -132,7 +132,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.@remove
                 // The cache change is added only after the commit succeeds, keyed by the entry's
                 // KeyID.
                 cacheChanges.Add(
-                    _BatchCacheContentType,
+                    _BatchEntryConfig.CacheChangesEndpoint,
                     new List<CacheChange>(1)
                         {
                                 new CacheChange()
@@ -148,7 +148,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.@remove
             {
                 Logger.Error("Lock Error: " + x.Message);
 
-                return this.ActionFailed(x.Message, errorType: "Unexpected Error");
+                return this.ActionFailed(x.Message, "Unexpected Error");
             }
             catch (InvalidOperationException x)
             {

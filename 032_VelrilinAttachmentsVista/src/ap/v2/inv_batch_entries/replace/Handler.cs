@@ -27,11 +27,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.replace
     using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
     using Velrilin.Attachments.Vista.ActionProcessor.Model;
     using Velrilin.Attachments.Vista.ConfigModels;
-    using Velrilin.Attachments.Vista.CshCon;
     using Velrilin.Attachments.Vista.FormTooling;
     using Velrilin.Core.InterfaceSystem;
 
-    using ValueType = Velrilin.Attachments.Vista.ActionProcessor.ValueType;
 
     /// <summary>
     /// Replaces an AP invoice batch entry. It locks the batch, deletes the existing lines, saves
@@ -137,9 +135,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.replace
             // validation failure becomes an ActionError tied to the property that failed.
             var result = this._ApInvoiceEntryUtil.AddLineItemsToInvoice(inputJObject, savedRecordSet, transaction, false);
 
-            if (!result.success)
+            if (!result.Success)
             {
-                var errors = result.validationResults.Select(v => new ActionError() {Source = {v.ValidatedPropertyName}, Text = v.ErrorMessage}).ToList();
+                var errors = result.ValidationResults.Select(v => new ActionError() {Source = {v.ValidatedPropertyName}, Text = v.ErrorMessage}).ToList();
                 return new BaseEventReturn() { Success = false, Errors = errors };
             }
 

@@ -3,16 +3,13 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using GnetLogger;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.Vista.shared.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.ProjectChanges;
 using Velrilin.Core.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 using PriviNia.Core;
-using static Velrilin.Attachments.Vista.shared.Extensions.BatchOperationsExtensions;
 using Velrilin.Attachments.Vista.FormTooling;
 using Velrilin.Attachments.Vista.shared;
 using System.Data.SqlClient;
@@ -27,7 +24,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batches.@add
     public class Handler : BatchAddHandlerBase
     {
         public Handler(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)
-            : base(systemConfig, logger, organizationContext, Service: "AP Entry", Source: "APHB", CachingPath: "ap/2/data/inv_batches")
+            : base(systemConfig, logger, organizationContext, "AP Entry", "APHB", "ap/2/data/inv_batches")
         {
         }
     }

@@ -8,12 +8,10 @@ using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Core.Client;
 using Velrilin.Core.InterfaceSystem;
 using System.Data.SqlClient;
-using Velrilin.Core.InterfaceSystem.ProjectChanges;
 using GnetLogger;
 using System.Threading.Tasks;
 using System.Threading;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.shared.Extensions;
 using PriviNia.Core;
 
 namespace Velrilin.Attachments.Vista.ap.v2.inv_batches.lock_

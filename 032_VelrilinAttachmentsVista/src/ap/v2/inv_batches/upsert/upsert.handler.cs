@@ -1,13 +1,12 @@
 using System;
+using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using System.Web;
 using Velrilin.Attachments.Vista.ConfigModels;
 using GnetLogger;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.Vista.shared.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.ProjectChanges;
 using Velrilin.Core.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,11 +15,7 @@ using Velrilin.Attachments.Vista.ExtensionMethods;
 using System.Threading.Tasks;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.shared;
-using Velrilin.Attachments.Vista.Contracts;
 using System.Data.SqlClient;
-using Velrilin.Attachments.Vista.shared.BatchReleaseTooling.Models;
-using static Velrilin.Attachments.Vista.shared.Extensions.BatchOperationsExtensions;
-using Velrilin.Attachments.Vista.shared.BatchReleaseTooling;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Velrilin.Attachments.Vista.ap.v2.inv_batches.upsert

@@ -59,7 +59,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoices._Model
         /// never runs with a null company. The first failure wins and returns its field name as the
         /// path.
         /// </summary>
-        public (bool result, string message, string path) Validate(System.Data.IDbConnection connection = null)
+        public (bool, string, string) Validate(System.Data.IDbConnection connection = null)
         {
             // Vendor numbers are only unique within a vendor group, so the lookup goes through
             // HQCO to find the group for the given company. This is why APCo is required.
@@ -206,7 +206,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoices.refresh_cache
             // out of the JSON.
             if (input.RefreshInvoiceLineDetailsEndpoint != true)
             {
-                return QueuedActionHandlerOutcome.Successful(output: resultData, cacheChanges: null);
+                return QueuedActionHandlerOutcome.Successful(data: resultData, cacheChanges: null);
             }
 
 
@@ -219,7 +219,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoices.refresh_cache
                 dataObjectChangeDetectorProvider: _dataObjectChangeDetectorProvider,
                 httpClientFactory: _httpClientFactory,
                 appNetworkExplorerClient: _appNetworkExplorerClient,
-                parentInvoices: _refreshCacheInvoice.GetData());
+                _refreshCacheInvoice.GetData());
 
             var detailsResult = await invoiceLineDetailsHandler.HandleQueuedActionAsync(
                 actionInstance: actionInstance,
@@ -229,8 +229,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoices.refresh_cache
             // already succeeded is not undone.
             if (detailsResult.Type != QueuedActionHandlerOutcomeType.Successful)
             {
-                return ActionFailed(actionFailedError: detailsResult.Data.ToString(),
-                    path: "RefreshInvoiceLineDetailsEndpoint", code: "Unexpected Error");
+                return ActionFailed(detailsResult.Data.ToString(),
+                    "RefreshInvoiceLineDetailsEndpoint", "Unexpected Error");
             }
 
 
@@ -238,7 +238,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoices.refresh_cache
 
             resultData.InvoiceLineDetails = detailsOutput;
 
-            return QueuedActionHandlerOutcome.Successful(output: resultData, cacheChanges: null);
+            return QueuedActionHandlerOutcome.Successful(data: resultData, cacheChanges: null);
         }
     }
 
@@ -305,10 +305,10 @@ namespace Velrilin.Attachments.Vista.ap.v2.company_parameters
 
                 var rows = conn.QueryForJObjectWithCustomFields(
                     sql: query,
-                    param: queryArguments,
-                    jpropertyValuesToAdd: extraFieldsToApply,
-                    jpropertyValueTransformations: propertyProcessors,
-                    commandTimeout: queryTimeInSeconds);
+                    parameters: queryArguments,
+                    propertiesToAddIfNotSelected: extraFieldsToApply,
+                    propertyOperations: propertyProcessors,
+                    timeout: queryTimeInSeconds);
 
                 // Rows are yielded while the connection is still open. The connection closes only
                 // once the caller finishes or disposes the enumeration.
@@ -371,14 +371,14 @@ namespace Velrilin.Attachments.Vista.ActionProcessor
                         {
                             trans.Commit();
                             return QueuedActionHandlerOutcome.Successful(
-                                output: success, cacheChanges: result.CacheChanges);                            
+                                data: success, cacheChanges: result.CacheChanges);                            
                         }
                         // An error result returns without committing, so the form's writes inside
                         // this transaction are discarded.
                         if (result.Output is ActionErrorResponseV1 error)
                         {
                             return QueuedActionHandlerOutcome.Failed(
-                                    actionFailedError: error);
+                                    data: error);
                         }
                     }
                 }

@@ -16,10 +16,7 @@ using Polly.Retry;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Core.InterfaceSystem;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.ErrorHandling;
-using Velrilin.Attachments.Vista.Sdk;
 using System.Data.SqlClient;
-using Velrilin.Attachments.Vista.support.v2.virtual_action_responses._Configs;
 using Newtonsoft.Json.Serialization;
 using Velrilin.Attachments.Vista.ap.v2.payment_histories._Models;
 using Velrilin.Attachments.Vista.ap.v2.company_parameters._Models;
@@ -561,9 +558,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories.post_payment
 
             // The batch month is validated against the GL company, not the AP company.
             var bspHQBatchMonthValResult = StoredProcedures.bspHQBatchMonthVal(apCompanyInfo.GLCo, actionInput.Mth, "AP Payment", transaction.Connection, transaction);
-            if (bspHQBatchMonthValResult.returnCode != 0)
+            if (bspHQBatchMonthValResult.Result != 0)
             {
-                return ActionFailed($"Input Mth is not valid. {bspHQBatchMonthValResult.message}", "Mth", "Unexpected Error");
+                return ActionFailed($"Input Mth is not valid. {bspHQBatchMonthValResult.Msg}", "Mth", "Unexpected Error");
             }
 
             if (!DoesVendorExists(hqCompanyInfo.VendorGroup, actionInput.Vendor, transaction))
@@ -580,9 +577,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories.post_payment
             }
 
             var vspHQCountryStateValResult = StoredProcedures.vspHQCountryStateVal(actionInput.Co, actionInput.Country, actionInput.State, transaction.Connection, transaction);
-            if (vspHQCountryStateValResult.returnCode != 0)
+            if (vspHQCountryStateValResult.Result != 0)
             {
-                return ActionFailed($"Input State and Country is not a combination. {vspHQCountryStateValResult.message}", "Country,State", "Unexpected Error");
+                return ActionFailed($"Input State and Country is not a combination. {vspHQCountryStateValResult.Msg}", "Country,State", "Unexpected Error");
             }
             return null;
         }

@@ -29,7 +29,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories.refresh_cache
         /// <summary>
         /// The connection argument is not used here; checks run only on the input values.
         /// </summary>
-        public (bool isValid, string message, string paramName) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             // Zero is treated as missing, so company 0 cannot be requested.
             if (APCo == default)

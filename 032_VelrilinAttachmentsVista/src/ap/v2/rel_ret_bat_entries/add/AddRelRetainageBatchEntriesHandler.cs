@@ -59,7 +59,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.rel_ret_bat_entries.add
         /// Returns an empty record on purpose. The output and the cache refresh are built from
         /// _BatchEntryConfig keys, not from the saved rows.
         /// </summary>
-        protected override IDictionary<string, object> GetSavedRecord((bool HasErrors, IEnumerable<IDictionary<string, object>> SavedRecords, IEnumerable<ValidationResult> ValidationResults) batchEntrySaveResult)
+        protected override IDictionary<string, object> GetSavedRecord((bool success, IEnumerable<IDictionary<string, object>> updated, IEnumerable<ValidationResult> validationResults) batchEntrySaveResult)
         {
             return new Dictionary<string, object>();
         }

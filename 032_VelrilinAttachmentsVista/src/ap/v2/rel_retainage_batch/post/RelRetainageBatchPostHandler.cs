@@ -1,6 +1,5 @@
 using Dapper;
 using GnetLogger;
-using PriviNia.Core.Models;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
 using System;
@@ -52,15 +51,15 @@ namespace Velrilin.Attachments.Vista.ap.v2.rel_retainage_batch.post
                     IEnumerable<BatchEntryConfig> batchEntries = await GetBatchEntries(originalBatch, conn);
 
                     var exitValidation = ExitCheck(conn, originalBatch, "AP Release", "APReleaseRetention");
-                    if (!exitValidation.Continue)
+                    if (!exitValidation.Item1)
                     {
-                        return Failed($"{exitValidation.ValidationMessage}.");
+                        return Failed($"{exitValidation.Item2}.");
                     }
 
                     var lockBatchValidation = LockBatch(conn, originalBatch, "AP");
-                    if (!lockBatchValidation.Continue)
+                    if (!lockBatchValidation.Item1)
                     {
-                        return Failed($"Batch lock error: {lockBatchValidation.ValidationMessage}.");
+                        return Failed($"Batch lock error: {lockBatchValidation.Item2}.");
                     }
 
                     // The result of this stored-procedure check is not tested. The status-based

@@ -81,8 +81,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices.add
                     var KeyId = long.Parse(insertResults["KeyID"].ToString());
 
                     var changes = GetCacheChanges(
-                        APCo: AP_Co,
-                        key: KeyId);
+                        AP_Co,
+                        KeyId);
 
                     return QueuedActionHandlerOutcome.Successful(new
                     {

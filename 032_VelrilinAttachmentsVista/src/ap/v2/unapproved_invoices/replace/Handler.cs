@@ -91,8 +91,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices.replace {
                     var KeyId = (long?)long.Parse(saveResults["KeyID"].ToString());
 
                     var changes = GetCacheChanges(
-                        APCo: AP_Co,
-                        key: KeyId.Value);
+                        AP_Co,
+                        KeyId.Value);
 
                     return QueuedActionHandlerOutcome.Successful(new
                     {

@@ -5,15 +5,10 @@ using System.Threading.Tasks;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core;
-using PriviNia.Core.Http;
 using PriviNia.Core.SystemInterface;
 using Microsoft.VisualBasic;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ap.v2.expenses;
-using Velrilin.Attachments.Vista.ap.v2.expenses._actions.combine_to_vouchers;
-using Velrilin.Attachments.Vista.ap.v2.expenses._Models;
-using Velrilin.Attachments.Vista.ap.v2.transactions._Models;
 using Velrilin.Attachments.Vista.ap.v2.vendor_compliances._Models;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
@@ -79,12 +74,12 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances.add
                 var saveResult = form.Save(transaction);
 
                 // Validation failures are returned as field errors instead of the generic error.
-                if (false == saveResult.Success)
-                    return Failed(saveResult.ValidationResult.ConvertToActionErrorResponse());
+                if (false == saveResult.Item1)
+                    return Failed(saveResult.Item3.ConvertToActionErrorResponse());
 
                 // SingleOrDefault throws if the save yields more than one record, which lands in
                 // the catch below.
-                var record = saveResult.Records.SingleOrDefault();
+                var record = saveResult.Item2.SingleOrDefault();
 
                 if (record == null)
                 {

@@ -62,9 +62,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances.change
 
             var result = form.Load(keyId, transaction);
 
-            if (!result.loaded)
+            if (!result.Item1)
             {
-                throw new Exception(result.errorMessage);
+                throw new Exception(result.Item2);
             }
 
             // This runs after the form is loaded, so the input fields overwrite the loaded values;
@@ -78,13 +78,13 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances.change
 
             var saveResult = form.Save(transaction);
 
-            if (!saveResult.success)
+            if (!saveResult.Item1)
             {
-                return Failed(saveResult.errors.ConvertToActionErrorResponse());
+                return Failed(saveResult.Item3.ConvertToActionErrorResponse());
             }
 
             // SingleOrDefault throws if the save returned more than one record.
-            var affectedRecord = saveResult.records.SingleOrDefault();
+            var affectedRecord = saveResult.Item2.SingleOrDefault();
 
             if (affectedRecord == null)
             {
@@ -133,8 +133,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances.change
                   AddComplianceToPOSLEnum.Change.ToString(),
                   updatePO, updateSL,
                   transaction);
-              var slRetCd = spResults.ReturnCode;
-              var slMessage = spResults.Msg;
+              var slRetCd = spResults.Result;
+              var slMessage = spResults.Message;
 
               if (slRetCd != 0) { return BadRequest().WithError(slMessage); }
             }

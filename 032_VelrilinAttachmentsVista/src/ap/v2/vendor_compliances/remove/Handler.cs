@@ -83,8 +83,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances.remove
                   AddComplianceToPOSLEnum.Delete.ToString(),
                   updatePO, updateSL,
                   tran);
-              var slRetCd = spResults.ReturnCode;
-              var slMessage = spResults.Msg;
+              var slRetCd = spResults.Result;
+              var slMessage = spResults.Message;
 
               if (slRetCd != 0) { return ActionFailed(slMessage, "", "Unexpected Error"); }
             }

@@ -336,7 +336,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors.add
 
 			// ReSharper disable once PossibleNullReferenceException
 			var validationSortNameProperty = form.ValidateProperty("SortName");
-			if (!validationSortNameProperty.Success)
+			if (!validationSortNameProperty.Item1)
 			{
 				// Keep at most 11 characters of the name so the LIKE prefix still matches entries
 				// that were cut short to fit a suffix, e.g. "ABCDEFGHIJKLMN" becomes
@@ -397,9 +397,9 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors.add
 				// The generated name can still fail, for example under a concurrent insert,
 				// because NOLOCK reads are not isolated; this throws and is reported as an
 				// unexpected error.
-				if (!validationSortNameProperty.Success)
+				if (!validationSortNameProperty.Item1)
 				{
-					throw new Exception(validationSortNameProperty.Message);
+					throw new Exception(validationSortNameProperty.Item2);
 				}
 			}
 		}

@@ -3,7 +3,6 @@ using FluentValidation;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.APValidationTooling;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 using Velrilin.Core.InterfaceSystem;

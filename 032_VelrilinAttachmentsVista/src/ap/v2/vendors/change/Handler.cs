@@ -13,7 +13,6 @@ using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 using PriviNia.Core;
-using PriviNia.Core.ServiceAnnotations;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.Shared;
 

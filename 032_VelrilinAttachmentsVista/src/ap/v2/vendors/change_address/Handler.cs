@@ -12,7 +12,6 @@ using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 using PriviNia.Core;
-using PriviNia.Core.ServiceAnnotations;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.Shared;
 
@@ -103,10 +102,10 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors.change_address
 
             var saveResult = form.Save(transaction);
 
-            if (saveResult.status != true)
+            if (saveResult.Item1 != true)
             {
                 return Failed(
-                    saveResult.validationResults.ConvertToActionErrorResponse()
+                    saveResult.Item3.ConvertToActionErrorResponse()
                 );
             }
 
@@ -117,7 +116,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors.change_address
 
             // SingleOrDefault throws if the save returns more than one record, and a null result
             // is treated as an unexpected failure.
-            var vendorRecord = saveResult.referenceRecordSet.SingleOrDefault();
+            var vendorRecord = saveResult.Item2.SingleOrDefault();
             
             if (vendorRecord == null)
             {

@@ -4,13 +4,9 @@ using System.Data;
 using Dapper;
 using Velrilin.Attachments.Vista.ar.v2._Models;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.Functions;
 using GnetLogger;
-using Velrilin.Attachments.Vista.ErrorHandling;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ErrorHandlingParameter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Common;
 
 namespace Velrilin.Attachments.Vista.ar.v2.batch_entries._Services
 {

@@ -10,8 +10,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.dm.v2.attachments.@add;
-using Velrilin.Core.InterfaceSystem.Models.Actions;
-using Action = Velrilin.Attachments.Vista.ActionProcessor.Action;
 
 #endregion
 

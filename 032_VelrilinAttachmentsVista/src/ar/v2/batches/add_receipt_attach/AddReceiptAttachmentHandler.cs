@@ -20,7 +20,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.dm.v2.attachments;
 using Velrilin.Attachments.Vista.dm.v2.attachments.@add;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.Models.Actions;
 
 #endregion
 

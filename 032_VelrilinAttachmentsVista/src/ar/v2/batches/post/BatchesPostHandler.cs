@@ -23,12 +23,8 @@ using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.dm.v2.attachments.@add;
 using Velrilin.Attachments.Vista.shared;
-using Velrilin.Core.InterfaceSystem.Models.Actions;
-using Action = Velrilin.Attachments.Vista.ActionProcessor.Action;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.FormTooling.Models.Mappings;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.Models;
 
 #endregion
 
@@ -92,7 +88,7 @@ public class BatchesPostHandler : PostActionHandlerBase
                 return Failed("Post Error: " + errorMessage);
             }
 
-            return QueuedActionHandlerOutcome.Successful(outputJson: new { Success = true }, cacheChanges: GetCacheChanges(originalBatch, batchEntries));
+            return QueuedActionHandlerOutcome.Successful(data: new { Success = true }, cacheChanges: GetCacheChanges(originalBatch, batchEntries));
         }
         catch (Exception ex)
         {

@@ -138,7 +138,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers.change
             // formKey is set on every path that reaches this point, so .Value cannot be null here.
             var loadAttempt = form.Load(formKey.Value, trans);
 
-            if (!loadAttempt.Result)
+            if (!loadAttempt.Item1)
                 return Failed(new ActionErrorResponseV1
                 {
                     Code = "Unexpected Error",
@@ -147,7 +147,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers.change
                         new ActionError
                         {
                             Text =
-                                $"The form did not load as expected: {loadAttempt.ErrorMessage}",
+                                $"The form did not load as expected: {loadAttempt.Item2}",
                             Source = providedKeyId != null ? new List<string> {"KeyID"} : new List<string> { CustomerCodeFormPropertyName, "CustGroup"}
                         }
                     }
@@ -187,13 +187,13 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers.change
             var saveAttempt = form.Save(trans);
             // When the save fails, the form's validation messages are returned as the errors, in
             // place of a generic message.
-            if (!saveAttempt.Result)
+            if (!saveAttempt.Item1)
             {
-                return Failed(FormExtensions.ConvertToActionErrorResponse(saveAttempt.Validations));
+                return Failed(FormExtensions.ConvertToActionErrorResponse(saveAttempt.Item3));
             }
 
             // Only the first saved row is used; changing one customer saves one row.
-            var dictionary = saveAttempt.SavedValues.First();
+            var dictionary = saveAttempt.Item2.First();
 
             var cacheObject = ToCacheChangeObject(dictionary);
 

@@ -94,7 +94,7 @@ namespace Velrilin.Attachments.Vista.dm.v2.attachment_files.cache_file
             {
                 // Only inserted and updated results are sent; every other result type is dropped
                 // here, so nothing is sent for it.
-                if (result.Type == ChangeDetectionResultType.Inserted ||
+                if (result.Type == ChangeDetectionResultType.Created ||
                     result.Type == ChangeDetectionResultType.Updated)
                 {
                     buffer.Add(result);
@@ -150,7 +150,7 @@ namespace Velrilin.Attachments.Vista.dm.v2.attachment_files.cache_file
                 await changeDetector.MarkChangeDetectedResultAsAcceptedAsync(successful);
 
                 SuccessfullInsertsToCache += successful.Count(s =>
-                    s.Type == ChangeDetectionResultType.Inserted || s.Type == ChangeDetectionResultType.Updated);
+                    s.Type == ChangeDetectionResultType.Created || s.Type == ChangeDetectionResultType.Updated);
                 _errorList.AddRange(refreshErrors);
             }
             else

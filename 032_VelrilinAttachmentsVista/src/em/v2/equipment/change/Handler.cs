@@ -101,9 +101,9 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment.change
         {
             //Load the form
             var loadResult = form.Load(keyId.Value, transaction);
-            if (!loadResult.success)
+            if (!loadResult.Item1)
             {
-                throw new Exception(loadResult.message);
+                throw new Exception(loadResult.Item2);
             }
 
             form.SetFormPropertiesAndActivateFromJToken(inputObject, transaction);
@@ -132,9 +132,9 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment.change
         private (IDictionary<string, object> dictionary, FormResult<EquipmentChangeActionSuccess, ActionErrorResponseV1> failure) SaveEquipment(Form form, IDbTransaction transaction)
         {
             var saveResult = form.Save(transaction);
-            var saveResultStatus = saveResult.status;
-            var saveResultRecords = saveResult.records;
-            var saveResultValidationResults = saveResult.validationResults;
+            var saveResultStatus = saveResult.Item1;
+            var saveResultRecords = saveResult.Item2;
+            var saveResultValidationResults = saveResult.Item3;
             if (!saveResultStatus)
             {
                 return (null, Failed(saveResultValidationResults.ConvertToActionErrorResponse()));

@@ -4,12 +4,10 @@ using GnetLogger;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using PriviNia.Core.Errors;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.FormTooling;
-using PriviNia.Core.Errors.ObjectRelated;
 
 namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries.add
 {

@@ -4,8 +4,6 @@ using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using PriviNia.Core;
-using PriviNia.Core.Errors;
-using PriviNia.Core.Errors.ObjectRelated;
 
 namespace Velrilin.Attachments.Vista.em.v2.meter_batches.add
 {

@@ -42,7 +42,7 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_batch_entries.add
             ViewpointSystemConfig systemConfig,
             ILogger logger,
             IOrganizationContext organizationContext)
-            : base(systemConfig, logger, organizationContext, "EMBF", "em/2/data/usage_batch_entries", "EMUsePosting", default(string), false) {}
+            : base(systemConfig, logger, organizationContext, "EMBF", "em/2/data/usage_batch_entries", "EMUsePosting", null, false) {}
 
         protected async override Task<BaseEventReturn> BeforeBatchEntryAction(
             BatchEntryConfig batchEntryConfig,

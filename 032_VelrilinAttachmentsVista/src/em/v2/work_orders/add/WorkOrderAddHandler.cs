@@ -104,7 +104,7 @@ namespace Velrilin.Attachments.Vista.em.v2.work_orders.add
                 // becomes an InvalidData error rather than an unexpected one.
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.InvalidData,
+                    Code = ActionErrorResponseCode.BadRequest,
 
                     Errors = new List<DetailedError>
                         {

@@ -82,7 +82,7 @@ namespace Velrilin.Attachments.Vista.em.v2.work_orders.add_item
             {
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.UnknownCommandError,
+                    Code = ActionErrorResponseCode.UnexpectedError,
                     Errors = new List<DetailedError> { new DetailedError { Source = { "-" }, Text = ex.Message } }
                 });
             }

@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.trans_batch_entries.add
         /// Reads the saved GLDB row back by KeyID and turns it into one cache upsert keyed
         /// "keyid/{KeyID}".
         /// </summary>
-        protected override Dictionary<string, List<ActionProcessor.CacheChange>> GetCacheChanges(int keyID, System.Data.IDbConnection conn)
+        protected override Dictionary<string, List<Vista.ActionProcessor.CacheChange>> GetCacheChanges(int keyID, System.Data.IDbConnection conn)
         {
             // GLAcct is trimmed of trailing spaces so the cached value matches the one other
             // readers of this data get.
@@ -50,11 +50,11 @@ namespace Velrilin.Attachments.Vista.gl.v2.trans_batch_entries.add
                 {
                     ["@keyID"] = keyID
                 },
-                customFunctions: new Dictionary<string, System.Func<Newtonsoft.Json.Linq.JProperty, Newtonsoft.Json.Linq.JProperty>>
+                propertyOperations: new Dictionary<string, System.Func<Newtonsoft.Json.Linq.JProperty, Newtonsoft.Json.Linq.JProperty>>
                 {
                     {"GLAcct", ExtensionMethods.JPropertyExtensions.TrimTrailingWhiteSpace }
                 });
-            var changes = new Dictionary<string, List<ActionProcessor.CacheChange>>();
+            var changes = new Dictionary<string, List<Vista.ActionProcessor.CacheChange>>();
             // A missing row is only logged; the empty dictionary that comes back means no cache
             // change is sent for that key.
             if (gLDBFull == null)
@@ -65,9 +65,9 @@ namespace Velrilin.Attachments.Vista.gl.v2.trans_batch_entries.add
             {
                 // Only the first row is cached; KeyID is expected to match one row.
                 var obj = JObject.FromObject(System.Linq.Enumerable.FirstOrDefault(gLDBFull));
-                changes.Add(_BatchEntryConfig.CacheChangesEndpoint, new List<ActionProcessor.CacheChange>
+                changes.Add(_BatchEntryConfig.CacheChangesEndpoint, new List<Vista.ActionProcessor.CacheChange>
                     {
-                        new ActionProcessor.CacheChange
+                        new Vista.ActionProcessor.CacheChange
                         {
                             Data = obj,
                             Key = $"keyid/{keyID}",

@@ -66,7 +66,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.trans_batch_entries.add_many
         /// Builds the response with the BatchSeq and KeyID of each saved record, and gathers the
         /// cache changes for all of them.
         /// </summary>
-        protected override QueuedActionHandlerOutcome GetSuccessOutput(SqlConnection conn, (bool IsSucuccess, IEnumerable<IDictionary<string, object>> dictionary, IEnumerable<FormTooling.ValidationResult> validationResults) batchEntrySaveResult)
+        protected override QueuedActionHandlerOutcome GetSuccessOutput(SqlConnection conn, (bool saveSuccessful, IEnumerable<IDictionary<string, object>> records, IEnumerable<FormTooling.ValidationResult> status) batchEntrySaveResult)
         {
             var successOutput = new TransBatchEntrySuccessOutput
             {
@@ -75,13 +75,13 @@ namespace Velrilin.Attachments.Vista.gl.v2.trans_batch_entries.add_many
                 BatchId = _BatchEntryConfig.BatchId,
             };
             // int.Parse throws when a saved row has no numeric BatchSeq or KeyID.
-            successOutput.Transactions = batchEntrySaveResult.dictionary.Select(o => new TransBatchEntrySuccessOutput.TransSuccessOutput
+            successOutput.Transactions = batchEntrySaveResult.records.Select(o => new TransBatchEntrySuccessOutput.TransSuccessOutput
             {
                 BatchSeq = int.Parse(o["BatchSeq"].ToString()),
                 KeyID = int.Parse(o["KeyID"].ToString())
             });
 
-            var cacheChanges = new Dictionary<string, List<ActionProcessor.CacheChange>>();
+            var cacheChanges = new Dictionary<string, List<Vista.ActionProcessor.CacheChange>>();
 
             // Runs one GLDB query per saved record; for example, 3 transactions give 3 queries and
             // one endpoint key holding 3 upserts.

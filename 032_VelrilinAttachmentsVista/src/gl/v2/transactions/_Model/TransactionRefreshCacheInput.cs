@@ -1,4 +1,3 @@
-using Velrilin.Attachments.Vista.gl.v2.shared._Model;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using Newtonsoft.Json;
 using System;
@@ -27,7 +26,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.transactions._Model
         /// than 01 is rejected. GLAcct needs at least one entry, and none may be null or empty.
         /// Success returns empty strings, not nulls.
         /// </summary>
-        public (bool isValid, string errorMessage, string validatedPropertyName) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             if (string.IsNullOrEmpty(Mth)) return (false, $"No Mth provided", nameof(Mth));
             if (!DateTime.TryParseExact(Mth, "yyyy-MM-01", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))

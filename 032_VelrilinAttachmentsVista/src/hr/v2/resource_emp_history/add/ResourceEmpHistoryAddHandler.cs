@@ -77,7 +77,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_emp_history.@add
                         $"Resource Employer History save status was true, but was not found in the saved record set.");
                     return Failed(new ActionErrorResponse
                     {
-                        Code = ActionErrorResponseCode.ActionError,
+                        Code = ActionErrorResponseCode.UnexpectedError,
                         Errors = new List<DetailedError>
                         {
                             new DetailedError
@@ -113,7 +113,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_emp_history.@add
             {
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.ActionError,
+                    Code = ActionErrorResponseCode.UnexpectedError,
                     Errors = new List<DetailedError>
                     {
                         new DetailedError

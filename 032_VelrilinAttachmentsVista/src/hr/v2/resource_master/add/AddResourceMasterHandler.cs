@@ -16,8 +16,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.Exceptions;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Core.CoreModels;
-using Velrilin.Core.DevopsBot;
 using Velrilin.Core.InterfaceSystem;
 
 namespace Velrilin.Attachments.Vista.hr.v2.resource_master.add

@@ -10,10 +10,9 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Threading.Tasks;
-using static Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ContractChangeOrderActionHandler;
+using Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ContractChangeOrderActionHandler;
 using Newtonsoft.Json.Linq;
 using System.Data;
-using Velrilin.Attachments.Vista.FormValidationConfig;
 
 
 namespace Velrilin.Attachments.Vista.jc.v2.change_orders.add_line_phase
@@ -145,8 +144,8 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.add_line_phase
                     transaction.Commit();
 
                     return QueuedActionHandlerOutcome.Successful(
-                        result: inputKey,
-                        applyCacheChanges: actionCacheChanges);
+                        data: inputKey,
+                        cacheChanges: actionCacheChanges);
                 }
                 catch (InvalidOperationException e)
                 {

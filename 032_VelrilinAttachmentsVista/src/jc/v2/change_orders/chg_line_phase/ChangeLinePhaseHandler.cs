@@ -1,4 +1,5 @@
 using System;
+using Velrilin.Attachments.Vista.FormTooling;
 using System.Threading;
 using System.Threading.Tasks;
 using GnetLogger;

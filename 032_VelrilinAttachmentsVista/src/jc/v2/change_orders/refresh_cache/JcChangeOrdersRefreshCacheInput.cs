@@ -35,6 +35,6 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.refresh_cache
         /// <summary>
         /// Accepts every input; no checks are run against the connection.
         /// </summary>
-        public (bool IsValid, string errorCode, string errorMessage) Validate(IDbConnection? connection = null) => (true, string.Empty, string.Empty);
+        public (bool, string, string) Validate(IDbConnection? connection = null) => (true, string.Empty, string.Empty);
     }
 }

@@ -67,13 +67,13 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.remove
                     Dictionary<string, List<CacheChange>> actionCacheChanges = ChangeOrderData.GetChangeOrderCacheChanges(keyId);
 
                     return QueuedActionHandlerOutcome.Successful(
-                            result: new ActionSuccess { Success = result },
-                            applyCacheChanges: actionCacheChanges);
+                            data: new ActionSuccess { Success = result },
+                            cacheChanges: actionCacheChanges);
                 }
             }
             catch (Exception e)
             {
-                return QueuedActionHandlerOutcome.Failed(new ActionErrorResponse(e, ActionErrorResponseCode.Unexpected));
+                return QueuedActionHandlerOutcome.Failed(new ActionErrorResponse(e, ActionErrorResponseCode.UnexpectedError));
             }
         }
     }

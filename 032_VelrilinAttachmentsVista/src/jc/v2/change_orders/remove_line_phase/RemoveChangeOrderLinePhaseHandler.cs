@@ -8,7 +8,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.jc.v2.change_orders._Model;
-using PriviNia.Core.Models;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Core.InterfaceSystem;

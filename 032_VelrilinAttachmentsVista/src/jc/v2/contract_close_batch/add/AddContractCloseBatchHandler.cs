@@ -15,6 +15,6 @@ namespace Velrilin.Attachments.Vista.jc.v2.contract_close_batch.add
     {
         public AddContractCloseBatchHandler(ViewpointSystemConfig systemConfig, 
             ILogger logger,
-            IOrganizationContext organizationContext) : base(systemConfig, logger, organizationContext, source: "JC Close", keyId: "JCXB", postTriggerUrl: "jc/2/data/contract_cls_batches") { }
+            IOrganizationContext organizationContext) : base(systemConfig, logger, organizationContext, source: "JC Close", "JCXB", "jc/2/data/contract_cls_batches") { }
     }
 }

@@ -22,9 +22,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.contract_cls_entries.add
         public AddContractCloseBatchEntriesHandler(ViewpointSystemConfig systemConfig,
             ILogger logger,
             IOrganizationContext organizationContext) : base(systemConfig, logger, organizationContext, 
-            source: "JCXB", 
-            batchEntriesDataPath: "jc/2/data/contract_cls_entries", 
-            target: "JCCMClose")
+            "JCXB", 
+            "jc/2/data/contract_cls_entries", 
+            "JCCMClose")
         { }
 
         protected override async Task<BaseEventReturn> BeforeBatchEntryAction(BatchEntryConfig batchEntryConfig, JObject inputJObject, FormTooling.Form form, IDbTransaction transaction)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.CbOrg;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 using Velrilin.Attachments.Vista.jc.v2._Models;
@@ -116,10 +115,10 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts.add
                         var resultTuple =
                             contractItemForm.Save(transaction);
 
-                        if (!resultTuple.Success)
+                        if (!resultTuple.Item1)
                         {
                             return QueuedActionHandlerOutcome.Failed(
-                                                                     FormExtensions.ConvertToDefaultActionErrorResponse(resultTuple.ValidationErrors));
+                                                                     FormExtensions.ConvertToDefaultActionErrorResponse(resultTuple.Item3));
                         }
                     }
 

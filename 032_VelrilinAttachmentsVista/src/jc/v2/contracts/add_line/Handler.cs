@@ -226,7 +226,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts.add_line
                     
                     return QueuedActionHandlerOutcome.Successful(
                                                                  data: outputData,
-                                                                 cacheChange: cacheChanges);
+                                                                 cacheChanges: cacheChanges);
                 }   
             }
             catch (Exception e)

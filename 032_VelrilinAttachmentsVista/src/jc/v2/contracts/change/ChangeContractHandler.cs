@@ -9,7 +9,6 @@ using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Core.IntegratingSystemInterface;
 using Velrilin.Core.InterfaceSystem;
 using FormExtensions = Velrilin.Attachments.Vista.FormTooling.FormExtensions;
 using GnetLogger;

@@ -7,16 +7,13 @@ using Newtonsoft.Json.Linq;
 using Polly.Timeout;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ContractChangeActionHandler;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Core.IntegratingSystemInterface;
 using Velrilin.Core.InterfaceSystem;
 using FormExtensions = Velrilin.Attachments.Vista.FormTooling.FormExtensions;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using GnetLogger;
-using Velrilin.Attachments.Vista.FormToolingV2.Attachments.Vista.Action.ChangeOrder;
 using Velrilin.Attachments.Vista.jc.v2._Models;
 
 namespace Velrilin.Attachments.Vista.jc.v2.contracts.chg_line
@@ -50,7 +47,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts.chg_line
                 {
                     return Task.FromResult(Failed(new ActionErrorResponse()
                     {
-                        Code = ActionErrorResponseCode.RecordNotExists,
+                        Code = ActionErrorResponseCode.NotFound,
                         Errors = new List<DetailedError>() { new() { Text = "No records for provided key found in Vista DB" } }
                     }));
                 }

@@ -1,5 +1,4 @@
 using PriviNia.Core.SystemInterface;
-using Velrilin.Attachments.Vista.CbOrg;
 using Velrilin.Core;
 using System.Net.Http;
 using GnetLogger;
@@ -58,7 +57,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts.refresh_cache
         public string Contract { get; set; } = string.Empty;
 
         //Implementing IRefreshCache input - this method is executed before attempting to process the refresh
-        public (bool IsValid, string ErrorCode, string ErrorMessage) Validate(IDbConnection? connection = null)
+        public (bool, string, string) Validate(IDbConnection? connection = null)
         {
             // Every input is accepted here, including the default JCCo of -1 and an empty
             // Contract.

@@ -19,12 +19,12 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_adj_batches.cancel
     {
         public CostAdjBatchesCancel(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)
             : base(systemConfig, logger, organizationContext, 
-                  keyId: "JCCB", 
+                  "JCCB", 
                   source: "JC CostAdj",
-                  clearBatchStoredProcName: "bspJCBatchDelete",
-                  batchMainDataPath: "jc/2/data/cost_adj_batches",
-                  batchEntriesDataPath: "jc/2/data/cost_adj_bat_entries",
-                  clearBatchHandler: null)
+                  "bspJCBatchDelete",
+                  "jc/2/data/cost_adj_batches",
+                  "jc/2/data/cost_adj_bat_entries",
+                  batchClearParams: null)
         {
         }
 
@@ -32,7 +32,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_adj_batches.cancel
         /// Runs inside the caller's transaction so the clear is committed or rolled back together
         /// with the rest of the cancel.
         /// </summary>
-        protected override (int rCode, string errorMessage) ClearBatch(JObject input, IDbConnection conn, IDbTransaction trans)
+        protected override (int, string) ClearBatch(JObject input, IDbConnection conn, IDbTransaction trans)
         {
             var parameters = new DynamicParameters();
             // Co, Mth and BatchId must be present and convertible, or the casts throw before the

@@ -22,9 +22,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_adj_batches.post
         public CostAdjBatchesPost(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)
             : base(systemConfig, logger, organizationContext, 
                   source: "JC CostAdj",
-                  keyId: "JCCB", 
-                  batchMainDataPath: "jc/2/data/cost_adj_batches", 
-                  batchEntriesDataPath: "jc/2/data/cost_adj_bat_entries")
+                  "JCCB", 
+                  "jc/2/data/cost_adj_batches", 
+                  "jc/2/data/cost_adj_bat_entries")
         {
         }
 
@@ -32,7 +32,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_adj_batches.post
         /// A nonzero return code means the batch failed validation; the procedure's message is
         /// passed back unchanged.
         /// </summary>
-        protected override (bool success, string errorMessage) Validate(SqlConnection conn, Batch batch)
+        protected override (bool, string) Validate(SqlConnection conn, Batch batch)
         {
             var parameters = GetBatchHeaderParameters(batch);
             // The size of 255 limits how much of the procedure's message comes back; longer text
@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_adj_batches.post
         /// <summary>
         /// Posting uses the same header parameters as validation, plus the posting date.
         /// </summary>
-        protected override (bool success, string errorMessage) Post(SqlConnection conn, Batch batch, string postedDate)
+        protected override (bool, string) Post(SqlConnection conn, Batch batch, string postedDate)
         {
             var parameters = GetBatchHeaderParameters(batch);
             // The date arrives as a string and is sent as DateTime, so it must be in a format SQL

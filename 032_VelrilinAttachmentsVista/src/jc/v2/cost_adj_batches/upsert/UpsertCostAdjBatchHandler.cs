@@ -1,12 +1,10 @@
 using Dapper;
 using GnetLogger;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.DataModels;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
-using Velrilin.Attachments.Vista.MtFormHelpers;
 
 namespace Velrilin.Attachments.Vista.jc.v2.cost_adj_batches.upsert
 {

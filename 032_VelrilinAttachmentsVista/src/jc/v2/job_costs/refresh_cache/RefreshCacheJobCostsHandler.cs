@@ -3,12 +3,7 @@ using PriviNia.Core;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using GnetLogger;
 using Velrilin.Core;
-using Velrilin.Attachments.Vista.Core;
-using Velrilin.Schema;
 using System.Linq.Expressions;
-using Velrilin.Schema.Linq;
-using Velrilin.Schema.Dto;
-using Velrilin.Schema.Extensions;
 using Velrilin.Attachments.Vista.ConfigModels;
 
 namespace Velrilin.Attachments.Vista.jc.v2.job_costs.refresh_cache

@@ -27,7 +27,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs.refresh_cache
         /// Always reports valid. The company check against Default Companies happens when the
         /// objects are read.
         /// </summary>
-        public (bool valid, string errorId, string errorMessage) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             return (true, String.Empty, String.Empty);
         }

@@ -13,7 +13,6 @@ using Velrilin.Core.InterfaceSystem;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using GnetLogger;
-using Velrilin.Attachments.Vista.Utilities;
 using System;
 
 namespace Velrilin.Attachments.Vista.jc.v2.job_phases.add

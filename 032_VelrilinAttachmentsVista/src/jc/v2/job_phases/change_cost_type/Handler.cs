@@ -60,7 +60,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases.change_cost_type {
 
                         if (validationErrors.Any()) {
                             return Task.FromResult(QueuedActionHandlerOutcome.Failed(new ActionErrorResponse {
-                                Code = ActionErrorResponseCode.InvalidInput,
+                                Code = ActionErrorResponseCode.BadRequest,
                                 Errors = validationErrors
                             }));
                         }

@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases.refresh_cache
         /// <summary>
         /// No rules are checked here; every input is accepted.
         /// </summary>
-        public (bool ok, string errorCode, string errorMessage) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             return (ok: true, errorCode: string.Empty, errorMessage: string.Empty);
         }

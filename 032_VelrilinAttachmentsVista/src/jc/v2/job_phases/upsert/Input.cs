@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
+using Velrilin.Attachments.Vista.Json;
 using Newtonsoft.Json.Linq;
 using Optional;
-using Velrilin.Attachments.Vista.Json;
 
 namespace Velrilin.Attachments.Vista.jc.v2.job_phases.upsert
 {

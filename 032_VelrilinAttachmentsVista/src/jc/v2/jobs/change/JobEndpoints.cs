@@ -89,12 +89,12 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs.change
                     co = int.Parse(form.GetProperty("JCCo").Value.ToString());
 
                     var saveResult = form.Save(tran);
-                    if (!saveResult.Success)
-                        return QueuedActionHandlerOutcome.Failed(saveResult.ValidationResults.ConvertToDefaultActionErrorResponse());
+                    if (!saveResult.Item1)
+                        return QueuedActionHandlerOutcome.Failed(saveResult.Item3.ConvertToDefaultActionErrorResponse());
 
                     // SingleOrDefault throws if the save returned more than one record, and that
                     // lands in the catch below as an unexpected error.
-                    var savedRecord = saveResult.SavedRecordSet.SingleOrDefault();
+                    var savedRecord = saveResult.Item2.SingleOrDefault();
                     if (savedRecord == null)
                     {
                         var msg2 = "Job save status was true, but was not found in the saved record set.";
@@ -185,10 +185,10 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs.add
 
                     var saveResult = form.Save(tran);
 
-                    if (!saveResult.Success)
-                        return QueuedActionHandlerOutcome.Failed(saveResult.ValidationResults.ConvertToDefaultActionErrorResponse());
+                    if (!saveResult.Item1)
+                        return QueuedActionHandlerOutcome.Failed(saveResult.Item3.ConvertToDefaultActionErrorResponse());
 
-                    var savedRecord = saveResult.SavedRecordSet.SingleOrDefault();
+                    var savedRecord = saveResult.Item2.SingleOrDefault();
                     if (savedRecord == null)
                     {
                         var msg2 = "Job save status was true, but was not found in the saved record set.";

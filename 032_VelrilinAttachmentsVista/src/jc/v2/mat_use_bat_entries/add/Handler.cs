@@ -161,9 +161,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.mat_use_bat_entries.add
                 form.GetProperty("CostType").GetIntValue(),
                 form.GetProperty(_overrideSeq).GetValue<string>(),
                 transaction);
-            var returnValue = result.returnValue;
+            var returnValue = result.rcode;
             var msg = result.msg;
-            var glAcct = result.glAcct;
+            var glAcct = result.glAccount;
             if (returnValue != 0)
             {
                 errors.Add(new ActionError() { Text = msg, Source = new List<string>() { "GLTransAcct" } });
@@ -184,14 +184,14 @@ namespace Velrilin.Attachments.Vista.jc.v2.mat_use_bat_entries.add
                 form.GetProperty("Co").GetIntValue(),
                 form.GetProperty("Loc").GetValue<string>(),
                 transaction);
-            var returnValue = result.returnValue;
+            var returnValue = result.rcode;
             var msg = result.msg;
-            var inStdUm = result.inStdUm;
-            var inStdUnitCost = result.inStdUnitCost;
-            var inStdEcm = result.inStdEcm;
-            var pstUm = result.pstUm;
-            var pstUnitCost = result.pstUnitCost;
-            var pstECM = result.pstECM;
+            var inStdUm = result.stdUom;
+            var inStdUnitCost = result.stdUnitCost;
+            var inStdEcm = result.stdEcm;
+            var pstUm = result.salesUom;
+            var pstUnitCost = result.salesUnitCost;
+            var pstECM = result.salesEcm;
             if (returnValue != 0)
             {
                 errors.Add(new ActionError() { Text = msg, Source = new List<string>() { "INStdUM", "INStdUnitCost", "INStdECM", "PstUM", "PstUnitCost", "PstECM" } });
@@ -217,7 +217,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.mat_use_bat_entries.add
                 form.GetProperty("CostType").GetIntValue(),
                 form.GetProperty(_overrideSeq).GetValue<string>(),
                 transaction);
-            var returnValue = result.returnValue;
+            var returnValue = result.rcode;
             var msg = result.msg;
             var um = result.um;
             if (returnValue != 0)
@@ -235,9 +235,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.mat_use_bat_entries.add
         {
             var jcPostValResult = StoredProcedures.bspJCJMPostVal(form.GetProperty("Co").GetIntValue(),
                 form.GetProperty("Job").GetValue<string>(), transaction);
-            var returnValue = jcPostValResult.returnValue;
+            var returnValue = jcPostValResult.rcode;
             var msg = jcPostValResult.msg;
-            var jobTaxCode = jcPostValResult.jobTaxCode;
+            var jobTaxCode = jcPostValResult.taxCode;
             if (returnValue != 0)
             {
                 errors.Add(new ActionError() { Text = msg, Source = new List<string>() { "TaxCode" } });
@@ -249,7 +249,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.mat_use_bat_entries.add
         {
             var taxRateResult = StoredProcedures.bspHQTaxRateGet(form.GetProperty("TaxGroup").GetIntValue(),
                 form.GetProperty("TaxCode").GetValue<string>(), form.GetProperty("ActualDate").GetValue<string>(), transaction);
-            var returnValue = taxRateResult.returnValue;
+            var returnValue = taxRateResult.rcode;
             var msg = taxRateResult.msg;
             var taxRate = taxRateResult.taxRate;
             if (returnValue != 0)

@@ -30,7 +30,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.original_estimates.refresh_cache
         /// <summary>
         /// Always reports the input as valid; the connection is not used.
         /// </summary>
-        public (bool isValid, string errorCode, string errorDescription) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             //Will validate in parameters
             return (true, string.Empty, string.Empty);

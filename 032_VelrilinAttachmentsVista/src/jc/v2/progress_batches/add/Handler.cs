@@ -15,10 +15,8 @@ using System.Net.Http;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.FormTooling;
 using Velrilin.Attachments.Vista.shared;
-using Velrilin.Attachments.Vista.jc.v2.progress_batch_certs.change;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
-using Velrilin.Attachments.Vista.ActionProcessor.Extensions;
 
 namespace Velrilin.Attachments.Vista.jc.v2.progress_batches.@add
 {

@@ -87,7 +87,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.progress_batches.post
                 // Any exception, including input parse errors, becomes a failed outcome instead of
                 // escaping the handler.
                 Logger.Error(ex.Message, ex);
-                return QueuedActionHandlerOutcome.Failed(ex.ConvertToActionErrorResponse());
+                return QueuedActionHandlerOutcome.Failed(FormExtensions.ConvertToActionErrorResponse(ex));
             }
         }
 

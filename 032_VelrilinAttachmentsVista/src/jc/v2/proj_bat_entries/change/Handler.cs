@@ -9,9 +9,6 @@ using PriviNia.Core;
 using GnetLogger.Models;
 using System.Collections.Generic;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
-using Velrilin.Attachments.Vista.ProgressiveBilling;
-using Velrilin.Attachments.Vista.SchemaTooling;
-using PriviNia.Core.Configuration;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 using System.Data.SqlClient;
@@ -26,7 +23,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change
     /// Applies a queued change to one JCPB projection batch entry: saves the JCProjection form,
     /// then recalculates the entry through bspJCProjUpdateData, all in one transaction.
     /// </summary>
-    public class Handler : ActionProcessor.BatchEntryOperations.v1.BatchEntryActionHandlerBase
+    public class Handler : Vista.ActionProcessor.BatchEntryOperations.v1.BatchEntryActionHandlerBase
     {
         #region Constructor
         public Handler(
@@ -212,10 +209,10 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change
                     SetBatchInUse(transaction);
 
 					var saveResult = form.Save(transaction);
-					if (!saveResult.succeeded)
+					if (!saveResult.Item1)
 					{
 						transaction.Rollback();
-						return QueuedActionHandlerOutcome.Failed(saveResult.errors.ConvertToActionErrorResponse());
+						return QueuedActionHandlerOutcome.Failed(saveResult.Item3.ConvertToActionErrorResponse());
 					}
 
 					var savedObj = saveResult.Item2.SingleOrDefault();

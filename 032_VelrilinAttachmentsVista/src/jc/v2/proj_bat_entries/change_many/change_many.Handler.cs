@@ -83,7 +83,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many
                     {
                         // Only the first cache change group from each single-entry result is
                         // forwarded. Any further groups are not sent.
-                        var change = response.CacheChanges.First();
+                        var change = ((Dictionary<string, List<CacheChange>>)response.CacheChanges).First();
                         cacheChangesByPath.AddRange(change.Value);
                         successes.Add(new ChangeManySuccess
                         {

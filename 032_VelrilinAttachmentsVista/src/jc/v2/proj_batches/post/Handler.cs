@@ -19,7 +19,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_batches.post
     /// Handles the queued action that validates and then posts an existing projection batch, and
     /// returns the posted batch as a cache insert.
     /// </summary>
-    public class Handler : ActionProcessor.ActionHandlerBase
+    public class Handler : Vista.ActionProcessor.ActionHandlerBase
     {
         public Handler(ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)
            : base(systemConfig, logger, organizationContext)

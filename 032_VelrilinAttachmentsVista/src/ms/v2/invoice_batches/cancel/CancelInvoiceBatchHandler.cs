@@ -23,7 +23,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.invoice_batches.cancel
         /// The return value is read only after Execute completes, so the clear procedure must not
         /// be left half-run on a failed call.
         /// </summary>
-        protected override (int rCode, string errMessage) ClearBatch(JObject input, IDbConnection conn, IDbTransaction trans)
+        protected override (int, string) ClearBatch(JObject input, IDbConnection conn, IDbTransaction trans)
         {
             var parameters = new DynamicParameters();
             // Co, Mth and BatchId must be present in the input and convertible, or Value<T> throws

@@ -19,7 +19,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.invoice_batches.post
         }
 
 		//Ref for Invoice validation and posting docs https://help.viewpoint.com/en/8.2.6/csh/Content/bspMSIBVal.htm?cshid=4638
-        protected override (bool successfulValidation, string errorMessage) Validate(SqlConnection conn, Batch batch)
+        protected override (bool, string) Validate(SqlConnection conn, Batch batch)
         {
 			// Validation runs without a transaction, so whatever the procedure writes stays even
 			// if the post step later fails.
@@ -43,7 +43,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.invoice_batches.post
         }
 
         //Ref for Invoice validation and posting docs https://help.viewpoint.com/en/8.2.6/csh/Content/bspMSIBPost.htm?cshid=7316
-		protected override (bool successfulPost, string errorMessage) Post(SqlConnection conn, Batch batch, string postedDate)
+		protected override (bool, string) Post(SqlConnection conn, Batch batch, string postedDate)
 		{
 			// The post procedure takes the company as @co, whereas validation takes it as @msco.
 			var parameters = new DynamicParameters();

@@ -61,7 +61,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quote_prc_override.add
             {
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.Failed,
+                    Code = ActionErrorResponseCode.BadRequest,
 
                     Errors = new List<DetailedError>
                     { 

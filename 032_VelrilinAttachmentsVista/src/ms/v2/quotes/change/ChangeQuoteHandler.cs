@@ -5,7 +5,6 @@ using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using PriviNia.Core;
-using PriviNia.Core.Attributes;
 using Velrilin.Attachments.Vista.ms.v2._Form;
 using Velrilin.Core;
 using System;
@@ -44,7 +43,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.change
                 return NotFound().WithError("__key", "No records for provided key found in Vista DB");
             }
 
-            form.Load(keyID.Value, transaction, populateOptionalWorkUploadColumns: false);
+            form.Load(keyID.Value, transaction, false);
 
             // QuoteType is read before the form is set. If it is missing, quoteType is null and
             // the Equals call below throws.

@@ -11,7 +11,6 @@ using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3;
-using Velrilin.Attachments.Vista.ActionProcessor.Interfaces;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
@@ -482,12 +481,12 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
                     // The first failed save ends the loop. Rows saved before it stay in the
                     // transaction.
                     var result = surchargesForm.Save(transaction);
-                    if (!result.Success)
+                    if (!result.success)
                     {
                         return Task.FromResult(new BaseEventReturn()
                         {
                             Success = false,
-                            Errors = result.ValidationResults.Select(o => new ActionError() { Source = new List<string> { o.ValidatedPropertyName }, Text = o.ErrorMessage }).ToList()
+                            Errors = result.validationResults.Select(o => new ActionError() { Source = new List<string> { o.ValidatedPropertyName }, Text = o.ErrorMessage }).ToList()
                         });
                     }
                 }

@@ -1,5 +1,4 @@
 using GnetLogger;
-using PriviNia.Core.Models;
 using PriviNia.Core;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ConfigModels;

@@ -5,7 +5,6 @@ using Dapper;
 using Velrilin.Core;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ConfigModels;
-using PriviNia.Core.Attributes;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using GnetLogger;
 using PriviNia.Core;

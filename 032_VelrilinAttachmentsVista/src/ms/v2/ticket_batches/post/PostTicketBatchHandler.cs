@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using Velrilin.Core;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
-using PriviNia.Core.Attributes;
 using Velrilin.Attachments.Vista.shared;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Dapper;
@@ -25,7 +24,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batches.post
         {
         }
 
-        protected override (bool success, string errorMessage) Validate(SqlConnection conn, Batch batch)
+        protected override (bool, string) Validate(SqlConnection conn, Batch batch)
         {
             var parameters = new DynamicParameters();
             parameters.Add("@msco", batch.Co, DbType.Int32, ParameterDirection.Input);
@@ -47,7 +46,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batches.post
         /// postedDate is a string but is bound as DbType.DateTime, so it must be in a format the
         /// provider can convert.
         /// </summary>
-        protected override (bool success, string errorMessage) Post(SqlConnection conn, Batch batch, string postedDate)
+        protected override (bool, string) Post(SqlConnection conn, Batch batch, string postedDate)
         {
             var parameters = new DynamicParameters();
             // This procedure takes @co, while the validation procedure takes @msco; the names must

@@ -1,6 +1,5 @@
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ConfigModels;
-using PriviNia.Core.Attributes;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using GnetLogger;
 using PriviNia.Core;

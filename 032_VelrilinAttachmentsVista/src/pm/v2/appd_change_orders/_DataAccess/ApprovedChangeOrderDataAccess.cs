@@ -5,11 +5,8 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
     using System.Linq;
 
     using Dapper;
-    using PriviNia.Core.UnderlyingSystemTypes;
     using Newtonsoft.Json.Linq;
-    using Velrilin.Attachments.Vista.API;
     using Velrilin.Attachments.Vista.Exceptions;
-    using Velrilin.Attachments.Vista.Extensions;
     using Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Models;
 
     public static class ApprovedChangeOrderDataAccess

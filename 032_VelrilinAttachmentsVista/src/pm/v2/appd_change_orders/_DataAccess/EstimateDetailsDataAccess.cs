@@ -67,7 +67,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                                                     {
                                                          {"@Companies", companyClauses}
                                                     },
-                                                     commandTimeout: 60);
+                                                     timeout: 60);
         }
 
 

@@ -22,13 +22,13 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Form
     public class LineFormDataHandler
     {
         private const int JCCI_UM_SEQ = 124;
-        private readonly DataReader _projectDataReader;
+        private readonly jc.v2.jobs.DataReader _projectDataReader;
         private readonly EstimateFormDataHandler _estimateHandler;
         private readonly IValidator<AcoLineValidationModel> _itemValidation;
         
         public LineFormDataHandler(ViewpointSystemConfig systemConfig, ILogger logger)
         {
-            _projectDataReader = new DataReader(systemConfig, logger);
+            _projectDataReader = new jc.v2.jobs.DataReader(systemConfig, logger);
             _itemValidation = new AcoLineValidator();
             _estimateHandler = new EstimateFormDataHandler();
         }

@@ -32,7 +32,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Utils
         /// Returns an empty dictionary when a non-delete lookup finds no record and there are no
         /// pending change orders.
         /// </summary>
-        public Dictionary<string, List<CacheChange>> GetCacheChanges(AcoKey response, IEnumerable<PcoKey> pcos, string operation)
+        public Dictionary<string, List<CacheChange>> GetCacheChanges(AcoKey response, IEnumerable<PcoKey> pcos = null, string operation = "upsert")
         {
 
 

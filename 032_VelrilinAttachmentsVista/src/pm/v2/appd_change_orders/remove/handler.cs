@@ -8,6 +8,7 @@ using Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Models;
 using Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Utils;
 using Velrilin.Attachments.Vista.pm.v2.pend_change_orders._DataAccess;
 using Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Models;
+using ActionSuccess = Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Models.ActionSuccess;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;

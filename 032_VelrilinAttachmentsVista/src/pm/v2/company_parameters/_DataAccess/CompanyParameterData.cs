@@ -4,9 +4,6 @@ using PriviNia.Core;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Vista.Extensions;
-using Velrilin.Attachments.Vista.pm.v2.loading._DataAccess;
-using ChngDel = Velrilin.Attachments.Vista.ChangeAndDeletionTooling.ChangeAndDeletionTracking;
 using Dapper;
 
 #pragma warning disable 1591

@@ -57,7 +57,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.Forms_V2
 		private const int EnforcePhaseCTEstLimitPO = 423;
 
 		private readonly IValidation _estimateValidator = new EstimateValidation();
-		private readonly IValidator<appd_change_orders.EstimateCostsValidationModel> _estimateCostsValidator = new appd_change_orders_validation.EstimateCostsValidator();
+		private readonly IValidator<appd_change_orders._Models.EstimateCostsValidationModel> _estimateCostsValidator = new appd_change_orders_validation.EstimateCostsValidator();
 		/// <summary>
 		/// Creates a new estimate line. The company is read first because the record is set up with
 		/// it before any other field is activated or set.
@@ -118,7 +118,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.Forms_V2
 		/// </summary>
 		private (bool, IEnumerable<IDictionary<string, object>>, IEnumerable<ValidationResult>) ValidateAndSave(JToken entryObject, IDbTransaction transaction)
 		{
-			JObject pendChangeOrderLine = PcoLinesData.GetLineByNaturalKey(new PcoLineKey
+			JObject pendChangeOrderLine = PcoLinesData.GetLineByNaturalKey(new _Models.PcoLineKey
 			{
 				PMCo = GetProperty("PMCo").GetValue<int>(),
 				Project = GetProperty("Project").Value.ToString(),
@@ -162,7 +162,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.Forms_V2
 				return decimal.Parse(GetProperty(fieldName).Value?.ToString() ?? "0");
 			}
 
-			var model = new appd_change_orders.EstimateCostsValidationModel
+			var model = new appd_change_orders._Models.EstimateCostsValidationModel
 			{
 				TrackHours = GetProperty(TrackHours).Value?.ToString() == "Y",
 				EstCost = GetDecimal("EstCost"),
@@ -192,7 +192,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.Forms_V2
 			this.SetFormPropertiesAndActivateFromJToken(entryObject, transaction);
 
 			JObject pendingChangeOrder = PcoData.GetPendingChangeOrderByNaturalKey
-			( new PcoKey
+			( new _Models.PcoKey
 				{
 					PMCo = GetProperty("PMCo").GetValue<int>(),
 					Project = GetProperty("Project").Value.ToString(),
@@ -508,7 +508,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.Forms_V2
 								"PMPCOSItemsDetail",
 								transaction,
 								"PMCo",
-								primaryKeyColumns: new Dictionary<int, string>
+								formPropertyOverrides: new Dictionary<int, string>
 								{
 									{ Project, "Project" },
 									{ 250, "PCOType" },

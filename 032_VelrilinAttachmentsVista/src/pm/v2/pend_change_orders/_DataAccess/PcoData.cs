@@ -15,7 +15,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._DataAccess
         {
             // Asks the stored procedure for the next number in the "PMPCOS" sequence scoped to
             // company, project and PCO type, inside the caller's transaction.
-            var (returnCode, nextPco, error) = StoredProcedures.GetNextPMDocNUM(naturalKey.PMCo, naturalKey.Project, naturalKey.PCOType, "PMPCOS", transaction: transaction);
+            var (returnCode, nextPco, error) = StoredProcedures.GetNextPMDocNUM(naturalKey.PMCo, naturalKey.Project, naturalKey.PCOType, "PMPCOS", co: null, tran: transaction);
 
             // Any nonzero return code is treated as failure and its message surfaces as a "PCO"
             // action error, so callers never get a number alongside an error.

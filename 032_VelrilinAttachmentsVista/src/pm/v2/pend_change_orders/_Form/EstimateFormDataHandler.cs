@@ -12,8 +12,8 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
     using FormTooling;
     using GnetLogger;
     using jc.v2.job_phases._DataAccess;
-    using Exceptions;
     using jc.v2.original_estimates._DataAccess;
+    using Exceptions;
     using Newtonsoft.Json.Linq;
     using pend_change_orders;
     using pend_change_orders._Models;

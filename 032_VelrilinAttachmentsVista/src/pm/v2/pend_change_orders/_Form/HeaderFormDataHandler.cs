@@ -22,7 +22,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
         private readonly ILogger _logger;
         private readonly _Validation.IValidation _validation;
         private readonly ViewpointSystemConfig _systemConfig;
-        private readonly pend_change_orders._DataAccess.DataReader _pendingChangeOrdersDataReader;
+        private readonly pend_change_orders.DataReader _pendingChangeOrdersDataReader;
         private readonly jc.v2.jobs.DataReader _projectDataReader;
         private readonly ItemFormDataHandler _itemHandler;
         private readonly string[] PRIMARY_KEY_COLUMNS = { "PMCo", "Project", "PCOType" };

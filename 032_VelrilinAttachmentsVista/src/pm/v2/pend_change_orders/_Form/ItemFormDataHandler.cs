@@ -26,7 +26,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
         private readonly EstimateFormDataHandler _estimateHandler;
         private readonly MarkupFormDataHandler _markupsHandler;
         private readonly AddOnFormDataHandler _addOnsHandler;
-        private readonly DataReader _projectDataReader;
+        private readonly jc.v2.jobs.DataReader _projectDataReader;
 
         public ItemFormDataHandler(ViewpointSystemConfig systemConfig, ILogger logger)
         {
@@ -34,7 +34,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
             _estimateHandler = new EstimateFormDataHandler(logger);
             _markupsHandler = new MarkupFormDataHandler();
             _addOnsHandler = new AddOnFormDataHandler();
-            _projectDataReader = new DataReader(systemConfig, logger, null);
+            _projectDataReader = new jc.v2.jobs.DataReader(systemConfig, logger, null);
         }
 
         public Form CreateForm(IDbTransaction transaction)

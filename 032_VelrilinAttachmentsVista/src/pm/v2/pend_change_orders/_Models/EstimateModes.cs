@@ -7,6 +7,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Models
     {
         unknown,
         existingInterfacedSLItem,
+        existingNonInterfacedSLItem,
         createNewNonInterfacedSLItem,
         createNewNonInterfacedSLItemWithNextSLItemNumber
     }

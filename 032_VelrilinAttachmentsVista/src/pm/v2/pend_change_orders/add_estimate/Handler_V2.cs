@@ -42,7 +42,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.add_estimate {
                             // PMCo must parse as an integer. This runs after Commit, so a failure
                             // here lands in the catch with the insert already stored.
                             var row = insertedRow.First();
-                            var cacheChanges = new SuccessResponseBuilder(SystemConfig, Logger).GetCacheChanges(new PcoKey {
+                            var cacheChanges = new SuccessResponseBuilder(SystemConfig, Logger).GetCacheChanges(new _Models.PcoKey {
                                 PMCo = int.Parse(row["PMCo"].ToString()),
                                 Project = row["Project"].ToString(),
                                 PCOType = row["PCOType"].ToString(),

@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.subcontract.chg_non_intfc_item
             {
                 return Task.FromResult(Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.NoRecordsToAction,
+                    Code = ActionErrorResponseCode.NotFound,
                     Errors = new List<DetailedError>
                     {
                         new DetailedError

@@ -8,7 +8,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using Velrilin.Core;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.Models;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using FluentValidation.Attributes;
 using Newtonsoft.Json;
 using System.Data;
 

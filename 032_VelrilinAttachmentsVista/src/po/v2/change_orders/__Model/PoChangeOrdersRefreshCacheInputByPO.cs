@@ -26,7 +26,7 @@ namespace Velrilin.Attachments.Vista.po.v2.change_orders.__Model
         /// <summary>
         /// Always reports valid; company checks happen in the data reader.
         /// </summary>
-        public (bool isValid, string errMessage, string extra) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             return (true, "", "");
         }

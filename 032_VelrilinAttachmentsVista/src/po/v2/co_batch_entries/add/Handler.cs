@@ -12,7 +12,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ap.v2;
-using Velrilin.Attachments.Vista.Caching;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
 
@@ -36,7 +35,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batch_entries.add
         protected override Form GetBatchEntryForm(IDbTransaction transaction)
         {
             // Form property 260 is mapped to the key name "TaxCode" when the form loads.
-            return FormFactory.LoadForm<Form>("POChgOrder", transaction, "Co", keyValueMap: new Dictionary<int, string>() { { 260, "TaxCode" } });
+            return FormFactory.LoadForm<Form>("POChgOrder", transaction, "Co", formPropertyOverrides: new Dictionary<int, string>() { { 260, "TaxCode" } });
         }
 
         protected override Task<BaseEventReturn> BeforeFormLoad(BatchEntryConfig batchEntryConfig, JObject inputJObject, IDbTransaction transaction)
@@ -171,7 +170,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batch_entries.add
                     batchmth = _BatchEntryConfig.Mth.ToString(),
                     desc = inputJObjectNewLineItemDetails["Description"]?.ToString()
                 };
-                var poEntryItemsForm = FormFactory.LoadForm<Form>("POEntryItems", transaction, "Co", keyValueMap: new Dictionary<int, string>()
+                var poEntryItemsForm = FormFactory.LoadForm<Form>("POEntryItems", transaction, "Co", formPropertyOverrides: new Dictionary<int, string>()
                 {
                     { 108, "Mth" }
                 });
@@ -518,7 +517,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batch_entries.add
 
                     // An invalid record is not inserted. Save() is called here only to obtain the
                     // per-field validation messages, which are returned as errors.
-                    if (poEntryItemsForm.ValidateActiveRecord().isValid == false)
+                    if (poEntryItemsForm.ValidateActiveRecord().Item1 == false)
                     {
                         var(success, savedRecords, validationResults) = poEntryItemsForm.Save(transaction);
                         return new BaseEventReturn()

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
-using PriviNia.Core.ReadActions.Parameters;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.FramedConfigurations;
-using PriviNia.Core.Extensions.CollectionExtensions;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.shared;
-using Velrilin.Attachments.Vista.ActionProcessor.ReceivedActionHandlers;
 
 namespace Velrilin.Attachments.Vista.po.v2.co_batches.add
 {

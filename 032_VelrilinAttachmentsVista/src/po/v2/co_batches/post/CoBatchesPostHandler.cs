@@ -6,7 +6,6 @@ using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.SystemInterface;
-using PriviNia.Core.SystemInterface.FramedConfigurations;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.shared;
@@ -23,7 +22,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batches.post
         {
         }
 
-        protected override (bool success, string error) Validate(SqlConnection conn, Batch batch)
+        protected override (bool, string) Validate(SqlConnection conn, Batch batch)
         {
             var batchParams = GetBatchHeaderParameters(batch);
             // @source is declared as a string of size 60, and @errmsg as an output of size 255, so
@@ -41,7 +40,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batches.post
             return (status == 0, error);
         }
 
-        protected override (bool success, string error) Post(SqlConnection conn, Batch batch, string postedDate)
+        protected override (bool, string) Post(SqlConnection conn, Batch batch, string postedDate)
         {
             var batchParams = GetBatchHeaderParameters(batch);
             // postedDate arrives as a string and is sent with DbType.DateTime, so it must be in a

@@ -83,7 +83,7 @@ namespace Velrilin.Attachments.Vista.po.v2.compliances.@add
                 KeyID = long.Parse(insertedRow["KeyID"].ToString()),
             };
 
-            return Success(newRecord, cacheResult: CompliancesService.GetCacheChanges(SystemConfig, Logger, newRecord.KeyID));
+            return Success(newRecord, CompliancesService.GetCacheChanges(SystemConfig, Logger, newRecord.KeyID));
         }
         /// <summary>
         /// Returns max(Seq)+1 for this company, PO and CompCode, or 1 when there are none yet, so

@@ -64,7 +64,7 @@ namespace Velrilin.Attachments.Vista.po.v2.compliances.change
             {
             };
 
-            return Success(outputModel, cacheResult: CompliancesService.GetCacheChanges(SystemConfig, Logger, keyId));
+            return Success(outputModel, CompliancesService.GetCacheChanges(SystemConfig, Logger, keyId));
         }
         private long GetKeyID(ComplianceKey complianceKey, IDbTransaction transaction)
         {

@@ -74,7 +74,7 @@ namespace Velrilin.Attachments.Vista.po.v2.compliances.@remove
             catch (Exception e)
             {
                 return QueuedActionHandlerOutcome.Failed(new ActionErrorResponse(
-                    e, ActionErrorResponseCode.UnknownError));
+                    e, ActionErrorResponseCode.UnexpectedError));
             }
         }
 

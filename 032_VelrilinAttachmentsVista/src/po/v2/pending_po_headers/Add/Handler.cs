@@ -1,3 +1,4 @@
+using PriviNia.Core.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,17 +9,13 @@ using System.Threading.Tasks;
 using GnetLogger;
 using GnetLogger.Models;
 using PriviNia.Core;
-using PriviNia.Core.Extensions.CollectionExtensions;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ActionProcessor.ReceivedActionHandlers;
-using Velrilin.Attachments.Vista.Audit;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
-using Velrilin.Attachments.Vista.FormToolingV2.Tools;
 using Velrilin.Attachments.Vista.po.v2.pending_po_lines;
 using Velrilin.Core.InterfaceSystem;
 
@@ -79,10 +76,10 @@ namespace Velrilin.Attachments.Vista.po.v2.pending_po_headers.Add
 
                 if (!headerFormResult.success)
                 {
-                    return QueuedActionHandlerOutcome.Failed(headerFormResult.errors.ConvertToDefaultActionErrorResponse());
+                    return QueuedActionHandlerOutcome.Failed(headerFormResult.validationResults.ConvertToDefaultActionErrorResponse());
                 }
                 // SingleOrDefault throws if the form returns more than one saved record set.
-                var savedHeader = headerFormResult.savedRecordSets.SingleOrDefault();
+                var savedHeader = headerFormResult.dataObjects.SingleOrDefault();
 
                 // A successful save with no record set gives no KeyID to read back, so it is
                 // reported as a failure.
@@ -115,12 +112,12 @@ namespace Velrilin.Attachments.Vista.po.v2.pending_po_headers.Add
                     {
                         var itemDetailResult = detailForm.Add(inputObject, detail, savedHeader, transaction);
 
-                        if (!itemDetailResult.success)
+                        if (!itemDetailResult.Success)
                         {
-                            return QueuedActionHandlerOutcome.Failed(itemDetailResult.errors.ConvertToDefaultActionErrorResponse());
+                            return QueuedActionHandlerOutcome.Failed(itemDetailResult.ValidationErrors.ConvertToDefaultActionErrorResponse());
                         }
 
-                        var savedDetail = itemDetailResult.savedRecordSets.SingleOrDefault();
+                        var savedDetail = itemDetailResult.SaveRecordResult.SingleOrDefault();
                         
                         // Collected KeyIDs are used to read the saved lines back for the cache.
                         detailKeyIDs.Add(int.Parse(savedDetail["KeyID"].ToString()));

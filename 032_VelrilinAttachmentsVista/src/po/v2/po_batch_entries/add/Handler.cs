@@ -7,6 +7,7 @@ using Velrilin.Attachments.Vista.po.v2.po_batch_entries._DataAccess;
 using Dapper;
 using GnetLogger;
 using PriviNia.Core;
+using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ap.v2;
 using Velrilin.Attachments.Vista.po.v2.po_batch_entries.Forms;

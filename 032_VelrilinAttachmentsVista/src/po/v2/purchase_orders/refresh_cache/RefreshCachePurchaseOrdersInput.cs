@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista.po.v2.purchase_orders.refresh_cache
         /// Implement validation logic that needs to be performed before an action instance is queued for processing.
         /// </summary>
         /// <returns>Validation tuple (true, string.empty) if the input is valid or (false, *error message*) if the input is not valid</returns>
-        public (bool isValid, string errorHeader, string errorMessage) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             // Every input is accepted. A POCo outside the default companies is rejected later, in
             // GetObjects.

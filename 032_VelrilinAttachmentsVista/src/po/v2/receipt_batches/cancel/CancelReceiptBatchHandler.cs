@@ -20,7 +20,7 @@ namespace Velrilin.Attachments.Vista.po.v2.receipt_batches.cancel
         { }
 
         /// <inheritdoc />
-        protected override (int rCode, string errorMessage) ClearBatch(JObject input, IDbConnection conn, IDbTransaction trans)
+        protected override (int, string) ClearBatch(JObject input, IDbConnection conn, IDbTransaction trans)
         {
             var parameters = new DynamicParameters();
             // Co, Mth and BatchId must be present in the input. A missing key makes the indexer

@@ -20,7 +20,7 @@ namespace Velrilin.Attachments.Vista.po.v2.receipt_batches.post
         /// <summary>
         ///     Execute bspPORBVal
         /// </summary>
-        protected override (bool isValid, string errorMessage) Validate(SqlConnection conn, Batch batch)
+        protected override (bool, string) Validate(SqlConnection conn, Batch batch)
         {
             var parameters = GetBatchHeaderParameters(batch);
             // The @source parameter is declared with a size of 60 here, while Post leaves it
@@ -41,7 +41,7 @@ namespace Velrilin.Attachments.Vista.po.v2.receipt_batches.post
         /// <summary>
         ///     bspPORBPost
         /// </summary>
-        protected override (bool isValid, string errorMessage) Post(SqlConnection conn, Batch batch, string postedDate)
+        protected override (bool, string) Post(SqlConnection conn, Batch batch, string postedDate)
         {
             var parameters = GetBatchHeaderParameters(batch);
 

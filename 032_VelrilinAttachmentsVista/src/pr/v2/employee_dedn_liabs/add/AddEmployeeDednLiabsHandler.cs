@@ -35,7 +35,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs.add
             return FormFactory.LoadForm<Form>(
                 "PREmplDL",
                 transaction,
-                keyField: "PRCo");
+                companyFieldOverride: "PRCo");
         }
 
         protected override async Task<FormResult<_Models.EmployeeDednLiabKey, ActionErrorResponse>> HandleQueuedActionAsync(
@@ -85,7 +85,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs.add
                 // Validation failures are returned with one error per column, and the record is
                 // not saved.
                 var response = UnexpectedError();
-                validationResult.ForEach(o => response.WithError(o.column, o.message));
+                validationResult.ForEach(o => response.WithError(o.fieldName, o.message));
                 return response;
             }
 

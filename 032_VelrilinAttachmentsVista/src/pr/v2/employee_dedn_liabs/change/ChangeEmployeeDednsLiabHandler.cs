@@ -28,7 +28,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs.change
         protected override Form CreateForm(IDbTransaction transaction)
         {
             // Loaded keyed on the record (PRED) rather than on the company.
-            return FormFactory.LoadForm<Form>("PREmplDL", transaction, keyField: "PRED");
+            return FormFactory.LoadForm<Form>("PREmplDL", transaction, companyFieldOverride: "PRED");
         }
 
         protected override async Task<FormResult<ChangeRemoveActionSuccessOutput, ActionErrorResponse>> HandleQueuedActionAsync(
@@ -69,7 +69,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs.change
             if (validationResult != null && validationResult.Any())
             {
                 var response = UnexpectedError();
-                validationResult.ForEach(o => response.WithError(o.column, o.message));
+                validationResult.ForEach(o => response.WithError(o.fieldName, o.message));
                 return response;
             }
 

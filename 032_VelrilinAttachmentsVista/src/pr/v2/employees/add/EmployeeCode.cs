@@ -1,4 +1,3 @@
-using Velrilin.Attachments.Vista.DataObjects;
 using Dapper;
 
 namespace Velrilin.Attachments.Vista.pr.v2.employees.add

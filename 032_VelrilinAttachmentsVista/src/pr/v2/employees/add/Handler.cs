@@ -9,7 +9,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.Base;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Core.Extensions;
 using System.Net.Http;
@@ -145,14 +144,14 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.add
                             // If the last name alone fails validation, the upper-cased first name
                             // is appended and the result cut to 15 characters, giving one more
                             // try.
-                            if (!form.ValidateProperty("SortName").isValid)
+                            if (!form.ValidateProperty("SortName").Item1)
                             {
                                 generatedName += form.GetProperty("FirstName").Value?.ToString().ToUpper();
                                 generatedName = generatedName?.Truncate(15);
 
                                 form.SetFormPropertyAndActivate("SortName", generatedName, transaction);
 
-                                if (!form.ValidateProperty("SortName").isValid)
+                                if (!form.ValidateProperty("SortName").Item1)
                                 {
                                     return QueuedActionHandlerOutcome.Failed(new
                                     {

@@ -8,7 +8,6 @@ using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.Base;
 using PriviNia.Core.SystemInterface;
 using PriviNia.Core.Extensions;
 using System.Net.Http;

@@ -10,17 +10,15 @@ using GnetLogger;
 using GnetLogger.Models;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.JsonUtilities.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.pr.v2.Employees;
 using Velrilin.Core.InterfaceSystem;
 
 namespace Velrilin.Attachments.Vista.pr.v2.employees.initialize_to_hr
 {
     public class Handler : PrEmployeeActionHandlerBase
     {
-        public Handler(PriviNia.Core.SystemInterface.ActionProcessorConfig actionProcessorServiceConfig, ViewpointSystemConfig systemConfig, GnetLogger.ILogger logger, PriviNia.Core.IOrganizationContext organizationContext) : base(actionProcessorServiceConfig, systemConfig, logger, organizationContext)
+        public Handler(pr.v2.ActionProcessorConfig actionProcessorServiceConfig, ViewpointSystemConfig systemConfig, GnetLogger.ILogger logger, PriviNia.Core.IOrganizationContext organizationContext) : base(actionProcessorServiceConfig, systemConfig, logger, organizationContext)
         {
         }
 
@@ -334,7 +332,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.initialize_to_hr
             var cacheChanges = GetCacheChanges(employeeKey.KeyID.Value, employeeKey.PRCo.Value);
 
             return QueuedActionHandlerOutcome.Successful(
-                                outputOrError: outcomeSuccess,
+                                data: outcomeSuccess,
                                 cacheChanges: cacheChanges);
         }
 

@@ -7,9 +7,7 @@ using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.pr.v2.employees._Models;
-using Velrilin.Attachments.Vista.pr.v2.employees.rem_main_direct_dep;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.InterfaceSystem.Base;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -91,7 +89,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.rem_adtnl_direct_dep
             catch (Exception ex)
             {
                 // Any exception is returned as an internal server error outcome.
-                var actioneResponse = new ActionErrorResponse(ex, ActionErrorResponseCode.INTERNAL_SERVER_ERROR);
+                var actioneResponse = new ActionErrorResponse(ex, ActionErrorResponseCode.UnexpectedError);
 
                 return QueuedActionHandlerOutcome.Failed(
                     actioneResponse

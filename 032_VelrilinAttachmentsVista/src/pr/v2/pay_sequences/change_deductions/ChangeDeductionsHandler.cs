@@ -65,7 +65,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_sequences.change_deductions
             }
 
            
-            form.Load((int)keyId, transaction, raiseError: false);
+            form.Load((int)keyId, transaction, false);
 
             // OverAmt is activated after the input is applied, so it can be zeroed below even when
             // the input left it out.

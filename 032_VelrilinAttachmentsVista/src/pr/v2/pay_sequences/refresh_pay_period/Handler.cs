@@ -15,7 +15,6 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.shared_schema;
 using Velrilin.Core;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Core.SQLAdapter;
 using PriviNia.Core;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
@@ -81,7 +80,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_sequences.refresh_pay_period
                         // cost grows with cached keys times current records.
                         var deletedRecordsList = (await dataReader.GetCacheRecordsAsync(input)).Where
                         (cacheKeyID => data.Any(x => x["KeyID"].Value<int>() == cacheKeyID) == false)
-                            .Select(o => new ChangeDetectionResult(null, $"keyid/{o}", ChangeDetectionResultType.DeleteFromState))
+                            .Select(o => new ChangeDetectionResult(null, $"keyid/{o}", ChangeDetectionResultType.Deleted))
                             .ToList();
                         // Deletes go out in batches of appNetworkBatchSize. Any remainder of fewer
                         // than 100 is sent after the loop. For example, 250 deletions become
@@ -133,15 +132,15 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_sequences.refresh_pay_period
                     {
                         switch (detectionResult.Type)
                         {
-                            case ChangeDetectionResultType.NewObjectDetected:
+                            case ChangeDetectionResultType.Created:
                                 newRecords++;
                                 buffer.Add(detectionResult);
                                 break;
-                            case ChangeDetectionResultType.ChangeDetected:
+                            case ChangeDetectionResultType.Updated:
                                 updatedRecords++;
                                 buffer.Add(detectionResult);
                                 break;
-                            case ChangeDetectionResultType.OldObject:
+                            case ChangeDetectionResultType.Unchanged:
                                 unchangedRecords++;
                                 break;
                             //Deletes are not performed through the change detector.
@@ -209,9 +208,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_sequences.refresh_pay_period
                         // Response entries are matched to the batch by position. Index i in the
                         // response array describes objects[i].
                         var (successfulRecords, failedBatchRecords) = await GetSuccessAndFailuredRecords(response, objects);
-                        added += successfulRecords.Count(c => c.Type == ChangeDetectionResultType.NewObjectDetected);
-                        changed += successfulRecords.Count(c => c.Type == ChangeDetectionResultType.ChangeDetected);
-                        removed += successfulRecords.Count(c => c.Type == ChangeDetectionResultType.DeleteFromState);
+                        added += successfulRecords.Count(c => c.Type == ChangeDetectionResultType.Created);
+                        changed += successfulRecords.Count(c => c.Type == ChangeDetectionResultType.Updated);
+                        removed += successfulRecords.Count(c => c.Type == ChangeDetectionResultType.Deleted);
                         
                         // Only records the cache accepted are marked. Rejected ones are left
                         // unmarked.
@@ -268,11 +267,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_sequences.refresh_pay_period
             {
                 switch (result.Type)
                 {
-                    case ChangeDetectionResultType.NewObjectDetected:
-                    case ChangeDetectionResultType.ChangeDetected:
+                    case ChangeDetectionResultType.Created:
+                    case ChangeDetectionResultType.Updated:
                         return new SyncOperation("upsert", null, result.Object);
 
-                    case ChangeDetectionResultType.DeleteFromState:
+                    case ChangeDetectionResultType.Deleted:
                         return new SyncOperation("delete", result.UniqueValue, null);
                 }
 

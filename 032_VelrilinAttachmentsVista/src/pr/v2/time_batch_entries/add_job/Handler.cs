@@ -4,16 +4,17 @@ using PriviNia.Core;
 using PriviNia.Core.SchemaTools;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json;
+using Velrilin.Attachments.Vista.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Json;
 using Velrilin.Attachments.Vista.pr.v2.employees;
 using Velrilin.Attachments.Vista.pr.v2.pay_periods;
 using Velrilin.Attachments.Vista.pr.v2.time_batches;
 using Velrilin.Attachments.Vista.shared_schema;
 using System;
+using Optional.Unsafe;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -24,6 +25,7 @@ using static Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job.Input;
 
 namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
 {
+    using StoredProcedures = Velrilin.Attachments.Vista.StoredProcedures;
     public class Handler : ActionHandlerBase
     {
         public Handler(ActionProcessorConfig actionProcessorServiceConfig, ViewpointSystemConfig systemConfig, ILogger logger, IOrganizationContext organizationContext)
@@ -133,8 +135,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                         // The pay sequence is validated against the batch's group and end date,
                         // not against any value in the request.
                         var validatePRPaySeq = StoredProcedures.bspPRPaySeqVal(input.Co, timeBatch.PRGroup.Value, timeBatch.PREndDate.Value, input.PaySeq, conn, trans);
-                        if (validatePRPaySeq.Return != 0)
-                            throw new Exception($"PaySeq: {input.PaySeq} failed validation for PRGroup: {timeBatch.PRGroup} and PREndDate: {timeBatch.PREndDate}. Vista Message: {validatePRPaySeq.Message}");
+                        if (validatePRPaySeq.rcode != 0)
+                            throw new Exception($"PaySeq: {input.PaySeq} failed validation for PRGroup: {timeBatch.PRGroup} and PREndDate: {timeBatch.PREndDate}. Vista Message: {validatePRPaySeq.msg}");
                         else
                             model.PaySeq = input.PaySeq;
 
@@ -143,22 +145,22 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                         #region PR Time Card Info
 
                         var getPRTimeCardInfo = StoredProcedures.vspPRTimeCardInfoGet(input.Co, conn, trans);
-                        if (getPRTimeCardInfo.Return != 0)
-                            throw new Exception($"Failed gathering PR Time Card Info for PRCo: {input.Co}. Vista Message: {getPRTimeCardInfo.Message}");
+                        if (getPRTimeCardInfo.rcode != 0)
+                            throw new Exception($"Failed gathering PR Time Card Info for PRCo: {input.Co}. Vista Message: {getPRTimeCardInfo.msg}");
                         else
-                            model.GLCo = ((int?)getPRTimeCardInfo.GLCo).GetValueOrDefault();
+                            model.GLCo = ((int?)getPRTimeCardInfo.glCo).GetValueOrDefault();
 
                         if (input.EquipmentUsage.HasValue)
                         {
-                            model.EMCo = getPRTimeCardInfo.EMCo;
-                            model.EMGroup = getPRTimeCardInfo.EMGroup;
+                            model.EMCo = getPRTimeCardInfo.empCo;
+                            model.EMGroup = getPRTimeCardInfo.emGroup;
                             // An EquipCType in the request takes precedence over the company
                             // default. If neither is present, EquipCType is left unset. None of
                             // this applies unless EquipmentUsage was supplied.
                             if (input.EquipmentUsage.ValueOrFailure().EquipCType.HasValue)
                                 model.EquipCType = input.EquipmentUsage.ValueOrFailure().EquipCType.ValueOrFailure();
-                            else if(getPRTimeCardInfo.EquipCType.HasValue)
-                                model.EquipCType = getPRTimeCardInfo.EquipCType.Value;
+                            else if(getPRTimeCardInfo.emLaborCt.HasValue)
+                                model.EquipCType = getPRTimeCardInfo.emLaborCt.Value;
 
                         }
                         #endregion
@@ -188,13 +190,13 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                             (timeBatch.PRGroup == null) ? throw new Exception($"PRGroup in the referenced batch control record must not be null.") : timeBatch.PRGroup.GetValueOrDefault(),
                             (timeBatch.PREndDate == null) ? throw new Exception($"PREndDate in the referenced batch control record must not be null.") : timeBatch.PREndDate.GetValueOrDefault(),
                             conn, trans);
-                        if (validatePREmployee.Return != 0)
-                            throw new Exception($"Failed gathering PR Time Card Info for Co: {input.Co} Employee: {input.Employee} PRGroup: {timeBatch.PRGroup} PREndDate: {timeBatch.PREndDate}. Vista Message: {validatePREmployee.Message}");
+                        if (validatePREmployee.rcode != 0)
+                            throw new Exception($"Failed gathering PR Time Card Info for Co: {input.Co} Employee: {input.Employee} PRGroup: {timeBatch.PRGroup} PREndDate: {timeBatch.PREndDate}. Vista Message: {validatePREmployee.msg}");
 
                         // Request values override the employee defaults that the validation
                         // procedure returned.
-                        model.PRDept = input.PRDept.ValueOr(validatePREmployee.PRDept);
-                        model.Crew = input.Crew.ValueOr(validatePREmployee.Crew);
+                        model.PRDept = input.PRDept.ValueOr(validatePREmployee.sendType);
+                        model.Crew = input.Crew.ValueOr(validatePREmployee.crew);
 
                         var originalInput = JObject.Parse(actionInstance.InputJson);
 
@@ -203,14 +205,14 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                         // to the employee default, but only when the validation flag is "Y".
                         if (!string.IsNullOrEmpty(originalInput["TaxState"]?.Value<string>()))
                             model.TaxState = originalInput["TaxState"]?.Value<string>();
-                        else if (validatePREmployee.TaxState == "Y")
+                        else if (validatePREmployee.useState == "Y")
                             model.TaxState = input.TaxState.ValueOr(validatePREmployee.taxState);
 
                         // This follows the same precedence as TaxState: an explicit non-empty
                         // value first, then the employee default only when the flag is "Y".
                         if (!string.IsNullOrEmpty(originalInput["UnempState"]?.Value<string>()))
                             model.UnempState = originalInput["UnempState"]?.Value<string>();
-                        else if (validatePREmployee.UnempState == "Y")
+                        else if (validatePREmployee.useUnempState == "Y")
                             model.UnempState = input.UnempState.ValueOr(validatePREmployee.unempState);
 
                         // This follows the same precedence again, with the flag taken from Item29.
@@ -219,42 +221,42 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                         else if (validatePREmployee.Item29 == "Y")
                             model.InsState = input.InsState.ValueOr(validatePREmployee.insState);
 
-                        if(validatePREmployee.LocalCode == "Y")
-                            model.LocalCode = input.LocalCode.ValueOr(validatePREmployee.localCode);
+                        if(validatePREmployee.useLocal == "Y")
+                            model.LocalCode = input.LocalCode.ValueOr(validatePREmployee.local);
 
-                        model.Craft = input.Craft.ValueOr(validatePREmployee.Craft);
-                        model.Cert = input.Cert.ValueOr(validatePREmployee.Cert);
-                        model.Class = input.Class.ValueOr(validatePREmployee.Class);
+                        model.Craft = input.Craft.ValueOr(validatePREmployee.craft);
+                        model.Cert = input.Cert.ValueOr(validatePREmployee.cert);
+                        model.Class = input.Class.ValueOr(validatePREmployee.@class);
 
                         // EarnCode is only assigned when the employee default exists. In that case
                         // a request value still takes precedence.
-                        if(validatePREmployee.EarnCode != null)
-                            model.EarnCode = input.EarnCode.ValueOr(validatePREmployee.EarnCode.Value);
-                        if (validatePREmployee.Insurance == "Y")
+                        if(validatePREmployee.earningsCode._val != null)
+                            model.EarnCode = input.EarnCode.ValueOr(validatePREmployee.earningsCode._val.Value);
+                        if (validatePREmployee.useIns == "Y")
                             model.InsCode = input.InsCode.ValueOr(validatePREmployee.insCode);
 
                         // Shift falls back to 0 when neither the request nor the employee default
                         // supplies one.
-                        model.Shift = input.Shift.ValueOr((validatePREmployee.Shift != null) ? validatePREmployee.Shift.Value : 0);
+                        model.Shift = input.Shift.ValueOr((validatePREmployee.shift != null) ? validatePREmployee.shift.Value : 0);
                         
                         // Hours stay at the model's default unless the employee default is
                         // present. A request value only takes effect on that path.
-                        if (validatePREmployee.Hours != null)
-                            model.Hours = input.Hours.ValueOr(validatePREmployee.Hours.Value);
+                        if (validatePREmployee.classHours._val != null)
+                            model.Hours = input.Hours.ValueOr(validatePREmployee.classHours._val.Value);
 
                         // These state checks use the request's own values rather than the resolved
                         // model values, so they see null when the request omits them.
                         var validateInsUS = StoredProcedures.vspHQCountryStateVal(input.Co, null, input.InsState.ValueOr((string)null), conn, trans);
-                        if (validateInsUS.Return != 0)
-                            throw new Exception("Failed Validating InsState InsState: " + input.InsState.ValueOr((string)null) + ".  Vista Message: " + validateInsUS.Message);
+                        if (validateInsUS.Result != 0)
+                            throw new Exception("Failed Validating InsState InsState: " + input.InsState.ValueOr((string)null) + ".  Vista Message: " + validateInsUS.Msg);
 
                         var validatePRTaxUS = StoredProcedures.vspHQCountryStateVal(input.Co, null, input.TaxState.ValueOr((string)null), conn, trans);
-                        if (validatePRTaxUS.Return != 0)
-                            throw new Exception("Failed Validating TaxState TaxState: " + input.TaxState.ValueOr((string)null) + ".  Vista Message: " + validatePRTaxUS.Message);
+                        if (validatePRTaxUS.Result != 0)
+                            throw new Exception("Failed Validating TaxState TaxState: " + input.TaxState.ValueOr((string)null) + ".  Vista Message: " + validatePRTaxUS.Msg);
                         
                         var validateUnempStateUS = StoredProcedures.vspHQCountryStateVal(input.Co, null, input.UnempState.ValueOr((string)null), conn, trans);
-                        if (validateUnempStateUS.Return != 0)
-                            throw new Exception("Failed Validating UnempState UnempState: " + input.UnempState.ValueOr((string)null) + ".  Vista Message: " + validateUnempStateUS.Message);
+                        if (validateUnempStateUS.Result != 0)
+                            throw new Exception("Failed Validating UnempState UnempState: " + input.UnempState.ValueOr((string)null) + ".  Vista Message: " + validateUnempStateUS.Msg);
 
                         var validatePRDept = StoredProcedures.bspPRDeptVal(input.Co, input.PRDept.ValueOr((string)null), conn, trans);
 
@@ -289,26 +291,26 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                             var getPRJCInfo = StoredProcedures.bspPRJCCompanyVal(input.Job.ValueOrFailure().JCCo, conn, trans);
 
                             var getPRJobInfo = StoredProcedures.bspPRJobVal(input.Co, input.Job.ValueOrFailure().JCCo, input.Job.ValueOrFailure().Job, employee.TaxState, conn, trans);
-                            if (getPRJCInfo.Return != 0)
-                                throw new Exception($"Failed gathering PR Job info Co: {input.Co} JCCo: {input.Job.ValueOrFailure().JCCo} Job: {input.Job.ValueOrFailure().Job} EmployeeTaxState: {employee.TaxState}.  Vista Message: {getPRJobInfo.Message}");
+                            if (getPRJCInfo.Result != 0)
+                                throw new Exception($"Failed gathering PR Job info Co: {input.Co} JCCo: {input.Job.ValueOrFailure().JCCo} Job: {input.Job.ValueOrFailure().Job} EmployeeTaxState: {employee.TaxState}.  Vista Message: {getPRJobInfo.Msg}");
 
                             // Without a job, jobPRCraftTemplate stays empty and that empty value
                             // is what reaches the rate default lookup.
                             jobPRCraftTemplate = getPRJobInfo.Item8.ToString();
 
-                            var getPRPhase = StoredProcedures.bspPRPhaseVal(input.Co, input.Job.ValueOrFailure().JCCo, input.Job.ValueOrFailure().Job, getPRJCInfo.PhaseGroup, input.Job.ValueOrFailure().Phase, conn, trans);
-                            if (getPRPhase.Return != 0)
-                                throw new Exception($"Failed validating PR Phase Co: {input.Co} JCCo: {input.Job.ValueOrFailure().JCCo} Job: {input.Job.ValueOrFailure().Job} PhaseGroup: {getPRJCInfo.PhaseGroup} Phase: {input.Job.ValueOrFailure().Phase}.  Vista Message: {getPRPhase.Message}");
+                            var getPRPhase = StoredProcedures.bspPRPhaseVal(input.Co, input.Job.ValueOrFailure().JCCo, input.Job.ValueOrFailure().Job, getPRJCInfo.Phasegrp, input.Job.ValueOrFailure().Phase, conn, trans);
+                            if (getPRPhase.Result != 0)
+                                throw new Exception($"Failed validating PR Phase Co: {input.Co} JCCo: {input.Job.ValueOrFailure().JCCo} Job: {input.Job.ValueOrFailure().Job} PhaseGroup: {getPRJCInfo.Phasegrp} Phase: {input.Job.ValueOrFailure().Phase}.  Vista Message: {getPRPhase.Msg}");
 
                             // The job, phase and job GLCo are only copied onto the entry when both
                             // GLCo and PhaseGroup came back. If either is missing, the entry keeps
                             // the GLCo from the time card info and has no job fields.
-                            if(getPRJCInfo.GLCo._val.HasValue && getPRJCInfo.PhaseGroup._val.HasValue)
+                            if(getPRJCInfo.Glco._val.HasValue && getPRJCInfo.Phasegrp._val.HasValue)
                             {
                                 model.JCCo = input.Job.ValueOrFailure().JCCo;
                                 model.Job = input.Job.ValueOrFailure().Job;
-                                model.GLCo = getPRJCInfo.GLCo._val.Value;
-                                model.PhaseGroup = getPRJCInfo.PhaseGroup;
+                                model.GLCo = getPRJCInfo.Glco._val.Value;
+                                model.PhaseGroup = getPRJCInfo.Phasegrp;
                                 model.Phase = input.Job.ValueOrFailure().Phase;
                             }
                         }
@@ -329,13 +331,13 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
                                 model.PostDate, 
                                 model.Craft, 
                                 model.Class, 
-                                jobPRCraftTemplate,
+                                int.TryParse(jobPRCraftTemplate, out var craftTemplate) ? craftTemplate : (int?)null,
                                 model.Shift, 
                                 model.EarnCode, 
                                 conn, 
                                 trans);
-                            if(getPRRateDefaultResult.Return != 0)
-                                throw new Exception($"Failed calculating default Rate PRCo: {input.Co} Employee: {model.Employee} PostDate: {model.PostDate} Craft: {model.Craft} Class: {model.Class} CraftTemplate: {jobPRCraftTemplate} Shift: {model.Shift}  EarCode: {model.EarnCode}.  Vista Message: {getPRRateDefaultResult.Message}");
+                            if(getPRRateDefaultResult.Result != 0)
+                                throw new Exception($"Failed calculating default Rate PRCo: {input.Co} Employee: {model.Employee} PostDate: {model.PostDate} Craft: {model.Craft} Class: {model.Class} CraftTemplate: {jobPRCraftTemplate} Shift: {model.Shift}  EarCode: {model.EarnCode}.  Vista Message: {getPRRateDefaultResult.Msg}");
                             else
                                 model.Rate = getPRRateDefaultResult.Rate._val.GetValueOrDefault();
                         }

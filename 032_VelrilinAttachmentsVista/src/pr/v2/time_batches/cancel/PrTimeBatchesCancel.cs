@@ -8,9 +8,7 @@ using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Core.Endpoint;
 using Velrilin.Core.InterfaceSystem;
-using GallaLix.ApiV4;
 using StoredProcedureParameters = Velrilin.Attachments.Vista.ActionProcessor.BatchOperations.BatchCancelHandlerBase.Parameters;
 
 

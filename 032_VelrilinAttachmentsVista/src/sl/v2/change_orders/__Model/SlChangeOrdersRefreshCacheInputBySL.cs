@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.change_orders.__Model
         /// The first failing check wins, and its message and field name are returned; the
         /// connection argument is not used.
         /// </summary>
-        public (bool result, string errorMessage, string fieldName) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             string errorFormat = "The field {0} cannot be empty";
 

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.shared.refresh_cache;
 using Velrilin.Attachments.Vista.sl.v2.change_orders.__Model;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.ConnectionTooling;
 using Velrilin.Core;
 using System.Net.Http;
 using Velrilin.Attachments.Vista.ActionProcessor;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.Tooling.FormsTooling;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;

@@ -7,18 +7,11 @@ using PriviNia.Core;
 using Dapper;
 using System.Threading.Tasks;
 using GnetLogger;
-using ViewpointExtensions;
-using Velrilin.Attachments.Vista.Extensions;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ActionToolingV2;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.THA;
-using Velrilin.Attachments.Vista.THA.Models;
-using Velrilin.Attachments.Vista.ViewpointExtensions;
 using Velrilin.Attachments.Vista.sl.v2.compliances.Models;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using static Velrilin.Attachments.Vista.ExtensionMethods.ValidationResultExtensions;
 using static Velrilin.Attachments.Vista.FormToolingV2.FormExtensions;
 using static Velrilin.Attachments.Vista.FormToolingV2.FormFactory;
 

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using GnetLogger;
 using Newtonsoft.Json.Serialization;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ActionToolingV2;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.sl.v2.compliances.Models;
 using Velrilin.Attachments.Vista.sl.v2.compliances.add;
@@ -19,8 +18,6 @@ using PriviNia.Core.SystemInterface;
 using System.Collections.Generic;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Core.InterfaceSystem;
-using Velrilin.Attachments.Vista.Extensions;
-using Velrilin.Core.DTO.Vista;
 
 
 namespace Velrilin.Attachments.Vista.sl.v2.compliances.remove
@@ -89,7 +86,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.compliances.remove
             catch (System.Exception ex)
             {
                 return QueuedActionHandlerOutcome.Failed(
-                    new ActionErrorResponse(ex, ActionErrorResponseCode.InternalServerError)
+                    new ActionErrorResponse(ex, ActionErrorResponseCode.UnexpectedError)
                 );
             }
         }

@@ -12,7 +12,6 @@ using Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v1;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Core.Extensions.JObject;
 
 namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries.@add
 {

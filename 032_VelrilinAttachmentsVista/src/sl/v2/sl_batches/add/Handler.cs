@@ -1,15 +1,11 @@
 using GnetLogger;
 using PriviNia.Core;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.JsonUtilities.Extensions;
-using Velrilin.Attachments.JsonUtilities.ExtensionMethods;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.Tooling.TableOperations;
-using Velrilin.Core.Extensions.JObject;
 using Velrilin.Attachments.Vista.ExtensionMethods;
 
 namespace Velrilin.Attachments.Vista.sl.v2.sl_batches.add
@@ -24,9 +20,9 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batches.add
                   systemConfig,
                   logger,
                   organizationContext,
-                  batchTransactionType: "SL Entry",
-                  batchTableName: "SLHB",
-                  batchRecordEndpoint: "sl/2/data/sl_batches"
+                  "SL Entry",
+                  "SLHB",
+                  "sl/2/data/sl_batches"
                 )
         {
         }

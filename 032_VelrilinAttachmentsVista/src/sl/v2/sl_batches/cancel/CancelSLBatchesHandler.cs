@@ -19,12 +19,12 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batches.cancel
             : base(systemConfig,
                   logger,
                   organizationContext,
-                  batchTableName: "SLHB",
-                  batchTransactionType: "SL Entry",
-                  batchClearProcedureName: "bspSLBatchClear",
-                  batchRecordEndpoint: "sl/2/data/sl_batches",
-                  batchEntryRecordEndpoint: "sl/2/data/sl_batch_entries",
-                  _Parameters:
+                  "SLHB",
+                  "SL Entry",
+                  "bspSLBatchClear",
+                  "sl/2/data/sl_batches",
+                  cacheChangesLineItems: "sl/2/data/sl_batch_entries",
+                  batchClearParams:
                     new List<Parameters>
                     {
                         new Parameters

@@ -17,14 +17,14 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batches.post
             : base(systemConfig,
                   logger,
                   organizationContext,
-                  _batchTransactionType: "SL Entry",
-                  _batchTableName: "SLHB",
-                  _batchRecordEndpointName: "sl/2/data/sl_batches",
-                  _batchEntryRecordEndpintName: "sl/2/data/sl_batch_entries")
+                  "SL Entry",
+                  "SLHB",
+                  "sl/2/data/sl_batches",
+                  "sl/2/data/sl_batch_entries")
         {
         }
 
-        protected override (bool Success, string ErrorMessage) Validate(SqlConnection conn, Batch batch)
+        protected override (bool, string) Validate(SqlConnection conn, Batch batch)
         {
             var p = GetBatchHeaderParameters(batch);
             p.Add("@source", "SL Entry", DbType.String, ParameterDirection.Input);
@@ -37,7 +37,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batches.post
             return (rcode == 0, errorMessage);
         }
 
-        protected override (bool Success, string ErrorMessage) Post(SqlConnection conn, Batch batch, string postedDate)
+        protected override (bool, string) Post(SqlConnection conn, Batch batch, string postedDate)
         {
             var p = GetBatchHeaderParameters(batch);
             p.Add("@dateposted", postedDate, DbType.DateTime, ParameterDirection.Input);

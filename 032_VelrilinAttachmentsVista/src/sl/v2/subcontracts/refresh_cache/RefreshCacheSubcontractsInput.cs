@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.subcontracts.refresh_cache {
         /// Always succeeds, so an input with no filters set is accepted and refreshes every default
         /// company.
         /// </summary>
-        public (bool Succeeded, string Code, string Message) Validate(IDbConnection connection = null)
+        public (bool, string, string) Validate(IDbConnection connection = null)
         {
             return (true, string.Empty, string.Empty);
         }

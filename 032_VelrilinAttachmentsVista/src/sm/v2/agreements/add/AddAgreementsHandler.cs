@@ -11,11 +11,9 @@ using PriviNia.Core.SystemInterface;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using Velrilin.Attachments.JsonUtilities.CacheModels;
 using Velrilin.Attachments.Vista.sm.v2.agreements._Models;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using GnetLogger;
-using static Velrilin.Attachments.Vista.FormToolingV2.FormCrud;
 
 namespace Velrilin.Attachments.Vista.sm.v2.agreements.add
 {

@@ -44,7 +44,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.agreements.change
             {
                 return NotFound().WithError("__key", "No records for provided key found in Vista DB");
             }
-            form.Load(SMAgreement.SMAgreementID, transaction, onlyByKey: false);
+            form.Load(SMAgreement.SMAgreementID, transaction, false);
             // CustGroup is activated even when it is not in the input, so it is always part of the
             // save.
             form.ActivateFormProperties(new[] { "CustGroup" });

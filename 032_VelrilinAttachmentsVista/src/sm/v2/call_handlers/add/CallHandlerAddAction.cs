@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using Velrilin.Attachments.JsonUtilities.ActionModels.Responses;
 using Velrilin.Attachments.Vista.sm.v2.call_handlers._Models;
 using CacheChange = Velrilin.Attachments.Vista.ActionProcessor.CacheChange;
 

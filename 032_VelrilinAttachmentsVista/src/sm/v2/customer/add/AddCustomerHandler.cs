@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Optional;
 using Optional.Unsafe;
 using Velrilin.Attachments.JsonUtilities;
-using Velrilin.Attachments.JsonUtilities.V2;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.ConfigModels;
@@ -63,7 +62,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.customer.add
             {
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.ValidationErrors,
+                    Code = ActionErrorResponseCode.BadRequest,
                     Errors = validationResults
                 });
             }

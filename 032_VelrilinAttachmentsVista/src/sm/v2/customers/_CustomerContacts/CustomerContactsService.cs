@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using Dapper;
 using Newtonsoft.Json.Linq;
-using Velrilin.Attachments.JsonUtilities.V2;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.Vista.sm.v2.customers._Models;
 

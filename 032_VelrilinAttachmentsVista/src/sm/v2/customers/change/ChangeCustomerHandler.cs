@@ -8,7 +8,6 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using Velrilin.Attachments.JsonUtilities;
-using Velrilin.Attachments.JsonUtilities.V2;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.sm.v2.customers._Models;
@@ -58,7 +57,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.customers.change
             {
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.ValidationErrors,
+                    Code = ActionErrorResponseCode.BadRequest,
                     Errors = validationResults
                 });
             }

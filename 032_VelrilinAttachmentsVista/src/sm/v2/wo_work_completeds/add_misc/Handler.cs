@@ -14,9 +14,7 @@ using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ActionProcessor;
 using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.DatabaseViews;
 using Velrilin.Attachments.Vista.FormTooling;
-using Velrilin.Attachments.Vista.UtilityClasses;
 using Velrilin.Core.InterfaceSystem;
 
 namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds.add_misc
@@ -205,14 +203,14 @@ namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds.add_misc
 
                         // Returning here without a commit lets the transaction roll back when it
                         // is disposed.
-                        if (!saveResult.success)
+                        if (!saveResult.Item1)
                         {
-                            return QueuedActionHandlerOutcome.Failed(saveResult.validationResults.ConvertToDefaultActionErrorResponse());
+                            return QueuedActionHandlerOutcome.Failed(saveResult.Item3.ConvertToDefaultActionErrorResponse());
                         }
 
                         // SingleOrDefault throws if more than one record was saved, and that case
                         // is reported through the catch.
-                        var effectedRow = saveResult.savedRecords.SingleOrDefault();
+                        var effectedRow = saveResult.Item2.SingleOrDefault();
 
                         if (effectedRow == null)
                         {

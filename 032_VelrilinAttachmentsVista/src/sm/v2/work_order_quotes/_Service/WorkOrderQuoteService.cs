@@ -10,7 +10,6 @@ using Velrilin.Attachments.Vista.sm.v2.work_order_quotes._Models;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
-using Velrilin.Attachments.Vista.sm.v2.work_orders._Service;
 
 namespace Velrilin.Attachments.Vista.sm.v2.work_order_quotes._Service
 {

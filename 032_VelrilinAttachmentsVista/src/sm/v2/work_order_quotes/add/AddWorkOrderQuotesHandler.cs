@@ -5,14 +5,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dapper;
 using Velrilin.Attachments.Vista.ActionProcessor;
-using Velrilin.Attachments.Vista.ActionProcessor.Routes.Queue;
-using Velrilin.Attachments.Vista.ApiModels;
 using Velrilin.Attachments.Vista.ConfigModels;
-using Velrilin.Attachments.Vista.Core;
 using Velrilin.Attachments.Vista.FormToolingV2;
 using FormTooling = Velrilin.Attachments.Vista.FormTooling;
 using Velrilin.Attachments.JsonUtilities.ActionModels;
-using Velrilin.Attachments.JsonUtilities.ActionModels.Queue;
 using Velrilin.Attachments.Vista.sm.v2.work_order_quotes._Models;
 using Velrilin.Attachments.Vista.sm.v2.work_order_quotes._Service;
 using Velrilin.Attachments.Vista.sm.v2.work_order_quotes._Validation;
@@ -387,7 +383,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.work_order_quotes.add
             {
                 return Failed(new ActionErrorResponse
                 {
-                    Code = ActionErrorResponseCode.ValidationErrors,
+                    Code = ActionErrorResponseCode.BadRequest,
                     Errors = validation
                 });
             }

@@ -49,7 +49,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.work_orders_quotes.change
             {
                 return Failed( new ActionErrorResponse() 
                     { 
-                        Code = ActionErrorResponseCode.FormValidationFailed, 
+                        Code = ActionErrorResponseCode.BadRequest, 
                         Errors = new List<DetailedError>() 
                         { 
                             new DetailedError()
@@ -92,7 +92,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.work_orders_quotes.change
             {
                 return Failed( new ActionErrorResponse() 
                     { 
-                        Code = ActionErrorResponseCode.FormValidationFailed, 
+                        Code = ActionErrorResponseCode.BadRequest, 
                         Errors = errors
                     }
                 );

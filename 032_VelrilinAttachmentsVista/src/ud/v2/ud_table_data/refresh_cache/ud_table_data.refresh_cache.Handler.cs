@@ -67,7 +67,7 @@ namespace Velrilin.Attachments.Vista.ud.v2.ud_table_data.refresh_cache
                 // Cached keys missing from the source become deletes. For example cached {1,2,3}
                 // against source {1,3} gives natural/<table>/2. Except also removes duplicate
                 // keys.
-                recordsToDelete = existingCacheRecords.Select(s => s.KeyID).Except(dataKeys).Select(o => new ChangeDetectionResult(null, $"natural/{filterInput.TableName}/{o}", ChangeDetectionResultType.Delete)).ToList();
+                recordsToDelete = existingCacheRecords.Select(s => s.KeyID).Except(dataKeys).Select(o => new ChangeDetectionResult(null, $"natural/{filterInput.TableName}/{o}", ChangeDetectionResultType.Deleted)).ToList();
             }
             return recordsToDelete;
         }

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Autofac;
+using PriviNia.Core.Plugins.ServiceRunner;
+using PriviNia.Core.SystemInterface;
+using Newtonsoft.Json.Linq;
+using System.Data.SqlClient;
+using System.Threading;
+using Xunit;
+
+namespace PriviNia.Tests.VistaAttachments
+{
+    public class VistaJobTests
+    {
+        [Fact]
+        public async Task Each_job_resolves_from_its_container_with_every_reader_and_handler()
+        {
+            var names = VistaJob.ServiceNames.ToList();
+            Assert.Equal(45, names.Count);
+            Assert.Equal(names.Count, names.Distinct().Count());
+
+            var failures = new List<string>();
+            var connecting = new HashSet<string>();
+            foreach (var name in names)
+            {
+                using var job = await VistaJob.BuildAsync(name, VistaJob.FullConfig(VistaJob.RunnerType(name).GetCustomAttribute<ServiceRunnerAttribute>().ConfigSchemaType), VistaJob.SystemConfig(), new FakeCloud());
+                object runner;
+                try { runner = job.Container.Resolve<IServiceRunner>(); }
+                catch (Exception e) { failures.Add($"{name}: {e}"); continue; }
+                Assert.IsType(VistaJob.RunnerType(name), runner);
+
+                var readers = runner.GetType().GetProperty("ReaderObjects")?.GetValue(runner) as IEnumerable<CacheDataReaderInfo> ?? new CacheDataReaderInfo[0];
+                // A reader without config is skipped by the cache writer, as here.
+                foreach (var reader in readers.Where(r => r.Config != null))
+                    try
+                    {
+                        using (var scope = job.Container.BeginLifetimeScope(c => { c.RegisterInstance(reader.Config).AsSelf().As<CacheWriterObjectConfig>(); reader.ContainerBuilding(c); }))
+                            Assert.NotNull(reader.InstanceResolver(scope));
+                    }
+                    catch (Exception e) { failures.Add($"{name} {reader.DataObjectPointer}: {e}"); }
+
+                var handlers = runner.GetType().GetProperty("QueuedActionHandlers")?.GetValue(runner) as IEnumerable<QueuedActionHandlerInfo> ?? new QueuedActionHandlerInfo[0];
+                foreach (var handler in handlers)
+                    try
+                    {
+                        // The scope the action processor gives each handler: the handler, its config, the service config.
+                        using (var scope = job.Container.BeginLifetimeScope(c =>
+                        {
+                            c.RegisterType(handler.HandlerType).AsSelf();
+                            c.RegisterInstance(handler.QueuedActionHandlerConfig).AsSelf().As<QueuedActionHandlerConfig>();
+                            c.RegisterInstance(runner.GetType().GetProperty("Config").GetValue(runner)).AsSelf();
+                        }))
+                            Assert.NotNull(scope.Resolve(handler.HandlerType));
+                    }
+                    // Handlers whose constructor reads the Vista database (its input formats) get as far as connecting.
+                    catch (Exception e) when (e.GetBaseException() is System.Data.SqlClient.SqlException) { connecting.Add(handler.HandlerType.FullName); }
+                    catch (Exception e) { failures.Add($"{name} {handler.HandlerType.Name}: {e}"); }
+            }
+            Assert.True(failures.Count == 0, names.Count + " jobs\n" + string.Join("\n", failures));
+        }
+
+        /// <summary>The rows the Vista database would give a reader.</summary>
+        private class RowsReader : PriviNia.Core.Partners.IDataReader
+        {
+            private readonly List<JObject> _rows;
+            public RowsReader(List<JObject> rows) => _rows = rows;
+            public Task<IEnumerable<object>> GetDataAsync(CancellationToken cancellationToken) => Task.FromResult(_rows.Select(r => (object)r.DeepClone()).ToList().AsEnumerable());
+        }
+
+        private static JObject Hold(int apTrans, string holdCode) => new JObject
+        {
+            ["APCo"] = 1, ["Mth"] = new DateTime(2023, 4, 1), ["APTrans"] = apTrans, ["APLine"] = 1, ["APSeq"] = 1, ["HoldCode"] = holdCode, ["KeyID"] = apTrans * 10
+        };
+
+        [Fact]
+        public async Task Ap_cache_writer_uploads_invoice_holds_and_deletes_a_released_one_by_its_natural_key()
+        {
+            var cloud = new FakeCloud();
+            using var job = await VistaJob.BuildAsync("vista/ap/2 Cache Writer", new { ApiConfig = new { invoice_holds = new { Enable = true } } }, VistaJob.SystemConfig(), cloud);
+            var runner = (CacheWriterServiceWithDiffySupportV2<Velrilin.Attachments.Vista.ap.v2.CacheWriterConfig, Velrilin.Attachments.Vista.ConfigModels.ViewpointSystemConfig>)job.Container.Resolve<IServiceRunner>();
+            var holds = runner.ReaderObjects.Single(r => r.Config.UploadObject);
+            Assert.Equal("vista/ap/2/invoice_holds", holds.DataObjectPointer.ToString());
+
+            // The part's reader goes to the Vista database (no server answers here).
+            using (var scope = job.Container.BeginLifetimeScope(holds.ContainerBuilding))
+                await Assert.ThrowsAsync<SqlException>(async () => (await ((PriviNia.Core.Partners.IDataReader)holds.InstanceResolver(scope)).GetDataAsync(CancellationToken.None)).ToList());
+
+            var rows = new List<JObject> { Hold(7, "H1"), Hold(8, "H2") };
+            runner.ReaderObjects[runner.ReaderObjects.IndexOf(holds)] = new CacheDataReaderInfo(_ => new RowsReader(rows), holds.DataObjectPointer, holds.Config, holds.ContainerBuilding, holds.UseDiffyLogic, holds.DisableDeletes);
+            Environment.SetEnvironmentVariable("SqliteDbLocation", job.DbFolder);
+            try
+            {
+                await runner.RunAsync();
+                rows.RemoveAt(0);
+                await runner.RunAsync();
+            }
+            finally { Environment.SetEnvironmentVariable("SqliteDbLocation", null); }
+
+            var syncs = cloud.CacheSyncs.ToList();
+            Assert.All(syncs, s => Assert.Equal("/appnetwork/subscribers/acme/vista/ap/2/data/invoice_holds/cache/sync", s.Path));
+            // The startup keys a hold by company, month (as "s"), transaction, line, sequence and hold code.
+            Assert.Equal(new[] { "upsert 7 H1", "upsert 8 H2", "delete natural/1/2023-04-01T00%3A00%3A00/7/1/1/H1" },
+                syncs.SelectMany(s => s.Body).Select(o => o["operation"] + " " + (o["key"] ?? o["data"]["APTrans"] + " " + o["data"]["HoldCode"])));
+        }
+
+        [Fact]
+        public async Task Jc_action_processor_hands_a_queued_estimate_change_to_its_form_handler_which_reaches_the_vista_database()
+        {
+            var cloud = new FakeCloud();
+            cloud.Queued.Add(new JObject { ["Id"] = Guid.NewGuid(), ["DataObjectCode"] = "original_estimates", ["ActionCode"] = "change", ["Status"] = "Queued",
+                ["Data"] = new JObject { ["__key"] = new JObject { ["KeyID"] = 55 }, ["UM"] = "EA" } });
+            cloud.Queued.Add(new JObject { ["Id"] = Guid.NewGuid(), ["DataObjectCode"] = "original_estimates", ["ActionCode"] = "add", ["Status"] = "Queued", ["Data"] = new JObject() });
+            using var job = await VistaJob.BuildAsync("vista/jc/2 Action Processor", new { ApiConfig = new { OriginalEstimates = new { Enable_change = true } } }, VistaJob.SystemConfig(), cloud);
+
+            await VistaJob.RunAsync(job);
+
+            // The enabled action is taken: its form handler reads Vista's input masks as it is built,
+            // the database does not answer, so the action stays queued (not closed) for the next run.
+            Assert.Equal(new[] { "GET /appnetwork/subscribers/42/vista/jc/2/actions/queued" }, cloud.Requests.Select(r => r.Method + " " + r.Path));
+            var runner = (Velrilin.Attachments.Vista.jc.v2.ActionProcessor)job.Container.Resolve<IServiceRunner>();
+            var change = runner.QueuedActionHandlers.Single(h => h.QueuedActionHandlerConfig.ProcessQueuedEvent);
+            Assert.Equal(typeof(Velrilin.Attachments.Vista.jc.v2.original_estimates.change.ChangeOriginalEstimateHandler), change.HandlerType);
+            using var scope = job.Container.BeginLifetimeScope(c => { c.RegisterType(change.HandlerType); c.RegisterInstance(runner.Config); });
+            var error = Assert.ThrowsAny<Exception>(() => scope.Resolve(change.HandlerType));
+            Assert.IsType<SqlException>(error.GetBaseException());
+        }
+    }
+}

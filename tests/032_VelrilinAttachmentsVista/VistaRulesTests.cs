@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Autofac;
+using GnetLogger;
+using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
+using Velrilin.Attachments.Vista.ConfigModels;
+using Velrilin.Attachments.Vista.FormToolingV2;
+using Velrilin.Attachments.Vista.gl.v2.transactions._Model;
+using Velrilin.Attachments.Vista.shared.data_reader;
+using Velrilin.Attachments.Vista.shared.data_reader.filters;
+using Xunit;
+
+namespace PriviNia.Tests.VistaAttachments
+{
+    public class VistaRulesTests
+    {
+        [Theory]
+        [InlineData("http://cloud.test/api2/", "http://cloud.test/api/explorer/")]
+        [InlineData("https://eu.velrilin.com/api2", "https://eu.velrilin.com/api/appnetwork/explorer/")]
+        public async Task Startup_points_the_explorer_client_at_the_api_with_appnetwork_only_on_the_cloud_domain(string baseUrl, string explorerUrl)
+        {
+            var system = VistaJob.SystemConfig();
+            system["SystemInterfaceConfig"]["BaseVelrilinUrl"] = baseUrl;
+            using var job = await VistaJob.BuildAsync("vista/gl/2 Cache Writer", new { }, system, new FakeCloud());
+            var client = job.Container.Resolve<IHttpClientFactory>().CreateClient(nameof(Velrilin.Core.IAppNetworkExplorerClient));
+            Assert.Equal(explorerUrl, client.BaseAddress.ToString());
+        }
+
+        [Theory]
+        [InlineData("2023-04-15", "1000", false, "Mth")]
+        [InlineData("2023-04-01", null, false, "GLAcct")]
+        [InlineData("2023-04-01", "", false, "GLAcct")]
+        [InlineData("2023-04-01", "1000", true, "")]
+        public void Gl_transaction_refresh_wants_a_first_of_month_and_named_accounts(string mth, string account, bool valid, string field)
+        {
+            var input = new TransactionRefreshCacheInput { Mth = mth, GLAcct = account == null ? new List<string>() : new List<string> { account } };
+            var (isValid, _, property) = input.Validate();
+            Assert.Equal((valid, field), (isValid, property));
+        }
+
+        [Fact]
+        public void Lookback_period_starts_on_the_first_of_the_month_that_many_months_back()
+        {
+            Assert.Null(new DataReaderLookbackPeriodConfig { LookbackPeriodFilter = LookbackPeriod.None }.GetLookbackStartPeriod());
+            var back = DateTime.Now.AddMonths(-3);
+            Assert.Equal(new DateTime(back.Year, back.Month, 1), new DataReaderLookbackPeriodConfig { LookbackPeriodFilter = LookbackPeriod.ThreeMonths }.GetLookbackStartPeriod());
+        }
+
+        [Fact]
+        public void Batch_month_is_the_first_of_the_month_given()
+        {
+            BatchMonth mth = "2024-03-17";
+            Assert.Equal("2024-03-01T00:00:00", (string)mth);
+            Assert.Equal(new DateTime(2024, 3, 1), (DateTime)mth);
+        }
+
+        [Fact]
+        public void A_reader_without_a_connection_string_fails_before_reading()
+        {
+            var config = new ViewpointSystemConfig { ConnectionString = " ", CompanyGroupConfigs = new GroupConfigurationSetUp { DefaultCompanies = new[] { 1 } } };
+            var error = Assert.Throws<Exception>(() => new Velrilin.Attachments.Vista.gl.v2.company_parameters.DataReader(config, new Logger(GetType()), new PriviNia.Core.SystemInterface.CacheWriterObjectConfig()));
+            Assert.Equal("No Viewpoint Connection String input.", error.Message);
+        }
+
+        [Fact]
+        public void Form_validation_failures_go_back_as_a_bad_request_naming_each_field()
+        {
+            var response = new[]
+            {
+                new ValidationResult { ValidatedPropertyName = "Vendor", ErrorMessage = "Vendor is on hold" },
+                new ValidationResult { ValidatedPropertyName = "PayTerms" }
+            }.ConvertToDefaultActionErrorResponse();
+
+            Assert.Equal("BadRequest", response.Code.ToString());
+            Assert.Equal(new[] { "Vendor: Vendor is on hold", "PayTerms: Vista did not provide an error message." },
+                response.Errors.Select(e => e.Source.Single() + ": " + e.Text));
+        }
+    }
+}
