@@ -21,8 +21,12 @@ namespace CloudApi
     public class ApiRequest
     {
         public string Method { get; set; }
+        public Uri Url { get; set; }
+        public NameValueCollection Headers { get; set; }
         /// <summary>Without leading or trailing slashes, repeated slashes collapsed, unescaped.</summary>
         public string Path { get; set; }
+        /// <summary>The path as sent, which the routes match, so that a route value may hold an escaped slash.</summary>
+        public string EscapedPath { get; set; }
         public NameValueCollection Query { get; set; }
         public string ContentType { get; set; }
         public byte[] Body { get; set; }
@@ -30,7 +34,7 @@ namespace CloudApi
         public JObject Login { get; set; }
         public Match Route { get; set; }
 
-        public string this[string routeValue] => Route.Groups[routeValue].Value;
+        public string this[string routeValue] => Uri.UnescapeDataString(Route.Groups[routeValue].Value);
 
         public JToken Json
         {
@@ -162,14 +166,14 @@ namespace CloudApi
 
         private ApiResponse Dispatch(ApiRequest request)
         {
-            var matches = _routes.Where(r => r.Pattern.IsMatch(request.Path)).ToList();
+            var matches = _routes.Where(r => r.Pattern.IsMatch(request.EscapedPath)).ToList();
             var route = matches.FirstOrDefault(r => r.Method == request.Method);
             if (route == null)
                 return matches.Any()
                     ? ApiResponse.Error(405, $"The requested resource does not support http method '{request.Method}'.")
                     : ApiResponse.NotFound($"No HTTP resource was found that matches the request URI '{request.Path}'.");
 
-            request.Route = route.Pattern.Match(request.Path);
+            request.Route = route.Pattern.Match(request.EscapedPath);
             if (route.NeedsLogin && request.Login == null)
                 return ApiResponse.Error(401, "Authorization has been denied for this request.");
 
@@ -185,7 +189,8 @@ namespace CloudApi
                 body = stream.ToArray();
             }
 
-            var path = Regex.Replace(http.Url.AbsolutePath, "/{2,}", "/").Trim('/');
+            // RawUrl as sent: Url.AbsolutePath would already have unescaped an escaped slash.
+            var path = Regex.Replace(http.RawUrl.Split('?')[0], "/{2,}", "/").Trim('/');
             var authorization = http.Headers["Authorization"];
             var token = authorization != null && authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase)
                 ? authorization.Substring(7).Trim()
@@ -194,7 +199,10 @@ namespace CloudApi
             return new ApiRequest
             {
                 Method = http.HttpMethod.ToUpperInvariant(),
+                Url = http.Url,
+                Headers = http.Headers,
                 Path = Uri.UnescapeDataString(path),
+                EscapedPath = path,
                 Query = http.QueryString,
                 ContentType = http.ContentType,
                 Body = body,
@@ -226,6 +234,7 @@ namespace CloudApi
                 ["path"] = request.Path,
                 ["query"] = ToJson(request.Query),
                 ["login"] = request.Login?["Username"],
+                ["applicationKey"] = request.Headers["X-Application-Key"],
                 ["body"] = body,
                 ["status"] = response.Status
             };

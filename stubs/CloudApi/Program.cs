@@ -1,6 +1,6 @@
 // Stand-in for the vendor's cloud API: the partner API (api/...), the updater (Token,
-// Download/...) and the App Network explorer (v1/..., v2/...), served from a JSON seed file, and
-// the SignalR hub (signalr/..., SignalRHub.cs).
+// Download/...), the App Network (appnetwork/..., AppNetwork.cs) and its explorer (v1/..., v2/...),
+// served from a JSON seed file, and the SignalR hub (signalr/..., SignalRHub.cs).
 //
 //   mono CloudApi.exe [--url http://127.0.0.1:5080/ | --port 5080] [--seed seed.json] [--record requests.jsonl]
 //

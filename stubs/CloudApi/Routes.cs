@@ -1,6 +1,7 @@
 // Stand-in for the vendor's cloud API: the route table and its handlers, worked out from the
-// callers (PriviNiaApiCommunicator, ServiceUpdater, AppNetworkExplorerClient). Handlers read and
-// change the Store; every request is recorded by the ApiServer.
+// callers (PriviNiaApiCommunicator, ServiceUpdater, AppNetworkExplorerClient, and the App Network's
+// callers in AppNetwork.cs). Handlers read and change the Store; every request is recorded by the
+// ApiServer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,7 @@ using Newtonsoft.Json.Linq;
 
 namespace CloudApi
 {
-    public class Routes
+    public partial class Routes
     {
         private readonly Store _store;
         private readonly Recorder _recorder;
@@ -55,6 +56,22 @@ namespace CloudApi
                 new Route("POST", "v2/cache_records", false, CacheRecordsStream),
                 new Route("GET", "v1/cache_records/{partitionKey}/{cacheId}", false, CacheRecord),
                 new Route("POST", "v1/actions", false, Actions),
+
+                // App Network (AppNetwork.cs): the client "AppNetwork" at SystemInterfaceConfig.BaseVelrilinUrl,
+                // signed by X-Application-Key. Cache writers and refresh handlers sync the cache, action
+                // processors take and close queued actions, VelrilinNetworkApiClient reads and writes the cache.
+                new Route("PUT", "appnetwork/subscribers/{subscriber}/{partner}/{systemInterface}/{version}/data/{dataObject}/cache/sync", false, App(CacheSync)),
+                new Route("GET", "appnetwork/subscribers/{subscriber}/{partner}/{systemInterface}/{version}/data/{dataObject}/cache", false, App(CacheList)),
+                new Route("POST", "appnetwork/subscribers/{subscriber}/{partner}/{systemInterface}/{version}/data/{dataObject}/cache", false, App(CacheCreate)),
+                new Route("PUT", "appnetwork/subscribers/{subscriber}/{partner}/{systemInterface}/{version}/data/{dataObject}/cache/{key}", false, App(CacheUpdate)),
+                new Route("POST", "appnetwork/subscribers/{subscriber}/{partner}/{systemInterface}/{version}/data/{dataObject}/actions/{action}", false, App(QueueAction)),
+                new Route("GET", "appnetwork/subscribers/{subscriber}/{partner}/{systemInterface}/{version}/actions/queued", false, App(QueuedActions)),
+                new Route("POST", "appnetwork/actions/dequeue/{jobId}", false, App(DequeueAction)),
+                new Route("GET", "appnetwork/actions/{id}", false, App(GetAction)),
+                new Route("PUT", "appnetwork/actions/{id}", false, App(CloseAction)),
+                new Route("POST", "appnetwork/subscribers/{subscriber}/files", false, App(UploadAppFile)),
+                new Route("GET", "appnetwork/subscribers/{subscriber}/files/{id}", false, UploadFile),
+                new Route("GET", "appnetwork/{partner}/{systemInterface}/{version}/{dataObject}", false, App(DataObjectByPath)),
 
                 // The stand-in's own: what came in, the store, and adding to a collection.
                 new Route("GET", "_stub/requests", false, r => ApiResponse.Ok(_recorder.All())),
