@@ -30,6 +30,13 @@ namespace PriviNia.Core
         /// </summary>
         public bool MultipleTargetIntegrations;
 
+        /// <summary>
+        /// The UTC times (as text) of the first and of the latest run that an uploader recorded on
+        /// this object before saving it.
+        /// </summary>
+        public string Rfirst { get; set; }
+        public string Rsince { get; set; }
+
         public IntegrationConfigHack()
         {
             _confContext = new AccountDbContext();

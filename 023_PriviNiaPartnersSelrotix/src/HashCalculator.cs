@@ -4,6 +4,7 @@ using System.Reflection;
 using PriviNia.Core.Extensions;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 using Newtonsoft.Json.Linq;
+using PriviNia.Core;
 
 namespace PriviNia.Partners.Selrotix
 {

@@ -17,7 +17,6 @@ using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.Extensions;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Serialization;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters;
@@ -34,6 +33,7 @@ using PriviNia.Partners.Selrotix.Models.RecordBases;
 using Dapper;
 using System.Data.SqlClient;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
+using PriviNia.Core;
 
 namespace PriviNia.Partners.Selrotix
 {

@@ -8,9 +8,7 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.ConfigModels.ConformedSync;
-using PriviNia.Partners.Selrotix.Exceptions;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Models.DbContexts;
 using PriviNia.Partners.Selrotix.SqlGenerators.Conformed;
 using PriviNia.Partners.Selrotix.SqlGenerators.Conformed.AttachmentSyncs;
 

@@ -11,7 +11,6 @@ using PriviNia.Partners.Selrotix.SqlGenerators.Conformed;
 
 namespace PriviNia.Partners.Selrotix
 {
-    [ServiceRunner(name: "Selrotix Conformed Synchronizer", config: typeof(ViewpointConformedSynchronizerConfig))]
     public partial class ViewpointConformedSynchronizer : Core.Plugins.ServiceRunner.Synchronizer<ViewpointConformedSynchronizerConfig>
     {
         /// <summary>

@@ -1,17 +1,9 @@
 using Dapper;
 using GnetLogger.Models;
 using PriviNia.Core.ApiClient.Models;
-using PriviNia.Core.Context;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.ConfigModels.ConformedSync;
-using PriviNia.Partners.Selrotix.Infrastructure;
-using PriviNia.Partners.Selrotix.Repositories.Context;
-using PriviNia.Partners.Selrotix.Repositories.Replication;
-using PriviNia.Partners.Selrotix.Repositories.Edge;
-using PriviNia.Partners.Selrotix.Repositories.Service;
 using PriviNia.Core.IntegrationConfigHack;
-using PriviNia.Partners2.Services;
-using PriviNia.Partners.Selrotix.Repositories.ReportDb;
 using System;
 using System.Threading.Tasks;
 using System.ComponentModel.Composition;

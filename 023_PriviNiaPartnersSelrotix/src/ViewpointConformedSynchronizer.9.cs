@@ -4,14 +4,12 @@ using System.Threading.Tasks;
 using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.Models;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.ConfigModels.ConformedSync;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.SqlGenerators.Conformed;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships;
-using SqlGenerator.Relations;
 
 namespace PriviNia.Partners.Selrotix
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Data.Entity;
 using System.Threading.Tasks;
-using GnetLogger.Layouts;
 using PriviNia.Core;
 using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
@@ -10,8 +9,7 @@ using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.ConfigModels.ConformedSync;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.SqlGenerators.Conformed;
-using PriviNia.Partners.Selrotix.SqlGenerators.Conformed.Attachments;
-using ViewpointContext = PriviNia.Partners.Selrotix.Models.ViewpointContext;
+using ViewpointContext = PriviNia.Partners.Selrotix.ViewpointContext;
 
 namespace PriviNia.Partners.Selrotix
 {
@@ -50,7 +48,7 @@ namespace PriviNia.Partners.Selrotix
                 if (Config.CustomerToCustomerSyncOptions?.Sync ?? false)
                     await SyncCustomers(conformed);
 
-                if ((Config.JobMasterDepartmentSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.JobMasterDepartments, ServiceContext.GetService().SystemId))
+                if ((Config.JobMasterDepartmentSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Departments, ServiceContext.GetService().SystemId))
                     await SyncJobMasterDepartmentsToDepartments(conformed);
 
                 if (Config.ContactSyncOptions?.Sync ?? false)
@@ -62,19 +60,19 @@ namespace PriviNia.Partners.Selrotix
                 if (Config.JobToLocationSyncOptions?.Sync ?? false)
                     await SyncJobsToLocations(conformed);
 
-                if ((Config.MasterContractSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.MasterContract, ServiceContext.GetService().SystemId))
+                if ((Config.MasterContractSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PrimeContracts, ServiceContext.GetService().SystemId))
                     await SyncMasterContracts(conformed);
 
                 // Projects sync after departments, cost centers, locations and master contracts,
                 // the sections above that they follow in this sequence.
-                if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Job, ServiceContext.GetService().SystemId))
+                if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Projects, ServiceContext.GetService().SystemId))
                     await SyncJobsToProjects(conformed);
 
                 // Employee and PR employee syncs are exclusive: the PR variant runs only when the
                 // plain employee sync is off or not allowed, and both use the Employee permission.
-                if ((Config.EmployeeToEmployeeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Employee, ServiceContext.GetService().SystemId))
+                if ((Config.EmployeeToEmployeeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Employees, ServiceContext.GetService().SystemId))
                     await SyncEmployees(conformed);
-                else if ((Config.PrEmployeeToEmployeeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Employee, ServiceContext.GetService().SystemId))
+                else if ((Config.PrEmployeeToEmployeeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Employees, ServiceContext.GetService().SystemId))
                     await SyncPrEmployees(conformed);
 
                 // Equipment runs in dependency order: manufacturers, categories, models, then
@@ -91,55 +89,55 @@ namespace PriviNia.Partners.Selrotix
                 if (Config.EquipmentToItemSyncOptions?.Sync ?? false)
                     await SyncEquipment(conformed);
 
-                if ((Config.CostTypeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.CostType, ServiceContext.GetService().SystemId))
+                if ((Config.CostTypeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.CostTypes, ServiceContext.GetService().SystemId))
                     await SyncCostTypes(conformed);
 
-                if ((Config.PhaseMasterToStandardCostCodesSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PhaseMaster, ServiceContext.GetService().SystemId))
+                if ((Config.PhaseMasterToStandardCostCodesSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.StdCostcodes, ServiceContext.GetService().SystemId))
                     await SyncMasterPhasesToStandardCostCodes(conformed);
 
-                if ((Config.JobPhaseToCostCodeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.JobPhase, ServiceContext.GetService().SystemId))
+                if ((Config.JobPhaseToCostCodeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.ProjectCostCodes, ServiceContext.GetService().SystemId))
                     await SyncJobPhases(conformed);
 
                 // Original estimates run when cost types and job phases were both enabled (so
                 // their cost codes exist) or when estimate sync is enabled on its own; the
                 // JobPhase permission is checked in the first case, EstimateDetail in the second.
-                if (((Config.CostTypeSyncOptions?.Sync ?? false) && (Config.JobPhaseToCostCodeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.JobPhase, ServiceContext.GetService().SystemId)) || 
-                    ((Config.OriginalEstimatesSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.EstimateDetail, ServiceContext.GetService().SystemId)))
+                if (((Config.CostTypeSyncOptions?.Sync ?? false) && (Config.JobPhaseToCostCodeSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.ProjectCostCodes, ServiceContext.GetService().SystemId)) || 
+                    ((Config.OriginalEstimatesSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.ProjectBudgetLines, ServiceContext.GetService().SystemId)))
                     await SyncOriginalEstimates(conformed);
 
-                if ((Config.VendorToVendorSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Vendor, ServiceContext.GetService().SystemId))
+                if ((Config.VendorToVendorSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Vendors, ServiceContext.GetService().SystemId))
                     await SyncVendors(conformed);
                 
-                if ((Config.PmFirmContactSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PmProjectPlan, ServiceContext.GetService().SystemId))
+                if ((Config.PmFirmContactSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.ProjectVendorContacts, ServiceContext.GetService().SystemId))
                     await SyncPmFirmContactsToContacts(conformed);
 
                 // Project-level links to employees, contacts and vendors run only after the
                 // matching master data and projects above, and only when project sync is also
                 // enabled.
                 if (Config.EmployeeToEmployeeSyncOptions?.Sync ?? false)
-                    if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PmProjectPlan, ServiceContext.GetService().SystemId))
+                    if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.ProjectVendorContacts, ServiceContext.GetService().SystemId))
                         await SyncPmProjectFirmToProjectEmployee(conformed);
 
                 if (Config.PmFirmContactSyncOptions?.Sync ?? false)
-                    if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PmProjectPlan, ServiceContext.GetService().SystemId))
+                    if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.ProjectVendorContacts, ServiceContext.GetService().SystemId))
                         await SyncPmProjectFirmToProjectContact(conformed);
 
                 // Unlike the two blocks above, this one checks the Vendor permission rather than
                 // PmProjectPlan.
                 if (Config.VendorToVendorSyncOptions?.Sync ?? false)
-                    if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Vendor, ServiceContext.GetService().SystemId))
+                    if ((Config.JobToProjectSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Vendors, ServiceContext.GetService().SystemId))
                         await SyncPmFirmsToProjectVendor(conformed);
 
-                if ((Config.SubContractToSubContractSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Subcontract, ServiceContext.GetService().SystemId))
+                if ((Config.SubContractToSubContractSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.Subcontracts, ServiceContext.GetService().SystemId))
                     await SyncSubContracts(conformed);
 
-                if ((Config.PurchaseOrderToPurchaseOrderSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrder, ServiceContext.GetService().SystemId))
+                if ((Config.PurchaseOrderToPurchaseOrderSyncOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrders, ServiceContext.GetService().SystemId))
                     await SyncPurchaseOrders(conformed);
 
-                if ((Config.PurchaseChangOrderOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrderChangeOrder, ServiceContext.GetService().SystemId))
+                if ((Config.PurchaseChangOrderOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrderChangeOrders, ServiceContext.GetService().SystemId))
                     await SyncPurchaseOrderChangeOrders(conformed);
 
-                if ((Config.SubcontractChangeOrderOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.SubcontractChangeOrder, ServiceContext.GetService().SystemId))
+                if ((Config.SubcontractChangeOrderOptions?.Sync ?? false) && IntConfig.ConfSyncAllowed(IntegrationConfigHack.Datatype.SubcontractChangeOrders, ServiceContext.GetService().SystemId))
                     await SyncSubcontractChangeOrders(conformed);
 
                 if (Config.RfiSyncOptions?.Sync ?? false)
@@ -192,23 +190,23 @@ namespace PriviNia.Partners.Selrotix
             // value even though the option is overwritten below.
             var originalSetting = Config.JobCostSyncOptions.SyncRunnerOption ?? SyncRunnerOptions.Both;
             if (originalSetting == SyncRunnerOptions.Both ||
-                originalSetting == SyncRunnerOptions.UpdateOnly)
+                originalSetting == SyncRunnerOptions.Update)
             {
                 // The shared options object is mutated so the update-only step sees UpdateOnly; it
                 // stays changed after this method, so anything later reading JobCostSyncOptions
                 // gets the last mode set here, not the configured one.
-                Config.JobCostSyncOptions.SyncRunnerOption = SyncRunnerOptions.UpdateOnly;
+                Config.JobCostSyncOptions.SyncRunnerOption = SyncRunnerOptions.Update;
                 var relationship3 =
                     new JobCostDetailToDirectCostLineItemUpdate(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
                 await ExecuteAsync(relationship3);
             }
 
             if (originalSetting == SyncRunnerOptions.Both ||
-                originalSetting == SyncRunnerOptions.InsertOnly)
+                originalSetting == SyncRunnerOptions.Insert)
             {
                 // Switched to InsertOnly for the three line-item inserts; when the original
                 // setting was Both, the update pass has already run, so updates precede inserts.
-                Config.JobCostSyncOptions.SyncRunnerOption = SyncRunnerOptions.InsertOnly;
+                Config.JobCostSyncOptions.SyncRunnerOption = SyncRunnerOptions.Insert;
                 var relationship4 =
                     new JobCostDetailToDirectCostLineItem(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
                 await ExecuteAsync(relationship4);

@@ -768,7 +768,7 @@ AND OrganizationId = @orgId";
                               {
                                   ServiceName = "Procore to Viewpoint Micro Sync Event Runner",
                                   CreatedUtc = DateTime.UtcNow,
-                                  ServiceType = ServiceType.ScheduledRunner,
+                                  ServiceType = ServiceType.Event,
                                   System =
                                       await conformedContext.Systems.SingleAsync(s => s.Name == "Procore")
                               };
@@ -778,7 +778,7 @@ AND OrganizationId = @orgId";
                     CreatedUtc = DateTime.UtcNow,
                     Service = service, Organization_Id = organizationid,
                     Description = "Created by FX API for use by the Procore/Viewpoint integration",
-                    SourceType = ConfigurationSourceType.System
+                    SourceType = ConfigurationSourceType.IntegrationFeatureResource
                 };
 
                 conformedContext.ServiceConfiguration.Add(serviceConfig);
@@ -792,7 +792,7 @@ AND OrganizationId = @orgId";
                     FxRequestId = originalFxRequestId
                 }),
                 JobId = Guid.NewGuid(),
-                JobStatus = JobStatus.NotStarted,
+                JobStatus = JobStatus.Queued,
                 ExpirationDateUtc = DateTime.UtcNow.AddMinutes(10)
 
             });

@@ -4,7 +4,6 @@ using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors;
 using PriviNia.Partners.Selrotix.Extensions;
-using PriviNia.Partners.Selrotix.Extensions_Client;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Processors.ServiceRunners.Upload;
 using Dapper;
@@ -22,7 +21,6 @@ using System.Reflection.Emit;
 using System.Threading.Tasks;
 using System.Web;
 using ValueType = System.ValueType;
-using PriviNia.Core.Plugins.ServiceRunner.Attributes;
 using System.Security.Policy;
 using PriviNia.Core.ConfigModels;
 

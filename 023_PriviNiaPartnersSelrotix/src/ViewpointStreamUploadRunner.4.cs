@@ -3,20 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PriviNia.Core.Integrations.ViewpointProcore;
-using PriviNia.Core.IntegrationConfigHack;
+using static PriviNia.Core.IntegrationConfigHack;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Processors.ApiCommunicator;
 using PriviNia.Processors.ServiceRunners.Upload;
 using MoreLinq;
 
 namespace PriviNia.Partners.Selrotix
 {
-    [ServiceRunner("Selrotix Stream Upload",
-            typeof(ViewpointStreamUploadConfig),
-            typeof(ConnectionAndStandardConfigs))]
     public partial class ViewpointStreamUploadRunner
         : ConnectorUploadServiceRunner<ViewpointStreamUploadConfig, ConnectionAndStandardConfigs>,
             IRealTimeServiceRequestPublisher
@@ -76,7 +72,7 @@ namespace PriviNia.Partners.Selrotix
 
             // Cost types depend only on the sync permission. No connector option turns them on or
             // off.
-            if (IntConfig.UploadSyncAllowed(Datatype.CostType, ServiceContext.GetService().SystemId))
+            if (IntConfig.UploadSyncAllowed(Datatype.CostTypes, ServiceContext.GetService().SystemId))
             {
                 log.Info("Retrieving CostType Records", logContext: logContext);
                 var costTypes = dbReader.GetCostTypes();
@@ -100,7 +96,7 @@ namespace PriviNia.Partners.Selrotix
             // Phases need both the connector option and the phase sync permission. The cost types
             // valid for each phase upload only along with them.
             if ((connectorConfig.PhaseOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Phase, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.StdCostcodes, ServiceContext.GetService().SystemId))
             {
                 log.Info("Retrieving and Uploading Phase records ", logContext: logContext);
 
@@ -176,7 +172,7 @@ namespace PriviNia.Partners.Selrotix
             }
 
             if ((connectorConfig.VendorOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Vendor, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Vendors, ServiceContext.GetService().SystemId))
             {
                 log.Info("Retrieving and Uploading Vendor records ", logContext: logContext);
                 String vendorTypeColName = null;
@@ -301,7 +297,7 @@ namespace PriviNia.Partners.Selrotix
 
 
             if ((jobOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Job, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Projects, ServiceContext.GetService().SystemId))
             {
                 log.Info("Retrieving Job records.", logContext: logContext);
 
@@ -358,7 +354,7 @@ namespace PriviNia.Partners.Selrotix
             // Employees are read here but uploaded only after customers.
             if (employeeOptions?.UploadFromViewpoint ?? false)
             {
-                if (IntConfig.UploadSyncAllowed(Datatype.Employee, ServiceContext.GetService().SystemId))
+                if (IntConfig.UploadSyncAllowed(Datatype.Employees, ServiceContext.GetService().SystemId))
                 {
                     log.Info("Retrieving Employee records.", logContext: logContext);
                     employeeList = dbReader.ReadEmployeeList(logContext, employeeOptions);
@@ -390,7 +386,7 @@ namespace PriviNia.Partners.Selrotix
             // is true, only the payroll path below runs.
             if ((employeeOptions?.UploadFromViewpoint ?? false) &&
                 employeeOptions?.PrEmployeeOptions?.UploadPrEmployees != true &&
-                IntConfig.UploadSyncAllowed(Datatype.Employee, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Employees, ServiceContext.GetService().SystemId))
             {
                 log.Info("Uploading Employee records ", logContext: logContext);
                 // employeeList is filled above under the same two conditions, so it is non-null
@@ -398,7 +394,7 @@ namespace PriviNia.Partners.Selrotix
                 await UploadObjectsAsList(employeeList);
             }
 
-            if (employeeOptions?.PrEmployeeOptions?.UploadPrEmployees == true && IntConfig.UploadSyncAllowed(Datatype.Employee, ServiceContext.GetService().SystemId))
+            if (employeeOptions?.PrEmployeeOptions?.UploadPrEmployees == true && IntConfig.UploadSyncAllowed(Datatype.Employees, ServiceContext.GetService().SystemId))
             {
                 log.Info("Retrieving Payroll Employee records.", logContext: logContext);
                 var prEmployees = dbReader.GetPrEmployees(employeeOptions.PrEmployeeOptions);
@@ -426,7 +422,7 @@ namespace PriviNia.Partners.Selrotix
             }
 
             if ((jobOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Job, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Projects, ServiceContext.GetService().SystemId))
             {
                 log.Info("Uploading Job records ", logContext: logContext);
                 // Upload Derived List
@@ -449,8 +445,8 @@ namespace PriviNia.Partners.Selrotix
             var jobPhaseOptions = connectorConfig.JobPhaseOptions;
             // Job phases also need job sync permission, because they belong to jobs.
             if ((jobPhaseOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.JobPhase, ServiceContext.GetService().SystemId) &&
-                IntConfig.UploadSyncAllowed(Datatype.Job, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.ProjectCostCodes, ServiceContext.GetService().SystemId) &&
+                IntConfig.UploadSyncAllowed(Datatype.Projects, ServiceContext.GetService().SystemId))
             {
                 log.Info("Retrieving and Uploading JobPhase records ", logContext: logContext);
                 var jobPhaseList = new List<JobPhase>();
@@ -503,10 +499,10 @@ namespace PriviNia.Partners.Selrotix
             // Original estimates upload when they are enabled on their own. They also upload when
             // job phases upload and the job-phase/cost-type relationship is not disabled.
             if (((budgetOptions?.UploadOriginalEstimates == true) &&
-                    IntConfig.UploadSyncAllowed(Datatype.OriginalEstimate, ServiceContext.GetService().SystemId)) ||
+                    IntConfig.UploadSyncAllowed(Datatype.ProjectBudgetLines, ServiceContext.GetService().SystemId)) ||
                 ((jobPhaseOptions?.UploadFromViewpoint ?? false) &&
-                 IntConfig.UploadSyncAllowed(Datatype.JobPhase, ServiceContext.GetService().SystemId) &&
-                 IntConfig.UploadSyncAllowed(Datatype.Job, ServiceContext.GetService().SystemId) &&
+                 IntConfig.UploadSyncAllowed(Datatype.ProjectCostCodes, ServiceContext.GetService().SystemId) &&
+                 IntConfig.UploadSyncAllowed(Datatype.Projects, ServiceContext.GetService().SystemId) &&
                  (budgetOptions?.DisableJobPhaseCostTypeRelationship != true))
             )
             {
@@ -562,7 +558,7 @@ namespace PriviNia.Partners.Selrotix
             }
 
             if ((connectorConfig.JobMasterDepartmentOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.JobMasterDepartment, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Departments, ServiceContext.GetService().SystemId))
             {
                 log.Info("Uploading job master departments.");
                 var departments = dbReader.GetJobMasterDepartments();
@@ -580,7 +576,7 @@ namespace PriviNia.Partners.Selrotix
             // Firms are gated by vendor sync permission. There is no firm-specific permission
             // check.
             if ((firmOptions?.UploadFirms ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Vendor, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Vendors, ServiceContext.GetService().SystemId))
             {
                 log.Info("Uploading PM Firms");
                 var firms = dbReader.ReadFirmList();
@@ -588,8 +584,8 @@ namespace PriviNia.Partners.Selrotix
             }
 
             if ((firmOptions?.UploadFirmContracts ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.PmFirmContact, ServiceContext.GetService().SystemId) &&
-                IntConfig.UploadSyncAllowed(Datatype.Vendor, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.VendorContacts, ServiceContext.GetService().SystemId) &&
+                IntConfig.UploadSyncAllowed(Datatype.Vendors, ServiceContext.GetService().SystemId))
             {
                 log.Info("Uploading PM Firm Contacts");
                 var pmFirmContacts = dbReader.GetProjectManagementFirmContacts();
@@ -599,9 +595,9 @@ namespace PriviNia.Partners.Selrotix
             // Project firms and project vendor links need both job and vendor uploads to be
             // allowed.
             if ((jobOptions?.UploadFromViewpoint ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Job, ServiceContext.GetService().SystemId) &&
+                IntConfig.UploadSyncAllowed(Datatype.Projects, ServiceContext.GetService().SystemId) &&
                 (firmOptions?.UploadPMProjectFirms ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Vendor, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Vendors, ServiceContext.GetService().SystemId))
             {
                 log.Info("Uploading PM Project Firms");
                 var pmProjectFirms = dbReader.GetProjectManagementProjectFirms();
@@ -614,7 +610,7 @@ namespace PriviNia.Partners.Selrotix
 
             var subcontractsOptions = connectorConfig.SubcontractOptions;
             if ((subcontractsOptions?.UploadSubcontracts ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.Subcontract, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.Subcontracts, ServiceContext.GetService().SystemId))
             {
                 string insuranceSetIdColName = null;
                 // A null column name is passed through unchanged to the subcontract queries.
@@ -681,7 +677,7 @@ namespace PriviNia.Partners.Selrotix
 
             var purchaseOrderOptions = connectorConfig.PurchaseOrderOptions;
             if ((purchaseOrderOptions?.UploadPurchaseOrders ?? false) &&
-                IntConfig.UploadSyncAllowed(Datatype.PurchaseOrder, ServiceContext.GetService().SystemId))
+                IntConfig.UploadSyncAllowed(Datatype.PurchaseOrders, ServiceContext.GetService().SystemId))
             {
                 if (_procoreIntegrationSyncedProjectUploadFlag)
                 {

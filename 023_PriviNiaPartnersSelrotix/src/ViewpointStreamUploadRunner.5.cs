@@ -15,7 +15,6 @@ namespace PriviNia.Partners.Selrotix
     /// <summary>
     /// Stream upload service runner
     /// </summary>
-    [ServiceRunner("Selrotix Stream Upload", typeof(ViewpointStreamUploadConfig), typeof(ConnectionAndStandardConfigs))]
     public partial class ViewpointStreamUploadRunner : ConnectorUploadServiceRunner<ViewpointStreamUploadConfig, ConnectionAndStandardConfigs>, IRealTimeServiceRequestPublisher
     {
         /// <summary>
@@ -35,7 +34,7 @@ namespace PriviNia.Partners.Selrotix
             bool haveFilteringError = false;
             var objectType = typeof(T);
 
-            if (!skipDiffy && Config.StreamUploadMode == StreamUploadMode.Diffy)
+            if (!skipDiffy && Config.StreamUploadMode == StreamUploadMode.SendDeltas)
             {
                 try
                 {

@@ -14,10 +14,8 @@ using PriviNia.Core.ConfigModels;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors;
-using PriviNia.Partners.Selrotix.DatabaseService;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
-using PriviNia.Partners.Selrotix.PluginBase;
 using PriviNia.Core;
 using PriviNia.Processors.ServiceRunners.Upload;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
@@ -270,7 +268,7 @@ namespace PriviNia.Partners.Selrotix
             {
                 // Filtering of unchanged records happens only in ErrorCheckOnly mode; other modes
                 // send everything.
-                if (Config.StreamUploadMode == StreamUploadMode.ErrorCheckOnly)
+                if (Config.StreamUploadMode == StreamUploadMode.SendDeltas)
                 {
                     try
                     {

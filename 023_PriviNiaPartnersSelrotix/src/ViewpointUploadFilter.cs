@@ -8,7 +8,6 @@ using System.Reflection;
 using Dapper;
 using Dapper.Contrib.Extensions;
 using GnetLogger;
-using PriviNia.Core.ApiClient.DiffController;
 using PriviNia.Core.RecordProcessor;
 using PriviNia.Partners.Selrotix.Models;
 using MoreLinq;
@@ -201,7 +200,7 @@ namespace PriviNia.Partners.Selrotix
                     conn.Insert(uploadHashesToInsert, trans);
                     foreach (var updateHash in uploadHashesToUpdate)
                     {
-                        conn.Update(updateHash);
+                        ((IDbConnection)conn).Update(updateHash);
                     }
                     trans.Commit();
                 }
@@ -326,7 +325,7 @@ namespace PriviNia.Partners.Selrotix
                     conn.Insert(uploadHashesToInsert, trans);
                     foreach (var updateHash in uploadHashesToUpdate)
                     {
-                        conn.Update(updateHash);
+                        ((IDbConnection)conn).Update(updateHash);
                     }
                     trans.Commit();
                 }

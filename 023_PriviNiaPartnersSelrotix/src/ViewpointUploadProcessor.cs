@@ -30,7 +30,7 @@ namespace PriviNia.Partners.Selrotix
 	/// Registers this runner with the service runner host, which builds it with
 	/// UploadProcessorConfig as its configuration type.
 	/// </summary>
-	[ServiceRunner(displayTitle: "Selrotix Upload Processor", configType: typeof(UploadProcessorConfig))]
+	[ServiceRunner(serviceName: "Selrotix Upload Processor", configSchemaType: typeof(UploadProcessorConfig))]
 	public class ViewpointUploadProcessor : UploadProcessorServiceRunner<UploadProcessorConfig>
 	{
 		/// <summary>

@@ -3,10 +3,7 @@ using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.DataAccess;
-using PriviNia.Core.DataAccess.DataLoaders;
 using PriviNia.Core.Plugins.ServiceRunner;
-using PriviNia.Core.Plugins.ServiceRunner.MEF;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.ConfigModels.ServiceSync;
@@ -97,7 +94,7 @@ namespace PriviNia.Partners.Selrotix
 			// This system id is passed to every ServiceSyncAllowed check. Types without such a
 			// check, like customers, materials, issues and RFIs, depend only on their Sync flag.
 			var systemId = ServiceContext.GetService().SystemId;
-			if ((Config.EmployeeToEmployeeSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Employee, systemId))
+			if ((Config.EmployeeToEmployeeSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Employees, systemId))
 			{
 				var sql = new ConformedEmployeeToSdbEmployee(ServiceId, OrganizationId, Config.EmployeeToEmployeeSyncOptions, companyGroup.CompanyId, dbContext);
 				await ExecuteAsync(sql);
@@ -121,14 +118,14 @@ namespace PriviNia.Partners.Selrotix
 				await ExecuteAsync(sql);
 			}
 
-			if ((Config.VendorToVendorSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Vendor, systemId))
+			if ((Config.VendorToVendorSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Vendors, systemId))
 			{
 				var sql = new ConformedVendorToSdb(ServiceId, OrganizationId, companyGroup, Config.VendorToVendorSyncOptions, dbContext);
 				await ExecuteAsync(sql);
 			}
 
 			var projectSyncOptions = Config.ProjectToJobSyncOptions;
-			if ((projectSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Job, systemId))
+			if ((projectSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Projects, systemId))
 			{
 				// The master contract sync runs before ProjectToJob and gets its own options
 				// object, with Sync forced true and the relationship script as its CSharpScript.
@@ -147,7 +144,7 @@ namespace PriviNia.Partners.Selrotix
 				await ExecuteAsync(sql);
 			}
 
-			if ((Config.CostCodeToJobPhaseSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.JobPhase, systemId))
+			if ((Config.CostCodeToJobPhaseSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.ProjectCostCodes, systemId))
 			{
 				var sql = new CostCodeToSdbJobPhase(companyGroup.PhaseGroup, companyGroup.CompanyId, ServiceId, OrganizationId, Config.CostCodeToJobPhaseSyncOptions);
 				await ExecuteAsync(sql);
@@ -156,8 +153,8 @@ namespace PriviNia.Partners.Selrotix
 			// Because && binds tighter than ||, this reads as (estimates enabled and allowed) or
 			// (cost type sync enabled and allowed as a JobPhase). Either one alone is enough to
 			// run the original estimates step.
-			if ((Config.OriginalEstimatesSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.JobCostHeadersForRelationships, systemId)
-				|| ((Config.CostCodeCostTypeToJobPhaseCostTypes?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.JobPhase, systemId)))
+			if ((Config.OriginalEstimatesSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.ProjectBudgetLines, systemId)
+				|| ((Config.CostCodeCostTypeToJobPhaseCostTypes?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.ProjectCostCodes, systemId)))
 			{
 				var sql = new BudgetItemsToOriginalEstimates(companyGroup.CompanyId, ServiceId, OrganizationId, Config.VendorToVendorSyncOptions, dbContext);
 				await ExecuteAsync(sql);
@@ -218,7 +215,7 @@ namespace PriviNia.Partners.Selrotix
 				await ExecuteAsync(sqlLines);
 			}
 
-			if ((Config.SubContractToSubContractSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Subcontract, systemId))
+			if ((Config.SubContractToSubContractSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.Subcontracts, systemId))
 			{
 				var sql = new SubcontractToSubcontract(ServiceId, OrganizationId, companyGroup, Config.SubContractToSubContractSyncOptions, dbContext);
 				await ExecuteAsync(sql);
@@ -229,7 +226,7 @@ namespace PriviNia.Partners.Selrotix
 				await ExecuteAsync(sqlSubcontractItems);
 			}
 
-			if ((Config.PurchaseOrderToPurchaseOrderSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrderHeader, systemId))
+			if ((Config.PurchaseOrderToPurchaseOrderSyncOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrders, systemId))
 			{
 				var sql = new PurchaseOrderToPurchaseOrder(ServiceId, OrganizationId, companyGroup, Config.PurchaseOrderToPurchaseOrderSyncOptions, dbContext);
 				await ExecuteAsync(sql);
@@ -239,7 +236,7 @@ namespace PriviNia.Partners.Selrotix
 				await ExecuteAsync(sqlPOItems);
 			}
 
-			if ((Config.SubcontractChangeOrderOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.SubcontractChangeOrder, systemId))
+			if ((Config.SubcontractChangeOrderOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.SubcontractChangeOrders, systemId))
 			{
 				var sql = new SubcontractChangeOrderToSubcontractChangeOrderHeader(
 					ServiceId, OrganizationId, Config.SubcontractChangeOrderOptions, dbContext);
@@ -249,7 +246,7 @@ namespace PriviNia.Partners.Selrotix
 				await ExecuteAsync(sqlItems);
 			}
 
-			if ((Config.PurchaseOrderChangeOrderOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrderChangeOrderHeader, systemId))
+			if ((Config.PurchaseOrderChangeOrderOptions?.Sync ?? false) && IntConfig.ServiceSyncAllowed(IntegrationConfigHack.Datatype.PurchaseOrderChangeOrders, systemId))
 			{
 				var sql = new PurchaseOrderChangeOrderToPurchaseOrderChangeOrderHeader(
 					ServiceId, OrganizationId, Config.PurchaseOrderToPurchaseOrderSyncOptions, dbContext);

@@ -17,5 +17,11 @@ namespace PriviNia.Core.ConformedDbModels
         public Customer Customer { get; set; }
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public Address Address { get; set; }
+        public string CompanyName { get; set; }
+        public bool Confirmed { get; set; }
+        public string Fax { get; set; }
+        public string HomePhone { get; set; }
+        public string Number { get; set; }
+        public int? Vendor_Id { get; set; }
     }
 }

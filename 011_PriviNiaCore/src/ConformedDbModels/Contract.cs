@@ -7,5 +7,12 @@ namespace PriviNia.Core.ConformedDbModels
     {
     
         public string Number { get; set; }
+        public string Description { get; set; }
+        public System.DateTime? EndDate { get; set; }
+        public string Notes { get; set; }
+        public System.DateTime? ProjectedEndDate { get; set; }
+        public decimal? RetainagePercent { get; set; }
+        public System.DateTime? StartDate { get; set; }
+        public string Status { get; set; }
     }
 }

@@ -58,5 +58,6 @@ namespace PriviNia.Core.ConformedDbModels
         /// </summary>
         public DateTime? NewCompletionDate { get; set; }
 
+        public string Number { get; set; }
     }
 }

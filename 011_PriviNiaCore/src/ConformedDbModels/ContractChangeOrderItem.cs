@@ -62,5 +62,6 @@ namespace PriviNia.Core.ConformedDbModels
         [ForeignKey("ContractItem_Id")]
         public virtual ContractItem ContractItem { get; set; }
 
+        public string Number { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace PriviNia.Core.ConformedDbModels
         public string Name { get; set; }
         public string Description { get; set; }
         public CostTypeCategory BaseCostTypeCategory { get; set; }
+        public string Abbreviation { get; set; }
+        public string Notes { get; set; }
     }
 }

@@ -36,5 +36,7 @@ namespace PriviNia.Core.ConformedDbModels
         public string BillingAddress3 { get; set; }
         public string ShippingAddress3 { get; set; }
         public string BillingContactEmail { get; set; }
+        public string BillingCountry { get; set; }
+        public string ShippingCountry { get; set; }
     }
 }

@@ -17,5 +17,6 @@ namespace PriviNia.Core.ConformedDbModels
         public int? Address_Id { get; set; }
         public string Notes { get; set; }
         public string Phone2 { get; set; }
+        public Address LocationAddress { get; set; }
     }
 }

@@ -12,5 +12,7 @@ namespace PriviNia.Core.ConformedDbModels
         public int? Category_Id { get; set; }
         public int? Manufacturer_Id { get; set; }
         public System.Collections.Generic.IList<Tracking> Trackings { get; set; }
+        public string Number { get; set; }
+        public decimal? ReplacementCost { get; set; }
     }
 }

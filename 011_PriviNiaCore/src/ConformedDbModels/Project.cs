@@ -28,5 +28,11 @@ namespace PriviNia.Core.ConformedDbModels
     
         public string Department { get; set; }
         public int? Manager_Id { get; set; }
+        public int? Company { get; set; }
+        public int? Contract_Id { get; set; }
+        public int? Department_Id { get; set; }
+        public string InsuranceNotes { get; set; }
+        public int? LiabilityTemplate { get; set; }
+        public string ManagerEmail { get; set; }
     }
 }

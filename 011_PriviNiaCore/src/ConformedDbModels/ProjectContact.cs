@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class ProjectContact : ConformedBase
     {
+        public int? Contact_Id { get; set; }
+        public int? Project_Id { get; set; }
     }
 }

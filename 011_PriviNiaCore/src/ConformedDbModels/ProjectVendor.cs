@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class ProjectVendor : ConformedBase
     {
+        public int? Project_Id { get; set; }
+        public int? Vendor_Id { get; set; }
     }
 }

@@ -15,5 +15,7 @@ namespace PriviNia.Core.ConformedDbModels
         public int? Project_Id { get; set; }
         public int? Sage100JobPhase_Id { get; set; }
         public bool? Approved { get; set; }
+        public System.DateTime? PostingDate { get; set; }
+        public string ComplianceGroup { get; set; }
     }
 }

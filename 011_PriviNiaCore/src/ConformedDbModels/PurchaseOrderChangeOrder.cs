@@ -101,5 +101,6 @@ namespace PriviNia.Core.ConformedDbModels
         /// The items of the PurchaseOrderChangeOrder.
         /// </summary>
         public virtual ICollection<PurchaseOrderChangeOrderItem> Items { get; set;} = new List<PurchaseOrderChangeOrderItem>();
+        public string Number { get; set; }
     }
 }

@@ -5,5 +5,11 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class RFIResponse : ConformedBase
     {
+        public string AnswerBody { get; set; }
+        public System.DateTime? AnswerDate { get; set; }
+        public int? Contact_Id { get; set; }
+        public int? RFI_Id { get; set; }
+        public string Status { get; set; }
+        public int? Vendor_Id { get; set; }
     }
 }

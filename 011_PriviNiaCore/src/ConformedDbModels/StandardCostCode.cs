@@ -7,5 +7,6 @@ namespace PriviNia.Core.ConformedDbModels
     {
         public string Number { get; set; }
         public string Description { get; set; }
+        public string Name { get; set; }
     }
 }

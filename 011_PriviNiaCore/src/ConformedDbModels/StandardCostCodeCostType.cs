@@ -5,5 +5,7 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class StandardCostCodeCostType : ConformedBase
     {
+        public int? CostType_Id { get; set; }
+        public int? StandardCostCode_Id { get; set; }
     }
 }

@@ -21,5 +21,7 @@ namespace PriviNia.Core.ConformedDbModels
         public bool? Approved { get; set; }
         public decimal? RetainagePercent { get; set; }
         public int? VendorInsuranceCoverages_Id { get; set; }
+        public string ComplianceGroup { get; set; }
+        public System.DateTime? PostingDate { get; set; }
     }
 }

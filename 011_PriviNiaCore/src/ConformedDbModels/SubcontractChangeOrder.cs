@@ -18,5 +18,7 @@ namespace PriviNia.Core.ConformedDbModels
         public int? Project_Id { get; set; }
         public int? Sage100JobPhase_Id { get; set; }
         public int? Subcontract_Id { get; set; }
+        public System.DateTime? PostingDate { get; set; }
+        public decimal? Total { get; set; }
     }
 }

@@ -14,5 +14,10 @@ namespace PriviNia.Core.ConformedDbModels
         public int? CostCode_Id { get; set; }
         public int? CostType_Id { get; set; }
         public decimal? ApprovedChangeAmount { get; set; }
+        public string Number { get; set; }
+        public decimal? Quantity { get; set; }
+        public int? SubcontractItem_Id { get; set; }
+        public decimal? UnitCost { get; set; }
+        public string UnitOfMeasure { get; set; }
     }
 }

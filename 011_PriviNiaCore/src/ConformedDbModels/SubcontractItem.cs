@@ -13,5 +13,8 @@ namespace PriviNia.Core.ConformedDbModels
         public int? CostCode_Id { get; set; }
         public int? CostType_Id { get; set; }
         public int? LineNumber { get; set; }
+        public decimal? Quantity { get; set; }
+        public decimal? UnitCost { get; set; }
+        public string UnitOfMeasure { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace PriviNia.Core.ConformedDbModels
         public Subcontract Subcontract { get; set; }
         public int? VendorCompliances_Id { get; set; }
         public string Number { get; set; }
+        public int? Subcontract_Id { get; set; }
     }
 }

@@ -18,5 +18,7 @@ namespace PriviNia.Core.ConformedDbModels
         public int? Project_Id { get; set; }
         public int? TimeEntryCode_Id { get; set; }
         public int? WorkOrder_Id { get; set; }
+        public int? CostCenter_Id { get; set; }
+        public decimal? Rate { get; set; }
     }
 }

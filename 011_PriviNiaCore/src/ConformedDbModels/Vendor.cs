@@ -45,5 +45,8 @@ namespace PriviNia.Core.ConformedDbModels
         public string ShippingZip { get; set; }
         public string TaxId { get; set; }
         public bool Active { get; set; }
+        public string BillingCountry { get; set; }
+        public string InsuranceVendorType { get; set; }
+        public string ShippingCountry { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace PriviNia.Core.ConformedDbModels
     /// </summary>
     public class VendorComplianceSets : ConformedBase
     {
+        public string Description { get; set; }
+        public string Name { get; set; }
+        public string Note { get; set; }
     }
 }

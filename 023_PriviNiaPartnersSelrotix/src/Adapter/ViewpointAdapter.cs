@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GnetLogger;
 using PriviNia.Core;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Repositories;
 
 namespace PriviNia.Partners.Selrotix.Adapter
 {

@@ -1,5 +1,4 @@
 using PriviNia.Core.ConfigModels;
-using PriviNia.Core.ConfigModels.CSharpScript;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
 using System;
 using System.Linq;

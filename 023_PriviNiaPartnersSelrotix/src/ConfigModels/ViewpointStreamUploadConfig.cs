@@ -29,6 +29,10 @@ namespace PriviNia.Partners.Selrotix.ConfigModels
         [Description("If true, supported record types will be uploaded to Velrilin as soon as they are inserted or updated in Viewpoint. Record Types currently supported: Customers, Jobs, Employees")]
         public bool EnableRealTime { get; set; }
 
+        [Title("Standard Options")]
+        [Description("The organizations this upload is for.")]
+        public StandardOptions StandardOptions { get; set; }
+
         [Title("Liability Template Upload Options")]
         public VpUploadOptions LiabilityTemplateOptions { get; set; }
         [Title("Compliance Group Upload Options")]

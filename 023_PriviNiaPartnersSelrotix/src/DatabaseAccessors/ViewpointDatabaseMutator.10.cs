@@ -1,6 +1,5 @@
 using Dapper;
 using Dapper.Contrib.Extensions;
-using PriviNia.Partners.Selrotix.Configurations;
 using PriviNia.Partners.Selrotix.Models;
 using Newtonsoft.Json;
 using System;

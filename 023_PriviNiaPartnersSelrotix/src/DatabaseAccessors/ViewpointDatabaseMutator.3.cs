@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
 using Dapper;
-using PriviNia.Core.Infrastructure.Logging;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Models;
-using VpServices.Data;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 {

@@ -168,7 +168,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 ["ContractStatus"] = c=> c.ContractStatus,
                 ["Contract"] = c=> JobFormatter.GetFormattedValue(c.ContractNumber, transaction:transaction),
                 ["Description"] = c=> c.Description,
-                ["Department"] = c=> c.Department?.Division.DivisionCode,
+                ["Department"] = c=> c.Department,
                 ["StartMonth"] = c=> c.StartMonth,
                 ["CustGroup"] = c=> c.CustomerGroup,
                 ["Customer"] = c => c.Customer,

@@ -1,10 +1,6 @@
 using GnetLogger;
 using PriviNia.Core.ApiClient;
-using PriviNia.Core.Cloneable;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Logging;
-using PriviNia.Partners.Selrotix.DatabaseAccessors.ChangeTrackers;
-using PriviNia.Partners.Selrotix.DatabaseAccessors.DapperHandlers;
 using PriviNia.Partners.Selrotix.Models;
 using Polly;
 using Polly.Retry;
@@ -32,7 +28,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 { "CustGroup", c => c.Group },
                 { "Customer", c => GetNextCustomerNumberForGroup(c.Group, transaction)},
                 { nameof(Customer.Name), c => c.Name.Truncate(60) },
-                { nameof(Customer.SortName), c => c.Name.Truncate(15).ToUpper() },
+                { "SortName", c => c.Name.Truncate(15).ToUpper() },
                 { "TempYN", c => "N" },
                 { nameof(Customer.Status), c => "A" },
 
@@ -68,7 +64,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
             return new Dictionary<string, Func<Customer, object>>
             {
                 { nameof(Customer.Name), c => c.Name.Truncate(60) },
-                { nameof(Customer.SortName), c => c.Name.Truncate(15).ToUpper() },
+                { "SortName", c => c.Name.Truncate(15).ToUpper() },
 
                 { "Contact", c => c.ContactName.Truncate(30) },
                 { "Address", c => (c.ShippingAddress_Address1 ?? c.BillingAddress_Address1).Truncate(60) },

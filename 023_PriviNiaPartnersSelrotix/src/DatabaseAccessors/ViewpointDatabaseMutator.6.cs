@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Data.SqlClient;
 using System.Linq;
-using DBHelper = Lanrarel.DBHelper2;
 using PriviNia.Partners.Selrotix.Models;
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 {

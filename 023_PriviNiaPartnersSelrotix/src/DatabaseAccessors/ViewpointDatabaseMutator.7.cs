@@ -1,13 +1,8 @@
 using Dapper;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Models;
-using PriviNia.Core.Models.Exceptions;
-using PriviNia.Core.Models.Exceptions.ApiWorkflow;
 using PriviNia.Partners.Selrotix.DownloadValidators;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Processors.Contracts;
-using PriviNia.Processors.Models;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -27,6 +27,11 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
 
         public int OrganizationId { get; }
 
+        /// <summary>
+        /// The version of this Viewpoint reader (the assembly version), for the logs.
+        /// </summary>
+        public static string ViewpointVersion => typeof(ViewpointDatabaseReader).Assembly.GetName().Version.ToString();
+
         private ViewpointDatabaseReader(string connectionString, int organizationId, ILogger log) {
             ConnectionString = connectionString;
             Log = log;
@@ -295,7 +300,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
 
             var jobKeyIdsInEquipment =
                 equipments
-                    .Where(e => e.JobKeyID != null).Select(e => e.JobKeyID.Value)
+                    .Where(e => e.JobKeyID != null).Select(e => (long)e.JobKeyID.Value)
                     .Distinct()
                     .Except(jobs.Select(j => j.KeyId.Value))
                     .ToList();
@@ -587,7 +592,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
             using (var con = helper.CreateNewConnection()) {
                 return con.Query<PurchaseOrderItem>(
                     PurchaseOrderItem.SqlQuery(hasJobCodes, hasOrderDate, jobCodes),
-                    new { Companies = CompanyConfig.DefaultCompany, OrderDate = orderDate }
+                    new { Companies = CompanyConfig.DefaultCompany, MinOrderDate = orderDate }
                 ).ToArray();
             }
         }
@@ -598,7 +603,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
             using (var con = helper.CreateNewConnection()) {
                 return con.Query<PurchaseOrder>(
                     PurchaseOrder.SqlQuery(hasJobCodes, hasOrderDate, jobCodes),
-                    new { Companies = CompanyConfig.DefaultCompany, OrderDate = orderDate }
+                    new { Companies = CompanyConfig.DefaultCompany, MinOrderDate = orderDate }
                 ).ToArray();
             }
         }
@@ -609,7 +614,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
             using (var con = helper.CreateNewConnection()) {
                 return con.Query<PurchaseOrderChangeOrder>(
                     PurchaseOrderChangeOrder.SqlQuery(hasJobCodes, hasOrderDate, jobCodes),
-                    new { Companies = CompanyConfig.DefaultCompany, OrderDate = orderDate }
+                    new { Companies = CompanyConfig.DefaultCompany, MinOrderDate = orderDate }
                 ).ToArray();
             }
         }
@@ -750,14 +755,14 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
             string keyIdAppend;
             var companies = companyOrGroupIds != null ? companyOrGroupIds.ToList() : null;
             if (keyIds != null && keyIds.Any())
-                keyIdAppend = helper.ConvertListToINStatement(keyIds, keyIdFieldName);
+                keyIdAppend = helper.ConvertListToINStatement(keyIds, keyIdFieldName, false);
             else if (companies != null && companies.Any())
-                keyIdAppend = helper.ConvertListToINStatement(companies, companyOrGroupIdentifier);
+                keyIdAppend = helper.ConvertListToINStatement(companies, companyOrGroupIdentifier, false);
             else
                 throw new InvalidOperationException(
                     "Must specify a set of key IDs to pull or a set of group/companies to pull");
 
-            var dt = helper.QueryForDataTable(helper.BuildQueryString(queryString, keyIdAppend));
+            var dt = helper.QueryForDataTable(helper.BuildQueryString(queryString, keyIdAppend), null);
             return dt;
         }
 
@@ -815,7 +820,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
             using (var con = helper.CreateNewConnection()) {
                 return con.Query<PurchaseOrderReceipt>(
                     PurchaseOrderReceipt.SqlQuery(hasOrderDate),
-                    new { Companies = CompanyConfig.DefaultCompany, OrderDate = orderDate }
+                    new { Companies = CompanyConfig.DefaultCompany, MinOrderDate = orderDate }
                 ).ToArray();
             }
         }

@@ -2,7 +2,6 @@ using GnetLogger;
 using GnetLogger.Models;
 using PriviNia.Partners.Selrotix.DatabaseAccessors;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates;
-using PriviNia.Partners.Selrotix.EFModels;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.SqlHelper;
 using System;
@@ -11,7 +10,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using VPSecurity.Models;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 {

@@ -45,7 +45,7 @@ namespace PriviNia.Partners.Selrotix.DownloadValidators
                 // its own row.
                 if (!objToValidate.KeyId.HasValue && ViewpointDatabaseMutator.JobExists(objToValidate.Company, objToValidate.JobCode))
                 {
-                    errorMessages.Add(new ValidationResult($@"A Job already exists in Viewpoint with the Job Number: {objToValidate.JobCode}. Please select another Job Number.", nameof(objToValidate.JobCode), DownloadErrorCode.RecordAlreadyExists));
+                    errorMessages.Add(new ValidationResult($@"A Job already exists in Viewpoint with the Job Number: {objToValidate.JobCode}. Please select another Job Number.", nameof(objToValidate.JobCode), DownloadErrorCode.DuplicateCode));
                 }
             }
 

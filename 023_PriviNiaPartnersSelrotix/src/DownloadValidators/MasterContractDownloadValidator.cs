@@ -45,7 +45,7 @@ namespace PriviNia.Partners.Selrotix.DownloadValidators
                 // with itself.
                 if (!objToValidate.KeyId.HasValue && ViewpointDatabaseMutator.MasterContractExists(objToValidate.Company, objToValidate.ContractNumber))
                 {
-                    errorMessages.Add(new ValidationResult($@"A Contract already exists in Viewpoint with the Contract Number: {objToValidate.ContractNumber}. Please select another Contract Number.", nameof(objToValidate.ContractNumber), DownloadErrorCode.RecordAlreadyExists));
+                    errorMessages.Add(new ValidationResult($@"A Contract already exists in Viewpoint with the Contract Number: {objToValidate.ContractNumber}. Please select another Contract Number.", nameof(objToValidate.ContractNumber), DownloadErrorCode.DuplicateCode));
                 }
             }
 

@@ -56,7 +56,7 @@ namespace PriviNia.Partners.Selrotix.DownloadValidators
                     }
                     else if (ViewpointDatabaseMutator.VendorExists(objToValidate.Group, newVendorCode))
                     {
-                        errorMessages.Add(new ValidationResult($@"A vendor with code {newVendorCode} already exists in Viewpoint Vista. Please specify a different Vendor code.", nameof(objToValidate.CodeToDownload), DownloadErrorCode.RecordAlreadyExists));
+                        errorMessages.Add(new ValidationResult($@"A vendor with code {newVendorCode} already exists in Viewpoint Vista. Please specify a different Vendor code.", nameof(objToValidate.CodeToDownload), DownloadErrorCode.DuplicateCode));
                     }
                     else if (ViewpointDatabaseMutator.VendorExistsBySortName(objToValidate.Group, objToValidate.Name.Truncate(15).ToUpper()))
                     {

@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using System.Threading.Tasks;
 using GnetLogger;
 using GnetLogger.Models;
-using PriviNia.Partners.Selrotix.Exceptions;
 
 namespace PriviNia.Partners.Selrotix.Keys
 {

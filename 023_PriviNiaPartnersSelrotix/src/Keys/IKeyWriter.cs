@@ -1,5 +1,4 @@
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
-using PriviNia.Partners.Selrotix.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

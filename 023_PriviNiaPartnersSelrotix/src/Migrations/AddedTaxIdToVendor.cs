@@ -11,7 +11,6 @@ using System.Resources;
 
 namespace PriviNia.Partners.Selrotix.Migrations
 {
-	[GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
 	public sealed partial class AddedTaxIdToVendor : DbMigration, IMigrationMetadata
 	{
 		public override void Up()

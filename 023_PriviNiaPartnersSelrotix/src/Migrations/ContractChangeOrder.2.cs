@@ -8,7 +8,6 @@ namespace PriviNia.Partners.Selrotix.Migrations
     using System.Data.Entity.Migrations;
     using System.Data.Entity.Migrations.Infrastructure;
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class ContractChangeOrder : DbMigration, IMigrationMetadata
     {
         public override void Down()

@@ -10,7 +10,6 @@ using System.Resources;
 
 namespace PriviNia.Partners.Selrotix.Migrations
 {
-	[GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
 	public sealed partial class EnumToInt : DbMigration, IMigrationMetadata
 	{
 		public override void Up()

@@ -3,7 +3,6 @@ namespace PriviNia.Partners.Selrotix.Migrations
     using System;
     using System.Data.Entity.Migrations;
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class SlItemsPoItemsAndChangeOrderUpdates : DbMigration
     {
         public override void Up()

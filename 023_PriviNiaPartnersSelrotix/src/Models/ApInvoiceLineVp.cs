@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using Dapper.Contrib.Extensions;
 using Newtonsoft.Json;
-using PriviNia.Core.ApiSystemModels.Accounting;
 using PriviNia.Partners.Selrotix.ApInvoicing.Extentions;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 using PriviNia.Core.ServiceConfigSchema.Attributes;

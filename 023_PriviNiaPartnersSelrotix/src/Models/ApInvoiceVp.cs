@@ -5,7 +5,6 @@ using System.Data.Entity;
 using PriviNia.Core.RecordProcessor;
 using System.Web;
 using System.Net.Http;
-using Viewpoint.DataAccess.Context;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 

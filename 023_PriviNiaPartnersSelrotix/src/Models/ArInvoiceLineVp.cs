@@ -4,7 +4,6 @@ using System.Data.Entity;
 using PriviNia.Core.RecordProcessor;
 using System.Web;
 using System.Net.Http;
-using Viewpoint.DataAccess.Context;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace PriviNia.Partners.Selrotix.Models

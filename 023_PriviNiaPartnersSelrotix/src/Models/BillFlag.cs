@@ -7,6 +7,14 @@ namespace PriviNia.Partners.Selrotix.Models
         /// </summary>
         OnlyDollars,
         UnitsAndDollars,
-        Neither
+        Neither,
+        // The bill flags that the job cost estimate (JCCH: C, Y, N) and pending change order item
+        // (PMOI: O, Y, other) queries read.
+        C,
+        Y,
+        N,
+        PercentOMatic,
+        PercentComplete,
+        AmountComplete
     }
 }

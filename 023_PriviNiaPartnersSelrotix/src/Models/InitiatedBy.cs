@@ -11,6 +11,13 @@ namespace PriviNia.Partners.Selrotix.Models
         Subcontractor,
         Vendor,
         Internal,
-        Owner
+        Owner,
+        // The initiators that the pending change order query passes on.
+        Client,
+        Contractor,
+        Engineer,
+        FollowUp,
+        ProjectManager,
+        Other
     }
 }

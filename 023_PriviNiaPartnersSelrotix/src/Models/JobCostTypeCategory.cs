@@ -10,6 +10,9 @@ namespace PriviNia.Partners.Selrotix.Models
         Labor,
         Material,
         Equipment,
-        Burden
+        Burden,
+        // B (bid item) and any category the cost type query does not name.
+        BidItem,
+        Unknown
     }
 }

@@ -4,13 +4,8 @@ using System.Data.Entity.Validation;
 using Dapper;
 using PriviNia.Core;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Factories;
-using PriviNia.Core.OutOfProcess;
-using PriviNia.Core.Parameters;
-using PriviNia.Core.Processing;
 using PriviNia.Core.RecordProcessor;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
-using PriviNia.Partners.Selrotix.Parameters;
 using Dapper.Contrib.Extensions;
 
 namespace PriviNia.Partners.Selrotix.Models
@@ -156,8 +151,8 @@ namespace PriviNia.Partners.Selrotix.Models
 ,poi.[Project] {nameof(JobCode)}
 ,poi.[Seq] {nameof(Sequence)}
 ,CASE poi.[RecordType] 
-WHEN 'O' THEN {(int) PurchaseItemRecordType.PurchaseOrderItem}
-ELSE {(int) PurchaseItemRecordType.PurchaseOrderChangeOrderItem} END {nameof(RecordType)}
+WHEN 'O' THEN {(int) PurchaseItemRecordType.Original}
+ELSE {(int) PurchaseItemRecordType.Change} END {nameof(RecordType)}
 ,poi.[PCOType] {nameof(PendingChangeOrderType)}
 ,poi.[PCO] {nameof(PendingChangeOrder)}
 ,poi.[PCOItem] {nameof(PendingChangeOrderItem)}
@@ -186,7 +181,7 @@ ELSE {(int) PurchaseItemRecordType.PurchaseOrderChangeOrderItem} END {nameof(Rec
 ,CASE poi.[ECM] WHEN 'E' THEN {(int) EachHundredThousand.Each}
   WHEN 'C' THEN {(int) EachHundredThousand.Hundred} 
   WHEN 'M' THEN {(int) EachHundredThousand.Thousand}
-ELSE {(int) EachHundredThousand.HundredThousand} END {nameof(ItemCountBy)}
+ELSE {(int) EachHundredThousand.Null} END {nameof(ItemCountBy)}
 ,poi.[Amount]
 ,poi.[ReqDate] {nameof(RequiredDate)}
 ,poi.[InterfaceDate]

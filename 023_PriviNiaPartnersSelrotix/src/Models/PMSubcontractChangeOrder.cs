@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Dapper;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.RecordProcessor;
-using PriviNia.Partners.Selrotix.DbContext;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 using static PriviNia.Partners.Selrotix.Models.RecordBases.ViewpointTrimCodeAttribute;
 

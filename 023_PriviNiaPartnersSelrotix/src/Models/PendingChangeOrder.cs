@@ -167,7 +167,7 @@ ELSE {12} END PricingMethod
 FROM bPMOP poco
 WHERE poco.PMCo = @CompanyCode",
 "Company","ProjectCode","PCOType","PCO",(int)InitiatedBy.Architect,(int)InitiatedBy.Client,(int)InitiatedBy.Contractor,
-(int)InitiatedBy.Engineer,(int)InitiatedBy.FollowUp,(int)InitiatedBy.ProjectManager,(int)InitiatedBy.Other,(int)PricingMethod.Unit,
+(int)InitiatedBy.Engineer,(int)InitiatedBy.FollowUp,(int)InitiatedBy.ProjectManager,(int)InitiatedBy.Other,(int)PricingMethod.UnitPrice,
 (int)PricingMethod.LumpSum);
         }
     }

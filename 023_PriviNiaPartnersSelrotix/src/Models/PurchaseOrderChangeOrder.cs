@@ -5,10 +5,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.SqlTypes;
 using System.Linq;
 using PriviNia.Core;
-using PriviNia.Core.Processing;
 using PriviNia.Core.RecordProcessor;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
-using PriviNia.Partners.Selrotix.Parameters;
 
 namespace PriviNia.Partners.Selrotix.Models
 {
@@ -101,7 +99,7 @@ purCo.POCo {nameof(Company)}
 ,CASE purCo.[ECM] WHEN 'E' THEN {(int) EachHundredThousand.Each}
 WHEN 'C' THEN {(int) EachHundredThousand.Hundred} 
 WHEN 'M' THEN {(int) EachHundredThousand.Thousand}
-ELSE {(int) EachHundredThousand.HundredThousand} END {nameof(ItemCountBy)}
+ELSE {(int) EachHundredThousand.Null} END {nameof(ItemCountBy)}
 ,purCo.ChangeCurCost {nameof(ChangeCurrentCost)}
 ,purCo.ChangeBOUnits {nameof(ChangeBackOrderUnits)}
 ,purCo.ChangeBOCost {nameof(ChangeBackOrderCost)}

@@ -4,10 +4,8 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Dapper.Contrib.Extensions;
 using PriviNia.Core;
-using PriviNia.Core.Processing;
 using PriviNia.Core.RecordProcessor;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
-using PriviNia.Partners.Selrotix.Parameters;
 
 namespace PriviNia.Partners.Selrotix.Models
 {

@@ -1,4 +1,3 @@
-using PriviNia.Partners.Selrotix.DbContext;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 
 namespace PriviNia.Partners.Selrotix.Models

@@ -6,7 +6,6 @@ using System.Linq;
 using Dapper;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.RecordProcessor;
-using PriviNia.Partners.Selrotix.DbContext;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 
 namespace PriviNia.Partners.Selrotix.Models

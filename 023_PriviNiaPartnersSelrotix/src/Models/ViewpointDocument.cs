@@ -20,7 +20,7 @@ namespace PriviNia.Partners.Selrotix.Models
         /// Builds a document from a tracking row; the record type is derived from the tracking's
         /// conformed record type string.
         /// </summary>
-        public ViewpointDocument(ConformedDbModels.Tracking tracking, int company, string reportPath = null)
+        public ViewpointDocument(Core.ConformedDbModels.Tracking tracking, int company, string reportPath = null)
         {
             // Fails fast on a null tracking row, because every field below reads from it.
             if (tracking == null)

@@ -6,7 +6,6 @@ using PriviNia.Partners.Selrotix.Models.RecordBases;
 using SqlGenerator.FieldRelationships;
 using System;
 using System.Linq.Expressions;
-using PriviNia.Core.SqlGenerator.FieldRelationships;
 using PriviNia.Core.ServiceDatabase;
 using System.Data.Entity;
 using PriviNia.Core;

@@ -1,6 +1,5 @@
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
-using PriviNia.Partners.Selrotix.Exceptions;
 using GnetLogger;
 using GnetLogger.Models;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using PriviNia.Partners.Selrotix.ValidationResultScopes;
 
 namespace PriviNia.Partners.Selrotix.SqlHelper
 {
@@ -700,7 +699,7 @@ namespace PriviNia.Partners.Selrotix.SqlHelper
             formatMultiPartStoredProc.AddOutputParameterType("@outstring", SqlDbType.VarChar, 255);
 
             //Execute the formatting: 
-            formatMultiPartStoredProc.ExecuteProcedure(transactionScope: transaction);
+            formatMultiPartStoredProc.ExecuteProcedure(trans: transaction);
 
             //Retrieve the result from the SP, returned as @outstring: 
             return formatMultiPartStoredProc.GetParameterValue("@outstring")?.ToString().TrimEnd();

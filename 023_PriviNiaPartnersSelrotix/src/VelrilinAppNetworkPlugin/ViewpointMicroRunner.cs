@@ -74,7 +74,7 @@ namespace PriviNia.Partners.Selrotix.VelrilinAppNetworkPlugin
                 // In differential mode the filter runs inside the using block and is materialized
                 // with ToArray, so the connection can close safely; the non-differential path uses
                 // the result as returned by Dapper.
-                filteredObjects = Config.StreamUploadMode == StreamUploadMode.Differential
+                filteredObjects = Config.StreamUploadMode == StreamUploadMode.SendDeltas
                     ? ViewpointUploadFilter.FilterOutUnchanged(results, uploadRequest.UniquePropertyNameForDiffyUpload, "Velrilin2Runner" + uploadRequest.DataObjectName).ToArray()
                     : results;
             }

@@ -7,6 +7,19 @@ namespace PriviNia.Core.ConfigModels.Synchronizer
 	{
 		Insert = 11,
 		Update = 22,
-		Both = 33
+		Both = 33,
+
+		/// <summary>
+		/// The run modes a relationship runs in (combined with |, e.g. all three for a relationship
+		/// that runs whatever the mode): the nightly run, a manual incremental run, a manual full run.
+		/// </summary>
+		Nightly = 1,
+		IncrementalManualSyncOnly = 2,
+		FullManualSyncOnly = 4,
+
+		/// <summary>
+		/// For records raised by events (usage, time entries, invoices) that a run writes as they come.
+		/// </summary>
+		ManualEvents = 44
 	}
 }

@@ -1,4 +1,7 @@
 using System;
+using SqlGenerator.FieldRelationships;
+using SqlGenerator;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GnetLogger;
@@ -87,6 +90,42 @@ namespace PriviNia.Core.Plugins.ServiceRunner
 
             Log.Info($"Running the script of {relationship.GetType().Name}.");
             await RunScript(script, new RelationshipScriptGlobals<TSource, TTarget> { ConformedRelationship = relationship, SyncOptions = relationship.SyncOptions });
+        }
+
+        /// <summary>
+        /// Inserts the rows that a relationship without sync columns (one service database table
+        /// into another, or service database records into conformed addresses) selects and its
+        /// destination lacks, on the connection of the context that holds the destination table.
+        /// </summary>
+        protected async Task ExecuteInsertAsync<TSource, TDestination>(TableRelationshipDefinition<TSource, TDestination> relationship)
+            where TSource : class
+            where TDestination : class
+        {
+            var name = relationship.GetType().Name;
+            Log.Info($"Starting {name}.");
+
+            var context = ((EntityTableProvider)relationship.TableProvider).Contexts
+                .First(c => EntityTableProvider.SetExists(c, typeof(TDestination)));
+            var inserted = await context.Database.ExecuteSqlCommandAsync(relationship.GenerateInsertSql());
+            Log.Info($"{name} inserted {inserted} records.");
+        }
+
+        /// <summary>
+        /// Runs the C# script of a sync option (when there is one) against a relationship without
+        /// sync options before it is executed; the script sees it as Relationship, with this runner
+        /// as ServiceRunner and Log as Logger. A null or blank script does nothing.
+        /// </summary>
+        protected async Task TryExecuteScriptAsync<TSource, TTarget>(TableRelationshipDefinition<TSource, TTarget> relationship, string script)
+            where TSource : class
+            where TTarget : class
+        {
+            if (string.IsNullOrWhiteSpace(script))
+            {
+                return;
+            }
+
+            Log.Info($"Running the script of {relationship.GetType().Name}.");
+            await RunScript(script, new SynchronizerScriptGlobalsGeneric<TSource, TTarget>(this, relationship, Log));
         }
 
         private async Task ExecuteInsertAsync(string name, Func<Task<InsertSynchronizerResult>> insert)

@@ -4,6 +4,8 @@ using PriviNia.Core.ServiceConfigSchema.Attributes;
 using PriviNia.Partners.Selrotix.Models;
 using System;
 using System.Linq;
+using Customer = PriviNia.Core.ConformedDbModels.Customer;
+using Vendor = PriviNia.Core.ConformedDbModels.Vendor;
 
 namespace PriviNia.Partners.Selrotix.ConfigModels.ServiceSync
 {

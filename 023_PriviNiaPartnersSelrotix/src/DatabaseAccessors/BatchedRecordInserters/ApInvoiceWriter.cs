@@ -13,7 +13,6 @@ using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Extensions;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
-using PriviNia.Partners.Selrotix.Services.HistoryTrackers;
 using PriviNia.Partners.Selrotix.SqlHelper;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters

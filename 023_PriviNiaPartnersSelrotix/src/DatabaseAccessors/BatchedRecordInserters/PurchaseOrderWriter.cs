@@ -10,7 +10,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters.BatchModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
-using PriviNia.Partners.Selrotix.Enums;
 using PriviNia.Partners.Selrotix.Extensions;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
@@ -227,7 +226,7 @@ AND InUseBy IS NULL";
 
             // Duplicates are refused before anything is written inside the transaction.
             if (poExists)
-                throw new BatchInsertException("Purchase Order already exists in Viewpoint, so it will not be inserted.", DownloadErrorCode.DownloadedRecordAlreadyExists);
+                throw new BatchInsertException("Purchase Order already exists in Viewpoint, so it will not be inserted.", DownloadErrorCode.DuplicateCode);
 
             // The vendor must already have a key, because the vendor number is resolved from it
             // below. Without one the order is rejected, so no header is ever written without a
@@ -251,7 +250,7 @@ AND InUseBy IS NULL";
 
             // The header job is formatted once and shared by all line items unless it comes back
             // blank.
-            var jobNumber = DatabaseMutator.JobFormatter.GetFormattedValue(po.Job.JobCode, firstFormattingAttempt: null, secondFormattingAttempt: null);
+            var jobNumber = DatabaseMutator.JobFormatter.GetFormattedValue(po.Job.JobCode);
 
             var vendorNumber = GetVendorNumberByKeyId(trans, po.Vendor.KeyId.Value);
             var group = po.Vendor.Group;

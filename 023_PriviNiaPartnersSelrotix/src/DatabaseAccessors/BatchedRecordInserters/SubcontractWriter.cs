@@ -28,7 +28,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			{
 				string text = "Subcontract already exists in Viewpoint, so it will not be inserted.";
 				base.Log.Warn(text, null, null);
-				throw new BatchInsertException(text, DownloadErrorCode.DataAlreadyExists);
+				throw new BatchInsertException(text, DownloadErrorCode.DuplicateCode);
 			}
 			Vendor vendor = subcontract.Vendor;
 			if (vendor == null || !vendor.KeyId.HasValue)

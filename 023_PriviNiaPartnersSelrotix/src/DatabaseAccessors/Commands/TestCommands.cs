@@ -22,7 +22,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands
 
         public override async Task<SystemCommandResult> ExecuteAsync(CancellationToken cancellationToken)
         {
-            return new SystemCommandResult(SystemCommandRequestResultType.Completed, "Mr. Bucket is Board James: " + Context.Request.MrBucket);
+            return new SystemCommandResult(SystemCommandRequestResultType.Succeeded, "Mr. Bucket is Board James: " + Context.Request.MrBucket);
         }
 
         public override Task<IEnumerable<ErrorDescription>> ValidateAsync(CancellationToken cancellationToken)

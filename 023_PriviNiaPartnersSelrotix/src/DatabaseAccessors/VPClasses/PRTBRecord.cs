@@ -1,8 +1,6 @@
 using PriviNia.Core.Extensions;
-using PriviNia.Partners.Selrotix.Builders;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 using System;
-using PriviNia.Core.Helpers;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses
 {

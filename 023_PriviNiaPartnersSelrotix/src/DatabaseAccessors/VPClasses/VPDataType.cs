@@ -1,4 +1,3 @@
-using PriviNia.Core.Helpers;
 using System.Linq;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses

@@ -1,12 +1,9 @@
-using PriviNia.Core.Model;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PriviNia.Processors.Model.Job;
-using PriviNia.Processors.Model.DataModule;
 using Newtonsoft.Json;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates

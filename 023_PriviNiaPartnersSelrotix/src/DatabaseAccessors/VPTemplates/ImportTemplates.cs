@@ -6,7 +6,6 @@ using PriviNia.Core.Extensions;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Extensions;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Models.Masters;
 using Microsoft.SqlServer.Server;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
@@ -232,12 +231,17 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
         {
             return ((EquipmentUsage)obj).ServiceDbId;
         }
+
+        // This record kind carries no attachment (hasAttachment is false), so it has no key
+        // query to attach a document to.
+        public string GenerateKeyFieldString(ViewpointDocument doc) => null;
     }
     public class APULTemplate : IVPImportTemplate<ApInvoiceVp>
     {
         public ViewpointBillType recordType => ViewpointBillType.APUL;
         public string formName => "APUnappInvItems";
         public string importDefaultsProc => "vspIMViewpointDfltsAPUnappInv";
+        public string importUploadProc => "vspIMUploadHeaderDetailDirect";
         public string templateName => "VelrilinAPUI";
         public string tableName => "APUL";
         public bool modifyValuesOnImport => true;
@@ -334,6 +338,10 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
         {
             return ((ApInvoiceVp)obj).ServiceDbId;
         }
+
+        // This record kind carries no attachment (hasAttachment is false), so it has no key
+        // query to attach a document to.
+        public string GenerateKeyFieldString(ViewpointDocument doc) => null;
     }
 
     public class ARBLTemplate : IVPImportTemplate<ArInvoiceVp>
@@ -431,5 +439,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
         {
             return ((ArInvoiceVp)obj).ServiceDbId;
         }
+
+        // This record kind carries no attachment (hasAttachment is false), so it has no key
+        // query to attach a document to.
+        public string GenerateKeyFieldString(ViewpointDocument doc) => null;
     }
 }

@@ -3,16 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using PriviNia.Core.DTO;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Helpers;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Models;
 
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
 {
-	public class JCCBTemplate : IVPBatchTemplate
+	public class JCCBTemplate : IVPBatchTemplate, IVPImportTemplate<MaterialUsage>
 	{
 		public ViewpointDatabaseMutator DatabaseMutator { get; }
 		public ViewpointBillType recordType => ViewpointBillType.JCCB;

@@ -1,4 +1,3 @@
-using PriviNia.Core.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PriviNia.Core.Helpers;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.Models;
 

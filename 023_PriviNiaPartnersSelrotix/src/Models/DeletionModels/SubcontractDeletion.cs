@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dapper;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Models.Bc;
-using PriviNia.Partners.Selrotix.Models.Sdb;
 using Newtonsoft.Json;
 
 

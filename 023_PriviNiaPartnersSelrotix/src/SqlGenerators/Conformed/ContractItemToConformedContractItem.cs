@@ -30,21 +30,21 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         /// </summary>
         public override void DefineObjectRelationshipsForUpdatesOnly()
         {
-            SourceField<ContractItem>(a => a.Deleted).IsEqualTo(b => b.Deleted).IsUsedInChangeCompare();
+            SourceField(a => a.Deleted).IsEqualTo(b => b.Deleted).IsUsedInChangeCompare();
         }
 
 
         public override void DefineObjectRelationship()
         {
-            SourceField<ContractItem>(a => a.ItemNumber).IsEqualTo(b => b.Number).IsUsedInChangeCompare();
+            SourceField(a => a.ItemNumber).IsEqualTo(b => b.Number).IsUsedInChangeCompare();
             // KeyId sets the item order but is left out of change compare, so a change in KeyId
             // alone does not trigger an update.
-            SourceField<ContractItem>(a => a.KeyId).IsEqualTo(b => b.ContractItemOrder);
-            SourceField<ContractItem>(a => a.Description).IsEqualTo(b => b.Description).IsUsedInChangeCompare();
-            SourceField<ContractItem>(a => a.OrigContractUnits).IsEqualTo(b => b.Quantity).IsUsedInChangeCompare();
-            SourceField<ContractItem>(a => a.OrigContractAmt).IsEqualTo(b => b.Amount).IsUsedInChangeCompare();
-            SourceField<ContractItem>(a => a.OrigUnitPrice).IsEqualTo(b => b.UnitCost).IsUsedInChangeCompare();
-            SourceField<ContractItem>(a => a.UnitOfMeasure).IsEqualTo(b => b.UnitOfMeasure).IsUsedInChangeCompare();
+            SourceField(a => a.KeyId).IsEqualTo(b => b.ContractItemOrder);
+            SourceField(a => a.Description).IsEqualTo(b => b.Description).IsUsedInChangeCompare();
+            SourceField(a => a.OrigContractUnits).IsEqualTo(b => b.Quantity).IsUsedInChangeCompare();
+            SourceField(a => a.OrigContractAmt).IsEqualTo(b => b.Amount).IsUsedInChangeCompare();
+            SourceField(a => a.OrigUnitPrice).IsEqualTo(b => b.UnitCost).IsUsedInChangeCompare();
+            SourceField(a => a.UnitOfMeasure).IsEqualTo(b => b.UnitOfMeasure).IsUsedInChangeCompare();
             // Items whose master contract is not found drop out of the inner join, and the
             // contract must be synced before its items.
             var contract = InnerJoin<MasterContract>().On<ContractItem>(SourceTable, (contract, item) => 

@@ -1,11 +1,11 @@
 #region
 
-using PriviNia.Core.AccountDbContextExtensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
+using CostType = PriviNia.Partners.Selrotix.Models.CostType;
 
 #endregion
 
@@ -16,7 +16,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
     /// category, and any value not matched below becomes Other.
     /// </summary>
     public class
-        CostTypeToConformedCostType : ViewpointTableRelationshipDefinitionBase<CostType, ConformedDbModels.CostType>
+        CostTypeToConformedCostType : ViewpointTableRelationshipDefinitionBase<CostType, Core.ConformedDbModels.CostType>
     {
         public CostTypeToConformedCostType(int serviceId, int organizationId, SyncOptions syncOptions,
             Core.AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions,
@@ -57,7 +57,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             DestinationField(t => t.BaseCostTypeCategory)
                 .Case()
                 .When(SourceTable, ct => ct.JobCostCategory == JobCostTypeCategory.Subcontract)
-                .Then(CostTypeCategory.Subcontracts)
+                .Then(CostTypeCategory.Subcontract)
                 .When(SourceTable, ct => ct.JobCostCategory == JobCostTypeCategory.Burden)
                 .Then(CostTypeCategory.Burden)
                 .When(SourceTable, ct => ct.JobCostCategory == JobCostTypeCategory.Equipment)
@@ -65,7 +65,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
                 .When(SourceTable, ct => ct.JobCostCategory == JobCostTypeCategory.Labor)
                 .Then(CostTypeCategory.Labor)
                 .When(SourceTable, ct => ct.JobCostCategory == JobCostTypeCategory.Material)
-                .Then(CostTypeCategory.Materials)
+                .Then(CostTypeCategory.Material)
                 .Else(CostTypeCategory.Other);
         }
     }

@@ -1,6 +1,5 @@
 using System.Linq;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.UtilityModels;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core;
 using PriviNia.Core.SqlGenerator;
@@ -23,16 +22,16 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 			// SetNullIfEmpty with case-insensitive matching means " Main St" and "main st" resolve
 			// to one address, and blank parts count as null.
 			SourceField(s => s.BillingAddress_Address1).TrimsTo(address => address.Address1)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 
 			SourceField(s => s.BillingAddress_Address2).TrimsTo(address => address.Address2)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(s => s.BillingAddress_City).TrimsTo(address => address.City)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(s => s.BillingAddress_State).TrimsTo(address => address.State)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(s => s.BillingAddress_ZipCode).TrimsTo(address => address.Zip)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 		}
 	}	public class CustomerShippingAddressToAddress : ViewpointAddressToConformedBase<PriviNia.Partners.Selrotix.Models.Customer>
 	{
@@ -44,19 +43,19 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 		{
 			SourceField(customer => customer.ShippingAddress_Address1)
 				.TrimsTo(address => address.Address1)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(customer => customer.ShippingAddress_Address2)
 				.TrimsTo(address => address.Address2)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(customer => customer.ShippingAddress_City)
 				.TrimsTo(address => address.City)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(customer => customer.ShippingAddress_State)
 				.TrimsTo(address => address.State)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(customer => customer.ShippingAddress_ZipCode)
 				.TrimsTo(address => address.Zip)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 		}
 	}
 }

@@ -6,7 +6,6 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.UtilityModels;
 using SqlGenerator;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
@@ -24,16 +23,16 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 		public override void DefineObjectRelationship()
 		{
 			SourceField(s => s.Address_Address1).TrimsTo(address => address.Address1)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 
 			SourceField(s => s.Address_Address2).TrimsTo(address => address.Address2)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(s => s.Address_City).TrimsTo(address => address.City)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(s => s.Address_State).TrimsTo(address => address.State)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			SourceField(s => s.Address_ZipCode).TrimsTo(address => address.Zip)
-				.IsPartOfBusinessKey(EqualitySetting.SetNullIfEmpty, CaseSensitivitySetting.Insensitive);
+				.IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual, CaseSensitivitySetting.Normal);
 			// Skips employees with no address data so they do not make an all-null address row;
 			// Address2 alone does not count, since it is not checked.
 			SourceWhere(job =>

@@ -1,4 +1,3 @@
-using PriviNia.Core.AccountDb.Tables;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;

@@ -17,11 +17,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         public override void DefineObjectRelationship()
         {
             // EquipmentToItem joins on these same trimmed values, so keep the two in step.
-            base.SourceField(s => s.Year.Trim()).IsEqualTo(d => d.Year).IsPartOfBusinessKey(equalitySetting: EqualitySetting.EqualTo);
-            base.SourceField(s => s.Model.Trim()).IsEqualTo(d => d.EquipmentModel).IsPartOfBusinessKey(equalitySetting: EqualitySetting.EqualTo);
-            base.SourceField(s => s.Make.Trim() ?? EquipmentToSdbManufacturer.NoManufacturerName).IsEqualTo(d => d.EquipmentMake).IsPartOfBusinessKey(equalitySetting: EqualitySetting.EqualTo);
-            base.SourceField(s => s.CategoryKeyID).IsEqualTo(d => d.CategoryKeyId).IsPartOfBusinessKey(equalitySetting: EqualitySetting.EqualTo);
-            base.SourceField(s => s.Description.Trim()).IsEqualTo(d => d.EquipmentDescription).IsPartOfBusinessKey(equalitySetting: EqualitySetting.EqualTo);
+            base.SourceField(s => s.Year.Trim()).IsEqualTo(d => d.Year).IsPartOfBusinessKey(equalitySetting: EqualitySetting.Normal);
+            base.SourceField(s => s.Model.Trim()).IsEqualTo(d => d.EquipmentModel).IsPartOfBusinessKey(equalitySetting: EqualitySetting.Normal);
+            base.SourceField(s => s.Make.Trim() ?? EquipmentToSdbManufacturer.NoManufacturerName).IsEqualTo(d => d.EquipmentMake).IsPartOfBusinessKey(equalitySetting: EqualitySetting.Normal);
+            base.SourceField(s => s.CategoryKeyID).IsEqualTo(d => d.CategoryKeyId).IsPartOfBusinessKey(equalitySetting: EqualitySetting.Normal);
+            base.SourceField(s => s.Description.Trim()).IsEqualTo(d => d.EquipmentDescription).IsPartOfBusinessKey(equalitySetting: EqualitySetting.Normal);
             base.SourceField(s => s.Company).IsEqualTo(d => d.Company).IsPartOfBusinessKey();
             // At least one of year, model, make, description or category key must be set, so that
             // no blank model is created.

@@ -2,11 +2,12 @@
 
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
-using PriviNia.Core.AccountDbContextExtensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
+using Vendor = PriviNia.Partners.Selrotix.Models.Vendor;
+using JobCost = PriviNia.Partners.Selrotix.Models.JobCost;
 
 #endregion
 
@@ -50,7 +51,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
                 InnerJoin<Models.Job>().On<JobCostDetail>(SourceTable, (job, estimate) =>
                     job.OrganizationId == estimate.OrganizationId && job.ServiceDbId == estimate.JobSdbId);
 
-            var joinproject = ConformedTableFor<ConformedDbModels.Project>(jobJoin, JoinType.InnerJoin);
+            var joinproject = ConformedTableFor<Core.ConformedDbModels.Project>(jobJoin, JoinType.Inner);
 
 
 
@@ -62,7 +63,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
                 LeftJoin<Vendor>().On<JobCostDetail>(SourceTable, (ct, estimate) =>
                     ct.OrganizationId == estimate.OrganizationId && ct.ServiceDbId == estimate.VendorSdbId);
 
-            var joinVendor = ConformedTableFor<ConformedDbModels.Vendor>(probject);
+            var joinVendor = ConformedTableFor<Core.ConformedDbModels.Vendor>(probject);
 
 
 

@@ -1,6 +1,5 @@
 #region
 
-using PriviNia.Core.AccountDbContextExtensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
@@ -40,7 +39,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         {
             // This inner join means a line item is inserted only after its direct cost exists, so
             // the direct cost mapping must run first.
-            var directCostEntity = ConformedTableFor<DirectCost>(SourceTable, JoinType.InnerJoin);
+            var directCostEntity = ConformedTableFor<DirectCost>(SourceTable, JoinType.Inner);
             SourceField(directCostEntity, x => x.Id).IsEqualTo(b => b.DirectCost_Id);
 
             // The cost type and the job phase are inner joins. A row missing either conformed
@@ -49,7 +48,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
                 InnerJoin<Models.CostType>().On<JobCostDetail>(SourceTable, (ct, estimate) =>
                     ct.OrganizationId == estimate.OrganizationId && ct.ServiceDbId == estimate.CostTypeSdbId);
 
-            var ctConformed = ConformedTableFor<ConformedDbModels.CostType>(ctTable, JoinType.InnerJoin);
+            var ctConformed = ConformedTableFor<Core.ConformedDbModels.CostType>(ctTable, JoinType.Inner);
 
             SourceField(ctConformed, x => x.Id).IsEqualTo(b => b.CostType_Id);
 
@@ -57,7 +56,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
                 InnerJoin<JobPhase>().On<JobCostDetail>(SourceTable, (jp, estimate) =>
                     jp.OrganizationId == estimate.OrganizationId && jp.ServiceDbId == estimate.JobPhaseSdbId);
 
-            var jpConformed = ConformedTableFor<ConformedDbModels.CostCode>(jobPhaseTable, JoinType.InnerJoin);
+            var jpConformed = ConformedTableFor<Core.ConformedDbModels.CostCode>(jobPhaseTable, JoinType.Inner);
 
             SourceField(jpConformed, x => x.Id).IsEqualTo(b => b.CostCode_Id);
 

@@ -1,29 +1,11 @@
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.CrudEntities;
-using PriviNia.Core.CrudEntities.ApplicationSettings;
-using PriviNia.Core.CrudEntities.Procedures;
-using PriviNia.Core.CrudEntities.Synchronization;
-using PriviNia.Core.CrudEntities.Synchronization.Sql;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Instrumentation;
-using PriviNia.Core.Reports;
-using PriviNia.Core.ScriptCommands;
-using PriviNia.Core.Scripts;
-using PriviNia.Core.Services;
 using PriviNia.Core.SqlGenerator;
-using PriviNia.Core.Sync;
-using PriviNia.Core.Sync.Edit;
-using PriviNia.Core.TaskExecution;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
 using GnetLogger;
-using PriviNia.Partners.Selrotix.CommandDefinitions;
-using PriviNia.Partners.Selrotix.Extensions.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Scripting.Selrotix.Service.Extensions;
-using PriviNia.Partners.Selrotix.Scripting.Selrotix.Sql;
-using PriviNia.Partners.Selrotix.SqlGenerators.Core.ProjectSyncs;
 using PriviNia.Processors;
 using Dapper;
 using Dapper.Contrib.Extensions;
@@ -40,6 +22,7 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Microsoft.CodeAnalysis.Scripting;
 using Job = PriviNia.Partners.Selrotix.Models.Job;
+using JobCost = PriviNia.Partners.Selrotix.Models.JobCost;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 {

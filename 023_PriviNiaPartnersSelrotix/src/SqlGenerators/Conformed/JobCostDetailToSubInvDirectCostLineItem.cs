@@ -4,14 +4,12 @@ using SqlGenerator.FieldRelationships.Joins;
 using System.Data.Entity;
 using System.Linq.Expressions;
 using System.Data.SqlClient;
-using PriviNia.Core.ApiClient.ApiRequestor;
-using PriviNia.Partners.Selrotix.Client;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
 using PriviNia.Core;
-using PriviNia.Core.FlatFile;
 using PriviNia.Core.SqlGenerator;
 using GnetLogger;
+using JobCost = PriviNia.Partners.Selrotix.Models.JobCost;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 {
@@ -75,11 +73,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             var costCode = ConformedTableFor<CostCode>(jobPhase);
             SourceField(costCode, x => x.Id).IsEqualTo(b => b.CostCode_Id);
 
-            SourceField<JobCostDetail>(x => x.Description).IsEqualTo(b => b.Description);
-            SourceField<JobCostDetail>(x => x.ActualCost).IsEqualTo(b => b.Amount);
-            SourceField<JobCostDetail>(x => x.ActualUnits).IsEqualTo(b => b.Quantity);
-            SourceField<JobCostDetail>(x => x.UM).IsEqualTo(b => b.UnitOfMeasure);
-            SourceField<JobCostDetail>(a => a.ActualUnitCost).IsEqualTo(b => b.UnitCost);
+            SourceField(x => x.Description).IsEqualTo(b => b.Description);
+            SourceField(x => x.ActualCost).IsEqualTo(b => b.Amount);
+            SourceField(x => x.ActualUnits).IsEqualTo(b => b.Quantity);
+            SourceField(x => x.UM).IsEqualTo(b => b.UnitOfMeasure);
+            SourceField(a => a.ActualUnitCost).IsEqualTo(b => b.UnitCost);
 
             base.DefineObjectRelationshipForInsertsOnly();
         }

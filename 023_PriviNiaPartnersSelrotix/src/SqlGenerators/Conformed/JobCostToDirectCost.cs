@@ -5,6 +5,7 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
+using JobCost = PriviNia.Partners.Selrotix.Models.JobCost;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 {

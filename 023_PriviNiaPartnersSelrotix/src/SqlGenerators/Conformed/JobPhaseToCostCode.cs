@@ -1,5 +1,4 @@
 using PriviNia.Core;
-using PriviNia.Core.AcceptanceTests.Extensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Extensions;
@@ -7,7 +6,6 @@ using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.ConfigModels.ConformedSync;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
-using SqlGenerator.Conditionals;
 using SqlGenerator.Expressions;
 using SqlGenerator.FieldRelationships;
 using SqlGenerator.TempTables;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using PriviNia.Core;
-using PriviNia.Core.AcceptanceTests.Extensions;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Extensions;
 using PriviNia.Partners.Selrotix.Models;
@@ -27,11 +26,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             base.DefineRelationshipForUpdatesOnly();
             // On update every address part is trimmed and compared null-aware, so a null on both
             // sides still counts as a match.
-            SourceField(s => s.ShippingAddress1).TrimsTo(address => address.Address1).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
-            SourceField(s => s.ShippingAddress2).TrimsTo(address => address.Address2).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
-            SourceField(s => s.ShippingCity).TrimsTo(address => address.City).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
-            SourceField(s => s.ShippingState).TrimsTo(address => address.State).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
-            SourceField(s => s.ShippingZipCode).TrimsTo(address => address.Zip).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
+            SourceField(s => s.ShippingAddress1).TrimsTo(address => address.Address1).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
+            SourceField(s => s.ShippingAddress2).TrimsTo(address => address.Address2).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
+            SourceField(s => s.ShippingCity).TrimsTo(address => address.City).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
+            SourceField(s => s.ShippingState).TrimsTo(address => address.State).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
+            SourceField(s => s.ShippingZipCode).TrimsTo(address => address.Zip).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
         }
 
 
@@ -43,23 +42,23 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 			DestinationField(a => a.Address1)
 				.Case().When(SourceTable, s => s.ShippingAddress1.Trim() == "")
 				.Then(null)
-				.Else(SourceTable, s => s.ShippingAddress1.Trim()).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
+				.Else(SourceTable, s => s.ShippingAddress1.Trim()).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
             DestinationField(a => a.Address2)
 				.Case().When(SourceTable, s => s.ShippingAddress2.Trim() == "")
 				.Then(null)
-				.Else(SourceTable, s => s.ShippingAddress2.Trim()).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
+				.Else(SourceTable, s => s.ShippingAddress2.Trim()).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
             DestinationField(a => a.City)
 				.Case().When(SourceTable, s => s.ShippingCity.Trim() == "")
 				.Then(null)
-				.Else(SourceTable, s => s.ShippingCity.Trim()).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
+				.Else(SourceTable, s => s.ShippingCity.Trim()).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
             DestinationField(a => a.State)
 				.Case().When(SourceTable, s => s.ShippingState.Trim() == "")
 				.Then(null)
-				.Else(SourceTable, s => s.ShippingState.Trim()).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
+				.Else(SourceTable, s => s.ShippingState.Trim()).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
             DestinationField(a => a.Zip)
 				.Case().When(SourceTable, s => s.ShippingZipCode.Trim() == "")
 				.Then(null)
-				.Else(SourceTable, s => s.ShippingZipCode.Trim()).IsPartOfBusinessKey(EqualitySetting.NullableCheck);
+				.Else(SourceTable, s => s.ShippingZipCode.Trim()).IsPartOfBusinessKey(EqualitySetting.NullValuesAreConsideredEqual);
         }
 
 		public override void DefineObjectRelationship()

@@ -1,6 +1,5 @@
 using System;
 using PriviNia.Core;
-using PriviNia.Core.AcceptanceTests.Extensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Extensions;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using PriviNia.Core;
-using PriviNia.Core.AcceptanceTests.Extensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.Extensions;

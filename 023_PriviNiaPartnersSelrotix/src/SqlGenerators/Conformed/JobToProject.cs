@@ -2,7 +2,6 @@ using System.Linq;
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Selrotix.ConfigModels.ServiceSync;
-using PriviNia.Partners.Selrotix.DbModels;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core.SqlGenerator;
 using SqlGenerator;
@@ -57,7 +56,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             this.SourceField(conformedContractTable, a => a.Id).IsEqualTo(b => b.Contract_Id).IsUsedInChangeCompare();
             // The cleaned job code is the exact, case-sensitive business key, so codes differing
             // only in case become separate projects.
-            this.SourceField(a => a.CleanJobCode).IsEqualTo(t => t.Number).IsPartOfBusinessKey(Exact, CaseSensitive);
+            this.SourceField(a => a.CleanJobCode).IsEqualTo(t => t.Number).IsPartOfBusinessKey(EqualitySetting.Normal, IsCaseSensitive);
             // Jobs with a null or empty cleaned code are excluded because they would have no
             // business key to match on.
             this.SourceWhere(s => !string.IsNullOrEmpty(s.CleanJobCode));

@@ -1,6 +1,5 @@
 #region
 
-using PriviNia.Core.AccountDbContextExtensions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;

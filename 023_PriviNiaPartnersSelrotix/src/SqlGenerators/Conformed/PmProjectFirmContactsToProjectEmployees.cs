@@ -23,15 +23,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         {
             // Inner joins drop contacts whose firm has no project firm row or whose job has no
             // conformed project, so those contacts yield no project employee.
-            ITable<Project> vmProject = InnerJoin<PmProjectFirm>().On<PmFirmContact>(SourceTable, (consultantContact, pmFirm) => consultantContact.SdbFirmId == pmFirm.FirmSdbId)
-                .InnerJoin<Job>().On<PmProjectFirm>((cC, pf) => cC.ServiceDbId == pf.SdbJobId)
-                .ConformedTableFor<Project>();
+            var projectFirmTable = InnerJoin<PmProjectFirm>().On<PmFirmContact>(SourceTable, (consultantContact, pmFirm) => consultantContact.SdbFirmId == pmFirm.FirmSdbId);
+            ITable<Project> vmProject = ConformedTableFor<Project>(InnerJoin<Job>().On<PmProjectFirm>(projectFirmTable, (cC, pf) => cC.ServiceDbId == pf.SdbJobId));
 
            
             // Matches on both employee number and organization, so a contact code reused in
             // another organization never links to the wrong employee.
-            ITable<Core.ConformedDbModels.Employee> vmEmployee = InnerJoin<Models.Employee>().On<PmFirmContact>(SourceTable, (cC, pf) => cC.PREmployeeNumber == pf.ContactCode && cC.OrganizationId == pf.OrganizationId)
-                .ConformedTableFor<Core.ConformedDbModels.Employee>();
+            ITable<Core.ConformedDbModels.Employee> vmEmployee = ConformedTableFor<Core.ConformedDbModels.Employee>(InnerJoin<Models.Employee>().On<PmFirmContact>(SourceTable, (cC, pf) => cC.PREmployeeNumber == pf.ContactCode && cC.OrganizationId == pf.OrganizationId));
 
             SourceField<Project>(vmProject, p => p.Id).IsEqualTo(pc => pc.Project_Id).IsUsedInChangeCompare();
             SourceField<Core.ConformedDbModels.Employee>(vmEmployee, c => c.Id).IsEqualTo(pc => pc.Employee_Id).IsUsedInChangeCompare();

@@ -7,6 +7,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
     using PriviNia.Partners.Selrotix.Models;
     using SqlGenerator;
     using SqlGenerator.FieldRelationships.Joins;
+    using Contact = PriviNia.Core.ConformedDbModels.Contact;
 
     /// <summary>
     /// Maps firm contacts linked to a project firm into project contacts, leaving out contacts of

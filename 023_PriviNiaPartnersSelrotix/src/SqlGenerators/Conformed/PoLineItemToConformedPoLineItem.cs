@@ -36,21 +36,18 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             // Every join matches on organization as well as source id, so equal source ids in
             // different organizations never cross-link. An item lacking any of the three joined
             // rows is left out.
-            ITable<Core.ConformedDbModels.PurchaseOrder> poTable = InnerJoin<Models.PurchaseOrder>()
-                .On<PurchaseOrderItem>(SourceTable, (po, poli) => po.OrganizationId == poli.OrganizationId && po.ServiceDbId == poli.PurchaseOrderSdbId)
-                .ConformedTableFor<Core.ConformedDbModels.PurchaseOrder>();
+            ITable<Core.ConformedDbModels.PurchaseOrder> poTable = ConformedTableFor<Core.ConformedDbModels.PurchaseOrder>(InnerJoin<Models.PurchaseOrder>()
+                .On<PurchaseOrderItem>(SourceTable, (po, poli) => po.OrganizationId == poli.OrganizationId && po.ServiceDbId == poli.PurchaseOrderSdbId));
 
             SourceField(poTable, x => x.Id).IsEqualTo(b => b.PurchaseOrder_Id).IsUsedInChangeCompare();
 
-            ITable<Core.ConformedDbModels.CostType> costTypeTable = InnerJoin<Models.CostType>()
-                .On<PurchaseOrderItem>(SourceTable, (ct, poli) => ct.OrganizationId == poli.OrganizationId && ct.ServiceDbId == poli.CostTypeSdbId)
-                .ConformedTableFor<Core.ConformedDbModels.CostType>();
+            ITable<Core.ConformedDbModels.CostType> costTypeTable = ConformedTableFor<Core.ConformedDbModels.CostType>(InnerJoin<Models.CostType>()
+                .On<PurchaseOrderItem>(SourceTable, (ct, poli) => ct.OrganizationId == poli.OrganizationId && ct.ServiceDbId == poli.CostTypeSdbId));
 
             SourceField(costTypeTable, x => x.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
 
-            ITable<CostCode> costCodeTable = InnerJoin<JobPhase>()
-                .On<PurchaseOrderItem>(SourceTable, (jp, poli) => jp.OrganizationId == poli.OrganizationId && jp.ServiceDbId == poli.JobPhaseSdbId)
-                .ConformedTableFor<CostCode>();
+            ITable<CostCode> costCodeTable = ConformedTableFor<CostCode>(InnerJoin<JobPhase>()
+                .On<PurchaseOrderItem>(SourceTable, (jp, poli) => jp.OrganizationId == poli.OrganizationId && jp.ServiceDbId == poli.JobPhaseSdbId));
 
             SourceField(costCodeTable, x => x.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
 

@@ -2,12 +2,9 @@ using Dapper;
 using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.SqlGenerator.QueryObjects;
-using PriviNia.Core.SqlGenerator.TableDefinitions;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.Models;
 using SourceTable = PriviNia.Partners.Selrotix.Models.PurchaseOrderChangeOrder;
-using SyncResult = PriviNia.Partners.Selrotix.ConfigModels.SyncResult;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 {

@@ -1,8 +1,6 @@
 using Dapper;
 using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.SqlGenerator.QueryObjects;
-using PriviNia.Core.SqlGenerator.TableDefinitions;
 using PriviNia.Partners.Selrotix.ConfigModels;
 using PriviNia.Partners.Selrotix.Models;
 using SourceTable = PriviNia.Partners.Selrotix.Models.PurchaseOrderChangeOrderHeader;

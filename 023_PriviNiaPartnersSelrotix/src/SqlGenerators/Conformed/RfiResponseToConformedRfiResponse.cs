@@ -9,6 +9,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
     using SqlGenerator;
     using SqlGenerator.FieldRelationships.Joins;
     using ConformedDbModels = PriviNia.Core.ConformedDbModels;
+    using Contact = PriviNia.Core.ConformedDbModels.Contact;
 
     /// <summary>
     /// Maps RFI responses into conformed RFI responses, resolving RFI, responding contact and

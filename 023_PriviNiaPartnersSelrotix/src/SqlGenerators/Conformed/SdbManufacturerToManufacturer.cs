@@ -1,7 +1,6 @@
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Partners.Selrotix.DbModels;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core.SqlGenerator;
 using SqlGenerator;
@@ -32,7 +31,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         {
             // The trimmed name is the exact, case-sensitive key, so surrounding spaces do not
             // create duplicates but a change in letter case does.
-            this.SourceField(s => s.Name.Trim()).IsEqualTo(d => d.Name).IsPartOfBusinessKey(Exact, CaseSensitive).IsUsedInChangeCompare();
+            this.SourceField(s => s.Name.Trim()).IsEqualTo(d => d.Name).IsPartOfBusinessKey(EqualitySetting.Normal, IsCaseSensitive).IsUsedInChangeCompare();
         }
     }
 }

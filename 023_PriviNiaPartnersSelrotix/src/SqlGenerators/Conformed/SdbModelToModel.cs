@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Partners.Selrotix.DbModels;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core.SqlGenerator;
 using SqlGenerator;
@@ -37,7 +36,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             // These keys use the In equality setting, unlike the Exact keys used elsewhere in
             // these mappings.
             this.SourceField(conformedManufacturerTable, manufacturer => manufacturer.Id)
-                .IsEqualTo(d => d.Manufacturer_Id).IsPartOfBusinessKey(In, CaseSensitive).IsUsedInChangeCompare();
+                .IsEqualTo(d => d.Manufacturer_Id).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive).IsUsedInChangeCompare();
 
             var equipmentCategoryTable = LeftJoin<EquipmentCategory>()
                 .On<SdbModelView>(this.SourceTable, (category, model) => category.KeyId == model.CategoryKeyId && category.OrganizationId == model.OrganizationId);
@@ -47,17 +46,17 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             // Category is part of the key but not change-compared, so a change in category alone
             // is not detected as an update.
             this.SourceField(conformedEquipmentCategoryTable, category => category.Id)
-                .IsEqualTo(d => d.Category_Id).IsPartOfBusinessKey(In, CaseSensitive);
+                .IsEqualTo(d => d.Category_Id).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive);
 
             // Empty strings become null so that an empty and a missing year match the same key
             // value.
             this.SourceField(model => string.IsNullOrEmpty(model.Year) ? null : model.Year)
-                .IsEqualTo(d => d.Year).IsPartOfBusinessKey(In, CaseSensitive).IsUsedInChangeCompare();
+                .IsEqualTo(d => d.Year).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive).IsUsedInChangeCompare();
             this.SourceField(s => string.IsNullOrEmpty(s.EquipmentDescription) ? null : s.EquipmentDescription)
                 .IsEqualTo(d => d.Description)
-                .IsPartOfBusinessKey(In, CaseSensitive)
+                .IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive)
                 .IsUsedInChangeCompare();
-            this.SourceField(s => string.IsNullOrEmpty(s.EquipmentModel) ? null : s.EquipmentModel).IsEqualTo(d => d.Name).IsPartOfBusinessKey(In, CaseSensitive).IsUsedInChangeCompare();
+            this.SourceField(s => string.IsNullOrEmpty(s.EquipmentModel) ? null : s.EquipmentModel).IsEqualTo(d => d.Name).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive).IsUsedInChangeCompare();
             // ModelType is always Equipment here, which keeps these rows apart from other model
             // types that share the same remaining key values.
             this.DestinationField(d => d.ModelType).TransformsDirectlyTo(ModelType.Equipment).IsPartOfBusinessKey().IsUsedInChangeCompare();

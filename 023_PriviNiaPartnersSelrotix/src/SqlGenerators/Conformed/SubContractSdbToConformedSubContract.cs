@@ -7,7 +7,6 @@ using SqlGenerator.FieldRelationships.Joins;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.SqlGenerators.FieldOptions;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 {

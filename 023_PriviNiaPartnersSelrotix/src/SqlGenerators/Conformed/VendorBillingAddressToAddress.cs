@@ -1,12 +1,8 @@
 using PriviNia.Core;
-using PriviNia.Core.AddressServices;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Partners.Selrotix.DbModels;
-using PriviNia.Partners.Selrotix.DbModels.AddressTables;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core.SqlGenerator;
 using SqlGenerator;
-using static SqlGenerator.ConditionalFunction;
 using static SqlGenerator.CaseSensitivitySetting;
 using static SqlGenerator.EqualitySetting;
 
@@ -26,11 +22,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         {
             // Values are trimmed and then empty becomes null, so a value of only spaces is stored
             // as null and matches a missing value.
-            SourceField(s => s.BillingAddress_Address1.Trim()).IfEmptyStringThenNullElseValue(address => address.Address1).IsPartOfBusinessKey(In, CaseSensitive);
-            SourceField(s => s.BillingAddress_Address2.Trim()).IfEmptyStringThenNullElseValue(address => address.Address2).IsPartOfBusinessKey(In, CaseSensitive);
-            SourceField(s => s.BillingAddress_City.Trim()).IfEmptyStringThenNullElseValue(address => address.City).IsPartOfBusinessKey(In, CaseSensitive);
-            SourceField(s => s.BillingAddress_State.Trim()).IfEmptyStringThenNullElseValue(address => address.State).IsPartOfBusinessKey(In, CaseSensitive);
-            SourceField(s => s.BillingAddress_Country.Trim()).IfEmptyStringThenNullElseValue(address => address.Country).IsPartOfBusinessKey(In, CaseSensitive);
+            SourceField(s => s.BillingAddress_Address1.Trim()).IfEmptyStringThenNullElseValue(address => address.Address1).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive);
+            SourceField(s => s.BillingAddress_Address2.Trim()).IfEmptyStringThenNullElseValue(address => address.Address2).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive);
+            SourceField(s => s.BillingAddress_City.Trim()).IfEmptyStringThenNullElseValue(address => address.City).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive);
+            SourceField(s => s.BillingAddress_State.Trim()).IfEmptyStringThenNullElseValue(address => address.State).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive);
+            SourceField(s => s.BillingAddress_Country.Trim()).IfEmptyStringThenNullElseValue(address => address.Country).IsPartOfBusinessKey(NullValuesAreConsideredEqual, IsCaseSensitive);
 
             // A vendor is skipped only when every billing field, zip included, is null or empty;
             // zip is not mapped here but still counts toward keeping the row.

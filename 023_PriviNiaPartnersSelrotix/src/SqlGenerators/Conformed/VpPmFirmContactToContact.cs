@@ -2,16 +2,13 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using PriviNia.Core;
-using PriviNia.Core.AppNetwork.V201612;
-using PriviNia.Core.AppNetwork.V201612.Envelopes;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.EntityFramework;
-using PriviNia.Core.Logging;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships;
+using Contact = PriviNia.Core.ConformedDbModels.Contact;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 {

@@ -8,7 +8,7 @@ using SqlGenerator.FieldRelationships.Joins;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator.Expressions;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.SqlGenerator.SourceDb;
+using PriviNia.Core;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {

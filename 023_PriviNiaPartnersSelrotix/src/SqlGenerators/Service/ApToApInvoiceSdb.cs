@@ -4,8 +4,7 @@ using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.SqlGenerator.SourceDb;
-using PriviNia.Partners.Selrotix.Sdb.Integration;
+using PriviNia.Core;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {

@@ -9,7 +9,6 @@ using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator.Expressions;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core;
-using PriviNia.Core.SqlGenerator.SourceDb;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {

@@ -4,13 +4,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 
 	using PriviNia.Core.ConfigModels.Synchronizer;
 	using PriviNia.Core.ConformedDbModels;
-	using PriviNia.Core.ModelServices;
 	using PriviNia.Core.SqlGenerator;
 	using PriviNia.Partners.Selrotix.Models;
 
 	using SqlGenerator;
 	using SqlGenerator.FieldRelationships;
-	using SqlGenerator.FieldRelationships.Actions;
 
 	using Customer = PriviNia.Core.ConformedDbModels.Customer;
 
@@ -48,21 +46,21 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 		public override void DefineObjectRelationship()
 		{
 			this.DestinationField(d => d.InvoiceDate)
-				.From((ArInvoice s) => s.InvoiceDate);
+				.From(SourceTable, s => s.InvoiceDate);
 
 			// The number is "RVT" plus the invoice Id, cut to its first 10 characters. Example: Id
 			// 12345678 gives "RVT1234567".
 			this.DestinationField(d => d.InvoiceNumber)
-				.From((ArInvoice s) => ("RVT" + s.Id.ToString()).Substring(0, 10));
+				.From(SourceTable, s => ("RVT" + s.Id.ToString()).Substring(0, 10));
 
 			// Only the first 30 characters of the description are kept.
 			this.DestinationField(d => d.Description)
-				.From((ArInvoice i) => i.Description.Substring(0, 30));
+				.From(SourceTable, i => i.Description.Substring(0, 30));
 
 			// A left join keeps invoices whose customer has no match. The customer field then has
 			// no source value.
 			var customer = this.LeftJoin<Customer>()
-				.On<ArInvoice>((cust, line) => cust.Id == line.Customer_Id);
+				.On<ArInvoice>(SourceTable, (cust, line) => cust.Id == line.Customer_Id);
 
 			// This links the conformed customer to its already synced Viewpoint row, so the
 			// invoice points at the Viewpoint id and not the conformed one.
@@ -72,10 +70,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 				.From(sdbCustomer, cust => cust.ServiceDbId);
 
 			// Virtual invoices are never written.
-			this.Where((ArInvoice invoice) => invoice.IsVirtual == false);
+			this.SourceWhere(invoice => invoice.IsVirtual == false);
 
 			this.DestinationField(d => d.OriginalSourceServiceId)
-				.From((ArInvoice s) => s.OriginalSourceServiceId);
+				.From(SourceTable, s => s.OriginalSourceServiceId);
 
 			// This is the same constant company for every invoice, taken from the group
 			// configuration.

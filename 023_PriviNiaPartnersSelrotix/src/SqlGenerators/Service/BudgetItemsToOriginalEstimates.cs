@@ -4,7 +4,6 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ServiceDatabase;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Core.SqlGenerator.FieldRelationships;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 

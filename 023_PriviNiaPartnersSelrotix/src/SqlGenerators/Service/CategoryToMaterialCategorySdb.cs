@@ -1,11 +1,9 @@
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.ModelServices;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships;
-using SqlGenerator.FieldRelationships.Actions;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {
@@ -46,11 +44,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 		{
 			// Changes to the description or number count as a change when comparing existing rows.
 			this.DestinationField(m => m.Description)
-				.From((Category model) => model.Description)
+				.From(SourceTable, model => model.Description)
 				.IsUsedInChangeCompare();
 
 			this.DestinationField(m => m.MaterialNumber)
-				.From((Category model) => model.Number)
+				.From(SourceTable, model => model.Number)
 				.IsUsedInChangeCompare();
 		}
 

@@ -3,7 +3,6 @@ using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ServiceDatabase;
 using PriviNia.Core.SqlGenerator;
-using PriviNia.Core.SqlGenerator.FieldRelationships;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 using PriviNia.Partners.Selrotix.Models.RecordBases;

@@ -65,7 +65,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                     (contract, item) => contract.Id == item.Contract_Id && contract.Organization_Id == item.Organization_Id);
             // Inner joins mean a change order whose contract or job has no synced ERP row is left
             // out entirely.
-            var masterContract = SdbTableFor<Models.MasterContract>(masterContractJoin, JoinType.INNER_JOIN);
+            var masterContract = SdbTableFor<Models.MasterContract>(masterContractJoin, JoinType.Inner);
 
             SourceField(masterContract, a => a.ServiceDbId)
                  .IsEqualTo(b => b.ContractSdbId)
@@ -79,7 +79,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                  InnerJoin<Project>().On<ContractChangeOrder>(
                     SourceTable,
                     (project, item) => project.Id == item.Project_Id && project.Organization_Id == item.Organization_Id);
-            var job = SdbTableFor<Models.Job>(jobJoin, JoinType.INNER_JOIN);
+            var job = SdbTableFor<Models.Job>(jobJoin, JoinType.Inner);
 
             SourceField(job, a => a.ServiceDbId)
                  .IsEqualTo(b => b.JobSdbId)

@@ -98,7 +98,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                InnerJoin<Contract>().On<ContractItem>(
                    SourceTable,
                    (contract, item) => contract.Id == item.Contract_Id && contract.Organization_Id == item.Organization_Id);
-            var parentItem = SdbTableFor<Models.MasterContract>(parentJoin, JoinType.INNER_JOIN);
+            var parentItem = SdbTableFor<Models.MasterContract>(parentJoin, JoinType.Inner);
 
             SourceField(parentItem, a => a.ServiceDbId)
                 .IsEqualTo(b => b.MasterContractSdbId)

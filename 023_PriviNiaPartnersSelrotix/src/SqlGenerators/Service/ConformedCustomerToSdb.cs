@@ -3,17 +3,15 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 	using System.Linq;
 
 	using PriviNia.Core.ConformedDbModels;
-	using PriviNia.Core.EntityFramework;
-	using PriviNia.Core.ModelServices;
 	using PriviNia.Core.SqlGenerator;
 	using PriviNia.Partners.Selrotix.ConfigModels.ServiceSync;
 	using PriviNia.Partners.Selrotix.Models;
 
 	using SqlGenerator;
-	using SqlGenerator.FieldRelationships.Filters.Execution;
 	using SqlGenerator.FieldRelationships.Joins;
 
 	using Customer = PriviNia.Core.ConformedDbModels.Customer;
+	using Address = PriviNia.Core.ConformedDbModels.Address;
 
 	/// <summary>
 	/// Maps conformed customers onto Viewpoint customer rows. Contact and address fields come from
@@ -48,25 +46,25 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 		public override void DefineObjectRelationship()
 		{
 			this.DestinationField(customer => customer.Name)
-				.From((Customer customer) => customer.Name);
+				.From(SourceTable, customer => customer.Name);
 
 			this.DestinationField(customer => customer.ContactName)
-				.From((Customer customer) => customer.ContactName)
+				.From(SourceTable, customer => customer.ContactName)
 				.IsUsedInChangeCompare();
 
 			this.DestinationField(customer => customer.ContactEmail)
-				.From((Customer customer) => customer.Email);
+				.From(SourceTable, customer => customer.Email);
 
 			this.DestinationField(customer => customer.PaymentTerms)
-				.From((Customer customer) => customer.PaymentTerms);
+				.From(SourceTable, customer => customer.PaymentTerms);
 
 			// The Address table is joined twice, once for billing and once for shipping, so each
 			// set of fields reads its own address. The joins are left joins, so a customer with no
 			// address is still written and those fields have no source value.
-			var billingAddressLeftJoin = this.LeftJoin<Address>().On<Customer>(
+			var billingAddressLeftJoin = this.LeftJoin<Address>().On<Customer>(SourceTable,
 				(address, customer) => address.Id == customer.BillingAddress_Id);
 
-			var shippingAddressLeftJoin = this.LeftJoin<Address>().On<Customer>(
+			var shippingAddressLeftJoin = this.LeftJoin<Address>().On<Customer>(SourceTable,
 				(address, customer) => address.Id == customer.ShippingAddress_Id);
 
 			this.DestinationField(c => c.BillingAddress_Address1)
@@ -85,9 +83,9 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 			// Phone and fax come from the customer record itself, not from the billing address
 			// join.
 			this.DestinationField(c => c.BillingAddress_Phone)
-				.From((Customer v) => v.Phone);
+				.From(SourceTable, v => v.Phone);
 			this.DestinationField(c => c.BillingAddress_Fax)
-				.From((Customer v) => v.Fax);
+				.From(SourceTable, v => v.Fax);
 
 			this.DestinationField(c => c.ShippingAddress_Address1)
 				.From(shippingAddressLeftJoin, a => a.Address1);

@@ -4,6 +4,7 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using SqlGenerator.FieldRelationships.Joins;
+using Contact = PriviNia.Core.ConformedDbModels.Contact;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {

@@ -6,7 +6,6 @@ using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 using SqlGenerator.Expressions;
 using PriviNia.Core;
-using PriviNia.Core.SqlGenerator.SourceDb;
 using PriviNia.Partners.Selrotix.ConfigModels.ServiceSync;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
@@ -78,7 +77,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 			DestinationField( m => m.PhaseCode ).From( costCode, c => c.Number );
 			// Every entry is stamped with the nearest day matching the configured payroll week-end
 			// day, so entries in one week share a period end.
-			DestinationField( m => m.PayrollEndDate ).From( SourceTable, s => s.Date.ClosestDayFromDayOfWeek( SyncOptions.PayrollEndDateRule.Value ));
+			DestinationField( m => m.PayrollEndDate ).From( SourceTable, s => SqlMethods.ClosestDayFromDayOfWeek( (DateTime)s.Date, SyncOptions.PayrollEndDateRule.Value ));
 			DestinationField( m => m.Date ).From( SourceTable, s => s.Date );
 			DestinationField( m => m.Hours ).From( SourceTable, s => s.Hours );
 			// A missing rate is written as zero rather than null.

@@ -31,64 +31,64 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         {
             // Destination string sizes are ignored for every vendor field, so source values are
             // not cut to the destination column length by this mapping.
-            DestinationField(vendor => vendor.Name, useDestinationStringSizeIfSpecified: false)
+            DestinationField(vendor => vendor.Name)
                 .From(SourceTable, vendor => vendor.Name).IsUsedInChangeCompare();
 
-            DestinationField(vendor => vendor.ContactName, useDestinationStringSizeIfSpecified: false)
+            DestinationField(vendor => vendor.ContactName)
                 .From(SourceTable, vendor => vendor.ContactName).IsUsedInChangeCompare();
 
-            DestinationField(vendor => vendor.ContactEmail, useDestinationStringSizeIfSpecified: false)
+            DestinationField(vendor => vendor.ContactEmail)
                 .From(SourceTable, vendor => vendor.Email).IsUsedInChangeCompare();
 
-            DestinationField(vendor => vendor.PaymentTerms, useDestinationStringSizeIfSpecified: false)
+            DestinationField(vendor => vendor.PaymentTerms)
                 .From(SourceTable, vendor => vendor.PaymentTerms).IsUsedInChangeCompare();
 
-            DestinationField(c => c.VendorNotes, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.VendorNotes)
                 .From(SourceTable, v => v.Notes).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_Address1, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_Address1)
                 .From(SourceTable, a => a.BillingAddress1).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_Address2, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_Address2)
                 .From(SourceTable, a => a.BillingAddress2).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_City, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_City)
                 .From(SourceTable, a => a.BillingCity).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_State, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_State)
                 .From(SourceTable, a => a.BillingState).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_ZipCode, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_ZipCode)
                 .From(SourceTable, a => a.BillingZip).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_Country, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_Country)
                 .From(SourceTable, a => a.BillingCountry).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_Phone, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_Phone)
                 .From(SourceTable, v => v.Phone).IsUsedInChangeCompare();
 
-            DestinationField(c => c.BillingAddress_Fax, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.BillingAddress_Fax)
                 .From(SourceTable, v => v.Fax).IsUsedInChangeCompare();
 
-            DestinationField(c => c.ShippingAddress_Address1, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.ShippingAddress_Address1)
                 .From(SourceTable, a => a.ShippingAddress1).IsUsedInChangeCompare();
 
-            DestinationField(c => c.ShippingAddress_Address2, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.ShippingAddress_Address2)
                 .From(SourceTable, a => a.ShippingAddress2).IsUsedInChangeCompare();
 
-            DestinationField(c => c.ShippingAddress_City, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.ShippingAddress_City)
                 .From(SourceTable, a => a.ShippingCity).IsUsedInChangeCompare();
 
-            DestinationField(c => c.ShippingAddress_State, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.ShippingAddress_State)
                 .From(SourceTable, a => a.ShippingState).IsUsedInChangeCompare();
 
-            DestinationField(c => c.ShippingAddress_ZipCode, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.ShippingAddress_ZipCode)
                 .From(SourceTable, a => a.ShippingZip).IsUsedInChangeCompare();
 
-            DestinationField(c => c.ShippingAddress_Country, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.ShippingAddress_Country)
                 .From(SourceTable, a => a.ShippingCountry).IsUsedInChangeCompare();
 
-            DestinationField(d => d.IsActive, useDestinationStringSizeIfSpecified: false)
+            DestinationField(d => d.IsActive)
                 .From(SourceTable, vendor => vendor.Active).IsUsedInChangeCompare();
 
             // SyncOptions is cast through object so any options type can be tested; a non-vendor
@@ -98,7 +98,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             // code.
             if (string.IsNullOrWhiteSpace(codeField))
             {
-                DestinationField(c => c.CodeToDownload, useDestinationStringSizeIfSpecified: false)
+                DestinationField(c => c.CodeToDownload)
                     .From(SourceTable, a => a.Number).IsUsedInChangeCompare();
             }
             else
@@ -106,7 +106,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                 // The configured name is resolved as a source property, so it must name a property
                 // of the conformed vendor.
                 var source = SourceProperty(codeField);
-                DestinationField(c => c.CodeToDownload, useDestinationStringSizeIfSpecified: false)
+                DestinationField(c => c.CodeToDownload)
                     .From(SourceTable, source).IsUsedInChangeCompare();
             }
         }
@@ -122,24 +122,24 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             
             // Group and GLCompany come from the company group configuration, which the constructor
             // requires for this reason.
-            DestinationField(c => c.Group, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.Group)
                 .TransformsDirectlyTo(CompanyConfiguration.VendorGroup);
 
-            DestinationField(c => c.GLCompany, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.GLCompany)
                 .TransformsDirectlyTo(CompanyConfiguration.CompanyId);
 
-            DestinationField(c => c.Type, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.Type)
                 .TransformsDirectlyTo("R");
 
-            DestinationField(c => c.IsTemporary, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.IsTemporary)
                 .TransformsDirectlyTo(false);
 
-            DestinationField(c => c.DontPurge, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.DontPurge)
                 .TransformsDirectlyTo(true);
 
             // Code is always inserted as 0; the number that identifies the vendor is carried by
             // CodeToDownload instead.
-            DestinationField(c => c.Code, useDestinationStringSizeIfSpecified: false)
+            DestinationField(c => c.Code)
                 .TransformsDirectlyTo(0);
 
         }

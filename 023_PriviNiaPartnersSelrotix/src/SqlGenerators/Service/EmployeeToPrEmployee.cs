@@ -4,6 +4,7 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
+using Employee = PriviNia.Core.ConformedDbModels.Employee;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {

@@ -39,8 +39,8 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             DestinationField(d => d.MaterialCategoryId).From(materialCategory, category => category.ServiceDbId)
                 .IsUsedInChangeCompare();
 
-            // Only models of type MaterialModel are synced.
-            SourceWhere(s => s.ModelType == ModelType.MaterialModel);
+            // Only models of type Material are synced.
+            SourceWhere(s => s.ModelType == ModelType.Material);
         }
 
         /// <summary>

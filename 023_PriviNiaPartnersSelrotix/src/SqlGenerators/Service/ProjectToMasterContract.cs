@@ -5,7 +5,6 @@ using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.ConfigModels.ServiceSync;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Utilities;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
 

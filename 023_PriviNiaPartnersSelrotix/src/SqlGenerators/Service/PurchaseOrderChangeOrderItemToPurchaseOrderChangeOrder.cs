@@ -6,10 +6,8 @@ using SqlGenerator;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using System.Linq.Expressions;
-using PriviNia.Partners.Selrotix.Validations;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.FieldRelationships.Predicates;
 using SqlGenerator.Extensions;
 using PurchaseOrderChangeOrder = PriviNia.Partners.Selrotix.Models.PurchaseOrderChangeOrder;
 using PurchaseOrder = PriviNia.Partners.Selrotix.Models.PurchaseOrder;
@@ -48,17 +46,17 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 
 
             var pocoHeaderSdbTable = SdbTableFor<PurchaseOrderChangeOrderHeader>(purchaseOrderChangeOrderConformedJoin);
-            SourceField(pocoHeaderSdbTable, a => a.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrder>(b => b.PurchaseOrderChangeOrderHeaderSdbId);
+            SourceField(pocoHeaderSdbTable, a => a.ServiceDbId).IsEqualTo(b => b.PurchaseOrderChangeOrderHeaderSdbId);
 
             // A change order without a date is given today's date on insert rather than a null
             // actual date.
-            SourceField(purchaseOrderChangeOrderConformedJoin, a => a.ChangeOrderDate ?? DateTime.Today).IsEqualTo<PurchaseOrderChangeOrder>(b => b.ActualDate);
+            SourceField(purchaseOrderChangeOrderConformedJoin, a => a.ChangeOrderDate ?? DateTime.Today).IsEqualTo(b => b.ActualDate);
 
-            SourceField(purchaseOrderChangeOrderConformedJoin, a => a.PostingDate).IsEqualTo<PurchaseOrderChangeOrder>(b => b.BatchMonth);
+            SourceField(purchaseOrderChangeOrderConformedJoin, a => a.PostingDate).IsEqualTo(b => b.BatchMonth);
 
             // Only items under an approved change order are inserted; the same filter is repeated
             // for updates.
-            purchaseOrderChangeOrderConformedJoin.Where(a => a.Status == "Approved");
+            Where(purchaseOrderChangeOrderConformedJoin, a => a.Status == "Approved");
         }
 
         public override void DefineObjectRelationshipForUpdatesOnly()
@@ -70,10 +68,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             var pocoHeaderSdbTable = SdbTableFor<PurchaseOrderChangeOrderHeader>(purchaseOrderChangeOrderConformedJoin);
             // The header link and batch month are compared only on update, so a changed header or
             // posting date triggers an update but does not shape inserts.
-            SourceField(pocoHeaderSdbTable, a => a.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrder>(b => b.PurchaseOrderChangeOrderHeaderSdbId).IsUsedInChangeCompare();
-            SourceField(purchaseOrderChangeOrderConformedJoin, a => a.PostingDate).IsEqualTo<PurchaseOrderChangeOrder>(b => b.BatchMonth).IsUsedInChangeCompare();
+            SourceField(pocoHeaderSdbTable, a => a.ServiceDbId).IsEqualTo(b => b.PurchaseOrderChangeOrderHeaderSdbId).IsUsedInChangeCompare();
+            SourceField(purchaseOrderChangeOrderConformedJoin, a => a.PostingDate).IsEqualTo(b => b.BatchMonth).IsUsedInChangeCompare();
 
-            purchaseOrderChangeOrderConformedJoin.Where(a => a.Status == "Approved");
+            Where(purchaseOrderChangeOrderConformedJoin, a => a.Status == "Approved");
         }
 
         public override void DefineObjectRelationship()
@@ -85,52 +83,52 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                 (po, poco) => po.Organization_Id == poco.Organization_Id && po.Id == poco.PurchaseOrderItem_Id);
 
             var poItemSdbTable = SdbTableFor<PurchaseOrderItem>(purchaseOrderLineItemConformedJoin);
-            SourceField(poItemSdbTable, item => item.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrder>(c => c.PurchaseOrderItemSdbId);
-            SourceField(poItemSdbTable, item => item.Company).IsEqualTo<PurchaseOrderChangeOrder>(c => c.Company);
+            SourceField(poItemSdbTable, item => item.ServiceDbId).IsEqualTo(c => c.PurchaseOrderItemSdbId);
+            SourceField(poItemSdbTable, item => item.Company).IsEqualTo(c => c.Company);
 
             var purchaseOrderConformedJoin = LeftJoin<PriviNia.Core.ConformedDbModels.PurchaseOrder>().On<PurchaseOrderLineItem>(purchaseOrderLineItemConformedJoin,
                 (po, poco) => po.Organization_Id == poco.Organization_Id && po.Id == poco.PurchaseOrder_Id);
             var poSdbTable = SdbTableFor<PurchaseOrder>(purchaseOrderConformedJoin);
             // yes, we need both PO and PO Item - we are mapping against them.  Only update / insert if there's a PO or POI.
             // don't want to delete / process unrelated items.
-            SourceField(poItemSdbTable, poSdbTable, (item, po) => item.PurchaseOrderSdbId ?? po.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrder>(c => c.PurchaseOrderSdbId);
+            SourceField(poItemSdbTable, poSdbTable, (item, po) => item.PurchaseOrderSdbId ?? po.ServiceDbId).IsEqualTo(c => c.PurchaseOrderSdbId);
 
             // Keeps a row only when a purchase order can be resolved by one of the two paths
             // above, matching the fallback in the mapping.
             Where(poItemSdbTable, poSdbTable, (item, po) => item.PurchaseOrderSdbId != null || po != null);
 
 
-            SourceField(a => a.Description).IsEqualTo<PurchaseOrderChangeOrder>(b => b.Description).IsUsedInChangeCompare();
-            SourceField(a => a.Notes).IsEqualTo<PurchaseOrderChangeOrder>(b => b.Notes).IsUsedInChangeCompare();
+            SourceField(a => a.Description).IsEqualTo(b => b.Description).IsUsedInChangeCompare();
+            SourceField(a => a.Notes).IsEqualTo(b => b.Notes).IsUsedInChangeCompare();
 
             // some postings have a changecurrentunits of null, need to convert to zero or will fail later with null insertion error
-            SourceField(a => a.Units ?? 0).IsEqualTo<PurchaseOrderChangeOrder>(b => b.ChangeCurrentUnits).IsUsedInChangeCompare();
+            SourceField(a => a.Units ?? 0).IsEqualTo(b => b.ChangeCurrentUnits).IsUsedInChangeCompare();
             // Null unit cost becomes zero for the same reason as null units.
-            SourceField(a => a.UnitCost ?? 0).IsEqualTo<PurchaseOrderChangeOrder>(b => b.CurrentUnitCost).IsUsedInChangeCompare();
+            SourceField(a => a.UnitCost ?? 0).IsEqualTo(b => b.CurrentUnitCost).IsUsedInChangeCompare();
             // Total falls back to units times unit cost, then to zero; for example a null total
             // with 4 units at 2.50 gives 10, and a null unit count gives 0.
-            SourceField(a => a.Total ?? a.Units * a.UnitCost ?? 0).IsEqualTo<PurchaseOrderChangeOrder>(b => b.ChangeToTotalCost).IsUsedInChangeCompare();
+            SourceField(a => a.Total ?? a.Units * a.UnitCost ?? 0).IsEqualTo(b => b.ChangeToTotalCost).IsUsedInChangeCompare();
 
-            SourceField(a => a.Number).IsEqualTo<PurchaseOrderChangeOrder>(b => b.PurchaseOrderChangeOrderNumber).IsUsedInChangeCompare();
-            SourceField(a => a.UnitOfMeasure).IsEqualTo<PurchaseOrderChangeOrder>(b => b.UnitsOfMeasureAbbrev).IsUsedInChangeCompare();
+            SourceField(a => a.Number).IsEqualTo(b => b.PurchaseOrderChangeOrderNumber).IsUsedInChangeCompare();
+            SourceField(a => a.UnitOfMeasure).IsEqualTo(b => b.UnitsOfMeasureAbbrev).IsUsedInChangeCompare();
             // The purchase order item number feeds both the transaction number and the item
             // number, so both change together.
-            SourceField(poItemSdbTable, l => l.PurchaseOrderItemNumber).IsEqualTo<PurchaseOrderChangeOrder>(b => b.PurchaseOrderTransactionNumber).IsUsedInChangeCompare();
+            SourceField(poItemSdbTable, l => l.PurchaseOrderItemNumber).IsEqualTo(b => b.PurchaseOrderTransactionNumber).IsUsedInChangeCompare();
 
-            SourceField(poItemSdbTable, l => l.PurchaseOrderItemNumber).IsEqualTo<PurchaseOrderChangeOrder>(b => b.PurchaseOrderItemNumber).IsUsedInChangeCompare();
+            SourceField(poItemSdbTable, l => l.PurchaseOrderItemNumber).IsEqualTo(b => b.PurchaseOrderItemNumber).IsUsedInChangeCompare();
 
             // Left joins for cost code and cost type let an item without either still map, with a
             // null job phase or cost type id.
             var costCodeSqlJoin = LeftJoin<CostCode>().On<PurchaseOrderChangeOrderItem>(SourceTable, (cost, item) => cost.Organization_Id == item.Organization_Id && cost.Id == item.CostCode_Id);
             var jobPhaseSdbTable = SdbTableFor<JobPhase>(costCodeSqlJoin);
-            SourceField(jobPhaseSdbTable, cc => cc.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrder>(b => b.JobPhaseSdbId).IsUsedInChangeCompare();
+            SourceField(jobPhaseSdbTable, cc => cc.ServiceDbId).IsEqualTo(b => b.JobPhaseSdbId).IsUsedInChangeCompare();
 
             var costTypeSqlJoin = LeftJoin<PriviNia.Core.ConformedDbModels.CostType>().On<PurchaseOrderChangeOrderItem>(SourceTable, (cost, item) => cost.Organization_Id == item.Organization_Id && cost.Id == item.CostType_Id);
             var costTypeSdbTable = SdbTableFor<CostType>(costTypeSqlJoin);
-            SourceField(costTypeSdbTable, ct => ct.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrder>(b => b.CostTypeSdbId).IsUsedInChangeCompare();
+            SourceField(costTypeSdbTable, ct => ct.ServiceDbId).IsEqualTo(b => b.CostTypeSdbId).IsUsedInChangeCompare();
 
             // for a PO Change order the CT# comes from the PO
-            SourceField(costTypeSdbTable, poItemSdbTable, (ct, item) => item.CostTypeCode.ToString() ?? ct.CostTypeReferenceId).IsEqualTo<PurchaseOrderChangeOrder>(b => b.CostTypeNumber).IsUsedInChangeCompare();
+            SourceField(costTypeSdbTable, poItemSdbTable, (ct, item) => item.CostTypeCode.ToString() ?? ct.CostTypeReferenceId).IsEqualTo(b => b.CostTypeNumber).IsUsedInChangeCompare();
         }
 
     }

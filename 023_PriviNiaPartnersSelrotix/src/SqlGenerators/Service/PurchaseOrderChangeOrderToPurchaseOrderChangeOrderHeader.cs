@@ -34,26 +34,26 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             // changing it alters which headers are produced when no matching job exists.
             var jobSdbTable = SdbTableFor<Job>(projectConformedJoin, JoinType.Right);
 
-            SourceField(jobSdbTable, x => x.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.JobSdbId).IsUsedInChangeCompare();
-            SourceField(jobSdbTable, x => x.KeyId).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.JobKeyId).IsUsedInChangeCompare();
-            SourceField(jobSdbTable, x => x.Company).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.Company).IsUsedInChangeCompare();
+            SourceField(jobSdbTable, x => x.ServiceDbId).IsEqualTo(b => b.JobSdbId).IsUsedInChangeCompare();
+            SourceField(jobSdbTable, x => x.KeyId).IsEqualTo(b => b.JobKeyId).IsUsedInChangeCompare();
+            SourceField(jobSdbTable, x => x.Company).IsEqualTo(b => b.Company).IsUsedInChangeCompare();
             
             // Inner join, so a header requires its purchase order in the same organization.
             var purchaseOrderConformedJoin = InnerJoin<PriviNia.Core.ConformedDbModels.PurchaseOrder>().On<PurchaseOrderChangeOrder>(SourceTable,
                 (po, poco) => po.Organization_Id == poco.Organization_Id && po.Id == poco.PurchaseOrder_Id);
 
             var poSdbTable = SdbTableFor<PurchaseOrder>(purchaseOrderConformedJoin, JoinType.Right);
-            SourceField(poSdbTable, x => x.ServiceDbId).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.PurchaseOrderSdbId).IsUsedInChangeCompare();
-            SourceField(poSdbTable, x => x.PurchaseOrderNumber).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.PurchaseOrderNumber).IsUsedInChangeCompare();
-            SourceField(x => x.Title).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.Title).IsUsedInChangeCompare();
+            SourceField(poSdbTable, x => x.ServiceDbId).IsEqualTo(b => b.PurchaseOrderSdbId).IsUsedInChangeCompare();
+            SourceField(poSdbTable, x => x.PurchaseOrderNumber).IsEqualTo(b => b.PurchaseOrderNumber).IsUsedInChangeCompare();
+            SourceField(x => x.Title).IsEqualTo(b => b.Title).IsUsedInChangeCompare();
 
             // Unlike the line items, no fallback date is applied here; a null change order date
             // stays null on the header.
-            SourceField(a => a.ChangeOrderDate).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.PostedDate).IsUsedInChangeCompare();
-            SourceField(a => a.Number).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.ChangeOrderNumber).IsUsedInChangeCompare();
+            SourceField(a => a.ChangeOrderDate).IsEqualTo(b => b.PostedDate).IsUsedInChangeCompare();
+            SourceField(a => a.Number).IsEqualTo(b => b.ChangeOrderNumber).IsUsedInChangeCompare();
             // The header total is the source change order total as given, not a sum computed from
             // the mapped lines.
-            SourceField(a => a.Total).IsEqualTo<PurchaseOrderChangeOrderHeader>(b => b.TotalOfLines).IsUsedInChangeCompare();
+            SourceField(a => a.Total).IsEqualTo(b => b.TotalOfLines).IsUsedInChangeCompare();
         }
 
     }

@@ -49,38 +49,38 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             // Every running total starts at zero on insert; excluding them from the change compare
             // means ERP-side activity such as receipts or invoices never makes the item look
             // changed.
-            this.DestinationField(b => b.OriginalTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.CurrentUnits, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.CurrentUnitCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.CurrentEachHundredThousand, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.CurrentCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.CurrentTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.RecvdUnits, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.RecvdCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.BackOrderUnits, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.BackOrderCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.TotalUnits, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.TotalCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.TotalTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.InvoicedUnits, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.InvoicedCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.InvoicedTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.RemainingUnits, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.RemainingCost, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.RemainingTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.JobCostCommitedTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.JobCostRemainingCommitedTax, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.TaxRate, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.GSTRate, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.OriginalTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.CurrentUnits).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.CurrentUnitCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.CurrentEachHundredThousand).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.CurrentCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.CurrentTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.RecvdUnits).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.RecvdCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.BackOrderUnits).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.BackOrderCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.TotalUnits).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.TotalCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.TotalTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.InvoicedUnits).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.InvoicedCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.InvoicedTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.RemainingUnits).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.RemainingCost).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.RemainingTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.JobCostCommitedTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.JobCostRemainingCommitedTax).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.TaxRate).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.GSTRate).TransformsDirectlyTo(0);
             // The conformed line number becomes the ERP item number only on insert, so renumbering
             // in the source never re-keys an existing item.
             this.SourceField(b => b.Number).IsEqualTo(b => b.PurchaseOrderItemNumber);
             // Company and general ledger company both come from the configured company, while the
             // post-to company stays zero.
-            this.DestinationField(b => b.Company, overrideConformedChangeCompare: false).TransformsDirectlyTo(CompanyGroupConfiguration.CompanyId);
-            this.DestinationField(b => b.MatlGroup, overrideConformedChangeCompare: false).TransformsDirectlyTo(CompanyGroupConfiguration.MaterialGroup);
-            this.DestinationField(b => b.PostToCompany, overrideConformedChangeCompare: false).TransformsDirectlyTo(0);
-            this.DestinationField(b => b.GeneralLedgerCompany, overrideConformedChangeCompare: false).TransformsDirectlyTo(CompanyGroupConfiguration.CompanyId);
+            this.DestinationField(b => b.Company).TransformsDirectlyTo(CompanyGroupConfiguration.CompanyId);
+            this.DestinationField(b => b.MatlGroup).TransformsDirectlyTo(CompanyGroupConfiguration.MaterialGroup);
+            this.DestinationField(b => b.PostToCompany).TransformsDirectlyTo(0);
+            this.DestinationField(b => b.GeneralLedgerCompany).TransformsDirectlyTo(CompanyGroupConfiguration.CompanyId);
 
         }
 
@@ -120,7 +120,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             // The line number also sets the insert order, so items keep their source sequence.
             this.SourceField(b => b.Number).IsEqualTo(b => b.InsertOrder).IsUsedInChangeCompare();
             // Every item synced here is marked as an original record.
-            this.DestinationField(b => b.PurchaseOrderItemType, overrideConformedChangeCompare: false).TransformsDirectlyTo(PurchaseItemRecordType.Original);
+            this.DestinationField(b => b.PurchaseOrderItemType).TransformsDirectlyTo(PurchaseItemRecordType.Original);
         }
     }
 

@@ -46,8 +46,8 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             var s_job = this.SdbTableFor<Job>(project);
             this.SourceField<Job>(s_job, x => x.ServiceDbId).IsEqualTo(b => b.JobSdbId).IsUsedInChangeCompare();
             this.SourceField<Job>(s_job, x => x.JobCode).IsEqualTo(b => b.JobNumber).IsUsedInChangeCompare();
-            this.DestinationField(a => a.Company, overrideConformedChangeCompare: false).TransformsDirectlyTo(Groups.CompanyId);
-            this.DestinationField(a => a.JobCompany, overrideConformedChangeCompare: false).TransformsDirectlyTo(Groups.CompanyId);
+            this.DestinationField(a => a.Company).TransformsDirectlyTo(Groups.CompanyId);
+            this.DestinationField(a => a.JobCompany).TransformsDirectlyTo(Groups.CompanyId);
         }
 
         public override void DefineObjectRelationship()
@@ -73,7 +73,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 
             // Pending is checked first, so a configured map for that same status never takes
             // effect.
-            var @case = this.DestinationField(b => b.Status, overrideConformedChangeCompare: false).Case().When<PriviNia.Core.ConformedDbModels.PurchaseOrder>(SourceTable, sc => sc.Status == "Pending").Then(PurchaseOrderStatus.Pending);
+            var @case = this.DestinationField(b => b.Status).Case().When<PriviNia.Core.ConformedDbModels.PurchaseOrder>(SourceTable, sc => sc.Status == "Pending").Then(PurchaseOrderStatus.Pending);
 
             if(Options != null)
             {

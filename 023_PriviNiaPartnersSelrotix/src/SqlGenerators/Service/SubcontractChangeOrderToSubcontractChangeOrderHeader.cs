@@ -5,7 +5,7 @@ using PriviNia.Core.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.Model;
+using SubcontractChangeOrder = PriviNia.Core.ConformedDbModels.SubcontractChangeOrder;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 {

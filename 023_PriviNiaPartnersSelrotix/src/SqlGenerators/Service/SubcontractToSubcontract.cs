@@ -50,12 +50,12 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             var jobTable = SdbTableFor<Job>(projectJoin, JoinType.Inner);
 
             //This is just an inner join for getting Job Information for InsertsOnly
-            SourceField<Job>(jobTable, c => c.ServiceDbId).IsEqualTo<Subcontract>(b => b.JobSdbId);
+            SourceField<Job>(jobTable, c => c.ServiceDbId).IsEqualTo(b => b.JobSdbId);
             // The job's company fills both the subcontract company and the job company, so the two
             // always agree on insert.
-            SourceField<Job>(jobTable, c => c.Company).IsEqualTo<Subcontract>(b => b.SubcontractCompany);
-            SourceField<Job>(jobTable, c => c.Company).IsEqualTo<Subcontract>(b => b.JobCompany);
-            SourceField<Job>(jobTable, c => c.JobCode).IsEqualTo<Subcontract>(b => b.JobCode);
+            SourceField<Job>(jobTable, c => c.Company).IsEqualTo(b => b.SubcontractCompany);
+            SourceField<Job>(jobTable, c => c.Company).IsEqualTo(b => b.JobCompany);
+            SourceField<Job>(jobTable, c => c.JobCode).IsEqualTo(b => b.JobCode);
 
             // Set only on insert, so an existing record keeps its company even if the group
             // configuration later changes.
@@ -71,25 +71,25 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                                                    && v.Id == s.Vendor_Id);
             var vendorTable = SdbTableFor<Vendor>(vendorJoin, JoinType.Inner);
 
-            SourceField<Vendor>(vendorTable, c => c.ServiceDbId).IsEqualTo<Subcontract>(b => b.VendorSdbId).IsUsedInChangeCompare();
-            SourceField<Vendor>(vendorTable, c => c.Group).IsEqualTo<Subcontract>(b => b.VendorGroup).IsUsedInChangeCompare();
-            SourceField<Vendor>(vendorTable, c => c.Code).IsEqualTo<Subcontract>(b => b.VendorCode).IsUsedInChangeCompare();
+            SourceField<Vendor>(vendorTable, c => c.ServiceDbId).IsEqualTo(b => b.VendorSdbId).IsUsedInChangeCompare();
+            SourceField<Vendor>(vendorTable, c => c.Group).IsEqualTo(b => b.VendorGroup).IsUsedInChangeCompare();
+            SourceField<Vendor>(vendorTable, c => c.Code).IsEqualTo(b => b.VendorCode).IsUsedInChangeCompare();
 
-            SourceField(a => a.Description).IsEqualTo<Subcontract>(b => b.Description).IsUsedInChangeCompare();
-            SourceField(sub => sub.ComplianceGroup).IsEqualTo<Subcontract>(b => b.ComplianceGroup).IsUsedInChangeCompare();
-            SourceField(a => a.StartDate).IsEqualTo<Subcontract>(b => b.StartDate).IsUsedInChangeCompare();
-            SourceField(a => a.Notes).IsEqualTo<Subcontract>(b => b.Notes).IsUsedInChangeCompare();
-            SourceField(a => a.Number).IsEqualTo<Subcontract>(b => b.SubcontractNumber).IsUsedInChangeCompare();
+            SourceField(a => a.Description).IsEqualTo(b => b.Description).IsUsedInChangeCompare();
+            SourceField(sub => sub.ComplianceGroup).IsEqualTo(b => b.ComplianceGroup).IsUsedInChangeCompare();
+            SourceField(a => a.StartDate).IsEqualTo(b => b.StartDate).IsUsedInChangeCompare();
+            SourceField(a => a.Notes).IsEqualTo(b => b.Notes).IsUsedInChangeCompare();
+            SourceField(a => a.Number).IsEqualTo(b => b.SubcontractNumber).IsUsedInChangeCompare();
             // Null retainage becomes 0 so a null source compares equal to a zero destination and
             // does not trigger an update.
-            SourceField(a => a.RetainagePercent ?? 0).IsEqualTo<Subcontract>(b => b.MaxRetainagePercent).IsUsedInChangeCompare();
-            SourceField(a => a.RetainageAmount ?? 0).IsEqualTo<Subcontract>(b => b.MaxRetainageAmount).IsUsedInChangeCompare();
-            SourceField(s => s.Inclusions).IsEqualTo<Subcontract>(s=>s.Inclusions).IsUsedInChangeCompare(); 
-            SourceField(s => s.Exclusions).IsEqualTo<Subcontract>(s => s.Exclusions).IsUsedInChangeCompare(); 
+            SourceField(a => a.RetainagePercent ?? 0).IsEqualTo(b => b.MaxRetainagePercent).IsUsedInChangeCompare();
+            SourceField(a => a.RetainageAmount ?? 0).IsEqualTo(b => b.MaxRetainageAmount).IsUsedInChangeCompare();
+            SourceField(s => s.Inclusions).IsEqualTo(s=>s.Inclusions).IsUsedInChangeCompare(); 
+            SourceField(s => s.Exclusions).IsEqualTo(s => s.Exclusions).IsUsedInChangeCompare(); 
             // A null approval flag is treated as approved.
-            SourceField(s => s.Approved ?? true).IsEqualTo<Subcontract>(s => s.Approved).IsUsedInChangeCompare();
+            SourceField(s => s.Approved ?? true).IsEqualTo(s => s.Approved).IsUsedInChangeCompare();
 
-            SourceField(a => a.PostingDate).IsEqualTo<Subcontract>(b => b.BatchDate).IsUsedInChangeCompare();
+            SourceField(a => a.PostingDate).IsEqualTo(b => b.BatchDate).IsUsedInChangeCompare();
             // The explicit Pending test is emitted first, so a configured map for "Pending" can
             // never override it.
             var status = DestinationField(b => b.Status)

@@ -1,5 +1,4 @@
 using PriviNia.Core;
-using PriviNia.Core.Configuration;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.ServiceDatabase;
 using PriviNia.Core.SqlGenerator;

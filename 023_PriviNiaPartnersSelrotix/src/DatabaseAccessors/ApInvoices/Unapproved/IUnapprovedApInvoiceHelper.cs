@@ -27,8 +27,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
         /// that concurrent inserts see the same state.
         /// </summary>
         int GetNextUiSequence(int apco, DateTime uiMth, IDbTransaction trans, IDbConnection conn);
-        (string, string) GetDefaultGlAccountAndReviewerForInvoiceLine(CreateApUnapprovedInvoiceRequest invoice, ApUnapprovedInvoiceLine invoiceLineItem, IDbTransaction trans, IDbConnection conn);
-        (string, string) GetDefaultGlAccountForAp(
+        (string glAccount, string reviewerGroup) GetDefaultGlAccountAndReviewerForInvoiceLine(CreateApUnapprovedInvoiceRequest invoice, ApUnapprovedInvoiceLine invoiceLineItem, IDbTransaction trans, IDbConnection conn);
+        (string glAccount, string reviewerGroup) GetDefaultGlAccountForAp(
                 IDbTransaction trans, IDbConnection conn,
                 int apco, int lineType, // LineType co and type
                                         // Job cost type line

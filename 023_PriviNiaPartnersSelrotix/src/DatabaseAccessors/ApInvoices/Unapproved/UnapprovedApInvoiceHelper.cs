@@ -2,14 +2,12 @@ using System;
 using System.Data;
 using System.Data.SqlTypes;
 using Dapper;
-using PriviNia.Partners.Base.HelperMethods;
 using PriviNia.Partners.Selrotix.ApInvoicing.Extentions;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.Extensions;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.Models;
-using PriviNia.Processors.DatabaseProcessors.Viewpoint.Common.Extensions;
 using PriviNia.Partners.Selrotix.Extensions;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved.Models;
 

@@ -10,7 +10,6 @@ using PriviNia.Core.ConfigModels;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.InvoiceConstruction;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.InvoiceValidation;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.Models;
-using PriviNia.Partners.Selrotix.DatabaseAccessors.Common.Models;
 using PriviNia.Partners.Selrotix.Extensions;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.SqlHelper;
@@ -20,6 +19,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using PriviNia.Partners.Selrotix.ConfigModels;
+using PriviNia.Core;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices
 {
@@ -75,7 +75,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 
 						trans.Commit();
 
-						return new SystemCommandResult(SystemCommandRequestResultType.Successful,
+						return new SystemCommandResult(SystemCommandRequestResultType.Succeeded,
 							"Ap Unapproved Invoice Successfully inserted : " + Context.Request.UISeq.ToString(),
 							null);
 					}
@@ -86,10 +86,10 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 			{
 				// Every exception, attachment errors included, becomes a Failed result with the
 				// full exception text rather than propagating.
-				return new SystemCommandResult(SystemCommandRequestResultType.Failed, null, new[]
+				return new SystemCommandResult(SystemCommandRequestResultType.FatalErrorDuringCommandExecution, null, new[]
 				{
 					new ErrorDescription{
-						DescriptionType = ErrorDescriptionType.Warning,
+						DescriptionType = ErrorDescriptionType.AppError,
 						Messages = new[]{"Ap Unapproved Invoice Failed to Insert Due to a Critical Exception : " + ex?.ToString() },
 
 					}
@@ -112,8 +112,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 			return new ErrorDescription
 			{
 				SourcePath = path,
-				SourceType = SourceType.Body,
-				DescriptionType = ErrorDescriptionType.BlockingError,
+				SourceType = SourceType.Request,
+				DescriptionType = ErrorDescriptionType.Required,
 				Messages = new[]{message}
 			};
 		}
@@ -135,8 +135,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 					{
 						new ErrorDescription
 						{
-							DescriptionType = ErrorDescriptionType.BlockingError,
-							SourceType = SourceType.System,
+							DescriptionType = ErrorDescriptionType.Required,
+							SourceType = SourceType.SystemConfig,
 							SourcePath = "ConnectionConfig",
 							Messages = new []{ $"The database connection configuration for this subscriber does not exist. Please update the Viewpoint System Configuration and add the required connection information."}
 						}
@@ -151,8 +151,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 						new ErrorDescription
 						{
 							SourcePath = string.Empty,
-							SourceType = SourceType.Body,
-							DescriptionType = ErrorDescriptionType.BlockingError,
+							SourceType = SourceType.Request,
+							DescriptionType = ErrorDescriptionType.Required,
 							Messages = new []{ $"The request cannot be null."}
 						}
 					};
@@ -191,8 +191,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 				{
 					new ErrorDescription
 					{
-						DescriptionType = ErrorDescriptionType.Warning,
-						SourceType = SourceType.Body,
+						DescriptionType = ErrorDescriptionType.AppError,
+						SourceType = SourceType.Request,
 						Messages = new[]{ $"Request Validation failed completely: {ex}" }
 					}
 				};

@@ -6,6 +6,7 @@ using PriviNia.Partners.Selrotix.Models;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships;
 using SqlGenerator.FieldRelationships.Joins;
+using Attachment = PriviNia.Core.ConformedDbModels.Attachment;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed.AttachmentSyncs
 {

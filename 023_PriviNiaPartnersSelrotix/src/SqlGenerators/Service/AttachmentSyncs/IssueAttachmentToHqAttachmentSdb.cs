@@ -1,27 +1,10 @@
 using PriviNia.Core;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ConformedDbModels;
-using PriviNia.Core.CrudEntities;
-using PriviNia.Core.CrudEntities.ApplicationSettings;
-using PriviNia.Core.CrudEntities.Procedures;
-using PriviNia.Core.CrudEntities.Synchronization;
-using PriviNia.Core.CrudEntities.Synchronization.Sql;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Instrumentation;
-using PriviNia.Core.Reports;
-using PriviNia.Core.ScriptCommands;
-using PriviNia.Core.Scripts;
-using PriviNia.Core.Services;
 using PriviNia.Core.SqlGenerator;
-using PriviNia.Core.Sync;
-using PriviNia.Core.Sync.Edit;
-using PriviNia.Core.TaskExecution;
 
-using PriviNia.Partners.Selrotix.CommandDefinitions;
-using PriviNia.Partners.Selrotix.Extensions.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Scripting.Selrotix.Service;
-using PriviNia.Partners.Selrotix.Scripting.Selrotix.Sql;
 using PriviNia.Processors;
 using Dapper;
 using Dapper.Contrib.Extensions;
@@ -30,7 +13,6 @@ using Newtonsoft.Json;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.Sql;
 using System;
 using System.ComponentModel.Composition;
 using System.Data.Entity;
@@ -46,12 +28,8 @@ using GnetLogger;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
 using Microsoft.CodeAnalysis.Scripting;
 
-using Category = PriviNia.Partners.Selrotix.Models.Category;
-using CostAccount = PriviNia.Core.ConformedDbModels.CostAccount;
 using Employee = PriviNia.Partners.Selrotix.Models.Employee;
 using Job = PriviNia.Partners.Selrotix.Models.Job;
-using Note = PriviNia.Partners.Selrotix.Models.Note;
-using Notes = PriviNia.Partners.Selrotix.Models.Notes;
 using MimeTypes = System.Net.Mime.MediaTypeNames;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
@@ -122,7 +100,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             DestinationField(b => b.RelatedTableKeyId).From(revision, i => i.KeyId).IsUsedInChangeCompare();
 
             // Limits the source to project-issue attachments.
-            SourceWhere(a => a.ConformedRecordTableName == ConformedTableName.PmProjectIssue);
+            SourceWhere(a => a.ConformedRecordTableName == AttachmentTableReference.Issue);
         }
     }
 }

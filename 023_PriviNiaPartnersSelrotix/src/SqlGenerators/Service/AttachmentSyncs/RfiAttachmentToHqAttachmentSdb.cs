@@ -3,8 +3,6 @@ using System.Data.Entity;
 using PriviNia.Core;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ApiClient;
-using PriviNia.Core.ConfigModels.ServiceConnection;
-using PriviNia.Core.ConfigModels.ServiceSync;
 using PriviNia.Core.ConfigModels.Synchronizer;
 using PriviNia.Core.Scheduler;
 using PriviNia.Core.SqlGenerator;
@@ -93,7 +91,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             
             // Restricts the source to attachments linked to requests for information, since
             // RelatedRecordId is joined against RFI ids.
-            SourceWhere((a) => a.ConformedRecordTableName == ConformedRecordTableNameEnum.RequestForInformation);
+            SourceWhere((a) => a.ConformedRecordTableName == AttachmentTableReference.RequestForInformation);
         }
     }
 }

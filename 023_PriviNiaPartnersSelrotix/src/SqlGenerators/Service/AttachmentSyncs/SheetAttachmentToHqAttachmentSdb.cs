@@ -2,26 +2,9 @@ using PriviNia.Core;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ConformedDbModels;
 using PriviNia.Core.ConfigModels.Synchronizer;
-using PriviNia.Core.CrudEntities;
-using PriviNia.Core.CrudEntities.ApplicationSettings;
-using PriviNia.Core.CrudEntities.Procedures;
-using PriviNia.Core.CrudEntities.Synchronization;
-using PriviNia.Core.CrudEntities.Synchronization.Sql;
 using PriviNia.Core.Extensions;
-using PriviNia.Core.Instrumentation;
-using PriviNia.Core.Reports;
-using PriviNia.Core.ScriptCommands;
-using PriviNia.Core.Scripts;
-using PriviNia.Core.Services;
 using PriviNia.Core.SqlGenerator;
-using PriviNia.Core.Sync;
-using PriviNia.Core.Sync.Edit;
-using PriviNia.Core.TaskExecution;
-using PriviNia.Partners.Selrotix.CommandDefinitions;
-using PriviNia.Partners.Selrotix.Extensions.SqlGenerator;
 using PriviNia.Partners.Selrotix.Models;
-using PriviNia.Partners.Selrotix.Scripting.Selrotix.Service;
-using PriviNia.Partners.Selrotix.Scripting.Selrotix.Sql;
 using PriviNia.Processors;
 using Dapper;
 using Dapper.Contrib.Extensions;
@@ -32,7 +15,6 @@ using Newtonsoft.Json;
 using SqlGenerator;
 using SqlGenerator.FieldRelationships;
 using SqlGenerator.FieldRelationships.Joins;
-using SqlGenerator.Sql;
 using System;
 using System.ComponentModel.Composition;
 using System.Data.Entity;
@@ -44,12 +26,8 @@ using System.Net.Http.Headers;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Web;
-using Category = PriviNia.Partners.Selrotix.Models.Category;
-using CostAccount = PriviNia.Core.ConformedDbModels.CostAccount;
 using Employee = PriviNia.Partners.Selrotix.Models.Employee;
 using Job = PriviNia.Partners.Selrotix.Models.Job;
-using Note = PriviNia.Partners.Selrotix.Models.Note;
-using Notes = PriviNia.Partners.Selrotix.Models.Notes;
 using MimeTypes = System.Net.Mime.MediaTypeNames;
 
 namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
@@ -124,7 +102,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
 
             // Limits the source to attachments of drawing revisions; the issue mapping covers a
             // different table name.
-            SourceWhere(a => a.ConformedRecordTableName == ConformedTableName.PmDrawingLogRevision);
+            SourceWhere(a => a.ConformedRecordTableName == AttachmentTableReference.Sheet);
         }
     }
 }

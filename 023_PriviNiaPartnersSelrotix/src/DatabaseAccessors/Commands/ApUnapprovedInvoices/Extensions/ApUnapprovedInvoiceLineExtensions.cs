@@ -3,10 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Dapper;
 using Dapper.Contrib.Extensions;
-using PriviNia.Core.ApiClientRequests.Models;
-using PriviNia.Core.ApiClients;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.Models;
-using PriviNia.Partners.Selrotix.DatabaseAccessors.PmProjectImports;
 using GnetLogger;
 
 namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices.Extensions

@@ -32,7 +32,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 				errors.Add(new ErrorDescription
 				{
 					SourceType = SourceType.Request,
-					DescriptionType = ErrorDescriptionType.Viewpoint,
+					DescriptionType = ErrorDescriptionType.Invalid,
 					Messages = new[] { $"ApRef {invoice.APRef} is not unique. Stored Proc Error Text : {validationProcResult.ErrorMessage}" },
 					SourcePath = "APRef"
 				});
@@ -45,7 +45,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 				errors.Add(new ErrorDescription
 				{
 					SourceType = SourceType.Request,
-					DescriptionType = ErrorDescriptionType.Viewpoint,
+					DescriptionType = ErrorDescriptionType.Invalid,
 					Messages = new[] { $"Invoice month is not valid. {invoice.UIMth.ToString()}. Stored Proc Error Text : {validationProcResult.ErrorMessage}" },
 					SourcePath = "UIMth"
 				});
@@ -60,7 +60,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 					errors.Add(new ErrorDescription
 					{
 						SourceType = SourceType.Request,
-						DescriptionType = ErrorDescriptionType.Viewpoint,
+						DescriptionType = ErrorDescriptionType.Invalid,
 						Messages = new[] { $"Reviewer group is not valid. Stored Proc Error Text : {validationProcResult.ErrorMessage}" },
 						SourcePath = "ReviewerGroup"
 					});
@@ -76,7 +76,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 			{
 				SourcePath = path,
 				SourceType = SourceType.Request,
-				DescriptionType = ErrorDescriptionType.User,
+				DescriptionType = ErrorDescriptionType.Required,
 				Messages = new[] { message }
 			};
 		}

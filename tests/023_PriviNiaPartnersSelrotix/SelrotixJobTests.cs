@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Autofac;
+using PriviNia.Core.Commands;
+using PriviNia.Core.Plugins.ServiceRunner;
+using PriviNia.Core.ServiceDatabase;
+using PriviNia.Core;
+using PriviNia.Partners.Selrotix;
+using PriviNia.Partners.Selrotix.ConfigModels;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvoices;
+using PriviNia.Partners.Selrotix.Models;
+using PriviNia.Partners.Selrotix.SqlGenerators.Conformed;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace PriviNia.Tests.SelrotixPart
+{
+    public class SelrotixJobTests
+    {
+        /// <summary>A Vista database address where nothing listens, so a connection is refused at once.</summary>
+        public const string NoVista = "127.0.0.1,1";
+
+        public static object SystemConfig => new
+        {
+            ConnectionConfig = new { Server = NoVista, Database = "Viewpoint", Username = "u", Password = "p" },
+            GroupConfigs = new { DefaultCompany = new[] { 1 } }
+        };
+
+        [Fact]
+        public void Each_job_and_command_is_registered_by_name_and_resolves_from_its_container()
+        {
+            var jobs = SelrotixJob.Part.GetTypes().Select(t => t.GetCustomAttribute<ServiceRunnerAttribute>()?.ServiceName).Where(n => n != null).OrderBy(n => n);
+            Assert.Equal(new[]
+            {
+                "Selrotix Attachment Synchronizer", "Selrotix Conformed Synchronizer", "Selrotix DataDirect", "Selrotix Microservice",
+                "Selrotix Service Synchronizer", "Selrotix Stream Upload", "Selrotix Upload Processor", "Viewpoint ApInvoice Download Runner"
+            }, jobs);
+            using (new SelrotixServiceDatabase())
+            {
+                foreach (var name in jobs)
+                {
+                    using (var container = SelrotixJob.Build(name, new { }, SystemConfig))
+                        Assert.IsType(SelrotixJob.RunnerType(name), container.Resolve<IServiceRunner>());
+                }
+            }
+
+            var system = SelrotixJob.Part.GetCustomAttribute<VelrilinSystemAttribute>();
+            var commands = SelrotixJob.Part.GetTypes().Where(t => t.GetCustomAttribute<SystemCommandAttribute>() != null)
+                .ToDictionary(t => $"{system.Name}/{t.GetCustomAttribute<SystemCommandAttribute>().Name}");
+            Assert.Equal(new[] { "Selrotix/Ap_Unapproved_Invoice_Command", "Selrotix/Test Command" }, commands.Keys.OrderBy(k => k));
+            foreach (var command in commands.Values)
+            {
+                using (var container = SelrotixJob.BuildCommand(command, new { }, SystemConfig))
+                    Assert.IsType(command, container.Resolve(command));
+            }
+        }
+    
+        [Fact]
+        public void Conformed_synchronizer_stages_manufacturers_and_addresses_of_the_organization()
+        {
+            using (new SelrotixServiceDatabase())
+            {
+                var manufacturers = new EquipmentToSdbManufacturer(7).GenerateInsertSql();
+                var addresses = new VendorBillingAddressToAddress(7, new AccountDbContext()).GenerateInsertSql();
+
+                Assert.StartsWith("INSERT [SelrotixSdb].[dbo].[SdbManufacturers] ([Name], [OrganizationId], [CreatedUtc], [ModifiedUtc])" + Environment.NewLine +
+                                  "SELECT DISTINCT ISNULL(LTRIM(RTRIM([source].[Make])), '(none)')", manufacturers);
+                Assert.EndsWith("WHERE [destination].[ServiceDbId] IS NULL AND" + Environment.NewLine + "([source].[OrganizationId] = '7')", manufacturers);
+                // Blank address parts are stored as null and a null part matches a null part.
+                Assert.StartsWith("INSERT [ConformedDatabase].[dbo].[Addresses] ([Organization_Id], [Address1], [Address2], [City], [State], [Country])", addresses);
+                Assert.Contains("OR (ISNULL(CASE WHEN LTRIM(RTRIM([source].[BillingAddress_Address2])) = '' THEN NULL ELSE LTRIM(RTRIM([source].[BillingAddress_Address2])) END, [destination].[Address2]) IS NULL)) COLLATE SQL_Latin1_General_CP1_CS_AS", addresses);
+                Assert.Contains("WHERE [destination].[Id] IS NULL AND" + Environment.NewLine + "([source].[OrganizationId] = '7') AND" + Environment.NewLine + "NOT (", addresses);
+            }
+        }
+
+        [Fact]
+        public async Task Service_synchronizer_needs_a_default_company_before_it_reads_anything()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var container = SelrotixJob.Build("Selrotix Service Synchronizer", new { }, new { GroupConfigs = new { } }))
+            {
+                var error = await Assert.ThrowsAsync<MissingFieldException>(() => container.Resolve<IServiceRunner>().RunAsync());
+                Assert.Equal("The system configuration does not have a company ID specified.", error.Message);
+            }
+        }
+
+        [Fact]
+        public async Task Jobs_on_Vista_or_the_service_database_stop_at_its_connection()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var cloud = new SelrotixCloud())
+            {
+                var jobs = new (string Name, object Config)[]
+                {
+                    ("Selrotix Microservice", new { ConnectionString = "Server=" + NoVista + ";Database=Viewpoint;User ID=u;Password=p;Connect Timeout=1", GroupConfigs = new { DefaultCompany = new[] { 1 } } }),
+                    ("Selrotix Upload Processor", new { })
+                };
+                foreach (var job in jobs)
+                {
+                    using (var container = SelrotixJob.Build(job.Name, job.Config, SystemConfig, cloud))
+                    {
+                        var error = await Assert.ThrowsAnyAsync<Exception>(() => container.Resolve<IServiceRunner>().RunAsync());
+                        Assert.IsType<SqlException>(error.GetBaseException());
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public async Task ApInvoice_download_refuses_a_system_configuration_without_a_Vista_connection()
+        {
+            using (var container = SelrotixJob.Build("Viewpoint ApInvoice Download Runner", new { DownloadApInvoices = true }, new { ConnectionConfig = new { Server = NoVista }, GroupConfigs = new { DefaultCompany = new[] { 1 } } }))
+            {
+                var error = await Assert.ThrowsAsync<MissingFieldException>(() => container.Resolve<IServiceRunner>().RunAsync());
+                Assert.Equal("System Config connection string details are not valid.", error.Message);
+            }
+        }
+
+        [Fact]
+        public async Task Jobs_without_work_finish_without_a_database()
+        {
+            foreach (var job in new[] { ("Selrotix DataDirect", (object)new { }), ("Selrotix Attachment Synchronizer", new { DaysToProcessInvoices = 0 }) })
+            {
+                using (new SelrotixServiceDatabase())
+                using (var container = SelrotixJob.Build(job.Item1, job.Item2, SystemConfig))
+                    await container.Resolve<IServiceRunner>().RunAsync();
+            }
+        }
+
+        [Fact]
+        public async Task Commands_answer_and_validate_the_request_against_the_system_configuration()
+        {
+            using (var container = SelrotixJob.BuildCommand(typeof(TestCommand), new { MrBucket = "yes" }, SystemConfig))
+            {
+                var result = await container.Resolve<TestCommand>().ExecuteAsync(CancellationToken.None);
+                Assert.Equal((SystemCommandRequestResultType.Succeeded, (object)"Mr. Bucket is Board James: yes"), (result.Status, result.Response));
+            }
+
+            using (var container = SelrotixJob.BuildCommand(typeof(ApUnapprovedInvoiceCommand), new { }, new { GroupConfigs = new { DefaultCompany = new[] { 1 } } }))
+            {
+                var error = Assert.Single(await container.Resolve<ApUnapprovedInvoiceCommand>().ValidateAsync(CancellationToken.None));
+                Assert.Equal((ErrorDescriptionType.Required, SourceType.SystemConfig, "ConnectionConfig"), (error.DescriptionType, error.SourceType, error.SourcePath));
+            }
+        }
+    
+        [Fact]
+        public async Task Stream_upload_sends_cleaned_codes_and_then_only_changed_records()
+        {
+            var cache = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"selrotix_{Guid.NewGuid():N}")).FullName;
+            Environment.SetEnvironmentVariable("SqliteDbLocation", cache);
+            try
+            {
+                using (var cloud = new SelrotixCloud { Handler = r => r.Path.Contains("/api/Upload") ? "[{\"Id\":41}]" : "" })
+                {
+                    var config = new { StreamUploadMode = 1, StandardOptions = new { Organization_id = 0 } };
+                    using (var container = SelrotixJob.Build("Selrotix Stream Upload", config, SystemConfig, cloud))
+                    {
+                        var runner = container.Resolve<ViewpointStreamUploadRunner>();
+                        // Without a target organization the run ends before it reads or sends anything.
+                        await runner.RunAsync();
+                        Assert.Empty(cloud.Requests);
+
+                        var jobs = new[] { new Job { KeyId = 1, JobCode = "- 12.-" }, new Job { KeyId = 2, JobCode = " 13 " } };
+                        await runner.UploadObjectsAsList(jobs);
+                        jobs[1].Description = "changed";
+                        await runner.UploadObjectsAsList(jobs);
+                    }
+                    var uploads = cloud.Where("POST", "/service/api/Upload?SID=").Select(r => r.UploadedItems()).ToArray();
+                    Assert.Equal(new[] { "12", "13" }, uploads[0].Select(j => (string)j["CleanJobCode"]));
+                    Assert.Equal(2L, (long)Assert.Single(uploads[1])["KeyId"]);
+                    var recorded = cloud.Where("POST", "/service/api/Organization/7/Partners/Selrotix/SetUploadedFile").Select(r => JObject.Parse(r.Text)).ToArray();
+                    Assert.Equal(new[] { (41, 2, "Job", 1), (41, 1, "Job", 1) },
+                        recorded.Select(c => ((int)c["UploadFileId"], (int)c["Count"], (string)c["ObjectName"], (int)c["StreamUploadMode"])));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SqliteDbLocation", null);
+                Directory.Delete(cache, true);
+            }
+        }
+    }
+}
