@@ -97,7 +97,8 @@ namespace GnetLogger
 
         public void SendImportantMessage(string message, LogLevel level, string source)
         {
-            _log.Logger.Log(typeof(Logger), ToLevel(level) == log4net.Core.Level.All ? log4net.Core.Level.Notice : ToLevel(level), $"{source}: {message}", null);
+            var log4netLevel = ToLevel(level);
+            _log.Logger.Log(typeof(Logger), log4netLevel == log4net.Core.Level.All ? log4net.Core.Level.Notice : log4netLevel, $"{source}: {message}", null);
         }
 
         private void AddAppender(IAppender appender)

@@ -150,7 +150,7 @@ namespace PriviNia.Core.ConnectorService
                         }
 
                         var command = type.GetCustomAttribute<SystemCommandAttribute>();
-                        var system = type.Assembly.GetCustomAttribute<VelrilinSystemAttribute>();
+                        var system = command == null ? null : type.Assembly.GetCustomAttribute<VelrilinSystemAttribute>();
                         if (command != null && system != null)
                         {
                             CommandTypes[$"{system.Name}/{command.Name}"] = type;
