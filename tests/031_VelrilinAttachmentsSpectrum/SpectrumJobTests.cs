@@ -139,7 +139,7 @@ namespace PriviNia.Tests.SpectrumAttachments
             using var dataExchange = new FakeDataExchange { Reply = body => new[] { ("E", "Job already exists", "Job_Number") } };
             var cloud = new FakeCloud();
             cloud.Queued.Add(new JObject { ["Id"] = Guid.NewGuid(), ["DataObjectCode"] = "jobs", ["ActionCode"] = "add", ["Status"] = "Queued",
-                ["Data"] = new JObject { ["Company_Code"] = "AB", ["Job_Number"] = "J1", ["Phone"] = "(555) 123-4567", ["Start_Date"] = "2024-03-05" } });
+                ["Data"] = new JObject { ["Company_Code"] = "AB", ["Job_Number"] = "J1", ["Job_Description"] = "Main St Garage", ["Division"] = "D1", ["Phone"] = "(555) 123-4567", ["Start_Date"] = "2024-03-05" } });
             using var job = await SpectrumJob.BuildAsync("spectrum/jc/1 Action Processor", new { ApiConfig = new { Jobs = new { Enable_Add = true } } },
                 SpectrumJob.SystemConfig(dataExchange.RootUrl), cloud);
 
@@ -147,7 +147,7 @@ namespace PriviNia.Tests.SpectrumAttachments
 
             var call = Assert.Single(dataExchange.Calls);
             Assert.Equal("/ws/AddJob", call.Path);
-            foreach (var field in new[] { "Authorization_ID xmlns=\"\">AUTH-1<", "Company_Code xmlns=\"\">AB<", "Job_Number xmlns=\"\">J1<", "Phone xmlns=\"\">5551234567<", "Start_Date xmlns=\"\">03/05/2024<" })
+            foreach (var field in new[] { "Authorization_ID xmlns=\"\">AUTH-1<", "Company_Code xmlns=\"\">AB<", "Job_Number xmlns=\"\">J1<", "Job_Description xmlns=\"\">Main St Garage<", "Division xmlns=\"\">D1<", "Phone xmlns=\"\">5551234567<", "Start_Date xmlns=\"\">03/05/2024<" })
                 Assert.Contains(field, call.Body);
             var closed = Assert.Single(cloud.ClosedActions).Body;
             Assert.Equal("Failed", (string)closed["status"]);
