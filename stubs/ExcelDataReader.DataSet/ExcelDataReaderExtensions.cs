@@ -41,7 +41,7 @@ namespace ExcelDataReader
                         if (tableConfiguration.UseHeaderRow) continue;
                     }
                     var values = new object[reader.FieldCount];
-                    reader.GetValues(values);
+                    for (var i = 0; i < values.Length; i++) values[i] = reader.GetValue(i);
                     table.Rows.Add(values);
                 }
                 dataSet.Tables.Add(FixDataTypes(table));
