@@ -70,6 +70,10 @@ namespace PriviNia.Tests.SeltaZaPart
             var customer = mapper.Map<Customer>(new CR_CUSTOMER_MASTER_MC { Company_Code = "U01", Customer_Code = "C9", Address_1 = "1 Main", Zip_Code = "89501", Terms_Code = "N30" });
             Assert.Equal(("U01", "C9", "1 Main", "89501", "N30"), (customer.CompanyCode, customer.Code, customer.Address1, customer.ZipCode, customer.TermsCode));
 
+            var calendar = mapper.Map<PayCycleCalendar>(new PR_PAY_CYCLE_CALENDAR { Company_Code = "U01", Text = "Weekly", PC1 = new DateTime(2024, 3, 7), PD1 = 12.5m, BJCCP2 = new DateTime(2024, 3, 9), Note52 = "Year end" });
+            Assert.Equal(("U01", null, "Weekly", new DateTime(2024, 3, 7), 12.5m, new DateTime(2024, 3, 9), "Year end"),
+                (calendar.CompanyCode, calendar.Code, calendar.Text, calendar.PC1, calendar.PD1, calendar.BJCCP2, calendar.Note52));
+
             var card = mapper.Map<PR_PRE_TIME_CARD_MC>(new PreTimeCard { CompanyCode = "U01", Code = "K1", Employee_Code = "E1", Hours_Employee = 7.5m });
             Assert.Equal(("U01", "K1", "E1", 7.5m), (card.Company_Code, card.System_Key, card.Employee_Code, card.Hours));
         }
