@@ -159,9 +159,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 			return ((EMBFRecord)obj).Id;
 		}
 
-		public string GenerateKeyFieldString(ViewpointDocument doc)
-		{
-			throw new NotImplementedException();
-		}
+		// This record kind carries no attachment (hasAttachment is false), so it has no key
+		// query to attach a document to.
+		public string GenerateKeyFieldString(ViewpointDocument doc) => null;
 	}
 }
