@@ -17,7 +17,7 @@ namespace PriviNia.Partners.Selrotix
         : ConnectorUploadServiceRunner<ViewpointStreamUploadConfig, ConnectionAndStandardConfigs>,
             IRealTimeServiceRequestPublisher
     {
-        private async Task RunUpload(int organizationId, long jobId, ViewpointStreamUploadConfig connectorConfig)
+        private async Task ReadAndUploadRecords(ViewpointStreamUploadConfig connectorConfig, Guid jobId, int organizationId)
         {
             var logContext = new GnetLogger.Models.LogContext
             {
@@ -29,22 +29,14 @@ namespace PriviNia.Partners.Selrotix
             // enumerates it.
             var companyGroupConfigurations =
                 from c in dbReader.GetCompanyGroupConfigurations()
-                select new CompanyGroupConfiguration()
-                {
-                    // The group id is derived from the HQCo number, which also sets the processing
-                    // order.
-                    Id = GetIntegrationIdString(c.HQCo.ToString()),
-                    ProcessingOrder = c.HQCo,
-                    DisplayName = c.Name,
-                };
+                select c.ToCompanyGroupConfiguration(organizationId);
 
             // upload company group configurations
             UploadGroupConfiguration(companyGroupConfigurations);
 
             log.Info("Retrieving UnitOfMeasure Records", logContext: logContext);
-            // Units of measure upload on every run, before any option or sync check, and are not
-            // marked as last upload data.
-            await UploadObjectsAsList(dbReader.GetUnitOfMeasures(), lastUploadData: false);
+            // Units of measure upload on every run, before any option or sync check.
+            await UploadObjectsAsList(dbReader.GetUnitOfMeasures());
             // get procore integration config
             if (_procoreIntegrationSyncedProjectUploadFlag)
             {
@@ -58,15 +50,18 @@ namespace PriviNia.Partners.Selrotix
                 // below.
                 var syncedJobKeyIdLong = syncedJobKeyIds.ToList();
                 
-                // Only the job numbers go to the reader. Company is matched afterwards, so one job
-                // number that exists in several companies can return more rows than were synced.
-                var jobFilterParametersList = dbReader.ReadSyncedJobList(syncedJobKeyIdLong.Select(x => x.Job).ToArray());   
+                // Only the job key ids go to the reader, which returns each job's company and number.
+                var jobFilterParametersList = dbReader.ReadSyncedJobList(syncedJobKeyIdLong.Select(x => x.KeyId).ToArray());   
                 ProcoreSyncedJobArray = jobFilterParametersList; 
                 
-                // Each job read back from the database is matched to its synced entry by company
-                // and job, and takes that entry's project manager value. First() throws if a
-                // returned job has no entry with the same JCCo and Job.
-                ProcoreSyncedJobArray.ForEach(x=> x.ProjectManagerEmployeeNumberToBeChangedAsPrMailingAddress = syncedJobKeyIdLong.First(y=> y.JCCo == x.Company && y.Job == x.Job).ProjectManagerEmployeeNumberToBeChangedAsPrMailingAddress);
+                // Each job read back from the database is matched to its synced entry by KeyId, and
+                // takes that entry's job cost transaction sync flag and date.
+                ProcoreSyncedJobArray.ForEach(x =>
+                {
+                    var syncedJob = syncedJobKeyIdLong.First(y => y.KeyId == x.KeyId);
+                    x.JobCostTransactionsSyncEnabled = syncedJob.JobCostTransactionsSyncEnabled;
+                    x.JobCostTransactionsSyncEnabledDate = syncedJob.JobCostTransactionsSyncEnabledDate;
+                });
             }
 
 
@@ -103,7 +98,7 @@ namespace PriviNia.Partners.Selrotix
                 var phases = dbReader.ReadPhaseList();
                 // Phases with a blank or whitespace ID or description are dropped before upload.
                 // Phase cost types and deletion checks below are not filtered the same way.
-                var validPhases = phases.Where(p => !String.IsNullOrWhiteSpace(p.ID) && !String.IsNullOrWhiteSpace(p.Description)).ToList();
+                var validPhases = phases.Where(p => !String.IsNullOrWhiteSpace(p.PhaseCode) && !String.IsNullOrWhiteSpace(p.Description)).ToList();
                 await UploadObjectsAsList(validPhases);
 
                 log.Info("Retrieving and Uploading Valid Cost Types For Phase records ", logContext: logContext);
@@ -281,13 +276,13 @@ namespace PriviNia.Partners.Selrotix
 
                 // Null ids are skipped before the cast to long. Distinct keeps each id once per
                 // list.
-                uploadedEquipmentDataBaseIdList.AddRange(equipmentList.Where(e => e.CustomerDatabaseId != null).Select(x => (long)x.CustomerDatabaseId).Distinct());
-                uploadedJobDataBaseIdList.AddRange(equipmentList.Where(e => e.VendorDatabaseId != null).Select(x => (long)x.VendorDatabaseId).Distinct());
+                uploadedEquipmentDataBaseIdList.AddRange(equipmentList.Where(e => e.JobKeyID != null).Select(x => (long)x.JobKeyID).Distinct());
+                uploadedJobDataBaseIdList.AddRange(equipmentList.Where(e => e.LeasedFromVendorKeyId != null).Select(x => (long)x.LeasedFromVendorKeyId).Distinct());
             }
 
             // These remain null when their options are off. Later steps use them only under the
             // same guards.
-            Employee[] employeeList = null;
+            List<Employee> employeeList = null;
             List<Job> jobList = null;
             List<Customer> customerList = null;
 
@@ -327,21 +322,21 @@ namespace PriviNia.Partners.Selrotix
 
                 // Ids gathered while uploading equipment that are not among the jobs just read are
                 // fetched by id. This way those records are part of the job upload too.
-                var missingJobIdList = uploadedEquipmentDataBaseIdList.Except(jobList.Select(x => x.DatabaseId)).ToList();
+                var missingJobIdList = uploadedEquipmentDataBaseIdList.Except(jobList.Select(x => (long)x.KeyId)).ToList();
 
                 if (missingJobIdList.Any())
                 {
                     jobList.AddRange(dbReader.ReadJobList(jobOptions, missingJobIdList, insuranceDivTemplateColName, insuranceCertificateHolderColName, insuranceWaiverOfSubgrogationNamesColName,  insuranceAdditionalInsuredNamesColName));
-                    // MoreLinq's DistinctBy keeps the first item for each ParentDatabaseId. Rows
+                    // MoreLinq's DistinctBy keeps the first item for each KeyId. Rows
                     // from the main read win over rows added by the id lookup, and any other rows
-                    // sharing a ParentDatabaseId are dropped.
-                    jobList = jobList.DistinctBy(x => x.ParentDatabaseId).ToList();
+                    // sharing a KeyId are dropped.
+                    jobList = jobList.DistinctBy(x => x.KeyId).ToList();
                 }
 
                 // Customer ids referenced by jobs are collected here so the customer step can add
                 // customers the normal customer read left out. For this to work, jobs must be read
                 // before customers.
-                uploadedVendorCustomerDataBaseIdList.AddRange(jobList.Where(y => y.CustomerDatabaseId != null).Select(x => (long)x.CustomerDatabaseId).Distinct());
+                uploadedVendorCustomerDataBaseIdList.AddRange(jobList.Where(y => y.CustomerKeyId != null).Select(x => (long)x.CustomerKeyId).Distinct());
 
                 if (SystemConfig?.AuditViewpointDeletions ?? false)
                 {
@@ -368,7 +363,7 @@ namespace PriviNia.Partners.Selrotix
 
                 // Except yields distinct ids, so each missing customer is requested once.
                 var newCustomerList = uploadedVendorCustomerDataBaseIdList
-                    .Except(customerList.Select(x => x.DatabaseId)).ToList();
+                    .Except(customerList.Select(x => (long)x.KeyId)).ToList();
 
                 if (newCustomerList.Any())
                     customerList.AddRange(dbReader.ReadCustomerList(logContext, customerOptions, newCustomerList));
@@ -435,9 +430,7 @@ namespace PriviNia.Partners.Selrotix
                     jobList = filteredList.ToList();
                 }
 
-                // The job upload is the only one marked as last upload data. The unit of measure
-                // upload passes false explicitly.
-                await UploadObjectsAsList(jobList, lastUploadData: true);
+                await UploadObjectsAsList(jobList);
                 // Runs after the job upload, so it reports on mappings made during that upload.
                 NotifyOfProjectManagerMappingFailures(jobOptions.ManagersArePeopleToo, logContext);
             }
@@ -466,7 +459,7 @@ namespace PriviNia.Partners.Selrotix
                             .Take(pageOffset);
                         jobPhaseList.AddRange(
                             dbReader.ReadJobPhaseList(logContext, connectorConfig.PhaseOptions,
-                                listOfFilters.Select(x => (x.Company, x.Job))));
+                                listOfFilters.Select(x => (x.JCCo, x.Job))));
                         pageLimit += pageOffset;
                     }
                 }
@@ -520,7 +513,7 @@ namespace PriviNia.Partners.Selrotix
                     // read in this run.
                     var dynamicJobList = _procoreIntegrationSyncedProjectUploadFlag
                         ? ProcoreSyncedJobArray
-                        : jobList.Select(job =>new JobFilterParameters(job.JCCo, job.Job)).ToArray();
+                        : jobList.Select(job =>new JobFilterParameters { JCCo = job.Company, Job = job.JobCode }).ToArray();
                     
                     while (dynamicJobList.Length > pageLimit)
                     {
@@ -709,17 +702,17 @@ namespace PriviNia.Partners.Selrotix
                 {
                     log.Info("Uploading PurchaseOrders");
                     var purchaseOrders =
-                        dbReader.GetPurchaseOrders(minimumOrderDate: purchaseOrderOptions.MinimumOrderDate);
+                        dbReader.GetPurchaseOrders(orderDate: purchaseOrderOptions.MinimumOrderDate);
                     await UploadObjectsAsList(purchaseOrders);
 
                     log.Info("Uploading PurchaseOrder Items");
                     var purchaseOrderItems =
-                        dbReader.GetPurchaseorderItems(minimumOrderDate: purchaseOrderOptions.MinimumOrderDate);
+                        dbReader.GetPurchaseorderItems(orderDate: purchaseOrderOptions.MinimumOrderDate);
                     await UploadObjectsAsList(purchaseOrderItems);
 
                     log.Info("Uploading PurchaseOrder Change Orders");
                     var purchaseOrderChangeOrders =
-                        dbReader.GetPurchaseOrderChangeOrders(minimumOrderDate: purchaseOrderOptions.MinimumOrderDate);
+                        dbReader.GetPurchaseOrderChangeOrders(orderDate: purchaseOrderOptions.MinimumOrderDate);
                     await UploadObjectsAsList(purchaseOrderChangeOrders);
                 }
                 
@@ -812,9 +805,9 @@ namespace PriviNia.Partners.Selrotix
             {
                 log.Info("Using Job query for Job Details.");
 
-                // Job cost details upload one job per reader call, and only for filters marked
-                // IsValid. This step runs only when the synced-project flag is set.
-                foreach (var filter in ProcoreSyncedJobArray.Where(x => x.IsValid))
+                // Job cost details upload one job per reader call, and only for jobs whose job cost
+                // transaction sync is enabled. This step runs only when the synced-project flag is set.
+                foreach (var filter in ProcoreSyncedJobArray.Where(x => x.JobCostTransactionsSyncEnabled))
                 {
                     log.Info($"Uploading Job Cost Details for Job {filter.Job}", logContext: logContext);
                     await UploadObjectsAsList(dbReader.GetJobDetails(filter));

@@ -90,6 +90,64 @@ namespace PriviNia.Partners.Selrotix
 			if (connectorConfig.StandardOptions.Organization_id == 0)
 				return;
 
+            var connectionString = SystemConfig?.ConnectionConfig.GetFullConnectionString();
+            if (string.IsNullOrWhiteSpace(connectionString))
+            {
+                throw new MissingFieldException("Please specify the Viewpoint connection string in the system configuration.");
+            }
+
+            // At least one default company must be configured in the group settings. Without one
+            // the run stops before the reader is built.
+            if (SystemConfig == null || SystemConfig.GroupConfigs?.DefaultCompany?.Any() != true)
+            {
+                throw new MissingFieldException("");
+            }
+
+            dbReader = new ViewpointDatabaseReader(SystemConfig.GroupConfigs, connectionString, _serviceConfiguration.Organization.Id, log);
+
+            var integrations = await ApiCommunicator.GetIntegrationSubscriptionAsync(OrganizationId);
+
+            // With this option set, the run needs an active integration that has Procore as its
+            // source or target. Otherwise it throws, so the synced-project upload flag is only
+            // ever set when such an integration exists.
+            if (Config?.ProcoreConfigrationOptions?.FilterForProcoreSyncedProjectsOnly == true)
+            {
+                if (!integrations.Any(x=> x.Active && (x.Integration.TargetSystem.Name == "Procore" || x.Integration.SourceSystem.Name == "Procore")))
+                {
+                    throw new Exception("The Procore to Viewpoint integration is not set up for this Organization yet.");
+                }
+
+                _procoreIntegrationSyncedProjectUploadFlag = true;
+            }
+
+            // IntConfig is initialised from the subscription list before the group checks below.
+            // The checks below use the same list.
+            IntConfig.Init(integrations);
+
+            // Any active Procore subscription turns on both single-group rules for this run,
+            // whatever the stored configuration says. The change is made on the in-memory
+            // SystemConfig.
+            if (integrations.Any(x=> x.Active && (x.Integration.TargetSystem.Name == "Procore" || x.Integration.SourceSystem.Name == "Procore")))
+            {
+                log.Info("Running as Procore integration. Enforcing phase and vendor group to be the same among all configured companies.");
+                SystemConfig.GroupConfigs.EnforceSingleVendorGroup = true;
+                SystemConfig.GroupConfigs.EnforceSinglePhaseGroup = true;
+            }
+
+            // The phase check runs before the vendor check. When both fail, only the phase error
+            // is logged and thrown.
+            if (SystemConfig.GroupConfigs.EnforceSinglePhaseGroup && !dbReader.DoAllCompaniesUseSamePhaseGroup())
+            {
+                log.Error(string.Format(CompanyConfigGroupEnforcementErrorMessage, "phase"));
+                throw new Exception(string.Format(CompanyConfigGroupEnforcementErrorMessage, "phase"));
+            }
+
+            if (SystemConfig.GroupConfigs.EnforceSingleVendorGroup && !dbReader.DoAllCompaniesUseSameVendorGroup())
+            {
+                log.Error(string.Format(CompanyConfigGroupEnforcementErrorMessage, "vendor"));
+                throw new Exception(string.Format(CompanyConfigGroupEnforcementErrorMessage, "vendor"));
+            }
+
             try
             {
                 // Any failure is logged and swallowed so the timestamps below are still saved.
@@ -397,11 +455,6 @@ namespace PriviNia.Partners.Selrotix
 
         #endregion
         
-        private async Task ReadAndUploadRecords(ViewpointStreamUploadConfig connectorConfig, Guid jobId, int organizationId)
-        {
-        }
-
-
         /// <summary>
         /// Only runs when managers are also uploaded as people and notifications are active; any
         /// error is logged and not rethrown, so the upload continues.

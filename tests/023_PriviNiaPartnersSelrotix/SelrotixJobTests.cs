@@ -100,7 +100,8 @@ namespace PriviNia.Tests.SelrotixPart
                 var jobs = new (string Name, object Config)[]
                 {
                     ("Selrotix Microservice", new { ConnectionString = "Server=" + NoVista + ";Database=Viewpoint;User ID=u;Password=p;Connect Timeout=1", GroupConfigs = new { DefaultCompany = new[] { 1 } } }),
-                    ("Selrotix Upload Processor", new { })
+                    ("Selrotix Upload Processor", new { }),
+                    ("Selrotix Stream Upload", new { StandardOptions = new { Organization_id = 1 } })
                 };
                 foreach (var job in jobs)
                 {
