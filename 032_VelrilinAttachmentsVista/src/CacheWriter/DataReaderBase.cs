@@ -66,6 +66,15 @@ namespace Velrilin.Attachments.Vista.CacheWriter
             return connection;
         }
 
+        /// <summary>
+        /// A query file checks one company (EMCo = @companyId); its reader passes the configured
+        /// companies as one in-clause list, so the check becomes EMCo IN (@companyId).
+        /// </summary>
+        protected static string ReplaceCompanyIdCheck(string query)
+        {
+            return query.Replace("= @companyId", "IN (@companyId)");
+        }
+
         private readonly string HQCO_QUERY = @"
             SELECT 
                 HQCo,

@@ -62,6 +62,14 @@ namespace Velrilin.Attachments.Vista.em.v2
             {
                 UploadObject = Config?.ApiConfig?.equipment?.Enable ?? false
             });
+            RegisterDataReader<equipment_parts.DataReader>(equipment_parts.DataReader.Pointer, new CacheWriterObjectConfig()
+            {
+                UploadObject = Config?.ApiConfig?.equipment_parts?.Enable ?? false
+            });
+            RegisterDataReader<equipment_warranties.DataReader>(equipment_warranties.DataReader.Pointer, new CacheWriterObjectConfig()
+            {
+                UploadObject = Config?.ApiConfig?.equipment_warranties?.Enable ?? false
+            });
             // The fuel readers have their own type names, unlike the shared DataReader name used
             // by most kinds; the pointer must still come from the same type as the generic
             // argument.
@@ -73,9 +81,17 @@ namespace Velrilin.Attachments.Vista.em.v2
             {
                 UploadObject = Config?.ApiConfig?.fuel_batches?.Enable ?? false
             });
+            RegisterDataReader<job_templates.DataReader>(job_templates.DataReader.Pointer, new CacheWriterObjectConfig()
+            {
+                UploadObject = Config?.ApiConfig?.job_templates?.Enable ?? false
+            });
             RegisterDataReader<location_transfers.DataReader>(location_transfers.DataReader.Pointer, new CacheWriterObjectConfig()
             {
                 UploadObject = Config?.ApiConfig?.location_transfers?.Enable ?? false
+            });
+            RegisterDataReader<locations.DataReader>(locations.DataReader.Pointer, new CacheWriterObjectConfig()
+            {
+                UploadObject = Config?.ApiConfig?.locations?.Enable ?? false
             });
             RegisterDataReader<meter_batch_entries.DataReader>(meter_batch_entries.DataReader.Pointer, new CacheWriterObjectConfig()
             {

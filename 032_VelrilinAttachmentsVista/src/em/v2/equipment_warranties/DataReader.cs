@@ -15,35 +15,35 @@ namespace Velrilin.Attachments.Vista.em.v2.equipment_warranties
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.equipment_warranties.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger)
         { }
 
         protected override IEnumerable<Newtonsoft.Json.Linq.JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
-            // Because of the yield below, this connection lives across the caller's whole
-            // enumeration.
-            using var connection = new SqlConnection(companyConfigSquashed.DataSourceGroup);
             var query = File.ReadAllText(Path.Combine(Directory.GetCurrentDirectory(), RunnerSettings.QueryFolderLocation, "em.v2.epm_lu.equipment_warranties.sql"));
             var queryWithoutCompanyIdCheck = ReplaceCompanyIdCheck(query);
+            // Because of the yield below, this connection lives across the caller's whole
+            // enumeration.
+            using var connection = GetOpenConnection();
             // Passed as the warrantyStatusTypeSlug parameter, so the SQL filters to this single
             // status.
             var warrantyStatusTypeSlug = "ACTIVE";
 
-            // Buffered with ToList so this reader is finished before the connection is reused in
-            // the loop.
-            List<EquipmentGroups> equipmentGroups = connection.Query<EquipmentGroups>("SELECT * FROM dbo.velrilin_vw_equipment_groups").ToList();
-            List<DbConnectionExtensions.InClauseValue> equipmentGroupIds = equipmentGroups.Select(x => new DbConnectionExtensions.InClauseValue { Value = x.ID }).ToList();
+            // The EM groups of the configured companies (HQCO).
+            List<int> equipmentGroups = companyConfigSquashed.EMGroups.ToList();
+            List<DbConnectionExtensions.InClauseValue> equipmentGroupIds = equipmentGroups.Select(x => new DbConnectionExtensions.InClauseValue { Value = x }).ToList();
 
-            foreach (EquipmentGroups equipmentGroup in equipmentGroups)
+            foreach (int equipmentGroup in equipmentGroups)
             {
-                // Each group's rows are buffered by Dapper before any are yielded. A large group
-                // is held in memory in full.
-                var results = connection.Query(queryWithoutCompanyIdCheck, new { companyId = companyConfigSquashed.CompanyId, warrantyStatusTypeSlug, equipmentGroup.ID });
+                // Each group's rows stream from the open reader as they are yielded.
+                var results = connection.QueryForJObjectWithCustomFields(queryWithoutCompanyIdCheck, new { companyId = companyConfigSquashed.Companies.Select(c => new DbConnectionExtensions.InClauseValue { Value = c }).ToList(), warrantyStatusTypeSlug, ID = equipmentGroup });
                 foreach (dynamic viewpointObject in results)
                 {
-                    //Convert dapper dynamic out to JObject
-                    var jObj = GenerateJObject(viewpointObject, companyConfigSquashed.CompanyId);
+                    // Each row comes as a JObject, its ud columns under __custom_fields.
+                    JObject jObj = viewpointObject;
                     yield return jObj;
                 }
             }

@@ -15,6 +15,8 @@ namespace Velrilin.Attachments.Vista.em.v2.job_templates
 {
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.job_templates.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger)
         { }
@@ -25,26 +27,25 @@ namespace Velrilin.Attachments.Vista.em.v2.job_templates
         /// </summary>
         protected override IEnumerable<Newtonsoft.Json.Linq.JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
-            using var connection = new SqlConnection(companyConfigSquashed.DataSourceGroup);
             // The path is relative to the current working directory, so the process must start
             // where the query folder is reachable.
             var query = File.ReadAllText(Path.Combine(Directory.GetCurrentDirectory(), RunnerSettings.QueryFolderLocation, "em.v2.epm_lu.job_templates.sql"));
             var queryWithoutCompanyIdCheck = ReplaceCompanyIdCheck(query);
+            using var connection = GetOpenConnection();
 
-            // Materialised first so its reader is closed before the per-group queries run on the
-            // same connection.
-            List<EquipmentGroups> equipmentGroups = connection.Query<EquipmentGroups>("SELECT * FROM dbo.velrilin_vw_equipment_groups").ToList();
-            List<DbConnectionExtensions.InClauseValue> equipmentGroupIds = equipmentGroups.Select(x => new DbConnectionExtensions.InClauseValue { Value = x.ID }).ToList();
+            // The EM groups of the configured companies (HQCO).
+            List<int> equipmentGroups = companyConfigSquashed.EMGroups.ToList();
+            List<DbConnectionExtensions.InClauseValue> equipmentGroupIds = equipmentGroups.Select(x => new DbConnectionExtensions.InClauseValue { Value = x }).ToList();
 
-            foreach (EquipmentGroups equipmentGroup in equipmentGroups)
+            foreach (int equipmentGroup in equipmentGroups)
             {
                 // One round trip per equipment group. The total query count grows with the number
                 // of groups.
-                var results = connection.Query(queryWithoutCompanyIdCheck, new { companyId = companyConfigSquashed.CompanyId, equipmentGroup.ID });
+                var results = connection.QueryForJObjectWithCustomFields(queryWithoutCompanyIdCheck, new { companyId = companyConfigSquashed.Companies.Select(c => new DbConnectionExtensions.InClauseValue { Value = c }).ToList(), ID = equipmentGroup });
                 foreach (dynamic viewpointObject in results)
                 {
-                    //Convert dapper dynamic out to JObject
-                    var jObj = GenerateJObject(viewpointObject, companyConfigSquashed.CompanyId);
+                    // Each row comes as a JObject, its ud columns under __custom_fields.
+                    JObject jObj = viewpointObject;
                     yield return jObj;
                 }
             }

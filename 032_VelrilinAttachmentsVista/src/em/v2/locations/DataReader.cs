@@ -19,6 +19,8 @@ namespace Velrilin.Attachments.Vista.em.v2.locations
     /// </summary>
     public class DataReader : DataReaderBase
     {
+        public const string Pointer = Constants.locations.ObjectCacheEndpoint;
+
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger)
         { }
@@ -29,32 +31,30 @@ namespace Velrilin.Attachments.Vista.em.v2.locations
         /// </summary>
         protected override IEnumerable<Newtonsoft.Json.Linq.JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
-            using var connection = new SqlConnection(companyConfigSquashed.DataSourceGroup);
             // The SQL file is resolved against the current working directory, not the assembly
             // location. Starting the process from another folder breaks the lookup.
             var query = File.ReadAllText(Path.Combine(Directory.GetCurrentDirectory(), RunnerSettings.QueryFolderLocation, "em.v2.epm_lu.locations.sql"));
             var queryWithoutCompanyIdCheck = ReplaceCompanyIdCheck(query);
+            using var connection = GetOpenConnection();
             // Each list is passed as one comma-separated string parameter, not as separate values.
             // The SQL must split it, and the spaces after the commas must be handled there.
             var locationTypeSlugsToInclude = "SERVICE, UNIT";
             var locationStatusSlugsToNotInclude = "SOLD, SALE-PEND";
 
-            // ToList reads every group before the loop, so this result is fully consumed before
-            // the per-group queries reuse the same connection.
-            List<EquipmentGroups> equipmentGroups = connection.Query<EquipmentGroups>("SELECT * FROM dbo.velrilin_vw_equipment_groups").ToList();
-            List<DbConnectionExtensions.InClauseValue> equipmentGroupIds = equipmentGroups.Select(x => new DbConnectionExtensions.InClauseValue { Value = x.ID }).ToList();
+            // The EM groups of the configured companies (HQCO).
+            List<int> equipmentGroups = companyConfigSquashed.EMGroups.ToList();
+            List<DbConnectionExtensions.InClauseValue> equipmentGroupIds = equipmentGroups.Select(x => new DbConnectionExtensions.InClauseValue { Value = x }).ToList();
 
             // With no equipment groups, no rows are yielded for the company. Output order follows
-            // the order the view returns the groups in.
-            foreach (EquipmentGroups equipmentGroup in equipmentGroups)
+            // the order of the groups.
+            foreach (int equipmentGroup in equipmentGroups)
             {
-                // Dapper buffers each group's result by default, so a whole group's rows are held
-                // in memory before the first one is yielded.
-                var results = connection.Query(queryWithoutCompanyIdCheck, new { companyId = companyConfigSquashed.CompanyId, locationTypeSlugsToInclude, locationStatusSlugsToNotInclude, equipmentGroup.ID });
+                // Each group's rows stream from the open reader as they are yielded.
+                var results = connection.QueryForJObjectWithCustomFields(queryWithoutCompanyIdCheck, new { companyId = companyConfigSquashed.Companies.Select(c => new DbConnectionExtensions.InClauseValue { Value = c }).ToList(), locationTypeSlugsToInclude, locationStatusSlugsToNotInclude, ID = equipmentGroup });
                 foreach (dynamic viewpointObject in results)
                 {
-                    //Convert dapper dynamic out to JObject
-                    var jObj = GenerateJObject(viewpointObject, companyConfigSquashed.CompanyId);
+                    // Each row comes as a JObject, its ud columns under __custom_fields.
+                    JObject jObj = viewpointObject;
                     yield return jObj;
                 }
             }
