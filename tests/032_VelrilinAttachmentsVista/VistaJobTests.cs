@@ -107,6 +107,28 @@ namespace PriviNia.Tests.VistaAttachments
         }
 
         [Fact]
+        public async Task Em_cache_writer_registers_the_four_readers_of_query_files_and_each_reads_its_file_before_the_vista_database()
+        {
+            var config = new { ApiConfig = new { equipment_parts = new { Enable = true }, equipment_warranties = new { Enable = true }, job_templates = new { Enable = true }, locations = new { Enable = true } } };
+            using var job = await VistaJob.BuildAsync("vista/em/2 Cache Writer", config, VistaJob.SystemConfig(), new FakeCloud());
+            var runner = (CacheWriterServiceWithDiffySupportV2<Velrilin.Attachments.Vista.em.v2.CacheWriterConfig, Velrilin.Attachments.Vista.ConfigModels.ViewpointSystemConfig>)job.Container.Resolve<IServiceRunner>();
+            var enabled = runner.ReaderObjects.Where(r => r.Config.UploadObject).ToList();
+            Assert.Equal(new[] { "vista/em/2/equipment_parts", "vista/em/2/equipment_warranties", "vista/em/2/job_templates", "vista/em/2/locations" },
+                enabled.Select(r => r.DataObjectPointer.ToString()));
+
+            // Company 1 of EM group 1: each reader reads its query file (a missing file throws an IO
+            // exception) and then goes to the Vista database (no server answers here).
+            var companies = new Velrilin.Attachments.Vista.CacheWriter.CompanyConfigSquashed { Companies = new[] { 1 }, EMGroups = new[] { 1 } };
+            foreach (var reader in enabled)
+                using (var scope = job.Container.BeginLifetimeScope(c => { c.RegisterInstance(reader.Config).As<CacheWriterObjectConfig>(); reader.ContainerBuilding(c); }))
+                {
+                    var instance = reader.InstanceResolver(scope);
+                    var rows = (IEnumerable<JObject>)instance.GetType().GetMethod("GetViewpointObjects", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(instance, new object[] { companies });
+                    Assert.Throws<SqlException>(() => rows.ToList());
+                }
+        }
+
+        [Fact]
         public async Task Jc_action_processor_hands_a_queued_estimate_change_to_its_form_handler_which_reaches_the_vista_database()
         {
             var cloud = new FakeCloud();
