@@ -79,8 +79,8 @@ namespace CloudApi
         public Route(string method, string pattern, bool needsLogin, Func<ApiRequest, ApiResponse> handler)
         {
             Method = method;
-            // "{name}" stands for one path segment, read back as request["name"].
-            Pattern = new Regex("^" + Regex.Replace(pattern, @"\{(\w+)\}", "(?<$1>[^/]+)") + "$", RegexOptions.IgnoreCase);
+            // "{name}" stands for one path segment, "{*name}" for the rest of the path; read back as request["name"].
+            Pattern = new Regex("^" + Regex.Replace(pattern, @"\{(\*?)(\w+)\}", m => $"(?<{m.Groups[2].Value}>{(m.Groups[1].Value == "*" ? ".+" : "[^/]+")})") + "$", RegexOptions.IgnoreCase);
             NeedsLogin = needsLogin;
             Handler = handler;
         }

@@ -1,7 +1,7 @@
 // Stand-in for the vendor's cloud API: the route table and its handlers, worked out from the
-// callers (PriviNiaApiCommunicator, ServiceUpdater, AppNetworkExplorerClient, and the App Network's
-// callers in AppNetwork.cs). Handlers read and change the Store; every request is recorded by the
-// ApiServer.
+// callers (PriviNiaApiCommunicator, the partner libraries' object processor calls, ServiceUpdater,
+// AppNetworkExplorerClient, and the App Network's callers in AppNetwork.cs). Handlers read and
+// change the Store; every request is recorded by the ApiServer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +44,9 @@ namespace CloudApi
                 new Route("PUT", "Notifications", true, r => Keep("notifications", r)),
                 new Route("POST", "api/Organization/{organizationId}/Events/{eventName}", true, QueueEvent),
                 new Route("POST", "api/Organization/{organizationId}/Partners/{processor}/SetUploadedFile", true, r => Keep("processCaches", r)),
+                new Route("GET", "api/Organization/{organizationId}/Partners/{processor}/{*method}", true, PartnerObjects),
+                new Route("POST", "api/Organization/{organizationId}/Partners/{processor}/{*method}", true, KeepPartnerPost),
+                new Route("PUT", "api/Organization/{organizationId}/Partners/{processor}/{*method}", true, KeepPartnerPost),
                 new Route("GET", "api/Organization/{organizationName}/QueuedEvents", true, QueuedEvents),
                 new Route("POST", "api/Events/{eventJobId}/EventLog", true, EventLog),
                 new Route("GET", "api/{collection}", true, Collection),
@@ -76,6 +79,7 @@ namespace CloudApi
                 // The stand-in's own: what came in, the store, and adding to a collection.
                 new Route("GET", "_stub/requests", false, r => ApiResponse.Ok(_recorder.All())),
                 new Route("GET", "_stub/store", false, r => ApiResponse.Ok(_store.Root)),
+                new Route("POST", "_stub/partnerObjects/{processor}/{*method}", false, AddPartnerObjects),
                 new Route("POST", "_stub/{collection}", false, r => ApiResponse.Ok(_store.Add(r["collection"], (JObject)r.Json)))
             };
         }
@@ -289,6 +293,48 @@ namespace CloudApi
         private ApiResponse Keep(string collection, ApiRequest request)
         {
             _store.Collection(collection).Add(request.Json);
+            return ApiResponse.Ok(new JObject());
+        }
+
+        /// <summary>
+        /// The rows of the seed's "partnerObjects" ({ "Processor", "Method", "Data", optionally
+        /// "OrganizationId" and "Key" }) of the processor and method (e.g. "Sage300Cre",
+        /// "GetJcmMasterCommitmentTms" or "ApInvoiceVp/GetApInvoicesByCompany/1"): an array of
+        /// their Data, or an object of Key: Data when the rows have keys (the dictionary reads).
+        /// </summary>
+        private ApiResponse PartnerObjects(ApiRequest request)
+        {
+            var rows = _store.Items("partnerObjects").Where(o => Store.Same(o["Processor"], request["processor"]) && Store.Same(o["Method"], request["method"])
+                && (o["OrganizationId"] == null || Store.Same(o["OrganizationId"], request["organizationId"]))).ToList();
+            return rows.Any(o => o["Key"] != null)
+                ? ApiResponse.Ok(new JObject(rows.Select(o => new JProperty((string)o["Key"], o["Data"]))))
+                : ApiResponse.Ok(new JArray(rows.Select(o => o["Data"])));
+        }
+
+        /// <summary>Adds rows to "partnerObjects": the body is an array of rows, or an object of key: row.</summary>
+        private ApiResponse AddPartnerObjects(ApiRequest request)
+        {
+            var rows = request.Json is JObject keyed
+                ? keyed.Properties().Select(p => new JObject { ["Key"] = p.Name, ["Data"] = p.Value })
+                : (request.Json as JArray ?? new JArray()).Select(d => new JObject { ["Data"] = d });
+            return ApiResponse.Ok(new JArray(rows.ToList().Select(o =>
+            {
+                o["Processor"] = request["processor"];
+                o["Method"] = request["method"];
+                return _store.Add("partnerObjects", o);
+            })));
+        }
+
+        /// <summary>Keeps what an object processor method is sent (SetKey, SetSdbResponse, CompanyGroupConfigs, ...) in "partnerPosts".</summary>
+        private ApiResponse KeepPartnerPost(ApiRequest request)
+        {
+            _store.Add("partnerPosts", new JObject
+            {
+                ["OrganizationId"] = request["organizationId"],
+                ["Processor"] = request["processor"],
+                ["Method"] = request["method"],
+                ["Body"] = request.Json
+            });
             return ApiResponse.Ok(new JObject());
         }
 
