@@ -37,6 +37,9 @@ namespace CloudApi
                 new Route("POST", "api/ServiceConfigurations/{id}/trigger", true, Trigger),
                 new Route("POST", "api/Services/coordinator/start", true, r => Keep("coordinatorStarts", r)),
                 new Route("GET", "api/Systems/{systemId}/ConnectConfiguration", true, SystemConfiguration),
+                // Saved through the "VelrilinPortal" client, which sends no bearer token (Spectrum's secret rotation).
+                new Route("POST", "api/Systems/SaveConfigurationBySystemIdAndOrganizationId", false, SaveSystemConfiguration),
+                new Route("PUT", "api/OAuthClients/{id}/Secret", false, SaveOAuthClientSecret),
                 new Route("POST", "api/Upload", true, Upload),
                 new Route("GET", "api/UploadFiles/{id}", true, UploadFile),
                 new Route("GET", "api/UploadFiles", true, UploadFiles),
@@ -54,11 +57,12 @@ namespace CloudApi
                 // Updater (ServiceUpdater): Download/<Service>Version and Download/<Service>.
                 new Route("GET", "Download/{name}", false, Download),
 
-                // App Network explorer (AppNetworkExplorerClient).
-                new Route("POST", "v1/cache_records", false, CacheRecords),
-                new Route("POST", "v2/cache_records", false, CacheRecordsStream),
-                new Route("GET", "v1/cache_records/{partitionKey}/{cacheId}", false, CacheRecord),
-                new Route("POST", "v1/actions", false, Actions),
+                // App Network explorer (AppNetworkExplorerClient), at the root and where the attachment
+                // libraries point it: <BaseVelrilinUrl>/explorer/, or api/explorer/ for an "api2" base.
+                new Route("POST", Explorer + "v1/cache_records", false, CacheRecords),
+                new Route("POST", Explorer + "v2/cache_records", false, CacheRecordsStream),
+                new Route("GET", Explorer + "v1/cache_records/{partitionKey}/{cacheId}", false, CacheRecord),
+                new Route("POST", Explorer + "v1/actions", false, Actions),
 
                 // App Network (AppNetwork.cs): the client "AppNetwork" at SystemInterfaceConfig.BaseVelrilinUrl,
                 // signed by X-Application-Key. Cache writers and refresh handlers sync the cache, action
@@ -85,6 +89,9 @@ namespace CloudApi
         }
 
         public List<Route> Table { get; }
+
+        /// <summary>The explorer routes' optional prefix, "explorer/" or "api/explorer/".</summary>
+        private const string Explorer = "(?:(?:api/)?explorer/)?";
 
         private ApiResponse Token(ApiRequest request)
         {
@@ -189,6 +196,28 @@ namespace CloudApi
             var copy = (JObject)configuration.DeepClone();
             copy["Organization"] = organization;
             return ApiResponse.Ok(copy);
+        }
+
+        /// <summary>
+        /// Saves { Data, OrganizationId, ServiceId (the system's Id) } as the organization's
+        /// configuration of the system, which ConnectConfiguration then serves.
+        /// </summary>
+        private ApiResponse SaveSystemConfiguration(ApiRequest request)
+        {
+            var body = request.Json as JObject ?? new JObject();
+            var configuration = _store.Items("systemConfigurations").FirstOrDefault(c =>
+                Store.Same(c["System_Id"], (string)body["ServiceId"]) && Store.Same(c["Organization_Id"], (string)body["OrganizationId"]))
+                ?? _store.Add("systemConfigurations", new JObject { ["Organization_Id"] = body["OrganizationId"], ["System_Id"] = body["ServiceId"] });
+            configuration["Configuration"] = body["Data"]?.ToString(Newtonsoft.Json.Formatting.None);
+            return ApiResponse.Ok(configuration);
+        }
+
+        /// <summary>Keeps the OAuth client's new secret ({ Value, SecretExpirationDate }) in "oAuthClients".</summary>
+        private ApiResponse SaveOAuthClientSecret(ApiRequest request)
+        {
+            var client = _store.ById("oAuthClients", request["id"]) ?? _store.Add("oAuthClients", new JObject { ["Id"] = request["id"] });
+            client["Secret"] = request.Json;
+            return ApiResponse.Ok(new JObject());
         }
 
         /// <summary>Keeps each posted file; answers with an array of { Id, FileName, Length }.</summary>
