@@ -74,7 +74,7 @@ namespace PriviNia.Core.ConnectorService
                 if (!string.IsNullOrEmpty(systemInterfaceConfig?.ApiKey))
                     c.DefaultRequestHeaders.Add("X-Application-Key", systemInterfaceConfig.ApiKey);
             });
-            serviceCollection.AddHttpClient(HttpExtensions.VelrilinPortalHttpClientName, c => c.BaseAddress = api.HttpClient.BaseAddress);
+            serviceCollection.AddHttpClient(HttpExtensions.VelrilinPortalHttpClientName, c => c.BaseAddress = new Uri(api.ApiConfig.RootUrl));
 
             var types = serviceRunnerType.Assembly.GetTypes();
             var startupType = types.SingleOrDefault(t => typeof(IPartnerLibraryStartup).IsAssignableFrom(t));

@@ -16,6 +16,7 @@ using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiClient.Config_Models;
 using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.Commands;
+using PriviNia.Core.Extensions;
 using PriviNia.Core.ConnectorService;
 using PriviNia.Core.ConnectorService.Common;
 using PriviNia.Core.Plugins;
@@ -60,11 +61,27 @@ namespace PriviNia.Tests.ConnectorService
         }
     }
 
+    /// <summary>A job runner that posts through the cloud's "VelrilinPortal" client, as the Spectrum secret rotation saves its system configuration.</summary>
+    [ServiceRunner("Portal Test Service", typeof(SixtySecondTestServiceConfig))]
+    public class PortalTestService : IServiceRunner
+    {
+        private readonly IHttpClientFactory _httpClientFactory;
+
+        public PortalTestService(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        public Task RunAsync() =>
+            _httpClientFactory.CreateVelrilinPortalClient().PostAsync("api/Systems/SaveConfigurationBySystemIdAndOrganizationId", new StringContent("{}"));
+    }
+
     public class ServiceRunnerTests
     {
         static ServiceRunnerTests()
         {
             Program.ServiceRunnerTypes["Quick Test Service"] = typeof(QuickTestService);
+            Program.ServiceRunnerTypes["Portal Test Service"] = typeof(PortalTestService);
             Program.ServiceRunnerTypes["Sixty Second Test Service"] = typeof(SixtySecondTestService);
         }
 
@@ -88,6 +105,19 @@ namespace PriviNia.Tests.ConnectorService
                 Assert.Equal(statuses.Cast<int>(), api.Statuses(jobId));
                 QuickTestService.Runs.TryGetValue(jobId, out var config);
                 Assert.Equal(ranWithConfig, config);
+            }
+        }
+
+        [Fact]
+        public async Task VelrilinPortalClientReachesTheLoginsRootUrl()
+        {
+            var jobId = Guid.NewGuid();
+            using (var api = new LocalCloudApi(LocalCloudApi.Job(jobId, "Portal Test Service", DateTime.UtcNow.AddMinutes(10))))
+            {
+                await Call(new ServiceRunner(new[] { Login(api) }, isInIsolation: true), "RunQueuedJobs");
+
+                Assert.Contains("POST /api/Systems/SaveConfigurationBySystemIdAndOrganizationId", api.Requests);
+                Assert.Equal(new[] { (int)JobStatus.Started, (int)JobStatus.Finished }, api.Statuses(jobId));
             }
         }
 
