@@ -1,7 +1,7 @@
 // Stand-in for the vendor's cloud API: the route table and its handlers, worked out from the
-// callers (PriviNiaApiCommunicator, ServiceUpdater, AppNetworkExplorerClient, and the App Network's
-// callers in AppNetwork.cs). Handlers read and change the Store; every request is recorded by the
-// ApiServer.
+// callers (PriviNiaApiCommunicator, the partner libraries' object processor calls, ServiceUpdater,
+// AppNetworkExplorerClient, and the App Network's callers in AppNetwork.cs). Handlers read and
+// change the Store; every request is recorded by the ApiServer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +37,9 @@ namespace CloudApi
                 new Route("POST", "api/ServiceConfigurations/{id}/trigger", true, Trigger),
                 new Route("POST", "api/Services/coordinator/start", true, r => Keep("coordinatorStarts", r)),
                 new Route("GET", "api/Systems/{systemId}/ConnectConfiguration", true, SystemConfiguration),
+                // Saved through the "VelrilinPortal" client, which sends no bearer token (Spectrum's secret rotation).
+                new Route("POST", "api/Systems/SaveConfigurationBySystemIdAndOrganizationId", false, SaveSystemConfiguration),
+                new Route("PUT", "api/OAuthClients/{id}/Secret", false, SaveOAuthClientSecret),
                 new Route("POST", "api/Upload", true, Upload),
                 new Route("GET", "api/UploadFiles/{id}", true, UploadFile),
                 new Route("GET", "api/UploadFiles", true, UploadFiles),
@@ -44,6 +47,9 @@ namespace CloudApi
                 new Route("PUT", "Notifications", true, r => Keep("notifications", r)),
                 new Route("POST", "api/Organization/{organizationId}/Events/{eventName}", true, QueueEvent),
                 new Route("POST", "api/Organization/{organizationId}/Partners/{processor}/SetUploadedFile", true, r => Keep("processCaches", r)),
+                new Route("GET", "api/Organization/{organizationId}/Partners/{processor}/{*method}", true, PartnerObjects),
+                new Route("POST", "api/Organization/{organizationId}/Partners/{processor}/{*method}", true, KeepPartnerPost),
+                new Route("PUT", "api/Organization/{organizationId}/Partners/{processor}/{*method}", true, KeepPartnerPost),
                 new Route("GET", "api/Organization/{organizationName}/QueuedEvents", true, QueuedEvents),
                 new Route("POST", "api/Events/{eventJobId}/EventLog", true, EventLog),
                 new Route("GET", "api/{collection}", true, Collection),
@@ -51,11 +57,12 @@ namespace CloudApi
                 // Updater (ServiceUpdater): Download/<Service>Version and Download/<Service>.
                 new Route("GET", "Download/{name}", false, Download),
 
-                // App Network explorer (AppNetworkExplorerClient).
-                new Route("POST", "v1/cache_records", false, CacheRecords),
-                new Route("POST", "v2/cache_records", false, CacheRecordsStream),
-                new Route("GET", "v1/cache_records/{partitionKey}/{cacheId}", false, CacheRecord),
-                new Route("POST", "v1/actions", false, Actions),
+                // App Network explorer (AppNetworkExplorerClient), at the root and where the attachment
+                // libraries point it: <BaseVelrilinUrl>/explorer/, or api/explorer/ for an "api2" base.
+                new Route("POST", Explorer + "v1/cache_records", false, CacheRecords),
+                new Route("POST", Explorer + "v2/cache_records", false, CacheRecordsStream),
+                new Route("GET", Explorer + "v1/cache_records/{partitionKey}/{cacheId}", false, CacheRecord),
+                new Route("POST", Explorer + "v1/actions", false, Actions),
 
                 // App Network (AppNetwork.cs): the client "AppNetwork" at SystemInterfaceConfig.BaseVelrilinUrl,
                 // signed by X-Application-Key. Cache writers and refresh handlers sync the cache, action
@@ -76,11 +83,15 @@ namespace CloudApi
                 // The stand-in's own: what came in, the store, and adding to a collection.
                 new Route("GET", "_stub/requests", false, r => ApiResponse.Ok(_recorder.All())),
                 new Route("GET", "_stub/store", false, r => ApiResponse.Ok(_store.Root)),
+                new Route("POST", "_stub/partnerObjects/{processor}/{*method}", false, AddPartnerObjects),
                 new Route("POST", "_stub/{collection}", false, r => ApiResponse.Ok(_store.Add(r["collection"], (JObject)r.Json)))
             };
         }
 
         public List<Route> Table { get; }
+
+        /// <summary>The explorer routes' optional prefix, "explorer/" or "api/explorer/".</summary>
+        private const string Explorer = "(?:(?:api/)?explorer/)?";
 
         private ApiResponse Token(ApiRequest request)
         {
@@ -187,6 +198,28 @@ namespace CloudApi
             return ApiResponse.Ok(copy);
         }
 
+        /// <summary>
+        /// Saves { Data, OrganizationId, ServiceId (the system's Id) } as the organization's
+        /// configuration of the system, which ConnectConfiguration then serves.
+        /// </summary>
+        private ApiResponse SaveSystemConfiguration(ApiRequest request)
+        {
+            var body = request.Json as JObject ?? new JObject();
+            var configuration = _store.Items("systemConfigurations").FirstOrDefault(c =>
+                Store.Same(c["System_Id"], (string)body["ServiceId"]) && Store.Same(c["Organization_Id"], (string)body["OrganizationId"]))
+                ?? _store.Add("systemConfigurations", new JObject { ["Organization_Id"] = body["OrganizationId"], ["System_Id"] = body["ServiceId"] });
+            configuration["Configuration"] = body["Data"]?.ToString(Newtonsoft.Json.Formatting.None);
+            return ApiResponse.Ok(configuration);
+        }
+
+        /// <summary>Keeps the OAuth client's new secret ({ Value, SecretExpirationDate }) in "oAuthClients".</summary>
+        private ApiResponse SaveOAuthClientSecret(ApiRequest request)
+        {
+            var client = _store.ById("oAuthClients", request["id"]) ?? _store.Add("oAuthClients", new JObject { ["Id"] = request["id"] });
+            client["Secret"] = request.Json;
+            return ApiResponse.Ok(new JObject());
+        }
+
         /// <summary>Keeps each posted file; answers with an array of { Id, FileName, Length }.</summary>
         private ApiResponse Upload(ApiRequest request)
         {
@@ -289,6 +322,48 @@ namespace CloudApi
         private ApiResponse Keep(string collection, ApiRequest request)
         {
             _store.Collection(collection).Add(request.Json);
+            return ApiResponse.Ok(new JObject());
+        }
+
+        /// <summary>
+        /// The rows of the seed's "partnerObjects" ({ "Processor", "Method", "Data", optionally
+        /// "OrganizationId" and "Key" }) of the processor and method (e.g. "Sage300Cre",
+        /// "GetJcmMasterCommitmentTms" or "ApInvoiceVp/GetApInvoicesByCompany/1"): an array of
+        /// their Data, or an object of Key: Data when the rows have keys (the dictionary reads).
+        /// </summary>
+        private ApiResponse PartnerObjects(ApiRequest request)
+        {
+            var rows = _store.Items("partnerObjects").Where(o => Store.Same(o["Processor"], request["processor"]) && Store.Same(o["Method"], request["method"])
+                && (o["OrganizationId"] == null || Store.Same(o["OrganizationId"], request["organizationId"]))).ToList();
+            return rows.Any(o => o["Key"] != null)
+                ? ApiResponse.Ok(new JObject(rows.Select(o => new JProperty((string)o["Key"], o["Data"]))))
+                : ApiResponse.Ok(new JArray(rows.Select(o => o["Data"])));
+        }
+
+        /// <summary>Adds rows to "partnerObjects": the body is an array of rows, or an object of key: row.</summary>
+        private ApiResponse AddPartnerObjects(ApiRequest request)
+        {
+            var rows = request.Json is JObject keyed
+                ? keyed.Properties().Select(p => new JObject { ["Key"] = p.Name, ["Data"] = p.Value })
+                : (request.Json as JArray ?? new JArray()).Select(d => new JObject { ["Data"] = d });
+            return ApiResponse.Ok(new JArray(rows.ToList().Select(o =>
+            {
+                o["Processor"] = request["processor"];
+                o["Method"] = request["method"];
+                return _store.Add("partnerObjects", o);
+            })));
+        }
+
+        /// <summary>Keeps what an object processor method is sent (SetKey, SetSdbResponse, CompanyGroupConfigs, ...) in "partnerPosts".</summary>
+        private ApiResponse KeepPartnerPost(ApiRequest request)
+        {
+            _store.Add("partnerPosts", new JObject
+            {
+                ["OrganizationId"] = request["organizationId"],
+                ["Processor"] = request["processor"],
+                ["Method"] = request["method"],
+                ["Body"] = request.Json
+            });
             return ApiResponse.Ok(new JObject());
         }
 
