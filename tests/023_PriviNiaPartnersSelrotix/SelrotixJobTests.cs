@@ -39,7 +39,7 @@ namespace PriviNia.Tests.SelrotixPart
             var jobs = SelrotixJob.Part.GetTypes().Select(t => t.GetCustomAttribute<ServiceRunnerAttribute>()?.ServiceName).Where(n => n != null).OrderBy(n => n);
             Assert.Equal(new[]
             {
-                "Selrotix Attachment Synchronizer", "Selrotix Conformed Synchronizer", "Selrotix DataDirect", "Selrotix Microservice",
+                "Selrotix Attachment Synchronizer", "Selrotix Conformed Synchronizer", "Selrotix DataDirect", "Selrotix Download", "Selrotix Microservice",
                 "Selrotix Service Synchronizer", "Selrotix Stream Upload", "Selrotix Upload Processor", "Viewpoint ApInvoice Download Runner"
             }, jobs);
             using (new SelrotixServiceDatabase())

@@ -1,0 +1,317 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Data.Entity.Core.Objects;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using GnetLogger.Models;
+using PriviNia.Core;
+using PriviNia.Core.ApiClient;
+using PriviNia.Core.ApiSystemModels;
+using PriviNia.Core.ConfigModels;
+using PriviNia.Core.Extensions;
+using PriviNia.Core.Plugins.ServiceRunner;
+using PriviNia.Partners.Selrotix.DatabaseAccessors;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters.BatchModels;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates;
+using PriviNia.Partners.Selrotix.DownloadValidators;
+using PriviNia.Partners.Selrotix.Keys;
+using PriviNia.Partners.Selrotix.Models;
+using PriviNia.Partners.Selrotix.Models.RecordBases;
+using static PriviNia.Partners.Selrotix.ViewpointObjectProcessor;
+
+namespace PriviNia.Partners.Selrotix
+{
+    public partial class ViewpointDownloadRunner
+    {
+        private string _connectionString;
+        private HQCoRecord[] _companies;
+
+        public IPriviNiaApiCommunicator ApiCommunicator { get; }
+        private Organization Org { get; }
+        public ViewpointDatabaseMutator dbMutator { get; set; }
+        internal KeyManager KeyManager { get; }
+
+        [ImportingConstructor]
+        public ViewpointDownloadRunner([Import("apiCommunicator")] IPriviNiaApiCommunicator apiCommunicator,
+            [Import("serviceConfiguration")] ServiceConfigurationBase serviceConfiguration,
+            [Import("systemConfiguration")] SystemConfiguration systemConfiguration, [Import("jobId")] Guid jobId)
+        : base(serviceConfiguration, systemConfiguration, jobId)
+        {
+            Org = OrganizationContext.GetOrganization();
+            ApiCommunicator = apiCommunicator;
+            KeyManager = NewKeyManager(apiCommunicator);
+        }
+
+        public ViewpointDownloadRunner(IServiceJobContext jobContext,
+                                       IPriviNiaApiCommunicator apiCommunicator,
+                                       CancellationToken cancellationToken)
+            : base(jobContext, cancellationToken)
+        {
+            Org = OrganizationContext.GetOrganization();
+            ApiCommunicator = apiCommunicator;
+            KeyManager = NewKeyManager(apiCommunicator);
+        }
+
+        private KeyManager NewKeyManager(IPriviNiaApiCommunicator apiCommunicator)
+        {
+            var localKeyMgr = new LocalKeyMananger(
+               Path.Combine(Environment.GetEnvironmentVariable("SqliteDbLocation")
+                   ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+                   "Viewpoint\\Download\\Keys"));
+            return new KeyManager(Log, new HttpKeyWriter(apiCommunicator, Org), localKeyMgr, localKeyMgr);
+        }
+
+        /// <summary>
+        /// The mutator connects to Viewpoint when it is built, so it is built when the first record
+        /// is to be checked or written.
+        /// </summary>
+        private ViewpointDatabaseMutator Mutator => dbMutator ?? (dbMutator =
+            new ViewpointDatabaseMutator(_connectionString, Log, new LogContext { jobid = JobId.ToString() }));
+
+        /// <summary>The companies of the Viewpoint database, read once when a batch writer first needs one.</summary>
+        private HQCoRecord[] Companies => _companies ?? (_companies =
+            new ViewpointDatabaseReader(SystemConfig?.GroupConfigs, _connectionString, Org.Id, Log).GetCompanyGroupConfigurations());
+
+        public override async Task RunAsync()
+        {
+            Log.Debug("Running ViewPoint download service.");
+            _connectionString = SystemConfig?.ConnectionConfig?.IsValidConnectionString() ?? false
+                ? SystemConfig.ConnectionConfig.GetFullConnectionString()
+                : Config.ViewPointDbConnectionString;
+
+            var employees = Config.DownloadPrEmployeeOptions;
+            if (employees?.DownloadPrEmployees ?? false)
+                await WriteAsync(await GetFromObjectProcessor<PrEmployee>("GetNewPrEmployees"),
+                    m => new PrEmployeeDownloadValidator(m, employees.EnsureSortNameUniqueness));
+            if (employees?.UpdatePrEmployees ?? false)
+                await WriteAsync((await GetFromObjectProcessor<PrEmployee>("GetPrEmployeesForUpdate")).Where(e => e.KeyId.HasValue),
+                    m => new PrEmployeeDownloadValidator(m, employees.EnsureSortNameUniqueness));
+            if (employees?.DownloadPrEmployeeDirectDeposits ?? false)
+                await WriteAsync(await GetFromObjectProcessor<PrEmployeeDirectDeposit>("GetNewPrEmployeesDirectDeposits"),
+                    m => new PrEmployeeDirectDepositDownloadValidator(m));
+            if (Config.DownloadVendors)
+                await WriteAsync(await GetFromObjectProcessor<Vendor>("GetNewVendors"), m => new VendorDownloadValidator(m));
+            if (Config.DownloadCustomers)
+                await WriteAsync(await GetFromObjectProcessor<Customer>("GetNewCustomers"));
+            if (Config.DownloadMaterialModels)
+            {
+                await WriteAsync(await GetFromObjectProcessor<MaterialCategory>("GetNewMaterialCategories"));
+                await WriteAsync(await GetFromObjectProcessor<Material>("GetNewMaterials"));
+            }
+            if (Config.DownloadJobs)
+            {
+                // A job names its contract, so the master contracts go in first.
+                await WriteAsync(await GetFromObjectProcessor<MasterContract>("GetNewMasterContracts"), m => new MasterContractDownloadValidator(m));
+                await WriteAsync(await GetFromObjectProcessor<Job>("GetNewJobs"), m => new JobDownloadValidator(m));
+            }
+            if (Config.DownloadJobPhases)
+                await WriteAsync(await GetFromObjectProcessor<JobPhase>("GetNewJobPhases"));
+            if (Config.DownloadOriginalEstimates)
+                await WriteAsync(await GetFromObjectProcessor<JcOriginalEstimate>("GetNewEstimates"));
+            if (Config.DownloadContacts)
+                await WriteAsync(await GetFromObjectProcessor<Contact>("GetNewContacts"));
+            if (Config.DownloadChangeOrders)
+                await WriteAsync(await GetFromObjectProcessor<PendingChangeOrder>("GetNewChangeOrders"));
+            if (Config.DownloadPmIssueOptions?.DownloadPmIssues ?? false)
+                await WriteAsync(await GetFromObjectProcessor<PmProjectIssue>("GetNewPMIssues"));
+            if (Config.DownloadPmDrawingLogOptions?.DownloadPmDrawLogs ?? false)
+            {
+                await WriteAsync(await GetFromObjectProcessor<PmDrawingLog>("GetNewPMDrawingLogs"));
+                await WriteAsync(await GetFromObjectProcessor<PmDrawingLogRevision>("GetNewPMDrawingLogRevisions"));
+            }
+            if (Config.DownloadRfiOptions?.DownloadPmRfis ?? false)
+            {
+                await WriteAsync(await GetFromObjectProcessor<PmRequestForInfo>("GetNewPmRfis"));
+                await WriteAsync(await GetFromObjectProcessor<PmRfiResponse>("GetNewPmRfiResponse"));
+            }
+            if (Config.InsuranceOptions?.DownloadVendorInsuranceCoverageSets ?? false)
+                await WriteAsync(await GetFromObjectProcessor<VendorInsuranceCoverageSet>("GetNewVendorInsuranceCoverageSets"));
+            if (Config.InsuranceOptions?.DownloadVendorInsuranceCoverages ?? false)
+                await WriteAsync(await GetFromObjectProcessor<VendorInsuranceCoverage>("GetNewVendorInsuranceCoverages"));
+
+            if (Config.DownloadPurchaseOrders)
+                await WriteBatchesAsync(await GetFromObjectProcessor<PurchaseOrder>("GetNewPurchaseOrders"),
+                    company => new PurchaseOrderWriter(Log, company, _connectionString, Mutator, Mutator.BatchMonth));
+            if (Config.DownloadSubcontracts)
+                await WriteBatchesAsync(await GetFromObjectProcessor<Subcontract>("GetNewSubcontracts"),
+                    company => new SubcontractWriter(Log, _connectionString, company, Mutator, Mutator.BatchMonth));
+            if (Config.DownloadPurchaseOrderChangeOrders)
+                await WriteBatchesAsync(await GetFromObjectProcessor<PurchaseOrderChangeOrder>("GetPurchaseOrderChangeOrders"),
+                    company => new PoChangeOrderWriter(Log, _connectionString, company, Mutator, Mutator.BatchMonth));
+            if (Config.DownloadSubcontractChangeOrders)
+                await WriteBatchesAsync(await GetFromObjectProcessor<SubcontractChangeOrder>("GetSubcontractChangeOrders"),
+                    company => new ScChangeOrderWriter(Log, _connectionString, company, Mutator, Mutator.BatchMonth));
+
+            if (Config.DownloadJobCostMaterialUsageRecords)
+                await ImportBatchesAsync(await GetFromObjectProcessor<MaterialUsage>("GetNewMaterialUsages"), u => u.Job.Company,
+                    m => new JCCBTemplate(m), (m, batch, template) => m.InsertJCMatBatch(batch, template), m => m.PrepMaterialUsageImportTemplate());
+            if (Config.DownloadJobCostEquipmentUsageRecords)
+                await ImportBatchesAsync(await GetFromObjectProcessor<EquipmentUsage>("GetNewEquipmentUsages"), u => u.Job.Company,
+                    m => new EMBFTemplate(), (m, batch, template) => m.ImportEMUsageBatch(batch, template), m => m.PrepEquipmentUsageImportTemplate());
+            if (Config.DownloadTimeEntries)
+                await ImportBatchesAsync(await GetFromObjectProcessor<TimeEntry>("GetNewTimeEntries"), t => t.Employee.Company,
+                    m => new PRTBTemplate(), (m, batch, template) => m.ImportTimeCardBatch(batch, template));
+
+            if (Config.DownloadApInvoicesOptions?.DownloadApInvoices ?? false)
+                Import(await GetFromObjectProcessor<ApInvoiceVp>("GetNewApInvoices"), (m, invoices) => m.InsertAPInvoices(invoices), m => m.PrepApImportTemplate());
+            if (Config.DownloadArInvoices)
+                Import(await GetFromObjectProcessor<ArInvoiceVp>("GetNewArInvoices"), (m, invoices) => m.InsertArInvoices(invoices), m => m.PrepArImportTemplate());
+            if (Config.DownloadSubmittals)
+                Import(await GetFromObjectProcessor<Submittal>("GetNewSubmittals"), (m, submittals) => m.InsertSubmittals(submittals.ToList()));
+        }
+
+        /// <summary>
+        /// Each record is checked by the validator, if any; one that fails goes back to the service
+        /// through SetDownloadErrors and is not written. The others are inserted, or updated when
+        /// they already have a key, and their keys are stored.
+        /// </summary>
+        private async Task WriteAsync<T>(IEnumerable<T> records, Func<ViewpointDatabaseMutator, IDownloadValidator<T>> validatorOf = null)
+            where T : ViewpointRecordBase
+        {
+            var errors = new List<DownloadErrorParameters>();
+            var keys = new Dictionary<int, long>();
+            foreach (var record in records)
+            {
+                var failures = validatorOf == null ? new ValidationResult[0] : (await validatorOf(Mutator).ValidateAsync(record)).ToArray();
+                if (failures.Any())
+                {
+                    errors.Add(new DownloadErrorParameters
+                    {
+                        ErrorMessage = string.Join(Environment.NewLine, failures.Select(f => f.ErrorMessage)),
+                        DownloadErrorCode = failures.FirstOrDefault(f => f.ErrorCode != null)?.ErrorCode,
+                        ServiceDbId = record.ServiceDbId
+                    });
+                    continue;
+                }
+
+                using (var conn = Mutator.GetOpenConnection())
+                using (var trans = conn.BeginTransaction())
+                {
+                    if (record.KeyId.HasValue)
+                        await Mutator.Update(record, record.KeyId.Value, null, trans);
+                    keys[record.ServiceDbId] = record.KeyId ?? await Mutator.Insert(record, null, trans);
+                    trans.Commit();
+                }
+            }
+
+            if (errors.Any())
+                await SetErrors(typeof(T), errors.ToArray());
+            if (keys.Any())
+                await SetKeys(typeof(T), keys);
+        }
+
+        /// <summary>One batch a company through the record type's batch writer.</summary>
+        private async Task WriteBatchesAsync<T>(IEnumerable<T> records, Func<HQCoRecord, BatchInserterBase<T>> writer) where T : ViewpointBaseWithCompany
+        {
+            foreach (var company in records.GroupBy(r => r.Company))
+                await SetKeys(await writer(Companies.First(c => c.HQCo == company.Key)).InsertBatchAsync(company));
+        }
+
+        /// <summary>One import batch a company; the keys of the imported records are read back by batch and sequence.</summary>
+        private async Task ImportBatchesAsync<T, TTemplate>(IEnumerable<T> records, Func<T, int> company, Func<ViewpointDatabaseMutator, TTemplate> templateOf,
+            Func<ViewpointDatabaseMutator, VPBatchelor<T>, TTemplate, VPBatchelor<T>> import, Action<ViewpointDatabaseMutator> prepTemplate = null)
+            where T : ViewpointRecordBase where TTemplate : IVPTemplate
+        {
+            var groups = records.GroupBy(company).ToList();
+            if (groups.Any())
+                prepTemplate?.Invoke(Mutator);
+            foreach (var group in groups)
+            {
+                var template = templateOf(Mutator);
+                var batch = import(Mutator, new VPBatchelor<T>(group.ToList(), template, group.Key, Mutator.BatchMonth), template);
+                if (batch?.Records?.Any() ?? false)
+                    await SetKeys(typeof(T), Mutator.RetrieveKeyIdForImportedRecords(batch, group.Key).ToDictionary(k => k.Key.ServiceDbId, k => k.Value));
+            }
+        }
+
+        /// <summary>One import a company, as the mutator's Insert methods take one company a call.</summary>
+        private void Import<T>(IEnumerable<T> records, Func<ViewpointDatabaseMutator, IList<T>, IList<T>> insert, Action<ViewpointDatabaseMutator> prepTemplate = null)
+            where T : ViewpointBaseWithCompany
+        {
+            var groups = records.GroupBy(r => r.Company).ToList();
+            if (groups.Any())
+                prepTemplate?.Invoke(Mutator);
+            foreach (var group in groups)
+                insert(Mutator, group.ToList());
+        }
+
+        public async Task<IEnumerable<T>> GetFromObjectProcessor<T>(string objectName)
+           where T : class
+        {
+            var objects = await ApiCommunicator.GetAsync<IEnumerable<T>>(
+                $"api/Organization/{Org.Id}/Partners/Selrotix/{objectName}");
+            if (!typeof(T).Is<ViewpointRecordBase>())
+                return objects;
+
+            var ret = new List<T>();
+            var existingKeysWithInfo = await KeyManager.ReadKeys();
+            var existingKeys = existingKeysWithInfo?
+                .Where(k => k.Type == typeof(T).Name)
+                .GroupBy(k => k.ServiceDbId)
+                .Select(k => new { ServiceDbId = k.Key, KeyId = k.Last().KeyId })
+                .ToDictionary(d => d.ServiceDbId, d => d.KeyId);
+            foreach (var record in objects)
+            {
+                var sdbId = (record as ViewpointRecordBase).ServiceDbId;
+                if (existingKeys?.ContainsKey(sdbId) ?? false)
+                {
+                    await SetKey(typeof(T), sdbId, existingKeys[sdbId]);
+                }
+                else
+                {
+                    ret.Add(record);
+                }
+            }
+            return ret;
+        }
+
+        private Task SetErrors(Type viewpointType, DownloadErrorParameters[] downloadErrors)
+        {
+            return ApiCommunicator.PostAsync($"api/Organization/{OrganizationId}/Partners/Selrotix/SetDownloadErrors",
+                new MultipleDownloadErrorParameters
+                {
+                    EntityTypeName = ObjectContext.GetObjectType(viewpointType).Name,
+                    Errors = downloadErrors
+                });
+        }
+
+        private async Task SetKeys(IEnumerable<KeyIdContainer> keyIds)
+        {
+            var parentRecordMapping = keyIds
+                .Where(x => x != null)
+                .ToDictionary(
+                    x => x.ParentObject.ServiceDbId,
+                    x => x.KeyId
+               );
+            if (!parentRecordMapping.Any())
+                return;
+
+            await SetKeys(keyIds.First(x => x != null).ParentObject.GetType(), parentRecordMapping);
+
+            var childRecords = keyIds
+                .Where(x => x != null)
+                .SelectMany(x => x.ChildKeyIds);
+            if (childRecords.Any())
+            {
+                var insertedChildRecordsDict = childRecords
+                    .ToDictionary(x => x.Key.ServiceDbId, x => x.Value);
+                await SetKeys(childRecords.First().Key.GetType(), insertedChildRecordsDict);
+            }
+        }
+
+        private Task SetKey(Type viewpointType, int serviceDbId, long keyId)
+        {
+            return KeyManager.WriteKey(viewpointType, serviceDbId, keyId, JobId.ToString());
+        }
+
+        private Task SetKeys(Type viewpointType, Dictionary<int, long> keySets)
+        {
+            return KeyManager.WriteKeys(viewpointType, keySets, JobId.ToString());
+        }
+    }
+}
