@@ -52,7 +52,8 @@ namespace PriviNia.Partners.Selrotix
         public IPriviNiaApiCommunicator ApiCommunicator { get; }
         private Organization Org { get; }
         public ViewpointDatabaseMutator dbMutator { get; set; }
-        internal KeyManager KeyManager { get; }
+        internal SelrotixDownloadClient Client { get; }
+        internal KeyManager KeyManager => Client.KeyManager;
         private readonly List<ApInvoiceVp> _poLineInUseInvoices = new List<ApInvoiceVp>();
 
         [ImportingConstructor]
@@ -63,13 +64,7 @@ namespace PriviNia.Partners.Selrotix
         {
             Org = OrganizationContext.GetOrganization();
             ApiCommunicator = apiCommunicator;
-            // Keys are stored locally under SqliteDbLocation when that is set, and under common
-            // application data otherwise.
-            var localKeyMgr = new LocalKeyMananger(
-               Path.Combine(System.Environment.GetEnvironmentVariable("SqliteDbLocation")
-                   ?? System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData),
-                   "Viewpoint\\Download\\Keys"));
-            KeyManager = new KeyManager(Log, new HttpKeyWriter(apiCommunicator, Org), localKeyMgr, localKeyMgr);
+            Client = new SelrotixDownloadClient(Log, apiCommunicator, Org, JobId);
         }
 
         public ViewpointApInvoiceDownloadRunner(IServiceJobContext jobContext,
@@ -79,11 +74,7 @@ namespace PriviNia.Partners.Selrotix
         {
             Org = OrganizationContext.GetOrganization();
             ApiCommunicator = apiCommunicator;
-            var localKeyMgr = new LocalKeyMananger(
-               Path.Combine(System.Environment.GetEnvironmentVariable("SqliteDbLocation")
-                   ?? System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData),
-                   "Viewpoint\\Download\\Keys"));
-            KeyManager = new KeyManager(Log, new HttpKeyWriter(apiCommunicator, Org), localKeyMgr, localKeyMgr);
+            Client = new SelrotixDownloadClient(Log, apiCommunicator, Org, JobId);
         }
 
         public override async Task RunAsync()
@@ -657,49 +648,10 @@ namespace PriviNia.Partners.Selrotix
         }
 
 
-        public async Task<IEnumerable<T>> GetFromObjectProcessor<T>(string objectName)
-           where T : class
-        {
-            var objects = await ApiCommunicator.GetAsync<IEnumerable<T>>(
-                $"api/Organization/{Org.Id}/Partners/Selrotix/{objectName}");
-            // Types that do not derive from ViewpointRecordBase have no ServiceDbId, so they are
-            // returned unfiltered.
-            if (!typeof(T).Is<ViewpointRecordBase>())
-                return objects;
+        public Task<IEnumerable<T>> GetFromObjectProcessor<T>(string objectName)
+           where T : class => Client.GetFromObjectProcessor<T>(objectName);
 
-            var ret = new List<T>();
-            var existingKeysWithInfo = await KeyManager.ReadKeys();
-            var existingKeys = existingKeysWithInfo?
-                .Where(k => k.Type == typeof(T).Name)
-                .GroupBy(k => k.ServiceDbId)
-                .Select(k => new { ServiceDbId = k.Key, KeyId = k.Last().KeyId })
-                .ToDictionary(d => d.ServiceDbId, d => d.KeyId);
-            foreach (var record in objects)
-            {
-                var sdbId = (record as ViewpointRecordBase).ServiceDbId;
-                if (existingKeys?.ContainsKey(sdbId) ?? false)
-                {
-                    await SetKey(typeof(T), sdbId, existingKeys[sdbId]);
-                }
-                else
-                {
-                    ret.Add(record);
-                }
-            }
-            return ret;
-        }
-
-        private Task SetErrors(DownloadErrorParameters[] downloadErrors)
-        {
-            // ObjectContext.GetObjectType maps an Entity Framework proxy type to its entity type,
-            // so the service receives the entity's name.
-            return ApiCommunicator.PostAsync($"api/Organization/{OrganizationId}/Partners/Selrotix/SetDownloadErrors",
-                new MultipleDownloadErrorParameters
-                {
-                    EntityTypeName = ObjectContext.GetObjectType(typeof(ApInvoiceVp)).Name,
-                    Errors = downloadErrors
-                });
-        }
+        private Task SetErrors(DownloadErrorParameters[] downloadErrors) => Client.SetErrors(typeof(ApInvoiceVp), downloadErrors);
 
         /// <summary>
         /// Keys are written before the natural keys are posted. Null containers from failed inserts
@@ -715,35 +667,7 @@ namespace PriviNia.Partners.Selrotix
             await SetApInvoiceNaturalKeys(invoices);
         }
 
-        private async Task SetKeys(IEnumerable<KeyIdContainer> keyIds)
-        {
-            // ToDictionary requires each ServiceDbId to appear only once among the containers.
-            // When every container is null, nothing is written.
-            var parentRecordMapping = keyIds
-                .Where(x => x != null)
-                .ToDictionary(
-                    x => x.ParentObject.ServiceDbId,
-                    x => x.KeyId
-               );
-            if (!parentRecordMapping.Any())
-                return;
-
-            // The record type is taken from the first non-null container, so every container
-            // passed in must hold the same parent type.
-            await SetKeys(keyIds.First(x => x != null).ParentObject.GetType(), parentRecordMapping);
-
-            var childRecords = keyIds
-                .Where(x => x != null)
-                .SelectMany(x => x.ChildKeyIds);
-            if (childRecords.Any())
-            {
-                // Child keys are indexed by the child's ServiceDbId, and their type is taken from
-                // the first child.
-                var insertedChildRecordsDict = childRecords
-                    .ToDictionary(x => x.Key.ServiceDbId, x => x.Value);
-                await SetKeys(childRecords.First().Key.GetType(), insertedChildRecordsDict);
-            }
-        }
+        private Task SetKeys(IEnumerable<KeyIdContainer> keyIds) => Client.SetKeys(keyIds);
 
         private Task SetApInvoiceNaturalKeys(IEnumerable<ApInvoiceVp> invoices)
         {
@@ -752,15 +676,9 @@ namespace PriviNia.Partners.Selrotix
                 invoices);
         }
 
-        private Task SetKey(Type viewpointType, int serviceDbId, long keyId)
-        {
-            return KeyManager.WriteKey(viewpointType, serviceDbId, keyId, JobId.ToString());
-        }
+        private Task SetKey(Type viewpointType, int serviceDbId, long keyId) => Client.SetKey(viewpointType, serviceDbId, keyId);
 
-        private Task SetKeys(Type viewpointType, Dictionary<int, long> keySets)
-        {
-            return KeyManager.WriteKeys(viewpointType, keySets, JobId.ToString());
-        }
+        private Task SetKeys(Type viewpointType, Dictionary<int, long> keySets) => Client.SetKeys(viewpointType, keySets);
 
         public Task<Dictionary<int, long>> GetKeyDictionaryFromObjectProcessor(string objectName)
         {

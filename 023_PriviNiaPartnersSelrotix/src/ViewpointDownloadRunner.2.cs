@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using System.Data.Entity.Core.Objects;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GnetLogger.Models;
-using PriviNia.Core;
 using PriviNia.Core.ApiClient;
 using PriviNia.Core.ApiSystemModels;
-using PriviNia.Core.ConfigModels;
-using PriviNia.Core.Extensions;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix.DatabaseAccessors;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters;
@@ -19,7 +14,6 @@ using PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters.BatchM
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
 using PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates;
 using PriviNia.Partners.Selrotix.DownloadValidators;
-using PriviNia.Partners.Selrotix.Keys;
 using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.Models.RecordBases;
 using static PriviNia.Partners.Selrotix.ViewpointObjectProcessor;
@@ -31,10 +25,9 @@ namespace PriviNia.Partners.Selrotix
         private string _connectionString;
         private HQCoRecord[] _companies;
 
-        public IPriviNiaApiCommunicator ApiCommunicator { get; }
         private Organization Org { get; }
         public ViewpointDatabaseMutator dbMutator { get; set; }
-        internal KeyManager KeyManager { get; }
+        internal SelrotixDownloadClient Client { get; }
 
         [ImportingConstructor]
         public ViewpointDownloadRunner([Import("apiCommunicator")] IPriviNiaApiCommunicator apiCommunicator,
@@ -43,8 +36,7 @@ namespace PriviNia.Partners.Selrotix
         : base(serviceConfiguration, systemConfiguration, jobId)
         {
             Org = OrganizationContext.GetOrganization();
-            ApiCommunicator = apiCommunicator;
-            KeyManager = NewKeyManager(apiCommunicator);
+            Client = new SelrotixDownloadClient(Log, apiCommunicator, Org, JobId);
         }
 
         public ViewpointDownloadRunner(IServiceJobContext jobContext,
@@ -53,17 +45,7 @@ namespace PriviNia.Partners.Selrotix
             : base(jobContext, cancellationToken)
         {
             Org = OrganizationContext.GetOrganization();
-            ApiCommunicator = apiCommunicator;
-            KeyManager = NewKeyManager(apiCommunicator);
-        }
-
-        private KeyManager NewKeyManager(IPriviNiaApiCommunicator apiCommunicator)
-        {
-            var localKeyMgr = new LocalKeyMananger(
-               Path.Combine(Environment.GetEnvironmentVariable("SqliteDbLocation")
-                   ?? Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-                   "Viewpoint\\Download\\Keys"));
-            return new KeyManager(Log, new HttpKeyWriter(apiCommunicator, Org), localKeyMgr, localKeyMgr);
+            Client = new SelrotixDownloadClient(Log, apiCommunicator, Org, JobId);
         }
 
         /// <summary>
@@ -86,83 +68,83 @@ namespace PriviNia.Partners.Selrotix
 
             var employees = Config.DownloadPrEmployeeOptions;
             if (employees?.DownloadPrEmployees ?? false)
-                await WriteAsync(await GetFromObjectProcessor<PrEmployee>("GetNewPrEmployees"),
+                await WriteAsync(await Client.GetFromObjectProcessor<PrEmployee>("GetNewPrEmployees"),
                     m => new PrEmployeeDownloadValidator(m, employees.EnsureSortNameUniqueness));
             if (employees?.UpdatePrEmployees ?? false)
-                await WriteAsync((await GetFromObjectProcessor<PrEmployee>("GetPrEmployeesForUpdate")).Where(e => e.KeyId.HasValue),
+                await WriteAsync((await Client.GetFromObjectProcessor<PrEmployee>("GetPrEmployeesForUpdate")).Where(e => e.KeyId.HasValue),
                     m => new PrEmployeeDownloadValidator(m, employees.EnsureSortNameUniqueness));
             if (employees?.DownloadPrEmployeeDirectDeposits ?? false)
-                await WriteAsync(await GetFromObjectProcessor<PrEmployeeDirectDeposit>("GetNewPrEmployeesDirectDeposits"),
+                await WriteAsync(await Client.GetFromObjectProcessor<PrEmployeeDirectDeposit>("GetNewPrEmployeesDirectDeposits"),
                     m => new PrEmployeeDirectDepositDownloadValidator(m));
             if (Config.DownloadVendors)
-                await WriteAsync(await GetFromObjectProcessor<Vendor>("GetNewVendors"), m => new VendorDownloadValidator(m));
+                await WriteAsync(await Client.GetFromObjectProcessor<Vendor>("GetNewVendors"), m => new VendorDownloadValidator(m));
             if (Config.DownloadCustomers)
-                await WriteAsync(await GetFromObjectProcessor<Customer>("GetNewCustomers"));
+                await WriteAsync(await Client.GetFromObjectProcessor<Customer>("GetNewCustomers"));
             if (Config.DownloadMaterialModels)
             {
-                await WriteAsync(await GetFromObjectProcessor<MaterialCategory>("GetNewMaterialCategories"));
-                await WriteAsync(await GetFromObjectProcessor<Material>("GetNewMaterials"));
+                await WriteAsync(await Client.GetFromObjectProcessor<MaterialCategory>("GetNewMaterialCategories"));
+                await WriteAsync(await Client.GetFromObjectProcessor<Material>("GetNewMaterials"));
             }
             if (Config.DownloadJobs)
             {
                 // A job names its contract, so the master contracts go in first.
-                await WriteAsync(await GetFromObjectProcessor<MasterContract>("GetNewMasterContracts"), m => new MasterContractDownloadValidator(m));
-                await WriteAsync(await GetFromObjectProcessor<Job>("GetNewJobs"), m => new JobDownloadValidator(m));
+                await WriteAsync(await Client.GetFromObjectProcessor<MasterContract>("GetNewMasterContracts"), m => new MasterContractDownloadValidator(m));
+                await WriteAsync(await Client.GetFromObjectProcessor<Job>("GetNewJobs"), m => new JobDownloadValidator(m));
             }
             if (Config.DownloadJobPhases)
-                await WriteAsync(await GetFromObjectProcessor<JobPhase>("GetNewJobPhases"));
+                await WriteAsync(await Client.GetFromObjectProcessor<JobPhase>("GetNewJobPhases"));
             if (Config.DownloadOriginalEstimates)
-                await WriteAsync(await GetFromObjectProcessor<JcOriginalEstimate>("GetNewEstimates"));
+                await WriteAsync(await Client.GetFromObjectProcessor<JcOriginalEstimate>("GetNewEstimates"));
             if (Config.DownloadContacts)
-                await WriteAsync(await GetFromObjectProcessor<Contact>("GetNewContacts"));
+                await WriteAsync(await Client.GetFromObjectProcessor<Contact>("GetNewContacts"));
             if (Config.DownloadChangeOrders)
-                await WriteAsync(await GetFromObjectProcessor<PendingChangeOrder>("GetNewChangeOrders"));
+                await WriteAsync(await Client.GetFromObjectProcessor<PendingChangeOrder>("GetNewChangeOrders"));
             if (Config.DownloadPmIssueOptions?.DownloadPmIssues ?? false)
-                await WriteAsync(await GetFromObjectProcessor<PmProjectIssue>("GetNewPMIssues"));
+                await WriteAsync(await Client.GetFromObjectProcessor<PmProjectIssue>("GetNewPMIssues"));
             if (Config.DownloadPmDrawingLogOptions?.DownloadPmDrawLogs ?? false)
             {
-                await WriteAsync(await GetFromObjectProcessor<PmDrawingLog>("GetNewPMDrawingLogs"));
-                await WriteAsync(await GetFromObjectProcessor<PmDrawingLogRevision>("GetNewPMDrawingLogRevisions"));
+                await WriteAsync(await Client.GetFromObjectProcessor<PmDrawingLog>("GetNewPMDrawingLogs"));
+                await WriteAsync(await Client.GetFromObjectProcessor<PmDrawingLogRevision>("GetNewPMDrawingLogRevisions"));
             }
             if (Config.DownloadRfiOptions?.DownloadPmRfis ?? false)
             {
-                await WriteAsync(await GetFromObjectProcessor<PmRequestForInfo>("GetNewPmRfis"));
-                await WriteAsync(await GetFromObjectProcessor<PmRfiResponse>("GetNewPmRfiResponse"));
+                await WriteAsync(await Client.GetFromObjectProcessor<PmRequestForInfo>("GetNewPmRfis"));
+                await WriteAsync(await Client.GetFromObjectProcessor<PmRfiResponse>("GetNewPmRfiResponse"));
             }
             if (Config.InsuranceOptions?.DownloadVendorInsuranceCoverageSets ?? false)
-                await WriteAsync(await GetFromObjectProcessor<VendorInsuranceCoverageSet>("GetNewVendorInsuranceCoverageSets"));
+                await WriteAsync(await Client.GetFromObjectProcessor<VendorInsuranceCoverageSet>("GetNewVendorInsuranceCoverageSets"));
             if (Config.InsuranceOptions?.DownloadVendorInsuranceCoverages ?? false)
-                await WriteAsync(await GetFromObjectProcessor<VendorInsuranceCoverage>("GetNewVendorInsuranceCoverages"));
+                await WriteAsync(await Client.GetFromObjectProcessor<VendorInsuranceCoverage>("GetNewVendorInsuranceCoverages"));
 
             if (Config.DownloadPurchaseOrders)
-                await WriteBatchesAsync(await GetFromObjectProcessor<PurchaseOrder>("GetNewPurchaseOrders"),
+                await WriteBatchesAsync(await Client.GetFromObjectProcessor<PurchaseOrder>("GetNewPurchaseOrders"),
                     company => new PurchaseOrderWriter(Log, company, _connectionString, Mutator, Mutator.BatchMonth));
             if (Config.DownloadSubcontracts)
-                await WriteBatchesAsync(await GetFromObjectProcessor<Subcontract>("GetNewSubcontracts"),
+                await WriteBatchesAsync(await Client.GetFromObjectProcessor<Subcontract>("GetNewSubcontracts"),
                     company => new SubcontractWriter(Log, _connectionString, company, Mutator, Mutator.BatchMonth));
             if (Config.DownloadPurchaseOrderChangeOrders)
-                await WriteBatchesAsync(await GetFromObjectProcessor<PurchaseOrderChangeOrder>("GetPurchaseOrderChangeOrders"),
+                await WriteBatchesAsync(await Client.GetFromObjectProcessor<PurchaseOrderChangeOrder>("GetPurchaseOrderChangeOrders"),
                     company => new PoChangeOrderWriter(Log, _connectionString, company, Mutator, Mutator.BatchMonth));
             if (Config.DownloadSubcontractChangeOrders)
-                await WriteBatchesAsync(await GetFromObjectProcessor<SubcontractChangeOrder>("GetSubcontractChangeOrders"),
+                await WriteBatchesAsync(await Client.GetFromObjectProcessor<SubcontractChangeOrder>("GetSubcontractChangeOrders"),
                     company => new ScChangeOrderWriter(Log, _connectionString, company, Mutator, Mutator.BatchMonth));
 
             if (Config.DownloadJobCostMaterialUsageRecords)
-                await ImportBatchesAsync(await GetFromObjectProcessor<MaterialUsage>("GetNewMaterialUsages"), u => u.Job.Company,
+                await ImportBatchesAsync(await Client.GetFromObjectProcessor<MaterialUsage>("GetNewMaterialUsages"), u => u.Job.Company,
                     m => new JCCBTemplate(m), (m, batch, template) => m.InsertJCMatBatch(batch, template), m => m.PrepMaterialUsageImportTemplate());
             if (Config.DownloadJobCostEquipmentUsageRecords)
-                await ImportBatchesAsync(await GetFromObjectProcessor<EquipmentUsage>("GetNewEquipmentUsages"), u => u.Job.Company,
+                await ImportBatchesAsync(await Client.GetFromObjectProcessor<EquipmentUsage>("GetNewEquipmentUsages"), u => u.Job.Company,
                     m => new EMBFTemplate(), (m, batch, template) => m.ImportEMUsageBatch(batch, template), m => m.PrepEquipmentUsageImportTemplate());
             if (Config.DownloadTimeEntries)
-                await ImportBatchesAsync(await GetFromObjectProcessor<TimeEntry>("GetNewTimeEntries"), t => t.Employee.Company,
+                await ImportBatchesAsync(await Client.GetFromObjectProcessor<TimeEntry>("GetNewTimeEntries"), t => t.Employee.Company,
                     m => new PRTBTemplate(), (m, batch, template) => m.ImportTimeCardBatch(batch, template));
 
             if (Config.DownloadApInvoicesOptions?.DownloadApInvoices ?? false)
-                Import(await GetFromObjectProcessor<ApInvoiceVp>("GetNewApInvoices"), (m, invoices) => m.InsertAPInvoices(invoices), m => m.PrepApImportTemplate());
+                Import(await Client.GetFromObjectProcessor<ApInvoiceVp>("GetNewApInvoices"), (m, invoices) => m.InsertAPInvoices(invoices), m => m.PrepApImportTemplate());
             if (Config.DownloadArInvoices)
-                Import(await GetFromObjectProcessor<ArInvoiceVp>("GetNewArInvoices"), (m, invoices) => m.InsertArInvoices(invoices), m => m.PrepArImportTemplate());
+                Import(await Client.GetFromObjectProcessor<ArInvoiceVp>("GetNewArInvoices"), (m, invoices) => m.InsertArInvoices(invoices), m => m.PrepArImportTemplate());
             if (Config.DownloadSubmittals)
-                Import(await GetFromObjectProcessor<Submittal>("GetNewSubmittals"), (m, submittals) => m.InsertSubmittals(submittals.ToList()));
+                Import(await Client.GetFromObjectProcessor<Submittal>("GetNewSubmittals"), (m, submittals) => m.InsertSubmittals(submittals.ToList()));
         }
 
         /// <summary>
@@ -200,16 +182,16 @@ namespace PriviNia.Partners.Selrotix
             }
 
             if (errors.Any())
-                await SetErrors(typeof(T), errors.ToArray());
+                await Client.SetErrors(typeof(T), errors.ToArray());
             if (keys.Any())
-                await SetKeys(typeof(T), keys);
+                await Client.SetKeys(typeof(T), keys);
         }
 
         /// <summary>One batch a company through the record type's batch writer.</summary>
         private async Task WriteBatchesAsync<T>(IEnumerable<T> records, Func<HQCoRecord, BatchInserterBase<T>> writer) where T : ViewpointBaseWithCompany
         {
             foreach (var company in records.GroupBy(r => r.Company))
-                await SetKeys(await writer(Companies.First(c => c.HQCo == company.Key)).InsertBatchAsync(company));
+                await Client.SetKeys(await writer(Companies.First(c => c.HQCo == company.Key)).InsertBatchAsync(company));
         }
 
         /// <summary>One import batch a company; the keys of the imported records are read back by batch and sequence.</summary>
@@ -225,7 +207,7 @@ namespace PriviNia.Partners.Selrotix
                 var template = templateOf(Mutator);
                 var batch = import(Mutator, new VPBatchelor<T>(group.ToList(), template, group.Key, Mutator.BatchMonth), template);
                 if (batch?.Records?.Any() ?? false)
-                    await SetKeys(typeof(T), Mutator.RetrieveKeyIdForImportedRecords(batch, group.Key).ToDictionary(k => k.Key.ServiceDbId, k => k.Value));
+                    await Client.SetKeys(typeof(T), Mutator.RetrieveKeyIdForImportedRecords(batch, group.Key).ToDictionary(k => k.Key.ServiceDbId, k => k.Value));
             }
         }
 
@@ -238,80 +220,6 @@ namespace PriviNia.Partners.Selrotix
                 prepTemplate?.Invoke(Mutator);
             foreach (var group in groups)
                 insert(Mutator, group.ToList());
-        }
-
-        public async Task<IEnumerable<T>> GetFromObjectProcessor<T>(string objectName)
-           where T : class
-        {
-            var objects = await ApiCommunicator.GetAsync<IEnumerable<T>>(
-                $"api/Organization/{Org.Id}/Partners/Selrotix/{objectName}");
-            if (!typeof(T).Is<ViewpointRecordBase>())
-                return objects;
-
-            var ret = new List<T>();
-            var existingKeysWithInfo = await KeyManager.ReadKeys();
-            var existingKeys = existingKeysWithInfo?
-                .Where(k => k.Type == typeof(T).Name)
-                .GroupBy(k => k.ServiceDbId)
-                .Select(k => new { ServiceDbId = k.Key, KeyId = k.Last().KeyId })
-                .ToDictionary(d => d.ServiceDbId, d => d.KeyId);
-            foreach (var record in objects)
-            {
-                var sdbId = (record as ViewpointRecordBase).ServiceDbId;
-                if (existingKeys?.ContainsKey(sdbId) ?? false)
-                {
-                    await SetKey(typeof(T), sdbId, existingKeys[sdbId]);
-                }
-                else
-                {
-                    ret.Add(record);
-                }
-            }
-            return ret;
-        }
-
-        private Task SetErrors(Type viewpointType, DownloadErrorParameters[] downloadErrors)
-        {
-            return ApiCommunicator.PostAsync($"api/Organization/{OrganizationId}/Partners/Selrotix/SetDownloadErrors",
-                new MultipleDownloadErrorParameters
-                {
-                    EntityTypeName = ObjectContext.GetObjectType(viewpointType).Name,
-                    Errors = downloadErrors
-                });
-        }
-
-        private async Task SetKeys(IEnumerable<KeyIdContainer> keyIds)
-        {
-            var parentRecordMapping = keyIds
-                .Where(x => x != null)
-                .ToDictionary(
-                    x => x.ParentObject.ServiceDbId,
-                    x => x.KeyId
-               );
-            if (!parentRecordMapping.Any())
-                return;
-
-            await SetKeys(keyIds.First(x => x != null).ParentObject.GetType(), parentRecordMapping);
-
-            var childRecords = keyIds
-                .Where(x => x != null)
-                .SelectMany(x => x.ChildKeyIds);
-            if (childRecords.Any())
-            {
-                var insertedChildRecordsDict = childRecords
-                    .ToDictionary(x => x.Key.ServiceDbId, x => x.Value);
-                await SetKeys(childRecords.First().Key.GetType(), insertedChildRecordsDict);
-            }
-        }
-
-        private Task SetKey(Type viewpointType, int serviceDbId, long keyId)
-        {
-            return KeyManager.WriteKey(viewpointType, serviceDbId, keyId, JobId.ToString());
-        }
-
-        private Task SetKeys(Type viewpointType, Dictionary<int, long> keySets)
-        {
-            return KeyManager.WriteKeys(viewpointType, keySets, JobId.ToString());
         }
     }
 }
