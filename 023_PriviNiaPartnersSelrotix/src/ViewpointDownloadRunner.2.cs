@@ -98,7 +98,8 @@ namespace PriviNia.Partners.Selrotix
             if (Config.DownloadContacts)
                 await WriteAsync(await Client.GetFromObjectProcessor<Contact>("GetNewContacts"));
             if (Config.DownloadChangeOrders)
-                await WriteAsync(await Client.GetFromObjectProcessor<PendingChangeOrder>("GetNewChangeOrders"));
+                // The mutator inserts change orders only; it has no update of one.
+                await WriteAsync((await Client.GetFromObjectProcessor<PendingChangeOrder>("GetNewChangeOrders")).Where(c => !c.KeyId.HasValue));
             if (Config.DownloadPmIssueOptions?.DownloadPmIssues ?? false)
                 await WriteAsync(await Client.GetFromObjectProcessor<PmProjectIssue>("GetNewPMIssues"));
             if (Config.DownloadPmDrawingLogOptions?.DownloadPmDrawLogs ?? false)
