@@ -109,7 +109,7 @@ namespace PriviNia.Partners.GenericConnector
 				{
 					var file = File.ReadAllBytes(fileInfo.FullName);
 					var fileType = string.IsNullOrWhiteSpace(fileConfig.FileTypeOverride) ?
-						Path.GetExtension(fileInfo.Name) : fileConfig.FileTypeOverride;
+						Path.GetExtension(fileInfo.Name).TrimStart('.') : fileConfig.FileTypeOverride;
 					await UploadAsync(objectName, null, null, file, fileType);
 
 					// The same bytes are uploaded again under each additional object name.
@@ -172,7 +172,7 @@ namespace PriviNia.Partners.GenericConnector
 					}
 
 					var fileType = string.IsNullOrWhiteSpace(fftp.FileTypeOverride) ?
-						Path.GetExtension(fftp.FilePath) : fftp.FileTypeOverride;
+						Path.GetExtension(fftp.FilePath).TrimStart('.') : fftp.FileTypeOverride;
 					await UploadAsync(objectName, null, null, fileBytes, fileType);
 				}
 			}

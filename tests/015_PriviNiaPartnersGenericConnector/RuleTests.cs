@@ -80,7 +80,7 @@ namespace PriviNia.Tests.GenericConnectorPart
                 {
                     FileSystemConfigs = new[]
                     {
-                        new FileSystemConfig { ObjectName = "Parts", AdditionalObjectNames = new List<string> { "PartsArchive" }, FileDirectory = dir, FileSearchPattern = "*.csv", FileTypeOverride = "csv" }
+                        new FileSystemConfig { ObjectName = "Parts", AdditionalObjectNames = new List<string> { "PartsArchive" }, FileDirectory = dir, FileSearchPattern = "*.csv" }
                     }
                 }, cloud);
 
