@@ -24,6 +24,7 @@ namespace PriviNia.Partners.Selrotix
     {
         private string _connectionString;
         private HQCoRecord[] _companies;
+        private VpNotificationBuilder _notifier;
 
         private Organization Org { get; }
         public ViewpointDatabaseMutator dbMutator { get; set; }
@@ -62,6 +63,8 @@ namespace PriviNia.Partners.Selrotix
         public override async Task RunAsync()
         {
             Log.Debug("Running ViewPoint download service.");
+            var logContext = new LogContext { jobid = JobId.ToString() };
+            _notifier = new VpNotificationBuilder(Org.Id, ServiceId, Config.NotificationConfig, Log, logContext);
             _connectionString = SystemConfig?.ConnectionConfig?.IsValidConnectionString() ?? false
                 ? SystemConfig.ConnectionConfig.GetFullConnectionString()
                 : Config.ViewPointDbConnectionString;
@@ -132,20 +135,28 @@ namespace PriviNia.Partners.Selrotix
 
             if (Config.DownloadJobCostMaterialUsageRecords)
                 await ImportBatchesAsync(await Client.GetFromObjectProcessor<MaterialUsage>("GetNewMaterialUsages"), u => u.Job.Company,
-                    m => new JCCBTemplate(m), (m, batch, template) => m.InsertJCMatBatch(batch, template), m => m.PrepMaterialUsageImportTemplate());
+                    m => new JCCBTemplate(m), (m, batch, template) => m.InsertJCMatBatch(batch, template), m => m.PrepMaterialUsageImportTemplate(),
+                    ViewpointBillType.JCCB);
             if (Config.DownloadJobCostEquipmentUsageRecords)
                 await ImportBatchesAsync(await Client.GetFromObjectProcessor<EquipmentUsage>("GetNewEquipmentUsages"), u => u.Job.Company,
-                    m => new EMBFTemplate(), (m, batch, template) => m.ImportEMUsageBatch(batch, template), m => m.PrepEquipmentUsageImportTemplate());
+                    m => new EMBFTemplate(), (m, batch, template) => m.ImportEMUsageBatch(batch, template), m => m.PrepEquipmentUsageImportTemplate(),
+                    ViewpointBillType.JCCB);
             if (Config.DownloadTimeEntries)
                 await ImportBatchesAsync(await Client.GetFromObjectProcessor<TimeEntry>("GetNewTimeEntries"), t => t.Employee.Company,
                     m => new PRTBTemplate(), (m, batch, template) => m.ImportTimeCardBatch(batch, template));
 
             if (Config.DownloadApInvoicesOptions?.DownloadApInvoices ?? false)
-                Import(await Client.GetFromObjectProcessor<ApInvoiceVp>("GetNewApInvoices"), (m, invoices) => m.InsertAPInvoices(invoices), m => m.PrepApImportTemplate());
+                Import(await Client.GetFromObjectProcessor<ApInvoiceVp>("GetNewApInvoices"), (m, invoices) => m.InsertAPInvoices(invoices), m => m.PrepApImportTemplate(),
+                    ViewpointBillType.APUI);
             if (Config.DownloadArInvoices)
-                Import(await Client.GetFromObjectProcessor<ArInvoiceVp>("GetNewArInvoices"), (m, invoices) => m.InsertArInvoices(invoices), m => m.PrepArImportTemplate());
+                Import(await Client.GetFromObjectProcessor<ArInvoiceVp>("GetNewArInvoices"), (m, invoices) => m.InsertArInvoices(invoices), m => m.PrepArImportTemplate(),
+                    ViewpointBillType.ARBH);
             if (Config.DownloadSubmittals)
                 Import(await Client.GetFromObjectProcessor<Submittal>("GetNewSubmittals"), (m, submittals) => m.InsertSubmittals(submittals.ToList()));
+
+            var notification = _notifier.CompileInsertNotification(logContext);
+            if (notification != null)
+                Client.ApiCommunicator.SendNotification(notification);
         }
 
         /// <summary>
@@ -195,9 +206,13 @@ namespace PriviNia.Partners.Selrotix
                 await Client.SetKeys(await writer(Companies.First(c => c.HQCo == company.Key)).InsertBatchAsync(company));
         }
 
-        /// <summary>One import batch a company; the keys of the imported records are read back by batch and sequence.</summary>
+        /// <summary>
+        /// One import batch a company; the keys of the imported records are read back by batch and sequence.
+        /// With notifyAs, the results go to the insert notification under that bill type.
+        /// </summary>
         private async Task ImportBatchesAsync<T, TTemplate>(IEnumerable<T> records, Func<T, int> company, Func<ViewpointDatabaseMutator, TTemplate> templateOf,
-            Func<ViewpointDatabaseMutator, VPBatchelor<T>, TTemplate, VPBatchelor<T>> import, Action<ViewpointDatabaseMutator> prepTemplate = null)
+            Func<ViewpointDatabaseMutator, VPBatchelor<T>, TTemplate, VPBatchelor<T>> import, Action<ViewpointDatabaseMutator> prepTemplate = null,
+            ViewpointBillType? notifyAs = null)
             where T : ViewpointRecordBase where TTemplate : IVPTemplate
         {
             var groups = records.GroupBy(company).ToList();
@@ -206,21 +221,53 @@ namespace PriviNia.Partners.Selrotix
             foreach (var group in groups)
             {
                 var template = templateOf(Mutator);
-                var batch = import(Mutator, new VPBatchelor<T>(group.ToList(), template, group.Key, Mutator.BatchMonth), template);
+                var attempted = group.ToList();
+                var batch = import(Mutator, new VPBatchelor<T>(attempted, template, group.Key, Mutator.BatchMonth), template);
+                if (notifyAs.HasValue)
+                    AppendInsertResults(attempted, batch?.Records, notifyAs.Value, template.recordType);
                 if (batch?.Records?.Any() ?? false)
                     await Client.SetKeys(typeof(T), Mutator.RetrieveKeyIdForImportedRecords(batch, group.Key).ToDictionary(k => k.Key.ServiceDbId, k => k.Value));
             }
         }
 
-        /// <summary>One import a company, as the mutator's Insert methods take one company a call.</summary>
-        private void Import<T>(IEnumerable<T> records, Func<ViewpointDatabaseMutator, IList<T>, IList<T>> insert, Action<ViewpointDatabaseMutator> prepTemplate = null)
+        /// <summary>
+        /// One import a company, as the mutator's Insert methods take one company a call. With
+        /// notifyAs, the results go to the insert notification under that bill type.
+        /// </summary>
+        private void Import<T>(IEnumerable<T> records, Func<ViewpointDatabaseMutator, IList<T>, IList<T>> insert, Action<ViewpointDatabaseMutator> prepTemplate = null,
+            ViewpointBillType? notifyAs = null)
             where T : ViewpointBaseWithCompany
         {
             var groups = records.GroupBy(r => r.Company).ToList();
             if (groups.Any())
                 prepTemplate?.Invoke(Mutator);
             foreach (var group in groups)
-                insert(Mutator, group.ToList());
+            {
+                var attempted = group.ToList();
+                var inserted = insert(Mutator, attempted);
+                if (notifyAs.HasValue)
+                    AppendInsertResults(attempted, inserted, notifyAs.Value, notifyAs.Value);
+            }
+        }
+
+        /// <summary>
+        /// The inserted records are successes (an invoice by its number, another record by its
+        /// ServiceDbId); the others are failures, with the mutator's message when it found one
+        /// already in Viewpoint (listed under its import template's type, listedAs).
+        /// </summary>
+        private void AppendInsertResults<T>(IList<T> attempted, IList<T> inserted, ViewpointBillType billType, ViewpointBillType listedAs)
+            where T : ViewpointRecordBase
+        {
+            var preExistant = Mutator.ListPreExistantRecords(listedAs);
+            foreach (var record in attempted)
+            {
+                var number = (record as ViewpointInvoice)?.InvoiceNumber ?? record.ServiceDbId.ToString();
+                if (inserted?.Contains(record) ?? false)
+                    _notifier.AppendInsertResult(number, billType, true);
+                else
+                    _notifier.AppendInsertResult(preExistant.TryGetValue(record.ServiceDbId, out var message) ? message
+                        : $"Error inserting {RecordTypeConverter.GetFriendlyRecordNameFromBillType(listedAs)} {number} into the Viewpoint database", billType, false);
+            }
         }
     }
 }
