@@ -388,12 +388,45 @@ namespace CloudApi
                 : ApiResponse.NotFound($"No file for {name}.");
         }
 
-        /// <summary>The seed's "cacheRecords" of the subscriber and data object; filters are not applied.</summary>
+        /// <summary>
+        /// The seed's "cacheRecords" of the subscriber and data object that meet every one of the
+        /// body's "filters" (ExplorerFilter: PropertyName, Operator, Value, DataPrefix).
+        /// </summary>
         private IEnumerable<JObject> CacheRecordsOf(JToken body)
         {
+            var filters = (body["filters"] as JArray)?.OfType<JObject>().ToList() ?? new List<JObject>();
             return _store.Items("cacheRecords")
                 .Where(r => Store.Same(r["subscriberId"], (string)body["subscriberId"]) && Store.Same(r["dataObjectId"], (string)body["dataObjectId"]))
+                .Where(r => filters.All(f => Meets(r, f)))
                 .Select(r => new JObject { ["id"] = r["id"], ["modifiedUtc"] = r["modifiedUtc"], ["data"] = r["data"] });
+        }
+
+        /// <summary>Whether the record's value at DataPrefix (default "data.") + PropertyName meets the filter's Operator and Value.</summary>
+        private static bool Meets(JObject record, JObject filter)
+        {
+            var value = record.SelectToken(((string)filter["DataPrefix"] ?? "data.") + (string)filter["PropertyName"]);
+            var expected = filter["Value"];
+            switch ((string)filter["Operator"])
+            {
+                case "Equal": return Compare(value, expected) == 0;
+                case "In": return expected is JArray values && values.Any(v => Compare(value, v) == 0);
+                case "GreaterThanOrEqual": return Compare(value, expected) >= 0;
+                case "LessThanOrEqual": return Compare(value, expected) <= 0;
+                default: throw new NotSupportedException($"Unknown filter operator {filter["Operator"]}.");
+            }
+        }
+
+        /// <summary>Numbers and dates by value, other values by their text (case ignored); null when either is missing or null.</summary>
+        private static int? Compare(JToken value, JToken expected)
+        {
+            if (!(value is JValue a) || !(expected is JValue b) || a.Value == null || b.Value == null)
+                return null;
+            bool Number(JValue v) => v.Type == JTokenType.Integer || v.Type == JTokenType.Float;
+            if (Number(a) && Number(b))
+                return ((double)a).CompareTo((double)b);
+            if (a.Type == JTokenType.Date && b.Type == JTokenType.Date)
+                return ((DateTime)a).CompareTo((DateTime)b);
+            return string.Compare(a.ToString(), b.ToString(), StringComparison.OrdinalIgnoreCase);
         }
 
         private ApiResponse CacheRecords(ApiRequest request)
