@@ -24,6 +24,15 @@ namespace ChangeAndDeletionTooling
 					.Contains(type) || Convert.GetTypeCode(type) != TypeCode.Object;
 		}
 
+		private static int GetValueHash(object value)
+		{
+			var bytes = value as byte[];
+			if (bytes == null) return value?.GetHashCode() ?? 0;
+			var hash = 17;
+			foreach (var b in bytes) hash = (hash * 31) ^ b;
+			return hash;
+		}
+
 		public static int CalculateHashFromProperties(object obj, string[] propertiesToExclude = null)
 		{
 			return CalculateHashFromPropertiesInternal(obj, new List<int>(), propertiesToExclude);
@@ -45,13 +54,13 @@ namespace ChangeAndDeletionTooling
 			if (!properties.Any()) return 0;
 
 			var initProp = properties.First();
-			var hashCode = (initProp.GetValue(obj) != null ? initProp.GetValue(obj).GetHashCode() : 0);
+			var hashCode = GetValueHash(initProp.GetValue(obj));
 			foreach (var prop in properties.Except(new[] { initProp }))
 			{
 				// Multiply-then-XOR mixing depends on order, so properties are combined in the
 				// order reflection returns them. For example, values hashing to 1 then 2 give (1 *
 				// 397) ^ 2 = 399.
-				hashCode = (hashCode * 397) ^ (prop.GetValue(obj)?.GetHashCode() ?? 0);
+				hashCode = (hashCode * 397) ^ GetValueHash(prop.GetValue(obj));
 			}
 
 			return hashCode;
