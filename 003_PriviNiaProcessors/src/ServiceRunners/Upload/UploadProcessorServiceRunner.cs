@@ -190,11 +190,12 @@ namespace PriviNia.Processors.ServiceRunners.Upload
             }
             else
             {
-                // Here every cache is sent, oldest upload first within its object name, so a later
-                // upload of a row is applied after an earlier one.
+                // Here every cache with a mapped target type is sent, oldest upload first within its
+                // object name, so a later upload of a row is applied after an earlier one.
                 var groupedCaches = processCaches
                     .OrderBy(p => p.UploadDateUtc)
                     .GroupBy(p => p.ObjectName)
+                    .Where(g => GetSourceTargetTypePair(g.Key) != null)
                     .ToArray();
 
                 // Target types are ordered by property dependency so that types others refer to
@@ -464,7 +465,7 @@ namespace PriviNia.Processors.ServiceRunners.Upload
             }).SingleOrDefault(t => t.SourceType?.Name == sourceTypeName);
 
             // An unmatched name returns null. The upload path logs and skips it, while the bulk
-            // ordering in RunProcessor reads TargetType from the result directly.
+            // ordering in RunProcessor leaves such object names out.
             if (info == null)
             {
                 return null;
