@@ -159,6 +159,10 @@ namespace TextFileParser
                 // row; row here is 0-based and counts skipped records.
                 throw new Exception(string.Format("Problem with field: '{0}' in file '{1}'. current Row: {2}", fieldError?.FieldName, Path.GetFileName(docPath), row), ex);
             }
+            finally
+            {
+                csv.Dispose();
+            }
 
             return lst;
         }
@@ -200,11 +204,11 @@ namespace TextFileParser
                     // Project and CostCenter values are expected as "prefix-suffix"; with no '-'
                     // the [1] index throws. A three-character suffix gets a space after its second
                     // character, e.g. "10-ABC" becomes "10-AB C", and any other suffix length is
-                    // dropped, e.g. "10-ABCD" becomes "10-".
+                    // kept as is, e.g. "10-ABCD" stays "10-ABCD".
                     var temp = retv.ToString();
                     var uno = temp.Split('-')[0];
                     var dos = temp.Split('-')[1];
-                    var tres = "";
+                    var tres = dos;
                     if (dos.Length == 3)
                     {
                         tres = dos.Insert(2, " ");
