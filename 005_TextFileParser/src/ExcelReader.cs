@@ -130,14 +130,19 @@ namespace TextFileParser
                 //convert date format from excel format to iso string
                 if (value is double && sqlColumnType == typeof(DateTime))
                 {
-                    // Worksheet dates can arrive as OLE Automation numbers; the text is parsed as
-                    // a long, so a value holding a time of day fails to parse and is rethrown.
-                    value = DateTime.FromOADate((double)long.Parse(value.ToString()));
+                    // Worksheet dates can arrive as OLE Automation numbers; the fractional part
+                    // holds the time of day.
+                    value = DateTime.FromOADate((double)value);
                 }
 
                 // Null cells use the default, or empty text when it is blank; empty text then
-                // fails for numeric and date types but is fine for string.
+                // yields null for non-string types and stays empty text for string.
                 string stringValue = value == null ? (string.IsNullOrWhiteSpace(defaultValue) ? "" : defaultValue) : value.ToString();
+
+                if (stringValue.Length == 0 && sqlColumnType != typeof(string))
+                {
+                    return null;
+                }
 
                 return Convert.ChangeType(stringValue, sqlColumnType);
             }
