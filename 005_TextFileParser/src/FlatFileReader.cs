@@ -48,20 +48,22 @@ namespace TextFileParser
                 throw new FileNotFoundException(string.Format("File '{0}' does not exist", filePath));
             }
 
-            var reader = new StreamReader(filePath);
             var result = new List<TUBase>();
 
-            while (!reader.EndOfStream)
+            using (var reader = new StreamReader(filePath))
             {
-                var line = reader.ReadLine();
-                int? recType;
-                // Lines whose first two characters are not an integer, or that are shorter than
-                // two characters, are skipped silently rather than failing the file.
-                if (TryGetLineRecordType(line, out recType))
+                while (!reader.EndOfStream)
                 {
-                    // A record type with no matching configs still yields an empty TUBase, because
-                    // ParseLine gets an empty list.
-                    result.Add(ParseLine<TUBase>(line, configs.Where(c => c.RecordType == recType).ToList()));
+                    var line = reader.ReadLine();
+                    int? recType;
+                    // Lines whose first two characters are not an integer, or that are shorter than
+                    // two characters, are skipped silently rather than failing the file.
+                    if (TryGetLineRecordType(line, out recType))
+                    {
+                        // A record type with no matching configs still yields an empty TUBase, because
+                        // ParseLine gets an empty list.
+                        result.Add(ParseLine<TUBase>(line, configs.Where(c => c.RecordType == recType).ToList()));
+                    }
                 }
             }
 
