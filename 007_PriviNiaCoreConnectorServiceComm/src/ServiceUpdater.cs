@@ -206,9 +206,9 @@ namespace PriviNia.Core.ConnectorService.Common
                 if (ShouldForceUpdate || !_ipcClient.IsRunningServices())
                 {
                     _ipcClient.SetIsUpdating(true);
-                    await ServiceClient.StopService();
-
                     byte[] zipContents = await DownloadConnectorServiceUpdateExecutable();
+
+                    await ServiceClient.StopService();
 
                     // Just overwrite the existent exe file
                     File.WriteAllBytes(exePath, zipContents);
@@ -222,6 +222,7 @@ namespace PriviNia.Core.ConnectorService.Common
                         await ServiceClient.StartService();
                     }
 
+                    ShouldForceUpdate = false;
                     return true;
                 }
 
