@@ -76,7 +76,11 @@ namespace PriviNia.Tools.Notifier
                 AddAttachmentsToMessage(msg, attachments);
             }
 
-            await client.SendEmailAsync(msg);
+            var response = await client.SendEmailAsync(msg);
+            if ((int)response.StatusCode < 200 || (int)response.StatusCode >= 300)
+            {
+                throw new InvalidOperationException($"Email send failed with status {response.StatusCode}");
+            }
         }
 
         /// <summary>
