@@ -182,7 +182,7 @@ namespace PriviNia.Core.ApiSystemModels
             var member = global::System.Linq.Expressions.Expression.Property(parameter, primaryKeyName);
             var method = global::System.Linq.Expressions.Expression.Call(
                            global::System.Linq.Expressions.Expression.Constant(sourceSystemIds),
-                           "Contains", new Type[] { typeof(int) },
+                           "Contains", Type.EmptyTypes,
                            member);
             var predicate = global::System.Linq.Expressions.Expression.Lambda<Func<TSourceModel, bool>>(method, parameter);
 
