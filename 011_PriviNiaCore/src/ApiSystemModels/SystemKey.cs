@@ -144,7 +144,7 @@ namespace PriviNia.Core.ApiSystemModels
 
 			// Setup the systemkey
 			var sourceObjectTypeFullName = sourceObjectType.FullName;
-			var conformedObjectTypeFullName = targetConformedObject.GetType().FullName;
+			var conformedObjectTypeFullName = ObjectContext.GetObjectType(targetConformedObject.GetType()).FullName;
 			// A SystemObjectInfo row must already exist for each type name; otherwise Single
 			// throws.
 			var sourceObjectInfo = conformedContext.SystemObjectInfos.Single(i => i.ClrTypeName == sourceObjectTypeFullName);
