@@ -81,8 +81,8 @@ namespace PriviNia.Core.Extensions
                 // everything after it.
                 if (endIndex == -1)
                     return str;
-                string replacementKey = str.Substring(startIndex, endIndex - startIndex + 1);
-                string[] parts = str.Substring(startIndex + 2, endIndex - startIndex - 2).Split(':');
+                string replacementKey = str.Substring(startIndex, endIndex - startIndex + endFormat.Length);
+                string[] parts = str.Substring(startIndex + startFormat.Length, endIndex - startIndex - startFormat.Length).Split(':');
                 string key = parts[0];
                 var value = obj.GetPropValue(key, BindingFlags.Instance | BindingFlags.Public);
                 // "Amount:N2" becomes String.Format("{0:N2}", value). A key with more than one ':'
