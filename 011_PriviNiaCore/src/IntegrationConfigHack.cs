@@ -343,12 +343,12 @@ namespace PriviNia.Core
         }
 
         /// <summary>
-        /// Returns the first entry for the data type, or an inactive default when there is none, so
+        /// Returns the last entry for the data type, or an inactive default when there is none, so
         /// the callers never get null.
         /// </summary>
         private IntegrationComponentConfig GetIntegrationComponentConfig(Datatype datatype)
         {
-            foreach (var ctl in ConfigTupleList)
+            foreach (var ctl in Enumerable.Reverse(ConfigTupleList))
                 if (datatype == ctl.Item3)
                     return ctl.Item2 ?? NewIntegrationComponentConfig();
 
