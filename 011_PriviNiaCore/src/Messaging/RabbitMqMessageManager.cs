@@ -43,8 +43,12 @@ namespace PriviNia.Core.Messaging
 
         public IDisposable SubscribeTo<T>(Func<T, Task> callback) where T : class
         {
-            // Subscribers sharing a SubscriptionId share one queue and split its messages.
-            return RabbitMqBus.SubscribeAsync(SubscriptionId, callback);
+            // Subscribers sharing a SubscriptionId share one queue and split its messages,
+            // unless the declared queues are exclusive to this connection.
+            return RabbitMqBus.SubscribeAsync(SubscriptionId, callback, x =>
+            {
+                if (AreDeclaredQueuesExclusive) { x.AsExclusive(); }
+            });
         }
 
         public void SendMessage<T>(T obj) where T : class
