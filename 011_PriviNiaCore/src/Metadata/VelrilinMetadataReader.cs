@@ -37,6 +37,11 @@ namespace PriviNia.Core.Metadata
             var organization = VelrilinDbContext.Organization.FirstOrDefault(org => org.Id == organizationId);
             var service = VelrilinDbContext.Services.FirstOrDefault(serv => serv.Id == serviceId);
 
+            if ((organizationId != 0 && organization == null) || (serviceId != 0 && service == null))
+            {
+                return Enumerable.Empty<VelrilinMetadata>();
+            }
+
             return VelrilinDbContext.VelrilinMetadata.Where(metadata =>
                    (organization == null || metadata.Organization == organization) &&
                    (service == null || metadata.Service == service) &&
