@@ -10,6 +10,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -677,10 +678,10 @@ namespace PriviNia.Core.RecordProcessor
             modifiedUtc = modifiedUtc ?? DateTime.UtcNow;
 
             var returnSql = new StringBuilder();
-            // The date is embedded through DateTime.ToString under the current culture, so how the
-            // literal is parsed depends on the server's date settings. The organization id is
+            // The date is embedded as an ISO 8601 literal under the invariant culture, so it is
+            // parsed the same way whatever the server's date settings. The organization id is
             // embedded as a literal and narrows every update to the current organization.
-            returnSql.AppendLine($"DECLARE @false bit = 0, @true bit = 1, @modifiedUtc DATETIME = '{modifiedUtc}', @organizationId int = {OrganizationContext.GetOrganizationId()}; ");
+            returnSql.AppendLine($"DECLARE @false bit = 0, @true bit = 1, @modifiedUtc DATETIME = '{modifiedUtc.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)}', @organizationId int = {OrganizationContext.GetOrganizationId()}; ");
             returnSql.AppendLine($"UPDATE {targetName}");
             returnSql.AppendLine($"SET {columns}");
             // ModifiedUtc is stamped only when the target has that column and the strategy is not
