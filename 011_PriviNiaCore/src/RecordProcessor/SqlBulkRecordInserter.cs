@@ -128,9 +128,9 @@ namespace PriviNia.Core.RecordProcessor
                 foreach (var prop in columns)
                 {
                     // The value is converted to text before it is encrypted.
-                    if (containsEncryption && encryptedColumns.Any(p => p.Name == prop.ColumnName))
+                    if (containsEncryption && encryptedColumns.Any(p => p.Name == prop.PropertyName))
                     {
-                        row[prop.ColumnName] = encryptionService.Encrypt(GetValue(prop.PropertyName, item).ToString());
+                        row[prop.ColumnName] = GetValue(prop.PropertyName, item) is object value ? encryptionService.Encrypt(value.ToString()) : null;
                     }
                     else
                     {
