@@ -43,7 +43,7 @@ namespace PriviNia.Core.Scheduler
         private DateTime? GetNextRunDate(DateTime fromDate)
         {
             if (Interval <= 0) { return null; }
-            return GetRunDates(d => d >= fromDate).FirstOrDefault();
+            return GetRunDates(d => d >= fromDate).Cast<DateTime?>().FirstOrDefault();
         }
 
         /// <summary>
