@@ -36,14 +36,14 @@ public class PropertyListAttribute : ItemsAttribute
         Type = type;
         var properties = type.GetProperties(bindingFlags);
 
-        // Both branches apply the same Include filter, so Exclude behaves like Include.
+        // Include keeps names containing the filter; Exclude removes them.
         if (filterType == ContainsFilterTypes.Include)
         {
             AvailableItems = GetPropertyList(properties).Where(p => !_autoExcludedProperties.Contains(p.Name) && (string.IsNullOrWhiteSpace(filter) || p.Name.Contains(filter))).Select(p => p.Name).ToArray();
         }
         else
         {
-            AvailableItems = GetPropertyList(properties).Where(p => !_autoExcludedProperties.Contains(p.Name) && (string.IsNullOrWhiteSpace(filter) || p.Name.Contains(filter))).Select(p => p.Name).ToArray();
+            AvailableItems = GetPropertyList(properties).Where(p => !_autoExcludedProperties.Contains(p.Name) && (string.IsNullOrWhiteSpace(filter) || !p.Name.Contains(filter))).Select(p => p.Name).ToArray();
         }
     }
 
@@ -71,7 +71,7 @@ public class PropertyListAttribute : ItemsAttribute
             else
             {
                 resultListLocal.AddRange(
-                    GetPropertyList(properties).Where(p => !_autoExcludedProperties.Contains(p.Name) && (string.IsNullOrWhiteSpace(filter) || p.Name.Contains(filter))).Select(p => p.Name).ToArray()
+                    GetPropertyList(properties).Where(p => !_autoExcludedProperties.Contains(p.Name) && (string.IsNullOrWhiteSpace(filter) || !p.Name.Contains(filter))).Select(p => p.Name).ToArray()
                 );
             }
 
