@@ -13,6 +13,9 @@ namespace PriviNia.Core.ServiceConfigSchema;
 
 public static class SchemaGenerator
 {
+    [ThreadStatic]
+    private static HashSet<Type> _typesInProgress;
+
     /// <summary>
     /// Generates a JSON schema for a property, property, or class.
     /// </summary>
@@ -51,15 +54,26 @@ public static class SchemaGenerator
         var isProperty = memberInfo is PropertyInfo;
         if (isType || isProperty)
         {
-            // Only object schemas recurse into public instance properties; a self-referencing type
-            // would recurse without end.
+            // Only object schemas recurse into public instance properties; a type already being
+            // expanded is not expanded again.
             if (schema.Type == JSchemaType.Object)
             {
                 var runtimeType = (isType ? memberInfo as Type : ((PropertyInfo) memberInfo).PropertyType);
-                var properties = runtimeType.GetProperties(BindingFlags.Public | BindingFlags.Instance);
-                foreach (var propertyInfo in properties)
+                _typesInProgress ??= new HashSet<Type>();
+                if (_typesInProgress.Add(runtimeType))
                 {
-                    schema.Properties.Add(propertyInfo.Name, GetObjectSchema(propertyInfo));
+                    try
+                    {
+                        var properties = runtimeType.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+                        foreach (var propertyInfo in properties)
+                        {
+                            schema.Properties.Add(propertyInfo.Name, GetObjectSchema(propertyInfo));
+                        }
+                    }
+                    finally
+                    {
+                        _typesInProgress.Remove(runtimeType);
+                    }
                 }
             }
         }
@@ -163,6 +177,11 @@ public static class SchemaGenerator
         if (type.IsArray)
         {
             return GetObjectSchema(type.GetElementType());
+        }
+
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>))
+        {
+            return GetObjectSchema(type.GetGenericArguments()[0]);
         }
 
         var interfaces = type.GetInterfaces();
