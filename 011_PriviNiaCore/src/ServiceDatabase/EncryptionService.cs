@@ -34,7 +34,7 @@ namespace PriviNia.Core.ServiceDatabase
 
                     using (var conformedConnection = new System.Data.SqlClient.SqlConnection(conformedConnectionString))
                     {
-                        EncryptionKey = conformedConnection.QuerySingleOrDefault<string>(sqlQuery);
+                        EncryptionKey = conformedConnection.QuerySingleOrDefault<string>(sqlQuery.Replace("USE VelvetroAccount;", string.Empty));
                     }
                 }
             }
