@@ -212,9 +212,22 @@ EXEC dbo.sp_executesql @statement = N'
                 EncryptEntity(pendingEntity.Entity);
             }
 
-            // If the save throws, the decrypt pass below never runs, and the entities keep their
-            // encrypted values.
-            var result = base.SaveChanges();
+            // If the save throws, the entities get their plain values back before the exception
+            // is rethrown.
+            int result;
+            try
+            {
+                result = base.SaveChanges();
+            }
+            catch
+            {
+                foreach (var pendingEntity in pendingEntities)
+                {
+                    RestoreEntity(pendingEntity.Entity);
+                }
+
+                throw;
+            }
 
             foreach (var pendingEntity in pendingEntities)
             {
@@ -245,9 +258,22 @@ EXEC dbo.sp_executesql @statement = N'
                 EncryptEntity(pendingEntity.Entity);
             }
 
-            // A failed or cancelled save skips the decrypt pass, exactly as in the synchronous
+            // A failed or cancelled save restores the plain values, exactly as in the synchronous
             // version.
-            var result = await base.SaveChangesAsync(cancellationToken);
+            int result;
+            try
+            {
+                result = await base.SaveChangesAsync(cancellationToken);
+            }
+            catch
+            {
+                foreach (var pendingEntity in pendingEntities)
+                {
+                    RestoreEntity(pendingEntity.Entity);
+                }
+
+                throw;
+            }
 
             foreach (var pendingEntity in pendingEntities)
             {
@@ -268,8 +294,31 @@ EXEC dbo.sp_executesql @statement = N'
             DecryptEntity(e.Entity);
         }
 
+        private void RestoreEntity(object entity)
+        {
+            if (this.EncryptionService == null)
+            {
+                return;
+            }
+
+            foreach (var entityProperty in entity.GetType().GetProperties()
+                                                 .Where(p => p.PropertyType == typeof(string) && p.GetCustomAttributes(typeof(Encrypted), true).Any()))
+            {
+                var text = entityProperty.GetValue(entity) as string;
+                if (!string.IsNullOrEmpty(text))
+                {
+                    entityProperty.SetValue(entity, this.EncryptionService.Decrypt(text));
+                }
+            }
+        }
+
         private void EncryptEntity(object entity)
         {
+            if (this.EncryptionService == null)
+            {
+                return;
+            }
+
             // Only string properties carrying Encrypted, declared directly or inherited, are
             // processed.
             var entityProperties = entity.GetType()
@@ -292,6 +341,11 @@ EXEC dbo.sp_executesql @statement = N'
 
         private void DecryptEntity(object entity)
         {
+            if (this.EncryptionService == null)
+            {
+                return;
+            }
+
             var entityProperties = entity.GetType()
                                          .GetProperties()
                                          .Where(p => p.GetCustomAttributes(typeof(Encrypted), true)
