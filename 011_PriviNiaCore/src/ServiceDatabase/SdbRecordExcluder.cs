@@ -1,5 +1,6 @@
 using System;
 using System.Data.Entity;
+using System.Data.Entity.Core.Objects;
 using System.Threading.Tasks;
 using PriviNia.Core.ApiSystemModels;
 
@@ -29,8 +30,8 @@ public class SdbRecordExcluder : ISdbRecordExcluder
             throw new ArgumentNullException(nameof(serviceDatabaseObject));
         }
 
-        var type = serviceDatabaseObject.GetType();
-        // Matches on the runtime type's full name, so a proxy type would not match; more than one
+        var type = ObjectContext.GetObjectType(serviceDatabaseObject.GetType());
+        // Matches on the entity type's full name, with any proxy type unwrapped; more than one
         // row with that name throws.
         var systemObjectInfo = await Context.SystemObjectInfos.SingleOrDefaultAsync(i => i.ClrTypeName == type.FullName);
 
