@@ -118,6 +118,8 @@ namespace PriviNia.Core.SqlGenerator
       /// </summary>
       public async Task<UpdateSynchronizerResult> ExecuteSafeUpdateAsync(IDbTransaction trans)
       {
+         SetupModel();
+
          var conn = trans.Connection;
          var updateCount = 0;
          foreach (var script in this.GetSetupScripts())
