@@ -12,7 +12,10 @@ namespace PriviNia.Core.SqlGenerator
 		public static Expression<Func<TObjectType, object>> GetPropertyExpression<TObjectType>(string propertyName, string parameterVariableName = "o")
 		{
 			var parameter = Expression.Parameter(typeof(TObjectType), parameterVariableName);
-			return Expression.Lambda<Func<TObjectType, object>>(Expression.Property(parameter, propertyName), parameter);
+			Expression property = Expression.Property(parameter, propertyName);
+			if (property.Type.IsValueType)
+				property = Expression.Convert(property, typeof(object));
+			return Expression.Lambda<Func<TObjectType, object>>(property, parameter);
 		}
 	}
 }
