@@ -320,7 +320,7 @@ namespace PriviNia.Core.SqlGenerator.Legacy
             DbSet<TDestination> set = source;
             // This count is taken from the conformed context, outside the transaction. It caps the
             // rows an update may touch at the organization's existing conformed rows.
-            var count = set.Count(destination => destination.Organization_Id == OrganizationId);
+            var count = set.Count(destination => destination.Organization_Id == TargetOrganizationId);
             var database = contextGoingTo.Database;
 
             using (var transaction = database.BeginTransaction())
@@ -332,11 +332,16 @@ namespace PriviNia.Core.SqlGenerator.Legacy
 
                 var safeUpdateSqlThatSelectsValues = GetSafeUpdateSqlThatSelectsValues();
 
-                database.SqlQuery<int>(safeUpdateSqlThatSelectsValues)
+                var duplicateDestinationIds = database.SqlQuery<int>(safeUpdateSqlThatSelectsValues)
                     .GroupBy(i => i)
                     .Where(g => g.Count() > 1)
                     .Select(g => g.Key)
                     .ToList();
+
+                if (duplicateDestinationIds.Count > 0)
+                {
+                    throw new RowsAreBeingUpdatedMoreThanOnceException(duplicateDestinationIds, DestinationTable);
+                }
 
                 var updateSql = GenerateUpdateSql();
 
