@@ -116,16 +116,16 @@ namespace PriviNia.Core.SqlGenerator
             MemberExpression memberExpression = sourceFieldSelector.GetUnderlyingMemberExpression();
 
             // ToString is called on the member, so the empty test covers non-string members.
-            var isNullExpression = Expression.Call(typeof(string), $"{nameof(string.IsNullOrEmpty)}", new[] { typeof(string) },
+            var isNullExpression = Expression.Call(typeof(string), $"{nameof(string.IsNullOrEmpty)}", Type.EmptyTypes,
                                         Expression.Call(memberExpression, $"{nameof(string.ToString)}", Type.EmptyTypes));
 
             // Empty values are mapped to null so that empty strings are treated as missing.
             var expression = Expression.Condition(
                 isNullExpression,
                 Expression.Constant(null),
-                memberExpression);
+                Expression.Convert(memberExpression, typeof(object)));
 
-            SourceField(SourceTable, Expression.Lambda<Func<TSource, object>>(expression, Expression.Parameter(typeof(TSource))))
+            SourceField(SourceTable, Expression.Lambda<Func<TSource, object>>(expression, sourceFieldSelector.Parameters[0]))
                 .IsEqualTo(conformedFieldSelector);
         }
     }
