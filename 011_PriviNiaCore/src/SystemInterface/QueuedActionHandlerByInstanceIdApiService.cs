@@ -68,11 +68,10 @@ namespace PriviNia.Core.SystemInterface
                 {
                     var actionGetResult = await appNetworkClient.GetAsync(apiEndpointUrl + actionInstanceId);
 
-                    // Only 400 aborts the run. Any other non-success status still reads the body
-                    // as an action.
-                    if (actionGetResult.StatusCode == HttpStatusCode.BadRequest)
+                    // Any non-success status aborts the run.
+                    if (!actionGetResult.IsSuccessStatusCode)
                     {
-                        throw new InvalidOperationException($"Bad request while getting queued action : ActionInstanceId : {actionInstanceId}");
+                        throw new InvalidOperationException($"Request failed with status {actionGetResult.StatusCode} while getting queued action : ActionInstanceId : {actionInstanceId}");
                     }
 
                     var queuedAction = await actionGetResult.Content.ReadAsAsync<QueuedAction>();
