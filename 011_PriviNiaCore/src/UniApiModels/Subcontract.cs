@@ -39,10 +39,9 @@ namespace PriviNia.Core.UniApiModels
         public int? VendorInsuranceCoveragesId { get; set; }
         
         /// <summary>
-        /// This property has no access modifier, so it is private and not visible outside the
-        /// class.
+        /// Line items of this subcontract, exchanged with the universal API.
         /// </summary>
-        ICollection<SubcontractLineItem> SubcontractLineItems { get; set; } = new List<SubcontractLineItem>();
+        public ICollection<SubcontractLineItem> SubcontractLineItems { get; set; } = new List<SubcontractLineItem>();
 
     }
     /// <summary>
