@@ -171,9 +171,8 @@ namespace PriviNia.Core.ApiClient
 
         public async Task<IEnumerable<TimeEntry>> GetTimeEntriesAsync(int? serviceId = null)
         {
-            // Uses the cached Token without fetching one. Token must already be set by an earlier
-            // GetToken call; if it is null this line throws NullReferenceException.
-            HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token.ToString());
+            // Signs in on first use, then sends the cached Token.
+            HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await GetTokenAsync());
 
             // With no serviceId the URL ends in a bare "?", which the server receives as an empty
             // query.
@@ -210,9 +209,8 @@ namespace PriviNia.Core.ApiClient
         /// <returns></returns>
         public async Task<IEnumerable<ApInvoice>> GetApInvoicesAsync(int? forServiceId = null, bool? isVirtual = null)
         {
-            // Sends the cached Token without signing in. If it is empty, the request goes out with
-            // an empty bearer value and the server decides the outcome.
-            HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
+            // Signs in on first use, then sends the cached Token.
+            HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await GetTokenAsync());
 
             string query = "?";
             if (forServiceId != null)
@@ -324,8 +322,7 @@ namespace PriviNia.Core.ApiClient
         }
 
         /// <summary>
-        /// No bearer header is set here; whatever header an earlier call left on the shared client
-        /// is sent.
+        /// Signs in on first use and sets the bearer header on the shared client.
         /// </summary>
         public async Task<TRecordType> GetServiceDatabaseRecord<TConformedType, TRecordType>(int id)
             where TRecordType : class
@@ -339,7 +336,7 @@ namespace PriviNia.Core.ApiClient
             string query = ApiConfig.RootUrl + "api/Object/" + typeof(TConformedType).Name + "/" + id.ToString() + "?sourceSystemTypeName=" + recordType;
 
             //execute
-            HttpResponseMessage response = await HttpClient.GetAsync(query);
+            HttpResponseMessage response = await GetHttpClient().GetAsync(query);
 
             if (!response.IsSuccessStatusCode)
             {
@@ -430,11 +427,11 @@ namespace PriviNia.Core.ApiClient
         #endregion
 
         /// <summary>
-        /// No bearer header is set here either. The request relies on one left by an earlier call.
+        /// Signs in on first use and sets the bearer header on the shared client.
         /// </summary>
         public async Task<HttpResponseMessage> SendEmailAsync(SendEmailRequest emailRequest, CancellationToken cancellationToken = default)
         {
-            return await HttpClient.PostAsJsonAsync(ApiConfig.RootUrl + "api/ServiceRunnerJobLogs/Email/Send", emailRequest, cancellationToken);
+            return await GetHttpClient().PostAsJsonAsync(ApiConfig.RootUrl + "api/ServiceRunnerJobLogs/Email/Send", emailRequest, cancellationToken);
         }
 
         public async Task<byte[]> GetUploadedFileBytesByIdAsync(int uploadedFileId)
@@ -986,7 +983,7 @@ namespace PriviNia.Core.ApiClient
         private async Task<IList<Tracking>> GetFailedTrackingsAsync(int serviceId, string recordType = null)
         {
 
-            HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token.ToString());
+            HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", await GetTokenAsync());
 
             string query = "?";
             if (serviceId != 0)
