@@ -80,7 +80,7 @@ namespace PriviNia.Core.ConnectorService
                         // running carry on and are held in InternalTasks.
                         await Task.WhenAny(RunQueuedJobs(), delayTask);
 
-                        _ipcServer.SetIsRunningServices(false);
+                        _ipcServer.SetIsRunningServices(InternalTasks != null && InternalTasks.Any());
                     }
                 }
                 catch (Exception)
@@ -119,7 +119,7 @@ namespace PriviNia.Core.ConnectorService
                             if (InternalTasks != null && InternalTasks.Any(t => t.Value != null && t.Value.JobId == jobId))
                                 continue;
 
-                            RunningServiceInfo info = new RunningServiceInfo(job.ServiceConfiguration.Service.ServiceName, jobId);
+                            RunningServiceInfo info = new RunningServiceInfo(job.ServiceConfiguration?.Service.ServiceName, jobId);
                             Task task = ServiceRunnerRequestReceived(job, api);
                             // ServiceRunnerRequestReceived is async, so even a synchronous failure
                             // lands in the task; one that faulted before its first await is
@@ -517,7 +517,14 @@ namespace PriviNia.Core.ConnectorService
 
                 if (sender is System.Diagnostics.Process exitedProcess && exitedProcess.ExitCode != 0)
                 {
-                    await api.SignalJobStatusChangedAsync(parameters.JobId, JobStatus.Failed);
+                    try
+                    {
+                        await api.SignalJobStatusChangedAsync(parameters.JobId, JobStatus.Failed);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Error($"Failed to signal status for isolated service run {parameters.JobId}", ex);
+                    }
                 }
 
                 if (errorOut.Any())
