@@ -65,9 +65,9 @@ namespace PriviNia.Partners.SeltaZa
 			using (var conn = GetConnection())
 			{
 				conn.Connect();
-				// Entries with zero length are skipped, which also excludes directories reported
-				// with no size, so empty remote files are never downloaded.
-				var files = conn.ListDirectory("./").Where(f => f.Length > 0);
+				// Only regular files are kept and entries with zero length are skipped, so
+				// directories and empty remote files are never downloaded.
+				var files = conn.ListDirectory("./").Where(f => f.IsRegularFile && f.Length > 0);
 
 				foreach (var file in files)
 				{
