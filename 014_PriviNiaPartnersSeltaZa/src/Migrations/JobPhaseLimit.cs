@@ -7,8 +7,8 @@ namespace PriviNia.Partners.SeltaZa.Migrations
     {
         public override void Up()
         {
-            // Existing values longer than 10 or 3 characters make this alter fail, so shorten them
-            // first.
+            // Existing values longer than 10 or 3 characters make this alter fail. Nothing here
+            // shortens them, so such rows have to be shortened before the migration runs.
             AlterColumn("dbo.JobPhases", "JobNumber", c => c.String(maxLength: 10));
             AlterColumn("dbo.JobPhases", "CostType", c => c.String(maxLength: 3));
         }
