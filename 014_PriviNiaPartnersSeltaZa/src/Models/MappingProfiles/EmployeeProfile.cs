@@ -645,7 +645,7 @@ namespace PriviNia.Partners.SeltaZa.Models.MappingProfiles
                     opt => opt.Ignore())
                 .ForMember(
                     dest => dest.EmployeeCode,
-                    opt => opt.MapFrom(src => src.EmployeeOnBoard.PurposedEmployeeCode));
+                    opt => opt.MapFrom(src => string.IsNullOrWhiteSpace(src.EmployeeOnBoard.Code) ? src.EmployeeOnBoard.PurposedEmployeeCode : src.EmployeeOnBoard.Code));
         }
     }
 }
