@@ -334,7 +334,7 @@ namespace PriviNia.Partners.SeltaZa
 
                     if (result.IsSuccessful)
                     {
-                        await this.SetKey<EquipmentRevenueTransaction>(transaction.ServiceDbId, Guid.NewGuid().ToString());
+                        await this.SetKey<JobCostTransaction>(transaction.ServiceDbId, Guid.NewGuid().ToString());
                         successful++;
                     }
                     else
