@@ -75,13 +75,10 @@ namespace PriviNia.Partners.SeltaZa
                 if (!tickets.Any())
                 {
                     Log.Debug("No eligible Scale Tickets found.");
-                    // Returning here ends the whole run when there are no tickets, so customers,
-                    // sites, contacts, work orders, notes and pre time cards are not processed
-                    // either.
-                    return;
+                    // No file is written when there are no tickets. Customers, sites, contacts,
+                    // work orders, notes and pre time cards are still processed below.
                 }
-
-                if (Config.DownloadCsvScaleTicketsImport.SeparateByPlant)
+                else if (Config.DownloadCsvScaleTicketsImport.SeparateByPlant)
                 {
                     // Each distinct Plant_Id, including null, gets its own file. A null or empty
                     // key gives the unprefixed file name.
