@@ -255,7 +255,7 @@ namespace PriviNia.Partners.SeltaZa
                 // One save commits every accepted pair together. Pairs rejected above are skipped
                 // without stopping the rest of the batch.
                 await Context.SaveChangesAsync();
-                return null;
+                return failedResponse;
             });
         }
 
@@ -280,16 +280,19 @@ namespace PriviNia.Partners.SeltaZa
                 {
                     collection = collection.Where(c => c.Download);
                 }
-                // Rows are read into memory first, so the caller gets exactly the pending set as
-                // it stood before any flag is cleared.
+                // Rows are read into memory first, so the caller gets exactly the pending set that
+                // was read, and only those rows have their flag cleared.
                 var array = await collection.ToArrayAsync();
                 if (markAsDownloaded)
                 {
-                    // Update runs as a separate bulk SQL statement in the database with the same
-                    // filter, outside the change tracker, so no SaveChanges is needed and the
-                    // array already returned keeps its old values.
-                    collection.Update(q => new T { Download = false });
-                    collection.Update(q => new T { ModifiedUtc = DateTime.UtcNow });
+                    // The rows read above are tracked, so only they are cleared and saved. A record
+                    // flagged after the read stays pending for a later call.
+                    foreach (var item in array)
+                    {
+                        item.Download = false;
+                        item.ModifiedUtc = DateTime.UtcNow;
+                    }
+                    await Context.SaveChangesAsync();
                 }
                 return array;
             });
