@@ -47,6 +47,10 @@ namespace PriviNia.Partners.SeltaZa
                         // anything fails before Commit, the delete is not committed either.
                         new SqlCommand("DELETE FROM [dbo].[PaControlFiles] WHERE OrganizationId = @OrgId", destinationConnection, transaction) { Parameters = { deleteOrgIdParameter } }.ExecuteNonQuery();
 
+                        // Rows already held by organisation 45 are moved aside to this job's now empty
+                        // organisation, so that after the copy only the copied rows carry 45.
+                        new SqlCommand("UPDATE [dbo].[PaControlFiles] SET OrganizationId = @OrgId WHERE OrganizationId = 45", destinationConnection, transaction) { Parameters = { new SqlParameter { ParameterName = "@OrgId", Value = OrganizationId } } }.ExecuteNonQuery();
+
                         // The reader runs on the source connection and streams rows straight into
                         // the bulk copy, so every row is never held in memory at once.
                         var reader = selectCommand.ExecuteReader();
@@ -69,9 +73,9 @@ namespace PriviNia.Partners.SeltaZa
                             Value = OrganizationId
                         };
                         // Rows copied from the source keep OrganizationId 45, so this remaps them
-                        // to this job's organisation after the bulk copy. Running it before the
-                        // copy would find nothing to update.
-                        new SqlCommand("UPDATE [dbo].[PaControlFiles] SET OrganizationId = @OrgId FROM [dbo].[PaControlFiles] WHERE OrganizationId = 45", destinationConnection, transaction) { Parameters = { updateOrgIdParameter } }.ExecuteNonQuery();
+                        // to this job's organisation after the bulk copy, and in the same statement
+                        // returns the rows moved aside earlier to organisation 45.
+                        new SqlCommand("UPDATE [dbo].[PaControlFiles] SET OrganizationId = CASE WHEN OrganizationId = 45 THEN @OrgId ELSE 45 END FROM [dbo].[PaControlFiles] WHERE OrganizationId = 45 OR OrganizationId = @OrgId", destinationConnection, transaction) { Parameters = { updateOrgIdParameter } }.ExecuteNonQuery();
 
                         transaction.Commit();
                     }
