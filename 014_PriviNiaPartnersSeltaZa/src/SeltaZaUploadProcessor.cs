@@ -136,9 +136,9 @@ namespace PriviNia.Partners.SeltaZa
 
                 // An empty value becomes null, which only compiles into the comparison for
                 // nullable or reference properties.
-                var constantExpressionValue = string.IsNullOrEmpty(pair.Value) ? null : Convert.ChangeType(pair.Value, prop.Type);
+                var constantExpressionValue = string.IsNullOrEmpty(pair.Value) ? null : Convert.ChangeType(pair.Value, Nullable.GetUnderlyingType(prop.Type) ?? prop.Type);
 
-                var eq = Expression.MakeBinary(ExpressionType.Equal, prop, Expression.Constant(constantExpressionValue));
+                var eq = Expression.MakeBinary(ExpressionType.Equal, prop, Expression.Constant(constantExpressionValue, prop.Type));
 
                 andExpression = Expression.MakeBinary(ExpressionType.AndAlso, andExpression, eq);
 
