@@ -285,6 +285,7 @@ namespace PriviNia.Partners.SeltaZa
                                     this.Log.Error(
                                         $"An error occurred when attempting to filter out records.",
                                         ex);
+                                    throw;
                                 }
                             }
 
