@@ -14,14 +14,14 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
 
         public override void DefineObjectRelationship()
         {
-            // The join matches the source City against the destination's State column, not City; a
+            // The join matches the source City against the destination's City column; a
             // missing address leaves the join empty rather than dropping the customer.
             var address = LeftJoin<Address>().On<Models.Customer>(SourceTable,
                 (a, s) => (a.Address1.Trim() == s.Address1.Trim()
                            || (string.IsNullOrEmpty(a.Address1) && string.IsNullOrEmpty(s.Address1)))
                           && (a.Address2.Trim() == s.Address2.Trim()
                               || (string.IsNullOrEmpty(a.Address2) && string.IsNullOrEmpty(s.Address2)))
-                          && (a.City.Trim() == s.State.Trim() || (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.State)))
+                          && (a.City.Trim() == s.City.Trim() || (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.City)))
                           && (a.Zip.Trim() == s.ZipCode.Trim() || (string.IsNullOrEmpty(a.Zip) && string.IsNullOrEmpty(s.ZipCode)))
                           && (a.Organization_Id == s.OrganizationId));
 
