@@ -205,36 +205,38 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
             var param = Expression.Parameter(typeof(T), "s");
 
 
-            MethodInfo containsMethod = typeof(string).GetMethod("Contains", new[] { typeof(string) });
-            MethodInfo trimMethod = typeof(string).GetMethod("Trim", new[] { typeof(char[]) });
+            MethodInfo containsMethod = typeof(Enumerable).GetMethods()
+                .Single(m => m.Name == nameof(Enumerable.Contains) && m.GetParameters().Length == 2)
+                .MakeGenericMethod(typeof(string));
+            MethodInfo trimMethod = typeof(string).GetMethod("Trim", Type.EmptyTypes);
 
             List<Expression> expressions = new List<Expression>();
 
             if (prDeptList != null)
             {
                 ConstantExpression prDeptConstant = Expression.Constant(prDeptList);
-                Expression prDeptExpression = Expression.Call(Expression.Call(Expression.Property(param, "PrDepartment.Code"), trimMethod, prDeptConstant), containsMethod, prDeptConstant);
+                Expression prDeptExpression = Expression.Call(containsMethod, prDeptConstant, Expression.Call(Expression.Property(param, "Department_Code"), trimMethod));
                 expressions.Add(prDeptExpression);
 
             }
             if (wageClassList != null)
             {
                 ConstantExpression wageClassConstant = Expression.Constant(wageClassList);
-                Expression wageClassModelExpression = Expression.Call(Expression.Call(Expression.Property(param, "WageClassModel.Code"), trimMethod, wageClassConstant), containsMethod, wageClassConstant);
+                Expression wageClassModelExpression = Expression.Call(containsMethod, wageClassConstant, Expression.Call(Expression.Property(param, "Wage_Class"), trimMethod));
                 expressions.Add(wageClassModelExpression);
 
             }
             if (tradeList != null)
             {
                 ConstantExpression tradeConstant = Expression.Constant(tradeList);
-                Expression tradesExpression = Expression.Call(Expression.Call(Expression.Property(param, "Trade"), trimMethod, tradeConstant), containsMethod, tradeConstant);
+                Expression tradesExpression = Expression.Call(containsMethod, tradeConstant, Expression.Call(Expression.Property(param, "Trade"), trimMethod));
                 expressions.Add(tradesExpression);
 
             }
             if (employmentStatusList != null)
             {
                 ConstantExpression employementStatusConstant = Expression.Constant(employmentStatusList);
-                Expression employeeStatusExpression = Expression.Call(Expression.Call(Expression.Property(param, "EmploymentStatus"), trimMethod, employementStatusConstant), containsMethod, employementStatusConstant);
+                Expression employeeStatusExpression = Expression.Call(containsMethod, employementStatusConstant, Expression.Call(Expression.Property(param, "EmploymentStatus"), trimMethod));
                 expressions.Add(employeeStatusExpression);
 
             }
