@@ -149,35 +149,35 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
         private static Expression<Func<T, bool>> CreateSourceWhere<T>(IReadOnlyCollection<string> equipmentTypeList, IReadOnlyCollection<string> glDeptList, IReadOnlyCollection<string> costCenterList, IReadOnlyCollection<string> equipStatusList)
         {
             var parameter = Expression.Parameter(typeof(T), "s");
-            var containsMethod = typeof(string).GetMethod("Contains", new[] { typeof(string) });
-            var trimMethod = typeof(string).GetMethod("Trim", new[] { typeof(char[]) });
+            var containsMethod = typeof(Enumerable).GetMethods().First(m => m.Name == "Contains" && m.GetParameters().Length == 2).MakeGenericMethod(typeof(string));
+            var trimMethod = typeof(string).GetMethod("Trim", Type.EmptyTypes);
             List<Expression> expList = new List<Expression>();
 
             if (equipmentTypeList != null)
             {
                 var equipmentTypeExp = Expression.Constant(equipmentTypeList);
-                var equipTypeExpression = Expression.Call(Expression.Call(Expression.Property(parameter, "EquipmentTypeModel.Code"), trimMethod, equipmentTypeExp), containsMethod, equipmentTypeExp);
+                var equipTypeExpression = Expression.Call(containsMethod, equipmentTypeExp, Expression.Call(Expression.Property(parameter, "EquipmentType"), trimMethod));
                 expList.Add(equipTypeExpression);
             }
 
             if (glDeptList != null)
             {
                 var glDeptExp = Expression.Constant(glDeptList);
-                Expression glDeptExpression = Expression.Call(Expression.Call(Expression.Property(parameter, "GlDepartmentModel.Code"), trimMethod, glDeptExp), containsMethod, glDeptExp);
+                Expression glDeptExpression = Expression.Call(containsMethod, glDeptExp, Expression.Call(Expression.Property(parameter, "GlDepartment"), trimMethod));
                 expList.Add(glDeptExpression);
             }
 
             if (costCenterList != null)
             {
                 var costCenterExp = Expression.Constant(costCenterList);
-                Expression costCenterExpression = Expression.Call(Expression.Call(Expression.Property(parameter, "CostCenterModel.Code"), trimMethod, costCenterExp), containsMethod, costCenterExp);
+                Expression costCenterExpression = Expression.Call(containsMethod, costCenterExp, Expression.Call(Expression.Property(parameter, "Cost_Center"), trimMethod));
                 expList.Add(costCenterExpression);
             }
 
             if (equipStatusList != null)
             {
                 var equipStatusExp = Expression.Constant(equipStatusList);
-                Expression equipStatusExpression = Expression.Call(Expression.Call(Expression.Property(parameter, "EquipmentStatus"), trimMethod, equipStatusExp), containsMethod, equipStatusExp);
+                Expression equipStatusExpression = Expression.Call(containsMethod, equipStatusExp, Expression.Call(Expression.Property(parameter, "EquipmentStatus"), trimMethod));
                 expList.Add(equipStatusExpression);
             }
 
