@@ -186,7 +186,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
 				.On<Job>(SourceTable, (department, job) => department.Code.Trim().Substring(1, 3) == job.Code.Trim().Substring(0, 3) 
 					&& job.StatusCode != "C"
 				    && job.Code.Trim().Contains("[1-9][0-9][0-9][BCFHIMS][NPT][07-9A-Z][0-9999]")
-				    && department.Code.EndsWith("DL") 
+				    && department.Code.Trim().EndsWith("DL") 
 				    && department.OrganizationId == job.OrganizationId
 				    && department.CompanyCode == job.CompanyCode); 
 
