@@ -25,12 +25,10 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 
             // Mappings 
             SourceField(departmentJoin, conformedDepartment => conformedDepartment.Number).IsEqualTo(spectrumApInvoice => spectrumApInvoice.Cost_Center);
-            // GL_Account is mapped twice; this constant and the invoice number below both target
-            // it, so the result depends on which mapping the base class applies last.
-            DestinationField(g => g.GL_Account).TransformsDirectlyTo("N");
+            // GL_Account is mapped once, from the invoice's prepaid ledger account below.
             DestinationField(g => g.Journal_Desc).From<ApInvoice>(SourceTable, ap => ap.Description).IsUsedInChangeCompare();
             DestinationField(g => g.Journal_Remarks).From<ApInvoice>(SourceTable, ap => ap.PrePaidAccount);
-            DestinationField(g => g.GL_Account).From<ApInvoice>(SourceTable, ap => ap.Number);
+            DestinationField(g => g.GL_Account).From<ApInvoice>(SourceTable, ap => ap.PrePaidAccount);
             DestinationField(g => g.Transaction_Date).From<ApInvoice>(SourceTable, ap => ap.PrePaidDate);
             // Each transaction is sent as record 1 of 1, outside a batch; Current_Record_Number is
             // set again further down with the same value.
