@@ -24,21 +24,21 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
         public override void DefineObjectRelationship()
         {
             // Finds the address row built from the same vendor fields: each part matches when
-            // trimmed equal or both empty. City must be empty in this join even though the address
-            // mapping writes Address3 there.
+            // trimmed equal or both empty. City is compared with Address3, since the address
+            // mapping writes Address3 there, and the address Address3 stays empty.
             var addressTable = this.LeftJoin<Core.ConformedDbModels.Address>().On<Vendor>(
                 SourceTable, (a, s) =>
                     ((a.Address1.Trim() == s.Address1.Trim()) ||
                      (string.IsNullOrEmpty(a.Address1) && string.IsNullOrEmpty(s.Address1))) &&
                     ((a.Address2.Trim() == s.Address2.Trim()) ||
                      (string.IsNullOrEmpty(a.Address2) && string.IsNullOrEmpty(s.Address2))) &&
-                    ((a.Address3.Trim() == s.Address3.Trim()) ||
-                     (string.IsNullOrEmpty(a.Address3) && string.IsNullOrEmpty(s.Address3))) &&
+                    ((a.City.Trim() == s.Address3.Trim()) ||
+                     (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.Address3))) &&
                     ((a.State.Trim() == s.State.Trim()) ||
                      (string.IsNullOrEmpty(a.State) && string.IsNullOrEmpty(s.State))) &&
                     ((a.Zip.Trim() == s.ZipCode.Trim()) ||
                      (string.IsNullOrEmpty(a.Zip) && string.IsNullOrEmpty(s.ZipCode))) &&
-                    string.IsNullOrEmpty(a.City) &&
+                    string.IsNullOrEmpty(a.Address3) &&
                     a.Organization_Id == s.OrganizationId);
 
             // Billing address id is null when no address matched, for example a vendor skipped by
