@@ -102,7 +102,9 @@ namespace PriviNia.Partners.GenericConnector.ActionProcessors.Ftp
             CancellationToken cancellationToken)
         {
             var appNetworkUrl = inputJson.Value<string>("AppNetworkFileUrl");
-            var isPortalUrl = appNetworkUrl.Contains("portal") && appNetworkUrl.Contains(".portalhost.example");
+            var isPortalUrl = Uri.TryCreate(appNetworkUrl, UriKind.Absolute, out var appNetworkUri)
+                && appNetworkUri.Host.Contains("portal")
+                && appNetworkUri.Host.EndsWith(".portalhost.example", StringComparison.OrdinalIgnoreCase);
             var fileName = inputJson["FileName"]?.ToString();
 
             if(isPortalUrl) 
