@@ -87,11 +87,11 @@ namespace PriviNia.Partners.GenericConnector.CacheWriters.FileSystem
                 int id;
                 try
                 {
-                    // Only HttpRequestException is caught per file; an IO error while reading or
-                    // deleting escapes the loop, and the records gathered so far are lost with it.
+                    // A failure while reading or uploading a file is logged per file, and that
+                    // file is left in place for the next run.
                     id = await PostFile(fileInfo.Name, File.ReadAllBytes(matchingFile));
                 }
-                catch (HttpRequestException e)
+                catch (Exception e)
                 {
                     Logger.Error($"An error occurred while uploading the file: {matchingFile}", e);
                     continue;
