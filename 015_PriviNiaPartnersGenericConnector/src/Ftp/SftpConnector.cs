@@ -131,7 +131,7 @@ namespace PriviNia.Partners.GenericConnector.Ftp
                 // path falls outside the destination are skipped.
                 foreach (var file in _sftpClient.ListDirectory("./"))
                 {
-                    if (downloadedFiles.Contains(file.FullName))
+                    if (!file.IsRegularFile || downloadedFiles.Contains(file.FullName))
                     {
                         continue;
                     }
@@ -225,8 +225,8 @@ namespace PriviNia.Partners.GenericConnector.Ftp
 
         public byte[] DownloadFile(string filePath)
         {
-            // The stream is shared across retries, so a retry after a partial download appends to
-            // the bytes already written.
+            // The stream is shared across retries and emptied before each attempt, so a retry after
+            // a partial download starts again from the beginning.
             using (var ms = new MemoryStream())
             {
                 return _retryPolicy.Execute(() =>
@@ -239,6 +239,7 @@ namespace PriviNia.Partners.GenericConnector.Ftp
                         return Array.Empty<byte>();
                     }
 
+                    ms.SetLength(0);
                     _sftpClient.DownloadFile(filePath, ms);
                     return ms.ToArray();
                 });
@@ -262,9 +263,14 @@ namespace PriviNia.Partners.GenericConnector.Ftp
         // Writes contents of the fileStream to the specified remote directory
         public void WriteFile(string fileName, Stream fileStream, string remoteDirectory = null)
         {
+            var startPosition = fileStream.CanSeek ? fileStream.Position : 0;
             _retryPolicy.Execute(() =>
             {
                 OpenConnection();
+                if (fileStream.CanSeek)
+                {
+                    fileStream.Position = startPosition;
+                }
                 // A null directory gives "/name"; trailing slashes are trimmed so "dir/" becomes
                 // "dir/name".
                 var ftpPath = remoteDirectory?.TrimEnd('/') + "/" + fileName;
