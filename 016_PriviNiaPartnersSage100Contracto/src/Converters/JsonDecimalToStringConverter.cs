@@ -14,12 +14,12 @@ namespace PriviNia.Partners.Sage100Contractor.Converters
         }
 
         /// <summary>
-        /// Parses the token only when an existing value was passed in; otherwise the existing value
+        /// Parses the token unless it is a JSON null; for a null token the existing value
         /// comes back as is.
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            if(existingValue != null)
+            if(reader.TokenType != JsonToken.Null)
             {
                 return decimal.Parse(JToken.ReadFrom(reader).Value<string>());
             }
