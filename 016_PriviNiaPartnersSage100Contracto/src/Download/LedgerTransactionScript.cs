@@ -67,7 +67,7 @@ namespace PriviNia.Partners.Sage100Contractor.Download
 				var account = allAccounts.Single(s => s.AccountNum == line.Account);
 				var subAccount = allSubAccounts.SingleOrDefault(s => s.ControlAccount == line.Account && s.RecordNumber == line.Subaccount);
 				
-					// Debits and credits both lower balances by the line amount; a line with zero
+					// Debits lower balances and credits raise them by the line amount; a line with zero
 					// or negative amounts changes no balance.
 					if (line.DebitAmount > 0)
 					{
@@ -81,11 +81,11 @@ namespace PriviNia.Partners.Sage100Contractor.Download
 
 					if (line.CreditAmount > 0)
 					{
-						this.UpdateBalances(account, ledgerTransaction.Date.Year, ledgerTransaction.Date.Month, line.CreditAmount);
+						this.UpdateBalances(account, ledgerTransaction.Date.Year, ledgerTransaction.Date.Month, -line.CreditAmount);
 
 						if (subAccount != null)
 						{
-							this.UpdateSubBalances(account, subAccount, ledgerTransaction.Date.Year, ledgerTransaction.Date.Month, line.CreditAmount);
+							this.UpdateSubBalances(account, subAccount, ledgerTransaction.Date.Year, ledgerTransaction.Date.Month, -line.CreditAmount);
 						}
 					}
 				
