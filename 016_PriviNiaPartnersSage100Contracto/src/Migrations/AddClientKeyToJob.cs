@@ -9,11 +9,11 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
         {
             AlterColumn("dbo.Jobs", "ClientRef_ServiceId", c => c.Int());
             CreateIndex("dbo.Jobs", "ClientRef_ServiceId");
-            AddForeignKey("dbo.Jobs", "ClientRef_ServiceId", "dbo.Clients", "ServiceDbId");
-
-            // Runs after the key is added. Values come from Clients, so they satisfy the key.
+            // Runs before the key is added. Values come from Clients, or are NULL where no client matches, so they satisfy the key.
             // Matching on organization as well keeps equal refs in different organizations apart.
-            Sql("\r\nUPDATE j\r\nSET ClientRef_ServiceId = c.ServiceDbId\r\nFROM Jobs j\r\nINNER JOIN Clients c ON c.ObjectRef = j.ClientRef AND c.OrganizationId = j.OrganizationId");
+            Sql("\r\nUPDATE j\r\nSET ClientRef_ServiceId = c.ServiceDbId\r\nFROM Jobs j\r\nLEFT JOIN Clients c ON c.ObjectRef = j.ClientRef AND c.OrganizationId = j.OrganizationId");
+
+            AddForeignKey("dbo.Jobs", "ClientRef_ServiceId", "dbo.Clients", "ServiceDbId");
         }
         
         public override void Down()
