@@ -20,7 +20,7 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
                 c => new
                     {
                         OrganizationId = c.Int(nullable: false),
-                        ServiceDbId = c.String(),
+                        ServiceDbId = c.Int(nullable: false, identity: true),
                         ServiceJobId = c.Int(nullable: false),
                         ServiceTransactionId = c.Int(nullable: false),
                         ServiceTransactionSeqNo = c.Int(nullable: false),
@@ -31,7 +31,7 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
                         IsPdf = c.Boolean(nullable: false),
                         SourceLink = c.String(),
                         Note = c.String(),
-                        ApInvoice_ServiceDbId = c.String(),
+                        ApInvoice_ServiceDbId = c.Int(),
                         ArInvoice_Id = c.Int(),
                     })
                 .PrimaryKey(t => t.ServiceDbId, clustered: false)
