@@ -28,7 +28,7 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
                         UserId1 = c.String(maxLength: 128),
                         BillableCostCode = c.Boolean(nullable: false),
                         UserId2 = c.String(),
-                        Job_ServiceDbId = c.String(),
+                        Job_ServiceDbId = c.Int(),
                     })
                 .PrimaryKey(t => t.ServiceDbId)
                 .ForeignKey("dbo.Jobs", t => t.Job_ServiceDbId)
