@@ -132,14 +132,13 @@ namespace PriviNia.Partners.Sage100Contractor
                 ));
             }
 
-            // Cost types are passed CostCodeOptions, which may be null when cost codes are
-            // switched off while cost types are on.
+            // Cost types are passed their own CostTypeOptions.
             if (Config.CostTypeOptions?.Sync == true)
             {
                 await ExecuteAsync(new CostTypeToConformedCostType(
                     ServiceId,
                     OrganizationId,
-                    Config.CostCodeOptions,
+                    Config.CostTypeOptions,
                     ConformedContext
                 ));
             }
@@ -241,14 +240,13 @@ namespace PriviNia.Partners.Sage100Contractor
                 ));
             }
 
-            // Payment steps are gated by their own options but run with ApInvoiceSyncOptions,
-            // which may be null when AP invoice sync is off.
+            // Payment steps are gated by and run with their own payment options.
             if (Config?.ApPaymentSyncOptions?.Sync == true)
             {
                 await ExecuteAsync(new ApPaymentToConformedVendorPayment(
                     ServiceId,
                     OrganizationId,
-                    Config.ApInvoiceSyncOptions,
+                    Config.ApPaymentSyncOptions,
                     ConformedContext
                 ));
             }
@@ -258,14 +256,14 @@ namespace PriviNia.Partners.Sage100Contractor
                 await ExecuteAsync(new ArPaymentToConformedCustomerPayment(
                     ServiceId,
                     OrganizationId,
-                    Config.ApInvoiceSyncOptions,
+                    Config.ArPaymentSyncOptions,
                     ConformedContext
                 ));
 
                 await ExecuteAsync(new ArPaymentToConformedCustomerPaymentLineItem(
                     ServiceId,
                     OrganizationId,
-                    Config.ApInvoiceSyncOptions,
+                    Config.ArPaymentSyncOptions,
                     ConformedContext
                 ));
             }
