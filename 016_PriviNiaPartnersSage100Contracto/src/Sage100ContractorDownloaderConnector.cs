@@ -306,7 +306,7 @@ namespace PriviNia.Partners.Sage100Contractor
                                         EquipmentNumber = string.IsNullOrEmpty(dp.RepairedEquipmentRef) ? null : (int?)int.Parse(dp.RepairedEquipmentRef),
                                         LocaleTax = string.IsNullOrEmpty(dp.LocalPayrollTaxDistrictRef) ? null : (int?)int.Parse(dp.LocalPayrollTaxDistrictRef),
                                         Certified = dp.Certified,
-                                        PhaseNumber = (int?)int.Parse(dp.PhaseRef),
+                                        PhaseNumber = string.IsNullOrEmpty(dp.PhaseRef) ? null : (int?)int.Parse(dp.PhaseRef),
                                         CostCode = dp.CostCodeRef,
                                         PayType = int.Parse(dp.PayType),
                                         PayGroup = string.IsNullOrEmpty(dp.PaygroupRef) ? null : (int?)int.Parse(dp.PaygroupRef),
@@ -397,10 +397,10 @@ namespace PriviNia.Partners.Sage100Contractor
             {
                 foreach (var sdbArInvoice in active)
                 {
-                    // Line IDs are numbered 1..n in Id order only when every line already has a
-                    // LineID. A mix of set and empty LineIDs is left as it is, and the Single
+                    // Line IDs are numbered 1..n in Id order only when no line has a LineID
+                    // yet. A mix of set and empty LineIDs is left as it is, and the Single
                     // lookup below then needs each returned LineId to match exactly one line.
-                    if (!sdbArInvoice.ArInvoiceLines.Any(l => string.IsNullOrEmpty(l.LineID)))
+                    if (sdbArInvoice.ArInvoiceLines.All(l => string.IsNullOrEmpty(l.LineID)))
                     {
                         var lineItemIndex = 1;
                         foreach (var item in sdbArInvoice.ArInvoiceLines.OrderBy(l => l.Id))
@@ -546,6 +546,7 @@ namespace PriviNia.Partners.Sage100Contractor
 
                     var paymentIndex = -1;
                     int? transRecNum = null;
+                    var resentLines = new List<ApPayment>();
                     using (var trans = conn.BeginTransaction())
                     {
                         try
@@ -566,6 +567,7 @@ namespace PriviNia.Partners.Sage100Contractor
                                     {
                                         base.Log.Info($"Key failed to write back to SDB for some reason - attempting to write key back now.");
                                         await SetSdbResponse<ApPayment>(sage100Model, null, null, key);
+                                        resentLines.Add(payment);
                                         continue;
                                     }
 
@@ -581,7 +583,7 @@ namespace PriviNia.Partners.Sage100Contractor
                                     SageError($"Error downloading ApPayment {payment.Id}");
                                     SageError(exce.Message ?? "");
                                     SageError($"{exce}");
-                                    await SetSdbResponse(payment, null, new XElement("Error", $"An error ocurred while trying to post this payment. See the logs for details."), transRecNum?.ToString());
+                                    await SetSdbResponse(payment, null, new XElement("Error", $"An error ocurred while trying to post this payment. See the logs for details."), null);
                                     // Rollback happens inside the inner catch, and the rethrow
                                     // reaches the outer catch, which marks the other lines as
                                     // skipped. The failing line keeps the error set just above.
@@ -590,7 +592,7 @@ namespace PriviNia.Partners.Sage100Contractor
                                     throw;
                                 }
                             }
-                            foreach (var item in pmtHeader.LineItems)
+                            foreach (var item in pmtHeader.LineItems.Where(l => !resentLines.Contains(l)))
                                 await SetSdbResponse(item, new XElement("Message", $"Successfully mapped invoice with ServiceDbId: {item.ServiceDbId}"), null, transRecNum?.ToString());
 
                             // The header is reported before Commit. A commit failure then also
@@ -603,7 +605,7 @@ namespace PriviNia.Partners.Sage100Contractor
                         {
                             foreach (var item in pmtHeader.LineItems)
                             {
-                                if (pmtHeader.LineItems.ToList().IndexOf(item) != paymentIndex)
+                                if (pmtHeader.LineItems.ToList().IndexOf(item) != paymentIndex && !resentLines.Contains(item))
                                 {
                                     await SetSdbResponse(item, new XElement("Skipped", $"Skipped due to an error in another line item."), null, null);
                                 }
@@ -692,6 +694,7 @@ namespace PriviNia.Partners.Sage100Contractor
 
                     var paymentIndex = -1;
                     int? transRecNum = null;
+                    var resentLines = new List<ArPayment>();
                     using (var trans = conn.BeginTransaction())
                     {
                         try
@@ -709,6 +712,7 @@ namespace PriviNia.Partners.Sage100Contractor
                                     {
                                         base.Log.Info($"Key failed to write back to SDB for some reason - attempting to write key back now.");
                                         await SetSdbResponse<ArPayment>(sage100Model, null, null, key);
+                                        resentLines.Add(payment);
                                         continue;
                                     }
 
@@ -754,7 +758,7 @@ namespace PriviNia.Partners.Sage100Contractor
                                 }
                             }
 
-                            foreach (var item in pmtHeader.LineItems)
+                            foreach (var item in pmtHeader.LineItems.Where(l => !resentLines.Contains(l)))
                                 await SetSdbResponse(item, new XElement("Message", $"Successfully mapped invoice with ServiceDbId: {sage100Model.ServiceDbId}"), null, transRecNum?.ToString());
 
                             await SetSdbResponse<ArPaymentHeader>(pmtHeader, new XElement("Message", $"Invoice payment{(pmtHeader.LineItems.Count > 1 ? "s" : "")} posted successfully."), null, transRecNum?.ToString());
@@ -767,7 +771,7 @@ namespace PriviNia.Partners.Sage100Contractor
                         {
                             foreach (var item in pmtHeader.LineItems)
                             {
-                                if (pmtHeader.LineItems.ToList().IndexOf(item) != paymentIndex)
+                                if (pmtHeader.LineItems.ToList().IndexOf(item) != paymentIndex && !resentLines.Contains(item))
                                 {
                                     await SetSdbResponse(item, new XElement("Error", $"Skipped due to an error in another line item."), null, null);
                                 }
