@@ -306,7 +306,10 @@ namespace PriviNia.Partners.Sage100Contractor
                 // Single throws when no record, or more than one, has the given service database
                 // id.
                 var serviceEntity = context.Set<TSdbModel>().Single(pc => pc.ServiceDbId == tSdbModel.ServiceDbId);
-                Context.Entry(serviceEntity).State = EntityState.Modified;
+                if (serviceEntity.OrganizationId != orgId)
+                    throw new InvalidOperationException("Can't update the given entity as it belongs to a different organization.");
+                context.Entry(serviceEntity).CurrentValues.SetValues(tSdbModel);
+                context.Entry(serviceEntity).State = EntityState.Modified;
                 await context.SaveChangesAsync();
 
                 return null;
