@@ -175,7 +175,7 @@ namespace PriviNia.Partners.Sage100Contractor
                     var accounts = mapper.Map<IEnumerable<Models.AccountRange>>(dbAccounts);
                     // Count() walks the mapped sequence once just to log its size.
                     SageDebug($"AccountRange Count: {accounts.Count()}");
-                    await this.UploadAsZipFiles(dbAccounts.ToArray());
+                    await this.UploadAsZipFiles(accounts.ToArray());
                 }
 
                 SageDebug($"Config?.UploadDedicatedAccounts: {this.Config?.UploadDedicatedAccounts}");
@@ -522,7 +522,7 @@ namespace PriviNia.Partners.Sage100Contractor
 
                     var ledgerTrasnactionLine = databaseGateway
                         .GetAll<Database.DatabaseModels.LedgerTransactionLine>()
-                        .FirstOrDefault(t => t.LedgerTransId == ledgerTrasnaction.Id && t.Subaccount != null && t.Subaccount != ledgerTrasnaction.Vendor);
+                        .FirstOrDefault(t => ledgerTrasnaction != null && t.LedgerTransId == ledgerTrasnaction.Id && t.Subaccount != null && t.Subaccount != ledgerTrasnaction.Vendor);
                 }
 
                 // Only Id, reference and description are filled. Every other field of the upload
