@@ -410,8 +410,9 @@ namespace PriviNia.Partners.Sage100Contractor
                 {
                     foreach (ArInvoice arInv in objectsToUpsert)
                     {
-                        // There is no null check here, so an invoice with a null job ref throws
-                        // ArgumentNullException and an unknown one throws KeyNotFoundException.
+                        // An invoice with a null or unknown job ref is skipped and keeps its job
+                        // and tax district as the mapper left them.
+                        if (arInv.__JobRefId == null || !jobDict.ContainsKey(arInv.__JobRefId)) continue;
                         var jobSdbId = jobDict[arInv.__JobRefId];
                         arInv.JobSdbId = jobSdbId;
                         // The tax district is the one already resolved on the job, or null when
