@@ -21,8 +21,8 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
         {
             base.DefineObjectRelationship();
 
-            // Code is the business key but is left out of change comparison; a change to it yields
-            // a new key instead.
+            // Code, together with the project, is the business key but is left out of change
+            // comparison; a change to it yields a new key instead.
             this.SourceField(a => a.Code)
                 .IsEqualTo(b => b.Number)
                 .IsPartOfBusinessKey();
@@ -39,7 +39,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             var x = ConformedTableFor<Project>(j);
             // Project_Id has no change comparison, so a record moved to another job is not seen as
             // changed through it.
-            SourceField(x, p => p.Id).IsEqualTo(b => b.Project_Id);
+            SourceField(x, p => p.Id).IsEqualTo(b => b.Project_Id).IsPartOfBusinessKey();
         }
     }
 }
