@@ -34,8 +34,8 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 
 			var apInvoiceTable = SdbTableFor <Models.ApInvoice> (apInvoiceWithApInvoiceLine);
 
-			// The invoice record number and service id together form the business key, so lines
-			// from the same invoice share key parts and are told apart only by these.
+			// The invoice record number and service id, with the line number, form the business key,
+			// so lines from the same invoice share these key parts and are told apart by line number.
 			SourceField (
 				apInvoiceTable,
 				(item) => item.RecordNumber
@@ -88,7 +88,7 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 				(confInvoiceLine) => confInvoiceLine.LineNumber
 			).IsEqualTo (
 				(sdbInvoiceLine) => sdbInvoiceLine.LineNum
-			).IsUsedInChangeCompare();
+			).IsPartOfBusinessKey();
 
 			SourceField (
 				(confInvoiceLine) => confInvoiceLine.QuantityOrdered
