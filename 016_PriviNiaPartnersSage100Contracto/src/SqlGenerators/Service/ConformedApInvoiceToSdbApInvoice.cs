@@ -21,9 +21,9 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
             // produces no row at all.
             var vendors = InnerJoin<Core.ConformedDbModels.Vendor>().On(SourceTable, (vendor, apInvoice) => (vendor.Id == apInvoice.Vendor_Id && vendor.Organization_Id == OrganizationId));
             var sdbVendors = SdbTableFor<Models.Vendor>(vendors);
-            SourceField(sdbVendors, vendor => vendor.ServiceDbId).IsEqualTo(sdbInvoice => sdbInvoice.VendorSdbId).IsUsedInChangeCompare();
-            // The invoice number alone is the business key here; two invoices with the same number
-            // are treated as one record.
+            SourceField(sdbVendors, vendor => vendor.ServiceDbId).IsEqualTo(sdbInvoice => sdbInvoice.VendorSdbId).IsPartOfBusinessKey();
+            // The vendor and the invoice number together form the business key here; two invoices
+            // with the same number from the same vendor are treated as one record.
             SourceField((apInvoice) => apInvoice.Number ?? apInvoice.Number).IsEqualTo(sdbInvoice => sdbInvoice.InvoiceNumber).IsPartOfBusinessKey();
             SourceField((apInvoice) => apInvoice.InvoiceDate).IsEqualTo(sdbInvoice => sdbInvoice.InvoiceDate).IsUsedInChangeCompare();
             SourceField((apInvoice) => apInvoice.DueDate).IsEqualTo((sdbInvoice => sdbInvoice.DueDate)).IsUsedInChangeCompare();
