@@ -113,10 +113,11 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 				.IsEqualTo (b => b.TransactionNumber)
 				.IsUsedInChangeCompare();
 
-			// Amount is not part of the change compare, so a change to it alone is not treated as
+			// Amount is part of the change compare, so a change to it alone is treated as
 			// a change.
 			SourceField (x => x.Amount)
-				.IsEqualTo (b => b.AmountPaid);
+				.IsEqualTo (b => b.AmountPaid)
+				.IsUsedInChangeCompare();
 
 			// The line description wins; the payment description is used only when the line has
 			// none.
