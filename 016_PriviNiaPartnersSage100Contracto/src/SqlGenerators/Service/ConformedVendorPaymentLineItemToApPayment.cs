@@ -51,9 +51,9 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
 			this.SourceField(accounts, generalLedgerUniqueAccount, (account, ledgerAccount) => account == null ? ledgerAccount.ServiceDbId : account.ServiceDbId).IsEqualTo(ledgerTransactionLineItem => ledgerTransactionLineItem.LedgerAccountSdbId).IsUsedInChangeCompare();
 
 			this.SourceField(vendorPaymentVendorDbIdJoin, x => x.Number).IsEqualTo(b => b.TransactionNumber).IsUsedInChangeCompare();
-			// The amount is written but not compared, so a change to the amount alone does not
-			// mark the line as changed.
-			this.SourceField(x => x.Amount).IsEqualTo(b => b.Amount);
+			// The amount is written and compared, so a change to the amount alone marks the line
+			// as changed.
+			this.SourceField(x => x.Amount).IsEqualTo(b => b.Amount).IsUsedInChangeCompare();
 			// A line without its own description takes the payment's description.
 			this.SourceField(vendorPaymentVendorDbIdJoin, this.SourceTable, (payment, line) => line.Description ?? payment.Description).IsEqualTo(b => b.Description).IsUsedInChangeCompare();
 
