@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
@@ -104,8 +105,12 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             var objIds = e.XPathSelectElements("//ObjectID").Select(objectId => objectId.Parent).Where(parent => parent.Name.LocalName.EndsWith("Ref")).Distinct().ToList();
             foreach (var refNode in objIds)
             {
-                // Single throws when a *Ref element holds more than one child element, such as a
-                // merged pair of ObjectIDs.
+                // A *Ref element holding more than one child element, such as a merged pair of
+                // ObjectIDs, is left as it is.
+                if (refNode.Elements().Count() != 1)
+                {
+                    continue;
+                }
                 var innerNode = refNode.Elements().Single();
                 // Setting Value replaces all children with text, turning
                 // <VendorRef><ObjectID>2047</ObjectID></VendorRef> into
@@ -128,9 +133,13 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                 e.XPathSelectElements("//*[not(*)]").Where(leafNode => leafNode.Name.LocalName.Contains("Date")).ToList();
             foreach (var xElement in datesList)
             {
-                // Parsing uses the current culture, so 11/17/2017 reads as month/day only under a
-                // culture that puts the month first.
-                var formattedDate = Convert.ToDateTime(xElement.Value).ToString("yyyy-MM-dd");
+                // Empty values are left as they are; parsing uses the invariant culture, so
+                // 11/17/2017 reads as month/day.
+                if (string.IsNullOrWhiteSpace(xElement.Value))
+                {
+                    continue;
+                }
+                var formattedDate = Convert.ToDateTime(xElement.Value, CultureInfo.InvariantCulture).ToString("yyyy-MM-dd");
                 xElement.Value = formattedDate;
             }
             return e;
