@@ -54,13 +54,14 @@ namespace PriviNia.Partners.Sage100Contractor.Database.Queries
 
             // Dapper cannot map rows straight into IEnumerable of X, so the element type is read
             // from T and the rows are queried as that type.
-            if (ImplementsGenericIEnumerable(typeof(T)))
+            if (typeof(T) != typeof(string) && ImplementsGenericIEnumerable(typeof(T)))
             {
                 // Single() throws unless T has exactly one generic argument, so T must itself be a
                 // one-argument generic type such as IEnumerable of X.
                 var enumberableType = typeof(T).GenericTypeArguments.Single();
                 var result = conn.Query(enumberableType, sqlQuery.Sql, dynamicParams, transaction);
-                return (T)ConvertList(result, enumberableType);
+                var toListMethod = typeof(Enumerable).GetMethod(nameof(Enumerable.ToList)).MakeGenericMethod(new Type[] { enumberableType });
+                return (T)toListMethod.Invoke(null, new[] { ConvertList(result, enumberableType) });
             }
 
             return conn.Query<T>(sqlQuery.Sql, dynamicParams, transaction).FirstOrDefault();
