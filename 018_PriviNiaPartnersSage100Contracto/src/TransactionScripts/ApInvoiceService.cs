@@ -77,11 +77,11 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 				WHERE [_idnum] = @_idnum
 			";
 
-            // Takes the highest existing lgrrec and assigns that same value, not one above it, or
+            // Takes the highest existing lgrrec and assigns one above it, or
             // 1 when lgrtrn is empty.
             var ids = conn.Query<long>(@"Select top 1 lgrtrn.lgrrec from lgrtrn Order By lgrrec desc").ToList();
 
-            var recnum = ids.Any() ? ids.Single() : 1;
+            var recnum = ids.Any() ? ids.Single() + 1 : 1;
 
             ledgerTransaction.lgrrec = recnum;
 
@@ -301,7 +301,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 				)
 			";
 
-            return conn.Query<int>(sql, vendorYearEndTotal).Single();
+            return conn.Execute(sql, vendorYearEndTotal);
         }
 
         public JobCost InsertJobCost(
