@@ -440,20 +440,11 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 					});
 					#endregion
 
-					vendor.CurrentBalance = vendor.CurrentBalance + newApInvoice.InvoiceTotal;
-					gw.Update<LedgerAccount>(new
-					{
-						EndingBalance = vendor.CurrentBalance
-					}, new
-					{
-						AccountNum = vendor.VendorNum
-					});
-
 					#region insert vendorsYtd record
 					gw.IncrementOrInsertVendorYearToDate(new VendorYearToDate
 					{
 						Id = Guid.NewGuid(),
-						FiscalYear = newApInvoice.PostingYear,
+						FiscalYear = postyr,
 						VendorNumber = vendor.VendorNum,
 						InvoiceActivity = newApInvoice.InvoiceTotal,
 					});
