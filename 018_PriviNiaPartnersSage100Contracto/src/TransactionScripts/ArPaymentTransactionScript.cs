@@ -44,7 +44,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
             var dedicatedAccountNum = ledgerSetupValues.DedicatedARAccount;
 
             //Run validations
-            if (payment.AmountPaid < 0)
+            if (!payment.AmountPaid.HasValue || payment.AmountPaid < 0)
             {
                 throw new Exception($"Invalid amount paid: {payment.AmountPaid}. Amount paid must be positive.");
             }
@@ -277,9 +277,8 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 
         /// <summary>
         /// Worked example with paid 950 and discount 50: Balance and NetDue drop by 950, PaidAmount
-        /// rises by 950, TotalPaid rises by 1,000, and the available discount drops by 50. If
-        /// DiscountTaken is null, the lifted sum is null, so TotalPaid gets 0 even when AmountPaid
-        /// is set.
+        /// rises by 950, TotalPaid rises by 1,000, and the available discount drops by 50. A null
+        /// AmountPaid or DiscountTaken counts as 0 in the TotalPaid sum.
         /// </summary>
         static void ApplyPaymentToInvoice(ArPayment payment, ArInvoice invoice)
         {
@@ -287,7 +286,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
             invoice.DisccountAvailableAmount = invoice.DisccountAvailableAmount - (payment.DiscountTaken ?? 0m);
             invoice.DiscOrCreditAmount = invoice.DiscOrCreditAmount + (payment.DiscountTaken ?? 0m);
             invoice.Balance = invoice.Balance - (payment.AmountPaid ?? 0m);
-            invoice.TotalPaid = invoice.TotalPaid + ((payment.AmountPaid + payment.DiscountTaken) ?? 0m);
+            invoice.TotalPaid = invoice.TotalPaid + ((payment.AmountPaid ?? 0m) + (payment.DiscountTaken ?? 0m));
             invoice.NetDue = invoice.NetDue - (payment.AmountPaid ?? 0m);
             // A balance at or below zero, including an overpayment, marks the invoice Paid.
             invoice.Status = (int)(invoice.Balance <= 0 ? ArInvoiceStatus.Paid : ArInvoiceStatus.Active);
@@ -371,11 +370,13 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 
         private void UpdateAccountPeriodBalances(LedgerAccount ledgerAccount, IEnumerable<LedgerBalance> ledgerBalances)
         {
+            var storedAccount = GetLedgerAccount(ledgerAccount.AccountNum.Value);
+            var change = ledgerAccount.EndingBalance - storedAccount.EndingBalance;
             foreach (var bal in ledgerBalances)
             {
-                // Each row is set to the account's ending balance, not adjusted by the payment
-                // amount. So every later period shows the same running total.
-                bal.Balance = ledgerAccount.EndingBalance;
+                // Each row is adjusted by the change between the stored and the new ending
+                // balance of the account.
+                bal.Balance = (bal.Balance ?? 0m) + change;
                 Database.Execute(
                     new UpdateLedgerBalance(
                         new { bal.Balance },
