@@ -96,6 +96,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                         newChangeOrder.EnteredDate,
                         newChangeOrder.User,
                         newChangeOrder.Period,
+                        newChangeOrder.PostingYear,
                         newChangeOrder.GrossMargin,
                         newChangeOrder.Upgrade,
                         newChangeOrder.Notes,
