@@ -66,9 +66,8 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
             {
                 // Single throws if more than one row exists for the vendor and year.
                 VendorYearToDate oldYtd = vendorYtds.Single();
-                // With nullable decimals, a null on either side makes the total null. For example,
-                // 100 + null gives null, not 100.
-                decimal? invTotal = oldYtd.InvoiceActivity + newYtd.InvoiceActivity;
+                // A null on either side counts as zero. For example, 100 + null gives 100.
+                decimal? invTotal = (oldYtd.InvoiceActivity ?? 0m) + (newYtd.InvoiceActivity ?? 0m);
                 Update<VendorYearToDate>(new
                 {
                     InvoiceActivity = invTotal
@@ -95,8 +94,8 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
             if (ytds.Any())
             {
                 LedgerBalance ytd = ytds.Single();
-                // As above, a null balance on either side makes the sum null.
-                decimal? balanceTotal = ytd.Balance + newBalance.Balance;
+                // As above, a null balance on either side counts as zero.
+                decimal? balanceTotal = (ytd.Balance ?? 0m) + (newBalance.Balance ?? 0m);
                 Update<LedgerBalance>(new
                 {
                     Balance = balanceTotal
