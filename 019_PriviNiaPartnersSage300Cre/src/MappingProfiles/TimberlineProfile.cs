@@ -77,12 +77,12 @@ namespace PriviNia.Partners.Sage300Cre.MappingProfiles
                 .ForMember(dest => dest.VendorInsuranceCoverageSdbId, opt => opt.Ignore())
                 .IgnoreDestSdbBaseProperties();
 
-            // Reverse of the commitment map above. TimeSpan.Parse throws on null or on text that
-            // is not a time span, so Time_Stamp must hold the ToString form written by the forward
-            // map. DateTime_Stamp is not read back.
+            // Reverse of the commitment map above. A null or empty Time_Stamp maps back to a null
+            // time; any other text must hold the ToString form written by the forward map, since
+            // TimeSpan.Parse throws on text that is not a time span. DateTime_Stamp is not read back.
             CreateMap<Models.Timberline.JcmMasterCommitmentTm, Odbc.Models.Timberline.JcmMasterCommitmentTm>()
                 .ForMember(dest => dest.Commitment, opt => opt.MapFrom(src => src.Id))
-                .ForMember(dest => dest.Time_Stamp, opt => opt.MapFrom(src => TimeSpan.Parse(src.Time_Stamp)))
+                .ForMember(dest => dest.Time_Stamp, opt => opt.MapFrom(src => string.IsNullOrEmpty(src.Time_Stamp) ? (TimeSpan?)null : TimeSpan.Parse(src.Time_Stamp)))
                 .IgnoreSourceSdbBaseProperties();
         }
     }
