@@ -156,9 +156,10 @@ namespace PriviNia.Partners.Sage300Cre
             await AttachmentInsertEmployee();
         }
         /// <summary>
-        /// Downloads each employee's attachments into the configured directory and appends the
-        /// saved paths to the employee's pipe-separated file links. Example: "C:\a\x.pdf" plus new
-        /// file y.pdf becomes "C:\a\x.pdf|D:\att\y.pdf".
+        /// Downloads each employee's attachments into a folder named after the employee under the
+        /// configured directory and appends the saved paths to the employee's pipe-separated file
+        /// links. Example: "C:\a\x.pdf" plus new file y.pdf for employee E1 becomes
+        /// "C:\a\x.pdf|D:\att\E1\y.pdf".
         /// </summary>
         private async Task AttachmentInsertEmployee()
         {
@@ -201,6 +202,7 @@ namespace PriviNia.Partners.Sage300Cre
                             }
                             var filePath = Path.Combine(
                                 Config.DefaultAttachmentDirectory,
+                                attachmentGroup.Key,
                                 attachment.FileName);
                             // Rejects file names that resolve outside the attachment directory,
                             // for example through "..\" segments or a rooted path, which
@@ -212,6 +214,7 @@ namespace PriviNia.Partners.Sage300Cre
                             }
                             try
                             {
+                                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                                 File.WriteAllBytes(
                                     filePath,
                                     fileBytes);
