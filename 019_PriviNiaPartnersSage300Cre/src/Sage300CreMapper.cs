@@ -51,11 +51,12 @@ namespace PriviNia.Partners.Sage300Cre
         public class OdbcQueryErrorResponseToOdbcQueryFailureTypeMapper : ITypeConverter<IOdbcQueryErrorResponse, Sdb::OdbcQueryFailure>
         {
             /// <summary>
-            /// Fills the destination passed in and gives it a new random Id, so every mapped
+            /// Fills the destination passed in (or a new one when none is given) and gives it a new random Id, so every mapped
             /// failure gets a unique Id.
             /// </summary>
             public Models.OdbcQueryFailure Convert(IOdbcQueryErrorResponse source, Sdb::OdbcQueryFailure destination, ResolutionContext context)
             {
+                destination = destination ?? new Sdb::OdbcQueryFailure();
                 destination.OdbcShortErrorText = source.OdbcShortErrorText;
                 destination.OdbcRawErrorText = source.OdbcRawErrorText;
                 destination.Id = Guid.NewGuid().ToString();
