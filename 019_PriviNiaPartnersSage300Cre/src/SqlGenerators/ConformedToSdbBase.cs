@@ -19,14 +19,14 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators
 
         public Sage300CreContext ServiceDatabaseContext { get; }
         /// <summary>
-        /// Hides the inherited SyncOptions; only the second constructor sets it, so after the first
-        /// it stays null here.
+        /// Hides the inherited SyncOptions; both constructors set it.
         /// </summary>
         public new SyncOptions SyncOptions { get; }
 
         protected ConformedToSdbBase(int serviceId, int organizationId, SyncOptions syncOptions, Core.AccountDbContext conformedContext = null)
             : base(serviceId, organizationId, syncOptions)
         {
+            SyncOptions = syncOptions;
             // Re-exposes the base context with the Sage-specific type; the cast throws if the base
             // holds another context type.
             ServiceDatabaseContext = (Sage300CreContext) base.ServiceDatabaseContext;
