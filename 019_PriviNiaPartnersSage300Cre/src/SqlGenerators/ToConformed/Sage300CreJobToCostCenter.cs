@@ -28,11 +28,11 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
             DestinationField(costCenter => costCenter.Active, false)
                 .TransformsDirectlyTo(true);
 
-            // The description is part of the business key, so editing a job's description makes it
-            // match a different row instead of updating the existing one.
+            // The description is used in change compare, so editing a job's description updates
+            // the existing row.
             SourceField(job => job.Description)
                 .IsEqualTo(costCenter => costCenter.Description)
-                .IsPartOfBusinessKey();
+                .IsUsedInChangeCompare();
             SourceField(job => job.Job_Notes)
                 .IsEqualTo(costCenter => costCenter.Notes)
                 .IsUsedInChangeCompare();
