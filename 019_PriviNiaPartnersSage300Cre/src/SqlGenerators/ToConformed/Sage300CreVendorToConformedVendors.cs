@@ -22,6 +22,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
         {
             SourceField(sdbVendor => sdbVendor.Id)
                 .IsEqualTo(confVendor => confVendor.Number)
+                .IsPartOfBusinessKey(EqualitySetting.Normal, CaseSensitivitySetting.Normal)
                 .IsUsedInChangeCompare();
 
             SourceField(sdbVendor => sdbVendor.Name)
