@@ -134,7 +134,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb
             // Quoted, with every line break replaced by "; ", so the scope stays inside one field
             // on one line. "\r\n" is replaced before the lone "\r" and "\n" so that one Windows
             // break becomes a single "; ". For example, "a\r\nb" becomes "\"a; b\"".
-            SourceField(s => "\"" + s.Inclusions.Replace("\r\n", "; ").Replace("\n", "; ").Replace("\r", "; ") + "\"")
+            SourceField(s => "\"" + s.Inclusions.Replace("\"", "\"\"").Replace("\r\n", "; ").Replace("\n", "; ").Replace("\r", "; ") + "\"")
                 .IsEqualTo(d => d.ScopeOfWork).IsUsedInChangeCompare();
 
             SourceField(s => s.StartDate)
