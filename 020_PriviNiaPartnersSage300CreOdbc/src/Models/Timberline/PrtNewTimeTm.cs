@@ -274,7 +274,7 @@ namespace PriviNia.Partners.Sage300Cre.Odbc.Models.Timberline
         /// <summary>
         /// LastModified time 
         /// </summary>
-        public int? Time_Stamp { get; set; }
+        public TimeSpan? Time_Stamp { get; set; }
 
         /// <summary>
         /// Auto_Revenue_Code_Sequence integer 
