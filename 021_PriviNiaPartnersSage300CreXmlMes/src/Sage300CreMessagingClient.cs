@@ -59,8 +59,16 @@ namespace PriviNia.Partners.Sage300Cre.XmlMessagingApi
             // The caller's batch replaces the batch in the default process message before it is
             // sent.
             processBatchMessage.Post.Process.Batch = batch;
-            var processResponse = GlMessagingClient.PostGlProcess(processBatchMessage.Post.Process.Batch);
-            var releaseResponse = GlMessagingClient.ReleaseResources();
+            string processResponse;
+            string releaseResponse;
+            try
+            {
+                processResponse = GlMessagingClient.PostGlProcess(processBatchMessage.Post.Process.Batch);
+            }
+            finally
+            {
+                releaseResponse = GlMessagingClient.ReleaseResources();
+            }
             var workflowResponse = new WorkflowResponse
             {
                 ReserveResponseMessage = XElement.Parse(reserveResponse),
@@ -81,8 +89,16 @@ namespace PriviNia.Partners.Sage300Cre.XmlMessagingApi
             var reserveResponse = ApMessagingClient.ReserveResource(reserveResourcesMessage.Post.ReserveResources);
             var processBatchMessage = Sage300CreApMessagingClient.DefaultProcessBatchMessage;
             processBatchMessage.Post.Process.Batch = batch;
-            var processResponse = ApMessagingClient.PostApInvoice(processBatchMessage.Post.Process.Batch);
-            var releaseResponse = ApMessagingClient.ReleaseResources();
+            string processResponse;
+            string releaseResponse;
+            try
+            {
+                processResponse = ApMessagingClient.PostApInvoice(processBatchMessage.Post.Process.Batch);
+            }
+            finally
+            {
+                releaseResponse = ApMessagingClient.ReleaseResources();
+            }
             var workflowResponse = new WorkflowResponse
             {
                 ReserveResponseMessage = XElement.Parse(reserveResponse),
