@@ -378,7 +378,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             int batchId,
             int batchSequence,
             int lineItemNumber,
-            int materialGroup,
+            int? materialGroup,
             string materialNumber,
             string unitsOfMeasure,
             int jobCompany,
