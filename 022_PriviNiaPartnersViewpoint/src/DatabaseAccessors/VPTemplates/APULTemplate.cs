@@ -53,13 +53,17 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
             {
                 List<string> statements = new List<string>();
 
-                // vEntry numbers every line across all invoices, starting at 1, so the third line
-                // overall gets vEntry 3. It resets only per call, not per invoice.
+                // vEntry numbers every staged line across all invoices in insert order, starting at 1,
+                // so the third staged line overall gets vEntry 3. It resets only per call, not per invoice.
                 int vEntry = 1;
                 foreach(var i in invoices)
                 {
                     statements.Add(GenerateAPULInsertString(i, tempTableName));
-                    foreach(var il in i.InvoiceLines)
+                    foreach(var il in i.UseCostCenterAsReviewerGroup
+                        ? i.InvoiceLines
+                        : i.InvoiceLines.Where(l => l.LineType == "1")
+                            .Concat(i.InvoiceLines.Where(l => l.LineType == "3"))
+                            .Concat(i.InvoiceLines.Where(l => l.LineType == "")))
                     {
                         // Field 265 receives the line's pay type as an override.
                         importModifiers.Add(new VPImportModifier(importId, vEntry, 265, il.PayType.ToString(), false, false));
@@ -301,7 +305,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 			var i = (ViewpointApInvoice)obj;
 			// Finds the line via the header with a matching APRef; the subquery must return a
 			// single row or the query fails.
-			return $@"SELECT TOP 1 KeyID FROM APUL WHERE APCo={i.company} AND UIMth = '{batchMonth}' AND UISeq=(SELECT UISeq FROM APUI WHERE APCo={i.company} AND APRef ='{i.Number?.Replace("'", "''")}') AND UIMth = '{batchMonth}'";
+			return $@"SELECT TOP 1 KeyID FROM APUL WHERE APCo={i.company} AND UIMth = '{batchMonth}' AND UISeq=(SELECT UISeq FROM APUI WHERE APCo={i.company} AND UIMth = '{batchMonth}' AND APRef ='{i.Number?.Replace("'", "''")}') AND UIMth = '{batchMonth}'";
         }
 
         public int GetConformedRecordNumber(object obj)
