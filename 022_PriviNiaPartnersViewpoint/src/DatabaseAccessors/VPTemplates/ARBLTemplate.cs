@@ -128,9 +128,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
         public string GetRecordSearchString(object obj, DateTime batchMonth)
         {
             var i = (ViewpointArInvoice)obj;
-            // The inner query must match exactly one header; several suffix matches make the
-            // subquery fail.
-            return $@"SELECT TOP 1 BatchSeq FROM ARBL WHERE Co = {i.company} AND Mth = '{batchMonth}' AND BatchSeq = (SELECT BatchSeq FROM ARBH WHERE Co={i.company} AND Mth = '{batchMonth}' AND Invoice LIKE '%{i.Number?.Replace("'", "''")}')";
+            // The inner query may match several headers; the first matching line is returned.
+            return $@"SELECT TOP 1 BatchSeq FROM ARBL WHERE Co = {i.company} AND Mth = '{batchMonth}' AND BatchSeq IN (SELECT BatchSeq FROM ARBH WHERE Co={i.company} AND Mth = '{batchMonth}' AND Invoice LIKE '%{i.Number?.Replace("'", "''")}')";
         }
 
         public int GetConformedRecordNumber(object obj)
