@@ -49,9 +49,14 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 
 		public List<string> GenerateInsertStringsAndModifiers(List<object> dataToInsert, string tempTableName, string importId)
 		{
-			// Null or empty input makes records null and the foreach throws a
-			// NullReferenceException.
+			// Null or empty input makes records null, and no statements are
+			// generated.
 			List<EMBFRecord> records = convertData(dataToInsert);
+
+			if (records == null)
+			{
+				return new List<string>();
+			}
 
 			var statements = new List<string>();
 
