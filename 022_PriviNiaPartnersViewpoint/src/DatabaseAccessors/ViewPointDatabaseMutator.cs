@@ -219,7 +219,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
 
             List<object> insertedRecords = RunImportProcess(template, null, jCCBBatch.Company, recordsToInsert, invoiceId, logContext);
 
-            if (jCCBBatch.records != null && jCCBBatch.records.Count > 0)
+            if (insertedRecords != null && insertedRecords.Count > 0)
             {
                 // The batch number is read back by import id, and records is replaced with the
                 // records the pipeline reports as inserted.
@@ -300,7 +300,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 List<object> recordsToInsert = interBatch.ConvertAll(x => (object)x);
 
                 List<object> insertedRecords = this.RunImportProcess(template, null, interBatch.First().Company, recordsToInsert, importId, logContext);
-                insertedBatch.records.AddRange(insertedRecords.ConvertAll(x => (EMBFRecord)x));
+                insertedBatch.records.AddRange((insertedRecords ?? new List<object>()).ConvertAll(x => (EMBFRecord)x));
             }
 
             if (insertedBatch.records != null && insertedBatch.records.Any())
@@ -337,7 +337,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 foreach(PRTBRecord r in batch.records)
                 {
                     r.Job = this.JobFormatter.GetFormattedValue(r.Job, conn);
-                    r.Phase = this.JobFormatter.GetFormattedValue(r.Phase, conn);
+                    r.Phase = this.PhaseFormatter.GetFormattedValue(r.Phase, conn);
                 }
             }
 
