@@ -157,13 +157,13 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             // employee in the employee companies, which still satisfies the lookup below.
             var employees = ReadEmployeeList(null, null, pmEmployeeKeys);
 
-            // ToDictionary throws if two project managers share a ProjectManagerCode, for example
-            // the same code in two companies.
-            return projektMen.ToDictionary(
-                projectManager => projectManager.ProjectManagerCode,
-                projectManager => projectManager.EmployeeKeyId == null
+            // Project managers sharing a ProjectManagerCode, for example the same code in two
+            // companies, are grouped and the first resolved employee for that code is kept.
+            return projektMen.GroupBy(projectManager => projectManager.ProjectManagerCode).ToDictionary(
+                g => g.Key,
+                g => g.Select(projectManager => projectManager.EmployeeKeyId == null
                     ? null
-                    : employees.FirstOrDefault(e => e.KeyId == projectManager.EmployeeKeyId));
+                    : employees.FirstOrDefault(e => e.KeyId == projectManager.EmployeeKeyId)).FirstOrDefault(e => e != null));
         }
 
         public void AssignEmployeesToJobsAsProjectManagers(ref List<Job> jobs)
@@ -373,8 +373,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 {
                     tokens["itemmanufacturer"] = e.Make;
                     // Category can be null when no category matched during foreign key building,
-                    // in which case this line throws NullReferenceException.
-                    tokens["categorydescription"] = e.Category.Description;
+                    // in which case the description token is left null.
+                    tokens["categorydescription"] = e.Category?.Description;
                     tokens["itemmodel"] = e.Model;
 
                     e.Description = StringParser.ReplaceTokens(overriderule.Rule, tokens);
