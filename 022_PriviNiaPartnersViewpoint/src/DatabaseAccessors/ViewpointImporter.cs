@@ -397,13 +397,17 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
 					vspHQAFInsert.AddParameterValue("@attid", 0);
 					vspHQAFInsert.AddParameterValue("@msg", "");
 					vspHQAFInsert.ExecuteProcedure(logContext, 0);
-					// If @attid comes back null or not numeric, TryParse leaves attachmentId at 0
-					// and the byte insert still runs with 0. The result of AttachmentDbBytesInsert
-					// is ignored, so a failed file store still returns true.
-					long.TryParse(vspHQAFInsert.paras.Single(x => x.ParameterName == "@attid")?.Value?.ToString(), out var attachmentId);
+					// If @attid comes back null, not numeric or 0, or the file store fails, the
+					// method returns false.
+					if (!long.TryParse(vspHQAFInsert.paras.Single(x => x.ParameterName == "@attid")?.Value?.ToString(), out var attachmentId) || attachmentId == 0)
+					{
+						log.Error($"Error inserting attachment: Id: {id} no attachment id returned. {vspHQAFInsert.GetParameterValue("@msg")}", logContext: logContext);
+						return false;
+					}
 
 
-					AttachmentDbBytesInsert(attachmentId, Path.GetExtension(filePath), fileBytes, attachmentConnectionString);
+					if (!AttachmentDbBytesInsert(attachmentId, Path.GetExtension(filePath), fileBytes, attachmentConnectionString))
+						return false;
 					
 				}
 			}
