@@ -27,6 +27,7 @@ namespace PriviNia.Partners.Viewpoint.Migrations
         protected override void Generate(AddColumnOperation addColumnOperation)
         {
             SetCreatedUtcColumn(addColumnOperation.Column);
+            SetGuidKeyColumn(addColumnOperation.Column);
             // The default is set before the base generator writes the SQL, because it reads
             // DefaultValueSql while generating.
             base.Generate(addColumnOperation);
