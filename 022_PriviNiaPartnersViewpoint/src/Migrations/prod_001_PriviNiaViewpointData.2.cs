@@ -4,7 +4,6 @@ using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Infrastructure;
 namespace PriviNia.Partners.Viewpoint.Migrations 
 { 
-    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
     public sealed partial class prod_001_PriviNiaViewpointData : DbMigration, IMigrationMetadata
     {
         public override void Up()
