@@ -9,7 +9,6 @@ namespace PriviNia.Partners.Viewpoint.Migrations
     using System.Data.Entity.Migrations.Infrastructure;
     using System.Data.Entity.Migrations.Utilities;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.1.1-30610")]
     public sealed partial class prod_001_PriviNiaViewpointData : DbMigration, IMigrationMetadata
     {
         public override void Up()
