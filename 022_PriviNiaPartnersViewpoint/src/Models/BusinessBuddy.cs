@@ -151,6 +151,7 @@ namespace PriviNia.Partners.Viewpoint.Models
             FinanceChargeType = DBConv.FromDBChar(dr["FCType"]);
             FinanceChagePercent = DBConv.FromDBNumeric(dr["FCPct"]);
             FinanceChargeExcludeContractInvs = DBConv.FromDBYN(dr["ExclContFromFC"]);
+            CreditLimit = DBConv.FromDBNumeric(dr["CreditLimit"]);
             MarkupDiscountRate = DBConv.FromDBNumeric(dr["MarkupDiscPct"]);
             CreateMiscDistribsOnInvoice = DBConv.FromDBYN(dr["MiscOnInv"]);
             CreateMiscDistribsOnPayment = DBConv.FromDBYN(dr["MiscOnPay"]);
@@ -166,7 +167,7 @@ namespace PriviNia.Partners.Viewpoint.Models
         /// </summary>
         public static string QueryString(bool includeWhereClause = true)
         {
-            // CreditLimit is selected but not read by the DataRow constructor.
+            // CreditLimit is selected and read by the DataRow constructor.
             var queryString = @"SELECT CustGroup, Customer, Name, TempYN, Phone, Fax, EMail, URL, Contact, Address, Address2, City, State, Zip, Country, 
                 BillAddress, BillAddress2, BillCity, BillState, BillZip, BillCountry, PayTerms, TaxCode, SelPurge, Status, 
                 RecType, MiscDistCode, FCType, FCPct, ExclContFromFC, CreditLimit, MarkupDiscPct, MiscOnInv, MiscOnPay, Notes, KeyID
