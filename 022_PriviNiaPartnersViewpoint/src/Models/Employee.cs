@@ -37,8 +37,9 @@ namespace PriviNia.Partners.Viewpoint.Models
         public string PayrollDepartment { get; set; }
 
         /// <summary>
-        /// The query selects PositionCode and p.JobTitle, but this constructor never assigns them,
-        /// so both keep their defaults.
+        /// The query selects PositionCode and p.JobTitle; the row constructor assigns JobTitle.
+        /// PositionCode is text in the database and stays unassigned, as this int column cannot
+        /// hold it.
         /// </summary>
         public int? PositionCode { get; set; }
         public string JobTitle { get; set; }
@@ -87,6 +88,7 @@ namespace PriviNia.Partners.Viewpoint.Models
             PayrollGroup = DBConv.FromDBNullTinyInt(dr["PRGroup"]);
             PayrollDepartment = DBConv.FromDBString(dr["PRDept"]);
             Status = DBConv.FromDBString(dr["STATUS"]);
+            JobTitle = DBConv.FromDBString(dr["JobTitle"]);
 
             // KeyID is read as a non-null bigint, so the query must always select it.
             KeyId = DBConv.FromDBBigInt(dr["KeyID"]);
