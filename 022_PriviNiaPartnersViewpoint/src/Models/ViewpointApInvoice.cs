@@ -99,7 +99,7 @@ namespace PriviNia.Partners.Viewpoint.Models
 
             // Materialized once so the vendor lookup and every line lookup reuse the same array
             // instead of re-enumerating the caller's sequence.
-            var serviceIds = viewpopriviNiaiceIds as int[] ?? viewpopriviNiaiceIds.ToArray();
+            var serviceIds = viewpopriviNiaiceIds as int[] ?? viewpopriviNiaiceIds?.ToArray();
 
             // With no vendor, VendorNumber stays null and IsValidApInvoice reports "Missing
             // Vendor".
