@@ -112,10 +112,13 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
 			SourceField(modelTable, sm => sm.Id).IsEqualTo(t => t.Model_Id).IsUsedInChangeCompare();
 
 			// The source operator is resolved to its code, and that code is then matched to the
-			// shared employee's number within the same organization.
+			// shared employee's number within the same organization. Outside the default company
+			// the number carries the employee's company suffix, as EmployeeToEmployee builds it.
 			var equipmentTale = LeftJoin<PriviNia.Partners.Viewpoint.Models.Employee>().On(SourceTable, (se, s) => s.Operator_Id == se.Id);
 			var employeeTable = LeftJoin<PriviNia.Core.ConformedDbModels.Employee>()
-				.On(equipmentTale, (te, se) => se.OrganizationId == te.Organization_Id && se.EmployeeCode.ToString().Trim() == te.Number);
+				.On(equipmentTale, (te, se) => se.OrganizationId == te.Organization_Id
+												&& ((se.Company == _companyConfiguration.DefaultCompany && se.EmployeeCode.ToString().Trim() == te.Number)
+													|| (se.Company != _companyConfiguration.DefaultCompany && se.EmployeeCode.ToString().Trim() + _numberSeparator + "C" + se.Company == te.Number)));
 			SourceField(employeeTable, se => se.Id).IsEqualTo(t => t.EmployeeAssignedTo_Id).IsUsedInChangeCompare();
 
 			// The leasing vendor is found through its source code, which is matched to the shared
