@@ -130,7 +130,16 @@ namespace PriviNia.Partners.Selrotix
 								sdbObject.Attachments.Add(newAttachment);
 								// Saves after each attachment, so attachments already added stay
 								// stored when a later one fails.
-								await sdb.SaveChangesAsync();
+								try
+								{
+									await sdb.SaveChangesAsync();
+								}
+								catch
+								{
+									sdb.Entry(newAttachment).State = EntityState.Detached;
+									sdbObject.Attachments.Remove(newAttachment);
+									throw;
+								}
 							}
 						}
 						catch (Exception ex)
