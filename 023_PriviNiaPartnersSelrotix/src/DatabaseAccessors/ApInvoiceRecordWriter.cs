@@ -278,8 +278,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 
                 case 4: //EM Distribution
 
-                    // For EM distribution lines, a missing HQ company or a failed GL lookup is
-                    // only logged, and the line still goes on to be inserted.
+                    // For EM distribution lines, a failed GL lookup is only logged, and the line
+                    // still goes on to be inserted. A missing HQ company is logged and rethrown.
                     try
                     {
                         hqCompany = GetHqCompanyInformation(apLine.EMCo ?? apLine.Company, trans);
@@ -301,6 +301,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                     catch (BatchInsertException bex)
                     {
                         Log.Error(bex);
+                        if (hqCompany == null)
+                            throw;
                     }
 
                     break;
