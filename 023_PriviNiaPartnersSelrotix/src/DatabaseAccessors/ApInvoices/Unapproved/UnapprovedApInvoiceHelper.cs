@@ -513,16 +513,16 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
             IDbConnection conn)
         {
             var inCompany = default(int?);
-            inCompany = apLine.INCo;
+            inCompany = apLine.INCo ?? apLine.APCo;
 
             var materialDetails = FindMaterialDetailsForInventoryLine(inCompany, apLine.Material, apLine.Loc,
                 apLine.MatlGroup, trans,
                 conn);
             if (materialDetails != null)
             {
-                // A material flagged Taxable = "Y" makes the line taxable even without a tax code.
-                // In that case the location's TaxCode is used.
-                var taxesProvided = materialDetails.Taxable == "Y" || !string.IsNullOrWhiteSpace(apLine.TaxCode);
+                // A material flagged Taxable = "Y" makes the line taxable even without a tax code
+                // on the line, when the location has one. In that case the location's TaxCode is used.
+                var taxesProvided = (materialDetails.Taxable == "Y" && !string.IsNullOrWhiteSpace(materialDetails.TaxCode)) || !string.IsNullOrWhiteSpace(apLine.TaxCode);
 
                 if (!string.IsNullOrWhiteSpace(apLine.TaxCode))
                 {
@@ -534,9 +534,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
 
                     apLine.TaxType = apLine.TaxType ?? 1; //Defaulted since we found a taxcode.
                     apLine.TaxCode = materialDetails.TaxCode;
-                    // Here the tax group always comes from the location, replacing any group
-                    // already on the line.
-                    apLine.TaxGroup = materialDetails.TaxGroup;
+                    // Here the tax group comes from the location when it has one, replacing any
+                    // group already on the line.
+                    apLine.TaxGroup = materialDetails.TaxGroup ?? apLine.TaxGroup;
 
                     apLine.TaxRate = GetTaxRate(apLine.TaxCode, invDate, apLine.TaxGroup.Value, apLine.TaxType.Value,
                         trans, conn) ?? 0;
@@ -1133,8 +1133,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
         }
 
         /// <summary>
-        /// The subcontract company is taken from JCCo. The SL number is trimmed for matching, and a
-        /// null SL throws, which is not caught.
+        /// The subcontract company is taken from JCCo, or from APCo when JCCo is null or 0. The SL
+        /// number is trimmed for matching, and a null SL throws, which is not caught.
         /// </summary>
         public SubcontractItemDetail GetSubcontractItem(ApUnapprovedInvoiceLine apLine, IDbTransaction trans,
             IDbConnection conn)
@@ -1144,7 +1144,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
                 const string query =
                     @"SELECT item.SL, item.SLItem, item.JCCo, item.Job, item.Phase, item.JCCType,item.TaxGroup,item.TaxType,item.TaxCode,item.TaxRate,head.PayTerms FROM bSLIT item INNER JOIN bSLHD head ON item.SL = head.SL AND item.SLCo = head.SLCo WHERE item.SLCo = @Slco AND LTRIM(RTRIM(item.SL)) = @Sl AND item.SLItem = @SlItem";
                 var data = conn.QuerySingle<SubcontractItemDetail>(query,
-                    new {Slco = apLine.JCCo, Sl = apLine.SL.Trim(), apLine.SLItem},
+                    new {Slco = apLine.JCCo == null || apLine.JCCo == 0 ? apLine.APCo : apLine.JCCo, Sl = apLine.SL.Trim(), apLine.SLItem},
                     transaction: trans);
                 return data;
             }
