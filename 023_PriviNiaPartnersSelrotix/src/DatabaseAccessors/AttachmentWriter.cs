@@ -167,9 +167,16 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                     string.Format("Attachment for object {0} KeyID {1} failed. You may need to attach the file manually.",
                         attachment.FormName, attachment.RelatedTableKeyId), ex);
 
-                // Removes any partial file. This delete is not guarded, so an exception here
-                // escapes past the logged failure.
-                File.Delete(path);
+                // Removes any partial file. Cleanup failure is ignored because the false result
+                // already reports the attachment as failed.
+                try
+                {
+                    File.Delete(path);
+                }
+                catch (Exception)
+                {
+                }
+
                 return new KeyIdWrapper {Status = false};
             }
 
