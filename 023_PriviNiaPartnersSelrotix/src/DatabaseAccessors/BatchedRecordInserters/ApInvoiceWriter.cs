@@ -284,7 +284,7 @@ AND WOItem = @woItem";
                 //Attempt to use that value to pull the default Material GL Account to be used.
                 apLine.GlAccount =
 #pragma warning disable 618
-                    GetDefaultGlAccountForInventory(companyNumber, apLine.Loc, apLine.Material,
+                    GetDefaultGlAccountForInventory(inventoryCompanyNumber, apLine.Loc, apLine.Material,
                         apLine.MaterialGroup ?? CompanyConfig.MatlGroup, trans);
 
                 //By using the values given we can determine the tax applicability by checking the material.
@@ -694,7 +694,7 @@ PaidYN, POPayTypeYN, SubjToOnCostYN, Notes, UM " + columnsAdditions +
 
             try
             {
-                using (var conn = CreateOpenConnection())
+                var conn = trans.Connection;
                 {
                     // Subcontract number and company follow the same trimming and fallback as
                     // purchase orders.
@@ -721,7 +721,7 @@ PaidYN, POPayTypeYN, SubjToOnCostYN, Notes, UM " + columnsAdditions +
 
             try
             {
-                using (var conn = CreateOpenConnection())
+                var conn = trans.Connection;
                 {
                     // The SM company falls back to the writer's company when the line has none.
                     return conn.QuerySingle<SmWorkOrderScopeDetail>(sql, new
