@@ -224,9 +224,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
         /// <returns>System.Int32.</returns>
         public int GetNextSequenceNumber(int batchId, DateTime batchMonth, IDbTransaction trans)
         {
-            // ISNULL makes an empty batch yield 1. Otherwise the current highest BatchSeq is
-            // returned, not the next one: with rows 1 to 3 the result is 3.
-            const string sql = @"SELECT ISNULL(MAX(BatchSeq), 1) 
+            // ISNULL makes an empty batch yield 1. Otherwise the one after the current highest
+            // BatchSeq is returned: with rows 1 to 3 the result is 4.
+            const string sql = @"SELECT ISNULL(MAX(BatchSeq), 0) + 1 
                                                 FROM bAPHB 
                                                 WHERE Co = @Company
                                                 AND Mth = @monthField 
