@@ -447,7 +447,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters.Ba
 		{
 			var parameters = new DynamicParameters(new
 			{
-				APGLCo = 8,
+				APGLCo = Company,
 				SMWorkOrder = Convert.ToInt32(smWorkOrder),
 				SMCo = smCo,
 				SMScope = smScope,
