@@ -155,15 +155,15 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
         {
             var conn = trans.Connection;
             var dbName = "vspPOAddItem";
-            int expectedParameterCount;
+            bool hasSmCostTypeParameter;
             using (var command = new System.Data.SqlClient.SqlCommand(dbName, conn as System.Data.SqlClient.SqlConnection, trans as System.Data.SqlClient.SqlTransaction))
             {
                 command.CommandType = CommandType.StoredProcedure;
                 // DeriveParameters asks the server for the procedure's real parameter list, so the
-                // call below can adapt when the installed procedure takes one parameter more than
-                // the set built here.
+                // call below can adapt when the installed procedure takes @SMCostType, one
+                // parameter more than the set built here.
                 System.Data.SqlClient.SqlCommandBuilder.DeriveParameters(command);
-                expectedParameterCount = command.Parameters.Count;
+                hasSmCostTypeParameter = command.Parameters.Contains("@SMCostType");
             }
             DynamicParameters qryObj = new DynamicParameters(new
             {
@@ -225,11 +225,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
                 OldWO = (string)null,
             });
             qryObj.Add("@msg", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
-            // When the server reports more parameters than were supplied, the extra one is taken
-            // to be @SMCostType and is sent as null; this relies on that being the only parameter
-            // that can be missing. @rcode is added afterwards so the return value does not count
-            // toward the comparison.
-            if (expectedParameterCount > qryObj.ParameterNames.Count())
+            // When the installed procedure takes @SMCostType, it is sent as null.
+            if (hasSmCostTypeParameter)
             {
                 qryObj.Add("@SMCostType", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Input), new int?());
             }
@@ -373,8 +370,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
                     poNumber = poMain.PO;
                     poCo = poMain.POCo;
                     // The next item number is one past the highest existing item on the PO. MAX
-                    // over no rows gives NULL, which ExecuteScalar<int> does not read as 1.
-                    var newPoItemNumber = conn.ExecuteScalar<int>("SELECT MAX(POItem) + 1 FROM bPOIT WHERE POCo = @Co AND PO = @PO", new { poChangeOrder.Co, PO= poNumber }, transaction: trans);
+                    // over no rows gives NULL, which is taken as 0 so the first item number is 1.
+                    var newPoItemNumber = conn.ExecuteScalar<int>("SELECT ISNULL(MAX(POItem), 0) + 1 FROM bPOIT WHERE POCo = @Co AND PO = @PO", new { poChangeOrder.Co, PO= poNumber }, transaction: trans);
                     var job = DatabaseMutator.JobFormatter.GetFormattedValue(changeOrder.JobNumber ?? poMain.Job ?? jobPhase.Job.JobCode);
                     var phase = DatabaseMutator.PhaseFormatter.GetFormattedValue(jobPhase.PhaseCode);
                     var glAccount = GetDefaultGlAccount(job, Company, phase, CompanyConfig.PhaseGroup, costType.Value, trans);
