@@ -422,11 +422,17 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.Commands.ApUnapprovedInvo
 						throw new AttachmentException("The attachment file name is not valid.");
 					}
 
-					// An existing file with the same name is left in place, and no attachment
-					// record is written for this entry.
+					// An existing file with the same name is left in place, and this entry is
+					// saved under a numbered name instead.
 					if (File.Exists(attachmentFilePath))
 					{
-						continue;
+						var baseName = Path.GetFileNameWithoutExtension(attachmentFilePath);
+						var extension = Path.GetExtension(attachmentFilePath);
+						var suffix = 1;
+						do
+						{
+							attachmentFilePath = Path.Combine(attachmentDirectory, $"{baseName}({suffix++}){extension}");
+						} while (File.Exists(attachmentFilePath));
 					}
 
 					result = attachmentWriter.WriteAttachmentToFileSystem(
