@@ -207,7 +207,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
                 sb.Append(string.Format(stringformat, (rec.JobPhase?.PhaseCode ?? rec.Phase?.PhaseCode??rec.PhaseCode)?.Replace("'", "''")));
                 sb.Append(string.Format(numberformat, rec.Job.Company.ToString()));
                 sb.Append(string.Format(stringformat, rec.Equipment.EquipmentCode.Replace("'", "''")));
-                sb.Append(string.Format(stringformat, rec.RevenueCode?.Replace("'", "''") ?? "NULL"));
+                sb.Append(rec.RevenueCode == null ? ", NULL " : string.Format(stringformat, rec.RevenueCode.Replace("'", "''")));
                 sb.Append(string.Format(stringformat, rec.TimeUnitOfMeasure?.Replace("'", "''")));
 
                 sb.Append(string.Format(stringformat, dateFormat));
@@ -328,7 +328,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
         public string GetRecordSearchString(object obj,DateTime batchMonth)
         {
             var apInvoiceVp = (ApInvoiceVp)obj;
-            return string.Format("SELECT TOP 1 KeyID FROM APUL WHERE APCo={0} AND UIMth = '{2}' AND UISeq=(SELECT UISeq FROM APUI WHERE APCo={0} AND APRef ='{1}') AND UIMth = '{2}'",
+            return string.Format("SELECT TOP 1 KeyID FROM APUL WHERE APCo={0} AND UIMth = '{2}' AND UISeq=(SELECT UISeq FROM APUI WHERE APCo={0} AND APRef ='{1}' AND UIMth = '{2}') AND UIMth = '{2}'",
                 apInvoiceVp.Company,
                 apInvoiceVp.InvoiceNumber?.Replace("'", "''"),
                 batchMonth);
@@ -415,7 +415,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
                 sb.Append(" (");
                 sb.Append(singleQuote + recordType.ToString() + singleQuote);
                 sb.Append(comma + i.Company);
-                sb.Append(comma + singleQuote + line.Description.Replace("'", "''") + singleQuote);
+                sb.Append(comma + singleQuote + (line.Description?.Replace("'", "''") ?? string.Empty) + singleQuote);
                 sb.Append(comma + line.TotalCost);
                 sb.Append(comma + lineNumber);
                 sb.Append(comma + i.ServiceDbId);                    //Note: Using Service ID because it's unique per record
