@@ -51,8 +51,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
 			m_sb.Append(string.Format(strFormat, rec.ProjectNumber.Replace("'", "''")));
 			m_sb.Append(string.Format(intFormat, rec.SubmittalType));
 			m_sb.Append(string.Format(strFormat, rec.PhaseCode?.Replace("'", "''")));
-			m_sb.Append(string.Format(strFormat, rec.Notes.Replace("'", "''")));
-			m_sb.Append(string.Format(strFormat, rec.Status.Replace("'", "''")));
+			m_sb.Append(string.Format(strFormat, rec.Notes?.Replace("'", "''")));
+			m_sb.Append(string.Format(strFormat, rec.Status?.Replace("'", "''")));
 			m_sb.Append(string.Format(strFormat, rec.ProjectNumber.Replace("'", "''")));
 			m_sb.Append(string.Format(strFormat, rec.DateRecd));
 			m_sb.Append(string.Format(strFormat, rec.DateRecd));
