@@ -103,7 +103,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 // This asks the stored procedure for a new document number unless the given RFI
                 // number is usable. rfiNumber must be non-null, because Trim runs before the blank
                 // check.
-                if (conn.Query("SELECT * FROM bPMRI WHERE LTRIM(RTRIM(RFI)) = @rfi AND Project = @project", new { rfi = rfiNumber.Trim(), project = formattedJob }) == null
+                if (!conn.Query("SELECT * FROM bPMRI WHERE LTRIM(RTRIM(RFI)) = @rfi AND Project = @project", new { rfi = rfiNumber.Trim(), project = formattedJob }).Any()
                     &&  !string.IsNullOrWhiteSpace(rfiNumber))
                     return rfiNumber;
 
