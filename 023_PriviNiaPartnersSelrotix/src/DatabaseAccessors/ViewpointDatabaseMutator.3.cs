@@ -216,8 +216,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 
             switch (obj)
             {
-                // Unlike Insert, keyId is never used here. The row is matched on whatever key the
-                // parameter dictionary supplies.
+                // keyId is used only for job phases, whose parameter set holds no key. Other rows
+                // are matched on whatever key the parameter dictionary supplies.
                 case Customer c:
                     return ExecuteUpdateAsync("bARCM", c, GetCustomerParametersForUpdate(), beforeQueryExecute, transaction);
                 case Vendor c:
@@ -249,7 +249,11 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 case JcOriginalEstimate c:
                     return ExecuteUpdateAsync("bJCCH", c, GetOriginalEstimatesParametersForUpdate(), beforeQueryExecute, transaction);
                 case JobPhase c:
-                    return ExecuteUpdateAsync("bJCJP", c, GetJobPhaseParametersForUpdate(), beforeQueryExecute, transaction);
+                    return ExecuteUpdateAsync("bJCJP", c, GetJobPhaseParametersForUpdate(), (m, p) =>
+                    {
+                        p["KeyID"] = keyId;
+                        beforeQueryExecute?.Invoke(m, p);
+                    }, transaction);
                 case MasterContract c:
                     return ExecuteUpdateAsync("bJCCM", c, GetMasterContractParametersForUpdate(), beforeQueryExecute, transaction);
                 case PrEmployee c:
