@@ -27,7 +27,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 				{
 				{ "JCCo", c=> c.Company },
                 { "Job", c=> JobFormatter.GetFormattedValue( c.JobCode ?? c.Job.JobCode, transaction:transaction ) },
-                { "Phase", c=>c.JobPhase.Phase?.PhaseCode ?? PhaseFormatter.GetFormattedValue( c.PhaseCode ?? c.JobPhase.PhaseCode, transaction:transaction)},
+                { "Phase", c=>c.JobPhase?.Phase?.PhaseCode ?? PhaseFormatter.GetFormattedValue( c.PhaseCode ?? c.JobPhase.PhaseCode, transaction:transaction)},
                 { "CostType", c=>c.CostType.CostTypeReferenceId },
                 { "UM", c=>"LS"},
                 { "BillFlag", c=>"C" },
