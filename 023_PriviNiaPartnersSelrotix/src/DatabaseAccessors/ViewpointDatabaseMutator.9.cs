@@ -42,7 +42,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
         /// </summary>
         private string GetNextMaterialCategoryNumberForGroup(int materialGroup, SqlTransaction transaction)
         {
-            SqlCommand command = new SqlCommand("SELECT ISNULL(MAX(CAST(Category as int)), 1) FROM bHQMC WHERE MatlGroup = @MaterialGroup AND ISNUMERIC(Category) = 1", transaction.Connection, transaction);
+            SqlCommand command = new SqlCommand("SELECT ISNULL(MAX(TRY_CAST(Category as int)), 1) FROM bHQMC WHERE MatlGroup = @MaterialGroup AND ISNUMERIC(Category) = 1", transaction.Connection, transaction);
             command.Parameters.AddWithValue("@MaterialGroup", materialGroup);
             // ISNULL yields 1 when the group has no numeric categories, so the first category
             // issued is 2, not 1; with an existing maximum of 7 the result is "8". Only values
@@ -59,7 +59,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
             // number is kept and given a suffix only when it already exists.
             if (string.IsNullOrEmpty(materialNumber))
             {
-                string sqlNextCodeWithinGroup = "SELECT ISNULL(MAX(CAST(Material as int)), 1) " +
+                string sqlNextCodeWithinGroup = "SELECT ISNULL(MAX(TRY_CAST(Material as int)), 1) " +
                                     "FROM bHQMT " +
                                     "WHERE MatlGroup = @materialGroup AND ISNUMERIC(Material) = 1";
                 int? maxInt = connection.ExecuteScalar<int?>(sqlNextCodeWithinGroup, new { materialGroup }, transaction);
