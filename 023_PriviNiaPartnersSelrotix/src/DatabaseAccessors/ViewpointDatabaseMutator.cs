@@ -94,14 +94,16 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                     {
                         if (!line.StartsWith("myCOI Compliance Notes:"))
                         {
-                            // Append, not AppendLine, so kept lines are joined with no break
-                            // between them. For example, stored "A\nB" becomes "AB".
-                            builder.Append(line);
+                            // AppendLine keeps each stored line on its own line.
+                            builder.AppendLine(line);
                         }
                     }
 
-                    // AppendLine of Environment.NewLine writes two line breaks, leaving a blank
-                    // line before the compliance note.
+                    // Trailing line breaks are dropped so the blank line of an earlier update does
+                    // not grow. AppendLine of Environment.NewLine then leaves one blank line before
+                    // the compliance note.
+                    var keptNotes = builder.ToString().TrimEnd('\r', '\n');
+                    builder.Clear().Append(keptNotes);
                     builder.AppendLine(Environment.NewLine);
                     
                     builder.Append(coiNotes);
