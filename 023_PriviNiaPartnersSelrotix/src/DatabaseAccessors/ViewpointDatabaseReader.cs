@@ -792,9 +792,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
         public List<GeneralLedgerAccount> ReadGLChartOfAccounts(LogContext logContext = null, GLChartOfAccountsOptions options = null) {
             var companies = GroupConfig.Select(cg => cg.HQCo);
             using (var con = helper.CreateNewConnection()) {
-                // options is dereferenced without a null check, so calling this with the default
-                // null throws NullReferenceException.
-                var sql = GeneralLedgerAccount.QueryString(options.UploadFromConcur);
+                // When options is left at the default null, no udConcur column is selected.
+                var sql = GeneralLedgerAccount.QueryString(options?.UploadFromConcur);
                 return con.Query<GeneralLedgerAccount>(sql, new { companies }).ToList();
             }
         }
