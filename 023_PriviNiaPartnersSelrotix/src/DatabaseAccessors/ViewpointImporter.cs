@@ -399,13 +399,11 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 object attachmentKeyId = attachmentInsert.GetParameterValue("@attid");
                 object errorMessage = attachmentInsert.GetParameterValue("@msg");
 
-                // Success is judged only by @attid not being null. If the value is not a number,
-                // TryParse leaves result at 0 and Status is still true.
-                if (attachmentKeyId != null)
+                // GetParameterValue yields 0 when @attid comes back null, so success needs @attid
+                // to parse to a number other than 0.
+                Int64 result;
+                if (attachmentKeyId != null && Int64.TryParse(attachmentKeyId.ToString(), out result) && result != 0)
                 {
-                    Int64 result;
-
-                    Int64.TryParse(attachmentKeyId.ToString(), out result);
                     return new KeyIdWrapper { Status = true, KeyId = result };
                 }
                 else
@@ -479,11 +477,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 object attachmentKeyId = attachmentInsert.GetParameterValue("@attid");
                 object errorMessage = attachmentInsert.GetParameterValue("@msg");
 
-                if (attachmentKeyId != null)
+                Int64 result;
+                if (attachmentKeyId != null && Int64.TryParse(attachmentKeyId.ToString(), out result) && result != 0)
                 {
-                    Int64 result;
-
-                    Int64.TryParse(attachmentKeyId.ToString(), out result);
                     return new KeyIdWrapper { Status = true, KeyId = result };
                 }
                 else
