@@ -21,7 +21,7 @@ namespace PriviNia.Partners.Selrotix.Migrations
                         Country = c.Int(nullable: false),
                         DueDate = c.DateTime(),
                     })
-                .PrimaryKey(t => t.Id)
+                .PrimaryKey(t => t.Id, clustered: false)
                 .Index(t => t.InvDate, clustered: true);
             
             CreateTable(
@@ -32,13 +32,13 @@ namespace PriviNia.Partners.Selrotix.Migrations
                         KeyId = c.Int(nullable: false),
                         ApTransId = c.Long(nullable: false),
                         ExtQueKey = c.Long(),
-                        ExtRefId = c.String(nullable: false, maxLength: 60, defaultValue:"(NEXT VALUE FOR dbo.GlobalKeys)"),
+                        ExtRefId = c.String(nullable: false, maxLength: 60, defaultValueSql:"(NEXT VALUE FOR dbo.GlobalKeys)"),
                         LineAmount = c.Decimal(nullable: false, precision: 18, scale: 2),
                         CGCC = c.String(maxLength: 60),
                         AccountCode = c.String(nullable: false, maxLength: 30),
                         ViewpointMessage = c.String(maxLength: 2000),
                     })
-                .PrimaryKey(t => t.Id)
+                .PrimaryKey(t => t.Id, clustered: false)
                 .Index(t => t.KeyId, clustered: true)
                 .Index(t => t.ApTransId, unique: true);
             
