@@ -18,7 +18,7 @@ namespace PriviNia.Partners.Selrotix.Migrations
                 c => new
                     {
                         ID = c.Int(nullable: false, identity: true),
-                        ServiceDbId = c.String(),
+                        ServiceDbId = c.String(nullable: false, maxLength: 128),
                         TableName = c.String(),
                         KeyFieldId = c.String(),
                         UniqueAttchID = c.String(),
