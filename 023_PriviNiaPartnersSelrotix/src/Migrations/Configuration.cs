@@ -111,7 +111,7 @@ END";
 
 		protected override void Generate(AddColumnOperation addColumnOperation)
 		{
-			SetCreatedUtcColumn(addColumnOperation.Column);
+			SetCreatedUtcColumn(new[] { addColumnOperation.Column });
 			base.Generate(addColumnOperation);
 		}
 
