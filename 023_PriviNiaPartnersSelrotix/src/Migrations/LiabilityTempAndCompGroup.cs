@@ -19,7 +19,7 @@ namespace PriviNia.Partners.Selrotix.Migrations
                 c => new
                     {
                         OrganizationId = c.Int(nullable: false, identity: true),
-                        ServiceDbId = c.String(),
+                        ServiceDbId = c.String(nullable: false, maxLength: 128),
                         IdValue = c.String(),
                         LMIdValue = c.String(),
                         Description = c.String(),
@@ -48,7 +48,7 @@ namespace PriviNia.Partners.Selrotix.Migrations
                     {
                         OrganizationId = c.Int(nullable: false, identity: true),
                         StateOrganizationId = c.Int(nullable: false),
-                        ServiceDbId = c.String(),
+                        ServiceDbId = c.String(nullable: false, maxLength: 128),
                         LiabilityInsuranceId = c.Int(),
                         IdValue = c.String(),
                         CompanyNumber = c.Int(),
