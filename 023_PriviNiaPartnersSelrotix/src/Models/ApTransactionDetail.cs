@@ -48,10 +48,9 @@ namespace PriviNia.Partners.Selrotix.Models
         /// </summary>
         public static string GetSqlQuery()
         {
-            // TOP 1000 caps each read at 1000 rows and there is no ORDER BY, so which rows come
-            // back is not fixed. @Companies is a list that Dapper expands into the IN clause. With
-            // Dapper an empty list matches no rows.
-            return @"SELECT TOP 1000 [APCo] [Company]
+            // Every matching row is read. @Companies is a list that Dapper expands into the IN
+            // clause. With Dapper an empty list matches no rows.
+            return @"SELECT [APCo] [Company]
                                      ,[Mth] [Mth]
                                      ,[APTrans] [APTrans]
                                      ,[APLine] [APLine]
