@@ -4,6 +4,7 @@ using PriviNia.Partners.Selrotix.Models.RecordBases;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 
 namespace PriviNia.Partners.Selrotix.Models
 {
@@ -86,7 +87,7 @@ namespace PriviNia.Partners.Selrotix.Models
             // again.
             if(earliestSearchDate != null)
             {
-                queryString += $" AND DateTime > '{earliestSearchDate}'";
+                queryString += $" AND DateTime > '{earliestSearchDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
             }
             // Strict greater-than, so passing the last AuditID already processed returns only
             // newer entries.
