@@ -26,7 +26,7 @@ namespace PriviNia.Partners.Selrotix.Models
         public virtual ContractChangeOrder ContractChangeOrder { get; set; }
         public int ContractChangeOrderSdbId { get; set; }
         /// <summary>
-        /// This holds the KeyID of the bJCOH header that was matched on ACO and company in
+        /// This holds the KeyID of the bJCOH header that was matched on ACO, job and company in
         /// SqlQuery. It is used only to resolve ContractChangeOrderSdbId.
         /// </summary>
         [ViewpointWeakForeignEntity(typeof(ContractChangeOrder))]
@@ -71,8 +71,8 @@ namespace PriviNia.Partners.Selrotix.Models
         public string UniqueAttchId { get; set; }
         public virtual ICollection<EstimateChange> EstimateChanges { get; set; }
         /// <summary>
-        /// The header join uses ACO and company only, not Job. If the same ACO number exists under
-        /// two jobs, each item comes back once per matching header.
+        /// The header join uses ACO, job and company, so an ACO number shared by two jobs
+        /// matches only the header of the item's own job.
         /// </summary>
         public static string SqlQuery
         {
@@ -100,7 +100,7 @@ namespace PriviNia.Partners.Selrotix.Models
       ,ci.KeyID ContractItemKeyId
 ,coh.KeyID ContractChangeOrderKeyId
         FROM [bJCOI] coi
-    INNER JOIN bJCOH coh ON coh.ACO = coi.ACO AND coi.JCCo = coh.JCCo
+    INNER JOIN bJCOH coh ON coh.ACO = coi.ACO AND coi.JCCo = coh.JCCo AND coh.Job = coi.Job
     INNER JOIN bJCJM jm on jm.Job = coi.Job AND jm.JCCo = coi.JCCo
     INNER JOIN bJCCM cm on cm.Contract = coi.Contract AND cm.JCCo = coi.JCCo
     INNER JOIN bJCCI ci on ci.Contract = coi.Contract AND ci.JCCo = coi.JCCo AND ci.Item = coi.Item
