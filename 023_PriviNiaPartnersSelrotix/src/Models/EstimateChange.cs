@@ -52,10 +52,9 @@ namespace PriviNia.Partners.Selrotix.Models
         public virtual CostType CostType { get; set; }
         public int CostTypeSdbId { get; set; }
         /// <summary>
-        /// This attribute names ContractChangeOrder as the entity, even though the key comes from
-        /// the bJCCT join.
+        /// This attribute names CostType as the entity, matching the key from the bJCCT join.
         /// </summary>
-        [ViewpointWeakForeignEntity(typeof(ContractChangeOrder))]
+        [ViewpointWeakForeignEntity(typeof(CostType))]
         [NotMapped]
         public Int32? CostTypeKeyId { get; set; }
         public DateTime MonthAdded { get; set; }
@@ -70,7 +69,7 @@ namespace PriviNia.Partners.Selrotix.Models
 
         /// <summary>
         /// All six joins are inner, so a line is dropped if any related row is missing. The header
-        /// and item joins ignore Job, so a repeated ACO under another job duplicates rows. The FROM
+        /// and item joins also match on Job. The FROM
         /// table is qualified with a fixed database name, while the joined tables use the
         /// connection's current database.
         /// </summary>
@@ -100,10 +99,10 @@ coi.KeyID ContractChangeOrderItemKeyId,
 ct.KeyID CostTypeKeyId,
 jp.KeyID JobPhaseKeyId
   FROM [Viewpoint].[dbo].[bJCOD] cod
-    INNER JOIN bJCOH coh ON coh.ACO = cod.ACO AND coh.JCCo = cod.JCCo
-    INNER JOIN bJCOI coi ON coi.ACO = cod.ACO AND coi.JCCo = cod.JCCo AND coi.ACOItem = cod.ACOItem
+    INNER JOIN bJCOH coh ON coh.ACO = cod.ACO AND coh.JCCo = cod.JCCo AND coh.Job = cod.Job
+    INNER JOIN bJCOI coi ON coi.ACO = cod.ACO AND coi.JCCo = cod.JCCo AND coi.Job = cod.Job AND coi.ACOItem = cod.ACOItem
     INNER JOIN bJCJM jm on jm.Job = cod.Job AND jm.JCCo = cod.JCCo
-    INNER JOIN bJCJM jp on jp.Job = cod.Job AND jp.JCCo = cod.JCCo AND jp.PhaseGroup = cod.PhaseGroup AND jp.Phase = cod.Phase
+    INNER JOIN bJCJP jp on jp.Job = cod.Job AND jp.JCCo = cod.JCCo AND jp.PhaseGroup = cod.PhaseGroup AND jp.Phase = cod.Phase
     INNER JOIN bJCCT ct on ct.PhaseGroup = cod.PhaseGroup AND ct.CostType = cod.CostType
     WHERE cod.JCCo IN @Companies";
             }
