@@ -62,9 +62,8 @@ namespace PriviNia.Partners.Selrotix.Models
         public decimal? ApprovedCommitmentChanges { get; set; }
         /// <summary>
         /// Actual cost minus the open AP amount (net of GST) that was posted by this month and is
-        /// not yet paid or was paid later. If the cost sum is null the result is 0. Because ISNULL
-        /// wraps the whole subtraction, an estimate with no open AP line also yields 0, not the
-        /// actual cost.
+        /// not yet paid or was paid later. If the cost sum is null the result is 0. An estimate
+        /// with no open AP line yields the actual cost.
         /// </summary>
         public decimal? JobToDateDollarsPaid { get; set; }
         /// <summary>
@@ -171,9 +170,9 @@ SUM(CurrEstCost) AS RevisedBudgetAmount,
 SUM(CurrEstCost) - SUM(OrigEstCost) as ApprovedBudgetChanges,
 SUM(CurrEstUnits) - SUM(OrigEstUnits) as ApprovedBudgetUnitChanges,
 ISNULL(MAX(Approved_PO_Commitment_Changes.App_Comm_Changes),0) + ISNULL(MAX(Approved_SL_Commitment_Changes.App_Comm_Changes),0) as ApprovedCommitmentChanges
-, ISNULL(SUM(ActualCost) - MAX(Unpaid.Unpaid),0) as JobToDateDollarsPaid
+, ISNULL(SUM(ActualCost) - ISNULL(MAX(Unpaid.Unpaid),0),0) as JobToDateDollarsPaid
 , ISNULL(SUM (CASE WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost END),0) as MonthToDateCost
-, ISNULL(SUM(CASE WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - UnpaidVELTEVEX.UnpaidVELTEVEX END) ,0) as MonthToDateDollarsPaid
+, ISNULL(SUM(CASE WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - ISNULL(UnpaidVELTEVEX.UnpaidVELTEVEX,0) END) ,0) as MonthToDateDollarsPaid
 , ISNULL(SUM (CASE WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualUnits END), 0) as MonthToDateUnits
 , ISNULL(MAX(Approved_PO_Commitment_Changes.Original_Commitment),0) + ISNULL(MAX(Approved_SL_Commitment_Changes.Original_Commitment),0) as OriginalCommitment
 , CAST(ROUND(CASE WHEN Sum(CurrEstCost) <> 0 THEN ( SUM(ActualCost) / SUM(CurrEstCost)) * 100 ELSE 0 END,2) as numeric(36,2)) AS PercentComplete,
@@ -286,7 +285,7 @@ APTD.Mth = APTL.Mth AND
 APTD.APTrans = APTL.APTrans AND
 APTL.APLine = APTD.APLine
 WHERE
-((APTD.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) AND APTD.PaidMth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0)) OR (APTD.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) AND APTD.PaidMth IS NULL ))
+((APTD.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) AND APTD.PaidMth > DATEADD(month, DATEDIFF(month, 0, getdate()), 0)) OR (APTD.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) AND APTD.PaidMth IS NULL ))
 GROUP BY
 JCJM.JCCo,
 JCJM.Contract,
