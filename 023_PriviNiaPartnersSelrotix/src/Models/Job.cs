@@ -398,17 +398,16 @@ j.KeyID [KeyId]
             if (projFilter && !string.IsNullOrWhiteSpace(fieldName))
                 queryString += $",CASE WHEN j.[{fieldName.Replace("]", "]]")}] = 'Y' THEN 1 ELSE 0 END [IsSelectedForSync] ";
 
-            // The user-defined column names below are checked only against null, so an empty
-            // string would produce j.[] and invalid SQL. The PM cost approver column alone is
-            // checked with IsNullOrWhiteSpace.
-            if (udDivTempColName != null) queryString += $", j.[{udDivTempColName.Replace("]", "]]")}] [InsuranceDivisionTemplateId]";
+            // The user-defined column names below are each checked with IsNullOrWhiteSpace, so a
+            // blank name adds no column.
+            if (!string.IsNullOrWhiteSpace(udDivTempColName)) queryString += $", j.[{udDivTempColName.Replace("]", "]]")}] [InsuranceDivisionTemplateId]";
 
-            if (udCertHolderColName != null) queryString += $", j.[{udCertHolderColName.Replace("]", "]]")}] [InsuranceCertificateHolder]";
+            if (!string.IsNullOrWhiteSpace(udCertHolderColName)) queryString += $", j.[{udCertHolderColName.Replace("]", "]]")}] [InsuranceCertificateHolder]";
 
-            if (udWaiverNamesColName != null)
+            if (!string.IsNullOrWhiteSpace(udWaiverNamesColName))
                 queryString += $", j.[{udWaiverNamesColName.Replace("]", "]]")}] [InsuranceWaiverOfSubgrogationNames]";
 
-            if (udAddInsColName != null) queryString += $", j.[{udAddInsColName.Replace("]", "]]")}] [InsuranceAdditionalInsuredNames]";
+            if (!string.IsNullOrWhiteSpace(udAddInsColName)) queryString += $", j.[{udAddInsColName.Replace("]", "]]")}] [InsuranceAdditionalInsuredNames]";
 
             // Each optional column is appended before the FROM clause, so it stays inside the
             // select list.
