@@ -128,6 +128,6 @@ LEFT JOIN bAPTH ap WITH (NOLOCK) ON
 ap.APCo = jc.APCo AND ap.Mth = jc.Mth AND ap.APTrans = jc.APTrans AND ap.APRef = jc.APRef 
 LEFT JOIN bAPVM vm WITH (NOLOCK) ON 
 ((vm.VendorGroup = jc.VendorGroup AND jc.VendorGroup = hq.VendorGroup) OR (vm.VendorGroup = hq.VendorGroup AND jc.VendorGroup IS NULL)) AND vm.Vendor = jc.Vendor
-WHERE jc.JCCo = {jobCode.JCCo} AND jc.Job = '{jobCode.Job?.Replace("'", "''")}' AND jc.ActualCost <> 0 AND (LTRIM(RTRIM(jc.JCTransType)) <> 'RU' OR (LTRIM(RTRIM(jc.JCTransType)) = 'RU' AND jc.PostedDate < '{jobCode.GetJobFilterDateLocalTime()}'))";
+WHERE jc.JCCo = {jobCode.JCCo} AND jc.Job = '{jobCode.Job?.Replace("'", "''")}' AND jc.ActualCost <> 0 AND (LTRIM(RTRIM(jc.JCTransType)) <> 'RU' OR (LTRIM(RTRIM(jc.JCTransType)) = 'RU' AND jc.PostedDate < '{string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-ddTHH:mm:ss.fff}", jobCode.GetJobFilterDateLocalTime())}'))";
     }
 }
