@@ -197,7 +197,7 @@ namespace PriviNia.Partners.Selrotix.Models
 ,CASE WHEN s.[BillOnCompletionYN] = 'Y' THEN 1 ELSE 0 END IsBillOnCompletion
 ,s.[CustomerReference]
 ,CASE WHEN s.[CompleteYN] = 'Y' THEN 1 ELSE 0 END IsComplete
-,CASE WHEN s.[RoundOpt] = 'Y' THEN 1 ELSE 0 END [RoundOpt]
+,s.[RoundOpt]
 ,CASE WHEN s.[ReportRetgItemYN] = 'Y' THEN 1 ELSE 0 END IsReportRetgItem
 ,s.[ProgressFormat]
 ,s.[TMFormat]
@@ -209,7 +209,7 @@ namespace PriviNia.Partners.Selrotix.Models
 ,s.[StartDate]
 ,s.[JBTemplate]
 ,s.[JBFlatBillingAmt]
-,CASE WHEN s.[JBLimitOpt] = 'Y' THEN 1 ELSE 0 END [JBLimitOpt]
+,s.[JBLimitOpt]
 ,CAST(s.UniqueAttchID as nvarchar(max)) UniqueAttchId
 ,s.[RecType]
 ,s.[OverProjNotes]
