@@ -150,7 +150,7 @@ namespace PriviNia.Partners.Selrotix.Models
 ,sl.UnitCost
 ,sl.UM UnitOfMeasureAbbrev
 ,sl.Seq Sequence
-,sl.PCOItem PotentialChangeLineItem
+,sl.PCOItem PotentialChangeItem
 ,sl.ACO ApprovedChangeOrderNumber
 ,sl.ACOItem ApprovedChangeItem
 ,sl.SLAddon AddOnCode
