@@ -1,17 +1,17 @@
 using System;
 using System.ComponentModel.Composition;
-using PriviNia.Core.Plugins.ServiceRunner;
 
 namespace PriviNia.Core.Plugins.IntegrationScenario
 {
     /// <summary>
-    /// Exports the class as IServiceRunner and carries the name and config type as MEF metadata.
+    /// Exports the class as IIntegrationScenario and carries the name and config type as MEF
+    /// metadata.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     [MetadataAttribute]
     public class IntegrationScenarioAttribute : ExportAttribute, IIntegrationScenarioMetadata
     {
-        public IntegrationScenarioAttribute(string name, Type configType) : base(typeof(IServiceRunner))
+        public IntegrationScenarioAttribute(string name, Type configType) : base(typeof(IIntegrationScenario))
         {
             Name = name;
             ConfigType = configType;

@@ -11,9 +11,9 @@ namespace PriviNia.Core.Plugins.IntegrationScenario
     public class IntegrationScenarioBootstrapper : PluginBootstrapper, IIntegrationScenarioProvider
     {
         /// <summary>
-        /// Imports every IObjectProcessor export, each wrapped lazily with scenario metadata.
+        /// Imports every IIntegrationScenario export, each wrapped lazily with scenario metadata.
         /// </summary>
-        [ImportMany(typeof(IObjectProcessor))]
+        [ImportMany(typeof(IIntegrationScenario))]
         private IEnumerable<Lazy<IIntegrationScenario, IIntegrationScenarioMetadata>> IntegrationScenarios;
 
         public IntegrationScenarioBootstrapper()
