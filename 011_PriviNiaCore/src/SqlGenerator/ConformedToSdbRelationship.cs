@@ -342,14 +342,10 @@ namespace PriviNia.Core.SqlGenerator
         
       private async Task<UpdateSynchronizerResult> InternalExecuteSafeUpdateAsync()
       {
-         // Both checks run outside the transaction, so rows may change before the update runs; the
-         // ceiling is taken from this earlier count.
-         var isUpdateNeeded = await IsUpdateRequired(ServiceDatabaseContext.Database.Connection, null);
-         if (!isUpdateNeeded)
-         {
-            return new UpdateSynchronizerResult(0);
-         }
-            
+         SetupModel();
+
+         // The ceiling is counted outside the transaction, so rows may change before the update
+         // runs.
          var maxUpdateCount = await GetMaxUpdateCount(ServiceDatabaseContext.Database.Connection, null);
 
          using (var trans = ServiceDatabaseContext.Database.BeginTransaction())
@@ -366,6 +362,13 @@ namespace PriviNia.Core.SqlGenerator
                var insertGenerator = (ConformedToSdbInsertSqlGenerator<TSource, TDestination>) GetInsertSqlGenerator(TableProvider);
                var initialInsertAttemptCount = updateCount;
                updateCount = initialInsertAttemptCount + await AttemptInitialSystemKeyInsert(insertGenerator, trans.UnderlyingTransaction);
+            }
+
+            // The duplicate check runs inside the transaction, after the setup scripts and the key
+            // insert, so it also sees the rows they match.
+            if (!await IsUpdateRequired(trans.UnderlyingTransaction.Connection, trans.UnderlyingTransaction))
+            {
+               return new UpdateSynchronizerResult(0);
             }
 
             var updateSql = GenerateUpdateSql();

@@ -218,12 +218,7 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 	private async Task<UpdateSynchronizerResult> InternalExecuteSafeUpdateAsync()
 	{
 		var conn = ServiceDatabaseContext.Database.Connection;
-		// No transaction is passed here, so the duplicate check reads outside the transaction that
-		// is opened below.
-		if (!await IsUpdateRequired(conn, null))
-		{
-			return new UpdateSynchronizerResult(0);
-		}
+		this.SetupModel();
 
 		// This count is taken before the transaction begins, so it covers only rows that already
 		// existed. Rows added by the business-key insert are added to it below.
@@ -243,6 +238,13 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 				// Keys inserted here are matched by the update that follows, so their count raises
 				// the ceiling on updated rows.
 				maxUpdateCount += await AttemptInitialSystemKeyInsert(insertGenerator, t.UnderlyingTransaction);
+			}
+
+			// The duplicate check runs inside the transaction, after the setup scripts and the key
+			// insert, so it also sees the rows they match.
+			if (!await IsUpdateRequired(t.UnderlyingTransaction.Connection, t.UnderlyingTransaction))
+			{
+				return new UpdateSynchronizerResult(0);
 			}
 
 			var sql = GenerateUpdateSql();
@@ -338,7 +340,7 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 			var values = await QueryAsync<int>(conn, selectSql, trans);
 
 			// No matching rows means there is nothing to update, so the caller returns 0 without
-			// opening a transaction.
+			// running the update.
 			if (!values.Any())
 			{
 				return false;
@@ -477,11 +479,11 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 		{
 			foreach (var s in this.GetSetupScripts())
 			{
-				await this.ExecuteCommandAsync(this.ServiceDatabaseContext.Database.Connection, s, null);
+				await this.ExecuteCommandAsync(t.UnderlyingTransaction.Connection, s, t.UnderlyingTransaction);
 			}
 			if (attemptMatchOnBusinessKeys)
 			{
-				conformedKeysInserted = await AttemptInitialSystemKeyInsert(generator, null);
+				conformedKeysInserted = await AttemptInitialSystemKeyInsert(generator, t.UnderlyingTransaction);
 			}
 
 			//Get the one query that will insert all unmatched records.
