@@ -166,10 +166,10 @@ namespace PriviNia.Partners.SeltaZa.SdxPartials
         /// </summary>
         private string GetNextEmployeeCode(string companyCode)
         {
-            // ISNUMERIC keeps letter codes out of MAX. The column is still compared as text, so
-            // "99" is greater than "100". Values that ISNUMERIC accepts but that are not whole
-            // numbers, such as "1.5", make the int? read throw.
-            const string query = "SELECT MAX([Employee_Code]) FROM [PR_EMPLOYEE_MASTER_1_MC] WHERE Company_Code = @CompanyCode AND ISNUMERIC(Employee_Code) = 1";
+            // ISNUMERIC keeps letter codes out of MAX. Codes are cast to numbers before MAX, so
+            // "100" is greater than "99". Values that ISNUMERIC accepts but that are not whole
+            // numbers, such as "1.5", make the cast throw.
+            const string query = "SELECT MAX(CASE WHEN ISNUMERIC(Employee_Code) = 1 THEN CAST([Employee_Code] AS INT) END) FROM [PR_EMPLOYEE_MASTER_1_MC] WHERE Company_Code = @CompanyCode AND ISNUMERIC(Employee_Code) = 1";
 
             using (var db = new SqlConnection(ConnectionString))
             {

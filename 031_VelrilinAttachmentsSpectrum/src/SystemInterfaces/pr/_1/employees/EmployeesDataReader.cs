@@ -385,14 +385,14 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees
         {
             var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(companyCode);
             // Unlike the other queries this one has no NOLOCK hint, so it waits on uncommitted
-            // writes to the table. The cast to int happens client-side. A numeric code that does
-            // not fit an int, or one with a decimal point such as "1.5", makes the read fail.
-            const string GET_MAX_EMPLOYEE_SQL = "SELECT MAX([Employee_Code]) FROM [PR_EMPLOYEE_MASTER_1_MC] WHERE Company_Code = @company AND ISNUMERIC(Employee_Code) = 1";
+            // writes to the table. Codes are cast to int before MAX. A numeric code that does not
+            // fit an int, or one with a decimal point such as "1.5", makes the cast fail.
+            const string GET_MAX_EMPLOYEE_SQL = "SELECT MAX(CASE WHEN ISNUMERIC(Employee_Code) = 1 THEN CAST([Employee_Code] AS INT) END) FROM [PR_EMPLOYEE_MASTER_1_MC] WHERE Company_Code = @company AND ISNUMERIC(Employee_Code) = 1";
             using (var connection = new SqlConnection(spectrumCompanyConfig.ConnectionString))
             {
-                // MAX runs over the stored text, so the comparison is by string, not by number.
-                // With codes "9" and "10" it returns "9" and the proposal is "10", a code already
-                // in use. An empty company gives NULL, which becomes 0 here, so the result is "1".
+                // MAX runs over the numbers, so with codes "9" and "10" it returns 10 and the
+                // proposal is "11". An empty company gives NULL, which becomes 0 here, so the
+                // result is "1".
                 // Two callers reading at the same time get the same proposal, because nothing
                 // reserves the code.
                 var newMax = (connection.QuerySingleOrDefault<int?>(GET_MAX_EMPLOYEE_SQL, new { company = companyCode }) ?? 0) + 1;
