@@ -45,9 +45,9 @@ namespace PriviNia.Partners.GenericConnector
             {
                 expando = e;
             }
-            // Every column takes part, not only the listed keys, so a change to any value gives a
-            // different identifier. For example, A=1 and B=x give the input "A=1///B=x".
-            var keyValues = expando.Select(p => $"{p.Key}={p.Value}").ToArray();
+            // Only the listed keys take part, so a change to another column keeps the same
+            // identifier. For example, keys A=1 and B=x give the input "A=1///B=x".
+            var keyValues = keys.Select(k => $"{k}={expando.FirstOrDefault(p => string.Equals(p.Key, k, StringComparison.OrdinalIgnoreCase)).Value}").ToArray();
             return CalculateMD5Hash(string.Join(GenericConnectorUploaderBase.UniqueIdentifierSeparator, keyValues));
         }
 

@@ -48,11 +48,11 @@ namespace PriviNia.Tests.GenericConnectorPart
                 Assert.Equal(new[] { 1L }, JobTests.UploadedRows(uploads[1]).Select(r => (long) r["Id"]));
                 Assert.Equal((int) PriviNia.Core.ApiSystemModels.StreamUploadMode.SendDeltas, (int) caches[1]["StreamUploadMode"]);
 
-                // Every column makes up the identifier, so the changed row's old identity is gone too.
+                // Only the key columns make up the identifier, so the changed row keeps its identity.
                 Assert.Equal("DeletedItemRecord_Parts", (string) caches[2]["ObjectName"]);
                 var deleted = JobTests.UploadedRows(uploads[2]);
                 Assert.All(deleted, d => Assert.Equal("Parts", (string) d["TypeName"]));
-                Assert.Equal(new[] { identifiers[0], identifiers[1] }.OrderBy(i => i), deleted.Select(d => (string) d["UniqueIdentifier"]).OrderBy(i => i));
+                Assert.Equal(new[] { identifiers[1] }, deleted.Select(d => (string) d["UniqueIdentifier"]));
             }
         }
 
