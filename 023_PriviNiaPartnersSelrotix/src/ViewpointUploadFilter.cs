@@ -251,6 +251,7 @@ namespace PriviNia.Partners.Selrotix
             var objsArray = objs as object[] ?? objs.ToArray();
             if (!objsArray.Any()) yield break;
 
+            var seenIdentifiers = new HashSet<string>();
             var uploadHashesToInsert = new List<UploadHash>();
             var uploadHashesToUpdate = new List<UploadHash>();
 
@@ -268,6 +269,7 @@ namespace PriviNia.Partners.Selrotix
                     var json = JToken.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(obj));
                     var currentHash = HashCalculator.CalculateHashFromJson(json); 
                     var uniqueIdentifier = GetUniquePropertyValue(json, uniqueProperties);
+                    seenIdentifiers.Add(uniqueIdentifier);
                     if (withMultipleHashes.Contains(uniqueIdentifier))
                     {
                         Logger.Warn("Multiple entries in the hash database were found for an object of type " + dataCacheObjectType + " with unique identifier " + uniqueIdentifier + ". The object will be uploaded.");
@@ -300,10 +302,11 @@ namespace PriviNia.Partners.Selrotix
                 var itemsExported = hashes
                                         .Where(x => !uploadHashesToUpdate.Select(y => y.ObjectIdentifier).Contains(x.Key))
                                         .Where(x => !uploadHashesToInsert.Select(y => y.ObjectIdentifier).Contains(x.Key))
+                                        .Where(x => !seenIdentifiers.Contains(x.Key))
                                         .Select(d => d.Value)
                                         .ToArray();
-                // Every stored single-row identifier that was not inserted or updated in this run
-                // has Deleted set, and is then written by the update loop below.
+                // Every stored single-row identifier that was not in this run's records has
+                // Deleted set, and is then written by the update loop below.
                 itemsExported.ForEach(x =>
                 {
                     x.Deleted = true;

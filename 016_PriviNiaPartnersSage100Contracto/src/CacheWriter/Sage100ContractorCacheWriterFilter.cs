@@ -64,8 +64,8 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
             // One table per organization so records from different organizations never share
             // fingerprints.
             HashTableName = $"UploadHashs{organizationId}";
-            // This mapper is static and global, so the last constructed filter decides the table
-            // for every Dapper.Contrib Insert and Update in the process.
+            // This mapper is static and global, so each filter sets it again before its own
+            // Dapper.Contrib Insert and Update calls.
             SqlMapperExtensions.TableNameMapper = (type) => $"UploadHashs{organizationId}";
         }
         #endregion
@@ -230,6 +230,7 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
                 }
 
                 // Deletes run before inserts so the new row for a former duplicate survives.
+                SqlMapperExtensions.TableNameMapper = (t) => HashTableName;
                 using (var trans = conn.BeginTransaction())
                 {
                     foreach (var deleteStatement in deleteStatements)
@@ -285,6 +286,7 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
                 yield break;
             }
 
+            var seenIdentifiers = new HashSet<string>();
             var uploadHashesToInsert = new List<UploadHash>();
             var uploadHashesToUpdate = new List<UploadHash>();
 
@@ -305,6 +307,7 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
 
                     var currentHash = HashCalculator.CalculateHashFromJson(json);
                     var uniqueIdentifier = GetUniquePropertyValue(json, uniqueProperties);
+                    seenIdentifiers.Add(uniqueIdentifier);
 
                     if (withMultipleHashes.Contains(uniqueIdentifier))
                     {
@@ -347,7 +350,8 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
 
                 //delete ones
                 var deletes = hashes.Where(x => uploadHashesToUpdate.Select(y => y.ObjectIdentifier).Contains(x.Key) == false
-                                                && uploadHashesToInsert.Select(y => y.ObjectIdentifier).Contains(x.Key) == false).Select(d => d.Value).ToArray();
+                                                && uploadHashesToInsert.Select(y => y.ObjectIdentifier).Contains(x.Key) == false
+                                                && seenIdentifiers.Contains(x.Key) == false).Select(d => d.Value).ToArray();
                 foreach (var del in deletes)
                 {
                     // Marked, not removed, so the row stays and is updated in place.
@@ -358,6 +362,8 @@ namespace PriviNia.Partners.Sage100Contractor.CacheWriter
                 {
                     uploadHashesToUpdate.AddRange(deletes);
                 }
+
+                SqlMapperExtensions.TableNameMapper = (t) => HashTableName;
 
                 using (var trans = conn.BeginTransaction())
                 {
