@@ -47,6 +47,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             SanitizedCompanyName = XmlEscape(companyName);
             Logger = logger ?? new NoopLogger();
             XmlMessagingKernel = new XmlMessagingKernel(dataSource, password, Logger);
+            OwnsKernel = true;
         }
 
         /// <summary>
@@ -75,6 +76,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
         public string SanitizedCompanyName { get; set; }
         private IXmlMessagingKernel XmlMessagingKernel { get; set; }
         private ILogger Logger { get; set; }
+        private bool OwnsKernel { get; set; }
 
         /// <summary>
         /// Wraps the innerException in a generic Exception with the input and output that caused the error.
@@ -199,7 +201,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             string xml = $@"
                 <api:MBXML xmlns:api=""http://sage100contractor.com/api"">
                    <MBXMLSessionRq>
-                      <Company>{XmlEscape(SanitizedCompanyName)}</Company>
+                      <Company>{SanitizedCompanyName}</Company>
                       <User>{ApiUserId}</User>
                    </MBXMLSessionRq>
                    <MBXMLMsgsRq messageSetID=""1"" onError=""continueOnError"">
@@ -240,7 +242,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             string xml = $@"
                 <api:MBXML xmlns:api=""http://sage100contractor.com/api"">
                    <MBXMLSessionRq>
-                      <Company>{XmlEscape(SanitizedCompanyName)}</Company>
+                      <Company>{SanitizedCompanyName}</Company>
                       <User>{ApiUserId}</User>
                    </MBXMLSessionRq>
                    <MBXMLMsgsRq messageSetID=""1"" onError=""continueOnError"">
@@ -259,10 +261,10 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                 try
                 {
                     // The next number is the current maximum plus one. For example, rows 3, 7 and
-                    // 12 give 13. An empty table makes Max() throw, and a non-integer or missing
-                    // value makes the parse fail. Either case is rethrown as the failure exception
+                    // 12 give 13. An empty table gives 1, and a non-integer or missing
+                    // value makes the parse fail. That case is rethrown as the failure exception
                     // carrying the request and response.
-                    objectIds = response.StripNamespace().Descendants("row").Select(d => int.Parse(d.Attribute(numberColumn).Value)).Max() + 1;
+                    objectIds = response.StripNamespace().Descendants("row").Select(d => int.Parse(d.Attribute(numberColumn).Value)).DefaultIfEmpty(0).Max() + 1;
                 }
                 catch (Exception e)
                 {
@@ -306,7 +308,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             string xml = $@"
                 <api:MBXML xmlns:api=""http://sage100contractor.com/api"">
                    <MBXMLSessionRq>
-                      <Company>{XmlEscape(SanitizedCompanyName)}</Company>
+                      <Company>{SanitizedCompanyName}</Company>
                       <User>{ApiUserId}</User>
                    </MBXMLSessionRq>
                    <MBXMLMsgsRq messageSetID=""1"" onError=""continueOnError"">
@@ -411,7 +413,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                       </SQLRunRq>
                    </MBXMLMsgsRq>
                 </api:MBXML>
-            ", XmlEscape(SanitizedCompanyName), ApiUserId, nameColumn, XmlEscape(modelName), idColumn, id);
+            ", SanitizedCompanyName, ApiUserId, nameColumn, XmlEscape(modelName), idColumn, id);
 
             // get the response
             var response = MakeRequest(XElement.Parse(xml)).Response;
@@ -683,11 +685,11 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                     errorStatus = GetResponseCode(response);
                     if (errorStatus != "12001")
                     {
-                        return xmlResponse;
+                        break;
                     }
                 }
             }
-            else if (errorStatus != "0")
+            if (errorStatus != "0")
             {
                 Logger.Error(response.ToString());
                 // The full response goes to the logger. The exception carries only the status
@@ -851,11 +853,14 @@ namespace PriviNia.Partners.Sage100Contractor.Api
         /// </summary>
         public void Dispose()
         {
-            // The kernel is disposed only if this client was opened. Repeat calls do nothing,
-            // because the flag is cleared.
+            // The kernel is disposed only if this client created it and was opened. Repeat calls
+            // do nothing, because the flag is cleared.
             if (ClientOpen)
             {
-                XmlMessagingKernel.Dispose();
+                if (OwnsKernel)
+                {
+                    XmlMessagingKernel.Dispose();
+                }
                 ClientOpen = false;
             }
         }

@@ -64,10 +64,7 @@ namespace PriviNia.Tests.Sage100ContractorApi
             var client = Open(kernel);
 
             Assert.Equal(42, client.GetNextARInvoiceNumber());
-            var ex = Assert.Throws<Exception>(() => client.GetNextId("Vendor"));
-            Assert.Contains("when calling GetNextId", ex.Message);
-            Assert.Contains("SELECT ObjectID FROM Vendor", ex.Message);
-            Assert.IsType<InvalidOperationException>(ex.InnerException);
+            Assert.Equal(1, client.GetNextId("Vendor"));
         }
 
         public class CostType
@@ -93,7 +90,7 @@ namespace PriviNia.Tests.Sage100ContractorApi
         }
 
         [Fact]
-        public void Requests_need_an_open_client_and_dispose_closes_only_an_opened_kernel()
+        public void Requests_need_an_open_client_and_dispose_leaves_a_supplied_kernel()
         {
             var kernel = new ScriptedKernel(rq => Rows("ObjectID", 10, "3"));
             var client = new Sage100ContractorXmlApiClient(kernel, "01", "Co");
@@ -105,7 +102,7 @@ namespace PriviNia.Tests.Sage100ContractorApi
             Assert.Equal(new[] { "3" }, client.GetObjectRefs("Job"));
             client.Dispose();
             client.Dispose();
-            Assert.Equal(1, kernel.Disposed);
+            Assert.Equal(0, kernel.Disposed);
             Assert.Throws<InvalidOperationException>(() => client.GetObjectRefs("Job"));
         }
 
