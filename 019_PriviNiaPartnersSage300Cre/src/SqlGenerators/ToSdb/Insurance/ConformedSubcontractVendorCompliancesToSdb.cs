@@ -81,13 +81,17 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb.Insurance
 
             foreach (var sdbCommitment in sdbCommitments)
             {
-                // If no subcontract matches, confSubcontract is null and the policy query below is
-                // run against a null subcontract.
+                // If no subcontract matches, the commitment is skipped.
                 var confSubcontract = await ConformedContext.Set<Subcontract>().Where(a => a.OriginalSourceServiceId == sdbCommitment.ServiceDbId).FirstOrDefaultAsync();
+                if (confSubcontract == null)
+                {
+                    continue;
+                }
+                var confSubcontractId = confSubcontract.Id;
 
                 // Each commitment issues two queries, so the cost grows with the number of
                 // commitments.
-                var compliancies = await ConformedContext.Set<SubcontractVendorInsurancePolicies>().Where(a => a.Subcontract == confSubcontract).ToListAsync();
+                var compliancies = await ConformedContext.Set<SubcontractVendorInsurancePolicies>().Where(a => a.Subcontract.Id == confSubcontractId).ToListAsync();
                 
                 foreach (var compliance in compliancies)
                 {

@@ -40,9 +40,14 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.Insurance
                 // The conformed subcontract is found through the source service id, and only the
                 // first match is used if several share it.
                 var confSubcontract = await ConformedContext.Set<ConformedSubcontract>().Where(a => a.OriginalSourceServiceId == sdbSubcontract.ServiceDbId).FirstOrDefaultAsync();
+                if (confSubcontract == null)
+                {
+                    continue;
+                }
+                var confSubcontractId = confSubcontract.Id;
                 // Takes the first compliance link of the subcontract, so a subcontract with
                 // several links gets the note from one of them only.
-                var subcontractVendorCompliances = await ConformedContext.Set<SubcontractVendorCompliances>().Where(a => a.Subcontract == confSubcontract).FirstOrDefaultAsync();
+                var subcontractVendorCompliances = await ConformedContext.Set<SubcontractVendorCompliances>().Where(a => a.Subcontract.Id == confSubcontractId).FirstOrDefaultAsync();
                 var confVendorCompliances = await ConformedContext.Set<VendorCompliances>().Where(a => a.Id == subcontractVendorCompliances.VendorCompliances_Id).FirstOrDefaultAsync();
                 sdbSubcontract.Notes = confVendorCompliances.Note;
             }
