@@ -138,9 +138,9 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                                         WHERE Co = @Company
                                         AND Mth = @batchMonth 
                                         AND BatchId = @batchNumber";
-            // Both the SQL and this line add one to the highest existing BatchSeq, so for an empty
-            // batch the first number is 2, and with items up to 5 the next is 7.
-            int? sequenceNumber = trans.Connection.ExecuteScalar<int?>(query, new { Company, batchMonth, batchNumber }, trans) + 1;
+            // The SQL adds one to the highest existing BatchSeq, so for an empty batch the first
+            // number is 1, and with items up to 5 the next is 6.
+            int? sequenceNumber = trans.Connection.ExecuteScalar<int?>(query, new { Company, batchMonth, batchNumber }, trans);
             // The query always returns a row, so the fallback of 1 only applies if the scalar
             // comes back null.
             return sequenceNumber ?? 1;

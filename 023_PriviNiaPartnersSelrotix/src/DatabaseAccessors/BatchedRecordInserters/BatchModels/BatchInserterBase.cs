@@ -209,7 +209,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters.Ba
                                         FROM " + TableName + @" 
                                         WHERE Co = @Company
                                         AND Mth = @batchMonth 
-                                        AND BatchId = @batchNumber", new { Company, batchMonth, batchNumber }, trans) + 1 ?? 1;
+                                        AND BatchId = @batchNumber", new { Company, batchMonth, batchNumber }, trans) ?? 1;
 		}
 
 		/// <summary>
