@@ -1,6 +1,7 @@
 using PriviNia.Partners.Viewpoint.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -71,7 +72,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 			// and Description must not be null.
 			builder.Append($"{comma}{apos}{i.Number.Replace("'", "''")}{apos}");
 			builder.Append($"{comma}{apos}{i.Description.Replace("'","''") }{apos}");
-			builder.Append($"{comma}{i.Amount.ToString()}");
+			builder.Append($"{comma}{Convert.ToString(i.Amount, CultureInfo.InvariantCulture)}");
 			// The literal N goes into Col18 for every invoice.
 			builder.Append($"{comma}{apos}N{apos}");
 			builder.Append($"{comma}{i.VendorGroup.ToString()}");

@@ -2,6 +2,7 @@ using PriviNia.Partners.Viewpoint.Extensions;
 using PriviNia.Partners.Viewpoint.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -170,10 +171,10 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 							sb.Append(", NULL");
 						}
 						sb.Append(",'" + ii.UnitOfMeasure.Replace("'", "''") + "'");
-						sb.Append("," + ii.QuantityShipped.ToString());
-						sb.Append("," + ii.UnitPrice.ToString());
-						sb.Append("," + ii.ExtendedPrice.ToString());
-						sb.Append("," + ii.MiscellaneousAmount.ToString());
+						sb.Append("," + ii.QuantityShipped.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.UnitPrice.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.ExtendedPrice.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.MiscellaneousAmount.ToString(CultureInfo.InvariantCulture));
 						// Col36 is always 'N'.
 						sb.Append(",'N'");
 						sb.Append("),");
@@ -217,10 +218,10 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 							sb.Append(", NULL");
 						}
 						sb.Append(",'" + ii.UnitOfMeasure.Replace("'", "''") + "'");
-						sb.Append("," + ii.QuantityShipped.ToString());
-						sb.Append("," + ii.UnitPrice.ToString());
-						sb.Append("," + ii.ExtendedPrice.ToString());
-						sb.Append("," + ii.MiscellaneousAmount.ToString());
+						sb.Append("," + ii.QuantityShipped.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.UnitPrice.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.ExtendedPrice.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.MiscellaneousAmount.ToString(CultureInfo.InvariantCulture));
 						sb.Append(",'N'");
 						sb.Append("),");
 					}
@@ -252,10 +253,10 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 							sb.Append(", NULL");
 						}
 						sb.Append(",'" + ii.UnitOfMeasure.Replace("'", "''") + "'");
-						sb.Append("," + ii.QuantityShipped.ToString());
-						sb.Append("," + ii.UnitPrice.ToString());
-						sb.Append("," + ii.ExtendedPrice.ToString());
-						sb.Append("," + ii.MiscellaneousAmount.ToString());
+						sb.Append("," + ii.QuantityShipped.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.UnitPrice.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.ExtendedPrice.ToString(CultureInfo.InvariantCulture));
+						sb.Append("," + ii.MiscellaneousAmount.ToString(CultureInfo.InvariantCulture));
 						sb.Append(",'N'");
 						sb.Append("),");
 					}
@@ -280,10 +281,10 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 					// NULL.
 					sb.Append(",'" + ii.ReviewerGroup.Replace("'", "''") + "'");
 					sb.Append(",'" + ii.UnitOfMeasure.Replace("'", "''") + "'");
-					sb.Append("," + ii.QuantityShipped.ToString());
-					sb.Append("," + ii.UnitPrice.ToString());
-					sb.Append("," + ii.ExtendedPrice.ToString());
-					sb.Append("," + ii.MiscellaneousAmount.ToString());
+					sb.Append("," + ii.QuantityShipped.ToString(CultureInfo.InvariantCulture));
+					sb.Append("," + ii.UnitPrice.ToString(CultureInfo.InvariantCulture));
+					sb.Append("," + ii.ExtendedPrice.ToString(CultureInfo.InvariantCulture));
+					sb.Append("," + ii.MiscellaneousAmount.ToString(CultureInfo.InvariantCulture));
 					sb.Append(",'N'");
 					sb.Append("),");
 				}

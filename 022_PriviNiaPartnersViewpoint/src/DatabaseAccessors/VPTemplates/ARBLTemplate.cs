@@ -2,6 +2,7 @@ using PriviNia.Partners.Viewpoint.Extensions;
 using PriviNia.Partners.Viewpoint.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -112,7 +113,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 				sb.Append(apostrophe + recordType.ToString() + apostrophe);					
 				sb.Append(comma + i.company.ToString());					
 				sb.Append(comma + apostrophe + l.Description.Replace("'", "''") + apostrophe);					
-				sb.Append(comma + l.ExtendedPrice.ToString());					
+				sb.Append(comma + l.ExtendedPrice.ToString(CultureInfo.InvariantCulture));					
 				sb.Append(comma + l.LineNumber.ToString());					
 				sb.Append(comma + i.Id.ToString());
 
