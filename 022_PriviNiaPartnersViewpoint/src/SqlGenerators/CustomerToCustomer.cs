@@ -64,15 +64,16 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
 
                 // Finds an existing shared address matching the billing address field by field
                 // after trimming, treating null and empty as equal, and limited to this
-                // organization. Being a left join, a customer with no matching address still comes
-                // through.
+                // organization. Customer addresses are stored without a country, so an address with
+                // none matches any country. Being a left join, a customer with no matching address
+                // still comes through.
                 var address1 = LeftJoin<Address>()
                     .On<Models.Customer>(SourceTable, (a, s) => (a.Address1.Trim() == s.BillingAddress.Address1.Trim() || (string.IsNullOrEmpty(a.Address1) && string.IsNullOrEmpty(s.BillingAddress.Address1))) &&
                                                                (a.Address2.Trim() == s.BillingAddress.Address2.Trim() || (string.IsNullOrEmpty(a.Address2) && string.IsNullOrEmpty(s.BillingAddress.Address2))) &&
                                                                (a.City.Trim() == s.BillingAddress.City.Trim() || (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.BillingAddress.City))) &&
                                                                (a.State.Trim() == s.BillingAddress.State.Trim() || (string.IsNullOrEmpty(a.State) && string.IsNullOrEmpty(s.BillingAddress.State))) &&
                                                                (a.Zip.Trim() == s.BillingAddress.ZipCode.Trim() || (string.IsNullOrEmpty(a.Zip) && string.IsNullOrEmpty(s.BillingAddress.ZipCode))) &&
-                                                               (a.Country.Trim() == s.BillingAddress.Country.Trim() || (string.IsNullOrEmpty(a.Country) && string.IsNullOrEmpty(s.BillingAddress.Country))) &&
+                                                               (a.Country.Trim() == s.BillingAddress.Country.Trim() || string.IsNullOrEmpty(a.Country)) &&
                                                                (a.Organization_Id == s.OrganizationId));
 
                 // The matched address id becomes the billing address reference, so a changed
@@ -88,7 +89,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
                                                                (a.City.Trim() == s.ShippingAddress.City.Trim() || (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.ShippingAddress.City))) &&
                                                                (a.State.Trim() == s.ShippingAddress.State.Trim() || (string.IsNullOrEmpty(a.State) && string.IsNullOrEmpty(s.ShippingAddress.State))) &&
                                                                (a.Zip.Trim() == s.ShippingAddress.ZipCode.Trim() || (string.IsNullOrEmpty(a.Zip) && string.IsNullOrEmpty(s.ShippingAddress.ZipCode))) &&
-                                                               (a.Country.Trim() == s.ShippingAddress.Country.Trim() || (string.IsNullOrEmpty(a.Country) && string.IsNullOrEmpty(s.ShippingAddress.Country))) &&
+                                                               (a.Country.Trim() == s.ShippingAddress.Country.Trim() || string.IsNullOrEmpty(a.Country)) &&
                                                                (a.Organization_Id == s.OrganizationId));
 
                 SourceField(shippingAddress, s => s.Id)

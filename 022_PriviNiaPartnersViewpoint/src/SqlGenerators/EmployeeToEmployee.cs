@@ -79,7 +79,7 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
                                                            (a.City.Trim() == s.Address.City.Trim() || (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.Address.City))) &&
                                                            (a.State.Trim() == s.Address.State.Trim() || (string.IsNullOrEmpty(a.State) && string.IsNullOrEmpty(s.Address.State))) &&
                                                            (a.Zip.Trim() == s.Address.ZipCode.Trim() || (string.IsNullOrEmpty(a.Zip) && string.IsNullOrEmpty(s.Address.ZipCode))) &&
-                                                           (a.Country.Trim() == s.Address.Country.Trim() || (string.IsNullOrEmpty(a.Country) && string.IsNullOrEmpty(s.Address.Country))) &&
+                                                           (a.Country.Trim() == s.Address.Country.Trim() || string.IsNullOrEmpty(a.Country)) &&
                                                            (a.Organization_Id == s.OrganizationId));
             
 

@@ -50,15 +50,15 @@ namespace PriviNia.Partners.Viewpoint.SqlGenerators
             var localCostCenter = ConformedType<CostCenter>().For(SourceTable);
             SourceField(localCostCenter, tc => tc.Id).IsEqualTo(t => t.CostCenterId).IsUsedInChangeCompare();
             // Matching is on trimmed values, with null and empty treated as equal per field,
-            // because the address mappers store blanks as null. Country is in this match even
-            // though job addresses do not map it, and the organization must match as well.
+            // because the address mappers store blanks as null. Job addresses do not map Country,
+            // so an address without one matches any country; the organization must match as well.
             var shippingAddressJoin = LeftJoin<Address>().On<Job>(SourceTable, (a, s) =>
                                         (a.Address1.Trim() == s.ShippingAddress.Address1.Trim() || (string.IsNullOrEmpty(a.Address1) && string.IsNullOrEmpty(s.ShippingAddress.Address1))) &&
                                         (a.Address2.Trim() == s.ShippingAddress.Address2.Trim() || (string.IsNullOrEmpty(a.Address2) && string.IsNullOrEmpty(s.ShippingAddress.Address2))) &&
                                         (a.City.Trim() == s.ShippingAddress.City.Trim() || (string.IsNullOrEmpty(a.City) && string.IsNullOrEmpty(s.ShippingAddress.City))) &&
                                         (a.State.Trim() == s.ShippingAddress.State.Trim() || (string.IsNullOrEmpty(a.State) && string.IsNullOrEmpty(s.ShippingAddress.State))) &&
                                         (a.Zip.Trim() == s.ShippingAddress.ZipCode.Trim() || (string.IsNullOrEmpty(a.Zip) && string.IsNullOrEmpty(s.ShippingAddress.ZipCode))) &&
-                                        (a.Country.Trim() == s.ShippingAddress.Country.Trim() || (string.IsNullOrEmpty(a.Country) && string.IsNullOrEmpty(s.ShippingAddress.Country))) &&
+                                        (a.Country.Trim() == s.ShippingAddress.Country.Trim() || string.IsNullOrEmpty(a.Country)) &&
                                         a.Organization_Id == s.OrganizationId);
             // With no matching address, Address_Id is null rather than the row being dropped.
             SourceField(shippingAddressJoin, s => s.Id).IsEqualTo(t => t.Address_Id).IsUsedInChangeCompare();
