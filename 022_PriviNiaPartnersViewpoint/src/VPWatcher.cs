@@ -87,7 +87,10 @@ namespace PriviNia.Partners.Viewpoint
             query.Parameters.AddWithValue("@SourceTable", record.SourceTable);
             // The trigger stores GETUTCDATE(), so the parameter is sent in UTC to compare like
             // with like.
-            query.Parameters.AddWithValue("@CreatedUtc", record.CreatedUtc.ToUniversalTime());
+            query.Parameters.AddWithValue("@CreatedUtc",
+                record.CreatedUtc.Kind == DateTimeKind.Unspecified
+                    ? DateTime.SpecifyKind(record.CreatedUtc, DateTimeKind.Utc)
+                    : record.CreatedUtc.ToUniversalTime());
 
             try
             {

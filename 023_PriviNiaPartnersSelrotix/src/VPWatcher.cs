@@ -95,9 +95,12 @@ namespace PriviNia.Partners.Selrotix
             {
                 cmd.Parameters.AddWithValue("@keyId", record.KeyId);
                 cmd.Parameters.AddWithValue("@sourceTable", (object)record.SourceTable ?? DBNull.Value);
-                // The triggers store GETUTCDATE(), so the cutoff is sent in UTC; a value that is
-                // already UTC is left unchanged by ToUniversalTime.
-                cmd.Parameters.AddWithValue("@createdUtc", record.CreatedUtc.ToUniversalTime());
+                // The triggers store GETUTCDATE(), so the cutoff is sent in UTC; a value read from
+                // the table has no kind and is already UTC, so it is only marked as such.
+                cmd.Parameters.AddWithValue("@createdUtc",
+                    record.CreatedUtc.Kind == DateTimeKind.Unspecified
+                        ? DateTime.SpecifyKind(record.CreatedUtc, DateTimeKind.Utc)
+                        : record.CreatedUtc.ToUniversalTime());
                 if (connection.State != System.Data.ConnectionState.Open)
                 {
                     connection.Open();
