@@ -420,16 +420,19 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
         /// <inheritdoc />
         protected override Task<IEnumerable<KeyIdContainer>> FindKeyIdsAsync(IEnumerable<PurchaseOrderChangeOrder> purchaseOrderChangeOrders, int batchNumber, IDbConnection conn)
         {
-            // Keys from this batch are taken in KeyID order and paired with the inputs by
-            // position. This assumes one bPOCD row per input, in input order. Fewer rows than
-            // inputs throws IndexOutOfRangeException.
+            // Keys from this batch are taken in KeyID order and paired by position with the
+            // inputs that were inserted; an input that already had a key keeps it. This assumes
+            // one bPOCD row per inserted input, in input order. Fewer rows than that throws
+            // IndexOutOfRangeException.
             var keyIds = conn.Query<long>("SELECT KeyID FROM bPOCD WHERE POCo = @Company AND Mth = @BatchMonth AND BatchId = @BatchId ORDER BY KeyID",
                 new { Company, BatchMonth, BatchId = batchNumber }).ToArray();
             var keyIdContainer = new List<KeyIdContainer>();
             var purchaseOrderChangeOrderArray = purchaseOrderChangeOrders as PurchaseOrderChangeOrder[] ?? purchaseOrderChangeOrders.ToArray();
+            var keyIndex = 0;
             for (var i = 0; i < purchaseOrderChangeOrderArray.Length; i++)
             {
-                keyIdContainer.Add(new KeyIdContainer(purchaseOrderChangeOrderArray[i], keyIds[i]));
+                var existingKeyId = purchaseOrderChangeOrderArray[i].KeyId;
+                keyIdContainer.Add(new KeyIdContainer(purchaseOrderChangeOrderArray[i], existingKeyId.HasValue ? existingKeyId.Value : keyIds[keyIndex++]));
             }
 
             // PO items created during insert are appended after the change orders, so their new

@@ -368,16 +368,19 @@ SELECT SCOPE_IDENTITY()";
         {
             const string GetKeyIdsQuery =
 @"SELECT KeyID FROM bSLCD WHERE SLCo = @Company AND Mth = @BatchMonth AND BatchId = @BatchId ORDER BY KeyID";
-            // Key IDs are matched to change orders by position. This relies on the batch rows
+            // Key IDs are matched by position to the change orders that were inserted; a change
+            // order that already had a key keeps it. This relies on the batch rows
             // being inserted in the same order as the input sequence, so that ascending KeyID
             // lines up with input index.
             var allKeyIds = conn.Query<long>(GetKeyIdsQuery, new { Company, BatchMonth, BatchId = batchNumber });
             var asArray = subcontractChangeOrders as SubcontractChangeOrder[] ?? subcontractChangeOrders.ToArray();
             var retVal = new List<KeyIdContainer>();
             var allkeyArray = allKeyIds.ToArray();
+            var keyIndex = 0;
             for (int i = 0; i < asArray.Length; i++)
             {
-                retVal.Add(new KeyIdContainer(asArray[i], allkeyArray[i]));
+                var existingKeyId = asArray[i].KeyId;
+                retVal.Add(new KeyIdContainer(asArray[i], existingKeyId.HasValue ? existingKeyId.Value : allkeyArray[keyIndex++]));
             }
             // Subcontract items created during this batch are appended after the change orders so
             // the caller also receives their new keys. KeyId is always set before an item is added
