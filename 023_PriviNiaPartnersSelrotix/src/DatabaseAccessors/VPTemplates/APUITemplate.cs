@@ -75,9 +75,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
 
             sb.Append(delimiter + quote + (i.Description?.Replace("'", "''") ?? string.Empty) + quote);
 
-            // The amount is the sum of line TotalCost values, written with ToString, so the result
-            // depends on the current culture's decimal separator.
-            sb.Append(delimiter + i.ApInvoiceLines.Sum(l => l.TotalCost).ToString());
+            // The amount is the sum of line TotalCost values, written with the invariant culture so
+            // the decimal separator is always a period.
+            sb.Append(delimiter + i.ApInvoiceLines.Sum(l => l.TotalCost).ToString(System.Globalization.CultureInfo.InvariantCulture));
             sb.Append(delimiter + quote + "N" + quote);
             sb.Append(delimiter + i.Vendor.Group.ToString());
             if (!string.IsNullOrWhiteSpace(i.ReviewerGroup))

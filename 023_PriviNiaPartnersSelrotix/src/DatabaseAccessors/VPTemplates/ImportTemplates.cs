@@ -306,9 +306,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
                 sb.Append(",'" + (line.Description?.Replace("'", "''") ?? string.Empty) + "'");
                 sb.Append(line.ReviewerGroup == null ? ", NULL" : ",'" + line.ReviewerGroup.Replace("'", "''") + "'");
                 sb.Append(",'" + (line.UnitOfMeasure?.Replace("'", "''") ?? string.Empty) + "'");
-                sb.Append("," + (line.Units ?? decimal.One));
-                sb.Append("," + (line.UnitPrice ?? line.TotalCost / (line.Units??decimal.One)));
-                sb.Append("," + line.TotalCost);
+                sb.Append("," + (line.Units ?? decimal.One).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sb.Append("," + (line.UnitPrice ?? line.TotalCost / (line.Units??decimal.One)).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sb.Append("," + line.TotalCost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 sb.Append(",'N'");
                 sb.Append(line.Job != null ? ",'" + line.Job.Company + "'" : ", NULL");
                 sb.Append(line.Job == null ? ", NULL" : ",'" + line.Job.JobCode?.Replace("'", "''") + "'");
@@ -416,7 +416,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
                 sb.Append(singleQuote + recordType.ToString() + singleQuote);
                 sb.Append(comma + i.Company);
                 sb.Append(comma + singleQuote + (line.Description?.Replace("'", "''") ?? string.Empty) + singleQuote);
-                sb.Append(comma + line.TotalCost);
+                sb.Append(comma + line.TotalCost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 sb.Append(comma + lineNumber);
                 sb.Append(comma + i.ServiceDbId);                    //Note: Using Service ID because it's unique per record
                 sb.Append("),");
