@@ -10,6 +10,7 @@ using PriviNia.Core.ApiSystemModels;
 using PriviNia.Core.ConfigModels;
 using PriviNia.Core.Partners;
 using PriviNia.Core.Plugins.ServiceRunner;
+using PriviNia.Core.Scheduler;
 using PriviNia.Core.SystemInterface;
 using Xunit;
 
@@ -120,6 +121,18 @@ namespace PriviNia.Tests.PriviNiaCore
             Assert.All(puts, r => Assert.Equal("/appnetwork/subscribers/acme/sage100/jc/2/data/jobs/cache/sync", r.Url));
             Assert.Equal(new[] { 50, 50, 20 }, puts.Select(r => JArray.Parse(r.Body).Count));
             Assert.Equal(120, (int) JArray.Parse(puts[2].Body).Last["Id"]);
+        }
+
+        [Fact]
+        public void One_time_schedule_runs_at_its_start_and_not_again_later()
+        {
+            var once = new ServiceSequenceScheduleDateTimeInfo
+            {
+                StartDateTime = new DateTime(2026, 1, 1, 8, 0, 0), TimeZone = "UTC", Interval = 1, IntervalType = IntervalType.Once
+            };
+
+            Assert.True(once.CanRunOnRequestedDate(null, TimeZoneInfo.Utc, new DateTime(2026, 1, 1, 8, 0, 0), TimeZoneInfo.Utc));
+            Assert.False(once.CanRunOnRequestedDate(null, TimeZoneInfo.Utc, new DateTime(2026, 1, 2, 9, 0, 0), TimeZoneInfo.Utc));
         }
     }
 }
