@@ -35,6 +35,12 @@ namespace PriviNia.Tests.PriviNiaCore
         public bool On { get; set; }
     }
 
+    public class TreeNode
+    {
+        public string Name { get; set; }
+        public TreeNode Parent { get; set; }
+    }
+
     public class SchemaAndEventTests
     {
         [Fact]
@@ -59,6 +65,15 @@ namespace PriviNia.Tests.PriviNiaCore
             Assert.True((bool) p["Inner"]["hidden"]);
             Assert.Equal("x", (string) p["Inner"]["default"]);
             Assert.Equal("boolean", (string) p["Inner"]["properties"]["On"]["type"]);
+        }
+
+        [Fact]
+        public void Config_schema_of_a_self_referencing_type_lists_its_properties_once()
+        {
+            var p = JObject.Parse(SchemaGenerator.GenerateJsonSchema<TreeNode>().ToString())["properties"];
+
+            Assert.Equal("string", (string) p["Name"]["type"]);
+            Assert.Equal("object", (string) p["Parent"]["type"]);
         }
 
         public class Processor : EventProcessor
