@@ -80,6 +80,17 @@ namespace PriviNia.Tests.SeltaZaPart
         }
 
         [Fact]
+        public async Task Connector_downloader_with_no_queued_scale_tickets_goes_on_to_the_customers()
+        {
+            var config = new { DownloadCsvScaleTicketsImport = new { Generate = true, FilePath = SeltaZaJob.TempDir() }, DownloadCustomers = true };
+            using (var cloud = new LocalServer(r => (200, "[]")))
+            {
+                await SeltaZaJob.RunAsync("SeltaZa Downloader - Connector Service", config, cloud);
+                Assert.Contains(cloud.Requests, r => r.Method == "GET" && r.Path.EndsWith("/api/Organization/7/Partners/SeltaZa/CustomerDownload"));
+            }
+        }
+
+        [Fact]
         public async Task Service_synchronizer_with_no_sync_switched_on_runs_no_step()
         {
             using (var cloud = new LocalServer(r => (500, "")))
