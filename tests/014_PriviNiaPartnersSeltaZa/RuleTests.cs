@@ -79,6 +79,14 @@ namespace PriviNia.Tests.SeltaZaPart
         }
 
         [Fact]
+        public void Photo_of_an_onboarded_employee_goes_under_the_code_the_employee_was_sent_with()
+        {
+            var image = ModelMapper.GetMapper().Map<PriviNia.Partners.SeltaZa.Models.ApiModels.EmployeeImage>(
+                new EmployeeImage { CompanyCode = "U01", EmployeeOnBoard = new EmployeeOnBoard { Code = "E7", PurposedEmployeeCode = "E9" } });
+            Assert.Equal(("U01", "E7"), (image.CompanyCode, image.EmployeeCode));
+        }
+
+        [Fact]
         public void Uploader_pages_each_spectrum_table_by_its_unique_key()
         {
             var vendors = SeltaZaUploaderBase.GetSelectSql<VN_VENDOR_MASTER_MC>(2000, 1000);
