@@ -131,5 +131,30 @@ namespace PriviNia.Tests.Sage100ContractorPart
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void Cache_writer_filters_of_two_organizations_each_keep_their_own_hashes()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "s100cache_" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var filterType = Sage100Job.Part.GetType("PriviNia.Partners.Sage100Contractor.CacheWriter.Sage100ContractorCacheWriterFilter");
+                var first = Activator.CreateInstance(filterType, new Logger(typeof(Sage100JobTests)), 7, dir);
+                var second = Activator.CreateInstance(filterType, new Logger(typeof(Sage100JobTests)), 8, dir);
+                var filterOut = filterType.GetMethod("FilterOutUnchanged", new[] { typeof(System.Collections.Generic.IEnumerable<object>), typeof(System.Collections.Generic.IEnumerable<string>), typeof(string) });
+                Func<object, object[], object[]> run = (filter, records) =>
+                    ((System.Collections.Generic.IEnumerable<object>)filterOut.Invoke(filter, new object[] { records, new[] { "recnum" }, "jobs" })).ToArray();
+
+                Assert.Single(run(second, new object[] { new { recnum = 9, name = "Z" } }));
+                Assert.Single(run(first, new object[] { new { recnum = 1, name = "A" } }));
+                // The first organization's record is unchanged, so its second run passes nothing.
+                Assert.Empty(run(first, new object[] { new { recnum = 1, name = "A" } }));
+            }
+            finally
+            {
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
+
     }
 }
