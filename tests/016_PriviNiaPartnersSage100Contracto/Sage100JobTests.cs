@@ -156,5 +156,29 @@ namespace PriviNia.Tests.Sage100ContractorPart
             }
         }
 
+        [Fact]
+        public void Cache_writer_filter_leaves_an_unchanged_record_undeleted()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "s100cache_" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var filterType = Sage100Job.Part.GetType("PriviNia.Partners.Sage100Contractor.CacheWriter.Sage100ContractorCacheWriterFilter");
+                var filter = Activator.CreateInstance(filterType, new Logger(typeof(Sage100JobTests)), 7, dir);
+                var filterOut = filterType.GetMethod("FilterOutUnchanged", new[] { typeof(System.Collections.Generic.IEnumerable<object>), typeof(System.Collections.Generic.IEnumerable<string>), typeof(string) });
+                Func<object[], object[]> run = records =>
+                    ((System.Collections.Generic.IEnumerable<object>)filterOut.Invoke(filter, new object[] { records, new[] { "recnum" }, "jobs" })).ToArray();
+
+                run(new object[] { new { recnum = 1, name = "A" }, new { recnum = 2, name = "B" } });
+                run(new object[] { new { recnum = 1, name = "A" }, new { recnum = 2, name = "B2" } });
+
+                using (var conn = (System.Data.SQLite.SQLiteConnection)filterType.GetMethod("GetOpenConnection").Invoke(filter, null))
+                using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT COUNT(*) FROM UploadHashs7 WHERE Deleted = 1", conn))
+                    Assert.Equal(0L, (long)cmd.ExecuteScalar());
+            }
+            finally
+            {
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
     }
 }
