@@ -58,6 +58,29 @@ namespace PriviNia.Tests.Sage100ContractorApi
         }
 
         [Fact]
+        public void An_error_after_a_duplicate_is_thrown()
+        {
+            var kernel = new ScriptedKernel(rq => Message(rq).Descendants("ObjectID").Single().Value == "41"
+                ? "<JobAddRs statusCode=\"12001\"/>"
+                : "<JobAddRs statusCode=\"3120\" statusMessage=\"Not found\"/>");
+
+            var ex = Assert.Throws<Exception>(() => Open(kernel).ProcessRequest(AddRequest("41")));
+
+            Assert.StartsWith("Error 3120 occured", ex.Message);
+        }
+
+        [Fact]
+        public void The_company_name_of_a_next_number_query_is_escaped_once()
+        {
+            var kernel = new ScriptedKernel(rq => Rows("ObjectID", 10, "3"));
+            var client = new Sage100ContractorXmlApiClient(kernel, "01", "Smith & Sons");
+            client.Open();
+
+            Assert.Equal(4, client.GetNextId("Job"));
+            Assert.Equal("Smith & Sons", kernel.Requests.Single().Descendants("Company").Single().Value);
+        }
+
+        [Fact]
         public void Next_numbers_are_one_past_the_highest()
         {
             var kernel = new ScriptedKernel(rq => Sql(rq) == "SELECT InvoiceNumber FROM ARInvoice" ? Rows("InvoiceNumber", 15, "00041", "7") : Rows("ObjectID", 10));
