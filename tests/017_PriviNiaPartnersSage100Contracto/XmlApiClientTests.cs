@@ -130,6 +130,14 @@ namespace PriviNia.Tests.Sage100ContractorApi
         }
 
         [Fact]
+        public void Expanding_leaves_an_empty_date_empty()
+        {
+            var expanded = XElement.Parse("<Rq><WorkDate></WorkDate></Rq>").ExpandSage100Xml();
+
+            Assert.Equal("<Rq><WorkDate></WorkDate></Rq>", expanded.ToString(SaveOptions.DisableFormatting));
+        }
+
+        [Fact]
         public void Expanding_wraps_ids_and_refs_and_flattening_undoes_it()
         {
             var flat = XElement.Parse("<Rq><Line><CostCodeID>1</CostCodeID><PaygroupID>9</PaygroupID><CostTypeID>2</CostTypeID></Line>" +
