@@ -211,5 +211,45 @@ namespace PriviNia.Tests.ViewpointPart
                 $"'APUI',12,1,'{invoice.batchMonth.Value.ToShortDateString()}',55,'O''Hara-1','Parts',10.5,'N',2,'{invoice.InvoiceDate.Value.ToShortDateString()}')",
                 Assert.Single(rows));
         }
+
+        [Fact]
+        public void Unapproved_AP_invoice_rows_write_amounts_with_a_period_under_a_comma_culture()
+        {
+            var invoice = new ViewpointApInvoice
+            {
+                Id = 12, company = 1, batchMonth = new DateTime(2024, 3, 1), VendorNumber = 55, VendorGroup = 2, Number = "A-1", Description = "Parts", Amount = 10.5m,
+                InvoiceLines = { new ViewpointApInvoiceLine { LineType = "3", LineNumber = 1, Description = "Fuel", UnitOfMeasure = "LS", QuantityShipped = 1.5m, UnitPrice = 7m, ExtendedPrice = 10.5m } }
+            };
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Contains(",'Parts',10.5,'N',", Assert.Single(new APUITemplate().GenerateInsertStringsAndModifiers(new List<object> { invoice }, "##T", "A-1")));
+                Assert.Contains(",'LS',1.5,7,10.5,0,'N')", Assert.Single(new APULTemplate().GenerateInsertStringsAndModifiers(new List<object> { invoice }, "##T", "A-1")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void Unapproved_AP_line_pay_types_follow_the_staged_order_of_item_then_expense_lines()
+        {
+            var invoice = new ViewpointApInvoice
+            {
+                Id = 12, company = 1, Number = "A-1",
+                InvoiceLines =
+                {
+                    new ViewpointApInvoiceLine { LineType = "3", LineNumber = 1, Description = "Fuel", UnitOfMeasure = "LS", PayType = 2 },
+                    new ViewpointApInvoiceLine { LineType = "1", LineNumber = 2, Description = "Pipe", UnitOfMeasure = "EA", PayType = 1 }
+                }
+            };
+            var template = new APULTemplate();
+
+            template.GenerateInsertStringsAndModifiers(new List<object> { invoice }, "##T", "A-1");
+
+            Assert.Equal(new[] { (1, "1"), (2, "2") }, template.importModifiers.Select(m => (m.recordSequenceNumber, m.newValue)));
+        }
     }
 }
