@@ -251,5 +251,19 @@ namespace PriviNia.Tests.ViewpointPart
 
             Assert.Equal(new[] { (1, "1"), (2, "2") }, template.importModifiers.Select(m => (m.recordSequenceNumber, m.newValue)));
         }
+
+        [Fact]
+        public void Equipment_operator_of_another_company_is_matched_to_the_employee_number_with_that_company_suffix()
+        {
+            Database.SetInitializer<ViewpointContext>(null);
+            Database.SetInitializer<AccountDbContext>(null);
+            var sqlServer = new DbProviderInfo("System.Data.SqlClient", "2008");
+            new DbContextInfo(typeof(ViewpointContext), sqlServer).CreateInstance().Dispose();
+            new DbContextInfo(typeof(AccountDbContext), sqlServer).CreateInstance().Dispose();
+
+            var insert = new EquipmentToItem(new ViewpointCompanyConfig { DefaultCompany = 1 }, "_", 3, 7, false, new AccountDbContext()).GenerateInsertSql();
+
+            Assert.Contains("(([Employee_1].[Company] != '1') AND ((((LTRIM(RTRIM(CAST([Employee_1].[EmployeeCode] AS NVARCHAR(max)))) + '_') + 'C') + CAST([Employee_1].[Company] AS NVARCHAR(max))) = [Employee_2].[Number])", insert);
+        }
     }
 }
