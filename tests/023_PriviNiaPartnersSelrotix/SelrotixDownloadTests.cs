@@ -1,14 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Newtonsoft.Json.Linq;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Partners.Selrotix;
 using PriviNia.Partners.Selrotix.DatabaseAccessors;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses;
+using PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates;
+using PriviNia.Partners.Selrotix.Models;
 using Xunit;
 
 namespace PriviNia.Tests.SelrotixPart
@@ -92,6 +98,28 @@ namespace PriviNia.Tests.SelrotixPart
                 Assert.Equal((5, "This vendor does not have a name, so it cannot be inserted.", false),
                     ((int)error["ServiceDbId"], (string)error["ErrorMessage"], (bool)error["ShouldDownload"]));
                 Assert.Empty(cloud.Where("POST", "SetKey"));
+            }
+        }
+
+        [Fact]
+        public void Unapproved_invoice_amounts_are_written_with_a_decimal_point_under_a_comma_culture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var invoice = new ApInvoiceVp
+                {
+                    ServiceDbId = 3, Company = 1, InvoiceNumber = "INV-1", InvoiceDate = new DateTime(2024, 5, 2), Vendor = new Vendor { Code = 40, Group = 1 },
+                    ApInvoiceLines = new List<ApInvoiceLineVp> { new ApInvoiceLineVp { TotalCost = 10.25m }, new ApInvoiceLineVp { TotalCost = 2.25m } }
+                };
+                var template = new APUITemplate();
+                var insert = Assert.Single(template.GenerateInsertStringsAndModifiers(new VPBatchelor<ApInvoiceVp>(new List<ApInvoiceVp> { invoice }, template, 1, invoice.InvoiceDate), "#APUI", "I1"));
+                Assert.Contains(",12.50,'N',1", insert);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }
