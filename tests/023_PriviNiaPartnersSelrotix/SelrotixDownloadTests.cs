@@ -122,5 +122,15 @@ namespace PriviNia.Tests.SelrotixPart
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void An_attachment_that_cannot_be_written_is_reported_as_failed()
+        {
+            var writer = new AttachmentWriter(new GnetLogger.Logger(typeof(SelrotixDownloadTests)), "Server=" + SelrotixJobTests.NoVista);
+            // A folder already holds the file's name, so neither the write nor the cleanup can succeed.
+            var path = Directory.CreateDirectory(Path.Combine(_keys, "invoice.pdf")).FullName;
+            var result = writer.WriteAttachmentToFileSystem(new HQAttachment { File = new byte[] { 1 }, FormName = "APUnappInv" }, path, null);
+            Assert.False(result.Status);
+        }
     }
 }
