@@ -152,6 +152,14 @@ namespace PriviNia.Tests.SelrotixPart
         }
     
         [Fact]
+        public void Job_query_adds_no_insurance_column_whose_configured_name_is_blank()
+        {
+            var sql = Job.QueryString(false, null, "", " ", "", "", null);
+            Assert.DoesNotContain(", j.[", sql);
+            Assert.Contains(", j.[udDivTemp] [InsuranceDivisionTemplateId]", Job.QueryString(false, null, "udDivTemp"));
+        }
+
+        [Fact]
         public async Task Stream_upload_sends_cleaned_codes_and_then_only_changed_records()
         {
             var cache = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"selrotix_{Guid.NewGuid():N}")).FullName;
