@@ -160,6 +160,22 @@ namespace PriviNia.Tests.SelrotixPart
         }
 
         [Fact]
+        public void Job_cost_query_writes_the_filter_date_the_same_under_any_culture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var job = new JobFilterParameters { JCCo = 1, Job = "12", JobCostTransactionsSyncEnabledDate = new DateTime(2024, 3, 4, 13, 2, 3, DateTimeKind.Local) };
+                Assert.Contains("jc.PostedDate < '2024-03-04T13:02:03.000'", JobCostDetail.SqlQuery(job));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public async Task Stream_upload_sends_cleaned_codes_and_then_only_changed_records()
         {
             var cache = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"selrotix_{Guid.NewGuid():N}")).FullName;
