@@ -141,6 +141,19 @@ namespace PriviNia.Tests.ChangeAndDeletionTooling
             Assert.Equal(0, BasicObjectHashCalculator.CalculateHashFromProperties(null));
         }
 
+        public class Document
+        {
+            public int Id { get; set; }
+            public byte[] Content { get; set; }
+        }
+
+        [Fact]
+        public void Hash_of_a_byte_array_follows_its_contents()
+        {
+            Assert.Equal(BasicObjectHashCalculator.CalculateHashFromProperties(new Document { Id = 1, Content = new byte[] { 1, 2, 3 } }),
+                BasicObjectHashCalculator.CalculateHashFromProperties(new Document { Id = 1, Content = new byte[] { 1, 2, 3 } }));
+        }
+
         [Fact]
         public void Result_needs_an_identifier_and_a_defined_type()
         {
