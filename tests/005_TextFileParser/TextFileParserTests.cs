@@ -66,6 +66,16 @@ namespace PriviNia.Tests.TextFileParsing
         }
 
         [Fact]
+        public void Csv_project_suffix_of_other_than_three_characters_is_kept()
+        {
+            var path = File("long.csv", "A1,10-ABCD,1,1\n");
+
+            var row = ((List<object>) new CsvFile().ReadDelimitedFile(typeof(Usage), path, CsvConfig)).Cast<Usage>().Single();
+
+            Assert.Equal("10-ABCD", row.Project);
+        }
+
+        [Fact]
         public void Csv_line_whose_project_breaks_the_prefix_suffix_rule_is_rejected_with_field_file_and_row()
         {
             var path = File("bad.csv", "A1,ABC,1,1\nA2,XYZW,2,2\n");
