@@ -181,6 +181,16 @@ namespace PriviNia.Tests.TextFileParsing
         }
 
         [Fact]
+        public void Excel_date_with_a_time_of_day_is_read_with_its_time()
+        {
+            var path = Workbook(new object[] { "A1", 1.0, 45306.5 });
+
+            var row = new ExcelReader(null).ParseWorksheetAsType<Usage>(path, SheetConfig()).Single();
+
+            Assert.Equal(new DateTime(2024, 1, 15, 12, 0, 0), row.WorkDate);
+        }
+
+        [Fact]
         public void Excel_row_with_a_bad_cell_or_a_config_for_another_sheet_or_type_is_rejected()
         {
             var path = Workbook(new object[] { "A1", "twelve" });
