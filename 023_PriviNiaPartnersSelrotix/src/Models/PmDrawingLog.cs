@@ -75,8 +75,8 @@ WHERE dlr.PMCo = @CompanyCode";
         public int JobKeyId { get; set; }
 
         /// <summary>
-        /// This query never selects j.KeyID, so JobKeyId stays 0 after reading unless it is set
-        /// somewhere else. The join still drops drawings that have no matching job.
+        /// This query selects j.KeyID as JobKeyId, so the weak foreign key to Job can resolve.
+        /// The join still drops drawings that have no matching job.
         /// </summary>
         public static string SqlQuery() =>
             @"SELECT 
@@ -90,6 +90,7 @@ dl.PMCo Company
 ,dl.Description
 ,dl.KeyID KeyId
 ,dl.Issue 
+,j.KeyID JobKeyId
 FROM bPMDG dl
 INNER JOIN bJCJM j ON dl.PMCo = j.JCCo AND dl.Project = j.Job
 WHERE dl.PMCo = @CompanyCode";
