@@ -102,7 +102,7 @@ $@"SELECT
 ,CASE s.MaxRetgOpt
 WHEN 'P' THEN 303
 WHEN 'A' THEN 202
-ELSE 101 END SubcontractMaxRetainageOption
+ELSE 101 END MaxRetainageOption
 ,s.KeyID
 ,s.Notes
 ,j.KeyID JobKeyId
