@@ -47,14 +47,16 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
         private async Task AttachForeignKeysForExistingSubcontractChangeOrderHeaders()
         {
-            // A line whose change order number is NULL never matches here, because NULL does not
-            // equal NULL. Such lines stay unlinked and get a new header on each run.
+            // NULL change order numbers are matched explicitly here, so subcontract lines without
+            // a change order number still link to a header whose number is NULL.
             string query = @"UPDATE SelrotixSdb..SubcontractChangeOrders 
                             SET [SubcontractChangeOrderHeaderSdbId] = headers.[ServiceDbId]
                             FROM SelrotixSdb..SubcontractChangeOrders items
                             INNER JOIN SelrotixSdb..SubcontractChangeOrderHeaders headers
                             ON 
-                                items.[SubcontractChangeOrderNumber] = headers.[ChangeOrderNumber]
+                                (items.[SubcontractChangeOrderNumber] = headers.[ChangeOrderNumber]
+                                OR
+                                (items.[SubcontractChangeOrderNumber] IS NULL AND headers.[ChangeOrderNumber] IS NULL))
                             AND 
                                 items.[SubcontractNumber] = headers.[SubcontractNumber]
                             AND 
