@@ -13,8 +13,8 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
     public class PrEmployeeToEmployee : ViewpointTableRelationshipDefinitionBase<PrEmployee, Core.ConformedDbModels.Employee>
     {
         /// <summary>
-        /// Set only by the first constructor; built through the second constructor this stays null
-        /// and reading it throws.
+        /// Set by the first constructor, and by the second from the execution context's sync options;
+        /// when those are not employee sync options this stays null and the employee filter is off.
         /// </summary>
         private PrEmployeeToEmployeeSyncOptions EmployeeSyncOptions { get; set; }
         public PrEmployeeToEmployee(int serviceId, int organizationId, PrEmployeeToEmployeeSyncOptions employeeSyncOptions, PriviNia.Core.AccountDbContext conformedContext = null) 
@@ -25,6 +25,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
         public PrEmployeeToEmployee(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, PriviNia.Core.AccountDbContext conformedContext, ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            EmployeeSyncOptions = executionContext.SyncOptions as PrEmployeeToEmployeeSyncOptions;
         }
 
         public override void DefineObjectRelationship()
@@ -58,7 +59,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
             // With the filter on, only employees marked for sync are read; those unmarked are not
             // read at all.
-            if (EmployeeSyncOptions.EmployeeFilterUsed)
+            if (EmployeeSyncOptions?.EmployeeFilterUsed == true)
             {
                 SourceWhere(a => a.IsSelectedForSync == true);
             }
