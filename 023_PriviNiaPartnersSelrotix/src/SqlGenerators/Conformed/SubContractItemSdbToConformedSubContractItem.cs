@@ -80,12 +80,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 			SourceField(a => a.UnitOfMeasureAbbrev)
 				.IsEqualTo(b => b.UnitOfMeasure).IsUsedInChangeCompare();
 
-			// Unlike the other joins this matches on ServiceDbId alone, with no OrganizationId
-			// condition.
+			// Like the other joins this matches on ServiceDbId within the same OrganizationId.
 			ITable<PriviNia.Core.ConformedDbModels.CostType> costType = ConformedTableFor<PriviNia.Core.ConformedDbModels.CostType>(
 				InnerJoin<Selrotix.Models.CostType>()
 					.On<PriviNia.Partners.Selrotix.Models.SubcontractItem>(
-						this.SourceTable, (ct, line) => ct.ServiceDbId == line.CostTypeSdbId), JoinType.Inner);
+						this.SourceTable, (ct, line) => ct.OrganizationId == line.OrganizationId && ct.ServiceDbId == line.CostTypeSdbId), JoinType.Inner);
 
 			SourceField(costType, a => a.Id)
 				.IsEqualTo(b => b.CostType_Id)
