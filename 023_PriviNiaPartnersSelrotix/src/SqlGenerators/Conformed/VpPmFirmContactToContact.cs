@@ -16,7 +16,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
     /// Maps a PM firm contact row onto a conformed Contact, pulling the company name and vendor
     /// link through the contact's firm.
     /// </summary>
-    public class VpPmFirmContactToContact : ViewpointTableRelationshipDefinitionBase<PmFirmContact, Contact>
+    public class VpPmFirmContactToContact : ViewpointTableRelationshipDefinitionBase<PmFirmContact, PriviNia.Core.ConformedDbModels.Contact>
     {
         public VpPmFirmContactToContact(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null)
             : base(serviceId, organizationId, syncOptions, conformedContext)
