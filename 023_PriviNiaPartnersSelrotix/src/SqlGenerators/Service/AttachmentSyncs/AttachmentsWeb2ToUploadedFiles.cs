@@ -78,6 +78,14 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
                 {
                     Log.Error($"Could not post Attachment File ServiceDbId: {attachment.ServiceDbId} to the Uploaded Files endpoint of the Velrilin API.", exe);
                 }
+                catch (TaskCanceledException exe)
+                {
+                    Log.Error($"Could not post Attachment File ServiceDbId: {attachment.ServiceDbId} to the Uploaded Files endpoint of the Velrilin API.", exe);
+                }
+                catch (UnauthorizedAccessException exe)
+                {
+                    Log.Error($"Could not read attachment File ServiceDbId: {attachment.ServiceDbId}.", exe);
+                }
             }
 
             // Saved once after the loop, so ids set before an exception not caught here are lost
