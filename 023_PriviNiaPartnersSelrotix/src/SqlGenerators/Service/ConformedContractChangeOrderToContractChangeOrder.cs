@@ -93,11 +93,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
                   .IsEqualTo(b => b.NewCmplDate)
                   .IsUsedInChangeCompare();
 
-            // A missing approval date becomes the current time, so such rows can show as changed
-            // on every run.
+            // A missing approval date becomes the current time, so it is kept out of the change
+            // compare to stop such rows showing as changed on every run.
             SourceField(a => a.ApprovalDate ?? DateTime.Now)
-                  .IsEqualTo(b => b.ApprovalDate)
-                  .IsUsedInChangeCompare();
+                  .IsEqualTo(b => b.ApprovalDate);
 
             SourceField(a => a.Notes)
                   .IsEqualTo(b => b.Notes)
