@@ -54,9 +54,9 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             DestinationField(d => d.CostImpactYN).Case().When<Issue>(SourceTable, s => s.CostImpact != null).Then(1).Else(0).IsUsedInChangeCompare();
 
 
-            // An inner join on the sheet drops any issue without a sheet, even though Reference is
+            // A left join on the sheet keeps any issue without a sheet, since Reference is
             // the only field taken from it.
-            var sheetJoin = this.InnerJoin<Sheet>().On<Issue>(this.SourceTable,
+            var sheetJoin = this.LeftJoin<Sheet>().On<Issue>(this.SourceTable,
               (sheet, issue) => sheet.Id == issue.Sheet_Id);
             DestinationField(d => d.Reference).From(sheetJoin, s => s.Name).IsUsedInChangeCompare();
             DestinationField(d => d.Notes).From(SourceTable, s => s.Notes).IsUsedInChangeCompare();
