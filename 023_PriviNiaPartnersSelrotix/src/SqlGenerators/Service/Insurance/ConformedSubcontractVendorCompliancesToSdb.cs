@@ -36,10 +36,18 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.Insurance
                 // The conformed subcontract and compliance are both matched to sync rows by their
                 // original source object id, so each must have been synced first.
                 var confSubcontract = await ConformedContext.Set<ConformedSubcontract>().Where(a => a.Id == subcontractVendorCompliances.Subcontract_Id).FirstOrDefaultAsync();
+                if (confSubcontract == null)
+                    continue;
                 var vpSubcontract = await VpContext.Set<SdbSubcontract>().Where(a => a.ServiceDbId == confSubcontract.OriginalSourceObjectId).FirstOrDefaultAsync();
+                if (vpSubcontract == null)
+                    continue;
 
                 var confVendorCompliances = await ConformedContext.Set<VendorCompliances>().Where(a => a.Id == subcontractVendorCompliances.VendorCompliances_Id).FirstOrDefaultAsync();
+                if (confVendorCompliances == null)
+                    continue;
                 var vpVendorCompliances = await VpContext.Set<VendorCompliance>().Where(a => a.ServiceDbId == confVendorCompliances.OriginalSourceObjectId).FirstOrDefaultAsync();
+                if (vpVendorCompliances == null)
+                    continue;
 
                 // The new row is marked for download, has no key yet and points back to the
                 // conformed link through OriginalConformedObjectId.
