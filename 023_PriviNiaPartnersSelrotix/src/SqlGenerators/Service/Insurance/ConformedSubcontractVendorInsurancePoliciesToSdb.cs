@@ -36,10 +36,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.Insurance
                 // Subcontract and policy are each resolved conformed first, then matched to sync
                 // rows by original source object id, so both sides must already exist there.
                 var confSubcontract = await ConformedContext.Set<ConformedSubcontract>().Where(a => a.Id == subcontractVendorInsurancePolicies.Subcontract_Id).FirstOrDefaultAsync();
+                if (confSubcontract == null) continue;
                 var vpSubcontract = await VpContext.Set<SdbSubcontract>().Where(a => a.ServiceDbId == confSubcontract.OriginalSourceObjectId).FirstOrDefaultAsync();
 
                 var confVbendorInsurancePolicies = await ConformedContext.Set<VendorInsurancePolicies>().Where(a => a.Id == subcontractVendorInsurancePolicies.VendorInsurancePolicies_Id).FirstOrDefaultAsync();
+                if (confVbendorInsurancePolicies == null) continue;
                 var vpVendorInsurancePolicy = await VpContext.Set<VendorInsurancePolicy>().Where(a => a.ServiceDbId == confVbendorInsurancePolicies.OriginalSourceObjectId).FirstOrDefaultAsync();
+                if (vpSubcontract == null || vpVendorInsurancePolicy == null) continue;
 
                 // The row is marked for download, has no key and records the conformed link id so
                 // it can be traced back.
