@@ -31,14 +31,17 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         }
 
         /// <summary>
-        /// CompanyConfig is null when built through the execution-context constructor, so inserts
-        /// need the first constructor.
+        /// CompanyConfig is null when built through the execution-context constructor, and the
+        /// company is then not mapped on insert.
         /// </summary>
         public override void DefineObjectRelationshipForInsertsOnly()
         {
             base.DefineObjectRelationshipForInsertsOnly();
             DestinationField(d => d.ROMImpactYN).TransformsDirectlyTo(0);
-            DestinationField(p => p.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
+            if (CompanyConfig != null)
+            {
+                DestinationField(p => p.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
+            }
         }
 
         public override void DefineObjectRelationship()

@@ -31,8 +31,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         {
             base.DefineObjectRelationshipForInsertsOnly();
 
-            DestinationField(p => p.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
-            DestinationField(p => p.Group).TransformsDirectlyTo(CompanyConfig.VendorGroup);
+            if (CompanyConfig != null)
+            {
+                DestinationField(p => p.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
+                DestinationField(p => p.Group).TransformsDirectlyTo(CompanyConfig.VendorGroup);
+            }
             DestinationField(d => d.ImpactPriceYN).TransformsDirectlyTo(false);
             DestinationField(d => d.PrefMethod).TransformsDirectlyTo("M");
             // With no sent date the RFI date takes the current local time at mapping, so the same
