@@ -32,13 +32,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         }
 
         /// <summary>
-        /// This constructor leaves ServiceDatabaseContext unset, so the property is null on this
-        /// path.
+        /// This constructor sets ServiceDatabaseContext to the context passed in.
         /// </summary>
         protected ViewpointConformedToSdbRelationship(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider,
             AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            ServiceDatabaseContext = sdbContext;
             SyncOptions = executionContext.SyncOptions;
             SetDownloadFields();
         }
@@ -76,6 +76,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            ServiceDatabaseContext = sdbContext;
             SyncOptions = executionContext.SyncOptions;
         }
     }
