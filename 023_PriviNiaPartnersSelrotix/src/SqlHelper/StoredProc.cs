@@ -77,7 +77,8 @@ namespace PriviNia.Partners.Selrotix.SqlHelper
         /// <summary>
         /// retryOnFailure is the total number of attempts, not extra ones. For example, 3 means at
         /// most three runs, with the third failure rethrown. Zero or less means a single attempt.
-        /// Note the trans argument replaces any transaction given to the constructor.
+        /// A trans argument replaces any transaction given to the constructor; without one the
+        /// constructor's transaction is used.
         /// </summary>
         public void ExecuteProcedure(int retryOnFailure = 0, SqlTransaction trans = null)
         {
@@ -131,7 +132,7 @@ namespace PriviNia.Partners.Selrotix.SqlHelper
                         // afterwards for later commands.
                         this.Command.Connection.Open();
                     }
-                    this.Command.Transaction = trans;
+                    this.Command.Transaction = trans ?? this.Transaction;
                     this.Command.ExecuteNonQuery();
                     // ReturnValue updates only when a parameter is named exactly "@RETURN_VALUE".
                     // A DBNull value reaching Convert.ToInt32 throws.
