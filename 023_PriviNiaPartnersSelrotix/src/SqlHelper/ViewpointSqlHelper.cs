@@ -626,7 +626,7 @@ namespace PriviNia.Partners.Selrotix.SqlHelper
             using (var vpConn = CreateNewConnection())
             {
                 // Find the input type using the VP Data type as the input
-                var inputType = vpConn.QuerySingle<VPDataType>("SELECT * FROM DDDTShared WHERE RTRIM(Datatype) = @dataType",
+                var inputType = vpConn.QuerySingleOrDefault<VPDataType>("SELECT * FROM DDDTShared WHERE RTRIM(Datatype) = @dataType",
                     new { dataType = viewpointDataType });
                 //return result or null
                 return inputType;
@@ -659,6 +659,7 @@ namespace PriviNia.Partners.Selrotix.SqlHelper
 
             // With no connection given a new one is opened for the call; a closed connection that
             // was passed in is opened so the caller's connection object can be reused.
+            var ownsConnection = conn == null;
             if (conn == null)
             {
                 conn = CreateNewConnection();
@@ -683,6 +684,13 @@ namespace PriviNia.Partners.Selrotix.SqlHelper
                               inputType.InputMask, stringToMask, inputType.InputType, inputType.InputLength,
                               inputType.DataType, e.Message));
                 throw;
+            }
+            finally
+            {
+                if (ownsConnection)
+                {
+                    conn.Dispose();
+                }
             }
         }
 
