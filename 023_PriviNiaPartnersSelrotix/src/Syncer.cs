@@ -78,7 +78,7 @@ namespace PriviNia.Partners.Selrotix
                     if (i > 50) throw new Exception("Infini-Loop here, chief.");
                     foreach (var t in otherTypesThatRequireThis)
                     {
-                        if (!removeFromTypeList.Contains(t))
+                        if (!removeFromTypeList.Contains(t) && !remainingSyncers.Any(s => s.RecordType == t && s.DependentOn.Any(d => d != t && otherTypesThatRequireThis.Contains(d) && !removeFromTypeList.Contains(d))))
                         {
                             removeFromTypeList.Add(t);
                             // Syncers already collected are left out of the recursive call, so a
