@@ -88,8 +88,9 @@ namespace PriviNia.Partners.Selrotix.VelrilinAppNetworkPlugin
             // processed, so the loop would not end.
             while (filteredObjects.Count() > processed)
             {
-                // Each batch is sent as a JSON array with PUT, and the response is not examined.
-                await client.PutAsJsonAsync(url, filteredObjects.Skip(processed).Take(Config.UploadThreshold));
+                // Each batch is sent as a JSON array with PUT, and an error status stops the run.
+                var response = await client.PutAsJsonAsync(url, filteredObjects.Skip(processed).Take(Config.UploadThreshold));
+                response.EnsureSuccessStatusCode();
                 processed += Config.UploadThreshold;
             }
         }
