@@ -294,12 +294,13 @@ namespace PriviNia.Partners.Selrotix
                                 }
                                 // Auto-posting is only attempted for the validated batch, with the
                                 // same month and batch id that were committed above.
-                                if (Config.AutoPostApInvoiceBatch.GetValueOrDefault())
+                                if (Config.AutoPostApInvoiceBatch.GetValueOrDefault() && validatedBatchKeys.Any())
                                 {
                                     using (var trans = conn.BeginTransaction())
                                     {
                                         await batchInserter.ValidateBatchAsync("bspAPHBVal", batchMonth, validatedBatchId, trans);
                                         await batchInserter.PostBatchAsync("bspAPHBPost", batchMonth, validatedBatchId, trans);
+                                        trans.Commit();
                                     }
                                 }
 
