@@ -384,7 +384,7 @@ AND OrganizationId = @orgId";
                 AND
                 sk2.OrganizationId = sk1.OrganizationId
                 AND
-                sk2.TargetSystemObjectInfo_Id = sk2.TargetSystemObjectInfo_Id
+                sk2.TargetSystemObjectInfo_Id = sk1.TargetSystemObjectInfo_Id
                 AND
                 sk2.SourceSystemObjectInfo_Id = (SELECT Id FROM TwiAccount..SystemObjectInfoes WHERE DatabaseName = 'ProcoreSDB' AND TableName = 'Projects')
                 INNER JOIN ProcoreSDB..Projects p  ON
