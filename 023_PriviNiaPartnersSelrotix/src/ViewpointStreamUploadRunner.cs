@@ -158,9 +158,9 @@ namespace PriviNia.Partners.Selrotix
                 log.Error("Error Uploading Viewpoint Data to Velrilin", e, null);
             }
 			
-            // The lowercase "hh" gives a 12-hour clock with no AM/PM marker, so 01:00 and 13:00
-            // produce the same text.
-            var now = DateTime.UtcNow.ToString("yyyy-MM-dd hh.mm.ss.fffffff");
+            // The uppercase "HH" gives a 24-hour clock, so 01:00 and 13:00
+            // produce different text.
+            var now = DateTime.UtcNow.ToString("yyyy-MM-dd HH.mm.ss.fffffff");
             IntConfig.Rfirst = now;
             IntConfig.Rsince = now;
             PriviNia.Core.PriviNiaReader.SaveSafe(IntConfig);
