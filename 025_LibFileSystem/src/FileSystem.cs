@@ -99,9 +99,9 @@ namespace LibFileSystem
                 {
                     // Rename the file, as to make sure that the information is never lost or overwritten.
                     log.WarnFormat("File {0} already exists in target directory {1}. Appending a number to file to prevent overwriting existing file.", fileName, targetDirNormalized);
-                    // This returns a full path, but Path.Combine below keeps the rooted second
-                    // argument, so the move still lands on the numbered name.
-                    fileName = AppendNumberToFileNameIfFileExists(Path.Combine(targetDirNormalized, fileName));
+                    // This returns a full path, so only its file name is kept for the Path.Combine
+                    // below, and the move lands on the numbered name.
+                    fileName = Path.GetFileName(AppendNumberToFileNameIfFileExists(Path.Combine(targetDirNormalized, fileName)));
                 }
                 try
                 {
