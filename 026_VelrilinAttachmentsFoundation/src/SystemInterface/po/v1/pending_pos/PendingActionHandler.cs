@@ -79,7 +79,7 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.po.v1.pending_pos {
             SELECT
                 *
             FROM pending_po_sync_header (NOLOCK)
-            WHERE company_no = @company_no AND po_no = @po_no
+            WHERE company_no = @company_no AND po_no = @po_no AND record_guid = @record_guid
             ORDER BY company_no, po_no
 ";
 
@@ -95,7 +95,7 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.po.v1.pending_pos {
             FROM pending_po_sync_item_detail id (NOLOCK)
             INNER JOIN pending_po_sync_header h on h.company_no = id.company_no
                                                AND h.po_no      = id.po_no
-            WHERE h.company_no = @company_no AND h.po_no = @po_no
+            WHERE h.company_no = @company_no AND h.po_no = @po_no AND h.record_guid = @record_guid
             ORDER BY h.company_no, h.po_no
 ";
 
@@ -117,7 +117,7 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.po.v1.pending_pos {
         // The header insert is queued first and the item details follow it in input order.
         await _SQLClient.PerformActionsAsync(GetQueries(pendingSo));
         _logger.Info($"Fetching new inserted record on DB.");
-        // GetNewRecord returns null when no header matches company_no and po_no, and the indexer
+        // GetNewRecord returns null when no header matches company_no, po_no and record_guid, and the indexer
         // below then throws, which the catch reports as a failure.
         JObject newRecord = await GetNewRecord(pendingSo);
         // A missing row_unique_id becomes 0, so the diffy key would read "row_unique_id/0".
@@ -173,7 +173,7 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.po.v1.pending_pos {
     }
 
     /// <summary>
-    /// Reads back the header and its details for the input's company_no and po_no, attaching
+    /// Reads back the header and its details for the input's company_no, po_no and record_guid, attaching
     /// details under "__itemDetails". Returns the first header, or null when none is found.
     /// </summary>
     private async Task<JObject> GetNewRecord(PendingPoInput pendingPoInput) {
