@@ -159,7 +159,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 
             // The next recnum is the current maximum plus one, read inside the same transaction.
             // For example, if the maximum is 41, the new row gets 42.
-            int nextId = Connection.QuerySingle<int>($@"SELECT MAX(recnum) FROM {table.Name}", transaction: Transaction) + 1;
+            int nextId = (Connection.QuerySingle<int?>($@"SELECT MAX(recnum) FROM {table.Name}", transaction: Transaction) ?? 0) + 1;
 
             IDictionary<string, object> mergedParms = Merge(parameters, new { recnum = nextId });
             // Every row inserted here gets a new IdNum. This overwrites any IdNum passed in.

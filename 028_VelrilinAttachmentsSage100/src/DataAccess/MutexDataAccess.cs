@@ -21,7 +21,7 @@ namespace Velrilin.Attachments.Sage100.DataAccess
         public static int QueryNextRecNum(string tableName, IDbConnection connection)
         {
             // query the largest RecNum value in the table
-            var lastRecnum = connection.QuerySingle<int>($"SELECT MAX(recnum) FROM {tableName} WITH (NOLOCK)");
+            var lastRecnum = connection.QuerySingle<int?>($"SELECT MAX(recnum) FROM {tableName} WITH (NOLOCK)") ?? 0;
 
             // Starts one above the current maximum and keeps stepping while that number is held in
             // Common.Mutex. With a max of 41 and a mutex for 42, this returns 43.
