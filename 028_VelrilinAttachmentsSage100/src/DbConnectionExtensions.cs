@@ -21,8 +21,8 @@ namespace Velrilin.Attachments.Sage100
 
         /// <summary>
         /// Maps each row to a JObject keyed by column name. Rows are yielded lazily; the command
-        /// and reader run on first enumeration and the reader is never closed here, so the caller
-        /// must enumerate fully before reusing the connection.
+        /// and reader run on first enumeration and are disposed when enumeration completes or the
+        /// enumerator is disposed.
         /// </summary>
         public static IEnumerable<JObject> QueryForJObjectWithCustomFields(
             this System.Data.IDbConnection dbConnection,
@@ -32,7 +32,8 @@ namespace Velrilin.Attachments.Sage100
             List<JProperty> propertiesToAddIfNotSelected = null,
             Dictionary<string, Func<JProperty, JProperty>> propertyOperations = null)
         {
-            var command = dbConnection.CreateCommand();
+            using (var command = dbConnection.CreateCommand())
+            {
             if (parameters != null)
             {
                 foreach (var parameter in parameters)
@@ -67,7 +68,8 @@ namespace Velrilin.Attachments.Sage100
             }
 
             command.CommandText = sql;
-            var reader = command.ExecuteReader();
+            using (var reader = command.ExecuteReader())
+            {
             var columnInfos = new List<ColumnInfo>();
 
             using (var schemaTable = reader.GetSchemaTable())
@@ -194,6 +196,8 @@ namespace Velrilin.Attachments.Sage100
                 // object so each yield is independent.
                 yield return JObject.FromObject(result);
             };
+            }
+            }
         }
 
         /// <summary>
