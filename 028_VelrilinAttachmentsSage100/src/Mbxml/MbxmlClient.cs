@@ -170,12 +170,16 @@ namespace Velrilin.Attachments.Sage100.Mbxml
             return productEdition == 1;
         }
 
+        private static readonly Random SharedRandom = new Random();
+
         private static int RandomInt()
         {
-            // A new Random is created on each call, so calls made close together can produce the
-            // same value.
-            Random random = new Random();
-            return random.Next();
+            // One shared Random is seeded once, so calls made close together continue its
+            // sequence instead of repeating a value.
+            lock (SharedRandom)
+            {
+                return SharedRandom.Next();
+            }
         }
     }
 }

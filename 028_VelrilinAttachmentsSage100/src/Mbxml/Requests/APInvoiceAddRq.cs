@@ -11,6 +11,8 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Requests
 	/// </summary>
 	public static class APInvoiceAddRq
 	{
+		private static readonly Random SharedRandom = new Random();
+
 		public static XElement GetPartialRequest(Invoice invoice)
 		{
 			var element = GetHeader(invoice);
@@ -21,9 +23,9 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Requests
 
 		public static XElement GetHeader(Invoice invoice)
 		{
-			// A new Random per call is seeded from the clock, so two requests built in quick
-			// succession can get the same requestID.
-			int RandomInt() => new Random().Next();
+			// One shared Random is seeded once, so two requests built in quick succession do not
+			// repeat its seed.
+			int RandomInt() { lock (SharedRandom) { return SharedRandom.Next(); } }
 
 			var element = new XElement("APInvoiceAddRq");
 			element.AddNewAttribute("requestID", RandomInt());

@@ -173,7 +173,12 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Requests
         /// </summary>
         private static int RandomInt()
         {
-            return new System.Random().Next();
+            lock (SharedRandom)
+            {
+                return SharedRandom.Next();
+            }
         }
+
+        private static readonly System.Random SharedRandom = new System.Random();
     }
 }

@@ -677,13 +677,17 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Requests
 
 		/// <summary>
 		/// Returns a non-negative value from Random.Next, in the range 0 to int.MaxValue - 1. It is
-		/// written as the requestID attribute so a reply can be matched to its request. Each call
-		/// builds a new Random seeded from the clock.
+		/// written as the requestID attribute so a reply can be matched to its request. All calls
+		/// share one Random, seeded once.
 		/// </summary>
 		private static int RandomInt()
 		{
-			Random rnd = new Random();
-			return rnd.Next();
+			lock (SharedRandom)
+			{
+				return SharedRandom.Next();
+			}
 		}
+
+		private static readonly Random SharedRandom = new Random();
 	}
 }

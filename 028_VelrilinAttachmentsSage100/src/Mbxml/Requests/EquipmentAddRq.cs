@@ -242,16 +242,21 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Requests
             return addEquipmentRequest;            
         }
 
+        private static readonly Random SharedRandom = new Random();
+        private static readonly object SharedRandomLock = new object();
+
         /// <summary>
         /// Generates a random int to be used at the request id
         /// </summary>
         /// <returns>a random int</returns>
         private static int RandomInt()
         {
-            // A new Random is seeded from the clock on every call, so calls made close together
-            // can return the same number.
-            Random r = new Random();
-            return r.Next();
+            // One shared Random is seeded once, so calls made close together continue
+            // the same sequence instead of repeating a number.
+            lock (SharedRandomLock)
+            {
+                return SharedRandom.Next();
+            }
         }
 
     }

@@ -116,12 +116,17 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients.@add
             return long.Parse(elementRs.Element("ObjectID").Value);
         }
 
+        private static readonly System.Random SharedRandom = new System.Random();
+
         /// <summary>
-        /// A new Random is seeded on every call, so requestIDs made in quick succession can repeat.
+        /// One shared Random is seeded once, so requestIDs made in quick succession do not repeat its seed.
         /// </summary>
         private static int RandomInt()
         {
-            return new System.Random().Next();
+            lock (SharedRandom)
+            {
+                return SharedRandom.Next();
+            }
         }
     }
 }

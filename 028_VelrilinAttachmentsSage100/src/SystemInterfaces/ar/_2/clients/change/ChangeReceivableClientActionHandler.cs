@@ -125,13 +125,17 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients.change
             return long.Parse(elementRs.Element("ObjectID").Value);
         }
 
+        private static readonly System.Random SharedRandom = new System.Random();
+
         /// <summary>
-        /// A new Random is created per call. Instances created close together can be seeded alike,
-        /// so two requestIDs may repeat.
+        /// One shared Random is seeded once, so requestIDs made close together do not repeat its seed.
         /// </summary>
         private static int RandomInt()
         {
-            return new System.Random().Next();
+            lock (SharedRandom)
+            {
+                return SharedRandom.Next();
+            }
         }
     }
 }
