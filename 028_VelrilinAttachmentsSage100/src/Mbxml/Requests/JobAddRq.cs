@@ -21,9 +21,8 @@ using Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.jobs._Models;
         public static XElement GetPartialRequest(JobRequest job)
         {
             var root = new XElement("JobAddRq");
-            // The requestID comes from a fresh System.Random on each call and is not tracked
-            // anywhere here. Because two Random instances created close together in time can share
-            // a seed, two requests built back to back can receive the same requestID.
+            // The requestID comes from one System.Random shared by all calls and is not tracked
+            // anywhere here.
             root.AddNewAttribute("requestID", RandomInt());
             var jobAddEle = root;
             var entity = job;
@@ -273,9 +272,15 @@ using Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.jobs._Models;
             return root;
         }
         
+        private static readonly Random SharedRandom = new Random();
+        private static readonly object SharedRandomLock = new object();
+
         private static int RandomInt()
         {
-            return new Random().Next();
+            lock (SharedRandomLock)
+            {
+                return SharedRandom.Next();
+            }
         }
     }
 }

@@ -458,12 +458,16 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Requests
                 itemElement.AddNewElement("Memo", bidItem.Memo);
         }
 
+        private static readonly Random SharedRandom = new Random();
+
         private static int RandomInt()
         {
-            // A new Random seeded from the clock on each call can return the same number for calls
-            // made close together.
-            Random rnd = new Random();
-            return rnd.Next();
+            // One shared Random is seeded once, so calls made close together continue its
+            // sequence instead of returning the same number.
+            lock (SharedRandom)
+            {
+                return SharedRandom.Next();
+            }
         }
     }
 }
