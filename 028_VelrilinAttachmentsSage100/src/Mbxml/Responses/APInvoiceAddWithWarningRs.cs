@@ -17,9 +17,9 @@ namespace Velrilin.Attachments.Sage100.Mbxml.Responses
                 throw new Exception($"Unexpected APInvoiceAddWithWarningRs : {element}");
             }
 
-            // Only the "ObjectId" spelling is read here; a missing element throws a null reference
+            // The "ObjectID" spelling is read first, then "ObjectId"; a missing element throws a null reference
             // exception.
-            return Int32.Parse(ObjectRef.Element("ObjectId").Value);
+            return Int32.Parse((ObjectRef.Element("ObjectID") ?? ObjectRef.Element("ObjectId")).Value);
         }
     }
 }
