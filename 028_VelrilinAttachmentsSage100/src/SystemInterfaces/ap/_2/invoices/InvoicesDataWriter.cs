@@ -299,15 +299,15 @@ WHERE [_idref] = @invoiceIdNum";
                     var user = GetCurrentUser(conn, transaction);
                     // The link number shared by the ledger header, job costs, invoice and
                     // equipment costs comes from a database sequence when one exists; otherwise it
-                    // is the highest ledger link plus one, which is only unique while no other
-                    // writer runs at the same time.
+                    // is the highest ledger link plus one, read under a lock held until the
+                    // transaction ends.
                     var ledgerRecord = conn.ExecuteScalar<int>(
                         @"
                             IF EXISTS  (SELECT [current_value] FROM [sys].[sequences] WHERE [name] = N'LedgerRefSequence')
                             BEGIN
                                 SELECT NEXT VALUE FOR[dbo].[LedgerRefSequence] AS Sequence
                             END ELSE BEGIN
-                                SELECT MAX([lgrrec]) + 1  FROM[dbo].[lgrtrn]
+                                SELECT MAX([lgrrec]) + 1  FROM[dbo].[lgrtrn] WITH (UPDLOCK, HOLDLOCK)
                             END",
                             commandType: CommandType.Text, transaction: transaction);
                     var headerIdNum = GetNewIdNum(conn, transaction);
@@ -537,18 +537,14 @@ WHERE [_idref] = @invoiceIdNum";
                         lineNum++;
                     }
 
-                    // The vendor's ending balance is raised by the invoice total using the row
-                    // read at the start, so changes made by other sessions since that read are
-                    // overwritten.
-                    var vendorYtd = decimal.Parse(apAccount.endbal.ToString());
-                    var newVendorYtdActivityAmount = vendorYtd + equipmentInvTotal;
-
-                    conn.Execute("UPDATE actpay SET endbal = @endbal WHERE (recnum = @vendorId)", new { endbal = newVendorYtdActivityAmount, vendorId = vendorId }, transaction);
+                    // The vendor's ending balance is raised by the invoice total in a single
+                    // update against the stored value.
+                    conn.Execute("UPDATE actpay SET endbal = endbal + @endbal WHERE (recnum = @vendorId)", new { endbal = equipmentInvTotal, vendorId = vendorId }, transaction);
 
 
                     // Year-to-date activity is kept per vendor and posting year; the first invoice
                     // in a year creates the row and later ones add to it.
-                    var vendorYtdActivity = conn.QuerySingleOrDefault(@"SELECT * FROM vndytd WHERE vndnum = @vendorId AND fscyer = @postingYear", new { vendorId, postingYear }, transaction);
+                    var vendorYtdActivity = conn.QuerySingleOrDefault(@"SELECT * FROM vndytd WITH (UPDLOCK, HOLDLOCK) WHERE vndnum = @vendorId AND fscyer = @postingYear", new { vendorId, postingYear }, transaction);
 
                     if (vendorYtdActivity == null)
                     {

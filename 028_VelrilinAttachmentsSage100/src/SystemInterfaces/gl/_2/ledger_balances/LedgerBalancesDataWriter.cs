@@ -41,8 +41,9 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
         public void SettleLedgerBalancesSinglePeriod(SqlConnection conn, SqlTransaction trans, int postYear, int postPeriod, long accountId, decimal transactionTotal)
         {
             // QuerySingle throws when the account does not exist, so nothing is written for an
-            // unknown accountId.
-            var account = conn.QuerySingle("SELECT * FROM lgract WHERE recnum = @account", new { account = accountId }, transaction: trans);
+            // unknown accountId. The account row stays locked until the transaction ends, so
+            // concurrent postings to it wait and read the balances it leaves.
+            var account = conn.QuerySingle("SELECT * FROM lgract WITH (UPDLOCK, HOLDLOCK) WHERE recnum = @account", new { account = accountId }, transaction: trans);
 
             // get the lgr account prefix to use with specific balance record
             var lgrPrefix = account._idnum.ToString();
@@ -90,7 +91,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
         {
             // Matching on ctract as well as recnum makes the call throw when the subaccount does
             // not belong to the given account.
-            var subaccount = conn.QuerySingle("SELECT * FROM lgrsub WHERE recnum = @subaccountId AND ctract = @accountId", new { subaccountId = subaccountId, accountId = accountId }, transaction: trans);
+            var subaccount = conn.QuerySingle("SELECT * FROM lgrsub WITH (UPDLOCK, HOLDLOCK) WHERE recnum = @subaccountId AND ctract = @accountId", new { subaccountId = subaccountId, accountId = accountId }, transaction: trans);
             // get the lgr account prefix to use with specific balance record
             var lgrPrefix = subaccount._idnum.ToString();
             // find ledger balance row
@@ -162,7 +163,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
         /// </summary>
         public void SettleSubaccountLedgerBalancesSinglePeriod(SqlConnection conn, SqlTransaction trans, int postYear, int postPeriod, long accountId, long subaccountId, decimal transactionTotal)
         {
-            var subaccount = conn.QuerySingle("SELECT * FROM lgrsub WHERE recnum = @subaccountId AND ctract = @accountId", new { subaccountId = subaccountId, accountId = accountId }, transaction: trans);
+            var subaccount = conn.QuerySingle("SELECT * FROM lgrsub WITH (UPDLOCK, HOLDLOCK) WHERE recnum = @subaccountId AND ctract = @accountId", new { subaccountId = subaccountId, accountId = accountId }, transaction: trans);
             // get the lgr account prefix to use with specific balance record
             var lgrPrefix = subaccount._idnum.ToString();
             // find ledger balance row
@@ -202,7 +203,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
         /// </summary>
         public void SettleLedgerBalances(SqlConnection conn, SqlTransaction trans, int postYear, int postPeriod, long accountId, decimal transactionTotal)
         {
-            var account = conn.QuerySingle("SELECT * FROM lgract WHERE recnum = @account", new { account = accountId }, transaction: trans);
+            var account = conn.QuerySingle("SELECT * FROM lgract WITH (UPDLOCK, HOLDLOCK) WHERE recnum = @account", new { account = accountId }, transaction: trans);
 
             // get the lgr account prefix to use with specific balance record
             var lgrPrefix = account._idnum.ToString();
