@@ -137,14 +137,13 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.ar._2.clients._Models
         [JsonProperty("Contact_3", NullValueHandling = NullValueHandling.Ignore)]
         [MaxLength(60)]
         public string Contact_3 { get; set; }
-        /// <summary>
-        /// The JSON key is the string given in JsonProperty, not the C# member name. For a member
-        /// whose name differs from its key, the key decides which JSON field it reads and writes.
-        /// </summary>
         [JsonProperty("Contact_1_Desc", NullValueHandling = NullValueHandling.Ignore)]
         [MaxLength(40)]
         public string Contact_1_Desc { get; set; }
         [JsonProperty("Contact_2_Desc", NullValueHandling = NullValueHandling.Ignore)]
+        [MaxLength(40)]
+        public string Contact_2_Desc { get; set; }
+        [JsonProperty("Contact_3_Desc", NullValueHandling = NullValueHandling.Ignore)]
         [MaxLength(40)]
         public string Contact_3_Desc { get; set; }
         [JsonProperty("Phone_1", NullValueHandling = NullValueHandling.Ignore)]
