@@ -101,8 +101,8 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
                 // create new record
                 
                 var newIdNum = GetNewIdNum(conn, trans);
-                // Inserted with a zero balance first; the returned recnum bounds the search for
-                // the earlier balance row below.
+                // Inserted with a zero balance first; the returned recnum identifies the row to
+                // set once the earlier balance row is found below.
                 var newLgrBalanceId = conn.ExecuteScalar<long>(CreateSubaccountLedgerBalanceRecordSql, new
                 {
                     _idnum = newIdNum,
@@ -112,7 +112,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
                 }, transaction: trans);
 
                 //fix DTS issue - first balance record for a new subaccount does not respect previous ending balance - need to update subaccount beginning balance for initial balance record
-                var previousBalance = conn.QuerySingleOrDefault("SELECT TOP (1) * FROM subbal WHERE ctract = @account AND subact = @subaccountId AND recnum < @recordNum ORDER BY recnum DESC", new { account =  accountId, subaccountId = subaccountId, recordNum = newLgrBalanceId }, transaction: trans);
+                var previousBalance = conn.QuerySingleOrDefault("SELECT TOP (1) * FROM subbal WHERE ctract = @account AND subact = @subaccountId AND (postyr < @postYear OR (postyr = @postYear AND actprd < @postPeriod)) ORDER BY postyr DESC, actprd DESC", new { account =  accountId, subaccountId = subaccountId, postYear = postYear, postPeriod = postPeriod }, transaction: trans);
                 if (previousBalance == null)
                 {
                     // update newly added record
@@ -214,8 +214,8 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
                 // insert new record
                 
                 var newIdNum = GetNewIdNum(conn, trans);
-                // The row is inserted with balnce 0 and set in a second step, because the recnum
-                // of the new row is needed to find the row before it.
+                // The row is inserted with balnce 0 and set in a second step, using the recnum
+                // of the new row once the row before it is found.
                 var newLgrBalanceId = conn.ExecuteScalar<long>(CreateLedgerBalanceRecordSql, new
                 {
                     _idnum = newIdNum,
@@ -225,7 +225,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
                 }, transaction: trans);
                 
                 //fix DTS issue - first balance record for a new account does not respect previous ending balance - need to update account beginning balance for initial balance record
-                var previousBalance = conn.QuerySingleOrDefault("SELECT TOP (1) * FROM lgrbal WHERE lgract = @account AND recnum < @recordNum ORDER BY recnum DESC", new { account = accountId, recordNum = newLgrBalanceId }, transaction: trans);
+                var previousBalance = conn.QuerySingleOrDefault("SELECT TOP (1) * FROM lgrbal WHERE lgract = @account AND (postyr < @postYear OR (postyr = @postYear AND actprd < @postPeriod)) ORDER BY postyr DESC, actprd DESC", new { account = accountId, postYear = postYear, postPeriod = postPeriod }, transaction: trans);
                 if (previousBalance == null)
                 {
                     // update newly added record
