@@ -32,16 +32,6 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.change_orders._Val
         {
             var validationErrors = new List<ActionError>();
 
-            // This check reads PrimeChangeStatus before a change fills it from the stored record,
-            // so a change that omits the status but sends an approved date is rejected.
-            if (!ValidateApprovedDate(changeOrder))
-            {
-                validationErrors.Add(new ActionError
-                {
-                    Text = "Cannot set approved date when the status is not '1 - Approved'."
-                });
-            }
-
             // Any action value other than CHANGE_ACTION is treated as an add.
             if (action == CHANGE_ACTION)
             {
@@ -54,6 +44,15 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pm._2.change_orders._Val
                 {
                     validationErrors.Add(error);
                 }
+            }
+
+            // This check reads PrimeChangeStatus after a change fills it from the stored record.
+            if (!ValidateApprovedDate(changeOrder))
+            {
+                validationErrors.Insert(0, new ActionError
+                {
+                    Text = "Cannot set approved date when the status is not '1 - Approved'."
+                });
             }
 
             return (validationErrors, changeOrder);
