@@ -78,7 +78,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls.add
 
             var addManyHandlerResponse = new ActionManyHandlerResponse();
             var (reqXml, rsRootXml, responsesCollection) = _mbxmlApiClient.SubmitMany(requestsCollection);
-            var validResponseStatuses = new List<MbxmlStatus>();
+            var validResponseStatuses = new List<(MbxmlStatus Status, System.Xml.Linq.XElement Response)>();
 
             // A root-level error rejects the whole batch and returns before any per-item result is
             // recorded.
@@ -122,7 +122,7 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls.add
                 {
                     // The responses we need to get data off of are the ones that are valid
                     // Put them into a collection we'll use to run another query at the end of this method
-                    validResponseStatuses.Add(status);
+                    validResponseStatuses.Add((status, rs));
                 }
             }
 
@@ -138,10 +138,18 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.pr._2.daily_payrolls.add
                 var dailyPayrollJObjs = DailyPayrollDataAccess.QueryByWorkDateAndLineId(workDates, lineNums, conn);
                 foreach(var obj in dailyPayrollJObjs)
                 {
-                    // Each stored row is matched back to its request by line number alone.
-                    // SingleOrDefault throws if two successful statuses share a LineID. If no
-                    // status matches, the result is null and reading RequestId from it throws.
-                    var requestIndex = validResponseStatuses.Where(e => e.LineID == obj["line_num"].Value<long>()).SingleOrDefault().RequestId;
+                    // Each stored row is matched back to its request by work date and line
+                    // number, as line numbers start again on each work date. A row that matches
+                    // no successful status, or more than one, cannot be attributed to a single
+                    // request and is logged and skipped.
+                    var matchingStatuses = validResponseStatuses.Where(e => e.Status.LineID == obj["line_num"].Value<long>()
+                        && System.DateTime.Parse(e.Response.Element("ObjectRef").Element("WorkDate").Value, System.Globalization.CultureInfo.InvariantCulture).Date == obj["date"].Value<System.DateTime>().Date).ToList();
+                    if (matchingStatuses.Count != 1)
+                    {
+                        _logger.Error($"Could not match line {obj["line_num"]} to a single request");
+                        continue;
+                    }
+                    var requestIndex = matchingStatuses[0].Status.RequestId;
                     addManyHandlerResponse.AddSuccess(requestIndex, new
                     {
                         id = obj["idnum"]
