@@ -22,6 +22,7 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
         where T : IRefreshCacheInput
     {
         const int AppNetworkBatchSize = 100;
+        private readonly List<ChangeDetectionResult> _deletesAcceptedByAppNetwork = new List<ChangeDetectionResult>();
         readonly IDataObjectChangeDetectorProvider _dataObjectChangeDetectorProvider;
         readonly IHttpClientFactory _httpClientFactory;
         readonly ILogger _logger;
@@ -191,6 +192,12 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
                 }
                 
                 errorList.AddRange(refreshErrors);
+
+                if (!markChangeDetectedResult)
+                {
+                    _deletesAcceptedByAppNetwork.AddRange(successfulRecords);
+                    _deletesAcceptedByAppNetwork.AddRange(unchangedRecords);
+                }
             }
             else
             {
@@ -284,6 +291,8 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
             DiffyCacheActionsSummary diffyCacheSummary = new DiffyCacheActionsSummary();
             AppNetworkActionsSummary appnetworkSummary = new AppNetworkActionsSummary();
 
+            _deletesAcceptedByAppNetwork.Clear();
+
             var dataKeys = GetKeyFields(Data);
             
             var deletedRecordsList = (await _refreshCacheDataReader.GetCacheRecordsAsync<T>(input))
@@ -325,7 +334,7 @@ namespace Velrilin.Attachments.Sage300.ActionProcessors
             //delete from diffycache the records that were deleted in app network
             if (changeDetector is SqliteObjectChangeDetectorV2 sqliteChangeDetector)
             {
-                foreach (var record in deletedRecordsList)
+                foreach (var record in deletedRecordsList.Where(r => _deletesAcceptedByAppNetwork.Contains(r)))
                 {
                     await Dapper.SqlMapper.ExecuteAsync(
                         sqliteChangeDetector.Connection, "DELETE FROM ObjectHashesV2 WHERE ObjectIdentifier = @id", new { id = record.UniqueValue }

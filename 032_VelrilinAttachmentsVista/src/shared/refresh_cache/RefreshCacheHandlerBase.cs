@@ -133,6 +133,7 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
         /// Upper bound on the number of operations in one request to the cache.
         /// </summary>
         const int AppNetworkBatchSize = 100;
+        private readonly List<ChangeDetectionResult> _deletesAcceptedByAppNetwork = new List<ChangeDetectionResult>();
         private readonly IDataObjectChangeDetectorProvider _dataObjectChangeDetectorProvider;
         protected IRefreshCacheDataReader _refreshCacheDataReader;
         protected string _objectCacheEndpoint;
@@ -312,6 +313,12 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
                 }
 
                 errorList.AddRange(refreshErrors);
+
+                if (!markChangeDetectedResult)
+                {
+                    _deletesAcceptedByAppNetwork.AddRange(successfulRecords);
+                    _deletesAcceptedByAppNetwork.AddRange(unchangedRecords);
+                }
             }
             else
             {
@@ -409,6 +416,7 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
             var diffyCacheSummary = new DiffyCacheActionsSummary();
             var appnetworkSummary = new AppNetworkActionsSummary();
             int processed = 0;
+            _deletesAcceptedByAppNetwork.Clear();
             List<ChangeDetectionResult> deletedRecordsList = await GetDeletedRecords(data, input);
             diffyCacheSummary.AddDeleted(deletedRecordsList.Count);
             
@@ -425,12 +433,12 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
             }
 
             // Hash rows are removed only when the detector is the SQLite V2 type; any other
-            // detector leaves its rows as they are. Rows are removed even for keys whose delete
-            // failed in the cache.
+            // detector leaves its rows as they are. Rows are removed only for keys whose delete
+            // the cache accepted; failed ones stay tracked for retry.
             var sqliteObjectChangeDetectorV2 = changeDetector as SqliteObjectChangeDetectorV2;
             if (sqliteObjectChangeDetectorV2 != null)
             {
-                foreach (var item in deletedRecordsList)
+                foreach (var item in deletedRecordsList.Where(r => _deletesAcceptedByAppNetwork.Contains(r)))
                 {
                     await sqliteObjectChangeDetectorV2.Connection.ExecuteAsync("DELETE FROM ObjectHashesV2 WHERE ObjectIdentifier = @id", new { id = item.UniqueValue });
                 }
