@@ -32,33 +32,34 @@ namespace Velrilin.Attachments.Sage300
         /// </summary>
         public static string CreateCustomFieldsSelectAllStatement(this IDbConnection dbConnection, string tableName)
         {
-            var command = dbConnection.CreateCommand();
-            command.CommandText = "SELECT * FROM " + tableName;
-
-            // SchemaOnly reads only column metadata, so the table's rows are never fetched here.
-            var reader = command.ExecuteReader(CommandBehavior.SchemaOnly);
-
             var selectStatement = "SELECT ";
-            using (var schema = reader.GetSchemaTable())
+            using (var command = dbConnection.CreateCommand())
             {
+                command.CommandText = "SELECT * FROM " + tableName;
 
-                var first = true;
-                foreach (DataRow row in schema.Rows)
+                // SchemaOnly reads only column metadata, so the table's rows are never fetched here.
+                using (var reader = command.ExecuteReader(CommandBehavior.SchemaOnly))
+                using (var schema = reader.GetSchemaTable())
                 {
 
-                    if (first)
-                        first = false;
-                    else
-                        selectStatement += ", ";
+                    var first = true;
+                    foreach (DataRow row in schema.Rows)
+                    {
 
-                    // Time columns are cast to VARCHAR in the generated select, so they come back
-                    // as text rather than TimeSpan.
-                    bool isTime = row.Field<Type>("DataType") == typeof(TimeSpan);
-                    var selectAlias = row.Field<string>("ColumnName");
-                    if (isTime)
-                        selectStatement += "CAST(" + selectAlias + " AS VARCHAR) AS " + selectAlias;
-                    else
-                        selectStatement += selectAlias;
+                        if (first)
+                            first = false;
+                        else
+                            selectStatement += ", ";
+
+                        // Time columns are cast to VARCHAR in the generated select, so they come back
+                        // as text rather than TimeSpan.
+                        bool isTime = row.Field<Type>("DataType") == typeof(TimeSpan);
+                        var selectAlias = row.Field<string>("ColumnName");
+                        if (isTime)
+                            selectStatement += "CAST(" + selectAlias + " AS VARCHAR) AS " + selectAlias;
+                        else
+                            selectStatement += selectAlias;
+                    }
                 }
             }
 
