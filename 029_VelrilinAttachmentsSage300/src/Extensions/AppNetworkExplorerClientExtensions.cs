@@ -43,11 +43,10 @@ namespace Velrilin.Attachments.Sage300.Extensions
             // entries from page 1 reach the result.
             result.AddRange(countedObjectsResponse.Data.Select(s => s.Data));
 
-            // The loop keeps going while the last page index is at most the page total, so it
-            // requests one page past the end; with 3 pages it asks for pages 2, 3 and 4. It stops
-            // only when a response carries PageIndex above PageTotal, and a null response here
-            // would throw on the next check.
-            while (countedObjectsResponse.PageIndex <= countedObjectsResponse.PageTotal)
+            // The loop keeps going while the last page index is below the page total; with 3
+            // pages it asks for pages 2 and 3. It stops once a response carries PageIndex equal
+            // to PageTotal, and a null response here would throw on the next check.
+            while (countedObjectsResponse.PageIndex < countedObjectsResponse.PageTotal)
             {
                 countedObjectsResponse = await appNetworkExplorerClient.GetCacheRecords<T>(
                     subscriberId,
@@ -97,9 +96,9 @@ namespace Velrilin.Attachments.Sage300.Extensions
             var result = new List<T>();
             result.AddRange(countedObjectsResponse.Data.Select(s => s.Data));
 
-            // With 2 pages this asks for pages 2 and 3, and ends once the returned PageIndex
-            // exceeds PageTotal.
-            while (countedObjectsResponse.PageIndex <= countedObjectsResponse.PageTotal)
+            // With 2 pages this asks for page 2, and ends once the returned PageIndex
+            // reaches PageTotal.
+            while (countedObjectsResponse.PageIndex < countedObjectsResponse.PageTotal)
             {
                 countedObjectsResponse = await appNetworkExplorerClient.GetCacheRecords<T>(
                     subscriberId,
