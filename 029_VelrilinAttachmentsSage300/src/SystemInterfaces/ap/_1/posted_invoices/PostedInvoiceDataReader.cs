@@ -100,12 +100,11 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.posted_invoices
         
         
         /// <summary>
-        /// The join to distributions exists so that a commitment filter can select invoices. An
-        /// invoice with several distribution lines comes back once per matching line, and an
-        /// invoice with no distribution lines is never returned here, even though the full read
-        /// would include it.
+        /// The join to distributions exists so that a commitment filter can select invoices. Each
+        /// invoice comes back once, and an invoice with no distribution lines is still returned
+        /// unless a commitment filter applies, as in the full read.
         /// </summary>
-        public static string InvoiceSelectMasterForRefreshCache = @"SELECT INV.[Vendor] [Vendor],
+        public static string InvoiceSelectMasterForRefreshCache = @"SELECT DISTINCT INV.[Vendor] [Vendor],
 	                                        INV.[Invoice] [Invoice],
 	                                        INV.[Description] [Description],
 	                                        INV.[Status] [Status],
@@ -161,7 +160,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.posted_invoices
 	                                        INV.[Invoice_Notes] [InvoiceNotes],
 	                                        INV.[Invoice_File_Links] [InvoiceFileLinks]
 	                                        FROM [APM_MASTER__INVOICE] AS INV
-											JOIN [APM_MASTER__DISTRIBUTION] AS DIST ON INV.[Vendor] = DIST.[Vendor] AND INV.[Invoice] = DIST.[Invoice]
+											LEFT JOIN [APM_MASTER__DISTRIBUTION] AS DIST ON INV.[Vendor] = DIST.[Vendor] AND INV.[Invoice] = DIST.[Invoice]
                                             /*WHERE*/
 											ORDER BY INV.[Vendor], INV.[Invoice]";
 
