@@ -61,7 +61,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendors
                 var vendor = _sage300ApOdbcAccessor.GetVendor(_vendor);
                 // The single-vendor branch yields exactly one token, even when the lookup returns
                 // null.
-                yield return JToken.FromObject(vendor);
+                yield return vendor == null ? JValue.CreateNull() : JToken.FromObject(vendor);
             }
         }
 
