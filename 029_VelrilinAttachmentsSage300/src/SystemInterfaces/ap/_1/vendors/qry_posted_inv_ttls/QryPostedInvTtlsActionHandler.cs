@@ -163,13 +163,16 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendors.qry_posted
     }
 
     /// <summary>
-    /// The commitment list is read here without a null guard; when it is empty, "in ()" is sent to
-    /// the driver.
+    /// An absent or empty commitment list returns no rows without querying the driver.
     /// </summary>
     public virtual IEnumerable<JObject> GetCounts(
       System.Data.Odbc.OdbcConnection con,
       JObject input)
     {
+      var commitmentList = input.Value<JArray>("Commitments");
+      if (commitmentList == null || !commitmentList.Any())
+        return Enumerable.Empty<JObject>();
+
       var commitments = string.Join(",", 
         input.Value<JArray>("Commitments").Select(i => $"'{i.Value<string>()?.Replace("'", "''")}'"));
 
