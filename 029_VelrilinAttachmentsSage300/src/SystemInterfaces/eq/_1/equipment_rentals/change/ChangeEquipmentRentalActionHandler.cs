@@ -62,14 +62,19 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.equipment_rentals.
         }
 
         /// <summary>
-        /// A missing "__key" object throws here. A missing Equipment inside it becomes empty, which
-        /// makes the reader fetch every row, and the first row is then taken.
+        /// A missing "__key" object throws here. A missing or empty Equipment inside it is treated
+        /// as not found.
         /// </summary>
         protected override (EquipmentRental, HashSet<string>, bool) GetObjectWithChanges(ActionInstance actionInstance)
         {
             var inputData = JObject.Parse(actionInstance.InputJson);
 
             var key = inputData["__key"]["Equipment"]?.ToString() ?? "";
+
+            if (string.IsNullOrEmpty(key))
+            {
+                return (null, null, false);
+            }
 
             var cacheData = _dataReader.GetCachedChanges(key);
 

@@ -147,10 +147,13 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employees.change
             GetObjectWithChanges(ActionInstance actionInstance)
         {
             var input = JObject.Parse(actionInstance.InputJson);
-            // A missing "__key" or missing Employee gives an empty key, and the lookup then
-            // matches no employee.
+            // A missing "__key" or a missing or empty Employee is treated as not found.
             var key = input["__key"]?[nameof(EmployeeDto.Employee)]
-                .ToString() ?? "";
+                ?.ToString() ?? "";
+            if (string.IsNullOrEmpty(key))
+            {
+                return (null, null, false);
+            }
             var changes = _dataReader.GetCachedChanges(key);
             if (changes == null)
             {
