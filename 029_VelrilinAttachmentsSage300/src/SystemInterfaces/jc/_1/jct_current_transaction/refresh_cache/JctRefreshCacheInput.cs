@@ -20,8 +20,8 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.jc._1.jct_current_transa
 
         public (bool, string, string) Validate(IDbConnection connection)
         {
-            // Only an exact empty string is rejected; a null Job passes validation.
-            if (Job == string.Empty)
+            // A null or empty Job is rejected.
+            if (string.IsNullOrEmpty(Job))
                 return (false, "No job filter provided in the service configuration. No records will be written.", nameof(Job));
 
             return (true, null, null);
