@@ -47,7 +47,7 @@ namespace Velrilin.Attachments.Sage300.DataApi
                 if (!string.IsNullOrWhiteSpace(section.Punctuation))
                 {
                     formatBuilder.Append(section.Punctuation);
-                    regexBuilder.Append(section.Punctuation);
+                    regexBuilder.Append(Regex.Escape(section.Punctuation));
                 }
             }
 
