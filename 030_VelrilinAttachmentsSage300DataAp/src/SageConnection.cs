@@ -72,7 +72,7 @@ namespace Velrilin.Attachments.Sage300.DataApi
                     else
                     {
                         tableModeColumn.Name = $"{tableModeColumn.CustomName}_{originalFieldNumber}";
-                        targetOriginalColumn.IsRenamed = true;
+                        tableModeColumn.IsRenamed = true;
                     }
                 }
             }
