@@ -27,9 +27,9 @@ namespace Velrilin.Attachments.Spectrum.Extensions
             List<T> finaldata = new List<T>();
 
             finaldata.AddRange(firstPage.Data.Select(s => s.Data));
-            // Keeps requesting the page after the last one returned while PageIndex does not
-            // exceed PageTotal.
-            while (firstPage.PageIndex <= firstPage.PageTotal)
+            // Keeps requesting the page after the last one returned while PageIndex is below
+            // PageTotal, so no page past the end is asked for.
+            while (firstPage != null && firstPage.PageIndex < firstPage.PageTotal)
             {
                 firstPage = await appNetworkExplorerClient.GetCacheRecords<T>(subscriberId, dataObjectId,
                     explorerFilters, firstPage.PageIndex + 1, PageSize, outputFields);
