@@ -141,7 +141,14 @@ namespace Velrilin.Attachments.Spectrum.Shared
                 {
                     // The upload runs only after every item is handled, so all changes from the
                     // batch go out in one pass.
-                    await PostCacheChanges(postCacheChangesData);
+                    try
+                    {
+                        await PostCacheChanges(postCacheChangesData);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Error($"Posting cache changes to AppNetwork failed: {ex.Message}");
+                    }
                 }
 
                 return QueuedActionHandlerOutcome.Successful(actionHandlerResponse);
