@@ -35,6 +35,7 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
         /// changes make requests of 100, 100 and 50.
         /// </summary>
         private const int AppNetworkBatchSize = 100;
+        private readonly List<ChangeDetectionResult> _deletesAcceptedByAppNetwork = new List<ChangeDetectionResult>();
         private readonly IDataObjectChangeDetectorProvider _dataObjectChangeDetectorProvider;
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly ILogger _logger;
@@ -85,7 +86,7 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
                     {
                         var errMsg = "Invalid Input: " + code;
                         Logger.Error(errMsg);
-                        return GetFailedOutcome("Bad Request", errMsg, "", userDefinedCode);
+                        return GetFailedOutcome("Bad Request", errMsg, userDefinedCode, "");
                     }
 
                     var errorList = new List<ActionError>();
@@ -309,6 +310,12 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
                     await changeDetector.MarkChangeDetectedResultAsAcceptedAsync(successfulRecords);
                 }
                 errorList.AddRange(refreshErrors);
+
+                if (!markChangeDetectedResult)
+                {
+                    _deletesAcceptedByAppNetwork.AddRange(successfulRecords);
+                    _deletesAcceptedByAppNetwork.AddRange(unchangedRecords);
+                }
             }
             else
             {
@@ -387,6 +394,7 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
         {
             var diffyCacheSummary = new DiffyCacheActionsSummary();
             var appnetworkSummary = new AppNetworkActionsSummary();
+            _deletesAcceptedByAppNetwork.Clear();
             var dataKeys = GetKeyFields(Data);
             // Cache keys missing from the source data, under the subclass comparer, are treated as
             // deleted records.
@@ -419,10 +427,11 @@ namespace Velrilin.Attachments.Spectrum.Shared.refresh_cache
                 appnetworkSummary.Add(subsummary);
             }
 
-            // Temporarily handle the deletion of records from the SqliteObjectChangeDetectorV2
+            // Temporarily handle the deletion of records from the SqliteObjectChangeDetectorV2,
+            // only for keys whose delete the cache accepted; failed ones stay tracked for retry.
             if (changeDetector is SqliteObjectChangeDetectorV2 changeDetectorV2)
             {
-                foreach (var deletedRecord in deletedRecordsList)
+                foreach (var deletedRecord in deletedRecordsList.Where(r => _deletesAcceptedByAppNetwork.Contains(r)))
                 {
                     await changeDetectorV2.Connection.ExecuteAsync(
                         "DELETE FROM ObjectHashesV2 WHERE ObjectIdentifier = @id",
