@@ -117,7 +117,7 @@ namespace Velrilin.Attachments.Spectrum
                     // because they share one client whose secret was just replaced.
                     foreach(var item in SystemConfig.SpectrumCompanyConfigs)
                     {
-                        if (item.ApiBearerCredentials.ClientId == apiCredentials.ClientId)
+                        if (item.ApiBearerCredentials != null && item.ApiBearerCredentials.ClientId == apiCredentials.ClientId)
                         {
                             item.ApiBearerCredentials.ClientSecret = updSecretResults["client_secret"].ToString();
                             item.ApiBearerCredentials.SecretExpirationDate =
