@@ -125,7 +125,7 @@ namespace Velrilin.Attachments.Spectrum
                 // update in-memory configuration
                 foreach (var config in SystemConfig.SpectrumCompanyConfigs)
                 {
-                    if (config.ApiBearerCredentials.ClientId == apiCredentials.ClientId)
+                    if (config.ApiBearerCredentials?.ClientId == apiCredentials.ClientId)
                     {
                         config.ApiBearerCredentials.ClientSecret = jsonObject["client_secret"].ToString();
                         config.ApiBearerCredentials.SecretExpirationDate = DateTime.Parse(jsonObject["estimated_expiration"].ToString());
