@@ -203,7 +203,7 @@ public class SpectrumPartnerLibraryStartup : IPartnerLibraryStartupWithMicrosoft
                     var basic = jobConnectionConfigurationProvider.ConfigurationAs<BasicAuthentication>();
                     containerBuilder.RegisterInstance(basic).AsSelf();
                     serviceCollection.AddSingleton(basic);
-                    serviceCollection.AddSingleton<BasicAuthHandler>();
+                    serviceCollection.AddTransient<BasicAuthHandler>();
                     serviceCollection.AddHttpClient<IConnectionApiClient, ConnectionApiClient>(c =>
                     {
                         // ApiRootUrl must be an absolute URI, or the Uri constructor throws when
@@ -218,7 +218,7 @@ public class SpectrumPartnerLibraryStartup : IPartnerLibraryStartupWithMicrosoft
                     var oAuth2ClientCredentials = jobConnectionConfigurationProvider.ConfigurationAs<EnhancedAuthentication>();
                     containerBuilder.RegisterInstance(oAuth2ClientCredentials).AsSelf();
                     serviceCollection.AddSingleton(oAuth2ClientCredentials);
-                    serviceCollection.AddSingleton<OAuth2ClientCredentialsHandler>();
+                    serviceCollection.AddTransient<OAuth2ClientCredentialsHandler>();
                     serviceCollection.AddHttpClient<IConnectionApiClient, ConnectionApiClient>(c =>
                     {
                         c.BaseAddress = new Uri(oAuth2ClientCredentials.ApiRootUrl);
