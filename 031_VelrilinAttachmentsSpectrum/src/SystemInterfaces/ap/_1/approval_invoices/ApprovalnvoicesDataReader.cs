@@ -198,7 +198,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.approval_invoices
                         us.Display_Mask
                     FROM 
                         VN_UNAPP_USER_FIELDS_DET_MC uf with(NOLOCK)
-                        JOIN VN_INVOICE_APPROVAL_DET_MC IA with(NOLOCK) ON
+                        JOIN (SELECT DISTINCT Company_Code, Vendor_Code, Invoice_Number, Invoice_Type_Code FROM VN_INVOICE_APPROVAL_DET_MC with(NOLOCK)) IA ON
                             IA.Company_Code = uf.Company_Code AND
                             IA.Vendor_Code = uf.Vendor_Code AND
                             IA.Invoice_Number = uf.Invoice_Number AND
