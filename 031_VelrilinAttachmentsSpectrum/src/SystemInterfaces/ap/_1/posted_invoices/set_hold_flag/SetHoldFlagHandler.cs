@@ -205,7 +205,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.posted_invoices.s
         {
             // Errors are keyed by InvoiceKey so successes can be excluded by key. Two error
             // entries with an equal key make ToDictionary throw.
-            var errors = GetResponsesWithErrorMessages(response).ToDictionary(item => (InvoiceKey)item);
+            var errors = (GetResponsesWithErrorMessages(response) ?? Enumerable.Empty<EntryError>()).ToDictionary(item => (InvoiceKey)item);
             // Errors must be collected first because the success filter needs them.
             var successfulResponses = GetSuccessfulResponses(response, errors)?.ToList();
             var errorsList = errors.Select(item => item.Value).ToList();
@@ -298,14 +298,14 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.posted_invoices.s
         }
 
         /// <summary>
-        /// Changes the input in place and skips array items that are not objects. JObject.Add
-        /// throws if an entry already has a Company_Code property.
+        /// Changes the input in place and skips array items that are not objects. An entry that
+        /// already has a Company_Code property gets it replaced.
         /// </summary>
         private static void SanitizeEntries(JObject inputJObject, string companyCode)
         {
             foreach (var invoice in inputJObject[HOLD_INVOICES_ARRAY_TOKEN].Children().OfType<JObject>())
             {
-                invoice.Add(COMPANY_CODE_TOKEN, companyCode);
+                invoice[COMPANY_CODE_TOKEN] = companyCode;
             }
         }
     }
