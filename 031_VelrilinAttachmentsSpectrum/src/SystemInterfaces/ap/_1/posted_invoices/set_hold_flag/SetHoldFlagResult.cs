@@ -20,8 +20,8 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.posted_invoices.s
         /// </summary>
         public ActionErrorResponseV1? FlattenErrors()
         {
-            var errorList = Errors.SelectMany(item => item.ActionError.Errors).ToList();
-            var knownErrorCode = Errors.FirstOrDefault()?.ActionError.Code;
+            var errorList = (Errors ?? new List<EntryError>()).Where(item => item.ActionError != null).SelectMany(item => item.ActionError!.Errors).ToList();
+            var knownErrorCode = Errors?.FirstOrDefault()?.ActionError?.Code;
             return new ActionErrorResponseV1() { Code = knownErrorCode, Errors = errorList };
         }
     }
