@@ -59,10 +59,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.subcontract.upser
                     return Error("Phase_Code", "'Phase_Code' was not provided and could not be found in any existing Subcontract.");
                 }
 
-                // Add is safe here because the property was missing or empty; JObject.Add throws
-                // if the name already exists, so an empty-string Phase_Code in the input would
-                // throw rather than be replaced.
-                subcontractPhase.Add("Phase_Code", phaseCode);
+                // The indexer sets the property whether it was missing or present but empty, so
+                // an empty-string Phase_Code in the input is replaced.
+                subcontractPhase["Phase_Code"] = phaseCode;
             }
 
             var authenticationResult =
