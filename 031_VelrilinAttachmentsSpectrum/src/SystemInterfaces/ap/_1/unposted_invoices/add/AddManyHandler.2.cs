@@ -194,7 +194,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
 
 			if (invoices == null)
 			{
-				return null;
+				return Enumerable.Empty<EntryError>();
 			}
 
 			return invoices.Where(i => !String.IsNullOrWhiteSpace(i[ERROR_MESSAGE_TOKEN]?.ToString())).Select(entry => new EntryError
@@ -202,7 +202,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
 				CompanyCode = entry[COMPANY_CODE_TOKEN]?.ToString().Trim(),
 				VendorCode = entry[VENDOR_CODE_TOKEN]?.ToString().Trim() ?? string.Empty,
 				InvoiceNumber = entry[INVOICE_NUMBER_TOKEN]?.ToString().Trim() ?? string.Empty,
-				InvoiceTypeCode = entry[INVOICE_TYPE_CODE_TOKEN]?.ToString().Trim() ?? string.Empty,
+				InvoiceTypeCode = String.IsNullOrEmpty(entry[INVOICE_TYPE_CODE_TOKEN]?.ToString().Trim()) ? INVOICE_TYPE_CODE_DEFAULT : entry[INVOICE_TYPE_CODE_TOKEN].ToString().Trim(),
 				ActionError = new ActionErrorResponseV1
 				{
 					Code = "Bad Request",
@@ -268,7 +268,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
 
 			foreach (JObject invoice in invoices)
 			{
-				invoice.Add(COMPANY_CODE_TOKEN, companyCode);
+				invoice[COMPANY_CODE_TOKEN] = companyCode;
 
 				SanitizeEntry(invoice);
 			}
