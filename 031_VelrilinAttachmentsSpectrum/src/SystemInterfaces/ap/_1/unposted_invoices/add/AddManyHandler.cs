@@ -176,7 +176,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
         private static IEnumerable<EntryError> GetResponsesWithErrorMessages(ApiResponse<JToken> response)
         {
             var allMessages = response.ResponseObject[INVOICES_ARRAY_TOKEN];
-            if (allMessages == null) { return null; }
+            if (allMessages == null) { return Enumerable.Empty<EntryError>(); }
 
             return allMessages.Where(i => !string.IsNullOrWhiteSpace(i[ERROR_MESSAGE_TOKEN]?.ToString()))
                 .Select(entry => new EntryError
@@ -184,7 +184,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
                     CompanyCode = entry[COMPANY_CODE_TOKEN]?.ToString().Trim(),
                     VendorCode = entry[VENDOR_CODE_TOKEN]?.ToString().Trim() ?? string.Empty,
                     InvoiceNumber = entry[INVOICE_NUMBER_TOKEN]?.ToString().Trim() ?? string.Empty,
-                    InvoiceTypeCode = entry[INVOICE_TYPE_CODE_TOKEN]?.ToString().Trim() ?? string.Empty,
+                    InvoiceTypeCode = string.IsNullOrEmpty(entry[INVOICE_TYPE_CODE_TOKEN]?.ToString().Trim()) ? INVOICE_TYPE_CODE_DEFAULT : entry[INVOICE_TYPE_CODE_TOKEN].ToString().Trim(),
                     ActionError =  new ActionErrorResponseV1
                     {
                         Code = "Bad Request",
@@ -247,7 +247,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
             //Sanitize the data sent from the front end to avoid issues with the API.
             foreach (JObject iii in inputJObject[INVOICES_ARRAY_TOKEN].Children().OfType<JObject>())
             {
-                iii.Add(COMPANY_CODE_TOKEN, companyCode);
+                iii[COMPANY_CODE_TOKEN] = companyCode;
                 SanitizeEntry(iii);
             }
         }
