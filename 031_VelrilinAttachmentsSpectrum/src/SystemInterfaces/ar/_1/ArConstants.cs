@@ -73,10 +73,10 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1
             public const string UrlPart = "unposted_receipts";
             public const string ObjectCacheEndpoint = "spectrum/ar/1/unposted_receipts";
             /// <summary>
-            /// This path breaks the pattern of the other resources: it starts with "spectrum/"
-            /// instead of "ar/1/data/" and is identical to ObjectCacheEndpoint.
+            /// This path follows the pattern of the other resources: it starts with "ar/1/data/"
+            /// and ends with UrlPart.
             /// </summary>
-            public const string CacheChanges = "spectrum/ar/1/unposted_receipts";
+            public const string CacheChanges = "ar/1/data/unposted_receipts";
 
             public class Actions
             {
