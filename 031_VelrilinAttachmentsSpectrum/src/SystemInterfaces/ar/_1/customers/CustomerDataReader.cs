@@ -157,10 +157,10 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1.customers
         {
             var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(companyCode);
 
-            // ISNUMERIC also accepts forms such as "1.5" or "1e3", and the CAST to int fails on
-            // those. Two callers that run at the same time can get the same code, because nothing
-            // is reserved.
-            var query = "SELECT MAX(CAST([Customer_Code] AS int)) FROM [CR_CUSTOMER_MASTER_MC] WITH (NOLOCK) WHERE Company_Code = @company AND ISNUMERIC([Customer_Code]) = 1";
+            // ISNUMERIC also accepts forms such as "1.5" or "1e3", and TRY_CAST to int gives NULL
+            // for those, so MAX skips them. Two callers that run at the same time can get the same
+            // code, because nothing is reserved.
+            var query = "SELECT MAX(TRY_CAST([Customer_Code] AS int)) FROM [CR_CUSTOMER_MASTER_MC] WITH (NOLOCK) WHERE Company_Code = @company AND ISNUMERIC([Customer_Code]) = 1";
             
             using (var connection = new System.Data.SqlClient.SqlConnection(spectrumCompanyConfig.ConnectionString))
             {
