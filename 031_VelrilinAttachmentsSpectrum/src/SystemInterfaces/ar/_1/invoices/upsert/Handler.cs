@@ -216,7 +216,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1.invoices.upsert
         static UpsertManyResult CheckResponses(ApiResponse<JToken> response)
         {
             // ToDictionary throws if the response reports two error entries with the same key.
-            var responsesWithErrorMessages = GetResponsesWithErrorMessages(response).ToDictionary(item => (InvoiceKey)item, item => item);
+            var responsesWithErrorMessages = (GetResponsesWithErrorMessages(response) ?? Enumerable.Empty<EntryError>()).ToDictionary(item => (InvoiceKey)item, item => item);
 
             var entrySuccesses = GetSuccessfulResponses(response, responsesWithErrorMessages).ToList();
             var entryErrors = responsesWithErrorMessages.Select(item => item.Value).ToList();
