@@ -244,7 +244,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1.invoices.upsert {
 
 			var invoices = responses.ResponseObject[INVOICES_ARRAY_TOKEN];
 			if (invoices == null)
-				return null;
+				return Enumerable.Empty<EntryError>();
 
 			return invoices
 				.Where(i => !string.IsNullOrWhiteSpace(i[ERROR_MESSAGE_TOKEN]?.ToString()))
