@@ -50,9 +50,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.cost_phase_period
         {
             if (input is RefreshCacheCostPhasePeriodsInput dataWarhouseCacheInput)
             {
-                // Year and period are bounded separately, not as one combined range. For example,
-                // 2022/11 to 2023/02 gives PERIOD >= 11 AND PERIOD <= 2, which matches nothing.
-                var filter = new StringBuilder(" AND (Year >= @StartYear AND PERIOD >= @StartPeriod AND Year <= @EndYear AND PERIOD <= @EndPeriod)");
+                // Year and period are bounded together as one combined range. For example,
+                // 2022/11 to 2023/02 matches periods 11-12 of 2022 and periods 1-2 of 2023.
+                var filter = new StringBuilder(" AND ((Year > @StartYear OR (Year = @StartYear AND PERIOD >= @StartPeriod)) AND (Year < @EndYear OR (Year = @EndYear AND PERIOD <= @EndPeriod)))");
 
                 // Empty or null optional fields add no clause, so they do not narrow the result.
                 if (!string.IsNullOrEmpty(dataWarhouseCacheInput.JobNumber))
