@@ -93,11 +93,10 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phases.refres
             {
                 unchecked
                 {
-                    // The hash uses untrimmed values, while Equals trims them. Keys that differ
-                    // only by padding compare equal but can hash differently, so hash-based
-                    // lookups may keep both.
-                    return ((((((jobKey.Company_Code != null ? jobKey.Company_Code.GetHashCode() : 0) * 397) ^ (jobKey.Job_Number != null ? jobKey.Job_Number.GetHashCode() : 0)) * 397) ^ (jobKey.Phase_Code != null ?
-                        jobKey.Phase_Code.GetHashCode() : 0)) * 397) ^ (jobKey.Cost_Type != null ? jobKey.Cost_Type.GetHashCode() : 0);
+                    // The hash trims job, phase and cost type, as Equals does, so keys that
+                    // differ only by padding compare equal and hash alike.
+                    return ((((((jobKey.Company_Code != null ? jobKey.Company_Code.GetHashCode() : 0) * 397) ^ (jobKey.Job_Number != null ? jobKey.Job_Number.Trim().GetHashCode() : 0)) * 397) ^ (jobKey.Phase_Code != null ?
+                        jobKey.Phase_Code.Trim().GetHashCode() : 0)) * 397) ^ (jobKey.Cost_Type != null ? jobKey.Cost_Type.Trim().GetHashCode() : 0);
                 }
             }
             // Any key type other than JobPhasesKey is rejected.
