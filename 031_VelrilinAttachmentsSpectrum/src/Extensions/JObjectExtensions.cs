@@ -61,7 +61,7 @@ namespace Velrilin.Attachments.Spectrum.Extensions
             {
                 return;
             }
-            input[token] = result.ToString("MM/dd/yyyy");
+            input[token] = result.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Create key based on the sent fields(default for ID dictionary)

@@ -97,7 +97,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.subcontract.upser
                 // by the server's locale.
                 if (DateTime.TryParse(input.Value<string>(token), out DateTime value))
                 {
-                    input[token] = value.ToString("MM/dd/yyyy");
+                    input[token] = value.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             FixDateFormat("Sent_Date");

@@ -242,7 +242,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
 			}
 
 			input.Remove(token);
-			input.Add(token, date.ToString("MM/dd/yyyy"));
+			input.Add(token, date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		#region Sanitization

@@ -223,7 +223,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
             }
 
             input.Remove(token);
-            input.Add(token, freqDate.ToString("MM/dd/yyyy"));
+            input.Add(token, freqDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private static void SanitizeEntry(JObject inputJObject)

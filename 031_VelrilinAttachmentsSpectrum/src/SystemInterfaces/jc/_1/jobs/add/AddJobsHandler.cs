@@ -8,6 +8,7 @@ using Velrilin.Attachments.Spectrum.DataExchange;
 using Velrilin.Attachments.Spectrum.Extensions;
 using Velrilin.Core.InterfaceSystem;
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -56,7 +57,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.jobs.add
                 if (DateTime.TryParse(dateString, out var dateResult))
                 {
                     input.Remove(element);
-                    input.Add(element, dateResult.ToString("MM/dd/yyyy"));
+                    input.Add(element, dateResult.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 }
             }
         }
