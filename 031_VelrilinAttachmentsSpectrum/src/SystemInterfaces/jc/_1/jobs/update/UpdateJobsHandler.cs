@@ -56,7 +56,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.jobs.update
                 if (DateTime.TryParse(dateString, out var dateResult))
                 {
                     input.Remove(element);
-                    input.Add(element, dateResult.ToString("MM/dd/yyyy"));
+                    input.Add(element, dateResult.ToString("MM'/'dd'/'yyyy"));
                 }
             }
         }
