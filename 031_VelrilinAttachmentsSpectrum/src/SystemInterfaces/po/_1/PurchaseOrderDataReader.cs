@@ -94,7 +94,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1
               [Routing_Code] [Routing_Code],
               [Release_Schedule_Exists] [Release_Schedule_Exists],
               [PO_Date_List1_Year] [PO_Order_Date_Fiscal_Year],
-              [PO_Date_List1_Period] [PO_Delivery_Date_Fiscal_Period],
+              [PO_Date_List1_Period] [PO_Order_Date_Fiscal_Period],
               [PO_Date_List3_Year] [PO_Last_Received_Date_Fiscal_Year],
               [PO_Date_List3_Period] [PO_Last_Received_Date_Fiscal_Period],
               [Cost_Center] [Cost_Center],
