@@ -129,8 +129,8 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.PlTwoS
         }
 
         /// <summary>
-        /// Rejections are read from the response body and acceptances from the request body, so
-        /// both must list entries under the same array token.
+        /// Rejections and acceptances are both read from the response body, falling back to the
+        /// request body for acceptances when the response has no packing-list array.
         /// </summary>
         private static PackingListResult CheckResponses(ApiResponse<JToken> response)
         {
@@ -139,9 +139,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.PlTwoS
             List<EntrySuccess> successes = GetSuccessfulResponses(response)?.ToList();
 
             // GetResponsesWithErrorMessages returns null when the response has no packing-list
-            // array, and Select on that throws.
+            // array, which is treated as no errors.
             List<EntryError> errorList =
-                errors.Select(item => item).ToList();
+                (errors ?? Enumerable.Empty<EntryError>()).Select(item => item).ToList();
             return new PackingListResult
             {
                 Errors = errorList,
@@ -235,14 +235,15 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.PlTwoS
         }
         
         /// <summary>
-        /// Accepted entries come from the request entries with no Error_Message; fields that are
+        /// Accepted entries come from the response entries with no Error_Message (the request
+        /// entries when the response has no packing-list array); fields that are
         /// missing become empty strings, except CompanyCode.
         /// </summary>
         private static IEnumerable<EntrySuccess> GetSuccessfulResponses(ApiResponse<JToken> response)
         {
             if (response.IsUnsuccessful) return null;
 
-            return response.RequestObject[PACKING_LIST_ARRAY_TOKEN]
+            return (response.ResponseObject?[PACKING_LIST_ARRAY_TOKEN] ?? response.RequestObject[PACKING_LIST_ARRAY_TOKEN])
                 .Where(i => string.IsNullOrWhiteSpace(i[ERROR_MESSAGE_TOKEN]?.ToString()))
                 .Select(entry => new EntrySuccess
                 {
