@@ -135,7 +135,8 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.PlTwoS
             //Linq to query entry with error and entry without error
 
             var responsesWithErrorMessages = GetResponsesWithErrorMessages(response);
-            // Successes are built from the sent request entries, not from the response array.
+            // Successes are built from the response array entries that carry no error message, or
+            // from the sent request entries when the response has no such array.
             var successfulResponses = GetSuccessfulResponses(response)?.ToList();
             // An absent response array gives null, which becomes an empty error list.
             var errors = responsesWithErrorMessages?.Select(item => item).ToList() ?? new List<EntryError>();
@@ -194,7 +195,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.PlTwoS
 
             // An entry missing a field gets an empty string for it, except CompanyCode, which
             // stays null.
-            return response.RequestObject[PACKING_LIST_ARRAY_TOKEN]
+            return (response.ResponseObject[PACKING_LIST_ARRAY_TOKEN] ?? response.RequestObject[PACKING_LIST_ARRAY_TOKEN])
                 .Where(i => string.IsNullOrWhiteSpace(i[ERROR_MESSAGE_TOKEN]?.ToString()))
                 .Select(entry => new EntrySuccess()
                 {
