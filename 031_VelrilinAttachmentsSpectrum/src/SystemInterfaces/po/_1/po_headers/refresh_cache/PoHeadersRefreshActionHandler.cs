@@ -317,7 +317,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1.po_headers.refres
                 unchecked
                 {
                     var hashCode = (hcasted.Company_Code != null ? hcasted.Company_Code.GetHashCode() : 0);
-                    hashCode = (hashCode * 397) ^ (hcasted.PO_Number != null ? hcasted.PO_Number.GetHashCode() : 0);
+                    hashCode = (hashCode * 397) ^ (hcasted.PO_Number != null ? hcasted.PO_Number.Trim().GetHashCode() : 0);
                     return hashCode;
                 }
             }
