@@ -50,9 +50,24 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees.add
 						// through 105.
 						var rangeCount = System.Math.Max(0, employeeCode.range_high.Value - employeeCode.range_low.Value + 1);
 						// Takes the lowest code in the range not already used. When every code is
-						// taken or the range is empty, FirstOrDefault yields 0, so the code
-						// becomes "0".
-						empCode = Enumerable.Range(employeeCode.range_low.Value, rangeCount).Except(existingEmpCodes).FirstOrDefault().ToString();
+						// taken or the range is empty, the action fails.
+						var freeCode = Enumerable.Range(employeeCode.range_low.Value, rangeCount).Except(existingEmpCodes).Select(c => (int?)c).FirstOrDefault();
+						if(freeCode == null)
+						{
+							return QueuedActionHandlerOutcome.Failed(new ActionErrorResponseV1
+							{
+								Code = "No Employee Code Available",
+								Errors = new System.Collections.Generic.List<ActionError>()
+								{
+									new ActionError
+									{
+										Source = new System.Collections.Generic.List<string>() { "Employee_Code" },
+										Text = "No unused employee code remains in the given range."
+									}
+								}
+							});
+						}
+						empCode = freeCode.Value.ToString();
 					}
 					else
 					{
