@@ -56,7 +56,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.wo._1.wo_sites
         {
             using (var connection = new SqlConnection(GetSpectrumCompanyConfig(companyCode).ConnectionString))
             {
-                string sql = @"SELECT CAST([Ship_To_ID] AS int) FROM [WO_ADDRESS_MC] WITH (NOLOCK) WHERE Company_Code = @company AND ISNUMERIC(Ship_To_ID) = 1 AND Ship_To_ID >= @min AND Ship_To_ID <= @max ";
+                string sql = @"SELECT v FROM (SELECT CASE WHEN ISNUMERIC(Ship_To_ID) = 1 AND Ship_To_ID NOT LIKE '%[^0-9 +-]%' THEN CAST([Ship_To_ID] AS int) END AS v FROM [WO_ADDRESS_MC] WITH (NOLOCK) WHERE Company_Code = @company) AS s WHERE v >= @min AND v <= @max ";
 
                 return connection.Query<int>(sql, new { @company = companyCode, @max = max, @min = min });
             }
@@ -70,7 +70,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.wo._1.wo_sites
         {
             using (var connection = new SqlConnection(GetSpectrumCompanyConfig(companyCode).ConnectionString))
             {
-                string sql = $@"SELECT MAX(CAST([Ship_To_ID] AS int)) + 1 FROM WO_ADDRESS_MC WITH (NOLOCK) WHERE Company_Code = @CompanyCode AND ISNUMERIC(Ship_To_ID) = 1";
+                string sql = $@"SELECT MAX(TRY_CAST([Ship_To_ID] AS int)) + 1 FROM WO_ADDRESS_MC WITH (NOLOCK) WHERE Company_Code = @CompanyCode AND ISNUMERIC(Ship_To_ID) = 1";
 
                 var siteId = connection.ExecuteScalar<int?>(sql, new { CompanyCode = companyCode });
 
