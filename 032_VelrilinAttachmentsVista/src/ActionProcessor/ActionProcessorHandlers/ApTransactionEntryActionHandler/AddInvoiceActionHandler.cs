@@ -77,8 +77,9 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ApT
                     // Single throws unless exactly one header row comes back for this KeyId.
                     transaction = multi.Read<TransactionEntry>().Single();
                     var lookup = multi.Read<TransactionEntryInvoiceLine>().GroupBy(x => x.TransactionEntryKeyId);
-                    // An invoice with no lines gives a null group here, and ToArray on it throws.
-                    transaction.InvoiceLines = lookup.SingleOrDefault(x => x.Key == transaction.KeyId).ToArray();
+                    // An invoice with no lines gives a null group here and keeps null lines, as the
+                    // cache reader of batch entries writes them.
+                    transaction.InvoiceLines = lookup.SingleOrDefault(x => x.Key == transaction.KeyId)?.ToArray();
                 }
             }
 
