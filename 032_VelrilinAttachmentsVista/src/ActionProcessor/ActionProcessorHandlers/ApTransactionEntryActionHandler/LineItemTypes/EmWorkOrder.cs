@@ -8,7 +8,7 @@ using System.Data.SqlClient;
 namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ApTransactionEntryActionHandler.LineItemTypes
 {
     /// <summary>
-    /// Work order lines take their equipment and cost type from the bEMWI work order item before
+    /// Work order lines take their equipment and cost code from the bEMWI work order item before
     /// asking for the default account.
     /// </summary>
     public class EmWorkOrder : IInvoiceLineItem
@@ -16,9 +16,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ApT
         public Invoiceline GetInvoiceLineItem(ApTransactionEntry apInvoice, Invoiceline apInvoiceline, SqlConnection conn, SqlTransaction trans)
         {
             apInvoiceline.Equip = FindEmwiData(apInvoice.Co, apInvoiceline.Wo, apInvoiceline.WoItem, "Equipment", conn, trans);
-            // Convert.ToInt32 returns 0 for a null result, so a missing work order item gives cost
-            // type 0 rather than an error; non-numeric text throws FormatException.
-            apInvoiceline.EmcType = Convert.ToInt32(FindEmwiData(apInvoice.Co, apInvoiceline.Wo, apInvoiceline.WoItem, "CostCode", conn, trans));
+            // A missing work order item gives a null cost code rather than an error.
+            apInvoiceline.CostCode = FindEmwiData(apInvoice.Co, apInvoiceline.Wo, apInvoiceline.WoItem, "CostCode", conn, trans);
 
             var parameters = new
             {
