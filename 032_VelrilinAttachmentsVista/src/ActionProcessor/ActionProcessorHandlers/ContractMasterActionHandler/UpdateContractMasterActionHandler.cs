@@ -49,6 +49,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Con
                             // lookup and update parameters both use it. This throws if neither
                             // KeyId nor Contract was sent.
                             objectToUpdate["Contract"] = DatabaseMutator.ContractFormatter.GetFormattedValue(objectToUpdate["Contract"].ToString());
+                            contractObject = objectToUpdate.ToObject<ContractMaster>();
                             contracts = await DatabaseMutator.Select<ContractMaster>("bJCCM", new Dictionary<string, object> { { "JCCo", contractObject.JcCo }, { "Contract", objectToUpdate["Contract"].ToString() } }, conn, trans);
                             contractMasterToUpdate = contracts.Single();
                         }
