@@ -62,6 +62,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Job
                         jobMasterToUpdate = jobMaster.Single();
                     }
 
+                    var conditionValues = new Dictionary<string, object> { { "JCCo", jobMasterToUpdate.JCCo }, { "Job", jobMasterToUpdate.Job } };
+
                     // Only keys that match a JobMaster property are copied. Unmatched keys are
                     // skipped here but still reach the update column list below.
                     foreach (KeyValuePair<string, JToken> item in jObject)
@@ -77,9 +79,14 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Job
 
                     List<string> conditionColumns = new List<string>() { "JCCo", "Job" };
                     // KeyID, JCCo and Job are never SET columns; every other sent key is. JCCo and
-                    // Job act as the WHERE columns, and the parameter values come from the
-                    // payload.
-                    await DatabaseMutator.Update(jobMasterToUpdate, jObject.Properties().Where(p => p.Name != "KeyID" && !conditionColumns.Contains(p.Name)).Select(p => p.Name).ToList(), conditionColumns, jObject.ToObject<Dictionary<string, object>>(), null, conn, trans);
+                    // Job act as the WHERE columns, with their values taken from the row that was
+                    // found; the other parameter values come from the payload.
+                    var updateParameters = jObject.ToObject<Dictionary<string, object>>();
+                    foreach (var condition in conditionValues)
+                    {
+                        updateParameters[condition.Key] = condition.Value;
+                    }
+                    await DatabaseMutator.Update(jobMasterToUpdate, jObject.Properties().Where(p => p.Name != "KeyID" && !conditionColumns.Contains(p.Name)).Select(p => p.Name).ToList(), conditionColumns, updateParameters, null, conn, trans);
                     trans.Commit();
                     return QueuedActionHandlerOutcome.Successful(GetResponseData(jobMasterToUpdate), GetCacheChanges(actionInstance, jobMasterToUpdate));
 
