@@ -43,8 +43,9 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Job
                     var keyParameters = keyObject.ToObject<Dictionary<string, object>>();
 
                     var updateParameters = updateObject.ToObject<Dictionary<string, object>>();
-                    GetBeforeQueryExecute(updateParameters["Contract"].ToString(),
-                        updateParameters["Phase"]?.ToString(), updateParameters["Item"]?.ToString())
+                    GetBeforeQueryExecute((updateParameters.ContainsKey("Contract") ? updateParameters["Contract"] : null)?.ToString(),
+                        (updateParameters.ContainsKey("Phase") ? updateParameters["Phase"] : null)?.ToString(),
+                        (updateParameters.ContainsKey("Item") ? updateParameters["Item"] : null)?.ToString())
                         ?.Invoke(DatabaseMutator, updateParameters);
 
                     await conn.ExecuteAsync(DatabaseMutator.GetUpdateSqlQuery("bJCJP", updateParameters.Keys.ToList(), keyParameters.Keys.ToList()), 
@@ -74,9 +75,12 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Job
             return (mutator, parameters) =>
             {
                 // Contract, Phase, Item columns are formatted
-                parameters["Contract"] = DatabaseMutator.JobFormatter.GetFormattedValue(contract);
-                parameters["Phase"] = DatabaseMutator.JobFormatter.GetFormattedValue(phase);
-                parameters["Item"] = DatabaseMutator.JobFormatter.GetFormattedValue(item);
+                if (parameters.ContainsKey("Contract"))
+                    parameters["Contract"] = DatabaseMutator.JobFormatter.GetFormattedValue(contract);
+                if (parameters.ContainsKey("Phase"))
+                    parameters["Phase"] = DatabaseMutator.JobFormatter.GetFormattedValue(phase);
+                if (parameters.ContainsKey("Item"))
+                    parameters["Item"] = DatabaseMutator.JobFormatter.GetFormattedValue(item);
             };
         }
         
