@@ -124,9 +124,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Upd
                     Results = results,
                     Message = responseMessage
                 };
-                // The collected cacheChanges are never passed on here; the outcome gets null for
-                // its cache changes.
-                return QueuedActionHandlerOutcome.Successful(successfulOutcome, null);
+                // The collected cacheChanges are passed on as the outcome's cache changes.
+                return QueuedActionHandlerOutcome.Successful(successfulOutcome, GetCacheChanges(actionInstance, cacheChanges));
         }
             } catch (Exception ex) {
                 var message = Messages.CriticalErrorEncountered;
