@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -240,9 +241,9 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
                         }
                     }
 
-                    // Mth is compared as mth.ToString(), so the match depends on how the current
-                    // culture formats the date as text.
-                    if (IsBatchCanceled(co, batchid, mth.ToString(), transaction))
+                    // Mth is compared as sortable invariant text, so the match does not depend on
+                    // the current culture.
+                    if (IsBatchCanceled(co, batchid, mth.ToString("s", CultureInfo.InvariantCulture), transaction))
                     {
                         // Cancelling twice is reported as a success with Success = false, and the
                         // cache gets an upsert of the batch's current state.
@@ -276,7 +277,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
                     // whose keys are needed for the delete entries.
                     var cacheChanges = GetCacheChanges(batch, transaction, "delete");
 
-                    if (!IsBatchEmpty(co, batchid, mth.ToString(), transaction))
+                    if (!IsBatchEmpty(co, batchid, mth.ToString("s", CultureInfo.InvariantCulture), transaction))
                     {
                         if (input.Value<bool>("__clearBatch"))
                         {
