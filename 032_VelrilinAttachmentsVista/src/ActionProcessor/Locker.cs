@@ -39,8 +39,8 @@ WHERE Co          = @company
 
         /// <summary>
         /// Status and InUseBy are checked again inside the UPDATE, so a batch taken by someone else
-        /// after the read is not overwritten; the affected row count is not checked, so such a lost
-        /// race still reports success.
+        /// after the read is not overwritten; the caller checks the affected row count, so such a lost
+        /// race reports failure.
         /// </summary>
         private const string LockBatchQuery = @"
 UPDATE HQBC
@@ -186,7 +186,11 @@ WHERE Co          = @company
             }
 
             // Updates by KeyId read from the batch row and not by month and batch id.
-            await trans.Connection.ExecuteAsync(LockBatchQuery, new { KeyId = batch.KeyId, company = batch.Co, source = this.Source, tableName = this.Table }, trans);
+            var affected = await trans.Connection.ExecuteAsync(LockBatchQuery, new { KeyId = batch.KeyId, company = batch.Co, source = this.Source, tableName = this.Table }, trans);
+            if (affected == 0 && batch.InUseBy is null)
+            {
+                return new LockBatchResult(false, "Batch could not be locked because it was changed by another session.");
+            }
             return new LockBatchResult(true, null);
         }
 

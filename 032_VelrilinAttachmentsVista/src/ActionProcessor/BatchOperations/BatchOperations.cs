@@ -634,8 +634,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
 
             // The update repeats the status 0 and null InUseBy guards, so a batch the current
             // login already holds is reported as locked without being written. A batch locked by
-            // someone else between the read and the update is also reported as success, because
-            // the affected row count is not checked.
+            // someone else between the read and the update changes no row and is reported as a
+            // failure.
             if (batch.Status == (int) BatchStatus.Open && batch.InUseBy != null && batch.InUseBy != currentUser)
                 return new LockBatchResult(false,
                     $"Batch can only be locked if it is not locked by another user. This batch is currently locked by '{batch.InUseBy}'");
@@ -647,7 +647,9 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
                     AND Status = 0 
                     AND InUseBy is null";
 
-            await conn.ExecuteAsync(query, new { batch.KeyId, company = batch.Co }, trans);
+            var affected = await conn.ExecuteAsync(query, new { batch.KeyId, company = batch.Co }, trans);
+            if (affected == 0 && batch.InUseBy is null)
+                return new LockBatchResult(false, "Batch could not be locked because it was changed by another session.");
 
             return new LockBatchResult(true, null);
         }
