@@ -37,8 +37,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.Model
         public bool Successful { get; }
 
         /// <summary>
-        /// Throws InvalidOperationException when the post failed; the properties below do not call
-        /// it, so they return defaults on failure.
+        /// Throws InvalidOperationException when the post failed; the properties below call
+        /// it when read, so they throw on failure.
         /// </summary>
         private void CheckSuccess()
         {
@@ -51,11 +51,11 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.Model
         /// <summary>
         /// Setters let the values change after construction without affecting Successful.
         /// </summary>
-        public int BatchId { get => _batchId;
+        public int BatchId { get { CheckSuccess(); return _batchId; }
             set => _batchId = value; }
-        public BatchStatus Status { get => _status;
+        public BatchStatus Status { get { CheckSuccess(); return _status; }
             set => _status = value; }
-        public long KeyId { get => _keyId;
+        public long KeyId { get { CheckSuccess(); return _keyId; }
             set => _keyId = value; }
     }
 }
