@@ -41,7 +41,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor
         {
             // The null-conditional check means a missing run config, or one with no instance ids,
             // passes; any listed id stops construction.
-            if (ServiceRunConfig?.ActionInstanceIds.Any() == true)
+            if (ServiceRunConfig?.ActionInstanceIds?.Any() == true)
             {
                 // Throwing from the constructor stops the service before any handler is
                 // registered, so no queued action is processed.
