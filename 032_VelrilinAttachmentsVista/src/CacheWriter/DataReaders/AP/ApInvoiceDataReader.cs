@@ -84,14 +84,14 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.AP
                     WHERE header.APCo IN @Companies;
 
                     {InvoiceItemSql}
-                    INNER JOIN APTL WITH (NOLOCK) lineItem ON 
+                    INNER JOIN APTL lineItem WITH (NOLOCK) ON 
                     header.APCo = lineItem.APCo AND header.Mth = lineItem.Mth and header.APTrans = lineItem.APTrans
                     WHERE header.APCo IN @Companies"
                     : $@"{InvoiceHeaderSql}
                     WHERE header.KeyID = @KeyID;
                     
                     {InvoiceItemSql}
-                    INNER JOIN APTL WITH (NOLOCK) lineItem ON 
+                    INNER JOIN APTL lineItem WITH (NOLOCK) ON 
                     header.APCo = lineItem.APCo AND header.Mth = lineItem.Mth and header.APTrans = lineItem.APTrans
                     WHERE header.KeyID = @KeyID";
 
