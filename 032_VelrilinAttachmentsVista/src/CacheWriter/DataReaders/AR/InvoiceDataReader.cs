@@ -19,8 +19,8 @@ using Velrilin.Attachments.Vista.CacheWriter.Models.AR;
 namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.AR
 {
   /// <summary>
-  /// Holds the lower bound for invoice months; the filter is strict, so the value given is
-  /// excluded.
+  /// Holds the lower bound for invoice months; the filter is inclusive, so the value given is
+  /// included.
   /// </summary>
   public class InvoiceDataReaderConfig : CacheWriterObjectConfig
   {
@@ -241,7 +241,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.AR
                         (
                             (@KeyID IS NULL AND header.ARCo IN @Companies)
                             AND
-                            (@Mth IS NULL OR header.Mth > @Mth)
+                            (@Mth IS NULL OR header.Mth >= @Mth)
                         )
                     ORDER BY header.KeyID
                     ");
@@ -265,7 +265,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.AR
                         (
                             (@KeyID IS NULL AND header.ARCo IN @Companies)
                             AND
-                            (@Mth IS NULL OR header.Mth > @Mth)
+                            (@Mth IS NULL OR header.Mth >= @Mth)
                         )
                     ORDER BY header.KeyID
                     ");
