@@ -90,7 +90,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.HQ
                                                     [TaxGroup] [{nameof(CompanyParameters.TaxGroup)}],
                                                     [EMGroup] [{nameof(CompanyParameters.EMGroup)}],
                                                     [Vendor] [{nameof(CompanyParameters.Vendor)}],
-                                                    [Customer] [{nameof(CompanyParameters.CustGroup)}],
+                                                    [Customer] [{nameof(CompanyParameters.Customer)}],
                                                     [AuditCoParams] [AuditCoParams],
                                                     [AuditTax] [{nameof(CompanyParameters.AuditTax)}],
                                                     [AuditMatl] [{nameof(CompanyParameters.AuditMatl)}],
