@@ -213,7 +213,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.PM
     ? @"
         [ProjRemainUnitsOption] [ProjRemainUnitsOption], 
         [PCODetailNotesCopySUBCO] [PCODetailNotesCopySUBCO], 
-        [ProjRemainUnitsOption] [PCODetailNotesCopyPOCO] "
+        [PCODetailNotesCopyPOCO] [PCODetailNotesCopyPOCO] "
     : @"
         null [ProjRemainUnitsOption], 
         null [PCODetailNotesCopySUBCO], 
