@@ -207,6 +207,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.SL
         [ChgToTax] [ChgToTax], 
         [ChgToJCCmtdTax] [ChgToJCCmtdTax] 
     FROM [SLCB] WITH (NOLOCK) 
-    WHERE Co = @Co ";
+    WHERE Co = @Co 
+    ORDER BY [Co], [Mth], [BatchId], [SL], [SLChangeOrder], [BatchSeq] ";
     }
 }
