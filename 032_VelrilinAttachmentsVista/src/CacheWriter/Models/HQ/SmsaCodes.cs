@@ -55,10 +55,10 @@ namespace Velrilin.Attachments.Vista.CacheWriter.Models.HQ
     public class SmsaCodes
     {
         /// <summary>
-        /// JSON name is "SMSACode"; padded values like "General     " are twelve characters, beyond
-        /// MaxLength(10).
+        /// JSON name is "SMSACode"; padded values like "General     " are twelve characters, within
+        /// MaxLength(12).
         /// </summary>
-        [JsonProperty("SMSACode"), MaxLength(10)]
+        [JsonProperty("SMSACode"), MaxLength(12)]
         public string SmsaCode { get; set; }
         [JsonProperty("Description", NullValueHandling = NullValueHandling.Ignore), MaxLength(30)]
         public string Description { get; set; }
