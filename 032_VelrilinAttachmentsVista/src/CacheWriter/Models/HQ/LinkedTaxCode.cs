@@ -14,11 +14,11 @@ namespace Velrilin.Attachments.Vista.CacheWriter.Models.HQ
         public int TaxGroup { get; set; }
 
         [JsonProperty("TaxCode")]
-        [MaxLength(10)]
+        [MaxLength(12)]
         public string TaxCode { get; set; }
 
         [JsonProperty("TaxLink")]
-        [MaxLength(10)]
+        [MaxLength(12)]
         public string TaxLink { get; set; }
 
         [JsonProperty("UniqueAttchID", NullValueHandling = NullValueHandling.Ignore)]

@@ -92,7 +92,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.Models.HQ
         /// JSON name is "TaxCode", mapped to TaxCodeName because a member cannot share its class's
         /// name. Samples are padded, e.g. "SEASHORE    " at twelve characters.
         /// </summary>
-        [JsonProperty("TaxCode"), MaxLength(10)]
+        [JsonProperty("TaxCode"), MaxLength(12)]
         public string TaxCodeName { get; set; }
         [JsonProperty("Description", NullValueHandling = NullValueHandling.Ignore), MaxLength(30)]
         public string Description { get; set; }
