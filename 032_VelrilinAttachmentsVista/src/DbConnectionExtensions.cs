@@ -85,6 +85,8 @@ namespace Velrilin.Attachments.Vista
             cmd.CommandText = sql;
             cmd.Transaction = transaction;
             var reader = cmd.ExecuteReader();
+            try
+            {
             var columnInfos = new List<ColumnInfo>();
             using (var schemaTable = reader.GetSchemaTable())
             {
@@ -220,10 +222,16 @@ namespace Velrilin.Attachments.Vista
                 yield return JObject.FromObject(results);
             }
 
-            // This runs only when enumeration reaches the end. An early stop skips it.
+            // This runs only when enumeration reaches the end. The finally block below covers an early stop.
             reader.Close();
             reader.Dispose();
             cmd.Dispose();
+            }
+            finally
+            {
+                reader.Dispose();
+                cmd.Dispose();
+            }
         }
 
         private class ColumnInfo
