@@ -9,7 +9,7 @@ namespace Velrilin.Attachments.Vista.ExtensionMethods
         public static JProperty TrimTrailingWhiteSpace(this JProperty property)
         {
             // Non-string values come back as null here and the property is returned unchanged.
-            var value = property.Value.Value<string>();
+            var value = property.Value.Type == JTokenType.String ? property.Value.Value<string>() : null;
             if (value != null)
                 return new JProperty(property.Name, value.TrimEnd());
             return property;
@@ -37,7 +37,7 @@ namespace Velrilin.Attachments.Vista.ExtensionMethods
             {
                 if (property.Value.Type == JTokenType.Object)
                     Merge(output, Flatten((JObject)property.Value));
-                else if (property.Value.Type == JTokenType.Array)
+                else if (property.Value.Type == JTokenType.Array && property.Value.All(o => o.Type == JTokenType.Object))
                     AddMany(
                         output,
                         property.Value.Select(o =>
