@@ -300,6 +300,7 @@ namespace Velrilin.Attachments.Vista.FormTooling
             {
                 PreValidate(transaction);
                 RecordSet.Add(ActiveRecord);
+                ActiveRecord = null;
             }
 
             SqlCommand cmd = GetSelectSqlCommand(keyId, transaction);
@@ -351,7 +352,7 @@ namespace Velrilin.Attachments.Vista.FormTooling
             }
 
             // IsValidated only becomes true after a passing or overridden validation. After that,
-            // later saves skip Validate until a new Form is made, because Reset does not clear it.
+            // later saves skip Validate until Reset clears it.
             if (!IsValidated)
             {
                 var validationResults = Validate();
@@ -518,6 +519,7 @@ namespace Velrilin.Attachments.Vista.FormTooling
         {
             ActiveRecord = null;
             RecordSet = new List<Dictionary<int, FormValue>>();
+            IsValidated = false;
         }
 
         private SqlCommand GetSelectSqlCommand(long identityPropValue, IDbTransaction transaction)
@@ -575,6 +577,15 @@ namespace Velrilin.Attachments.Vista.FormTooling
                     cmd.Parameters[include.ParameterName].Value = record[include.Seq].Value ?? DBNull.Value;
                 }
 
+                if (!isUpdate)
+                {
+                    foreach (FormProperty keyPart in Properties.Where(x => x.IsNaturalKeyPart && !includedColumns.Contains(x)))
+                    {
+                        cmd.Parameters.Add(keyPart.ParameterName, keyPart.GetSqlDbTypeFromFormProperty());
+                        cmd.Parameters[keyPart.ParameterName].Value = DBNull.Value;
+                    }
+                }
+
                 returnCommands.Add(cmd);
             }
 
@@ -622,8 +633,8 @@ namespace Velrilin.Attachments.Vista.FormTooling
                 // parts are also returned.
                 insert.Append($" SELECT * FROM {ViewName} WHERE ({identityColumn.ColumnName} = (SELECT {identityColumn.ColumnName} FROM @IdentityTable))");
 
-                // The natural-key parameters are only added to the command when those columns are
-                // in includedColumns. A key part left out would leave its parameter undeclared.
+                // Natural-key parts left out of includedColumns are sent as DBNull, so their
+                // comparison matches no row.
                 if (naturalKeyParts.IsAny())
                 {
                     insert.Append(" OR (");
