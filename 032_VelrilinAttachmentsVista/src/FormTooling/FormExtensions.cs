@@ -178,9 +178,14 @@ namespace Velrilin.Attachments.Vista.FormTooling
                     disableProps.Add(inputPropName);
                 }
 
-                // First throws when no property has this column name, even after the GetProperty
+                // A name with no matching column is skipped, in line with the GetProperty
                 // null check above.
-                var inputPropSeq = form.Properties.First(prop => prop.ColumnName == inputPropName).Seq;
+                var inputProp = form.Properties.FirstOrDefault(prop => prop.ColumnName == inputPropName);
+                if (inputProp == null)
+                {
+                    continue;
+                }
+                var inputPropSeq = inputProp.Seq;
                 var inputPropWithSeqInsideValParams = form.GetPropertiesWithSequenceInsideValParams(inputPropSeq);
                 if(inputPropWithSeqInsideValParams.Any())
                 {

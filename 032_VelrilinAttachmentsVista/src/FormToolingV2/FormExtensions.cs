@@ -133,10 +133,14 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
                         disableProps.Add(inputPropName);
                     }
 
-                    // First throws when no property carries this column name, even if GetProperty
-                    // above returned null.
-                    int seq = form.Properties.First(prop => prop.ColumnName == inputPropName).Seq;
-                    var paramsInsideValParams = GetPropertiesWithSequenceInsideValParams(form, seq);
+                    // A name that no property carries as its column name is skipped, in line
+                    // with the GetProperty null check above.
+                    int? seq = form.Properties.FirstOrDefault(prop => prop.ColumnName == inputPropName)?.Seq;
+                    if (seq == null)
+                    {
+                        continue;
+                    }
+                    var paramsInsideValParams = GetPropertiesWithSequenceInsideValParams(form, seq.Value);
                     if (paramsInsideValParams.Any())
                     {
                         DoNotValidateProperties(form, paramsInsideValParams, disableProps);
