@@ -67,7 +67,7 @@ namespace Velrilin.Attachments.Vista.FormTooling
                 isc.COLUMN_NAME AS ColumnName,
                 @formName AS  Form,
                 2000 + isc.ORDINAL_POSITION AS Seq,	 
-                CASE isc.IS_NULLABLE WHEN 'YES' THEN 'Y' ELSE 'N' END AS Req,
+                CASE isc.IS_NULLABLE WHEN 'YES' THEN 'N' ELSE 'Y' END AS Req,
                 NULL AS ValProc,
                 NULL AS ValParams,
                 0 AS ValLevel,
