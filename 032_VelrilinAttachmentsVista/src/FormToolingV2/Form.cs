@@ -315,7 +315,7 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
     public void DisableFormFieldValidation(string propName)
     {
       //Looks for the form field using the column name
-      var PropSeq = Properties.SingleOrDefault(x => x.ColumnName == propName)?.Seq;
+      var PropSeq = Properties.SingleOrDefault(x => x.ViewName == ViewName && x.ColumnName == propName)?.Seq;
 
       if (!PropSeq.HasValue)
       { throw new ArgumentException("Form property not found.", nameof(propName)); }
@@ -441,6 +441,9 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
 
         //Add the record to the record set
         RecordSet.Add(ActiveRecord);
+
+        //Reset active record
+        ActiveRecord = null;
       }
 
       //Get sql command
@@ -741,8 +744,9 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
     /// </summary>
     public void Reset()
     {
-      // Discards any unsaved records. IsValidated is left as is.
+      // Discards any unsaved records and clears the validated flag.
       ActiveRecord = null;
+      IsValidated = false;
       RecordSet = new List<Dictionary<int, FormValue>>();
     }
     #endregion IForm
@@ -825,6 +829,15 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
             // sends no value at all instead of writing NULL.
             Cmd.Parameters[Column.ParameterName].Value = Record[Column.Seq].Value ?? DBNull.Value;
           }
+
+          if (!IsUpdate)
+          {
+            foreach (var KeyPart in Properties.Where(x => x.IsNaturalKeyPart && !WriteableColumns.Contains(x)))
+            {
+              Cmd.Parameters.Add(KeyPart.ParameterName, KeyPart.GetSqlDbTypeFromFormProperty());
+              Cmd.Parameters[KeyPart.ParameterName].Value = DBNull.Value;
+            }
+          }
           Commands.Add(Cmd);
         }
       }
@@ -868,8 +881,8 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
       {
         // The inserted row is returned when its identity matches the captured value, or when it
         // matches every natural key column. The natural key comparison uses the same parameters as
-        // the insert, so each natural key column needs a parameter on the command. If one is not
-        // in includedColumns, the statement fails on an undeclared variable.
+        // the insert; a natural key column left out of includedColumns is sent as DBNull, so its
+        // comparison matches no row.
         Out.Append(" SELECT * FROM " + ViewName + " WHERE (" + IdentityColumn.ColumnName + " = (SELECT " + IdentityColumn.ColumnName + " FROM @IdentityTable))");
         if (NaturalKeyColumns.IsAny())
         {
