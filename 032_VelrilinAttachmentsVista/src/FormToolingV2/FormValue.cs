@@ -55,9 +55,9 @@ namespace Velrilin.Attachments.Vista.FormToolingV2
             var jVal = Value as JValue;
             if (jVal != null) return jVal.Value<T>();
 
-            // Strings and other convertibles go through Convert.ChangeType, which throws on a
-            // nullable target type or an incompatible value.
-            if (Value is IConvertible) return (T)Convert.ChangeType(Value, typeof(T));
+            // Strings and other convertibles go through Convert.ChangeType, using the underlying
+            // type of a nullable target; it throws on an incompatible value.
+            if (Value is IConvertible) return (T)Convert.ChangeType(Value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
 
             // No other choice but to convert it; assume a nullable is being requested.
             if (Value == null) return default(T); 
