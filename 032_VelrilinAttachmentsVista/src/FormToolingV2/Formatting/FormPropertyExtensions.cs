@@ -9,8 +9,8 @@ namespace Velrilin.Attachments.Vista.FormToolingV2.Formatting
     {
         public static object FormatProperty(this FormProperty formProperty, object value, IDbTransaction transaction)
         {
-            // A JToken that is not a JValue makes this cast throw InvalidCastException.
-            if (value == null || (value is JToken && ((JToken)((JValue)value)).Type == JTokenType.Null))
+            // A JToken whose type is Null is treated the same as a null value.
+            if (value == null || (value is JToken && ((JToken)value).Type == JTokenType.Null))
             {
                 return null;
             }
