@@ -1,6 +1,7 @@
 using Dapper;
 using System;
 using System.Data;
+using System.Globalization;
 
 namespace Velrilin.Attachments.Vista
 {
@@ -70,10 +71,10 @@ namespace Velrilin.Attachments.Vista
 
             tran.Connection.Execute("bspJCINMaterialVal", sp, tran, commandType: CommandType.StoredProcedure);
 
-            // A null unit cost becomes 0 through the "?? \"0\"" fallback, but decimal.Parse uses
-            // the current culture, so a text the server formats differently from the thread
-            // culture throws FormatException.
-            return (sp.Get<int>("@rcode"), sp.Get<string>("@msg"), sp.Get<string>("@stdum"), decimal.Parse(sp.Get<string>("@stdunitcost") ?? "0"), sp.Get<string>("@stdecm"), sp.Get<string>("@salum"), decimal.Parse(sp.Get<string>("@salunitcost") ?? "0"), sp.Get<string>("@salecm"));
+            // A null unit cost becomes 0 through the "?? \"0\"" fallback, and decimal.Parse uses
+            // the invariant culture, so the server's dot-formatted text parses the same whatever
+            // the thread culture.
+            return (sp.Get<int>("@rcode"), sp.Get<string>("@msg"), sp.Get<string>("@stdum"), decimal.Parse(sp.Get<string>("@stdunitcost") ?? "0", CultureInfo.InvariantCulture), sp.Get<string>("@stdecm"), sp.Get<string>("@salum"), decimal.Parse(sp.Get<string>("@salunitcost") ?? "0", CultureInfo.InvariantCulture), sp.Get<string>("@salecm"));
         }
 
         /// <summary>
@@ -120,10 +121,10 @@ namespace Velrilin.Attachments.Vista
 
             tran.Connection.Execute("bspHQTaxRateGet", sp, tran, commandType: CommandType.StoredProcedure);
 
-            // Unlike the material lookup, there is no fallback here: a null tax rate makes
-            // decimal.Parse throw ArgumentNullException, and it runs even when rcode reports a
-            // failure, so a failed lookup can throw instead of returning its message.
-            return (sp.Get<int>("@rcode"), sp.Get<string>("@msg"), decimal.Parse(sp.Get<string>("@taxrate")));
+            // As in the material lookup, a null tax rate becomes 0 through the "?? \"0\"" fallback,
+            // so a failed lookup returns its rcode and message, and the text is parsed with the
+            // invariant culture.
+            return (sp.Get<int>("@rcode"), sp.Get<string>("@msg"), decimal.Parse(sp.Get<string>("@taxrate") ?? "0", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -196,9 +197,9 @@ namespace Velrilin.Attachments.Vista
 
             tran.Connection.Execute("vspPOVendorVal", sp, tran, commandType: CommandType.StoredProcedure);
 
-            // sp.Get<int> on @vendorout throws if the procedure leaves it null, which can happen
-            // when validation fails, so callers get an exception rather than rcode and msg.
-            return (sp.Get<int>("@rcode"), sp.Get<string>("@msg"), sp.Get<int>("@vendorout"), sp.Get<string>("@payterms"), sp.Get<string>("@taxcode"), sp.Get<string>("@compliedout"));
+            // A null @vendorout, which can happen when validation fails, comes back as 0, so
+            // callers still get rcode and msg.
+            return (sp.Get<int>("@rcode"), sp.Get<string>("@msg"), sp.Get<int?>("@vendorout") ?? 0, sp.Get<string>("@payterms"), sp.Get<string>("@taxcode"), sp.Get<string>("@compliedout"));
         }
     }
 }
