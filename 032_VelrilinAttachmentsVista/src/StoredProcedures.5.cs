@@ -129,12 +129,12 @@ namespace Velrilin.Attachments.Vista
             // The return value is read back as a non-nullable int, so the procedure must end with
             // a RETURN.
             p.Add("@rcode", null, DbType.Int32, ParameterDirection.ReturnValue);
-            p.Add("@invtotapp", null, DbType.Decimal, ParameterDirection.Output);
-            p.Add("@invtaxapp", null, DbType.Decimal, ParameterDirection.Output);
-            p.Add("@invdisctaken", null, DbType.Decimal, ParameterDirection.Output);
-            p.Add("@invtaxdisc", null, DbType.Decimal, ParameterDirection.Output);
-            p.Add("@invretgapp", null, DbType.Decimal, ParameterDirection.Output);
-            p.Add("@invfcapp", null, DbType.Decimal, ParameterDirection.Output);
+            p.Add("@invtotapp", null, DbType.Currency, ParameterDirection.Output);
+            p.Add("@invtaxapp", null, DbType.Currency, ParameterDirection.Output);
+            p.Add("@invdisctaken", null, DbType.Currency, ParameterDirection.Output);
+            p.Add("@invtaxdisc", null, DbType.Currency, ParameterDirection.Output);
+            p.Add("@invretgapp", null, DbType.Currency, ParameterDirection.Output);
+            p.Add("@invfcapp", null, DbType.Currency, ParameterDirection.Output);
 
             var conn = tran.Connection;
 
