@@ -95,7 +95,7 @@ namespace Velrilin.Attachments.Vista
             parameters.Add("@material", material);
             parameters.Add("@matlgroup", matlGroup);
             parameters.Add("@um", um);
-            parameters.Add("@conv", null, dbType: DbType.Int32, direction: ParameterDirection.Output);
+            parameters.Add("@conv", null, dbType: DbType.Double, direction: ParameterDirection.Output);
             parameters.Add("@cost", null, dbType: DbType.Int32, direction: ParameterDirection.Output);
             parameters.Add("@costecm", null, dbType: DbType.String, direction: ParameterDirection.Output, size:1);
             parameters.Add("@price", null, dbType: DbType.Int32, direction: ParameterDirection.Output);
@@ -108,9 +108,9 @@ namespace Velrilin.Attachments.Vista
             if (parameters.Get<int>("@rcode").Equals(1))
                 throw new InvalidOperationException($@"Error while processing this request: {parameters.Get<string>("@msg")}.");
 
-            // The third element is read from @conv and widened from int to decimal. A conversion
+            // The third element is read from @conv and converted from double to decimal. A conversion
             // of 12, for example, is returned as 12m.
-            return (parameters.Get<int>("@rcode"), parameters.Get<string>("@msg"), parameters.Get<int>("@conv"));
+            return (parameters.Get<int>("@rcode"), parameters.Get<string>("@msg"), (decimal)parameters.Get<double>("@conv"));
         }
     }
 }
