@@ -360,11 +360,10 @@ namespace Velrilin.Attachments.Vista
             public static vspPREmplVal4TimeCards_activeopt AnyStatus() { return new vspPREmplVal4TimeCards_activeopt("X"); }
 
             /// <summary>
-            /// This ToString hides object.ToString instead of overriding it. The code comes back
-            /// only when the static type is vspPREmplVal4TimeCards_activeopt; through an object
-            /// reference the type name is returned.
+            /// This ToString overrides object.ToString, so the code comes back whether the static
+            /// type is vspPREmplVal4TimeCards_activeopt or object.
             /// </summary>
-            public string ToString()
+            public override string ToString()
             {
                 return _opt;
             }

@@ -232,7 +232,7 @@ namespace Velrilin.Attachments.Vista.pr.v2
 
 			public static vspPREmplVal4TimeCards_activeopt ActiveEmpOnly() => new vspPREmplVal4TimeCards_activeopt("Y");
 			public static vspPREmplVal4TimeCards_activeopt AnyStatus() => new vspPREmplVal4TimeCards_activeopt("X");
-			public string ToString() => _opt;
+			public override string ToString() => _opt;
 		}
 
 		public static int bspGetNextBatchSeq(bCompany co, DateTime mth, int batchid, IDbConnection conn, IDbTransaction trans)
