@@ -147,12 +147,12 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats
         #endregion Location Mats
 
         #region Calculations
-        internal static (decimal Cost, decimal Price) ConversionDefaulting(decimal conversion, decimal price, string priceECM, decimal stdCost, string stdCostECM)
+        internal static (decimal Price, decimal Cost) ConversionDefaulting(decimal conversion, decimal price, string priceECM, decimal stdCost, string stdCostECM)
         {
             // Each value is divided by its ECM factor, scaled by the conversion and multiplied
             // back by the same factor, so the factor cancels; price 12.00 with "C" and conversion
-            // 3 gives 12/100*3*100 = 36. The tuple is returned as (price, cost), opposite to its
-            // declared (Cost, Price) names.
+            // 3 gives 12/100*3*100 = 36. The tuple is returned as (price, cost), matching its
+            // declared (Price, Cost) names.
             var formPrice = decimal.Multiply(decimal.Multiply(decimal.Divide(decimal.Parse(price.ToString()), ECMFactor(priceECM)), decimal.Parse(conversion.ToString())), ECMFactor(priceECM));
             var formCost = decimal.Multiply(decimal.Multiply(decimal.Divide(decimal.Parse(stdCost.ToString()), ECMFactor(stdCostECM)), decimal.Parse(conversion.ToString())), ECMFactor(stdCostECM));
 
