@@ -78,9 +78,9 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add
 
 			// If the side did not send us default values, set a default value for most fields.
 			form.ApplyDefaultValueIfNotSet("VendorGroup", form.GetProperty("VendorGroup").Value, transaction);
-			// The vendor default is taken from the VendorGroup property, not from Vendor, so an
-			// unset Vendor ends up holding the group value.
-			form.ApplyDefaultValueIfNotSet("Vendor", form.GetProperty("VendorGroup").Value, transaction);
+			// The vendor default is taken from the Vendor property itself, like the other
+			// self-defaulted fields.
+			form.ApplyDefaultValueIfNotSet("Vendor", form.GetProperty("Vendor").Value, transaction);
 			// AvgCost and AvgECM fall back to the standard values, so these must run before
 			// anything that changes StdCost or StdECM.
 			form.ApplyDefaultValueIfNotSet("AvgCost", form.GetProperty("StdCost").Value, transaction);
