@@ -60,15 +60,15 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add_addlums
             // Each value falls back to the default when the input property is absent or null;
             // explicit values are parsed with the invariant culture, but defaults from the parent
             // record use the current culture.
-            decimal conversionValue = inputObject["Conversion"] == null || inputObject["Conversion"].Equals("") ? conversionDefault : decimal.Parse(inputObject["Conversion"].ToString(), CultureInfo.InvariantCulture);
-            decimal priceValue = inputObject["Price"] == null || inputObject["Price"].Equals("") ? decimal.Parse(locationMat.GetValue("StdPrice").ToString()) : decimal.Parse(inputObject["Price"].ToString(), CultureInfo.InvariantCulture);
-            decimal stdCostValue = inputObject["StdCost"] == null || inputObject["StdCost"].Equals("") ? decimal.Parse(locationMat.GetValue("StdCost").ToString()) : decimal.Parse(inputObject["StdCost"].ToString(), CultureInfo.InvariantCulture);
-            string priceECMValue = inputObject["PriceECM"] == null || inputObject["PriceECM"].Equals("") ? locationMat.GetValue("PriceECM").ToString() : inputObject["PriceECM"].ToString();
-            string stdCostECMValue = inputObject["StdCostECM"] == null || inputObject["StdCostECM"].Equals("") ? locationMat.GetValue("StdECM").ToString() : inputObject["StdCostECM"].ToString();
+            decimal conversionValue = IsNullOrEmpty(inputObject["Conversion"]) ? conversionDefault : decimal.Parse(inputObject["Conversion"].ToString(), CultureInfo.InvariantCulture);
+            decimal priceValue = IsNullOrEmpty(inputObject["Price"]) ? decimal.Parse(locationMat.GetValue("StdPrice").ToString()) : decimal.Parse(inputObject["Price"].ToString(), CultureInfo.InvariantCulture);
+            decimal stdCostValue = IsNullOrEmpty(inputObject["StdCost"]) ? decimal.Parse(locationMat.GetValue("StdCost").ToString()) : decimal.Parse(inputObject["StdCost"].ToString(), CultureInfo.InvariantCulture);
+            string priceECMValue = IsNullOrEmpty(inputObject["PriceECM"]) ? locationMat.GetValue("PriceECM").ToString() : inputObject["PriceECM"].ToString();
+            string stdCostECMValue = IsNullOrEmpty(inputObject["StdCostECM"]) ? locationMat.GetValue("StdECM").ToString() : inputObject["StdCostECM"].ToString();
 
             (decimal price, decimal stdCost) = LocationMatServices.ConversionDefaulting(conversionValue, priceValue, priceECMValue, stdCostValue, stdCostECMValue);
 
-            if (inputObject["StdCost"] == null || inputObject["StdCost"].Equals(""))
+            if (IsNullOrEmpty(inputObject["StdCost"]))
             {
                 form.SetFormPropertyAndActivate("StdCost", stdCost, transaction);
             }
@@ -78,7 +78,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add_addlums
             }
             form.SetFormPropertyAndActivate("StdCostECM", (string)stdCostECMValue, transaction);
 
-            if (inputObject["Price"] == null || inputObject["Price"].Equals(""))
+            if (IsNullOrEmpty(inputObject["Price"]))
             {
                 form.SetFormPropertyAndActivate("Price", price, transaction);
             }
@@ -107,13 +107,12 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add_addlums
 
 
             var (success, collection, validationResults) = form.Save(transaction);
-            // Single runs before the success check, so a failed save that returns no single record
-            // throws instead of returning the validation errors.
-            var recordFromCollection = collection.Single();
+            // The saved record is read only after the success check.
             if (!success)
             {
                 return Failed(validationResults.ConvertToDefaultActionErrorResponse());
             }
+            var recordFromCollection = collection.Single();
             var resultingUmAddlKey = new LocationMatAddUmKey
             {
                 KeyID = int.Parse(locationMat.GetValue("KeyID").ToString()),
@@ -127,6 +126,11 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add_addlums
             var cacheChanges = await LocationMatServices.GetCacheChangesAsync(LocationMatServices.GetLocationMatsKeyId(resultingUmAddlKey, transaction), SystemConfig, Logger);
 
             return Success(resultingUmAddlKey, cacheChanges);
+        }
+
+        private static bool IsNullOrEmpty(JToken token)
+        {
+            return token == null || token.Type == JTokenType.Null || (token.Type == JTokenType.String && token.ToString() == "");
         }
     }
 }
