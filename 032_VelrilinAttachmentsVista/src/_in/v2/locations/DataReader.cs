@@ -27,6 +27,7 @@ namespace Velrilin.Attachments.Vista._in.v2.locations
         /// </summary>
         readonly Dictionary<string, Func<JProperty, JProperty>> _locationPropertiesTrimDictionary = new Dictionary<string, Func<JProperty, JProperty>>
         {
+            {"Loc", JPropertyExtensions.TrimTrailingWhiteSpace},
             {"MailAddress", JPropertyExtensions.TrimTrailingWhiteSpace},
             {"MailCity", JPropertyExtensions.TrimTrailingWhiteSpace},
             {"MailState", JPropertyExtensions.TrimTrailingWhiteSpace},
