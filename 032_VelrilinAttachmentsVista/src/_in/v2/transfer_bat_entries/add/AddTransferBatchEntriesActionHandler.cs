@@ -56,7 +56,7 @@ namespace Velrilin.Attachments.Vista._in.v2.transfer_bat_entries.add
 
 			//'TotalCost' - qty * cost (additional calcs where need if user also decided to pass a cost UM value)
 			//only if cost override is not in effect
-			form.ApplyDefaultValueIfNotSet("TotalCost", form.CalcTotalCost(), transaction);
+			form.ApplyDefaultValueIfNotSet("TotalCost", () => form.CalcTotalCost(), transaction);
 
 			return base.BeforeBatchEntryAction(batchEntryConfig, inputJObject, form, transaction);
 		}
