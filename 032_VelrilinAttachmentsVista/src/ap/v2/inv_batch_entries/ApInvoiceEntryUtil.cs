@@ -372,7 +372,11 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries
             if(result.Item1 && ShouldCalculateInvoiceTotal)
             {
                 // Update the invoice total 
-                UpdateInvoiceTotal(co, mth, batchId, batchSeq, transaction);
+                var totalResult = UpdateInvoiceTotal(co, mth, batchId, batchSeq, transaction);
+                if (!totalResult.Success)
+                {
+                    throw new InvalidOperationException(totalResult.ErrorMessage);
+                }
             }
 
             return result;
