@@ -413,7 +413,19 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries
             //if valid save is done
 			if (resp.success && this.ShouldCalculateInvoiceTotal)
 			{
-				this.UpdateInvoiceTotal(invCo, invMonth, invBatchId, invBatchSeq, transaction);
+				var totalResult = this.UpdateInvoiceTotal(invCo, invMonth, invBatchId, invBatchSeq, transaction);
+				if (!totalResult.success)
+				{
+					return (false, null, new List<ValidationResult>
+					{
+						new ValidationResult
+						{
+							ErrorMessage = totalResult.message,
+							ValidatedPropertyName = nameof(APHB.InvTotal),
+							ValLevel = ValLevel.ShowErrorNoSave
+						}
+					});
+				}
 			}
 			return resp;
 		}
