@@ -77,7 +77,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_holds.hold_invoice
                           d.APCo        = @APCo
                           AND d.Mth     = @Mth
                           AND d.APTrans = @APTrans
-                          AND @HoldCode != (select RetHoldCode from APCO where APCo = @APCo))", new { APCo = inputObj.Value<int>("APCo"), Mth = inputObj.Value<string>("Mth"), APTrans = inputObj.Value<int>("APTrans"), HoldCode = inputObj.Value<string>("HoldCode") }, transaction);
+                          AND @HoldCode != ISNULL((select RetHoldCode from APCO where APCo = @APCo), ''))", new { APCo = inputObj.Value<int>("APCo"), Mth = inputObj.Value<string>("Mth"), APTrans = inputObj.Value<int>("APTrans"), HoldCode = inputObj.Value<string>("HoldCode") }, transaction);
 
                     // Read before Commit on a separate connection, so the newly inserted rows may
                     // not yet be visible and the change list can come back empty.
