@@ -124,7 +124,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_holds.release_invoice
                         AND d.Mth = @Mth
                         AND d.APTrans = @APTrans
                         AND d.HoldCode = @HoldCode
-                        AND d.HoldCode <> c.RetHoldCode";
+                        AND (c.RetHoldCode IS NULL OR d.HoldCode <> c.RetHoldCode)";
 
             return await transaction.Connection.QueryAsync<InvoiceHoldKey>(getAPHDQuery, input, transaction);
         }
@@ -140,7 +140,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.invoice_holds.release_invoice
                         AND d.Mth = @Mth
                         AND d.APTrans = @APTrans
                         AND d.HoldCode = @HoldCode
-                        AND d.HoldCode <> c.RetHoldCode";
+                        AND (c.RetHoldCode IS NULL OR d.HoldCode <> c.RetHoldCode)";
 
             return await transaction.Connection.ExecuteAsync(deleteFromAPHDQuery, input, transaction);
         }

@@ -110,7 +110,7 @@ FROM
               where 
 		        APTH.APCo = APHD.APCo AND APTH.Mth = APHD.Mth AND APTH.APTrans = APHD.APTrans 
 	            AND APTL.APLine = APHD.APLine AND APTD.APSeq = APHD.APSeq
-				AND APHD.HoldCode <> APCO.RetHoldCode
+				AND (APCO.RetHoldCode IS NULL OR APHD.HoldCode <> APCO.RetHoldCode)
               for XML PATH('')
             )
 		    , 2, 9999) 
