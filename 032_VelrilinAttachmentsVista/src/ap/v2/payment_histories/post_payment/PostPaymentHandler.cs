@@ -788,11 +788,17 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories.post_payment
                         var paymentHistories = GetPaymentHistory(actionInput, apCompanyInfo, transaction).ToList();
 
                         // The payment history is read before the commit, inside the same
-                        // transaction, so the rows written by the post are visible. First() throws
-                        // if the post produced no matching history row. That exception is caught
-                        // below, but by then the transaction has already been committed.
+                        // transaction, so the rows written by the post are visible. If the post
+                        // produced no matching history row, the action fails before the commit,
+                        // so the transaction is rolled back.
+                        var paymentHist = paymentHistories.FirstOrDefault();
+                        if (paymentHist == null)
+                        {
+                            return ActionFailed(
+                                $"Payment history not found after post. ({actionInput.Co}, {actionInput.Mth}, {newBatchId})"
+                                , "", "Unexpected Error");
+                        }
                         transaction.Commit();
-                        var paymentHist = paymentHistories.First();
 
                         return QueuedActionHandlerOutcome.Successful(
                             new
@@ -811,7 +817,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories.post_payment
             }
             catch (Exception ex)
             {
-                // Any exception, including from parsing or from First() after the commit, becomes
+                // Any exception, including from parsing, becomes
                 // a failed outcome. An uncommitted transaction is rolled back when the using block
                 // disposes it.
                 Logger.Error(ex.Message, ex);
