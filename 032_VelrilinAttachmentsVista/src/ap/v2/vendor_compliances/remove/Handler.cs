@@ -52,6 +52,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendor_compliances.remove
             // procedure below.
             if (naturalKey.ContainsKey("KeyID"))
             {
+              naturalKey["KeyID"] = keyId;
               naturalKey = GetNaturalKey(tran, naturalKey);
             }
 
