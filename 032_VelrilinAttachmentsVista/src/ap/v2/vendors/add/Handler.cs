@@ -225,8 +225,8 @@ namespace Velrilin.Attachments.Vista.ap.v2.vendors.add
 					ApplyProvidedValueForVendor(form, value, transaction);
 					break;
 				// An object whose "default" member is "default" asks for the next number with no
-				// range; this throws if "default" is missing.
-				case JObject codeObject when (codeObject["default"]).ToString() == "default":
+				// range; an object without "default" is treated as a range.
+				case JObject codeObject when codeObject["default"]?.ToString() == "default":
 					ApplyDefaultingLogicForVendor(form, transaction);
 					break;
 				case JObject codeObject:
