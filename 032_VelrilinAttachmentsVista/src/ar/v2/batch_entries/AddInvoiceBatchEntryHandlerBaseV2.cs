@@ -163,7 +163,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
             JObject lineItem = addLineParams.Line;
             HQCoRecord companyInfo = addLineParams.CompanyInfo;
             var lineType = lineItem.Value<string>("LineType");
-            var line = int.Parse(lineItem.Value<string>("ARLine"));
+            var line = int.Parse(contractInvoiceLineForm.GetProperty("ARLine").Value.ToString());
             contractInvoiceLineForm.SetProperty(146, addLineParams.SavedRecordSet["TransDate"], transaction);
             // Once the invoice is tied to a contract, every line must use the Contract line type.
             // Any other type is rejected for the whole batch entry.
@@ -450,7 +450,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
             {
                 string calcedRetainage = FrmArInvoiceEntryMethods.CalcRetg(defaultedBaseAmount, uniqty, retgpct);
                 contractInvoiceLineForm.SetFormPropertyAndActivate("RetgPct", retgpct, transaction);
-                contractInvoiceLineForm.ApplyDefaultValueIfNotSet("Retainage", calcedRetainage, transaction);
+                contractInvoiceLineForm.SetFormPropertyAndActivate("Retainage", calcedRetainage, transaction);
             }
             else
             {
