@@ -41,13 +41,13 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries._Services
             {
                 // Property 125 must hold a line number before the lookup can run. Without it the
                 // method returns before any field is defaulted and before the cash discount reset.
-                if(String.IsNullOrEmpty(form.GetProperty(125)?.Value.ToString()))
+                if(String.IsNullOrEmpty(form.GetProperty(125)?.Value?.ToString()))
                 {
                     //No ARLine yet, so we do not run the following query.
                     return;
                 }
                 //This check is only for Credit Memo Adjustment or Credit. If this is a WriteOff, we know that the ApplyMth and ApplyTrans will be null.
-                if (String.IsNullOrEmpty(form.GetProperty(130)?.Value.ToString()) || String.IsNullOrEmpty(form.GetProperty(131)?.Value.ToString()))
+                if (String.IsNullOrEmpty(form.GetProperty(130)?.Value?.ToString()) || String.IsNullOrEmpty(form.GetProperty(131)?.Value?.ToString()))
                 {
                     // Only logs and returns here, so a missing month or transaction leaves the
                     // line without defaults instead of failing the request.
