@@ -172,7 +172,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries.add_receipt
 
             var amount = decimal.Parse(item["Amount"]?.Value<string>() ?? "0");
             var taxAmt = decimal.Parse(item["Tax"]?["TaxAmount"]?.Value<string>() ?? "0");
-            var fc = decimal.Parse(item["Tax"]?["TaxAmount"]?.Value<string>() ?? "0");
+            var fc = decimal.Parse(item["Retainage"]?.Value<string>() ?? "0");
             var discTaken = decimal.Parse(item["DiscTaken"]?.Value<string>() ?? "0");
 
             #region Validation
@@ -194,7 +194,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries.add_receipt
         {
             var amount = decimal.Parse(item["Amount"]?.Value<string>() ?? "0");
             var taxAmt = decimal.Parse(item["Tax"]?["TaxAmount"]?.Value<string>() ?? "0");
-            var fc = decimal.Parse(item["Tax"]?["TaxAmount"]?.Value<string>() ?? "0");
+            var fc = decimal.Parse(item["Retainage"]?.Value<string>() ?? "0");
             var discTaken = decimal.Parse(item["DiscTaken"]?.Value<string>() ?? "0");
 
             #region Validation
