@@ -15,7 +15,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.credit_notes
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
             // Each configured company becomes a bound value in @ARCo_List. Credit notes are read
-            // from bARCM, ordered by company only. Rows within a company have no guaranteed order.
+            // from bARCN, ordered by company only. Rows within a company have no guaranteed order.
             var parameters = companyConfigSquashed.Companies.Select(ARCo => new DbConnectionExtensions.InClauseValue { Value = ARCo }).ToList();
 
             // One connection serves all companies. Since the method is an iterator, disposing the
@@ -24,7 +24,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.credit_notes
             {
                 var jObjects = conn.QueryForJObjectWithCustomFields(@"
                         SELECT * 
-                        FROM bARCM WITH (NOLOCK) 
+                        FROM bARCN WITH (NOLOCK) 
                         WHERE ARCo in (@ARCo_List)
                         ORDER BY ARCo",
                     new Dictionary<string, object>
