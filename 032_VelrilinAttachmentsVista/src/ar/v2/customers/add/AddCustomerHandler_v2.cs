@@ -81,10 +81,11 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers.add
 							// bound gives an empty range.
 							var rangeLow = Math.Max(customerRange.RangeLow.Value, 1);
 							var usedCustomerValues = StoredProcedures.GetCustomerCodesInRange(custGroup, rangeLow, customerRange.RangeHigh.Value, conn, trans);
-							// If every number in the range is taken, FirstOrDefault gives 0, which
-							// is then set as the number.
+							// If every number in the range is taken, FirstOrDefault gives 0, and
+							// no number is set here so the next number from the group is used.
 							var customerValueAvailable = Enumerable.Range(rangeLow, Math.Max(customerRange.RangeHigh.Value - rangeLow + 1, 0)).Except(usedCustomerValues).FirstOrDefault();
-							form.SetFormPropertyAndActivate(CustomerCodeFormPropertyName, customerValueAvailable, trans);
+							if (customerValueAvailable != 0)
+								form.SetFormPropertyAndActivate(CustomerCodeFormPropertyName, customerValueAvailable, trans);
 						}
 					}
 				}
