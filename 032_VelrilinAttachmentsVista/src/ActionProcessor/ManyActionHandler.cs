@@ -187,13 +187,13 @@ namespace Velrilin.Attachments.Vista.ActionProcessor
         {
             var succcessRec = 0;
             var failedRec = 0;
-            // The body must be a JSON array of objects with a "status" field. Any status other
-            // than "Failed" (ignoring case) counts as a success.
+            // The body must be a JSON array of objects. Any status other than "Failed"
+            // (ignoring case), including a missing one, counts as a success.
             var jsonResponse = JArray.Parse(await response.Content.ReadAsStringAsync());
             foreach (var jobj in jsonResponse)
             {
                 var diff = jsonResponse.IndexOf(jobj);
-                if (jobj["status"].ToString().Equals("Failed", StringComparison.OrdinalIgnoreCase))
+                if (jobj["status"]?.ToString().Equals("Failed", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     Logger.Error($"Failed to update object ({jobj.SelectToken("keys")?.ToString(Formatting.None) ?? "null"}) to cache: {jobj["error"]}");
                     failedRec++;

@@ -508,7 +508,7 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
                 // An index past the end of the batch throws ArgumentOutOfRangeException, which
                 // fails the whole action.
                 var changeDetectionResult = changeDetectionResults.ElementAt(index);
-                var status = refreshResult?["status"].ToString();
+                var status = refreshResult?["status"]?.ToString();
                 if (status == "Failed")
                 {
                     var errorMessage = $@"Failed to write object to cache: {refreshResult["error"]}";

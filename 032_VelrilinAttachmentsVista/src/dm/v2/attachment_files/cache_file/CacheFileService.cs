@@ -244,7 +244,7 @@ namespace Velrilin.Attachments.Vista.dm.v2.attachment_files.cache_file
                 var changeDetectionResult = changeDetectionResults.ElementAt(index);
                 // Any status other than "Failed", including a missing one, counts the record as
                 // successful.
-                if (result?["status"].ToString() == "Failed")
+                if (result?["status"]?.ToString() == "Failed")
                 {
                     var message = $"Failed to write object to cache: {result["error"]}";
                     errors.Add(new ActionError

@@ -207,9 +207,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases.upsert
                 // used.
                 var index = upsertResults.IndexOf(upsertResult);
                 // Only the status "Failed" (in any case) counts as a failure; any other status
-                // counts as success. A missing "status" field would throw here.
-                if (upsertResult["status"].ToString()
-                    .Equals("Failed", StringComparison.OrdinalIgnoreCase))
+                // counts as success, as does a missing "status" field.
+                if (upsertResult["status"]?.ToString()
+                    .Equals("Failed", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     Logger.Error(
                         $"Failed to update object ({upsertResult.SelectToken("keys")?.ToString(Formatting.None) ?? "null"}) to cache: {upsertResult["error"]}");

@@ -345,7 +345,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_sequences.refresh_pay_period
             
                 // Only an explicit "Failed" status counts as failure. Any other status value
                 // counts as success.
-                if (token?["status"].ToString() == "Failed")
+                if (token?["status"]?.ToString() == "Failed")
                 {
                     _logger.Error($"Failed to write object to cache: {token["error"]}", null, null);
                     failedRecords.Add(record);
