@@ -153,8 +153,8 @@ SELECT
 	,[GPSCoordinates]
 	,[ICXAcct]
 	,[UsedLastMtl]
-	,[EMWF].rstrdtid$
-FROM EMWF WITH (NOLOCK)
+	,[v_EMWF].rstrdtid$
+FROM EMWF AS [v_EMWF] WITH (NOLOCK)
 	WHERE EMGroup in (@EMGroup_List)
 	ORDER BY EMGroup, Mth, BatchId, BatchSeq
 ", new Dictionary<string, object>()
