@@ -79,7 +79,6 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
             "RevUsedOnEquipCo",
             "RevUsedOnEquipGroup",
             "RevUsedOnEquip",
-            "CurrentTotalOdometer",
             "PartsStatusCode",
             "TaxType",
             "TaxCode",
