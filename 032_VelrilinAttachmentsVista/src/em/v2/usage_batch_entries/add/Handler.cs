@@ -96,8 +96,8 @@ namespace Velrilin.Attachments.Vista.em.v2.usage_batch_entries.add
             // setting batch form properties(Mth and BatchId)
             form.ApplyDefaultValueIfNotSet("ActualDate", DateTime.Now.ToString("o"), transaction);
             // Properties 2 and 3 take the batch month and id only when the input did not set them.
-            form.ApplyDefaultValueIfNotSet(2, form.GetProperty("Mth"), transaction); // Mth
-            form.ApplyDefaultValueIfNotSet(3, form.GetProperty("BatchId"), transaction); // BatchId
+            form.ApplyDefaultValueIfNotSet(2, form.GetProperty("Mth").Value, transaction); // Mth
+            form.ApplyDefaultValueIfNotSet(3, form.GetProperty("BatchId").Value, transaction); // BatchId
 
             // have to validate because of the customs fields in the json object
             if (inputJObject.SelectToken("Component") != null && inputJObject.SelectToken("ComponentTypeCode") != null)
