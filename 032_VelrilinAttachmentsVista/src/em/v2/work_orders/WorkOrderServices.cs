@@ -344,9 +344,13 @@ WHERE li.KeyID = @KeyID
                         {
                             { "@KeyID", keyId }
                         });
-                    // Single throws when no EMWH row has this KeyID. The catch logs that exception
-                    // and rethrows it.
-                    var workOrderObject = workOrderArray.Single();
+                    // SingleOrDefault gives null when no EMWH row has this KeyID, and that null is
+                    // returned so the caller can handle the missing work order.
+                    var workOrderObject = workOrderArray.SingleOrDefault();
+                    if (workOrderObject == null)
+                    {
+                        return null;
+                    }
 
                     var lineItems = conn.QueryForJObjectWithCustomFields(
                         @"SELECT *
