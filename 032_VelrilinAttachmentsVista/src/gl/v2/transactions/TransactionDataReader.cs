@@ -163,7 +163,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.transactions
         /// <summary>
         /// Only TransactionRefreshCacheInput is handled; any other input yields nothing. Since this
         /// is an iterator, the GLCo check throws on first enumeration, not at the call. Rows are
-        /// returned from Mth onward.
+        /// returned for Mth only.
         /// </summary>
         public IEnumerable<JObject> GetObjects(IRefreshCacheInput input)
         {
@@ -180,7 +180,7 @@ namespace Velrilin.Attachments.Vista.gl.v2.transactions
                         { "@Mth", filterInput.Mth }
                     };
 
-                    var queryParams = $" GLDT.GLCo = @GLCo AND GLDT.Mth >= @Mth";
+                    var queryParams = $" GLDT.GLCo = @GLCo AND GLDT.Mth = @Mth";
                     queryParams += $" AND GLDT.GLAcct IN ({AddInParameters(filterParams, "@GLAcct", filterInput.GLAcct)})";
 
                     // ToList reads every row before the first yield, so no data reader is left
