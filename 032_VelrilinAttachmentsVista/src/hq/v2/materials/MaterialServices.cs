@@ -115,9 +115,9 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials
 		
 		{
 			var conversion = form.GetProperty("Conversion").GetValue<decimal>();
-			var cost = form.GetProperty("Cost").GetValue<decimal>();
-			var price = form.GetProperty("Price").GetValue<decimal>();
 			var matlDetail = GetMaterialHeaderInfo(form.GetProperty("MatlGroup").GetIntValue(), form.GetProperty("Material").Value.ToString(), transaction);
+			var cost = matlDetail["Cost"]?.ToObject<decimal?>() ?? 0m;
+			var price = matlDetail["Price"]?.ToObject<decimal?>() ?? 0m;
 			string matCostEcm = matlDetail["CostECM"]?.ToString();
 			string matPriceEcm = matlDetail["PriceECM"]?.ToString();
 			string costEcm = form.GetProperty("CostECM").Value.ToString();
@@ -157,13 +157,15 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials
         }
 
 		/// <summary>
-		/// Returns the material's ECM codes and pay discount settings as a JObject; a missing
-		/// material makes JObject.FromObject fail on null.
+		/// Returns the material's cost, price, ECM codes and pay discount settings as a JObject; a
+		/// missing material makes JObject.FromObject fail on null.
 		/// </summary>
 		private static JObject GetMaterialHeaderInfo(int matGroup, string material, IDbTransaction transaction)
 		{
 			string query = @"SELECT
+                      Cost,
                       CostECM,
+                      Price,
                       PriceECM,
                       PayDiscType,
                       PayDiscRate
