@@ -34,7 +34,16 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_master.update
 
             // The keys are resolved before the typed object is built, so HrResource carries the
             // KeyID, HRCo and HRRef stored in the database rather than those sent in the request.
-            await NormalizeKey(hrResourceAsJObject);
+            try
+            {
+                await NormalizeKey(hrResourceAsJObject);
+            }
+            catch (InvalidOperationException ioe)
+            {
+                var message = "Key Error: " + ioe.Message;
+                Logger.Error(message);
+                return ActionFailed(message, "__key", "UserDefined");
+            }
             var hrResource = hrResourceAsJObject.ToObject<HrResource>()!;
 
             try
