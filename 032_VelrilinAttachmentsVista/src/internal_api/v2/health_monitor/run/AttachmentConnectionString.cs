@@ -113,9 +113,9 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
                 // match.
                 string pattern = @"^(?:[a-zA-Z]\:|\\\\[\w\.]+\\[\w.$]+)\\(?:[\w]+\\)*\w([\w.])+$";
 
-                // The check fails only when neither directory matches the path pattern. A valid
-                // temp directory alone is enough to pass.
-                if (!Regex.IsMatch(attachmentLocationConfigTests.TempDirectory, pattern) && !Regex.IsMatch(attachmentLocationConfigTests.PermanentDirectory, pattern))
+                // The check fails when either directory does not match the path pattern. Both
+                // directories must be well formed to pass.
+                if (!Regex.IsMatch(attachmentLocationConfigTests.TempDirectory, pattern) || !Regex.IsMatch(attachmentLocationConfigTests.PermanentDirectory, pattern))
                 {
                     result = false;
                 }
