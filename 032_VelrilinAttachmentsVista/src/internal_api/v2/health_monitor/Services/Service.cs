@@ -43,7 +43,8 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.Services
                 foreach (string item in props)
                 {
                     // Keys are matched exactly after trimming, so "Data Source" or "Initial
-                    // Catalog" are not recognised.
+                    // Catalog" are not recognised; only "User Id" ignores case, so "User ID" is
+                    // found too.
                     if (item.Split('=')[0].Trim() == "Server")
                     {
                         if (propertyName == PropertyName.Server)
@@ -56,7 +57,7 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.Services
                             return item.Split('=')[1].Trim();
                     }
 
-                    else if (item.Split('=')[0].Trim() == "User Id")
+                    else if (string.Equals(item.Split('=')[0].Trim(), "User Id", System.StringComparison.OrdinalIgnoreCase))
                     {
                         if (propertyName == PropertyName.User)
                             return item.Split('=')[1].Trim();

@@ -182,13 +182,12 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
         }
 
         /// <summary>
-        /// Passes only if every named table that exists returns a zero count; a table that has rows
-        /// for this connection sets the result false, and names absent from INFORMATION_SCHEMA are
-        /// skipped.
+        /// Passes only if at least one named table that exists returns rows for this connection;
+        /// names absent from INFORMATION_SCHEMA are skipped.
         /// </summary>
         private bool PassIfMemberOfAnyGroupThatCanSeeAtLeastOneRow(JToken securedTables, IDbConnection connection)
         {
-            var pass = true;
+            var pass = false;
 
             foreach (var securedTable in securedTables)
             {
@@ -198,7 +197,7 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
                     // e.g. a]b becomes [a]b]].
                     if (connection.Query<bool>(string.Format(@"SELECT TOP 1 COUNT(*) FROM {0} WITH(NOLOCK)", "[" + securedTable.Value<string>().Replace("]", "]]") + "]")).FirstOrDefault())
                     {
-                        pass = false;
+                        pass = true;
                     }
                 }
             }
@@ -225,10 +224,9 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
 
         private IEnumerable<string> GetUserGroups(IDbConnection connection)
         {
-            // Expects a segment containing " User Id" with a leading space, e.g. "Server=x; User
-            // Id=jdoe"; the value keeps any spaces after '=', and a missing segment throws.
-            var user = connection.ConnectionString.Split(';').Where(x => x.Contains(" User Id")).FirstOrDefault().ToString().Split('=');
-            return connection.Query<string>("SELECT SecurityGroup FROM vDDSU WITH(NOLOCK) WHERE VPUserName = @User", new { User = user[1] });
+            // The user is read from the open connection's connection string.
+            var user = Service.GetConnectionStringProps(connection.ConnectionString, Service.PropertyName.User);
+            return connection.Query<string>("SELECT SecurityGroup FROM vDDSU WITH(NOLOCK) WHERE VPUserName = @User", new { User = (string)user });
         }
     }
 }
