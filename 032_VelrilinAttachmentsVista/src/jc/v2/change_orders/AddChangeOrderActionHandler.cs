@@ -162,7 +162,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
                        (cd) => new CacheChange
                        {
                            Data = cd,
-                           Key = $"keyid{keyId}",
+                           Key = $"keyid/{keyId}",
                            Operation = "upsert"
                        }).ToList()
                },
