@@ -286,7 +286,24 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
             var jcci = input as JcChangeOrdersRefreshCacheInput;
             if (jcci != null)
             {
-                // JCCo is always filtered, even when it is -1. Job and ACO are added only when
+                // -1 reads every default company, one JCCo filter per company, as GetObjects does.
+                if (jcci.JCCo == -1)
+                {
+                    var dataObjectId = await appNetworkClient.GetProjectDataObjectId("vista/jc/2/change_orders");
+                    foreach (int company in SystemConfig.CompanyGroupConfigs.DefaultCompanies)
+                    {
+                        keyIds.AddRange(
+                            await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(
+                                _organizationContext.GetOrganizationId(),
+                                dataObjectId,
+                                new List<ExplorerFilter>() { new ExplorerFilter() {PropertyName = "JCCo", Operator = "Equal", Value = company} })
+                        );
+                    }
+
+                    return keyIds;
+                }
+
+                // Otherwise JCCo is always filtered. Job and ACO are added only when
                 // they are non-empty, mirroring the SQL filters.
                 explorerFilters.Add(new ExplorerFilter() {PropertyName = "JCCo", Operator = "Equal", Value = jcci.JCCo});
                 if (!string.IsNullOrEmpty(jcci.Job))

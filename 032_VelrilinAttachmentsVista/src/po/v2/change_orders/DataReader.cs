@@ -269,25 +269,33 @@ namespace Velrilin.Attachments.Vista.po.v2.change_orders
 
             if (input is __Model.PoChangeOrdersRefreshCacheInputByPO poChangeOrdersRefreshCacheInputByPO)
             {
-                // When POCo is left at -1 this filter is still sent with -1.
-                explorerFilters.Add(new ExplorerFilter
-                {
-                    PropertyName = "POCo",
-                    Operator = "Equal",
-                    Value = poChangeOrdersRefreshCacheInputByPO.POCo
-                });
+                // POCo -1 stands for every default company, as in GetObjects, so each one is
+                // looked up in turn.
+                var companies = poChangeOrdersRefreshCacheInputByPO.POCo == -1 ? SystemConfig.CompanyGroupConfigs.DefaultCompanies : new[] { poChangeOrdersRefreshCacheInputByPO.POCo };
+                var dataObjectId = await poHeaderCacheClient.GetProjectDataObjectId("vista/po/2/change_orders");
 
-                explorerFilters.Add(new ExplorerFilter
+                foreach (var company in companies)
                 {
-                    PropertyName = "PO",
-                    Operator = "Equal",
-                    Value = poChangeOrdersRefreshCacheInputByPO.PO
-                });
+                    explorerFilters = new List<ExplorerFilter>();
+                    explorerFilters.Add(new ExplorerFilter
+                    {
+                        PropertyName = "POCo",
+                        Operator = "Equal",
+                        Value = company
+                    });
 
-                result.AddRange(await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(
-                    _organizationContext.GetOrganizationId(),
-                    await poHeaderCacheClient.GetProjectDataObjectId("vista/po/2/change_orders"),
-                    explorerFilters));
+                    explorerFilters.Add(new ExplorerFilter
+                    {
+                        PropertyName = "PO",
+                        Operator = "Equal",
+                        Value = poChangeOrdersRefreshCacheInputByPO.PO
+                    });
+
+                    result.AddRange(await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(
+                        _organizationContext.GetOrganizationId(),
+                        dataObjectId,
+                        explorerFilters));
+                }
             }
 
             return result;
