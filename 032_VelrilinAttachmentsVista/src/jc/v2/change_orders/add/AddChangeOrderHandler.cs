@@ -294,9 +294,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.add {
                                 contractPhaseGridForm.ApplyDefaultValueIfNotSet(nameof(ChangeOrderLinePhase.ACOItem), acoItem,
                                     transaction);
                                 contractPhaseGridForm.SetProperty(ChangeOrderLinePhase.Contract, contract, transaction);
-                                // This unconditionally overwrites ACOItem with the request's Item
-                                // value, replacing the default from the line taken just above.
-                                contractPhaseGridForm.SetProperty(ChangeOrderLinePhase.ACOItem, itemId, transaction);
+                                // This unconditionally sets ACOItem to the ACO item saved on the
+                                // line just above.
+                                contractPhaseGridForm.SetProperty(ChangeOrderLinePhase.ACOItem, acoItem, transaction);
                             }
 
                             var (phaseSuccess, _, phaseValidations) = contractPhaseGridForm.Save(transaction);
