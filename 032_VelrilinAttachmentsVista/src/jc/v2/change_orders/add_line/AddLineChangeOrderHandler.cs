@@ -81,6 +81,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.add_line
                     // The default approved month is the first day of the current month, for
                     // example 2024-03-15 gives "2024-03-01".
                     changeOrderForm.ApplyDefaultValueIfNotSet("ApprovedMonth", new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("yyyy-MM-dd"), transaction);
+                    approvedMonth = changeOrderForm.GetProperty("ApprovedMonth").Value;
                     
                     // A blank or whitespace-only ACOItem is replaced by the next number, and
                     // acoItem is updated so the phase details and the output use that same item.
@@ -137,9 +138,8 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.add_line
                             phaseDetailForm.ApplyDefaultValueIfNotSet("EstHours", 0.00m, transaction);
                             phaseDetailForm.ApplyDefaultValueIfNotSet("EstUnits", 0.00m, transaction);
                             phaseDetailForm.ApplyDefaultValueIfNotSet("UnitCost", 0.00m, transaction);
-                            // MonthAdded defaults to the line's approved month as read before the
-                            // defaults were applied, so it may be null when ApprovedMonth was not
-                            // supplied.
+                            // MonthAdded defaults to the line's approved month as read after the
+                            // defaults were applied.
                             phaseDetailForm.ApplyDefaultValueIfNotSet("MonthAdded", approvedMonth, transaction);
                             phaseDetailForm.ApplyDefaultValueIfNotSet("PhaseGroup", phaseandTaxGroups.PhaseGroup, transaction);
                             phaseDetailForm.ApplyDefaultValueIfNotSet("ACOItem", acoItem, transaction);
