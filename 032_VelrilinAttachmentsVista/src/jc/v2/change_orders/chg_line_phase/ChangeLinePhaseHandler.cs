@@ -43,7 +43,11 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.chg_line_phase
 
                 var form = GetChangeOrderItemPhaseDetailForm(transaction);
 
-                form.Load((long)keyId, transaction);
+                var (loadSuccess, loadMessage) = form.Load((long)keyId, transaction);
+                if (!loadSuccess)
+                {
+                    return ActionFailed(loadMessage, "", "Unexpected Error");
+                }
 
                 // Standard fields are applied before custom fields, so a duplicate name takes the
                 // custom value.
