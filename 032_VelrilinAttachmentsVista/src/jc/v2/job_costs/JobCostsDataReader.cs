@@ -90,7 +90,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                     MAX(Approved_SL_Commitment_Changes.App_Comm_Changes),
                     0
                   ) AS ApprovedCommitmentChanges,
-                  ISNULL(SUM(ActualCost) - MAX(Unpaid.Unpaid), 0) AS JobToDateDollarsPaid,
+                  ISNULL(SUM(ActualCost) - ISNULL(MAX(Unpaid.Unpaid), 0), 0) AS JobToDateDollarsPaid,
                   ISNULL(
                     SUM(
                       CASE
@@ -102,7 +102,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                   ISNULL(
                     SUM(
                       CASE
-                        WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - UnpaidVELTEVEX.UnpaidVELTEVEX
+                        WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - ISNULL(UnpaidVELTEVEX.UnpaidVELTEVEX, 0)
                       END
                     ),
                     0
@@ -305,7 +305,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                   AND UnpaidVELTEVEX.JCCType = dc.CostType
                 WHERE
                   dc.JCCo = @JCCo
-                  AND dc.Job = @Job
+                  /*JOBFILTER*/
                 GROUP BY
                   dc.Phase,
                   dc.PhaseGroup,
@@ -403,6 +403,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                     {
 
                         var whereClause = "WHERE oest.JCCo = @JCCo";
+                        var jobFilter = "";
                         var parameters = new Dictionary<string, object>
                         {
                             { "@JCCo", _jcco }
@@ -413,6 +414,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                             // spaces, for example " 1001" and "1001".
                             whereClause = whereClause + " AND LTRIM(oest.Job) = LTRIM(@Job) ";
                             parameters.Add("@Job", inputRequest.Job);
+                            jobFilter = "AND LTRIM(dc.Job) = LTRIM(@Job)";
                         }
 
                         // Headers with no bJCCP rows still appear, with every total at 0 through
@@ -422,7 +424,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                         // PercentComplete of 0. The month-to-date columns only count rows whose
                         // Mth is the first day of the database server's current month.
                         var result = connection.QueryForJObjectWithCustomFields(
-                                        GET_JOB_COSTS_SQL.Replace("/*WHERE*/", whereClause), parameters
+                                        GET_JOB_COSTS_SQL.Replace("/*WHERE*/", whereClause).Replace("/*JOBFILTER*/", jobFilter), parameters
                                 );
                         foreach (var item in result)
                         {
