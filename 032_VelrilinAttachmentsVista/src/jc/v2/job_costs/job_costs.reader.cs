@@ -142,7 +142,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                     MAX(Approved_SL_Commitment_Changes.App_Comm_Changes),
                     0
                   ) AS ApprovedCommitmentChanges,
-                  ISNULL(SUM(ActualCost) - MAX(Unpaid.Unpaid), 0) AS JobToDateDollarsPaid,
+                  ISNULL(SUM(ActualCost) - ISNULL(MAX(Unpaid.Unpaid), 0), 0) AS JobToDateDollarsPaid,
                   ISNULL(
                     SUM(
                       CASE
@@ -154,7 +154,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                   ISNULL(
                     SUM(
                       CASE
-                        WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - UnpaidVELTEVEX.UnpaidVELTEVEX
+                        WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - ISNULL(UnpaidVELTEVEX.UnpaidVELTEVEX, 0)
                       END
                     ),
                     0
@@ -357,7 +357,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                   AND UnpaidVELTEVEX.JCCType = dc.CostType
                 WHERE
                   dc.JCCo = @JCCo
-                  AND dc.Job = @Job
+                  /*JOB*/
                 GROUP BY
                   dc.Phase,
                   dc.PhaseGroup,
@@ -400,6 +400,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                     foreach (var jcCo in jcCos)
                     {
                         var whereClause = @"WHERE oest.JCCo = @JCCo";
+                        var jobFilter = "";
 
                         // A new dictionary is built for each company because @Job is added per
                         // pass. Reusing one would add the key twice and throw.
@@ -409,12 +410,13 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_costs
                             // LTRIM on both sides lets a stored job with leading spaces match the
                             // plain value, so "  1001" matches "1001".
                             whereClause += @" AND LTRIM(oest.Job) = LTRIM(@Job) ";
+                            jobFilter = @"AND LTRIM(dc.Job) = LTRIM(@Job)";
                             parameters.Add("@Job", refreshCacheInput.Job);
                         }
 
                         // The marker appears once, at the end of the query, so the clause filters
                         // only the outer JCCH rows.
-                        foreach (var item in connection.QueryForJObjectWithCustomFields(GET_JOB_COSTS_SQL.Replace("/*WHERE*/", whereClause), parameters))
+                        foreach (var item in connection.QueryForJObjectWithCustomFields(GET_JOB_COSTS_SQL.Replace("/*WHERE*/", whereClause).Replace("/*JOB*/", jobFilter), parameters))
                         {
                             yield return item;
                         }
