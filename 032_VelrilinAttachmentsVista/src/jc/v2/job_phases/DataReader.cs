@@ -291,9 +291,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
         }
 
         /// <summary>
-        /// Collects the cache KeyIDs for one company, and one job when Job is set, so they can be
-        /// compared against fresh data. The constructor dependencies are optional, but this method
-        /// needs them.
+        /// Collects the cache KeyIDs for one company (each default company for -1), and one job
+        /// when Job is set, so they can be compared against fresh data. The constructor
+        /// dependencies are optional, but this method needs them.
         /// </summary>
         public async Task<IEnumerable<int>> GetKeyIdsOfCachedRecordsAsync<T>(T input) where T : IRefreshCacheInput
         {
@@ -308,28 +308,38 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
 
             if (input is RefreshCacheJobPhasesInput jpInput)
             {
-                explorerFilters.Add(new ExplorerFilter
-                {
-                    PropertyName = "JCCo",
-                    Operator = "Equal",
-                    Value = jpInput.JCCo
-                });
+                // A JCCo of -1 stands for every default company, so each one is queried in turn.
+                var companies = jpInput.JCCo == -1 ? SystemConfig.CompanyGroupConfigs.DefaultCompanies.ToList() : new List<int> { jpInput.JCCo };
+                var dataObjectId = await httpClient.GetProjectDataObjectId("vista/jc/2/job_phases");
+                var keyIds = new List<int>();
 
-                // An empty Job adds no filter, so the whole company is matched.
-                if (!String.IsNullOrEmpty(jpInput.Job))
+                foreach (var co in companies)
                 {
+                    explorerFilters = new List<ExplorerFilter>();
                     explorerFilters.Add(new ExplorerFilter
                     {
-                        PropertyName = "Job",
+                        PropertyName = "JCCo",
                         Operator = "Equal",
-                        Value = jpInput.Job
+                        Value = co
                     });
+
+                    // An empty Job adds no filter, so the whole company is matched.
+                    if (!String.IsNullOrEmpty(jpInput.Job))
+                    {
+                        explorerFilters.Add(new ExplorerFilter
+                        {
+                            PropertyName = "Job",
+                            Operator = "Equal",
+                            Value = jpInput.Job
+                        });
+                    }
+
+                    keyIds.AddRange(await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(_organizationContext.GetOrganizationId(),
+                                                                                dataObjectId,
+                                                                                explorerFilters));
                 }
 
-
-                return await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(_organizationContext.GetOrganizationId(),
-                                                                            await httpClient.GetProjectDataObjectId("vista/jc/2/job_phases"),
-                                                                            explorerFilters);
+                return keyIds;
             }
 
             // Input types other than job phases have no cached records to report.
