@@ -41,14 +41,14 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
             }
             else
             {
-                // The cache key uses jobPhaseKey.KeyID as given rather than the KeyID read from
-                // the database, so a null KeyID produces "keyid/".
+                // The cache key uses the KeyID read from the database rather than the one given
+                // in jobPhaseKey.
                 cacheChangeByKey.Add("jc/2/data/job_phases", new List<CacheChange>
                     {
                         new CacheChange
                         {
                             Data = jobPhase,
-                            Key = $"keyid/{jobPhaseKey.KeyID}",
+                            Key = $"keyid/{jobPhase["KeyID"]}",
                             Operation = "upsert"
                         }
                     });
