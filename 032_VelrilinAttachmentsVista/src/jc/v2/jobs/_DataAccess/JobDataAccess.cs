@@ -131,7 +131,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs._DataAccess
               COALESCE(dirCost.JobToDateCost, 0) JobToDateCost,
               ct.KeyID CostTypeKeyId,
               j.KeyID JobKeyId,
-              jp.KeyID JobPhaseKeyId
+              jp.KeyID JobPhaseKeyI
             FROM
               [bJCCH] oest WITH (NOLOCK)
               INNER JOIN bJCCT ct WITH (NOLOCK) ON ct.PhaseGroup = oest.PhaseGroup
@@ -160,7 +160,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs._DataAccess
                     MAX(Approved_SL_Commitment_Changes.App_Comm_Changes),
                     0
                   ) AS ApprovedCommitmentChanges,
-                  ISNULL(SUM(ActualCost) - MAX(Unpaid.Unpaid), 0) AS JobToDateDollarsPaid,
+                  ISNULL(SUM(ActualCost) - ISNULL(MAX(Unpaid.Unpaid), 0), 0) AS JobToDateDollarsPaid,
                   ISNULL(
                     SUM(
                       CASE
@@ -172,7 +172,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.jobs._DataAccess
                   ISNULL(
                     SUM(
                       CASE
-                        WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - UnpaidVELTEVEX.UnpaidVELTEVEX
+                        WHEN dc.Mth = DATEADD(month, DATEDIFF(month, 0, getdate()), 0) THEN dc.ActualCost - ISNULL(UnpaidVELTEVEX.UnpaidVELTEVEX, 0)
                       END
                     ),
                     0
