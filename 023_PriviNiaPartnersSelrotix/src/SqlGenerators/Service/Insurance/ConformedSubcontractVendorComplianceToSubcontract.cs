@@ -48,7 +48,15 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.Insurance
                 // Takes the first compliance link of the subcontract, so a subcontract with
                 // several links gets the note from one of them only.
                 var subcontractVendorCompliances = await ConformedContext.Set<SubcontractVendorCompliances>().Where(a => a.Subcontract.Id == confSubcontractId).FirstOrDefaultAsync();
+                if (subcontractVendorCompliances == null)
+                {
+                    continue;
+                }
                 var confVendorCompliances = await ConformedContext.Set<VendorCompliances>().Where(a => a.Id == subcontractVendorCompliances.VendorCompliances_Id).FirstOrDefaultAsync();
+                if (confVendorCompliances == null)
+                {
+                    continue;
+                }
                 sdbSubcontract.Notes = confVendorCompliances.Note;
             }
         }
