@@ -160,6 +160,25 @@ namespace PriviNia.Tests.SelrotixPart
         }
 
         [Fact]
+        public void Subcontract_query_reads_the_retainage_option_into_the_model()
+        {
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                connection.Open();
+                Dapper.SqlMapper.Execute(connection, @"CREATE TABLE bSLHD (JCCo INT, Job TEXT, SLCo INT, SL TEXT, Description TEXT, VendorGroup INT, Vendor INT, PayTerms TEXT,
+Status INT, CompGroup TEXT, OrigDate DATETIME, MaxRetgPct NUMERIC, MaxRetgAmt NUMERIC, Approved TEXT, MaxRetgOpt TEXT, KeyID INT, Notes TEXT);
+CREATE TABLE bAPVM (VendorGroup INT, Vendor INT, KeyID INT);
+CREATE TABLE bJCJM (JCCo INT, Job TEXT, KeyID INT);
+INSERT INTO bSLHD VALUES (1, '12', 1, 'SL1', 'Steel', 1, 30, NULL, 0, NULL, NULL, 10, 0, 'Y', 'P', 5, NULL);
+INSERT INTO bAPVM VALUES (1, 30, 6);
+INSERT INTO bJCJM VALUES (1, '12', 7);");
+                // The table hint is SQL Server's only; the query is otherwise run as written.
+                var subcontract = Assert.Single(Dapper.SqlMapper.Query<Subcontract>(connection, Subcontract.SqlQuery().Replace("(NOLOCK)", ""), new { Companies = new[] { 1 } }));
+                Assert.Equal(SubcontractMaxRetainageOption.PercentOfSubcontract, subcontract.MaxRetainageOption);
+            }
+        }
+
+        [Fact]
         public void Job_cost_query_writes_the_filter_date_the_same_under_any_culture()
         {
             var culture = Thread.CurrentThread.CurrentCulture;
