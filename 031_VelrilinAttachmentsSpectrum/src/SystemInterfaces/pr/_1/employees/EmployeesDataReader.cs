@@ -368,9 +368,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees
             {
                 // ISNUMERIC accepts values such as "1.5", "1e3" or "$", and these cannot be read
                 // as int. SQL Server does not promise to evaluate ISNUMERIC before the range
-                // comparison. An implicit conversion of a non-numeric code to int can therefore
-                // still raise a conversion error.
-                const string GET_RANGE_SQL = @"SELECT Employee_Code FROM [PR_EMPLOYEE_MASTER_1_MC] WITH (NOLOCK) WHERE Company_Code = @company AND ISNUMERIC(Employee_Code) = 1 AND Employee_Code >= @low AND Employee_Code <= @high ";
+                // comparison. Codes are therefore read with TRY_CONVERT, and any code that cannot
+                // be read as int gives NULL and is left out.
+                const string GET_RANGE_SQL = @"SELECT TRY_CONVERT(int, Employee_Code) AS Employee_Code FROM [PR_EMPLOYEE_MASTER_1_MC] WITH (NOLOCK) WHERE Company_Code = @company AND ISNUMERIC(Employee_Code) = 1 AND TRY_CONVERT(int, Employee_Code) >= @low AND TRY_CONVERT(int, Employee_Code) <= @high ";
                 // Dapper buffers by default, so the rows are read before the connection is
                 // disposed at the end of the using block. Switching to an unbuffered query would
                 // return a sequence that reads from a closed connection. The filter uses the
@@ -385,9 +385,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.employees
         {
             var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(companyCode);
             // Unlike the other queries this one has no NOLOCK hint, so it waits on uncommitted
-            // writes to the table. Codes are cast to int before MAX. A numeric code that does not
-            // fit an int, or one with a decimal point such as "1.5", makes the cast fail.
-            const string GET_MAX_EMPLOYEE_SQL = "SELECT MAX(CASE WHEN ISNUMERIC(Employee_Code) = 1 THEN CAST([Employee_Code] AS INT) END) FROM [PR_EMPLOYEE_MASTER_1_MC] WHERE Company_Code = @company AND ISNUMERIC(Employee_Code) = 1";
+            // writes to the table. Codes are converted to int before MAX. A numeric code that does
+            // not fit an int, or one with a decimal point such as "1.5", is skipped.
+            const string GET_MAX_EMPLOYEE_SQL = "SELECT MAX(TRY_CONVERT(int, [Employee_Code])) FROM [PR_EMPLOYEE_MASTER_1_MC] WHERE Company_Code = @company AND ISNUMERIC(Employee_Code) = 1";
             using (var connection = new SqlConnection(spectrumCompanyConfig.ConnectionString))
             {
                 // MAX runs over the numbers, so with codes "9" and "10" it returns 10 and the
