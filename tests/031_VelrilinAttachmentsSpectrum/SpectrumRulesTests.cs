@@ -25,10 +25,12 @@ namespace PriviNia.Tests.SpectrumAttachments
         }
 
         /// <summary>The AP job with one queued invoice that Spectrum refuses (so no database is needed).</summary>
-        private static async Task<(FakeCloud Cloud, FakeHttp Spectrum)> RunApInvoiceAsync(object credentials, Func<string, (HttpStatusCode, JToken)> spectrumAuth)
+        private static async Task<(FakeCloud Cloud, FakeHttp Spectrum)> RunApInvoiceAsync(object credentials, Func<string, (HttpStatusCode, JToken)> spectrumAuth, object otherCompany = null)
         {
             var systemConfig = SpectrumJob.SystemConfig();
             systemConfig["SpectrumCompanyConfigs"][0]["ApiBearerCredentials"] = JObject.FromObject(credentials);
+            if (otherCompany != null)
+                ((JArray)systemConfig["SpectrumCompanyConfigs"]).Add(JObject.FromObject(otherCompany));
             var cloud = new FakeCloud();
             cloud.Queued.Add(new JObject { ["Id"] = Guid.NewGuid(), ["DataObjectCode"] = "unposted_invoices", ["ActionCode"] = "add_many", ["Status"] = "Queued",
                 ["Data"] = new JObject { ["Company_Code"] = "AB", ["APInvoices"] = new JArray(new JObject { ["Vendor_Code"] = "V1", ["Invoice_Number"] = "N1", ["Invoice_Type_Code"] = "I" }) } });
@@ -60,6 +62,21 @@ namespace PriviNia.Tests.SpectrumAttachments
             Assert.Equal(("42", "7"), ((string)saved["OrganizationId"], (string)saved["ServiceId"]));
             var credentials = saved["Data"]["SpectrumCompanyConfigs"][0]["ApiBearerCredentials"];
             Assert.Equal(("s2", new DateTime(2030, 1, 1)), ((string)credentials["ClientSecret"], (DateTime)credentials["SecretExpirationDate"]));
+        }
+
+        [Fact]
+        public async Task A_rotated_secret_is_saved_when_another_company_has_no_bearer_credentials()
+        {
+            var (cloud, spectrum) = await RunApInvoiceAsync(
+                new { ClientId = "c", ClientSecret = "s1", UseEnhancedSecurity = true, SecretExpirationDate = DateTime.Now.AddDays(3), NumberDaysToRotateBeforeExpires = 5 },
+                path => path == "/secretRotation"
+                    ? (HttpStatusCode.OK, new JObject { ["client_secret"] = "s2", ["estimated_expiration"] = "2030-01-01T00:00:00" })
+                    : (HttpStatusCode.OK, new JObject { ["access_token"] = "T1", ["token_type"] = "Bearer" }),
+                new { CompanyCode = "CD", ConnectionString = "Server=db", AuthorizationId = "AUTH-2" });
+
+            Assert.Equal(new[] { "/secretRotation", "/connect/token", "/vendor/invoice" }, spectrum.Requests.Select(r => r.Path));
+            var saved = JObject.Parse(cloud.Requests.Single(r => r.Path.EndsWith("/api/Systems/SaveConfigurationBySystemIdAndOrganizationId")).Body);
+            Assert.Equal("s2", (string)saved["Data"]["SpectrumCompanyConfigs"][0]["ApiBearerCredentials"]["ClientSecret"]);
         }
 
         [Theory]
