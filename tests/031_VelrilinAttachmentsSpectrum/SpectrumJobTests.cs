@@ -134,6 +134,31 @@ namespace PriviNia.Tests.SpectrumAttachments
             Assert.Contains("SqlException", (string)closed[1].Body["resultData"]["Errors"][0]["Text"]);
         }
         [Fact]
+        public async Task A_refused_invoice_that_names_its_company_and_no_type_is_reported_as_refused()
+        {
+            var cloud = new FakeCloud();
+            cloud.Queued.Add(new JObject { ["Id"] = Guid.NewGuid(), ["DataObjectCode"] = "unposted_invoices", ["ActionCode"] = "add_many", ["Status"] = "Queued",
+                ["Data"] = new JObject { ["Company_Code"] = "AB", ["APInvoices"] = new JArray(new JObject { ["Company_Code"] = "AB", ["Vendor_Code"] = "V1", ["Invoice_Number"] = "R-1" }) } });
+            var spectrum = new FakeHttp
+            {
+                Answer = (method, path, body) =>
+                {
+                    var batch = JObject.Parse(body);
+                    batch["APInvoices"][0]["Error_Message"] = "Vendor is on hold";
+                    return (HttpStatusCode.OK, batch);
+                }
+            };
+            using var job = await SpectrumJob.BuildAsync("spectrum/ap/1 Action Processor", new { ApiConfig = new { Invoices = new { Enable_add_many = true } } },
+                SpectrumJob.SystemConfig(), cloud, spectrum);
+
+            await SpectrumJob.RunAsync(job);
+
+            Assert.Equal("AB", (string)JObject.Parse(spectrum.Requests.Single().Body)["APInvoices"][0]["Company_Code"]);
+            var closed = cloud.ClosedActions.Single().Body;
+            Assert.Equal(("Failed", "Bad Request"), ((string)closed["status"], (string)closed["resultData"]["Code"]));
+            Assert.Equal("Vendor is on hold", (string)closed["resultData"]["Errors"].Single()["Details"]["Error_Message"]);
+        }
+        [Fact]
         public async Task Jc_action_processor_sends_a_queued_job_to_the_data_exchange_service_and_reports_its_errors()
         {
             using var dataExchange = new FakeDataExchange { Reply = body => new[] { ("E", "Job already exists", "Job_Number") } };
