@@ -132,5 +132,27 @@ namespace PriviNia.Tests.Sage100Attachments
                     new JArray(rows).ToString(Formatting.None));
             }
         }
+
+        [Fact]
+        public void A_row_read_leaves_the_connection_free_for_the_next_command()
+        {
+            using (var conn = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                conn.Open();
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "CREATE TABLE vndtyp (recnum INTEGER); INSERT INTO vndtyp VALUES (1), (2);";
+                    cmd.ExecuteNonQuery();
+                }
+
+                Assert.Equal(1, (int)conn.QueryForJObjectWithCustomFields("SELECT recnum FROM vndtyp ORDER BY recnum").First()["recnum"]);
+
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "DROP TABLE vndtyp";
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
     }
 }
