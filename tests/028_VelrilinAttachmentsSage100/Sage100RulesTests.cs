@@ -154,5 +154,14 @@ namespace PriviNia.Tests.Sage100Attachments
                 }
             }
         }
+
+        [Fact]
+        public void Invoice_added_with_warnings_answers_its_id()
+        {
+            var response = System.Xml.Linq.XElement.Parse(
+                "<MBXML><MBXMLMsgsRs><APInvoiceAddWithWarningRs statusCode=\"0\" statusSeverity=\"Info\"><ObjectRef><ObjectID>12</ObjectID></ObjectRef></APInvoiceAddWithWarningRs></MBXMLMsgsRs></MBXML>");
+
+            Assert.Equal(12, Velrilin.Attachments.Sage100.Mbxml.Responses.APInvoiceAddWithWarningRs.GetData(response));
+        }
     }
 }
