@@ -50,6 +50,23 @@ namespace PriviNia.Tests.Sage300Attachments
         }
 
         [Fact]
+        public async Task A_rental_change_whose_key_names_no_equipment_is_answered_not_found_and_changes_no_rental()
+        {
+            using var db = new SageDb()
+                .Table("EQM_MASTER__EQUIPMENT_RENTAL", "Equipment*", "Rental_company")
+                .Row("EQM_MASTER__EQUIPMENT_RENTAL", "E1", "Acme").Row("EQM_MASTER__EQUIPMENT_RENTAL", "E2", "Best");
+            var cloud = new FakeCloud();
+            cloud.Queue("equipment_rentals", "change", new { __key = new { }, Rental_company = "Zed" });
+            using var job = await Sage300Job.BuildAsync("sage300/eq/1 Action Processor", new { ApiConfig = new { EquipmentRental = new { Enable_change = true } } }, cloud, db);
+
+            await Sage300Job.RunAsync(job);
+
+            var close = Assert.Single(cloud.ClosedActions).Body;
+            Assert.Equal(("Failed", "Not Found"), ((string)close["status"], (string)close["resultData"]["Code"]));
+            Assert.Equal(new[] { new object[] { "E1", "Acme" }, new object[] { "E2", "Best" } }, db.Query("SELECT * FROM EQM_MASTER__EQUIPMENT_RENTAL ORDER BY Equipment"));
+        }
+
+        [Fact]
         public async Task A_change_whose_reader_throws_fails_with_the_reason()
         {
             using var db = Sage300JobTests.ComplianceDb();
