@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Sage300.DataApi;
 using Xunit;
 
@@ -43,6 +44,25 @@ namespace PriviNia.Tests.Sage300DataApi
                 Assert.Null(moved["Misc3"]);
                 Assert.Equal("East", (string)kept["Misc1"]);
                 Assert.Null(kept["__custom_fields"]);
+            }
+        }
+
+        /// <summary>
+        /// Misc2 (field 5) was renamed to "Phone", the screen name of the standard Phone column (field
+        /// 4): only Misc2 moves into the custom fields, Phone stays in the row.
+        /// </summary>
+        [Fact]
+        public void ReadJObject_KeepsTheColumnWhoseScreenNameARenamedColumnTook()
+        {
+            using (var db = new SageDb(@";CREATE TABLE DUP_T (Phone TEXT, Phone_5 TEXT);
+                INSERT INTO TS_MODE_COLUMN_NAME VALUES ('DUP_T','Phone','Misc2','Phone','Misc 2',0,5,'');
+                INSERT INTO TS_MODE_COLUMN_NAME VALUES ('DUP_T','Phone','Phone','Phone','Phone',0,4,'');
+                INSERT INTO DUP_T VALUES ('555-0100','North')"))
+            {
+                var row = new SageData<object>(db.Connection()).ReadJObject(new SageDataReadParameters { TableName = "DUP_T" }).Single();
+
+                Assert.Equal("555-0100", (string)row["Phone"]);
+                Assert.Equal(new[] { "North" }, ((JObject)row["__custom_fields"]).Properties().Select(p => (string)p.Value));
             }
         }
 
