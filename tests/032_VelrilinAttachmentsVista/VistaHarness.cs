@@ -73,7 +73,8 @@ namespace PriviNia.Tests.VistaAttachments
         public IConfigurable ConfigurationProvider => Service;
         public IOrganizationContext OrganizationContext => Service;
         public IServiceContext ServiceContext => Service;
-        public IConfigurable JobRunConfigurationProvider => null;
+        /// <summary>The job's run configuration (none unless a test sets one).</summary>
+        public IConfigurable JobRunConfigurationProvider { get; set; }
         public IConfigurable JobSystemConfigurationProvider => System;
         public IConfigurableConnection JobConnectionConfigurationProvider => Connection;
         public IContainer GetContainer() => Container;

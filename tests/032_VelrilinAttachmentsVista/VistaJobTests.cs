@@ -62,6 +62,20 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.True(failures.Count == 0, names.Count + " jobs\n" + string.Join("\n", failures));
         }
 
+        [Fact]
+        public async Task Action_processor_starts_from_a_run_config_whose_instance_id_list_is_null()
+        {
+            const string name = Velrilin.Attachments.Vista.ActionProcessor.ViewpointActionProcessorService.ServiceName;
+            using var job = await VistaJob.BuildAsync(name, VistaJob.FullConfig(VistaJob.RunnerType(name).GetCustomAttribute<ServiceRunnerAttribute>().ConfigSchemaType), VistaJob.SystemConfig(), new FakeCloud());
+            // An RTAP v2 run names its action path; its instance id list comes as null.
+            job.JobRunConfigurationProvider = new PriviNia.Core.ApiSystemModels.ServiceRunnerJobLog
+            {
+                ConfigurationJson = "{\"IsRtap\":true,\"Version\":2,\"ActionPath\":\"Viewpoint/jc/1/jobmaster/update\",\"ActionInstanceIds\":null}"
+            };
+
+            Assert.IsType<Velrilin.Attachments.Vista.ActionProcessor.ViewpointActionProcessorService>(job.Container.Resolve<IServiceRunner>());
+        }
+
         /// <summary>The rows the Vista database would give a reader.</summary>
         private class RowsReader : PriviNia.Core.Partners.IDataReader
         {
