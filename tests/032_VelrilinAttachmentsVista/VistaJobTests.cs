@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using Autofac;
@@ -118,6 +120,31 @@ namespace PriviNia.Tests.VistaAttachments
             // The startup keys a hold by company, month (as "s"), transaction, line, sequence and hold code.
             Assert.Equal(new[] { "upsert 7 H1", "upsert 8 H2", "delete natural/1/2023-04-01T00%3A00%3A00/7/1/1/H1" },
                 syncs.SelectMany(s => s.Body).Select(o => o["operation"] + " " + (o["key"] ?? o["data"]["APTrans"] + " " + o["data"]["HoldCode"])));
+        }
+
+        [Fact]
+        public async Task Dm_cache_file_counts_a_sync_result_without_status_as_written_and_sends_only_the_failed_file_again()
+        {
+            // The cache answers the first file with no status and fails the second.
+            var cloud = new FakeCloud();
+            cloud.Answer = (method, path, body) => (HttpStatusCode.OK, path.EndsWith("/cache/sync")
+                ? new JArray(JArray.Parse(body).Select(o => o["data"]["AttachmentID"].Value<int>() == 2 ? new JObject { ["status"] = "Failed", ["error"] = "rejected" } : new JObject()))
+                : (JToken)new JObject());
+            using var job = await VistaJob.BuildAsync("vista/dm/2 Action Processor", new { }, VistaJob.SystemConfig(), cloud);
+            var service = new Velrilin.Attachments.Vista.dm.v2.attachment_files.cache_file.CacheFileService(job.Container.Resolve<IHttpClientFactory>(),
+                job.Container.Resolve<IDataObjectChangeDetectorProvider>(), new GnetLogger.Logger(GetType()), "acme", "vista/dm/2/attachment_files");
+            var files = new JArray(new JObject { ["AttachmentID"] = 1, ["FileName"] = "a.pdf" }, new JObject { ["AttachmentID"] = 2, ["FileName"] = "b.pdf" });
+
+            Environment.SetEnvironmentVariable("SqliteDbLocation", job.DbFolder);
+            try
+            {
+                await service.RunCache(files);
+                await service.RunCache(files);
+            }
+            finally { Environment.SetEnvironmentVariable("SqliteDbLocation", null); }
+
+            Assert.All(cloud.CacheSyncs, s => Assert.Equal("/appnetwork/subscribers/acme/vista/dm/2/data/attachment_files/cache/sync", s.Path));
+            Assert.Equal(new[] { "1 2", "2" }, cloud.CacheSyncs.Select(s => string.Join(" ", s.Body.Select(o => o["data"]["AttachmentID"]))));
         }
 
         [Fact]
