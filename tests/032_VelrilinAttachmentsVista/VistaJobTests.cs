@@ -9,6 +9,7 @@ using Autofac;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
 using Newtonsoft.Json.Linq;
+using Velrilin.Attachments.Vista.ConfigModels;
 using System.Data.SqlClient;
 using System.Threading;
 using Xunit;
@@ -189,6 +190,54 @@ namespace PriviNia.Tests.VistaAttachments
             using var scope = job.Container.BeginLifetimeScope(c => { c.RegisterType(change.HandlerType); c.RegisterInstance(runner.Config); });
             var error = Assert.ThrowsAny<Exception>(() => scope.Resolve(change.HandlerType));
             Assert.IsType<SqlException>(error.GetBaseException());
+        }
+
+        /// <summary>The cloud's cache explorer: it holds record 7 of company 1, found by a filter on that company.</summary>
+        private class CachedRecords : Velrilin.Core.IAppNetworkExplorerClient
+        {
+            public Task<Velrilin.Core.Client.CacheRecordsV2Response<T>> GetCacheRecordsStream<T>(Velrilin.Core.Client.CacheRecordsRequestV2 request) =>
+                Task.FromResult(new JObject
+                {
+                    ["Documents"] = request.Filters.Any(f => f.PropertyName.EndsWith("Co") && Equals(f.Value, 1))
+                        ? new JArray(new JObject { ["data"] = new JObject { ["KeyID"] = 7 } }) : new JArray()
+                }.ToObject<Velrilin.Core.Client.CacheRecordsV2Response<T>>());
+
+            public Task<Velrilin.Core.Client.PaginatedResponse<Velrilin.Core.InterfaceSystem.CacheRecord<T>>> GetCacheRecords<T>(int subscriberId, int dataObjectId,
+                IEnumerable<Velrilin.Core.Client.ExplorerFilter> filters = null, int pageNumber = 1, int pageSize = 10, string[] selectProperties = null) => throw new NotImplementedException();
+            public Task<Velrilin.Core.InterfaceSystem.CacheRecord<T>> GetCacheRecord<T>(string partitionKey, Guid cacheId, string[] selectProperties = null) => throw new NotImplementedException();
+            public Task<Velrilin.Core.InterfaceSystem.CacheRecord<T>> GetCacheRecord<T>(int subscriberId, Guid cacheId, string[] selectProperties = null) => throw new NotImplementedException();
+            public Task<Velrilin.Core.Client.PaginatedResponse<Velrilin.Core.Action.AppNetworkExplorerActionInstance>> GetActions(Velrilin.Core.Client.ListActionsRequest request,
+                bool includeInput = false, bool includeOutput = false, int pageNumber = 1, int pageSize = 10) => throw new NotImplementedException();
+            public Task<Velrilin.Core.Client.PaginatedResponse<Velrilin.Core.Action.AppNetworkExplorerActionInstance>> GetActionsByStatusAndPath(int subscriberId,
+                Velrilin.Core.InterfaceSystem.ActionStatus status, Velrilin.Core.InterfaceSystem.ActionPath actionPath, bool includeInput = false, bool includeOutput = false,
+                int pageNumber = 1, int pageSize = 10) => throw new NotImplementedException();
+        }
+
+        [Theory]
+        [InlineData("vista/jc/2/change_orders")]
+        [InlineData("vista/jc/2/job_phases")]
+        [InlineData("vista/po/2/change_orders")]
+        public async Task Refresh_of_every_default_company_finds_the_keys_cached_for_each_company(string dataObject)
+        {
+            var cloud = new FakeCloud();
+            cloud.Answer = (method, path, body) => (HttpStatusCode.OK, path == "/appnetwork/" + dataObject ? new JObject { ["Id"] = 5 } : new JObject());
+            using var job = await VistaJob.BuildAsync("vista/po/2 Cache Writer", new { }, VistaJob.SystemConfig(), cloud);
+            var system = job.Container.Resolve<ViewpointSystemConfig>();
+            var factory = job.Container.Resolve<IHttpClientFactory>();
+            var organization = job.Container.Resolve<PriviNia.Core.IOrganizationContext>();
+            var logger = new GnetLogger.Logger(GetType());
+
+            // Company -1, the inputs' default, stands for every default company (here only 1).
+            var keyIds = dataObject == "vista/jc/2/change_orders"
+                ? await new Velrilin.Attachments.Vista.jc.v2.change_orders.DataReader(system, logger, new CacheWriterObjectConfig(), factory, new CachedRecords(), organization)
+                    .GetKeyIdsOfCachedRecordsAsync(new Velrilin.Attachments.Vista.jc.v2.change_orders.refresh_cache.JcChangeOrdersRefreshCacheInput())
+                : dataObject == "vista/jc/2/job_phases"
+                ? await new Velrilin.Attachments.Vista.jc.v2.job_phases.DataReader(system, logger, new CacheWriterObjectConfig(), factory, new CachedRecords(), organization)
+                    .GetKeyIdsOfCachedRecordsAsync(new Velrilin.Attachments.Vista.jc.v2.job_phases.refresh_cache.RefreshCacheJobPhasesInput())
+                : await new Velrilin.Attachments.Vista.po.v2.change_orders.DataReader(system, logger, new Velrilin.Attachments.Vista.po.v2.change_orders.DataReaderConfig(), new CachedRecords(), factory, organization)
+                    .GetKeyIdsOfCachedRecordsAsync(new Velrilin.Attachments.Vista.po.v2.change_orders.__Model.PoChangeOrdersRefreshCacheInputByPO { PO = "PO1" });
+
+            Assert.Equal(new[] { 7 }, keyIds);
         }
     }
 }
