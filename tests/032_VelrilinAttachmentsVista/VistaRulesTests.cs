@@ -79,5 +79,13 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.Equal(new[] { "Vendor: Vendor is on hold", "PayTerms: Vista did not provide an error message." },
                 response.Errors.Select(e => e.Source.Single() + ": " + e.Text));
         }
+
+        [Fact]
+        public void Health_monitor_finds_the_user_of_a_connection_string_that_writes_user_id_in_capitals()
+        {
+            // The security checks look up the groups of this user in vDDSU.
+            Assert.Equal("jdoe", Velrilin.Attachments.Vista.internal_api.v2.health_monitor.Services.Service.GetConnectionStringProps(
+                "Server=s;Database=Viewpoint;User ID=jdoe;Password=p", Velrilin.Attachments.Vista.internal_api.v2.health_monitor.Services.Service.PropertyName.User));
+        }
     }
 }
