@@ -89,5 +89,16 @@ namespace PriviNia.Tests.Sage100ContractorDatabase
             // Two setup rows: the accounts service cannot be built.
             Assert.Throws<InvalidOperationException>(() => service.Accounts);
         }
+
+        [Fact]
+        public void Insert_with_next_id_gives_the_first_row_of_an_empty_table_record_number_1()
+        {
+            CreateTable<Division>();
+            object recnum = null;
+
+            // SQLite has no TOP, so the insert itself fails after the number is chosen.
+            Assert.ThrowsAny<DbException>(() => new DatabaseGateway(_conn).InsertWithNextId<Division>(new { Desc = "Concrete" }, p => recnum = p["recnum"]));
+            Assert.Equal(1, recnum);
+        }
     }
 }
