@@ -74,21 +74,23 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_batches.@add
             // and 1000.
             int take = 500;
             var proBatchEntryPath = new DataObjectPath("vista/jc/2/proj_bat_entries");
+            var failedEntries = new List<CacheChange>();
             while (insertedEntries.Count > skip)
             {
                 var entries = insertedEntries.Skip(skip).Take(take);
                 var upsertResult = UpsertToDataCache(client, proBatchEntryPath, entries, OperationOrigin.InternalPlatform).GetAwaiter().GetResult();
-                // A failed page is only logged, and the loop carries on with the next page.
+                // A failed page is logged, and its entries go back with the action's cache changes.
                 if (!upsertResult.IsSuccessStatusCode)
                 {
                     var content = upsertResult.Content == null ? "(no content returned)" : upsertResult.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                     var errorMessage = $"A critical error was encountered when writing objects to AppNetwork. Status code: {upsertResult.StatusCode}, content: {content}";
                     Logger.Error(errorMessage);
+                    failedEntries.AddRange(entries);
                 }
                 skip += take;
             }
 
-            return new Dictionary<string, List<CacheChange>>()
+            var cacheChanges = new Dictionary<string, List<CacheChange>>()
             {
                 {
                     _CacheChangesPath, new List<CacheChange>
@@ -104,6 +106,11 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_batches.@add
                     }
                 }
             };
+            if (failedEntries.Any())
+            {
+                cacheChanges.Add("jc/2/data/proj_bat_entries", failedEntries);
+            }
+            return cacheChanges;
         }
     }
 }
