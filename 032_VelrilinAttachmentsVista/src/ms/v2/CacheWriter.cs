@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Vista.ms.v2
                 "vista/ms/2/quotes",
                 new CacheWriterObjectConfig()
                 {
-                    UploadObject = Config?.ApiConfig?.quotes.Enable ?? false
+                    UploadObject = Config?.ApiConfig?.quotes?.Enable ?? false
                 }
                 );
 
