@@ -30,14 +30,19 @@ namespace Velrilin.Attachments.Vista.ms.v2.invoice_batch_entries
 
         private IEnumerable<JObject> GetInvoiceBatchEntries(int company)
         {
-            var conn = GetOpenConnection();
-            var parameters = new Dictionary<string, object> { { "@Co", company } };
+            using (var conn = GetOpenConnection())
+            {
+                var parameters = new Dictionary<string, object> { { "@Co", company } };
 
-            // Both queries share one connection and the same @Co parameter, so headers and details
-            // come from the same company.
-            var parentData = GetData(conn, "MSIB", parameters);
-            var childData = GetData(conn, "MSID", parameters);
-            return JoinParentAndChildren(parentData, childData);
+                // Both queries share one connection and the same @Co parameter, so headers and details
+                // come from the same company.
+                var parentData = GetData(conn, "MSIB", parameters);
+                var childData = GetData(conn, "MSID", parameters);
+                foreach (var entry in JoinParentAndChildren(parentData, childData))
+                {
+                    yield return entry;
+                }
+            }
         }
 
         private IEnumerable<JObject> JoinParentAndChildren(IEnumerable<JObject> parentData, IEnumerable<JObject> childData)
