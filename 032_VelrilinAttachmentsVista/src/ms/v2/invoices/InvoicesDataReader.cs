@@ -32,20 +32,25 @@ namespace Velrilin.Attachments.Vista.ms.v2.invoices
 
         private IEnumerable<JObject> GetInvoices(int company)
         {
-            // This connection is never disposed here, unlike the one in the company parameters
-            // reader.
-            var conn = GetOpenConnection();
-            var parameters = new Dictionary<string, object>
+            // This connection stays open while the invoices are enumerated and is disposed
+            // when enumeration ends.
+            using (var conn = GetOpenConnection())
             {
-                { "@MSCo", company }
-            };
+                var parameters = new Dictionary<string, object>
+                {
+                    { "@MSCo", company }
+                };
 
-            // Headers and lines are read with the same company filter and sorted by MSCo and
-            // MSInv, ready for the join.
-            var parents = GetData(conn, "MSIH", parameters);
-            var children = GetData(conn, "MSIL", parameters);
+                // Headers and lines are read with the same company filter and sorted by MSCo and
+                // MSInv, ready for the join.
+                var parents = GetData(conn, "MSIH", parameters);
+                var children = GetData(conn, "MSIL", parameters);
 
-            return JoinParentAndChildren(parents, children);
+                foreach (var invoice in JoinParentAndChildren(parents, children))
+                {
+                    yield return invoice;
+                }
+            }
         }
 
         private IEnumerable<JObject> GetData(SqlConnection conn, string table, Dictionary<string, object> parameters)
