@@ -76,7 +76,21 @@ namespace Velrilin.Attachments.Vista.ms.v2.quote_prc_override.add
 
             // Quote data is looked up only after the input is applied, since it reads MSCo and
             // Quote back from the form.
-            await LoadQuoteInfoAsync(form, transaction);
+            if (!await LoadQuoteInfoAsync(form, transaction))
+            {
+                return Failed(new ActionErrorResponse
+                {
+                    Code = ActionErrorResponseCode.BadRequest,
+                    Errors = new List<DetailedError>
+                    {
+                        new DetailedError
+                        {
+                            Source = new List<string> { "Quote" },
+                            Text = "Invalid 'Quote'. No quote header found for this company"
+                        }
+                    }
+                });
+            }
             var matlGroup = await GetMaterialGroupAsync(msCo, transaction);
 
             form.SetFormPropertyAndActivate("MatlGroup", matlGroup, transaction);
@@ -109,9 +123,9 @@ namespace Velrilin.Attachments.Vista.ms.v2.quote_prc_override.add
 
         /// <summary>
         /// Copies JCCo and Job from the quote header; job quotes ("J") get a phase group, and all
-        /// other quote types have Phase cleared.
+        /// other quote types have Phase cleared. Returns false when no quote header matches.
         /// </summary>
-        private async Task LoadQuoteInfoAsync(Form form, IDbTransaction transaction)
+        private async Task<bool> LoadQuoteInfoAsync(Form form, IDbTransaction transaction)
         {
             var msCo = form.GetProperty("MSCo").GetValue<int>();
             var quote = form.GetProperty("Quote").GetValue<string>();
@@ -121,7 +135,10 @@ namespace Velrilin.Attachments.Vista.ms.v2.quote_prc_override.add
                   FROM MSQH WITH (NOLOCK) 
                   WHERE MSCo = @MSCo and Quote = @Quote", new { MSCo = msCo, Quote = quote }, transaction) as IDictionary<string, object>;
 
-            // If no quote header matches, data is null and this line throws.
+            if (data == null)
+            {
+                return false;
+            }
             form.SetProperty("JCCo", data["JCCo"], transaction);
             form.SetProperty("Job", data["Job"], transaction);
             if (data["QuoteType"].ToString() != "J")
@@ -132,7 +149,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quote_prc_override.add
             {
                 form.SetFormPropertyAndActivate("PhaseGroup", await GetPhaseGroupAsync(form.GetProperty("JCCo").GetValue<int>(), transaction), transaction);
             }
-          
+            return true;
         }
 
          private async Task<object> GetPhaseGroupAsync(int jcCo, IDbTransaction transaction)
