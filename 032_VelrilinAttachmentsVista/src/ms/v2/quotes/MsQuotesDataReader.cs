@@ -31,12 +31,13 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
         }
 
         /// <summary>
-        /// This connection is never disposed here. Header and detail rows are read separately and
-        /// joined in memory.
+        /// This connection is disposed here once the results are read. Header and detail rows are
+        /// read separately and joined in memory.
         /// </summary>
         private IEnumerable<JObject> GetQuotes(int company)
         {
-            var conn = GetOpenConnection();
+            using (var conn = GetOpenConnection())
+            {
             var parameters = new Dictionary<string, object>()
             {
                 {"@MSCo", company}
@@ -45,7 +46,8 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
             var detailData = GetDetailData(conn, parameters);
             var returnData = JoinParentAndChildren(headerData, detailData);
 
-            return returnData;
+            return returnData.ToList();
+            }
         }
 
         /// <summary>
@@ -54,18 +56,21 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
         /// </summary>
         public JObject GetQuoteByDetail(long detailKeyID)
         {
-            var conn = GetOpenConnection();
+            int headerKeyId;
+            using (var conn = GetOpenConnection())
+            {
             var parameters = new Dictionary<string, object>()
             {
                 { "@KeyID", detailKeyID }
             };
             // The KeyID is read as int even though the method takes a long key.
-            var headerKeyId = conn.QuerySingle<int>(@"SELECT h.KeyID 
+            headerKeyId = conn.QuerySingle<int>(@"SELECT h.KeyID 
                   FROM MSQH h WITH (NOLOCK) 
                   INNER JOIN MSQD d ON 
                      h.MSCo = d.MSCo AND 
                      h.Quote = d.Quote
                   WHERE d.KeyID = @KeyID", parameters);
+            }
 
             return GetQuote(headerKeyId);
         }
@@ -75,7 +80,8 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
         /// </summary>
         public JObject GetQuote(long keyID)
         {
-            var conn = GetOpenConnection();
+            using (var conn = GetOpenConnection())
+            {
             var parameters = new Dictionary<string, object>()
             {
                 {"@KeyID", keyID}
@@ -97,6 +103,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes
             var joinedData = JoinParentAndChildren(headerData, detailData);
 
             return joinedData.FirstOrDefault();
+            }
         }
 
 
