@@ -118,11 +118,12 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.add_detail
 
             var data = dataReader.GetQuoteByDetail(keyId);
 
-            // A missing record is only logged here; JObject.FromObject throws on null, which
-            // surfaces as an unexpected error after the commit.
+            // A missing record is only logged here and yields no cache record, so the already
+            // committed detail is still reported as saved.
             if (data == null)
             {
                 this.Logger.Warn($"Could not find quote record for Company:{company} and Quote:{quote}");
+                return null;
             }
 
             return JObject.FromObject(data);
