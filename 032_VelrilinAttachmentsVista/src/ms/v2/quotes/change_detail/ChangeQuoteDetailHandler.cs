@@ -79,15 +79,15 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.change_detail
 
             var handlerOutput = new ChangeRemoveActionSuccessOutput();
             var quote = new MsQuotesDataReader(SystemConfig, Logger);
-            // The cache payload is the parent quote record, keyed by the detail KeyID.
+            // The cache payload is the parent quote record, keyed by the parent quote KeyID.
             var data = quote.GetQuote(quoteKeyId);
 
             if (data == null)
             {
-                Logger.Warn($"Could not find Quote record for KeyID: {detailKeyId}");
+                Logger.Warn($"Could not find Quote record for KeyID: {quoteKeyId}");
             }
 
-            var cacheChanges = QuotesForm.GetCacheChanges(detailKeyId.Value, data);
+            var cacheChanges = QuotesForm.GetCacheChanges(quoteKeyId, data);
 
             return Success(handlerOutput, cacheChanges);
         }
