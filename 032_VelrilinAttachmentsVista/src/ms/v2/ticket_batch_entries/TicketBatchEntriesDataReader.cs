@@ -248,17 +248,22 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries
 
         private IEnumerable<JObject> GetTicketBatchEntries(int company)
         {
-            // This connection is not disposed here. Because the results may be enumerated lazily
-            // by the caller, closing it at this point could break reads that have not run yet.
-            var conn = GetOpenConnection();
-            var parameters = new Dictionary<string, object> { { "@Co", company } };
+            // This connection is disposed only after the caller has finished enumerating the
+            // entries, so reads that run lazily still find it open.
+            using (var conn = GetOpenConnection())
+            {
+                var parameters = new Dictionary<string, object> { { "@Co", company } };
 
-            // Both tables are read with the same company parameter. Only the header and surcharge
-            // rows of this company can meet in the join.
-            var headerData = GetData(conn, "MSTB", parameters, _headerPropertyOperations);
-            var itemsData = GetData(conn, "MSSurcharges", parameters, _itemsPropertyOperations);
+                // Both tables are read with the same company parameter. Only the header and surcharge
+                // rows of this company can meet in the join.
+                var headerData = GetData(conn, "MSTB", parameters, _headerPropertyOperations);
+                var itemsData = GetData(conn, "MSSurcharges", parameters, _itemsPropertyOperations);
 
-            return JoinParentAndChildren(headerData, itemsData);
+                foreach (var entry in JoinParentAndChildren(headerData, itemsData))
+                {
+                    yield return entry;
+                }
+            }
         }
 
         /// <summary>
