@@ -153,7 +153,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
                 }
             }
 
-            form.SetFormPropertyAndActivate("Material", inputJObject["Material"].ToString(), transaction);
+            form.SetFormPropertyAndActivate("Material", inputJObject["Material"]?.ToString(), transaction);
 
             //Set HQ_TaxCodeCompanyValue
             if(form.GetProperty("INCo").IsSet){
@@ -308,27 +308,34 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
                 form.SetProperty("TaxTotal", 0, transaction);
             }
             
+            // Basis types 4 and 5 multiply the haul total by miles or hours as well.
+            var haulFactor = form.GetProperty(DefaultHaulBasisSeq).Value?.ToString() switch
+            {
+                "4" => form.GetProperty("Miles").GetValue<decimal>(),
+                "5" => form.GetProperty("Hours").GetValue<decimal>(),
+                _ => 1m
+            };
             // haul code 
             if (form.GetProperty("HaulBasis").Value != null)
             {
-                if (form.GetProperty("HaulRate").GetValue<decimal>() == (decimal) 0 && form.GetProperty("HaulTotal").GetValue<decimal>() != (decimal) 0)
+                if (form.GetProperty("HaulRate").GetValue<decimal>() == (decimal) 0 && form.GetProperty("HaulTotal").GetValue<decimal>() != (decimal) 0 && form.GetProperty("HaulBasis").GetValue<decimal>() * haulFactor != (decimal) 0)
                 {
                     // A zero rate with a nonzero total means the total was entered, so the rate is
                     // derived from it, e.g. HaulTotal 250.00 over HaulBasis 10 gives HaulRate
                     // 25.00.
-                    form.SetProperty("HaulRate", Math.Round(form.GetProperty("HaulTotal").GetValue<decimal>() / form.GetProperty("HaulBasis").GetValue<decimal>(), 2, MidpointRounding.AwayFromZero), transaction);
+                    form.SetProperty("HaulRate", Math.Round(form.GetProperty("HaulTotal").GetValue<decimal>() / (form.GetProperty("HaulBasis").GetValue<decimal>() * haulFactor), 2, MidpointRounding.AwayFromZero), transaction);
                 }
                 else if (form.GetProperty("HaulRate").GetValue<decimal>() != (decimal) 0 && form.GetProperty("HaulTotal").GetValue<decimal>() == (decimal) 0)
                 {
                     // A nonzero rate with a zero total means the rate was entered, so the total is
                     // derived, e.g. 10 × 25.00 gives 250.00. When both are nonzero, neither is
                     // touched and the check below decides.
-                    form.SetProperty("HaulTotal", Math.Round(form.GetProperty("HaulBasis").GetValue<decimal>() * form.GetProperty("HaulRate").GetValue<decimal>(), 2, MidpointRounding.AwayFromZero), transaction);
+                    form.SetProperty("HaulTotal", Math.Round(form.GetProperty("HaulBasis").GetValue<decimal>() * form.GetProperty("HaulRate").GetValue<decimal>() * haulFactor, 2, MidpointRounding.AwayFromZero), transaction);
                 }
             }
             
             //Check Haul totals
-            if (Math.Round(form.GetProperty("HaulBasis").GetValue<decimal>() * form.GetProperty("HaulRate").GetValue<decimal>(), 2, MidpointRounding.AwayFromZero) != form.GetProperty("HaulTotal").GetValue<decimal>())
+            if (Math.Round(form.GetProperty("HaulBasis").GetValue<decimal>() * form.GetProperty("HaulRate").GetValue<decimal>() * haulFactor, 2, MidpointRounding.AwayFromZero) != form.GetProperty("HaulTotal").GetValue<decimal>())
             {
                 _errors.Add(new ActionError() {Source = new List<string>() {"HaulTotal"}, Text = "HaulTotal does not match HaulBasis * HaulRate"});
             }
@@ -376,9 +383,9 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
                 form.SetFormPropertyAndActivate("MatlTotal", 0, transaction);
             }
             
-            // This keeps the form property object itself, not its value. AfterBatchEntryAction
+            // This keeps the value of the form property. AfterBatchEntryAction
             // copies it onto every surcharge row.
-            _locGroup = form.GetProperty(FromLocGroupSeq);
+            _locGroup = form.GetProperty(FromLocGroupSeq).Value;
             
             var grossWght = form.GetProperty("GrossWght").GetValue<decimal>();
             var tareWght = form.GetProperty("TareWght").GetValue<decimal>();
@@ -705,7 +712,10 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
                 // price, e.g. 500 / 100 × 12 gives 60.00.
                 if (form.GetProperty("UnitPrice").GetValue<decimal>() == 0 && form.GetProperty("MatlTotal").GetValue<decimal>() != 0)
                 {
-                    form.SetProperty("UnitPrice", Math.Round(form.GetProperty("MatlTotal").GetValue<decimal>() / form.GetProperty("MatlUnits").GetValue<decimal>() * ecmdiv, 5, MidpointRounding.AwayFromZero), transaction);
+                    if (form.GetProperty("MatlUnits").GetValue<decimal>() != 0)
+                    {
+                        form.SetProperty("UnitPrice", Math.Round(form.GetProperty("MatlTotal").GetValue<decimal>() / form.GetProperty("MatlUnits").GetValue<decimal>() * ecmdiv, 5, MidpointRounding.AwayFromZero), transaction);
+                    }
                 }
                 else
                 {
@@ -1506,7 +1516,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
             dynamicParameters.Add("@msco", short.Parse(form.GetProperty("Co").Value?.ToString() ?? "0"), DbType.Int16, ParameterDirection.Input);
             dynamicParameters.Add("@emco", short.Parse(form.GetProperty("EMCo").Value?.ToString() ?? "0"), DbType.Int16, ParameterDirection.Input);
             dynamicParameters.Add("@emgroup", short.Parse(form.GetProperty("EMGroup").Value?.ToString() ?? "0"), DbType.Int32, ParameterDirection.Input);
-            dynamicParameters.Add("@revcode", short.Parse(form.GetProperty("RevCode").Value?.ToString() ?? "0"), DbType.Int32, ParameterDirection.Input);
+            dynamicParameters.Add("@revcode", form.GetProperty("RevCode").Value?.ToString(), DbType.String, ParameterDirection.Input);
             dynamicParameters.Add("@equipment", form.GetProperty("Equipment").Value?.ToString(), DbType.String, ParameterDirection.Input);
             dynamicParameters.Add("@category", category, DbType.String, ParameterDirection.Input);
             dynamicParameters.Add("@matlgroup", int.Parse(form.GetProperty("MatlGroup").Value?.ToString() ?? "0"), DbType.Int32, ParameterDirection.Input);
@@ -1517,7 +1527,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.ticket_batch_entries.add
             dynamicParameters.Add("@hours", decimal.Parse(form.GetProperty("Hours").Value?.ToString() ?? "0"), DbType.Decimal, ParameterDirection.Input);
             // The job company and job are sent only for job sales, as given in the input's sale
             // type details.
-            if (inputObject["__SaleTypeDetails"]["SaleType"]?.ToString() == "J")
+            if (inputObject["__SaleTypeDetails"]?["SaleType"]?.ToString() == "J")
             {
                 dynamicParameters.Add("@jcco", jcco, DbType.Int32, ParameterDirection.Input);
                 dynamicParameters.Add("@job", job, DbType.String, ParameterDirection.Input);
