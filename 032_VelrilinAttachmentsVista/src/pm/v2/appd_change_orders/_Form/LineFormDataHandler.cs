@@ -166,10 +166,9 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Form
             
             void UpdateEntryObjForValidation (string fieldName)
             {
-                // A ContractItem that is missing, or given as a plain value rather than a
-                // container, is replaced by the stored value, or by 0 when the stored one is
-                // empty, so validation always has a value to check.
-                if (entryObject[fieldName] == null || !entryObject[fieldName].HasValues)
+                // A ContractItem that is missing or empty is replaced by the stored value, or
+                // by 0 when the stored one is empty, so validation always has a value to check.
+                if (string.IsNullOrEmpty(entryObject[fieldName]?.ToString()))
                 {
                     if (originalItem[fieldName] != null && !string.IsNullOrEmpty(originalItem[fieldName].ToString()))
                     {
