@@ -36,7 +36,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Validation
             // needs UnitCost * EstUnits and HourCost * EstHours equal; 10 * 5 and 25 * 2 both pass
             // at 50.
             When(e => e.UnitCost > 0m && e.EstUnits > 0m, () => {
-                RuleFor(e => e.EstCost).Equal(e => e.UnitCost * e.EstUnits)
+                RuleFor(e => e.EstCost).Must((e, estCost) => estCost / e.EstUnits == e.UnitCost)
                     .WithMessage(e => $"EstCost must be equals to UnitCost * EstUnits. ({e.UnitCost} * {e.EstUnits} = {e.UnitCost * e.EstUnits}, but got {e.EstCost})");
             });
 
