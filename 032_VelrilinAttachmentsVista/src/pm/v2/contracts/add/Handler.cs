@@ -242,7 +242,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.contracts.add
 				}
 				// InitAsZero is forced to "N" unless bill type is "B" or "P"; for those, only a
 				// missing value defaults to "N".
-				if (!form.PropValue<string>("BillType").Equals("B") && !form.PropValue<string>("BillType").Equals("P"))
+				if (!string.Equals(form.PropValue<string>("BillType"), "B") && !string.Equals(form.PropValue<string>("BillType"), "P"))
 				{
 					form.SetFormPropertyAndActivate("InitAsZero", "N", transaction);
 				}
