@@ -160,7 +160,18 @@ public class ItemFormHandler : Form
 			return nextPcoItemValue;
 		}, transaction);
 
-		this.ApplyDefaultValueIfNotSet("Contract", "header_value", transaction);
+		this.ApplyDefaultValueIfNotSet("Contract", () =>
+		{
+			var header = PcoData.GetPendingChangeOrderByNaturalKey(new _Models.PcoKey
+			{
+				PMCo = entryObject["PMCo"].Value<int>(),
+				Project = entryObject["Project"].Value<string>(),
+				PCOType = entryObject["PCOType"].Value<string>(),
+				PCO = entryObject["PCO"].Value<string>()
+			}, transaction);
+
+			return header["Contract"]?.Value<string>();
+		}, transaction);
 		// UM comes from the contract item when one is set; otherwise it defaults to "LS".
 		this.ApplyDefaultValueIfNotSet("UM", () =>
 		{
