@@ -11,11 +11,11 @@ public class PcoKey
 {
 	public PcoKey(JToken jObject)
 	{
-		PMCo = jObject["PMCo"]?.Value<int>();
+		PMCo = jObject["PMCo"]?.Value<int?>();
 		Project = jObject["Project"]?.Value<string>();
 		PCOType = jObject["PCOType"]?.Value<string>();
 		PCO = jObject["PCO"]?.Value<string>();
-		KeyID = jObject["KeyID"]?.Value<long>();
+		KeyID = jObject["KeyID"]?.Value<long?>();
 	}
 	
 	public long? KeyID { get; set; }
