@@ -36,8 +36,11 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._DataAccess
 	                            p.PCO = @PCO AND 
 	                            i.PCOItem = @PCOItem AND 
 	                            a.AddOn = @AddOn", naturalKey, transaction);
-            // QueryFirstOrDefault yields null when nothing matches, and this line passes that
-            // result straight to FromObject.
+            // QueryFirstOrDefault yields null when nothing matches, and null is returned then.
+            if (result == null)
+            {
+                return null;
+            }
             return JObject.FromObject(result);
         }
 

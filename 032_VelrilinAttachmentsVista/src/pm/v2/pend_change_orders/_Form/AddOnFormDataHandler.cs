@@ -149,8 +149,8 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
                     },
                     transaction);
 
-            // Reads KeyID from the lookup result directly; zero means insert.
-            return addOnsCreatedByTrigger["KeyID"].Value<long>();
+            // No add-on found gives zero, which means insert.
+            return addOnsCreatedByTrigger?["KeyID"]?.Value<long>() ?? 0;
         }
 
         private Form CreateAddOnForm(IDbTransaction transaction)
