@@ -305,10 +305,10 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
 
         private void UpdateObjectWithNaturalKey(PcoKey savedEntryRecord, JToken item)
         {
-            ((JObject)item).Add("PMCo", savedEntryRecord.PMCo);
-            ((JObject)item).Add("Project", savedEntryRecord.Project);
-            ((JObject)item).Add("PCOType", savedEntryRecord.PCOType);
-            ((JObject)item).Add("PCO", savedEntryRecord.PCO);
+            ((JObject)item)["PMCo"] = savedEntryRecord.PMCo;
+            ((JObject)item)["Project"] = savedEntryRecord.Project;
+            ((JObject)item)["PCOType"] = savedEntryRecord.PCOType;
+            ((JObject)item)["PCO"] = savedEntryRecord.PCO;
         }
 
         private void VerifySavedRecord(IDictionary<string, object> savedEntryRecord)
