@@ -619,9 +619,9 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batch_entries.add
 
         private int GetNextPoItemNumber(string poNumber, int company, IDbTransaction tran)
         {
-            // On a PO with no items, MAX returns NULL. ExecuteScalar<int> then cannot produce a
-            // number from it.
-            var sql = "SELECT MAX(POItem) + 1 FROM POIT WHERE POCo = @Co AND PO = @PO";
+            // On a PO with no items, MAX returns NULL, which is treated as 0 so the first item is
+            // number 1.
+            var sql = "SELECT ISNULL(MAX(POItem), 0) + 1 FROM POIT WHERE POCo = @Co AND PO = @PO";
 
             return tran.Connection.ExecuteScalar<int>(sql, new {co = company, po = poNumber}, tran);
         }
