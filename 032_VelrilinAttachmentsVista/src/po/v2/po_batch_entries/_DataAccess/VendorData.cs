@@ -23,8 +23,12 @@ namespace Velrilin.Attachments.Vista.po.v2.po_batch_entries._DataAccess
               @"SELECT *
                   FROM APVM WITH (NOLOCK)
                   WHERE VendorGroup = @vendorGroup AND Vendor = @vendor;", paramList, transaction: transaction);
-            // When no vendor matches, QueryFirstOrDefault returns null, and JObject.FromObject
-            // then throws.
+            // When no vendor matches, QueryFirstOrDefault returns null, and null is returned
+            // to signal that the vendor was not found.
+            if (dapperResult == null)
+            {
+                return null;
+            }
             return JObject.FromObject(dapperResult);
         }
     }

@@ -55,7 +55,10 @@ namespace Velrilin.Attachments.Vista.po.v2.po_batch_entries.add
             {
                 var errors = new List<ActionError>();
                 var vendor = VendorData.GetVendorById(form.GetProperty("VendorGroup").GetIntValue(), form.GetProperty("Vendor").GetValue<string>(), transaction);
-                SetDefaultPayTerms(form, vendor, errors, transaction);
+                if (vendor == null)
+                    errors.Add(new ActionError() { Text = "Vendor not found.", Source = new List<string>() { "Vendor" } });
+                else
+                    SetDefaultPayTerms(form, vendor, errors, transaction);
                 if (errors.Count > 0)
                 {
                     Logger.Error(errors.First().Text, null, null);
