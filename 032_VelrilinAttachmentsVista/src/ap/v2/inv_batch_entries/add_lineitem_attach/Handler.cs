@@ -55,7 +55,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.add_lineitem_attach
                 // returns a default tuple with all fields zero.
                 if (KeyID == 0)
                 {
-                    this.Logger.ErrorFormat($"Record not found. Key: {key}");
+                    this.Logger.ErrorFormat("Record not found. Key: {0}", key);
                     return QueuedActionHandlerOutcome.Failed(
                         new { Message = "Not Found", Errors = new[] { new { Text = $"Record not found. Key: {key}" } } });
                 }

@@ -70,7 +70,7 @@ public class AddInvoiceAttachmentHandler : DmAttachmentAddHandlerBase
 
         if (dbKey == null)
         {
-            Logger.ErrorFormat($"Record not found. Key: {JObject.FromObject(invoiceAttachment.Key)}");
+            Logger.ErrorFormat("Record not found. Key: {0}", JObject.FromObject(invoiceAttachment.Key));
             return QueuedActionHandlerOutcome.Failed(new { results = "Not Found", ValidationResults = new[] { new { Message = $"Record not found. Key: {JObject.FromObject(invoiceAttachment.Key)}" } } });
         }
 

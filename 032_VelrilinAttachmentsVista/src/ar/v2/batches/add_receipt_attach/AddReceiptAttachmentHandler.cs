@@ -76,7 +76,7 @@ public class AddReceiptAttachmentHandler : DmAttachmentAddHandlerBase
 
         if (dbKey == null)
         {
-            Logger.ErrorFormat($"Record not found. Key: {JObject.FromObject(receiptAttachment.Key)}");
+            Logger.ErrorFormat("Record not found. Key: {0}", JObject.FromObject(receiptAttachment.Key));
             return QueuedActionHandlerOutcome.Failed(new { results = "Not Found", ValidationResults = new[] { new { Message = $"Record not found. Key: {JObject.FromObject(receiptAttachment.Key)}" } } });
         }
 

@@ -45,9 +45,9 @@ namespace Velrilin.Attachments.Vista.po.v2.po_batch_entries.add_attach
 
                 if (key == null)
                 {
-                    // The message is passed already interpolated to ErrorFormat, so any braces in
-                    // the serialized key are treated as format text.
-                    Logger.ErrorFormat($"Record not found. Key: {JObject.FromObject(input.Key)}");
+                    // The serialized key is passed to ErrorFormat as an argument, so any braces in
+                    // it are not treated as format text.
+                    Logger.ErrorFormat("Record not found. Key: {0}", JObject.FromObject(input.Key));
                     return QueuedActionHandlerOutcome.Failed(new
                     {
                         title = "Not Found",
