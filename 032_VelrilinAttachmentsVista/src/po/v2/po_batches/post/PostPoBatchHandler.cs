@@ -76,15 +76,18 @@ namespace Velrilin.Attachments.Vista.po.v2.po_batches.post
                 if (!result && !string.IsNullOrEmpty(msg))
                     return Failed($"Validation error [{msg}].");
 
-                // Only the post itself runs inside the transaction. It is committed even when the
+                // Only the post itself runs inside the transaction. It is rolled back when the
                 // post returns an error.
                 var transaction = conn.BeginTransaction();
 
                 // Run post
                 (result, msg) = PoBatchPost(transaction, originalBatch, postedDate);
-                transaction.Commit();
                 if (!result)
+                {
+                    transaction.Rollback();
                     return Failed($"Post Error: {msg}");
+                }
+                transaction.Commit();
 
                 // Build cache changes
                 var output = new
