@@ -75,9 +75,9 @@ namespace Velrilin.Attachments.Vista.po.v2.purchase_orders
 
                 if (orderDate != null)
                 {
-                    // The comparison is strictly greater, so orders on the filter date itself are
-                    // left out.
-                    whereClause += " AND header.OrderDate > @OrderDate ";
+                    // The comparison is greater or equal, so orders on the filter date itself are
+                    // included.
+                    whereClause += " AND header.OrderDate >= @OrderDate ";
                     parameters.Add("@OrderDate", orderDate);
                 }
 
