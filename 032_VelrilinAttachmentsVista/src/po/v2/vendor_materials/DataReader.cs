@@ -71,6 +71,11 @@ namespace Velrilin.Attachments.Vista.po.v2.vendor_materials
                         {
                             {"@VendorGroup_List", vendorGroups },
                             {"@JCCo_List", companies },
+                        },
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
+                        {
+                            {"Material", JPropertyExtensions.TrimTrailingWhiteSpace},
+                            {"UM", JPropertyExtensions.TrimTrailingWhiteSpace},
                         }),
                     Match = (p, c) =>
                         JToken.DeepEquals(p["VendorGroup"], c["VendorGroup"])
@@ -98,6 +103,11 @@ namespace Velrilin.Attachments.Vista.po.v2.vendor_materials
                         new Dictionary<string, object>()
                         {
                             {"@VendorGroup_List", vendorGroups },
+                        },
+                        propertyOperations: new Dictionary<string, Func<JProperty, JProperty>>()
+                        {
+                            {"Material", JPropertyExtensions.TrimTrailingWhiteSpace},
+                            {"UM", JPropertyExtensions.TrimTrailingWhiteSpace},
                         }),
                     Match = (p, c) =>
                         JToken.DeepEquals(p["VendorGroup"], c["VendorGroup"])
