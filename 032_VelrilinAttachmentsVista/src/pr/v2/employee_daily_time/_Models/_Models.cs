@@ -2,6 +2,7 @@ using PriviNia.Core.SchemaTools;
 using PriviNia.Core.ServiceConfigSchema.Attributes;
 using Newtonsoft.Json;
 using System;
+using System.Globalization;
 
 namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time._Models
 {
@@ -239,8 +240,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time._Models
         public int? PRCo { get; set; }
         public int? Employee { get; set; }
         /// <summary>
-        /// Kept as a string; the culture-dependent ToString output is compared against the date
-        /// column by SQL Server.
+        /// Kept as a string (an add's date in invariant ISO 8601 form, a change key's as sent);
+        /// it is compared against the date column by SQL Server.
         /// </summary>
         public string Date { get; set; }
         public int? Seq { get; set; }
@@ -254,7 +255,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time._Models
             KeyID = input.KeyID,
             PRCo = input.PRCo,
             Employee = input.Employee,
-            Date = input.Date?.ToString() ?? string.Empty,
+            Date = input.Date?.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) ?? string.Empty,
             Seq = input.Seq,
         };
 
