@@ -162,7 +162,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs
                 if (form.GetProperty("Vendor").Value != null && form.GetProperty("Vendor").Value != DBNull.Value)
                 {
                     var vendor = transaction.Connection.QueryFirstOrDefault<VendorInfo>($"SELECT AddendaTypeId, EFT FROM APVM (NOLOCK) WHERE Vendor = @Vendor AND VendorGroup = @VendorGroup", new { VendorGroup = form.GetProperty("VendorGroup").GetValue<int>(), Vendor = form.GetProperty("Vendor").GetValue<int>() }, transaction);
-                    if (dlCode?.AutoAP != "Y") {
+                    if (dlCode?.AutoAP == "Y") {
                         // Child support fields are kept only for a vendor with EFT "A" or addenda
                         // type 2. A missing vendor row clears them.
                         if (vendor?.EFT != "A" && (vendor == null || vendor.AddendaTypeId != 2))
