@@ -119,6 +119,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.initialize_to_hr
         {
             // This token could be an object or a value
             var hrRefToken = entryObject.SelectToken("HRRef");
+            if (hrRefToken == null)
+                return employeeKey.Employee.Value;
             if (hrRefToken.Type == JTokenType.Integer)
                 return hrRefToken.Value<int>();
 
@@ -185,7 +187,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.initialize_to_hr
         {
             var hrcoEntry = entryObject["HRCo"].Value<int>();
 
-            int? countOfExisting = connection.ExecuteScalar<int?>("SELECT COUNT(*) FROM [HRRM] WITH (NOLOCK) WHERE HRCo = @HRCo AND PRCo = @PRCo AND HRRef = @HRRef",
+            int? countOfExisting = connection.ExecuteScalar<int?>("SELECT COUNT(*) FROM [HRRM] WITH (NOLOCK) WHERE HRCo = @HRCo AND HRRef = @HRRef",
                 new
                 {
                     HRRef = hrRef,
@@ -244,7 +246,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.initialize_to_hr
         /// </summary>
         public int GetNextHRRefSequence(int hrco, (long? RangeLow, long? RangeHigh) range, IDbConnection connection)
         {
-            return connection.ExecuteScalar<int>(@" SELECT TOP 1 CASE 
+            return connection.ExecuteScalar<int?>(@" SELECT TOP 1 CASE 
 	                        WHEN GAP.BeginGap < @RangeLow THEN @RangeLow 
 	                        WHEN GAP.BeginGap > @RangeHigh THEN NULL 
 	                        ELSE GAP.BeginGap END
@@ -260,7 +262,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.initialize_to_hr
 		                        AND HR.HRCo = @HRCo) GAP
                     WHERE @RangeLow between GAP.BeginGap and GAP.FinishGap
                         OR GAP.BeginGap between @RangeLow and GAP.FinishGap
-                    ORDER BY BeginGap", new { HRCo = hrco, RangeLow = range.RangeLow, RangeHigh = range.RangeHigh });
+                    ORDER BY BeginGap", new { HRCo = hrco, RangeLow = range.RangeLow, RangeHigh = range.RangeHigh })
+                ?? throw new InvalidOperationException("No free HRRef is available within the requested range.");
         }
 
         /// <summary>
