@@ -90,7 +90,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries._Extensions
                 var homeState = form.GetProperty(58).GetValue<string>();
 
                 if (workBranchPresent)
-                    return form.GetProperty(124).GetValue<string>() ?? workBranchState;
+                    return workBranchState;
 
                 if (homeStatePresent)
                     return homeState ?? workBranchState;
