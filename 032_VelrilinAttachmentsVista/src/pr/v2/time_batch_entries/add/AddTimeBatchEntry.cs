@@ -411,6 +411,10 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add
                     var startTime = DateTime.ParseExact(inputJObject.Value<string>("StartTime"), "H:mm", CultureInfo.CurrentCulture);
                     var stopTime = DateTime.ParseExact(inputJObject.Value<string>("StopTime"), "H:mm", CultureInfo.CurrentCulture);
                     var elapsedTime = stopTime - startTime;
+                    if (elapsedTime < TimeSpan.Zero)
+                    {
+                        elapsedTime += TimeSpan.FromDays(1);
+                    }
                     
                     // Whole hours are kept as they are. Minutes become a fraction rounded to two
                     // places. For example, 7:00 to 15:45 gives 8 + 45/60 = 8.75, and 20 minutes
@@ -507,7 +511,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add
         private static bool ShouldValidateJob(JObject inputJObject)
         {
             JToken? skipValidation = inputJObject["__disable_validation"];
-            return skipValidation is JArray jsonArray && jsonArray.Contains("Job");
+            return !(skipValidation is JArray jsonArray && jsonArray.Any(x => x.ToString() == "Job"));
         }
 
         /// <summary>
