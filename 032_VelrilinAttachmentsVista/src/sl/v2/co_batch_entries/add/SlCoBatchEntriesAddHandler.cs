@@ -365,7 +365,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.co_batch_entries.add
 
             // These default to zero so the tax change columns are never left unset.
             form.ApplyDefaultValueIfNotSet("ChgToTax", 0.00M, transaction);
-            form.ApplyDefaultValueIfNotSet("ChgToJCCmtdTax ", 0.00M, transaction);
+            form.ApplyDefaultValueIfNotSet("ChgToJCCmtdTax", 0.00M, transaction);
 
             return Task.FromResult(new BaseEventReturn { Success = true });
         }
