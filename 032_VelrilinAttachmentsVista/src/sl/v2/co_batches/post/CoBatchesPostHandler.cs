@@ -91,7 +91,8 @@ namespace Velrilin.Attachments.Vista.sl.v2.co_batches.post
                         return Failed("Post error: " + message);
                     }
 
-                    return QueuedActionHandlerOutcome.Successful(new { Success = true }, GetCacheChanges(originalBatch, batchEntries));
+                    var postedBatch = await GetBatch(input, conn, BatchSource) ?? originalBatch;
+                    return QueuedActionHandlerOutcome.Successful(new { Success = true }, GetCacheChanges(postedBatch, batchEntries));
                 }
                 catch (Exception ex)
                 {
