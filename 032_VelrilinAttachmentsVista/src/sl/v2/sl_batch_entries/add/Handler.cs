@@ -88,8 +88,11 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries.@add
 		{
 			// The line items run after the header is saved because each item copies Co, BatchId,
 			// BatchSeq, Mth, JCCo, Job, Vendor and OrigDate from the saved record. If the input
-			// has no LineItems token, JArray.FromObject receives null.
-			var lineItemResult = AddSubcontractLineItems(JArray.FromObject(inputJObject.SelectToken("LineItems")), savedRecordSet, transaction);
+			// has no line items, only the header is saved.
+			var lineItems = JArray.FromObject(inputJObject.SelectToken("LineItems") ?? new JArray());
+			if (lineItems.Count == 0)
+				return await base.AfterBatchEntryAction(batchEntryConfig, inputJObject, savedRecordSet, transaction);
+			var lineItemResult = AddSubcontractLineItems(lineItems, savedRecordSet, transaction);
 			// A failure in the line items is returned as errors and the base after-action is
 			// skipped.
 			if (!lineItemResult.Success)
