@@ -50,10 +50,18 @@ namespace Velrilin.Attachments.Vista.sm.v2.customers._Validation
 
         private static List<DetailedError> ValidateDelivery(Form form)
         {
-            // DeliveryMethod must be set when DeliveryTo is "O", because the Equals call below
-            // needs a non-null value.
+            // DeliveryMethod must be set when DeliveryTo is "O"; a missing value is reported
+            // as an error.
             var deliveryMethod = form.GetProperty("DeliveryMethod").GetValue<string>();
             var errors = new List<DetailedError>();
+
+            if (deliveryMethod == null)
+            {
+                errors.Add(new DetailedError { Source = new List <string>{ "DeliveryMethod" },
+                    Text = "DeliveryMethod is required when DeliveryTo = O"
+                });
+                return errors;
+            }
 
             void Validate(string fieldName)
             {
