@@ -100,11 +100,11 @@ namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds.add_misc
 
 
                 // A non-null rate always overwrites PriceRate, even one the user set; a DBNull
-                // result is not null here, so it also wins and TryParse leaves validRate at 0.
+                // result is treated the same as no row.
                 object newRate = cmd.ExecuteScalar();
                 // An unparseable rate string yields 0 and is still written as PriceRate.
                 decimal.TryParse(newRate?.ToString(), out decimal validRate);
-                if (newRate is not null)
+                if (newRate is not null && newRate is not DBNull)
                 {
                     this.SetFormPropertyAndActivate("PriceRate", validRate, trans);
                     return;
@@ -121,8 +121,8 @@ namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds.add_misc
 
 
         /// <summary>
-        /// A NonBillable value that is not an integer, such as "Y" or "N", parses as 0 and counts
-        /// as billable here.
+        /// A NonBillable value of "Y" counts as non-billable; other values that are not an integer,
+        /// such as "N", parse as 0 and count as billable here.
         /// </summary>
         public void SetPriceTotal(IDbTransaction trans)
         {
@@ -132,7 +132,8 @@ namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds.add_misc
             if
                 (
                     GetProperty("InUseBatchID").IsSet &&
-                    nonBillable == 0
+                    nonBillable == 0 &&
+                    GetProperty("NonBillable").Value?.ToString() != "Y"
                 )
             {
                 if
