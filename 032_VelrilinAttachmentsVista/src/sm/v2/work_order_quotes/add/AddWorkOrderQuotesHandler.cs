@@ -253,7 +253,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.work_order_quotes.add
                 {
                     flatPriceScopeDetails.Add(new WorkOrderQuotesScopeFlatPriceKey
                     {
-                        WorkOrderQuoteScope = workOrderQuoteScope,
+                        WorkOrderQuoteScope = scopeDetailItem["WorkOrderQuoteScope"]?.Value<int>() ?? workOrderQuoteScope,
                         Price = scopeDetailItem["Price"]?.Value<string>()
                     });
                 }
