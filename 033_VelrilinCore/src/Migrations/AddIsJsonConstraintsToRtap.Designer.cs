@@ -13,14 +13,14 @@ namespace Velrilin.Core.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.Sql(@"ALTER TABLE [TwiAccount].[InterfaceApi].[ActionHandlerRegistrations] ADD CONSTRAINT CK_ConfigJson_IsJson CHECK(ISJSON([ConfigJson]) > 0)");
-            migrationBuilder.Sql(@"ALTER TABLE [TwiAccount].[InterfaceApi].[ActionHandlerRegistrationOverrides] ADD CONSTRAINT CK_ConfigOverrideJson_IsJson CHECK (ISJSON([ConfigOverrideJson]) > 0)");
+            migrationBuilder.Sql(@"ALTER TABLE [InterfaceApi].[ActionHandlerRegistrations] ADD CONSTRAINT CK_ConfigJson_IsJson CHECK(ISJSON([ConfigJson]) > 0)");
+            migrationBuilder.Sql(@"ALTER TABLE [InterfaceApi].[ActionHandlerRegistrationOverrides] ADD CONSTRAINT CK_ConfigOverrideJson_IsJson CHECK (ISJSON([ConfigOverrideJson]) > 0)");
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            migrationBuilder.Sql(@"ALTER TABLE[TwiAccount].[InterfaceApi].[ActionHandlerRegistrations] DROP CONSTRAINT CK_ConfigJson_IsJson");
-            migrationBuilder.Sql(@"ALTER TABLE [TwiAccount].[InterfaceApi].[ActionHandlerRegistrationOverrides] DROP CONSTRAINT CK_ConfigOverrideJson_IsJson");
+            migrationBuilder.Sql(@"ALTER TABLE [InterfaceApi].[ActionHandlerRegistrations] DROP CONSTRAINT CK_ConfigJson_IsJson");
+            migrationBuilder.Sql(@"ALTER TABLE [InterfaceApi].[ActionHandlerRegistrationOverrides] DROP CONSTRAINT CK_ConfigOverrideJson_IsJson");
         }
 
         protected override void BuildTargetModel(ModelBuilder modelBuilder)
