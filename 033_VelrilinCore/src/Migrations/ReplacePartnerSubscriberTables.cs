@@ -104,6 +104,16 @@ namespace Velrilin.Core.Migrations
                 unique: true,
                 filter: "[OrganizationName] IS NOT NULL");
 
+            // One organization is created for each distinct subscriber or partner name.
+            migrationBuilder.Sql(@"
+
+insert into dbo.Organizations (OrganizationName)
+select Name from Platform.Subscribers where Name is not null
+union
+select Name from Platform.PartnerSystems where Name is not null
+
+");
+
             // Each update rewrites an old subscriber or partner id to the organization with the
             // same name. The join to the old table must run before it is dropped below. Rows whose
             // old name matches no organization name keep their old id, and rows with a null id are
