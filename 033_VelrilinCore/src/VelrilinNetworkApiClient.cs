@@ -113,6 +113,10 @@ namespace Velrilin.Core
             // and creating uses POST.
             var uriSegment = $"appnetwork/subscribers/{subscriberCode}/{dataObjectPath.PartnerSystemCode}/{dataObjectPath.SystemInterfaceCode}/{dataObjectPath.SystemInterfaceVersion}/data/{dataObjectPath.DataObjectCode}/cache";
 
+            uriSegment += $"?limit={limit}";
+            if (continuationToken != null)
+                uriSegment += $"&continuationToken={Uri.EscapeDataString(continuationToken)}";
+
             var dataObjectsResponse = await _httpClient
                 .GetAsync(uriSegment, cancellationToken);
 

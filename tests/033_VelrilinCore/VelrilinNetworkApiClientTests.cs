@@ -54,7 +54,7 @@ namespace PriviNia.Tests.VelrilinCore
                 var response = await new VelrilinNetworkApiClient(api).GetDataObjectsFromCacheAsync("acme", "sage/ap/2/vendor");
 
                 Assert.Equal("GET", api.Method);
-                Assert.Equal("/appnetwork/subscribers/acme/sage/ap/2/data/vendor/cache", api.PathAndQuery);
+                Assert.Equal("/appnetwork/subscribers/acme/sage/ap/2/data/vendor/cache?limit=1000", api.PathAndQuery);
                 Assert.Equal("t2", response.SuccessResponse.ContinuationToken);
                 Assert.Equal(new[] { 1, 2 }, response.SuccessResponse.Data.Select(d => (int)d["a"]));
             }
