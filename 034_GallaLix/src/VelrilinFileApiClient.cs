@@ -45,8 +45,10 @@ namespace GallaLix
             client.BaseAddress = null;
 
             var host = new Uri(urlToFileBytes).Host.ToLower();
+            var labels = host.Split('.');
+            var domainLabel = labels.Length >= 2 ? labels[labels.Length - 2] : string.Empty;
 
-            if (!host.Contains("velrilin") && !host.Contains("brimeto"))
+            if (domainLabel != "velrilin" && domainLabel != "brimeto")
             {
                 client.DefaultRequestHeaders.Clear();
             }
