@@ -2,6 +2,7 @@ using SqlGenerator.Expressions.MethodToSql;
 using SqlGenerator.Extensions;
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -187,11 +188,22 @@ namespace SqlGenerator.Expressions
             Expression expression = unaryExpression.Operand;
             string decomposed = DecomposeExpression(expression);
 
-            if (unaryExpression.NodeType == ExpressionType.Not)
+            if (unaryExpression.NodeType == ExpressionType.Not && expression is BinaryExpression
+                && expression.NodeType != ExpressionType.Coalesce
+                && (expression.Type == typeof(bool) || expression.Type == typeof(bool?)))
+            {
+                // A comparison or logical operand is already a predicate, so it is negated with NOT.
+                return $"(NOT {decomposed})";
+            }
+            else if (unaryExpression.NodeType == ExpressionType.Not)
             {
                 // Negating a bit value: the result is 0 or 1 rather than a boolean predicate, so
                 // it can appear in a select list.
                 return $"CASE WHEN {decomposed} = 1 THEN 0 ELSE 1 END";
+            }
+            else if (unaryExpression.NodeType == ExpressionType.Negate || unaryExpression.NodeType == ExpressionType.NegateChecked)
+            {
+                return $"(-({decomposed}))";
             }
             else
             {
@@ -221,7 +233,7 @@ namespace SqlGenerator.Expressions
                 // An enum column is turned into its name by a CASE over every declared member,
                 // e.g. CASE [t].[Genre] WHEN 1 THEN 'Drama' ... ELSE NULL END; values with no
                 // declared member give NULL.
-                if (@object.NodeType == ExpressionType.MemberAccess && isEnum)
+                if (@object.NodeType != ExpressionType.Constant && isEnum)
                 {
                     string[] values = Enum.GetValues(targetType)
                         .OfType<object>()
@@ -236,8 +248,8 @@ namespace SqlGenerator.Expressions
                 }
                 else if (isEnum)
                 {
-                    // An enum that is not a member access was already translated to its number as
-                    // a constant, so its name is looked up now and emitted as a literal.
+                    // An enum constant was already translated to its number, so its name is
+                    // looked up now and emitted as a literal.
                     return GetEnumNameFromValue(targetType,objectToDecompose).InSingleQuotes();
                 }
                 else
@@ -332,17 +344,24 @@ namespace SqlGenerator.Expressions
             }
             else if(value is decimal)
             {
-                // Decimal constants are wrapped in a CAST to decimal, e.g. 2.5m becomes CAST(2.5
-                // as decimal).
-                return $"CAST({value} as decimal)";
+                // Decimal constants are wrapped in a CAST to decimal, with the constant's own scale
+                // when it has a fraction, e.g. 2m becomes CAST(2 as decimal) and 2.5m becomes
+                // CAST(2.5 as decimal(38, 1)).
+                decimal decimalValue = (decimal)value;
+                int scale = (decimal.GetBits(decimalValue)[3] >> 16) & 0xFF;
+                return $"CAST({decimalValue.ToString(CultureInfo.InvariantCulture)} as decimal{(scale > 0 ? $"(38, {scale})" : "")})";
             }
             else if(value is int)
             {
                 return value.ToString();
             }    
-            // Every other type, including other numbers, dates and Guids, is sent as a quoted
-            // string from ToString, which uses the current culture.
-            return ToSqlStringLiteral(value.ToString());
+            else if(value is DateTime dateTime)
+            {
+                return ToSqlStringLiteral(dateTime.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+            }
+            // Every other type, including other numbers and Guids, is sent as a quoted
+            // string formatted with the invariant culture.
+            return ToSqlStringLiteral(Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
         private static string ToSqlStringLiteral(string value)
@@ -354,9 +373,10 @@ namespace SqlGenerator.Expressions
         {
             string left = DecomposeExpression(expression.Left);
             string right = DecomposeExpression(expression.Right);
-            // A side that translated to null came from a captured null value, so it is treated
+            // A side that translated to null or NULL came from a captured null value, so it is treated
             // like a null constant and Equal/NotEqual switch to IS/IS NOT.
-            bool leftOrRightIsNull = DoesBinaryExpressionIncludeANullConstantExpression(expression) || left == null || right == null;
+            bool leftOrRightIsNull = DoesBinaryExpressionIncludeANullConstantExpression(expression) || left == null || right == null
+                || left == "NULL" || right == "NULL";
 
             // special expression type
             if (expression.NodeType == ExpressionType.Coalesce)
@@ -388,6 +408,11 @@ namespace SqlGenerator.Expressions
                 }
             }
             string nodeTypeOperator = " " + GetNodeTypeOperator(expression.NodeType, leftOrRightIsNull) + " ";
+            if ((expression.NodeType == ExpressionType.And || expression.NodeType == ExpressionType.Or)
+                && expression.Left.Type != typeof(bool) && expression.Left.Type != typeof(bool?))
+            {
+                nodeTypeOperator = expression.NodeType == ExpressionType.And ? " & " : " | ";
+            }
             // Each binary result is wrapped in parentheses so nested AND/OR keep the C# grouping.
             return $"({left ?? "NULL"}{nodeTypeOperator}{right ?? "NULL"})";
             
