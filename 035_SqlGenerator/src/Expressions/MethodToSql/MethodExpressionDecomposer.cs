@@ -161,11 +161,16 @@ namespace SqlGenerator.Expressions.MethodToSql
                 var values = sourceArguments;
 
                 // The list is evaluated in memory, and each item's ToString is quoted into a
-                // literal IN list. An empty list produces "IN ()".
+                // literal IN list. An empty list produces a predicate that is always false.
                 var sourceArgumentObject = (IEnumerable)Expression.Lambda(values).Compile().DynamicInvoke();
 
                 var valuesString = string.Join(",", sourceArgumentObject.Cast<object>()
                     .Select(o => o.ToString().InSingleQuotes()));
+
+                if (valuesString.Length == 0)
+                {
+                    return "(1 = 0)";
+                }
 
                 return $"{expressionToSql.DecomposeExpression(value)} IN ({valuesString})";
             });
@@ -186,6 +191,11 @@ namespace SqlGenerator.Expressions.MethodToSql
 
                 var valuesString = string.Join( ",", sourceArgumentObject.Cast<object>()
                     .Select(o => o.ToString().InSingleQuotes()));
+
+                if (valuesString.Length == 0)
+                {
+                    return "(1 = 0)";
+                }
 
                 return $"{expressionToSql.DecomposeExpression(value)} IN ({valuesString})";
             };
