@@ -149,12 +149,12 @@ namespace SqlGenerator.Expressions
             Expression expression = unaryExpression.Operand;
             string decomposed = this.DecomposeExpression(expression);
 
-            // Unlike the base class, Not over anything that is not a member access is emitted as
+            // Unlike the base class, Not over anything that is not a table column is emitted as
             // SQL NOT, because the operand is already a predicate such as a comparison.
             bool isNodeTypeNot = unaryExpression.NodeType == ExpressionType.Not;
 
             // if not is present, for a member expression
-            if (isNodeTypeNot && expression is MemberExpression)
+            if (isNodeTypeNot && expression is MemberExpression && GetParameterExpression((MemberExpression)expression) != null)
             {
                 // A bare bit column negated, e.g. !m.IsActive, becomes CASE WHEN [m].[IsActive] =
                 // 1 THEN 0 ELSE 1 END.
