@@ -42,8 +42,8 @@ namespace SqlGenerator
             
             var businessKeyConditions = new List<string>();
 
-            // The collation is appended after the whole condition, so it binds to the last
-            // operand, the destination column.
+            // The collation is appended to the destination column operand, so it binds to
+            // the destination column.
             const string StringComparisonSuffix = " COLLATE SQL_Latin1_General_CP1_CS_AS";
             foreach (var mapper in businessKeyComparisons)
             {
@@ -55,6 +55,11 @@ namespace SqlGenerator
                 
                 string leftClause = businessKeyTransform.SqlValue;
                 string rightClause = DestinationTable.TableAlias.InBrackets() + "." + businessKeyTransform.ColumnName.InBrackets();
+
+                if (caseSensitivitySetting == CaseSensitivitySetting.IsCaseSensitive)
+                {
+                    rightClause += StringComparisonSuffix;
+                }
                 
                 switch (equalitySetting)
                 {
@@ -68,11 +73,6 @@ namespace SqlGenerator
                         break;
                     default:
                         throw new Exception("Equality setting not handled");
-                }
-
-                if (caseSensitivitySetting == CaseSensitivitySetting.IsCaseSensitive)
-                {
-                    forumla += StringComparisonSuffix;
                 }
 
                 businessKeyConditions.Add(forumla);

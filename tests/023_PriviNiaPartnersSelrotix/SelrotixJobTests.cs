@@ -75,7 +75,7 @@ namespace PriviNia.Tests.SelrotixPart
                 Assert.EndsWith("WHERE [destination].[ServiceDbId] IS NULL AND" + Environment.NewLine + "([source].[OrganizationId] = '7')", manufacturers);
                 // Blank address parts are stored as null and a null part matches a null part.
                 Assert.StartsWith("INSERT [ConformedDatabase].[dbo].[Addresses] ([Organization_Id], [Address1], [Address2], [City], [State], [Country])", addresses);
-                Assert.Contains("OR (ISNULL(CASE WHEN LTRIM(RTRIM([source].[BillingAddress_Address2])) = '' THEN NULL ELSE LTRIM(RTRIM([source].[BillingAddress_Address2])) END, [destination].[Address2]) IS NULL)) COLLATE SQL_Latin1_General_CP1_CS_AS", addresses);
+                Assert.Contains("OR (ISNULL(CASE WHEN LTRIM(RTRIM([source].[BillingAddress_Address2])) = '' THEN NULL ELSE LTRIM(RTRIM([source].[BillingAddress_Address2])) END, [destination].[Address2] COLLATE SQL_Latin1_General_CP1_CS_AS) IS NULL))", addresses);
                 Assert.Contains("WHERE [destination].[Id] IS NULL AND" + Environment.NewLine + "([source].[OrganizationId] = '7') AND" + Environment.NewLine + "NOT (", addresses);
             }
         }
