@@ -485,6 +485,7 @@ namespace SqlHelper
                 return null;
             }
 
+            var ownsConnection = conn == null;
             if (conn == null)
                 conn = CreateNewConnection();
             else
@@ -509,6 +510,11 @@ namespace SqlHelper
                 log.ErrorFormat(logContext, "Error applying input mask: Mask: {0}, stringToMask: {1}, error: {2}", 
                     inputMask, stringToMask, ex.Message);
                 return null;
+            }
+            finally
+            {
+                if (ownsConnection)
+                    conn.Dispose();
             }
 
         }
