@@ -69,9 +69,10 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.add_detail
                         KeyID = int.Parse(result["KeyID"].ToString())
                     };
 
-                    // The cache record is looked up by the detail KeyID; company and quote only
-                    // feed the warning text when it is not found.
-                    var cacheChanges = QuotesForm.GetCacheChanges(int.Parse(result["KeyID"].ToString()), GetAddedRecord(inputObject.Value<int>("MSCo"), quoteKey, outputObject.KeyID));
+                    // The quote record is looked up by the detail KeyID and cached under its own
+                    // KeyID; company and quote only feed the warning text when it is not found.
+                    var addedRecord = GetAddedRecord(inputObject.Value<int>("MSCo"), quoteKey, outputObject.KeyID);
+                    var cacheChanges = addedRecord == null ? null : QuotesForm.GetCacheChanges(addedRecord.Value<long>("KeyID"), addedRecord);
                     return QueuedActionHandlerOutcome.Successful(outputObject, cacheChanges);
                 }
             }
