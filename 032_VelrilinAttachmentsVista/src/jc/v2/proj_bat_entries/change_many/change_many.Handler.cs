@@ -106,11 +106,12 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many
                     }
                 }
 
+                var failedCacheChanges = new List<CacheChange>();
                 if (cacheChangesByPath.Any())
                 {
                     // Cache updates are pushed once, after every entry has been processed, and
                     // only when at least one entry succeeded.
-                    await SendCacheChangesToAppNetworkAsync(cacheChangesByPath);
+                    failedCacheChanges = await SendCacheChangesToAppNetworkAsync(cacheChangesByPath);
                 }
 
                 // The result is successful if even one entry succeeded, with per-entry errors
@@ -120,7 +121,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many
                     {
                         Errors = errors,
                         Successes = successes
-                    })
+                    }, failedCacheChanges.Any() ? new Dictionary<string, List<CacheChange>> { { "jc/2/data/proj_bat_entries", failedCacheChanges } } : null)
                     : ActionFailed(errors.SelectMany(x => x.ActionError?.Errors).ToList(), "Unexpected Error");
             }
             catch (Exception ex)
@@ -133,8 +134,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many
             }
         }
 
-        private async Task SendCacheChangesToAppNetworkAsync(List<CacheChange> cacheChanges)
+        private async Task<List<CacheChange>> SendCacheChangesToAppNetworkAsync(List<CacheChange> cacheChanges)
         {
+            var failedChanges = new List<CacheChange>();
             var appNetworkClient = _httpClientFactory.CreateAppNetworkClient();
             var processed = 0;
             var batchSize = 500;
@@ -145,18 +147,20 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many
             {
                 var requestItems = cacheChanges.Skip(processed).Take(batchSize);
                 var response = await UpsertToDataCache(appNetworkClient, pointer, requestItems, OperationOrigin.InternalPlatform);
-                // A failed chunk is only logged. Later chunks are still sent and the action
-                // outcome is unchanged.
+                // A failed chunk is logged, and its changes go back with the action's cache
+                // changes. Later chunks are still sent.
                 if (!response.IsSuccessStatusCode)
                 {
                     var content = response.Content == null ? "(no content returned)" : await response.Content.ReadAsStringAsync();
                     var message =
                         $"A critical error was encountered when writing objects to AppNetwork. Status code: {response.StatusCode}, content: {content}";
                     Logger.Error(message);
+                    failedChanges.AddRange(requestItems);
                 }
 
                 processed += batchSize;
             }
+            return failedChanges;
         }
 
         private IEnumerable<JToken> SortProjectionEntriesInLinkCostTypeOrder(JArray changeEntries, IEnumerable<CostTypeLink> costTypeLinks)
