@@ -79,6 +79,14 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.IsType<Velrilin.Attachments.Vista.ActionProcessor.ViewpointActionProcessorService>(job.Container.Resolve<IServiceRunner>());
         }
 
+        [Fact]
+        public async Task Ms_cache_writer_starts_from_settings_whose_quotes_section_is_null()
+        {
+            using var job = await VistaJob.BuildAsync("vista/ms/2 Cache Writer", new { ApiConfig = new { quotes = (object)null, tickets = new { Enable = true } } }, VistaJob.SystemConfig(), new FakeCloud());
+            var runner = (CacheWriterServiceWithDiffySupportV2<Velrilin.Attachments.Vista.ms.v2.CacheWriterConfig, ViewpointSystemConfig>)job.Container.Resolve<IServiceRunner>();
+            Assert.Equal(new[] { "vista/ms/2/tickets" }, runner.ReaderObjects.Where(r => r.Config.UploadObject).Select(r => r.DataObjectPointer.ToString()));
+        }
+
         /// <summary>The rows the Vista database would give a reader.</summary>
         private class RowsReader : PriviNia.Core.Partners.IDataReader
         {
