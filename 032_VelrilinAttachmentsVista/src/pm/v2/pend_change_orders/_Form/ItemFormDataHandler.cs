@@ -240,8 +240,8 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
         }
 
         /// <summary>
-        /// Missing key parts are copied from the saved item, but PCOItem is always added, so a
-        /// child that already carries PCOItem makes JObject.Add throw.
+        /// Missing key parts are copied from the saved item; PCOItem is always set to the saved
+        /// item's.
         /// </summary>
         private void UpdateObjectWithNaturalKey(PcoLineKey savedEntryRecord, JToken item)
         {
@@ -250,7 +250,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders._Form
             if (item["PCOType"] is null) ((JObject)item).Add("PCOType", savedEntryRecord.PCOType);
             if (item["PCO"] is null) ((JObject)item).Add("PCO", savedEntryRecord.PCO);
 
-            ((JObject)item).Add("PCOItem", savedEntryRecord.PCOItem);
+            ((JObject)item)["PCOItem"] = savedEntryRecord.PCOItem;
         }
 
         /// <summary>
