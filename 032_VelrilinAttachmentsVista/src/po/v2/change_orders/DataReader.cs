@@ -109,13 +109,16 @@ namespace Velrilin.Attachments.Vista.po.v2.change_orders
                         FROM POCO WITH (NOLOCK) 
                         WHERE POCo=@POCo
                         GROUP BY POCo";
-                    // QueryFirstOrDefault<DateTime> returns DateTime.MinValue, not null, when the
-                    // company has no change orders, so firstDate always has a value here.
-                    DateTime? firstDate = connection.QueryFirstOrDefault<DateTime>(po2cco_Date, po2cco_Parameters);
+                    // QueryFirstOrDefault<DateTime?> returns null when the company has no change
+                    // orders, in which case no cutoff is added.
+                    DateTime? firstDate = connection.QueryFirstOrDefault<DateTime?>(po2cco_Date, po2cco_Parameters);
 
                     // Example: first order 2003-07-15 gives a cutoff of '2103-07-01'.
-                    var y = firstDate.Value.Year + 100;
-                    po2cco_Sql += "\r\n AND OrderDate<'" + y + firstDate.Value.ToString("-MM-") + "01'";
+                    if (firstDate.HasValue)
+                    {
+                        var y = firstDate.Value.Year + 100;
+                        po2cco_Sql += "\r\n AND OrderDate<'" + y + firstDate.Value.ToString("-MM-") + "01'";
+                    }
                 }
 
                 // Ordering is appended last because it must follow any date condition.
@@ -185,10 +188,13 @@ namespace Velrilin.Attachments.Vista.po.v2.change_orders
                         FROM POCO WITH (NOLOCK) 
                         WHERE POCo=@Co
                         GROUP BY POCo";
-                    DateTime? firstDate = connection.QueryFirstOrDefault<DateTime>(po2cco_Date, po2cco_Parameters);
+                    DateTime? firstDate = connection.QueryFirstOrDefault<DateTime?>(po2cco_Date, po2cco_Parameters);
 
-                    var y = firstDate.Value.Year + 100;
-                    po2cco_Sql += "\r\n AND OrderDate<'" + y + firstDate.Value.ToString("-MM-") + "01'";
+                    if (firstDate.HasValue)
+                    {
+                        var y = firstDate.Value.Year + 100;
+                        po2cco_Sql += "\r\n AND OrderDate<'" + y + firstDate.Value.ToString("-MM-") + "01'";
+                    }
                 }
 
                 po2cco_Sql += @"
