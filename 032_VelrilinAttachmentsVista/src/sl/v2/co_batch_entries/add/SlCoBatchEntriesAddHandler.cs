@@ -680,11 +680,10 @@ namespace Velrilin.Attachments.Vista.sl.v2.co_batch_entries.add
                 return invertSign ? slItem * -1 : slItem;
             }
 
-            // Without both bounds, numbering continues after the highest existing item. This
-            // returns 0 when there is no item because MAX gives NULL, and ExecuteScalar<int> maps
-            // that to the default.
+            // Without both bounds, numbering continues after the highest existing item. When
+            // there is no item, MAX gives NULL, which is treated as 0 so the first item is 1.
             return tran.Connection.ExecuteScalar<int>(
-                $@"SELECT MAX(SLItem) + 1 FROM SLIT WITH (NOLOCK) WHERE SLCo = @Co AND SL = @Sl", new
+                $@"SELECT ISNULL(MAX(SLItem), 0) + 1 FROM SLIT WITH (NOLOCK) WHERE SLCo = @Co AND SL = @Sl", new
                 {
                     Co = co,
                     Sl = sl
