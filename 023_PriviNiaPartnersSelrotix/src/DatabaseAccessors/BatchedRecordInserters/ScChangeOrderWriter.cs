@@ -247,8 +247,8 @@ SELECT SCOPE_IDENTITY()";
                 company = subcontractRecord.SLCo;
 
                 // A new item gets the number one above the highest existing item on this
-                // subcontract.
-                const string maxPoItem = @"SELECT MAX(SLItem) + 1 FROM bSLIT WHERE SLCo = @Co AND SL = @PO";
+                // subcontract, or 1 when it has none (MAX over no rows gives NULL).
+                const string maxPoItem = @"SELECT ISNULL(MAX(SLItem), 0) + 1 FROM bSLIT WHERE SLCo = @Co AND SL = @PO";
                 var nextPoItemNumber = conn.ExecuteScalar<int>(maxPoItem, new { Co = company, PO = subcontractNumber }, trans);
 
                 subcontractItem = nextPoItemNumber;
