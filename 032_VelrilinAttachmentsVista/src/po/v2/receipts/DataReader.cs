@@ -37,8 +37,8 @@ namespace Velrilin.Attachments.Vista.po.v2.receipts
                     }
 
                     // The date check lives in SQL: a null @OrderDate disables it, and the
-                    // comparison is strictly after, so orders on the cutoff date itself are
-                    // excluded, unlike the header and item readers.
+                    // comparison is greater or equal, so orders on the cutoff date itself are
+                    // included, as in the header and item readers.
                     var objects = conn.QueryForJObjectWithCustomFields(
                         @"SELECT PORD.*
                         FROM PORD WITH (NOLOCK)
@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Vista.po.v2.receipts
                         ON PORD.POCo = POHD.POCo 
 	                        AND PORD.PO = POHD.PO
                         WHERE PORD.POCo = @Co
-	                        AND (@OrderDate IS NULL OR POHD.OrderDate > @OrderDate)
+	                        AND (@OrderDate IS NULL OR POHD.OrderDate >= @OrderDate)
                         ORDER BY POCo, Mth, PO, POTrans, POItem",
                       new Dictionary<string, object> { 
                           { "@Co",c },
