@@ -175,7 +175,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_dedn_liabs
                 {
                     var vendor = transaction.Connection.QueryFirstOrDefault<VendorInfo>("SELECT AddendaTypeId, EFT FROM APVM (NOLOCK) WHERE Vendor = @Vendor AND VendorGroup = @VendorGroup",
                         new { VendorGroup = form.GetProperty("VendorGroup").GetValue<int>(), Vendor = form.GetProperty("Vendor").GetValue<int>() }, transaction);
-                    if (dlCode?.AutoAP != "Y")
+                    if (dlCode?.AutoAP == "Y")
                     {
                         // The child support case fields are kept only when the vendor has EFT A or
                         // addenda type 2. A missing vendor row counts as neither, so the fields
