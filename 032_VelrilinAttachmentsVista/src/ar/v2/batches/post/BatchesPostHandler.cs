@@ -88,7 +88,8 @@ public class BatchesPostHandler : PostActionHandlerBase
                 return Failed("Post Error: " + errorMessage);
             }
 
-            return QueuedActionHandlerOutcome.Successful(data: new { Success = true }, cacheChanges: GetCacheChanges(originalBatch, batchEntries));
+            var postedBatch = await GetBatch(input, conn, "AR Invoice") ?? originalBatch;
+            return QueuedActionHandlerOutcome.Successful(data: new { Success = true }, cacheChanges: GetCacheChanges(postedBatch, batchEntries));
         }
         catch (Exception ex)
         {
