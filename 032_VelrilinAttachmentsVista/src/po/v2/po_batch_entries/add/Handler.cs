@@ -200,8 +200,14 @@ namespace Velrilin.Attachments.Vista.po.v2.po_batch_entries.add
         protected override async Task<BaseEventReturn> AfterBatchEntryAction(BatchEntryConfig batchEntryConfig, JObject inputJObject, IDictionary<string, object> savedRecordSet, IDbTransaction transaction)
         {
             // Lines are added only after the header has been saved. They take Co, BatchId,
-            // BatchSeq and Mth from the saved header record.
-            var (lineSuccess, lineRecords, validationResults) = AddPurchaseOrderLineItems(JArray.FromObject(inputJObject.SelectToken("LineItems")), savedRecordSet, transaction);
+            // BatchSeq and Mth from the saved header record. Without line items only the header
+            // is saved.
+            var lineItems = JArray.FromObject(inputJObject.SelectToken("LineItems") ?? new JArray());
+            if (lineItems.Count == 0)
+            {
+                return new BaseEventReturn() { Success = true };
+            }
+            var (lineSuccess, lineRecords, validationResults) = AddPurchaseOrderLineItems(lineItems, savedRecordSet, transaction);
             if (!lineSuccess)
             {
                 return new BaseEventReturn() { Success = false, Errors = validationResults.ConvertToActionErrorResponse().Errors };
