@@ -87,5 +87,24 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.Equal("jdoe", Velrilin.Attachments.Vista.internal_api.v2.health_monitor.Services.Service.GetConnectionStringProps(
                 "Server=s;Database=Viewpoint;User ID=jdoe;Password=p", Velrilin.Attachments.Vista.internal_api.v2.health_monitor.Services.Service.PropertyName.User));
         }
+
+        [Fact]
+        public void Sm_customer_delivered_to_another_address_without_a_delivery_method_gets_an_error_naming_it()
+        {
+            var form = new FieldsForm((1, "DeliveryTo", "O"), (2, "DeliveryMethod", null));
+            var errors = Velrilin.Attachments.Vista.sm.v2.customers._Validation.CustomerValidation.Validate(form, "N");
+            Assert.Equal("DeliveryMethod", errors.Single().Source.Single());
+        }
+
+        /// <summary>A form whose active record holds the given fields, as Add and the input would leave it.</summary>
+        private class FieldsForm : Form
+        {
+            public FieldsForm(params (int Seq, string Column, object Value)[] fields)
+            {
+                ViewName = "v";
+                Properties = fields.Select(f => new FormProperty { Seq = f.Seq, ViewName = "v", ColumnName = f.Column }).ToArray();
+                ActiveRecord = fields.ToDictionary(f => f.Seq, f => new FormValue(f.Value, f.Value != null));
+            }
+        }
     }
 }
