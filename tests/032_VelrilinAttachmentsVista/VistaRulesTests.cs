@@ -96,6 +96,15 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.Equal("DeliveryMethod", errors.Single().Source.Single());
         }
 
+        [Fact]
+        public void Pr_time_entry_with_a_work_branch_defaults_the_unemployment_state_not_the_insurance_state()
+        {
+            // Home-state unemployment on, no single home address, a work branch with unemployment state CA and insurance state NV.
+            var form = new FieldsForm((207, "UseHomeStateUnemp", "Y"), (520, "OneHomeAddress", "N"), (107, "UnempState", "CA"),
+                (20, "WorkBranch", "B1"), (52, "HomeState", null), (58, "State", null), (124, "InsState", "NV"));
+            Assert.Equal("CA", Velrilin.Attachments.Vista.pr.v2.time_batch_entries._Extensions.AddTimeBatchEntriesFormExtensions.GetDefaultUnempState(form));
+        }
+
         /// <summary>A form whose active record holds the given fields, as Add and the input would leave it.</summary>
         private class FieldsForm : Form
         {
