@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Dynamic;
@@ -131,8 +132,12 @@ namespace SqlGenerator.Expressions
                         // WHERE 1 = 1 is a valid expression
                         return $"{((bool)val ? "1" : "0")} = 1";
                     }
+                    if (val is DateTime dateTime)
+                    {
+                        return ToSqlStringLiteral(dateTime.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture));
+                    }
                     // variable is passed in, so it is not a member of the table
-                    return val == null ? null : ToSqlStringLiteral(val.ToString());
+                    return val == null ? null : ToSqlStringLiteral(Convert.ToString(val, CultureInfo.InvariantCulture));
                 }
 
                 // if the rhs of the predicate doesn't depend on the table, it may be passed in
@@ -164,6 +169,10 @@ namespace SqlGenerator.Expressions
             else if (isNodeTypeNot)
             {
                 return $"NOT {decomposed}";
+            }
+            else if (unaryExpression.NodeType == ExpressionType.Negate || unaryExpression.NodeType == ExpressionType.NegateChecked)
+            {
+                return $"(-({decomposed}))";
             }
             else
             {
