@@ -61,6 +61,17 @@ namespace PriviNia.Tests.VelrilinCore
         }
 
         [Fact]
+        public async Task GetDataObjectsFromCache_asks_for_the_next_page_with_the_token_and_limit()
+        {
+            using (var api = new LocalApi(200, "{\"limit\":2,\"data\":[]}"))
+            {
+                await new VelrilinNetworkApiClient(api).GetDataObjectsFromCacheAsync("acme", "sage/ap/2/vendor", "t2", 2);
+
+                Assert.Equal("/appnetwork/subscribers/acme/sage/ap/2/data/vendor/cache?limit=2&continuationToken=t2", api.PathAndQuery);
+            }
+        }
+
+        [Fact]
         public async Task CreateDataObject_posts_to_the_cache_and_returns_the_new_velrilin_id()
         {
             using (var api = new LocalApi(201, "{\"keys\":[\"code/V1\",\"__velrilinId/42\"]}"))
