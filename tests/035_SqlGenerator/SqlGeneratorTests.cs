@@ -177,6 +177,7 @@ namespace PriviNia.Tests.SqlGen
             new object[] { (Expression<Func<SageVendor, object>>)(s => s.Active ? s.Name.Trim() : s.Code.Substring(2, 3)), "CASE WHEN [s].[Active] THEN LTRIM(RTRIM([s].[Name])) ELSE SUBSTRING([s].[VNDCODE], (2 + 1), 3) END" },
             new object[] { (Expression<Func<SageVendor, object>>)(s => s.Code + s.VendorNum), "([s].[VNDCODE] + CAST([s].[VendorNum] AS NVARCHAR(max)))" },
             new object[] { (Expression<Func<SageVendor, object>>)(s => s.TypeId ?? 0), "ISNULL([s].[TypeId], 0)" },
+            new object[] { (Expression<Func<SageVendor, object>>)(s => s.Balance > 2.5m), "([s].[Balance] > CAST(2.5 as decimal(38, 1)))" },
         };
 
         [Theory, MemberData(nameof(Expressions))]
