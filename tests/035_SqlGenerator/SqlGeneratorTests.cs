@@ -170,6 +170,8 @@ namespace PriviNia.Tests.SqlGen
             Assert.EndsWith("WHERE [destination].[Id] IS NULL AND" + NL + "(([source].[VNDCODE] = 'V''1') AND ([destination].[Status] IS NOT NULL))", sql);
         }
 
+        private static readonly string NoName = null;
+
         public static IEnumerable<object[]> Expressions() => new[]
         {
             new object[] { (Expression<Func<SageVendor, object>>)(s => string.IsNullOrEmpty(s.Name)), "([s].[Name] = '' OR [s].[Name] IS NULL)" },
@@ -178,6 +180,7 @@ namespace PriviNia.Tests.SqlGen
             new object[] { (Expression<Func<SageVendor, object>>)(s => s.Code + s.VendorNum), "([s].[VNDCODE] + CAST([s].[VendorNum] AS NVARCHAR(max)))" },
             new object[] { (Expression<Func<SageVendor, object>>)(s => s.TypeId ?? 0), "ISNULL([s].[TypeId], 0)" },
             new object[] { (Expression<Func<SageVendor, object>>)(s => s.Balance > 2.5m), "([s].[Balance] > CAST(2.5 as decimal(38, 1)))" },
+            new object[] { (Expression<Func<SageVendor, object>>)(s => s.Name == NoName), "([s].[Name] IS NULL)" },
         };
 
         [Theory, MemberData(nameof(Expressions))]
