@@ -121,7 +121,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.proj_bat_entries.change_many
                     {
                         Errors = errors,
                         Successes = successes
-                    }, failedCacheChanges.Any() ? new Dictionary<string, List<CacheChange>> { { "jc/2/data/proj_bat_entries", failedCacheChanges } } : null)
+                    }, failedCacheChanges.Any() ? new Dictionary<string, List<CacheChange>> { { _BatchEntryConfig.CacheChangesEndpoint, failedCacheChanges } } : null)
                     : ActionFailed(errors.SelectMany(x => x.ActionError?.Errors).ToList(), "Unexpected Error");
             }
             catch (Exception ex)
