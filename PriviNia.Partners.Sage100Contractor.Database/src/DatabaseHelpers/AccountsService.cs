@@ -15,16 +15,16 @@ namespace PriviNia.Partners.Sage100Contractor.Database.DatabaseHelpers
         }
 
         /// <summary>
-        /// Takes an account number despite the "Recnum" name; it is compared against range bounds.
+        /// Takes an account number; it is compared against range bounds.
         /// Returns null when no typed range contains it.
         /// </summary>
-        public int? GetVelrilinAccountTypeId(int accountRecnum)
+        public int? GetVelrilinAccountTypeId(int accountNumber)
         {
             // The first range has no VelrilinAccountTypeId, so the HasValue test skips it and the
             // first typed range in list order wins. A null bound counts as 0, so with a null
             // maximum only account 0 can match that range.
             return GetAccountRanges()
-                .FirstOrDefault(x => x.MinimumAccountNumber.GetValueOrDefault() <= accountRecnum && x.MaximumAccountNumber.GetValueOrDefault() >= accountRecnum && x.VelrilinAccountTypeId.HasValue)
+                .FirstOrDefault(x => x.MinimumAccountNumber.GetValueOrDefault() <= accountNumber && x.MaximumAccountNumber.GetValueOrDefault() >= accountNumber && x.VelrilinAccountTypeId.HasValue)
                 ?.VelrilinAccountTypeId;
         }
 
