@@ -1069,15 +1069,15 @@ namespace PriviNia.Partners.Sage100Contractor
                                     await SetSdbResponse<TModel>(obj, null, null, key);
                                     continue;
                                 }
-                                var active2 = Mapper.Map<TToDatabaseModel>(obj);
+                                var databaseModel = Mapper.Map<TToDatabaseModel>(obj);
                                 string lastInsert = null;
                                 if (string.IsNullOrEmpty(obj.Id))
                                 {
-                                    lastInsert = dbGateway.InsertWithNextId<TToDatabaseModel>(active2, insertParameterModifier);
+                                    lastInsert = dbGateway.InsertWithNextId<TToDatabaseModel>(databaseModel, insertParameterModifier);
                                 }
                                 else if (updateParametersSelector != null)
                                 {
-                                    dbGateway.Update<TToDatabaseModel>(updateParametersSelector(active2), new {Id = obj.Id});
+                                    dbGateway.Update<TToDatabaseModel>(updateParametersSelector(databaseModel), new {Id = obj.Id});
                                     lastInsert = obj.Id;
                                 }
 
