@@ -282,11 +282,11 @@ namespace PriviNia.Partners.Sage100Contractor
             if (targetType == typeof(JobPhase)) ProcessJobPhases(objectsToUpsert);
             if (targetType == typeof(ApInvoice))
             {
-                var context1 = new Sage100ContractorContext();
+                var context = new Sage100ContractorContext();
                 // ToDictionary throws if two vendors in the organization share an Id, and the
                 // whole batch then fails.
-                var vendorDict = context1.Vendors.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j=>j.Id, j=>j.ServiceDbId);
-                var jobDict = context1.Jobs.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
+                var vendorDict = context.Vendors.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j=>j.Id, j=>j.ServiceDbId);
+                var jobDict = context.Jobs.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
                 // When no vendors exist yet, every VendorSdbId in the batch stays as the mapper
                 // left it.
                 if (vendorDict.Count > 0)
@@ -320,11 +320,11 @@ namespace PriviNia.Partners.Sage100Contractor
 
             if (targetType == typeof(Job))
             {
-                var context1 = new Sage100ContractorContext();
-                var clientDict = context1.Clients.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
+                var context = new Sage100ContractorContext();
+                var clientDict = context.Clients.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
                 // Tax districts are keyed by DistrictNum converted to a string so they compare
                 // with the string SalesTaxDistrictRef; a district 7 is found under "7".
-                var taxDistrictDict = context1.TaxDistricts.Where(j => j.OrganizationId == OrganizationId && j.DistrictNum != null)
+                var taxDistrictDict = context.TaxDistricts.Where(j => j.OrganizationId == OrganizationId && j.DistrictNum != null)
                     .ToDictionary(j=>j.DistrictNum.ToString(), j=>j.ServiceDbId);
 
                 if (clientDict.Count > 0 || taxDistrictDict.Count > 0)
@@ -347,10 +347,10 @@ namespace PriviNia.Partners.Sage100Contractor
 
             if (targetType == typeof(Client))
             {
-                var context1 = new Sage100ContractorContext();
+                var context = new Sage100ContractorContext();
                 // Salespeople are looked up among employees by Id.
-                var taxDistrictDict = context1.Employees.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
-                if (taxDistrictDict.Count > 0)
+                var salespersonDict = context.Employees.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
+                if (salespersonDict.Count > 0)
                 {
                     foreach (Client client in objectsToUpsert)
                     {
@@ -358,7 +358,7 @@ namespace PriviNia.Partners.Sage100Contractor
                         {
                             // A salesperson ref missing from the employee list throws here and
                             // aborts the batch.
-                            client.SalespersonRef_ServiceId = taxDistrictDict[client.SalespersonRef];
+                            client.SalespersonRef_ServiceId = salespersonDict[client.SalespersonRef];
                         }
                     }
                 }
@@ -366,8 +366,8 @@ namespace PriviNia.Partners.Sage100Contractor
 
             if (targetType == typeof(ArPayment))
             {
-                var context1 = new Sage100ContractorContext();
-                var invoiceDict = context1.ARInvoices.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
+                var context = new Sage100ContractorContext();
+                var invoiceDict = context.ARInvoices.Where(j => j.OrganizationId == OrganizationId && j.Id != null).ToDictionary(j => j.Id, j => j.ServiceDbId);
                 if (invoiceDict.Count > 0)
                 {
                     foreach (ArPayment payment in objectsToUpsert)
@@ -400,10 +400,10 @@ namespace PriviNia.Partners.Sage100Contractor
 
             if (targetType == typeof(ArInvoice))
             {
-                var context1 = new Sage100ContractorContext();
+                var context = new Sage100ContractorContext();
                 // TaxDistrict is included, and the full job list is kept so each invoice can read
                 // its job's tax district after the dictionary lookup.
-                var jobs = context1.Jobs.Where(j => j.OrganizationId == OrganizationId && j.Id != null).Include(j => j.TaxDistrict).ToList();
+                var jobs = context.Jobs.Where(j => j.OrganizationId == OrganizationId && j.Id != null).Include(j => j.TaxDistrict).ToList();
                 var jobDict = jobs.ToDictionary(j => j.Id, j => j.ServiceDbId);
 
                 if (jobDict.Count > 0)
