@@ -1015,8 +1015,7 @@ namespace PriviNia.Partners.Sage100Contractor
 
             var ab = AttachmentTransactionScript.GetAncillaryData(t);
 
-            var dbattachment = new DbAttachment(attachment.FilenName, bytes, parentRecNum, vendorid, ab);
-            return dbattachment;
+            return new DbAttachment(attachment.FilenName, bytes, parentRecNum, vendorid, ab);
         }
 
         /// <summary>

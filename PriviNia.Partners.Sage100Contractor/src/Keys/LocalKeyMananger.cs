@@ -121,8 +121,7 @@ namespace PriviNia.Partners.Sage100Contractor.Keys
             // file makes ParseFileName throw and fails the whole read.
             return Task.FromResult(new DirectoryInfo(this.GetDirectory(orgId)).GetFiles().Select(fi =>
              {
-                 var key = this.ParseFileName(fi.Name);
-                 return key;
+                 return this.ParseFileName(fi.Name);
              }).ToArray());
         }
 
