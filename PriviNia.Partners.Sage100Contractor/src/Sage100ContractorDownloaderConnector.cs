@@ -988,18 +988,18 @@ namespace PriviNia.Partners.Sage100Contractor
         public DbAttachment CreateDbAttachment(Attachment attachment, byte[] bytes) 
         {
             var vendorid = 0;
-            Type t = null;
+            Type parentType = null;
             // The parent is an AP invoice when its Id is numeric, otherwise an AR invoice. For AR,
             // vendorid holds the job number, not a vendor.
             if (int.TryParse(attachment.ApInvoice?.Id, out var parentRecNum))
             {
                 int.TryParse(attachment.ApInvoice.Vendor?.Id, out vendorid);
-                t = typeof(PriviNia.Partners.Sage100Contractor.Database.DatabaseModels.ApInvoice);
+                parentType = typeof(PriviNia.Partners.Sage100Contractor.Database.DatabaseModels.ApInvoice);
             }
             else if (int.TryParse(attachment.ArInvoice?.Id, out parentRecNum))
             {
                 int.TryParse(attachment.ArInvoice.Job.Id, out vendorid);
-                t = typeof(PriviNia.Partners.Sage100Contractor.Database.DatabaseModels.ArInvoice);
+                parentType = typeof(PriviNia.Partners.Sage100Contractor.Database.DatabaseModels.ArInvoice);
             }
 
             // A parent record number or vendor/job of 0 counts as unresolved, so records numbered
@@ -1013,9 +1013,9 @@ namespace PriviNia.Partners.Sage100Contractor
                 throw new Exception(messageBuilder.ToString());
             }
 
-            var ab = AttachmentTransactionScript.GetAncillaryData(t);
+            var ancillaryData = AttachmentTransactionScript.GetAncillaryData(parentType);
 
-            return new DbAttachment(attachment.FilenName, bytes, parentRecNum, vendorid, ab);
+            return new DbAttachment(attachment.FilenName, bytes, parentRecNum, vendorid, ancillaryData);
         }
 
         /// <summary>
