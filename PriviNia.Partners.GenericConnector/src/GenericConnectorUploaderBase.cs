@@ -124,12 +124,12 @@ namespace PriviNia.Partners.GenericConnector
 					// If needed, move to processed directory
 					if (fileConfig.MoveToProcessedFolder && fileInfo.Directory != null)
 					{
-						var file1 = dirInfo.FullName + "\\" + fileInfo.Name;
+						var filePath = dirInfo.FullName + "\\" + fileInfo.Name;
 						// The timestamp prefix keeps repeated file names from colliding in the
 						// processed folder.
 						var tempFilename = Path.Combine(fileInfo.Directory.FullName, $@"processed\{DateTime.Now:yyyy-MM-dd-HHmmssffff} {fileInfo.Name}");
 						fileInfo.Directory.CreateSubdirectory("processed");
-						File.Move(file1, tempFilename);
+						File.Move(filePath, tempFilename);
 					}
 				}
 			}
