@@ -448,19 +448,19 @@ namespace PriviNia.Partners.GenericConnector
 			using (var writer = new StreamWriter(archive.CreateEntry(fileName + ".json").Open()))
 			using (var c = new JsonTextWriter(writer))
 			{
-				// Despite its name, this flag is true once the first element has been written, and
+				// This flag is true once the first element has been written, and
 				// then commas go before later elements.
-				var isFirst = false;
+				var wroteFirst = false;
 				c.WriteStartArray();
 				foreach (var obj in objects)
 				{
-					if (isFirst)
+					if (wroteFirst)
 					{
 						c.WriteRaw(",");
 					}
 					else
 					{
-						isFirst = true;
+						wroteFirst = true;
 					}
 					c.WriteRaw(JsonConvert.SerializeObject(obj));
 					count++;
