@@ -20,8 +20,7 @@ namespace PriviNia.Partners.GenericConnector.Extensions
             }
 
             var table = reader.GetSchemaTable();
-            var records = (from DataRow schemaRow in table.Rows select new DataSchemaField((string)schemaRow["ColumnName"], (Type)schemaRow["DataType"], (bool)schemaRow["IsUnique"])).ToArray();
-            return records;
+            return (from DataRow schemaRow in table.Rows select new DataSchemaField((string)schemaRow["ColumnName"], (Type)schemaRow["DataType"], (bool)schemaRow["IsUnique"])).ToArray();
         }
     }
 }
