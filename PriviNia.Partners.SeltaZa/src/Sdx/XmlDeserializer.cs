@@ -16,8 +16,7 @@ namespace PriviNia.Partners.SeltaZa.Sdx
 
             using (var reader = new System.IO.StringReader(data))
             {
-                var returnData = (T)serializer.Deserialize(reader);
-                return returnData;
+                return (T)serializer.Deserialize(reader);
             }
         }
     }
