@@ -587,7 +587,7 @@ namespace PriviNia.Partners.SeltaZa
                 }
             }
 
-            paramList.Add(new SqlParameter(compCodeParam, (object)this.Config.CompanyCode ?? string.Empty));
+            paramList.Add(new SqlParameter(compCodeParam, this.Config.CompanyCode ?? string.Empty));
             var selectSQL = new SqlCommand("SELECT Count(*) FROM " + t.Name + " WITH (NOLOCK) WHERE " + identityColumn + " = " + identityParam + " and " + compCode + " = " + compCodeParam);
             selectSQL.Parameters.AddRange(paramList.ToArray());
             selectSQL.Connection = conn;
