@@ -327,12 +327,12 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             {
                 try
                 {
-                    var arg = response.StripNamespace();
+                    var strippedResponse = response.StripNamespace();
 
                     // The column's declared maxLength comes from the response's datatype metadata.
                     // Without it, names cannot be trimmed to fit, so the call fails instead of
                     // guessing.
-                    var maxLengthAttribute = arg.Descendants("datatype").Attributes().FirstOrDefault(d => d.Name.LocalName == "maxLength")?.Value;
+                    var maxLengthAttribute = strippedResponse.Descendants("datatype").Attributes().FirstOrDefault(d => d.Name.LocalName == "maxLength")?.Value;
 
                     if (maxLengthAttribute == null)
                     {
@@ -341,7 +341,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                     int maxLength = int.Parse(maxLengthAttribute);
 
                     // Grab the names
-                    var nameList = arg.Descendants("row").Select(d => d.Attribute(nameColumn).Value).ToList();
+                    var nameList = strippedResponse.Descendants("row").Select(d => d.Attribute(nameColumn).Value).ToList();
 
                     // The plain name is tried first, cut to the column width.
                     string candidateName = name.Substring(0, Math.Min(maxLength, name.Length));
@@ -424,10 +424,10 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                 try
                 {
                     //grab the response
-                    var arg = response.StripNamespace();
+                    var strippedResponse = response.StripNamespace();
 
                     // grab the max length
-                    var maxLengthAttribute = arg.Descendants("datatype")
+                    var maxLengthAttribute = strippedResponse.Descendants("datatype")
                         .Attributes()
                         .FirstOrDefault(d => d.Name.LocalName == "maxLength")
                         ?.Value;
@@ -438,7 +438,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                     int maxLength = int.Parse(maxLengthAttribute);
 
                     // grab this model's name from the response given its id
-                    var nameRecovered = arg.Descendants("row").Select(d => d.Attribute(nameColumn).Value).FirstOrDefault();
+                    var nameRecovered = strippedResponse.Descendants("row").Select(d => d.Attribute(nameColumn).Value).FirstOrDefault();
                     // The candidate is cut to the column width exactly as on the insert path, so
                     // that a name left unchanged compares equal to what is stored.
                     string candidateName = name.Substring(0, Math.Min(maxLength, name.Length));
@@ -632,28 +632,28 @@ namespace PriviNia.Partners.Sage100Contractor.Api
 
         private XElement GetXmlRequest<TSageObject>(TSageObject sageObject, string id, Operations op)
         {
-            var mod = sageObject.SerializeX().ExpandSage100Xml();
+            var objectXml = sageObject.SerializeX().ExpandSage100Xml();
             // ARInvoice requests get no ObjectRef. For every other type, an ObjectRef/ObjectID is
             // created if it is missing, then set to the given id.
             if (sageObject.GetType() != typeof(ARInvoice))
             {
-                if (mod.XPathSelectElement("//ObjectRef/ObjectID") == null)
+                if (objectXml.XPathSelectElement("//ObjectRef/ObjectID") == null)
                 {
-                    mod.AddFirst(new XElement("ObjectRef", new XElement("ObjectID")));
+                    objectXml.AddFirst(new XElement("ObjectRef", new XElement("ObjectID")));
                 }
-                mod.XPathSelectElement("//ObjectRef/ObjectID").Value = id.ToString();
+                objectXml.XPathSelectElement("//ObjectRef/ObjectID").Value = id.ToString();
             }
-            var obj = mod.XPathSelectElement("/");
+            var root = objectXml.XPathSelectElement("/");
             // The root element is renamed to the operation's request name, for example "Job" with
             // Add becomes "JobAddRq". The IndexOf check keeps a name that already contains the
             // suffix from getting it twice.
             var endTag = Enum.GetName(typeof(Operations), op) + "Rq";
-            if (obj.Name.LocalName.IndexOf(endTag) == -1)
+            if (root.Name.LocalName.IndexOf(endTag) == -1)
             {
-                obj.Name = $"{obj.Name.LocalName}{endTag}";
+                root.Name = $"{root.Name.LocalName}{endTag}";
             }
             // Each message set built here holds a single request, so the id is always "1".
-            obj.SetAttributeValue("requestID", "1");
+            root.SetAttributeValue("requestID", "1");
             return XElement.Parse($@"
                 <api:MBXML xmlns:api=""http://sage100contractor.com/api"">
                    <MBXMLSessionRq>
@@ -661,7 +661,7 @@ namespace PriviNia.Partners.Sage100Contractor.Api
                       <User>{ApiUserId}</User>
                    </MBXMLSessionRq>
                    <MBXMLMsgsRq messageSetID=""1"" onError=""continueOnError"">
-                      {mod}
+                      {objectXml}
                    </MBXMLMsgsRq>
                 </api:MBXML>");
         }
@@ -732,11 +732,11 @@ namespace PriviNia.Partners.Sage100Contractor.Api
             ConfirmClientOpen("GetAllRequests");
             // The object ids are fetched now, but the query requests are built lazily. Copying
             // them into a list builds them all before returning.
-            var test = GetQryRequests<TSageType>(GetObjectRefs<TSageType>(), SanitizedCompanyName, ApiUserId);
+            var queryRequests = GetQryRequests<TSageType>(GetObjectRefs<TSageType>(), SanitizedCompanyName, ApiUserId);
             var requestList = new List<XElement>();
-            foreach (var x in test)
+            foreach (var request in queryRequests)
             {
-                requestList.Add(x);
+                requestList.Add(request);
             }
             return requestList;
         }
@@ -745,11 +745,11 @@ namespace PriviNia.Partners.Sage100Contractor.Api
         {
             ConfirmClientOpen("GetAllRequests");
             var ids = GetObjectRefs(objectName);
-            var test = GetQryRequests(objectName, ids, SanitizedCompanyName, ApiUserId);
+            var queryRequests = GetQryRequests(objectName, ids, SanitizedCompanyName, ApiUserId);
             var requestList = new List<XElement>();
-            foreach (var x in test)
+            foreach (var request in queryRequests)
             {
-                requestList.Add(x);
+                requestList.Add(request);
             }
             return requestList;
         }
