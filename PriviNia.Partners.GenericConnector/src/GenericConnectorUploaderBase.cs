@@ -127,9 +127,9 @@ namespace PriviNia.Partners.GenericConnector
 						var filePath = dirInfo.FullName + "\\" + fileInfo.Name;
 						// The timestamp prefix keeps repeated file names from colliding in the
 						// processed folder.
-						var tempFilename = Path.Combine(fileInfo.Directory.FullName, $@"processed\{DateTime.Now:yyyy-MM-dd-HHmmssffff} {fileInfo.Name}");
+						var processedFilename = Path.Combine(fileInfo.Directory.FullName, $@"processed\{DateTime.Now:yyyy-MM-dd-HHmmssffff} {fileInfo.Name}");
 						fileInfo.Directory.CreateSubdirectory("processed");
-						File.Move(filePath, tempFilename);
+						File.Move(filePath, processedFilename);
 					}
 				}
 			}
