@@ -229,13 +229,13 @@ namespace PriviNia.Partners.SeltaZa
                 this.Log);
             foreach (var employee in employees)
             {
-                var empEmp = Mapper.Map<EmployeeServiceRequestObject>(employee);
+                var employeeRequest = Mapper.Map<EmployeeServiceRequestObject>(employee);
                 // Rehired employees are keyed by their existing Code. New ones are keyed by
                 // PurposedEmployeeCode. Either way, the key is only set when the update or upsert
                 // reports success.
                 if (employee.ReHired)
                 {
-                    var result = this.UpdateEmployeeRehireRecord(empEmp);
+                    var result = this.UpdateEmployeeRehireRecord(employeeRequest);
                     if (result == EmployeeRehireStatus.UpdateSuccess)
                     {
                         await this.SetKey<Employee>(
@@ -245,7 +245,7 @@ namespace PriviNia.Partners.SeltaZa
                 }
                 else
                 {
-                    var result = empService.UpsertEmployee(empEmp);
+                    var result = empService.UpsertEmployee(employeeRequest);
 
                     if (result.AddEmp_ReqStatus)
                     {
