@@ -95,7 +95,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
             // Matches a work order that has a contract: the first three characters of the contract
             // number against department code characters 2 to 4, restricted to codes ending in
             // "SA".
-            var departmentJoin2 = LeftJoin<PrDepartment>()
+            var contractDepartmentJoin = LeftJoin<PrDepartment>()
                 .On<WorkOrder>(SourceTable, (department, wo) => department.Code.Trim().Substring(1, 3) ==
                                                                 wo.ContractNumber.Trim().Substring(0, 3) &&
                                                                 department.Code.Trim().EndsWith("SA") &&
@@ -106,17 +106,17 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
             // Work Order". A row with neither match gets null.
             DestinationField(d => d.WorkOrderType, false).Case()
                 .When(departmentJoin, s => s.ServiceDbId != null).Then("Service Work Order")
-                .When(departmentJoin2, s => s.ServiceDbId != null).Then("Service Work Order Against Contracts")
+                .When(contractDepartmentJoin, s => s.ServiceDbId != null).Then("Service Work Order Against Contracts")
                 .Else(null)
                 .IsUsedInChangeCompare();
 
             var valratoDepartment = ConformedTableFor<ConformedDbModels.Department>(departmentJoin);
-            var valratoDepartment2 = ConformedTableFor<ConformedDbModels.Department>(departmentJoin2);
+            var valratoContractDepartment = ConformedTableFor<ConformedDbModels.Department>(contractDepartmentJoin);
 
             // Prefers the department found through the no-contract join and falls back to the
             // contract join when the first is null.
             DestinationField(d => d.Department, false)
-                .From(valratoDepartment, valratoDepartment2,
+                .From(valratoDepartment, valratoContractDepartment,
                     (department, department1) => department ?? department1)
                 .IsUsedInChangeCompare();
         }
