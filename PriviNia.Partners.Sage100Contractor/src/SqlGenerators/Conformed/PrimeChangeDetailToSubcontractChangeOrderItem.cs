@@ -26,17 +26,17 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             var costCode = this.LeftJoin<Models.CostCode>().On(this.SourceTable, (cost, line) => (line.CostCode == cost.ServiceDbId.ToString() && line.OrganizationId == cost.OrganizationId));
             // The source join is left, but the conformed cost code is inner, so a row whose cost
             // code has no conformed record is still dropped.
-            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCode, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
+            var conformedCostCode = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCode, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
 
-            this.SourceField(costCode1, src => src.Id).IsEqualTo(dest => dest.CostCode_Id).IsUsedInChangeCompare();
+            this.SourceField(conformedCostCode, src => src.Id).IsEqualTo(dest => dest.CostCode_Id).IsUsedInChangeCompare();
 
 
             // This matches the cost type on the detail's cost code column, as the cost code join
             // does, so both resolve from the same value.
             var costType = this.LeftJoin<Models.CostType>().On(this.SourceTable, (type, line) => (line.CostCode == type.ServiceDbId.ToString() && line.OrganizationId == type.OrganizationId));
-            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costType, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
+            var conformedCostType = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costType, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
 
-            this.SourceField(costType1, src => src.Id).IsEqualTo(dest => dest.CostType_Id).IsUsedInChangeCompare();
+            this.SourceField(conformedCostType, src => src.Id).IsEqualTo(dest => dest.CostType_Id).IsUsedInChangeCompare();
 
 
             this.SourceField(src => src.Description).IsEqualTo(dest => dest.Description).IsUsedInChangeCompare();

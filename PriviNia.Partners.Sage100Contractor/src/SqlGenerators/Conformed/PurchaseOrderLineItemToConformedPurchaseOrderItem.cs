@@ -20,20 +20,20 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             var purOrder = this.InnerJoin<Models.PurchaseOrder>().On(this.SourceTable, (purchaseOrder, purchaseOrderLineItem) => (purchaseOrderLineItem.PurchaseOrderSdbId == purchaseOrder.ServiceDbId && purchaseOrderLineItem.OrganizationId == purchaseOrder.OrganizationId));
             // Needs the parent order already in the conformed store, so orders must be
             // synchronised before their lines.
-            var purOrder1 = this.ConformedTableFor<Core.ConformedDbModels.PurchaseOrder>(purOrder);
-            this.SourceField(purOrder1, a => a.Id).IsEqualTo(b => b.PurchaseOrder_Id).IsUsedInChangeCompare();
+            var conformedPurchaseOrder = this.ConformedTableFor<Core.ConformedDbModels.PurchaseOrder>(purOrder);
+            this.SourceField(conformedPurchaseOrder, a => a.Id).IsEqualTo(b => b.PurchaseOrder_Id).IsUsedInChangeCompare();
 
             var costCodeJoin = this.LeftJoin<Models.CostCode>().On(this.SourceTable, (costCode, purchaseOrderLineItem) => (purchaseOrderLineItem.CostCodeSdbId == costCode.ServiceDbId && purchaseOrderLineItem.OrganizationId == costCode.OrganizationId));
             // The inner join on the conformed cost code drops a line whose cost code is missing or
             // not yet conformed, even though the source join is left.
-            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
-            this.SourceField(costCode1, a => a.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
+            var conformedCostCode = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
+            this.SourceField(conformedCostCode, a => a.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
 
             var costTypeJoin = this.LeftJoin<Models.CostType>().On(this.SourceTable, (costType, purchaseOrderLineItem) => (purchaseOrderLineItem.CostTypeSdbId == costType.ServiceDbId && purchaseOrderLineItem.OrganizationId == costType.OrganizationId));
             // Same rule as the cost code: a line without a conformed cost type is not
             // synchronised.
-            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
-            this.SourceField(costType1, a => a.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
+            var conformedCostType = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
+            this.SourceField(conformedCostType, a => a.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
 
             this.SourceField(a => a.LineNumber).IsEqualTo(b => b.Number).IsUsedInChangeCompare();
             this.SourceField(a => a.PartDescription).IsEqualTo(b => b.Description).IsUsedInChangeCompare();

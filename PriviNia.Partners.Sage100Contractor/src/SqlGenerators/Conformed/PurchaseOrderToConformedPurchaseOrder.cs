@@ -26,18 +26,18 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             // The vendor is an inner join in the source, so an order with no matching vendor is
             // skipped; the conformed vendor is then a left join and may be empty.
             var vendorJoin = this.InnerJoin<Models.Vendor>().On(this.SourceTable, (vendor, purchaseOrder) => (vendor.ServiceDbId == purchaseOrder.VendorSdbId && vendor.OrganizationId == purchaseOrder.OrganizationId));
-            var vendor1 = this.ConformedTableFor<Core.ConformedDbModels.Vendor>(vendorJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
-            this.SourceField(vendor1, a => a.Id).IsEqualTo(b => b.Vendor_Id).IsUsedInChangeCompare();
+            var conformedVendor = this.ConformedTableFor<Core.ConformedDbModels.Vendor>(vendorJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
+            this.SourceField(conformedVendor, a => a.Id).IsEqualTo(b => b.Vendor_Id).IsUsedInChangeCompare();
 
             var project = this.LeftJoin<Models.Job>().On(this.SourceTable, (job, purchaseOrder) => (job.ServiceDbId == purchaseOrder.JobSdbId && job.OrganizationId == purchaseOrder.OrganizationId));
             // Project and job phase are left joins in the source but inner joins in the conformed
             // store, so an order lacking a conformed project or phase is not synchronised.
-            var project1 = this.ConformedTableFor<Core.ConformedDbModels.Project>(project, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
-            this.SourceField(project1, a => a.Id).IsEqualTo(b => b.Project_Id).IsUsedInChangeCompare();
+            var conformedProject = this.ConformedTableFor<Core.ConformedDbModels.Project>(project, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
+            this.SourceField(conformedProject, a => a.Id).IsEqualTo(b => b.Project_Id).IsUsedInChangeCompare();
 
             var jobPhaseJoin = this.LeftJoin<Models.JobPhase>().On(this.SourceTable, (jobPhase, purchaseOrder) => (jobPhase.ServiceDbId == purchaseOrder.JobPhaseSdbId && jobPhase.OrganizationId == purchaseOrder.OrganizationId));
-            var jobPhase1 = this.ConformedTableFor<Sage100JobPhase>(jobPhaseJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
-            this.SourceField(jobPhase1, a => a.Id).IsEqualTo(b => b.Sage100JobPhase_Id).IsUsedInChangeCompare();
+            var conformedJobPhase = this.ConformedTableFor<Sage100JobPhase>(jobPhaseJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
+            this.SourceField(conformedJobPhase, a => a.Id).IsEqualTo(b => b.Sage100JobPhase_Id).IsUsedInChangeCompare();
 
         }
 

@@ -18,19 +18,19 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             // The inner join on the subcontract drops lines whose subcontract is absent for the
             // same organisation.
             var subContract = this.InnerJoin<Models.Subcontract>().On(this.SourceTable, (subcontract, subcontractItem) => (subcontractItem.SubcontractSdbId == subcontract.ServiceDbId && subcontractItem.OrganizationId == subcontract.OrganizationId));
-            var subContract1 = this.ConformedTableFor<Core.ConformedDbModels.Subcontract>(subContract);
-            this.SourceField(subContract1, a => a.Id).IsEqualTo(b => b.SubContract_Id).IsUsedInChangeCompare();
+            var conformedSubcontract = this.ConformedTableFor<Core.ConformedDbModels.Subcontract>(subContract);
+            this.SourceField(conformedSubcontract, a => a.Id).IsEqualTo(b => b.SubContract_Id).IsUsedInChangeCompare();
 
             var costCodeJoin = this.LeftJoin<Models.CostCode>().On(this.SourceTable, (costCode, subcontractItem) => (subcontractItem.CostCodeSdbId == costCode.ServiceDbId && subcontractItem.OrganizationId == costCode.OrganizationId));
             // Unlike the purchase order lines, the conformed cost code is a left join here, so a
             // line still maps with an empty cost code when none is found.
-            var costCode1 = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
-            this.SourceField(costCode1, a => a.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
+            var conformedCostCode = this.ConformedTableFor<Core.ConformedDbModels.CostCode>(costCodeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
+            this.SourceField(conformedCostCode, a => a.Id).IsEqualTo(b => b.CostCode_Id).IsUsedInChangeCompare();
 
             var costTypeJoin = this.LeftJoin<Models.CostType>().On(this.SourceTable, (costType, subcontractItem) => (subcontractItem.CostTypeSdbId == costType.ServiceDbId && subcontractItem.OrganizationId == costType.OrganizationId));
             // The cost type is also a left join, so a line may map with no cost type.
-            var costType1 = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
-            this.SourceField(costType1, a => a.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
+            var conformedCostType = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costTypeJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Left);
+            this.SourceField(conformedCostType, a => a.Id).IsEqualTo(b => b.CostType_Id).IsUsedInChangeCompare();
 
             this.SourceField(a => a.LineNumber).IsEqualTo(b => b.Number).IsUsedInChangeCompare();
             this.SourceField(a => a.Description).IsEqualTo(b => b.Description).IsUsedInChangeCompare();
