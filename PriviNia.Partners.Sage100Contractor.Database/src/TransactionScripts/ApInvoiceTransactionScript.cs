@@ -304,7 +304,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 					// The credit line takes the number after the line count. For example, three
 					// lines give line 4.
 					var lineNum = newApInvoice.ApInvoiceLineItems.Count() + 1;
-					var lgrtrnLine2 = new LedgerTransactionLine
+					var lgrtrnCreditLine = new LedgerTransactionLine
 					{
 						Id = Guid.NewGuid(),
 						Description = "A/P Invoice",
@@ -316,7 +316,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 						DebitAmount = 0.0M,
 						CreditAmount = newApInvoice.InvoiceTotal,
 					};
-					gw.Insert<LedgerTransactionLine>(lgrtrnLine2);
+					gw.Insert<LedgerTransactionLine>(lgrtrnCreditLine);
 					apAccount.EndingBalance = apAccount.EndingBalance + newApInvoice.InvoiceTotal;
 					gw.Update<LedgerAccount>(new
 					{

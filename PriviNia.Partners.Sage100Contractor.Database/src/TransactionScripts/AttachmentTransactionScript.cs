@@ -125,7 +125,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 						transaction: transaction);
 
 					var attachmentDetailGuid = Guid.NewGuid();
-                    var sqlString1 = @"INSERT INTO [dbo].[attdtl] (
+                    var detailSqlString = @"INSERT INTO [dbo].[attdtl] (
 					_idnum,
 					_idref,
 					recnum,
@@ -143,7 +143,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
 					getutcdate())";
 
 					Connection.Execute(
-						sqlString1,
+						detailSqlString,
 						new
 						{
 							Id = attachmentDetailGuid,
