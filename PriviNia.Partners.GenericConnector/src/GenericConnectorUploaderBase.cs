@@ -155,24 +155,24 @@ namespace PriviNia.Partners.GenericConnector
 
 				// One SFTP connection is shared by all file pulls for this server.
 				using var conn = GetFtpConnector(config);
-				foreach (var fftp in ftpFileConfigs)
+				foreach (var ftpFileConfig in ftpFileConfigs)
 				{
-					var objectName = fftp.ObjectName;
+					var objectName = ftpFileConfig.ObjectName;
 					if (string.IsNullOrWhiteSpace(objectName))
 					{
-						Log.Warn($"File {fftp.FilePath} will not be uploaded from server {config.Server} - object name is not specified.");
+						Log.Warn($"File {ftpFileConfig.FilePath} will not be uploaded from server {config.Server} - object name is not specified.");
 						continue;
 					}
 
-					var fileBytes = conn.DownloadFile(fftp.FilePath);
+					var fileBytes = conn.DownloadFile(ftpFileConfig.FilePath);
 					if (fileBytes == null || !fileBytes.Any())
 					{
-						Log.Warn($"No file named {fftp.FilePath} found on server {config.Server} for object named {objectName}.");
+						Log.Warn($"No file named {ftpFileConfig.FilePath} found on server {config.Server} for object named {objectName}.");
 						continue;
 					}
 
-					var fileType = string.IsNullOrWhiteSpace(fftp.FileTypeOverride) ?
-						Path.GetExtension(fftp.FilePath).TrimStart('.') : fftp.FileTypeOverride;
+					var fileType = string.IsNullOrWhiteSpace(ftpFileConfig.FileTypeOverride) ?
+						Path.GetExtension(ftpFileConfig.FilePath).TrimStart('.') : ftpFileConfig.FileTypeOverride;
 					await UploadAsync(objectName, null, null, fileBytes, fileType);
 				}
 			}
