@@ -100,8 +100,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 			try
 			{
 				StringBuilder sb = new StringBuilder();
-				string str = ", '{0}' ";
-				string num = ", {0}";
+				string strFormat = ", '{0}' ";
+				string numFormat = ", {0}";
 
 				// Batch month is the first of the current month as M/1/yyyy, e.g. 7/1/2024 style,
 				// independent of culture.
@@ -112,14 +112,14 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 
 
 				sb.Append(rec.JobCompany.ToString());
-				sb.Append(string.Format(str, rec.JobNumber.Replace("'", "''")));
-				sb.Append(string.Format(str, rec.PhaseNumber.Replace("'", "''")));
-				sb.Append(string.Format(num, rec.Company.ToString()));
-				sb.Append(string.Format(str, rec.Equipment.Replace("'", "''")));
+				sb.Append(string.Format(strFormat, rec.JobNumber.Replace("'", "''")));
+				sb.Append(string.Format(strFormat, rec.PhaseNumber.Replace("'", "''")));
+				sb.Append(string.Format(numFormat, rec.Company.ToString()));
+				sb.Append(string.Format(strFormat, rec.Equipment.Replace("'", "''")));
 				// A null revenue code becomes the quoted text 'NULL', not SQL NULL.
-				sb.Append(string.Format(str, rec.Revenuecode != null ? rec.Revenuecode.Replace("'", "''") : "NULL"));
-				sb.Append(string.Format(str, rec.TimeUnitOfMeasure.Replace("'", "''")));
-				sb.Append(string.Format(str, mth));
+				sb.Append(string.Format(strFormat, rec.Revenuecode != null ? rec.Revenuecode.Replace("'", "''") : "NULL"));
+				sb.Append(string.Format(strFormat, rec.TimeUnitOfMeasure.Replace("'", "''")));
+				sb.Append(string.Format(strFormat, mth));
 
 				sb.Append(")");
 				return sb.ToString();
@@ -128,8 +128,8 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors.VPTemplates
 			{
 				// Rethrows with the record's properties so a bad field can be traced from the
 				// message.
-				string str = rec.PropertiesToString();
-				throw new Exception("Failed to generate insert string for object: " + str, ex);
+				string recordProperties = rec.PropertiesToString();
+				throw new Exception("Failed to generate insert string for object: " + recordProperties, ex);
 			}
 
 		}
