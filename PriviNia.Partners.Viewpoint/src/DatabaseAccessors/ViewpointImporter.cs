@@ -83,19 +83,19 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
 				// The alter procedure runs against the open connection, so it can see the
 				// session's temp table. It must come before bspIMImportIMWE, which reads that
 				// table into IMWE.
-				var bspIMApplyUserSpecFormats = new StoredProc("vspIMImportAlter", connectionString, log, conn);
-				var dict = new Dictionary<string, object>
+				var vspIMImportAlter = new StoredProc("vspIMImportAlter", connectionString, log, conn);
+				var alterParameters = new Dictionary<string, object>
 				{
 					{ "@importtable", tempTableName },
 					{ "@msg", "" }
 				};
-				bspIMApplyUserSpecFormats.AddParameterValue(dict);
-				bspIMApplyUserSpecFormats.ExecuteProcedure(logContext, 0);
+				vspIMImportAlter.AddParameterValue(alterParameters);
+				vspIMImportAlter.ExecuteProcedure(logContext, 0);
 
 				// This copies the staged rows into IMWE under importId, and every later format,
 				// modify and upload step finds rows by that id.
 				var bspIMImportIMWEProc = new StoredProc("bspIMImportIMWE", connectionString, log, conn);
-				var dict2 = new Dictionary<string, object>
+				var importParameters = new Dictionary<string, object>
 				{
 					{ "@importid", importId },
 					{ "@importtemplate", importTemplate.templateName },
@@ -103,7 +103,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
 					{ "@rectype", importTemplate.recordType.ToString() },
 					{ "@msg", "" }
 				};
-				bspIMImportIMWEProc.AddParameterValue(dict2);
+				bspIMImportIMWEProc.AddParameterValue(importParameters);
 				bspIMImportIMWEProc.ExecuteProcedure(logContext, 0);
 
 			}
