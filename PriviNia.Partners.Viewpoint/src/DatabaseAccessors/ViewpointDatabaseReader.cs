@@ -68,7 +68,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
         {
             var result = QueryOnKeyIdOrCompany(Employee.QueryString(false), "m.HRCo", keyIds, "m.KeyID", CompanyConfig.EmployeeCompanies());
 
-            var rv = result.Rows.Cast<DataRow>().Select(dr => new Employee(dr, OrganizationId)).ToList();
+            var employees = result.Rows.Cast<DataRow>().Select(dr => new Employee(dr, OrganizationId)).ToList();
 
             if (options != null)
             {
@@ -76,23 +76,23 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 {
                     // Comparison is on DateTerminated against the cutoff; an employee whose
                     // DateTerminated is null compares false under lifted operators and is kept.
-                    rv.RemoveAll(e => e.DateTerminated <= options.EmployeeTerminatedExcludeDate.Value);
+                    employees.RemoveAll(e => e.DateTerminated <= options.EmployeeTerminatedExcludeDate.Value);
                 }
             }
 
-            return rv;
+            return employees;
         }
 
         public List<Job> ReadJobList(LogContext logContext = null, JobOptions options = null, List<long> keyIds = null)
         {
             var result = QueryOnKeyIdOrCompany(Job.QueryString(false), "j.JCCo", keyIds, "j.KeyID", CompanyConfig.JobCompanies());
 
-            var rv = result.Rows.Cast<DataRow>().Select(dr => new Job(dr, OrganizationId)).ToList();
+            var jobs = result.Rows.Cast<DataRow>().Select(dr => new Job(dr, OrganizationId)).ToList();
 
             // Get the customers for the jobs as well; ignore CustomerCode values that do not map to customer records in Viewpoint (no sense including them)
             var customers = ReadCustomerList(logContext);
             // Retrieve any more customers needed for jobs that were not already retrieved
-            var missingCustomerKeys = rv.Where(e => e.CustomerKeyId.HasValue).Select(e => (long)e.CustomerKeyId.Value).Distinct().ToList().Except(customers.Select(c => c.KeyId)).ToList();
+            var missingCustomerKeys = jobs.Where(e => e.CustomerKeyId.HasValue).Select(e => (long)e.CustomerKeyId.Value).Distinct().ToList().Except(customers.Select(c => c.KeyId)).ToList();
             // Jobs can point at customers outside the configured groups, so those keys are fetched
             // by KeyID in a second query; without this their Customer link would stay null and log
             // a warning.
@@ -101,7 +101,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 customers.AddRange(ReadCustomerList(logContext, keyIds: missingCustomerKeys));
             }
 
-            foreach (var job in rv)
+            foreach (var job in jobs)
             {
                 if (job.CustomerCode.HasValue && job.CustomerGroup.HasValue)
                 {
@@ -120,13 +120,13 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             // Since PROJM lives in the bHQCo, and Equipment and Jobs can span Companies, this should only be done if necessary
             if (options != null && options.ManagersArePeopleToo)
             {
-                // rv is passed by ref, but the callee only mutates jobs in place and never
+                // jobs is passed by ref, but the callee only mutates jobs in place and never
                 // reassigns the list.
-                AssignEmployeesToJobsAsProjectManagers(ref rv);
+                AssignEmployeesToJobsAsProjectManagers(ref jobs);
             }
             else
             {
-                foreach (var job in rv)
+                foreach (var job in jobs)
                 {
                     // When managers are not mapped to employees, the code is cleared so no
                     // unresolved employee reference is uploaded with the job.
@@ -134,7 +134,7 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 }
             }
 
-            return rv;
+            return jobs;
         }
 
         public List<ProjectManager> ReadProjectManagerList(
@@ -150,16 +150,16 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
 
         public Dictionary<int, Employee> MapProjMansToEmployees(List<long> projectManagerKeyList = null)
         {
-            var projektMen = ReadProjectManagerList(null, projectManagerKeyList);
+            var projectManagers = ReadProjectManagerList(null, projectManagerKeyList);
 
-            var pmEmployeeKeys = projektMen.Where(p => p.EmployeeKeyId != null).Select(p => p.EmployeeKeyId.Value).ToList();
+            var pmEmployeeKeys = projectManagers.Where(p => p.EmployeeKeyId != null).Select(p => p.EmployeeKeyId.Value).ToList();
             // If no manager has an employee key the list is empty and the read falls back to every
             // employee in the employee companies, which still satisfies the lookup below.
             var employees = ReadEmployeeList(null, null, pmEmployeeKeys);
 
             // Project managers sharing a ProjectManagerCode, for example the same code in two
             // companies, are grouped and the first resolved employee for that code is kept.
-            return projektMen.GroupBy(projectManager => projectManager.ProjectManagerCode).ToDictionary(
+            return projectManagers.GroupBy(projectManager => projectManager.ProjectManagerCode).ToDictionary(
                 g => g.Key,
                 g => g.Select(projectManager => projectManager.EmployeeKeyId == null
                     ? null
@@ -201,28 +201,28 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
         {
             var result = QueryOnKeyIdOrCompany(Equipment.QueryString(false), "e.EMCo", keyIds, "KeyID", CompanyConfig.EquipmentCompanies());
 
-            var rv = result.Rows.Cast<DataRow>().Select(dr => new Equipment(dr, OrganizationId)).ToList();
+            var equipment = result.Rows.Cast<DataRow>().Select(dr => new Equipment(dr, OrganizationId)).ToList();
 
             // Foreign keys must be built before the options run: description overrides read
             // e.Category.Description, and category exclusions rely on CategoryCode being loaded.
-            BuildEquipmentForeignKeys(rv, logContext);
+            BuildEquipmentForeignKeys(equipment, logContext);
 
             // Vendor mapping runs before the sold-date and category filters, so vendors are
             // matched for equipment that is later removed.
-            AssignVendorsToEquipment(rv, logContext, options != null && options.MapDealersToVendors);
+            AssignVendorsToEquipment(equipment, logContext, options != null && options.MapDealersToVendors);
 
             if (options != null)
             {
                 if (options.EquipExcludeSoldDate.HasValue)
                 {
-                    var beforeCount = rv.Count;
+                    var beforeCount = equipment.Count;
                     // Equipment with no SoldDate is always kept.
-                    var removed = rv.RemoveAll(e => e.SoldDate.HasValue && e.SoldDate < options.EquipExcludeSoldDate);
+                    var removed = equipment.RemoveAll(e => e.SoldDate.HasValue && e.SoldDate < options.EquipExcludeSoldDate);
                     Log.InfoFormat(logContext, "Removed equipment with a soldDate before {0}. Removed {1} pieces of equipment, out of {2}. {3} pieces of equipment remain to be uploaded.",
                         options.EquipExcludeSoldDate,
                         removed,
                         beforeCount,
-                        rv.Count);
+                        equipment.Count);
                 }
 
                 if (options.EquipCategoryExclusions != null)
@@ -231,16 +231,16 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                     {
                         Log.Info($"Removing Equipment from {options.EquipCategoryExclusions.Count()} categories that are excluded by the configuration.");
 
-                        var beforeCount = rv.Count;
+                        var beforeCount = equipment.Count;
                         // Exclusion match is exact on CategoryCode, so codes with stray spaces or
                         // different case are not excluded, unlike the trimmed fallback used for
                         // category lookup.
-                        var removed = rv.RemoveAll(e => options.EquipCategoryExclusions.Contains(e.CategoryCode));
+                        var removed = equipment.RemoveAll(e => options.EquipCategoryExclusions.Contains(e.CategoryCode));
 
                         Log.InfoFormat(logContext, "Removed equipment from excluded categories. Removed {0} pieces of equipment, out of {1}. {2} pieces of equipment remain to be uploaded.",
                             removed,
                             beforeCount,
-                            rv.Count);
+                            equipment.Count);
                     }
                 }
 
@@ -248,12 +248,12 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
                 {
                     if (options.EquipmentDescriptionOverrides.Any(edo => !string.IsNullOrWhiteSpace(edo.Category) && !string.IsNullOrWhiteSpace(edo.Rule)))
                     {
-                        OverrideEquipmentDescriptions(options, rv, logContext);
+                        OverrideEquipmentDescriptions(options, equipment, logContext);
                     }
                 }
             }
 
-            return rv;
+            return equipment;
         }
 
         private void BuildEquipmentForeignKeys(List<Equipment> equipments, LogContext logContext)
@@ -540,23 +540,23 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
         {
             var result = QueryOnKeyIdOrCompany(EquipmentCategory.QueryString(false), "EMCo", keyIds, "KeyID", CompanyConfig.EquipmentCompanies());
 
-            var rv = result.Rows.Cast<DataRow>().Select(dr => new EquipmentCategory(dr, OrganizationId)).ToList();
+            var categories = result.Rows.Cast<DataRow>().Select(dr => new EquipmentCategory(dr, OrganizationId)).ToList();
 
             if (options != null && options.EquipCategoryExclusions != null && options.EquipCategoryExclusions.Any(ece => !string.IsNullOrWhiteSpace(ece)))
             {
                 var exclusions = options.EquipCategoryExclusions;
                 Log.Info($"Removing equipment categories that need to be excluded. (Config specifies {exclusions.Count()} categories to exclude)", null, logContext);
-                var beforeCount = rv.Count;
+                var beforeCount = categories.Count;
                 // Exact match on EquipCatCode, as with the equipment-level exclusion.
-                var removed = rv.RemoveAll(ec => exclusions.Contains(ec.EquipCatCode));
+                var removed = categories.RemoveAll(ec => exclusions.Contains(ec.EquipCatCode));
 
                 Log.InfoFormat(logContext, "Removed {0} equipment categories from upload list, out of {1}. {2} equipment categories remain to be uploaded.",
                     removed,
                     beforeCount,
-                    rv.Count);
+                    categories.Count);
             }
 
-            return rv;
+            return categories;
         }
 
         #endregion Custom Read Operations
