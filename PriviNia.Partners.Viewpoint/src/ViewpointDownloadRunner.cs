@@ -189,8 +189,8 @@ namespace PriviNia.Partners.Viewpoint
                     // row.
                     await UpsertFromConformed<CategoryModel>(thisCompanyGroup, viewpopriviNiaiceIds, null, true, false, c => c.CategoryType == "Material");
 
-                    IList<CategoryModel> cll = await apiCommunicator.GetConformedObjectsAsync<CategoryModel>();
-                    var categories = cll.Where(c => c.CategoryType == "Material").ToList();
+                    IList<CategoryModel> conformedCategories = await apiCommunicator.GetConformedObjectsAsync<CategoryModel>();
+                    var categories = conformedCategories.Where(c => c.CategoryType == "Material").ToList();
 
                     // Builds the extra "Category" parameter for a material model. The parameter
                     // comes from the Viewpoint key stored in the category's tracking from this
@@ -199,29 +199,29 @@ namespace PriviNia.Partners.Viewpoint
                     {
                         var additionalQueryParamsDictionary = new Dictionary<string, object>();
 
-                        var categ = categories.SingleOrDefault(c => c.Id == model.CategoryId);
+                        var category = categories.SingleOrDefault(c => c.Id == model.CategoryId);
                         // SingleOrDefault throws if the category has more than one tracking from
                         // this service.
-                        var trck = categ?.Trackings
+                        var tracking = category?.Trackings
                             .SingleOrDefault(t => t.FromServiceId == serviceId);
 
-                        if (trck != null)
+                        if (tracking != null)
                         {
                             // int.Parse throws FormatException if the tracking ImportedRecordId is
                             // not an integer.
-                            var cateNum = dbMutator.GetMaterialCategoryNumberByKeyId(int.Parse(trck.ImportedRecordId));
-                            if (cateNum != null)
-                                additionalQueryParamsDictionary.Add("Category", cateNum);
+                            var categoryNumber = dbMutator.GetMaterialCategoryNumberByKeyId(int.Parse(tracking.ImportedRecordId));
+                            if (categoryNumber != null)
+                                additionalQueryParamsDictionary.Add("Category", categoryNumber);
                         }
 
                         // A model whose category cannot be resolved throws here, inside the
                         // mapping callback. That failure can end the whole material model upsert.
                         if (!additionalQueryParamsDictionary.Any())
                         {
-                            if (categ == null)
+                            if (category == null)
                                 throw new InvalidOperationException($"Category not found for model w/ conformed ID {model.Id}.");
                             else
-                                throw new InvalidOperationException($"Category number {categ.Number} has no matching record in Viewpoint.");
+                                throw new InvalidOperationException($"Category number {category.Number} has no matching record in Viewpoint.");
                         }
 
                         return additionalQueryParamsDictionary;
@@ -329,11 +329,11 @@ namespace PriviNia.Partners.Viewpoint
                     var vpInvoices = new List<ViewpointApInvoice>();
                     var invalidInvoices = new List<ViewpointApInvoice>();
 
-                    foreach (var a in approvedApInvoices)
+                    foreach (var approvedInvoice in approvedApInvoices)
                     {
-                        var vpInvoice = ViewpointApInvoice.CreateFromConformedInvoice(a, connectorConfig, DefaultCompanyId, viewpopriviNiaiceIds);
+                        var vpInvoice = ViewpointApInvoice.CreateFromConformedInvoice(approvedInvoice, connectorConfig, DefaultCompanyId, viewpopriviNiaiceIds);
 
-                        if (a.OriginalSourceServiceId == WexServiceId)
+                        if (approvedInvoice.OriginalSourceServiceId == WexServiceId)
                         {
                             // WEX invoice numbers become the invoice date as MMddyy, a space, then
                             // the text before the first '-'. Example: date 2024-03-05 and number
@@ -372,7 +372,7 @@ namespace PriviNia.Partners.Viewpoint
                         }
                         // Invoices from either of the two configured source services get pay
                         // method "E". Every other approved invoice gets "C".
-                        switch (a.OriginalSourceServiceId)
+                        switch (approvedInvoice.OriginalSourceServiceId)
                         {
                             case PapercutServiceId:
                             case WexServiceId:
@@ -399,9 +399,9 @@ namespace PriviNia.Partners.Viewpoint
                     // unapproved import below still runs.
                     if (invalidInvoices.Any())
                     {
-                        foreach (var invInv in invalidInvoices)
+                        foreach (var invalidInvoice in invalidInvoices)
                         {
-                            notifier.AppendInsertResult(invInv.ValidationErrors,
+                            notifier.AppendInsertResult(invalidInvoice.ValidationErrors,
                                 ViewpointBillType.APHB, false);
                         }
 
@@ -871,9 +871,9 @@ namespace PriviNia.Partners.Viewpoint
 
             if (invalidApInvoices.Any())
             {
-                foreach (var invInv in invalidApInvoices)
+                foreach (var invalidInvoice in invalidApInvoices)
                 {
-                    notifier.AppendInsertResult(invInv.ValidationErrors,
+                    notifier.AppendInsertResult(invalidInvoice.ValidationErrors,
                         ViewpointBillType.APUI, false);
                 }
 
