@@ -263,8 +263,8 @@ namespace PriviNia.Partners.Sage300Cre
             if(Config?.CommitmentOptions?.Update == true)
             {
                 var commitments = await GetFromObjectProcessor<Models.Timberline.JcmMasterCommitmentTm>("GetJcmMasterCommitmentTms");
-                var x = MapObjects<Models.Timberline.JcmMasterCommitmentTm, Odbc.Models.Timberline.JcmMasterCommitmentTm>(commitments);
-                Client.UpdateJcmMasterCommitmentTm(x);
+                var odbcCommitments = MapObjects<Models.Timberline.JcmMasterCommitmentTm, Odbc.Models.Timberline.JcmMasterCommitmentTm>(commitments);
+                Client.UpdateJcmMasterCommitmentTm(odbcCommitments);
                 // Re-registers commitments under database "0" and table " ", which hold no rows,
                 // so later reads of this type through this client return nothing.
                 Client.TimberlineQueryMap.AddQueryFor<Odbc.Models.Timberline.JcmMasterCommitmentTm>(

@@ -31,14 +31,14 @@ namespace PriviNia.Partners.Sage300Cre
         {
             if (verboseLogging == true)
             {
-                var x = message.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
-                bool moreThan1 = x.Length > 1;
+                var lines = message.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+                bool moreThan1 = lines.Length > 1;
                 if (moreThan1)
                 {
                     logger.Debug($"{loggerPrefix}: ************************************************");
                 }
 
-                foreach (var content in x)
+                foreach (var content in lines)
                 {
                     logger.Debug($"{loggerPrefix}: {content}");
                 }
@@ -130,14 +130,14 @@ namespace PriviNia.Partners.Sage300Cre
         {
             if (verboseLogging == true)
             {
-                var x = message.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
-                bool moreThan1 = x.Length > 1;
+                var lines = message.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+                bool moreThan1 = lines.Length > 1;
                 if (moreThan1)
                 {
                     logger.Error($"{loggerPrefix}: ************************************************");
                 }
 
-                foreach (var content in x)
+                foreach (var content in lines)
                 {
                     logger.Error($"{loggerPrefix}: " + content);
                 }

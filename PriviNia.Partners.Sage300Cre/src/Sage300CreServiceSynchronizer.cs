@@ -87,15 +87,15 @@ namespace PriviNia.Partners.Sage300Cre
             {
                 // The commitment script takes the insurance options too, so it can run with
                 // InsuranceSyncOptions null when only commitments are enabled.
-                var script1 = new ConfSubcontractToJcmMasterCommitmentTm(ServiceId, OrganizationId, Config.CommitmentSyncOptions, Config?.InsuranceSyncOptions, acDb);
+                var script = new ConfSubcontractToJcmMasterCommitmentTm(ServiceId, OrganizationId, Config.CommitmentSyncOptions, Config?.InsuranceSyncOptions, acDb);
                 // The optional C# script from the insurance options runs against the commitment
                 // script before ExecuteUpdateAsync, so any changes it makes are in place when the
                 // updates are applied.
-                await TryExecuteScriptAsync(script1, Config?.InsuranceSyncOptions?.CSharpScript);
+                await TryExecuteScriptAsync(script, Config?.InsuranceSyncOptions?.CSharpScript);
 
                 // The update only starts after the script attempt has been awaited; swapping these
                 // two calls would apply updates without the script having run.
-                var result = await ExecuteUpdateAsync(script1);
+                var result = await ExecuteUpdateAsync(script);
             }
         }
 
