@@ -33,10 +33,10 @@ namespace PriviNia.Partners.Sage300Cre.Odbc
 
 			// The timestamp counts seconds since the Unix epoch in UTC. It is converted to the
 			// target zone, or to the local zone when none is given.
-			var date = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-			var timespan = date.AddSeconds(linkerTimestamp);
+			var unixEpoch = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+			var linkTimeUtc = unixEpoch.AddSeconds(linkerTimestamp);
 			var tz = target ?? TimeZoneInfo.Local;
-			return TimeZoneInfo.ConvertTimeFromUtc(timespan, tz);
+			return TimeZoneInfo.ConvertTimeFromUtc(linkTimeUtc, tz);
 		}
 
 	}
