@@ -235,8 +235,7 @@ namespace PriviNia.Partners.Sage300Cre.Odbc
 		{
 			var typeName = typeof(TModel).Name;
 			var typeConfg = TimberlineQueryMap.QueryFor(typeName);
-			var result = TimberlineOdbcClient.GetAll<TModel>(typeConfg.DatabaseName, typeConfg.TableName);
-            return result;
+			return TimberlineOdbcClient.GetAll<TModel>(typeConfg.DatabaseName, typeConfg.TableName);
 
 		}
 
@@ -244,16 +243,14 @@ namespace PriviNia.Partners.Sage300Cre.Odbc
 		{
 			var typeName = typeof(ApmMasterVendorTm).Name;
 			var typeConfg = TimberlineQueryMap.QueryFor(typeName);
-			var result = TimberlineOdbcClient.GetActiveVendors(typeConfg.DatabaseName);
-            return result;
+			return TimberlineOdbcClient.GetActiveVendors(typeConfg.DatabaseName);
         }
 
 		public OdbcQueryResponse<JcmMasterJobTmTM> GetActiveJobsTimberline()
 		{
 			var typeName = typeof(JcmMasterJobTmTM).Name;
 			var typeConfg = TimberlineQueryMap.QueryFor(typeName);
-			var result = TimberlineOdbcClient.GetActiveJobs(typeConfg.DatabaseName);
-			return result;
+			return TimberlineOdbcClient.GetActiveJobs(typeConfg.DatabaseName);
 		}
 
 		/// <summary>
@@ -264,16 +261,14 @@ namespace PriviNia.Partners.Sage300Cre.Odbc
 		{
 			var typeName = typeof(JcmMasterCostCodeTmTM).Name;
 			var typeConfg = TimberlineQueryMap.QueryFor(typeName);
-			var result = TimberlineOdbcClient.GetLiteCostCodes(typeConfg.DatabaseName, typeConfg.TableName);
-			return result;
+			return TimberlineOdbcClient.GetLiteCostCodes(typeConfg.DatabaseName, typeConfg.TableName);
 		}
 
 		public OdbcQueryResponse<JcmMasterCommitmentTm> GetActiveCommitmentsTimberline()
 		{
 			var typeName = typeof(JcmMasterCommitmentTm).Name;
 			var typeConfg = TimberlineQueryMap.QueryFor(typeName);
-			var result = TimberlineOdbcClient.GetActiveCommitments(typeConfg.DatabaseName);
-			return result;
+			return TimberlineOdbcClient.GetActiveCommitments(typeConfg.DatabaseName);
 		}
 
 		#endregion
@@ -288,8 +283,7 @@ namespace PriviNia.Partners.Sage300Cre.Odbc
 		{
 			var typeName = typeof(TModel).Name;
 			var typeConfg = TimberlineQueryMap.QueryFor(typeName);
-			var rows = TimberlineOdbcClient.Update(models, typeConfg.TableName);
-			return rows;
+			return TimberlineOdbcClient.Update(models, typeConfg.TableName);
 		}
 
 		#endregion
@@ -303,8 +297,7 @@ namespace PriviNia.Partners.Sage300Cre.Odbc
 		public int InsertTimberline<TModel>(IEnumerable<TModel> models)
 		{
 			var typeConfg = TimberlineQueryMap.QueryFor(typeof(TModel).Name);
-			var rows = TimberlineOdbcClient.Insert(models, typeConfg.TableName);
-			return rows;
+			return TimberlineOdbcClient.Insert(models, typeConfg.TableName);
 		}
 
 		#endregion
