@@ -38,8 +38,7 @@ namespace PriviNia.Tools.RXml
             // TOutType.
             using (TextReader textReader = new StringReader(s))
             {
-                var result = (TOutType)serializer.Deserialize(textReader);
-                return result;
+                return (TOutType)serializer.Deserialize(textReader);
             }
         }
     }

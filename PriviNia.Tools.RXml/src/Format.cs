@@ -80,8 +80,7 @@ namespace PriviNia.Tools.RXml
 
                         var headerLine = string.Format(string.Format("{{0, {0}}}", -1 * lineLenghtForHeader), header);
                         var spaceBelowHeaderLine = new string(' ', maxXmlLineLenght);
-                        var newLines = new List<string>() {headerLine, spaceBelowHeaderLine}.Concat(lines);
-                        return newLines;
+                        return new List<string>() {headerLine, spaceBelowHeaderLine}.Concat(lines);
                     }).ToList();
             }
 
@@ -108,8 +107,7 @@ namespace PriviNia.Tools.RXml
                     }
                 }
             }
-            var output = string.Join(Environment.NewLine, lineSpacingOutput);
-            return output;
+            return string.Join(Environment.NewLine, lineSpacingOutput);
         }
     }
 }

@@ -14,8 +14,7 @@ namespace PriviNia.Tools.RXml
             var files = Directory.EnumerateFiles(directoryPath);
             foreach (var filePath in files)
             {
-                var xmlFile = new XmlFile(filePath);
-                yield return xmlFile;
+                yield return new XmlFile(filePath);
             }
         }
     }
