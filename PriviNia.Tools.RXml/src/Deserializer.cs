@@ -21,7 +21,7 @@ namespace PriviNia.Tools.RXml
 
         public static TOutType Deserialize<TOutType>(XmlDocument xmlDoc, string rootNodeName = null)
         {
-            var s = xmlDoc.OuterXml;
+            var outerXml = xmlDoc.OuterXml;
 
             XmlSerializer serializer;
             // A blank or whitespace name keeps the type's own root; otherwise the document root
@@ -36,7 +36,7 @@ namespace PriviNia.Tools.RXml
 
             // Deserialize throws InvalidOperationException when the root or content does not match
             // TOutType.
-            using (TextReader textReader = new StringReader(s))
+            using (TextReader textReader = new StringReader(outerXml))
             {
                 return (TOutType)serializer.Deserialize(textReader);
             }
