@@ -535,8 +535,7 @@ namespace PriviNia.Partners.Viewpoint
 			// Each raw statement gets its own context with the long timeout; the context used for
 			// the lookups in RunAsync keeps the default timeout.
 			ViewpointContext sdb = new ViewpointContext { Database = { CommandTimeout = minutesToTimeout } };
-			var queryExecuted = await sdb.Database.ExecuteSqlCommandAsync(sql);
-			return queryExecuted;
+			return await sdb.Database.ExecuteSqlCommandAsync(sql);
 		}
 
 		private AccountDbContext GetConformedContext()
