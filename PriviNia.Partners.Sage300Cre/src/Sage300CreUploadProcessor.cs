@@ -54,8 +54,7 @@ namespace PriviNia.Partners.Sage300Cre
 
         public override Processors.ServiceRunners.Upload.SourceTargetTypePair GetSourceTargetTypePair(string sourceTypeName)
         {
-            var pair = GetSourceTargetTypePairStatic(sourceTypeName, Log);
-            return pair;
+            return GetSourceTargetTypePairStatic(sourceTypeName, Log);
         }
 
         /// <summary>
