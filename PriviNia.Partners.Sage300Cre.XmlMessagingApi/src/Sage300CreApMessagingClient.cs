@@ -283,8 +283,7 @@ namespace PriviNia.Partners.Sage300Cre.XmlMessagingApi
 
             try
             {
-                var responseObject = Deserializer.Deserialize<PostMessageResponse>(messageResponseXml);
-                return responseObject;
+                return Deserializer.Deserialize<PostMessageResponse>(messageResponseXml);
             }
             catch (Exception ex)
             {
