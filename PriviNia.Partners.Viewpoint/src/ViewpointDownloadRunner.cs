@@ -1205,11 +1205,11 @@ namespace PriviNia.Partners.Viewpoint
             foreach (var uniqueRecord in uniqueRecords)
             {
                 log.Debug("Sending verification for Job Cost record with ID " + uniqueRecord.Key, null, logContext);
-                string gn = uniqueRecord.Value;
+                string importSequenceNumbers = uniqueRecord.Value;
 
                 // Job cost trackings are posted under the "ApInvoice" type, because their IDs are
                 // the source AP invoice IDs.
-                await UploadTrackingAsync("ApInvoice", uniqueRecord.Key, viewpointDownloadServiceId, gn);
+                await UploadTrackingAsync("ApInvoice", uniqueRecord.Key, viewpointDownloadServiceId, importSequenceNumbers);
             }
         }
 

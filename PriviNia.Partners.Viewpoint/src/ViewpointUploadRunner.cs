@@ -52,7 +52,7 @@ namespace PriviNia.Partners.Viewpoint
             log = new VelrilinLogger(typeof(ViewpointUploadRunner), orgId);
 
             ViewpointUploadConfig connectorConfig = _serviceConfiguration.ConfigurationAs<ViewpointUploadConfig>();
-            var logc = new LogContext(){jobid = _jobId.ToString(), OrganizationId = orgId};
+            var logContext = new LogContext(){jobid = _jobId.ToString(), OrganizationId = orgId};
             // The MEF constructor leaves dbReader, notifier and log null, so they are created
             // here. The other constructor lets them be supplied ready-made.
             if (dbReader == null)
@@ -66,11 +66,11 @@ namespace PriviNia.Partners.Viewpoint
                 );
             }
             if (notifier == null) {
-                notifier = BuildNotificationBuilder(_serviceConfiguration.Organization.Id, _serviceConfiguration.Service.Id, _serviceConfiguration.Configuration, logc);
+                notifier = BuildNotificationBuilder(_serviceConfiguration.Organization.Id, _serviceConfiguration.Service.Id, _serviceConfiguration.Configuration, logContext);
             }
             // This runs before any upload, so the real-time request is raised even if the batch
             // upload later throws.
-            SetUpRealTimeRunner(_serviceConfiguration,connectorConfig.EnableRealTime,logc);
+            SetUpRealTimeRunner(_serviceConfiguration,connectorConfig.EnableRealTime,logContext);
 
             await ReadAndUploadRecords(connectorConfig, _jobId, orgId);
 

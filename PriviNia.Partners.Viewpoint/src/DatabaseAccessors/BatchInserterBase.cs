@@ -286,11 +286,11 @@ namespace PriviNia.Partners.Viewpoint.DatabaseAccessors
             var conn = trans.Connection;
             // A phase group of zero means none was given, so the company's default phase group
             // from bHQCO is used instead.
-            int phs = phaseGroup != 0 ? phaseGroup : conn.ExecuteScalar<int>("SELECT PhaseGroup FROM bHQCO " +
+            int phaseGroupToUse = phaseGroup != 0 ? phaseGroup : conn.ExecuteScalar<int>("SELECT PhaseGroup FROM bHQCO " +
                 "WHERE HQCo = @Company", new { Company }, trans);
             // A null cost type becomes an empty string here, because Nullable ToString returns
             // empty for no value.
-            var getGlAcctParms = new DynamicParameters(new { HqCo = Company, Job = jobNumber, PhaseGroup = phs, Phase = phaseNumber, CostType = costType.ToString(), PhaseGroupDefaultsSwitch = "N" });
+            var getGlAcctParms = new DynamicParameters(new { HqCo = Company, Job = jobNumber, PhaseGroup = phaseGroupToUse, Phase = phaseNumber, CostType = costType.ToString(), PhaseGroupDefaultsSwitch = "N" });
             getGlAcctParms.Add("@glacct", null, DbType.String, ParameterDirection.Output, 255);
             getGlAcctParms.Add("@msg", null, DbType.String, ParameterDirection.Output, 255);
             getGlAcctParms.Add("@rcode", null, DbType.Int32, ParameterDirection.ReturnValue);
