@@ -17,16 +17,16 @@ namespace PriviNia.Partners.Viewpoint
         public readonly string InputMask;
         public readonly string ViewpointDataType;
         private readonly ILogger _log;
-        private readonly LogContext _lg;
+        private readonly LogContext _logContext;
         public Dictionary<string, string> FormattedValues { get; private set; }
         public ViewpointSqlHelper SqlHelper { get; set; }
 
-        public ViewpointFormatter(string viewpointDataType, ViewpointSqlHelper sqlHelper, ILogger log, LogContext lg = null)
+        public ViewpointFormatter(string viewpointDataType, ViewpointSqlHelper sqlHelper, ILogger log, LogContext logContext = null)
         {
             _log = log;
-            if (lg != null)
+            if (logContext != null)
             {
-                _lg = lg;
+                _logContext = logContext;
             }
             if (sqlHelper == null)
             {
@@ -72,14 +72,14 @@ namespace PriviNia.Partners.Viewpoint
                         {
                             connection.Open();
                         }
-                        formattedVal = SqlHelper.ApplyInputMask(InputMask, valueStr.Trim(), connection, _lg);
+                        formattedVal = SqlHelper.ApplyInputMask(InputMask, valueStr.Trim(), connection, _logContext);
                     }
                     else
                     {
 
                         using (var conn = SqlHelper.CreateNewConnection())
                         {
-                            formattedVal = SqlHelper.ApplyInputMask(InputMask, valueStr, conn, _lg);
+                            formattedVal = SqlHelper.ApplyInputMask(InputMask, valueStr, conn, _logContext);
                         }
 
                     }
@@ -88,7 +88,7 @@ namespace PriviNia.Partners.Viewpoint
                 {
                     // On any failure the trimmed input is returned and nothing is cached, so the
                     // next call for the same value tries the database again.
-                    _log.Warn(string.Format("Encountered Exception while formatting '{0}' as VP dataType '{1}'. Original Un-formatted value will be returned.", valueStr, ViewpointDataType), ex, _lg);
+                    _log.Warn(string.Format("Encountered Exception while formatting '{0}' as VP dataType '{1}'. Original Un-formatted value will be returned.", valueStr, ViewpointDataType), ex, _logContext);
                     return valueStr;
                 }
                 FormattedValues.Add(valueStr, formattedVal);
