@@ -176,9 +176,9 @@ namespace SqlHelper {
                     // read back after ExecuteNonQuery.
                     if (command.Parameters.Contains("@RETURN_VALUE"))
                     {
-                        object obj = command.Parameters["@RETURN_VALUE"].Value;
-                        if (obj != null)
-                            returnValue = Convert.ToInt32(obj);
+                        object rawReturnValue = command.Parameters["@RETURN_VALUE"].Value;
+                        if (rawReturnValue != null)
+                            returnValue = Convert.ToInt32(rawReturnValue);
                     }
                 }
                 else
@@ -191,9 +191,9 @@ namespace SqlHelper {
                         command.ExecuteNonQuery();
                         if (command.Parameters.Contains("@RETURN_VALUE"))
                         {
-                            object obj = command.Parameters["@RETURN_VALUE"].Value;
-                            if (obj != null)
-                                returnValue = Convert.ToInt32(obj);
+                            object rawReturnValue = command.Parameters["@RETURN_VALUE"].Value;
+                            if (rawReturnValue != null)
+                                returnValue = Convert.ToInt32(rawReturnValue);
                         }
                     }
                 }

@@ -106,9 +106,9 @@ namespace SqlHelper
                 }
             }
 
-            var result2 = ExecuteScalar($"SELECT OBJECT_ID(N'{safeTableName}', N'U')", conn);
+            var tableObjectId = ExecuteScalar($"SELECT OBJECT_ID(N'{safeTableName}', N'U')", conn);
 
-            return (result2 != null && !(result2 is DBNull));
+            return (tableObjectId != null && !(tableObjectId is DBNull));
 
         }
 
