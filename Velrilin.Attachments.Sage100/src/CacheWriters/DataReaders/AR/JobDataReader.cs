@@ -49,7 +49,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.AR
                 foreach (var job in jobs)
                 {
                     var jObject = JToken.FromObject(job);
-                    yield return jObject as JToken;
+                    yield return jObject;
                 }
             }
         }

@@ -48,7 +48,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
                 foreach (var item in items)
                 {
                     var jObject = JToken.FromObject(item);
-                    yield return jObject as JToken;
+                    yield return jObject;
                 }
             }
         }
