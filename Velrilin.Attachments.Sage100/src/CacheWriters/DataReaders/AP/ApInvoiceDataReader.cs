@@ -68,9 +68,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.AP
                     // Serialization must happen while the connection is still open only for the
                     // query; both result sets are already in memory, so the connection is not
                     // needed for it.
-                    var result = JToken.FromObject(apInvoice);
-
-                    yield return result;
+                    yield return JToken.FromObject(apInvoice);
                 }
             }
 

@@ -51,9 +51,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.AP
 
                 foreach (var vendor in vendors)
                 {
-                    var result = JToken.FromObject(vendor);
-
-                    yield return result;
+                    yield return JToken.FromObject(vendor);
                 }
             }
         }

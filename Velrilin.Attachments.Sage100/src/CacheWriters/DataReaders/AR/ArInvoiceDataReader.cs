@@ -69,8 +69,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.AR
                         // An invoice with no lines gets an empty array, not null. Lines whose
                         // Idref matches no returned invoice are dropped silently.
                         invoice.InvoiceLineItems = invoiceLineItems.Where(x => x.Idref.Equals(invoice.Idnum)).ToArray();
-                        var jObject = JToken.FromObject(invoice);
-                        yield return jObject;
+                        yield return JToken.FromObject(invoice);
                     }
                 }
             }

@@ -48,8 +48,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.AR
                 var jobs = conn.Query<Job>(GetSqlString(Idnum), new { idnum = Idnum });
                 foreach (var job in jobs)
                 {
-                    var jObject = JToken.FromObject(job);
-                    yield return jObject;
+                    yield return JToken.FromObject(job);
                 }
             }
         }

@@ -52,9 +52,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.AccountingReport
 
                 foreach (var chartOfAccount in chartOfAccounts)
                 {
-                    var result = JToken.FromObject(chartOfAccount);
-                    
-                    yield return result;
+                    yield return JToken.FromObject(chartOfAccount);
 
                 }
 

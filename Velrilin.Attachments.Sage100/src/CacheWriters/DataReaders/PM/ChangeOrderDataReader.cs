@@ -55,8 +55,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
                         // Each list is scanned once per change order.
                         changeOrder.PrimeChangeDetails = primeChangeDetails.Where(x => x.Idref.Equals(changeOrder.Idnum)).ToArray();
                         changeOrder.BudgetAndSubChangeDetails = budgetAndSubChangeDetails.Where(x => x.Idref.Equals(changeOrder.Idnum)).ToArray();
-                        var o = JToken.FromObject(changeOrder);
-                        yield return o;
+                        yield return JToken.FromObject(changeOrder);
                     }
                 }
             }

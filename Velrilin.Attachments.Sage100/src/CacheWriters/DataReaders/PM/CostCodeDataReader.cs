@@ -47,8 +47,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
                 var items = conn.Query<CostCode>(GetSqlString(Idnum), new { idnum = Idnum });
                 foreach (var item in items)
                 {
-                    var jObject = JToken.FromObject(item);
-                    yield return jObject;
+                    yield return JToken.FromObject(item);
                 }
             }
         }

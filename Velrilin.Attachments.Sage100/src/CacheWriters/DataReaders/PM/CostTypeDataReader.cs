@@ -42,8 +42,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
                 var items = conn.Query<CostType>(GetSqlString(_id), new { idnum = _id });
                 foreach (var item in items)
                 {
-                    var jObject = JToken.FromObject(item);
-                    yield return jObject;
+                    yield return JToken.FromObject(item);
                 }
             }
         }

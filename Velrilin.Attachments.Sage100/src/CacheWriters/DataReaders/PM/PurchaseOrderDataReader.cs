@@ -52,8 +52,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
                         // the full item list once per order, so the cost grows with orders times
                         // items.
                         purchaseOrder.PurchaseOrderLineItems = purchaseOrderItems.Where(x => x.Idref.Equals(purchaseOrder.Idnum)).ToArray();
-                        var o = JToken.FromObject(purchaseOrder);
-                        yield return o;
+                        yield return JToken.FromObject(purchaseOrder);
                     }
                 }
             }

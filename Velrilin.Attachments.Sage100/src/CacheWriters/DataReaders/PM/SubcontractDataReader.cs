@@ -105,8 +105,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
                 // connection stays open until the caller finishes or disposes the enumeration.
                 foreach (var val in v)
                 {
-                    var o = JToken.FromObject(val);
-                    yield return o;
+                    yield return JToken.FromObject(val);
                 }
             }
         }

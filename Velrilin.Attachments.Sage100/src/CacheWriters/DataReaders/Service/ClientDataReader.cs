@@ -44,8 +44,7 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.Service
                 // enumeration finishes or is disposed.
                 foreach (var val in v)
                 {
-                    var o = JToken.FromObject(val);
-                    yield return o;
+                    yield return JToken.FromObject(val);
                 }
             }
         }
