@@ -100,12 +100,12 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.PM
             {
                 // The same _id picks the SQL and fills @idnum. When it is null the SQL has no
                 // @idnum, so the unused parameter does not change the query.
-                var v = conn.Query<Velrilin.Attachments.Sage100.CacheWriters.Models.PM.Subcontract>(GetSqlString(_id), new { idnum = _id });
+                var subcontracts = conn.Query<Velrilin.Attachments.Sage100.CacheWriters.Models.PM.Subcontract>(GetSqlString(_id), new { idnum = _id });
                 // Rows come back as the query is read and are yielded one at a time. The
                 // connection stays open until the caller finishes or disposes the enumeration.
-                foreach (var val in v)
+                foreach (var subcontract in subcontracts)
                 {
-                    yield return JToken.FromObject(val);
+                    yield return JToken.FromObject(subcontract);
                 }
             }
         }

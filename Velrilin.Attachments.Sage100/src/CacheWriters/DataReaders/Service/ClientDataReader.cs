@@ -39,12 +39,12 @@ namespace Velrilin.Attachments.Sage100.CacheWriters.DataReaders.Service
             {
                 // Idnum both chooses the SQL and supplies @idnum. With a null id the query has no
                 // parameter, so the extra value is simply not used.
-                var v = conn.Query<Client>(GetSqlString(Idnum), new { idnum = Idnum });
+                var clients = conn.Query<Client>(GetSqlString(Idnum), new { idnum = Idnum });
                 // Rows are streamed one at a time, so the connection stays open until the
                 // enumeration finishes or is disposed.
-                foreach (var val in v)
+                foreach (var client in clients)
                 {
-                    yield return JToken.FromObject(val);
+                    yield return JToken.FromObject(client);
                 }
             }
         }

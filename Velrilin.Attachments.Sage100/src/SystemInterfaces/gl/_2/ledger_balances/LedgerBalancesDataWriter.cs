@@ -66,11 +66,11 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
             else
             {
                 // update
-                var r = decimal.Parse(lgrBalance.balnce.ToString()) + transactionTotal;
+                var updatedBalance = decimal.Parse(lgrBalance.balnce.ToString()) + transactionTotal;
                 
                 conn.Execute(UpdateLedgerBalanceSql, new
                 {
-                    balnce = r,
+                    balnce = updatedBalance,
                     recnum1 = long.Parse(lgrBalance.recnum.ToString())
                 }, transaction: trans);
             }
@@ -130,8 +130,8 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
             else
             {
                 // update
-                var r = decimal.Parse(subBalance.balnce.ToString()) + transactionTotal;
-                conn.Execute(UpdateSubaccountLedgerBalanceSql, new { balnce = r, recnum1 = long.Parse(subBalance.recnum.ToString()) },
+                var updatedBalance = decimal.Parse(subBalance.balnce.ToString()) + transactionTotal;
+                conn.Execute(UpdateSubaccountLedgerBalanceSql, new { balnce = updatedBalance, recnum1 = long.Parse(subBalance.recnum.ToString()) },
                     transaction: trans);
             }
 
@@ -184,10 +184,10 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
             else
             {
                 // update
-                var r = decimal.Parse(subBalance.balnce.ToString()) + transactionTotal;
+                var updatedBalance = decimal.Parse(subBalance.balnce.ToString()) + transactionTotal;
                 conn.Execute(UpdateSubaccountLedgerBalanceSql, new
                 {
-                    balnce = r,
+                    balnce = updatedBalance,
                     recnum1 = long.Parse(subBalance.recnum.ToString())
                 }, transaction: trans);
             }
@@ -243,11 +243,11 @@ namespace Velrilin.Attachments.Sage100.SystemInterfaces.gl._2.ledger_balances
             else
             {
                 // update
-                var r = decimal.Parse(lgrBalance.balnce.ToString()) + transactionTotal;
+                var updatedBalance = decimal.Parse(lgrBalance.balnce.ToString()) + transactionTotal;
                 
                 conn.Execute(UpdateLedgerBalanceSql, new
                 {
-                    balnce = r,
+                    balnce = updatedBalance,
                     recnum1 = long.Parse(lgrBalance.recnum.ToString())
                 }, transaction: trans);
             }
