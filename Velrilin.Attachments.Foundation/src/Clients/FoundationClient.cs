@@ -31,9 +31,7 @@ namespace Velrilin.Attachments.Foundation.Clients
             {
                 // Dapper's Query buffers its results by default, so the list is filled before the
                 // connection closes.
-                var i = con.Query<T>(query, @params);
-
-                return i;
+                return con.Query<T>(query, @params);
             }
         }
 
@@ -60,8 +58,7 @@ namespace Velrilin.Attachments.Foundation.Clients
         {
             using (var con = GetOpenConnection())
             {
-                var i = await con.QueryAsync<T>(query, @params);
-                return i;
+                return await con.QueryAsync<T>(query, @params);
             }
         }
 
