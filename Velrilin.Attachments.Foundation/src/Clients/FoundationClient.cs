@@ -42,15 +42,15 @@ namespace Velrilin.Attachments.Foundation.Clients
         {
             using (var con = GetOpenConnection())
             {
-                var i = await con.QueryAsync<T>(query, @params);
+                var records = await con.QueryAsync<T>(query, @params);
 
                 // Count() runs over the whole result. An empty result skips the reflection pass.
-                if (i.Count() > 0)
+                if (records.Count() > 0)
                 {
-                    TrimStrings(i);
+                    TrimStrings(records);
                 }
 
-                return i;
+                return records;
             }
         }
 
