@@ -220,15 +220,15 @@ namespace Velrilin.Core.DocumentStorage
             if (query.HasMoreResults)
             {
                 System.UriBuilder builder = new System.UriBuilder(uri);
-                var query1 = QueryHelpers.ParseQuery(builder.Query);
+                var queryParameters = QueryHelpers.ParseQuery(builder.Query);
                 int toffset = 0;
                 // The link reuses limit and offset from the incoming uri when they are present,
                 // not the values used for this read. For example, limit=10&offset=20 yields
                 // limit=10&offset=30.
-                limit = query1.ContainsKey("limit") ? System.Convert.ToInt32(query1["limit"]) : llimit;
-                if (query1.ContainsKey("offset"))
+                limit = queryParameters.ContainsKey("limit") ? System.Convert.ToInt32(queryParameters["limit"]) : llimit;
+                if (queryParameters.ContainsKey("offset"))
                 {
-                    toffset = System.Convert.ToInt32(query1["offset"]);
+                    toffset = System.Convert.ToInt32(queryParameters["offset"]);
                 }
                 offset = toffset + limit;
                 // The whole query string is replaced, so any other parameters in uri are dropped
