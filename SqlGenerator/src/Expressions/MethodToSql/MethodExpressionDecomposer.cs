@@ -256,11 +256,11 @@ namespace SqlGenerator.Expressions.MethodToSql
 
                 // .NET Substring counts from 0 and SQL SUBSTRING counts from 1, so the start is
                 // shifted. For example, Substring(2, 3) becomes SUBSTRING(x, 3, 3).
-                var right = expressionToSql.DecomposeExpression(Expression.Add(expression.Arguments.First(), Expression.Constant(1)));
+                var start = expressionToSql.DecomposeExpression(Expression.Add(expression.Arguments.First(), Expression.Constant(1)));
 
-                var right2 = expressionToSql.DecomposeExpression(expression.Arguments.Last());
+                var length = expressionToSql.DecomposeExpression(expression.Arguments.Last());
 
-                return $"SUBSTRING({left}, {right}, {right2})";
+                return $"SUBSTRING({left}, {start}, {length})";
             });
 
             RegisterDecomposer(stringType.GetMethod("Replace", new[] { stringType, stringType }), (expressionToSql, expression) =>
@@ -268,11 +268,11 @@ namespace SqlGenerator.Expressions.MethodToSql
                 var sourceArguments = expression.Object;
                 var left = expressionToSql.DecomposeExpression(sourceArguments);
 
-                var right = expressionToSql.DecomposeExpression(expression.Arguments.First());
+                var oldValue = expressionToSql.DecomposeExpression(expression.Arguments.First());
 
-                var right2 = expressionToSql.DecomposeExpression(expression.Arguments.Last());
+                var newValue = expressionToSql.DecomposeExpression(expression.Arguments.Last());
 
-                return $"REPLACE({left}, {right}, {right2})";
+                return $"REPLACE({left}, {oldValue}, {newValue})";
             });
 
             RegisterDecomposer(stringType.GetMethod("Contains", new[] { stringType }), (expressionToSql, expression) =>
