@@ -204,6 +204,6 @@ namespace Velrilin.Attachments.JsonUtilities
         /// <param name="propName">property name to check for</param>
         /// <returns>True if parent has propName and it is a JObject</returns>
         private static bool ParentHasPropName(JObject parent, string propName) =>
-            ((JObject)parent)?[propName] != null && (parent[propName] is JObject);
+            parent?[propName] != null && (parent[propName] is JObject);
     }
 }
