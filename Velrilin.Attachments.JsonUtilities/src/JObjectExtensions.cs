@@ -33,7 +33,7 @@ namespace Velrilin.Attachments.JsonUtilities
             // the same way on the matching properties for children to land on the right parent.
             var parentEnumerator = parents.GetEnumerator();
             // Null entries are dropped here, so passing null for an optional child is allowed.
-            var childrenEnumerators = childrenForJoin.Where(c => c != null).Select(c => (c, childEnumerator: c.Child.GetEnumerator())).ToList();
+            var childrenEnumerators = childrenForJoin.Where(c => c != null).Select(c => (childForJoin: c, childEnumerator: c.Child.GetEnumerator())).ToList();
 
             try
             {
@@ -55,13 +55,13 @@ namespace Velrilin.Attachments.JsonUtilities
                         {
                             // The subtype alone decides between merging one object and building an
                             // array.
-                            if (c.c is CustomFieldChildForJoin)
+                            if (c.childForJoin is CustomFieldChildForJoin)
                             {
-                                AddRelatedChildItemsAsJObject(currentParent, c.c, c.childEnumerator);
+                                AddRelatedChildItemsAsJObject(currentParent, c.childForJoin, c.childEnumerator);
                             }
                             else
                             {
-                                AddRelatedChildItemsAsJArray(currentParent, c.c, c.childEnumerator);
+                                AddRelatedChildItemsAsJArray(currentParent, c.childForJoin, c.childEnumerator);
                             }
                         });
                         // Return the parent with children attached
