@@ -60,18 +60,18 @@ namespace Velrilin.Attachments.Sage300.DataApi
                     if (!targetOriginalColumn.Name.Equals(targetOriginalColumn.DefaultName, StringComparison.InvariantCultureIgnoreCase))
                         continue;
 
-                    var tableModeFieldNumber = GetTableModeFieldNumber(connection, tableName, targetOriginalColumn.DefaultName);
-                    var originalFieldNumber = GetTableModeFieldNumber(connection, tableName, tableModeColumn.DefaultName);
+                    var originalColumnFieldNumber = GetTableModeFieldNumber(connection, tableName, targetOriginalColumn.DefaultName);
+                    var renamedColumnFieldNumber = GetTableModeFieldNumber(connection, tableName, tableModeColumn.DefaultName);
 
-                    if (tableModeFieldNumber > originalFieldNumber)
+                    if (originalColumnFieldNumber > renamedColumnFieldNumber)
                     {
-                        targetOriginalColumn.Name = $"{targetOriginalColumn.DefaultName}_{tableModeFieldNumber}";
+                        targetOriginalColumn.Name = $"{targetOriginalColumn.DefaultName}_{originalColumnFieldNumber}";
                         targetOriginalColumn.IsRenamed = true;
                         targetOriginalColumn.MoveIfRenamed = false;
                     }
                     else
                     {
-                        tableModeColumn.Name = $"{tableModeColumn.CustomName}_{originalFieldNumber}";
+                        tableModeColumn.Name = $"{tableModeColumn.CustomName}_{renamedColumnFieldNumber}";
                         tableModeColumn.IsRenamed = true;
                     }
                 }
