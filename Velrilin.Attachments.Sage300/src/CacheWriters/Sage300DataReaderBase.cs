@@ -37,7 +37,7 @@ namespace Velrilin.Attachments.Sage300.CacheWriters
         {
             SystemConfig = systemConfig ?? throw new ArgumentNullException(nameof(systemConfig));
             // A missing connection string fails at construction rather than at the first query.
-            ConnectionString = (string)SystemConfig.ConnectionString ?? throw new Exception("No Sage300 Connection String input.");
+            ConnectionString = SystemConfig.ConnectionString ?? throw new Exception("No Sage300 Connection String input.");
             JsonSerializer = JsonSerializer.CreateDefault();
             // Every JObject built by QueryToJObjectEnumerable goes through this serializer, so the
             // decimal converter shapes all numeric values.

@@ -85,7 +85,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.equipments.change
 
             string equipment = rootJObject["__key"]["Equipment"]?.ToString() ?? "";
 
-            var toCacheJson = (JObject)_dataReader.GetCachedChanges(equipment);
+            var toCacheJson = _dataReader.GetCachedChanges(equipment);
             if (toCacheJson == null)
             {
                 return (null, null, false);

@@ -203,7 +203,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_states.ch
             // fields. The conversion to the model follows, so it sees the merged values.
             var fieldsToUpdate = Merge(actionJObject, cachedChanges);
 
-            var sageData = ((JToken) cachedChanges).ToObject<EmployeeState>();
+            var sageData = cachedChanges.ToObject<EmployeeState>();
             return (sageData, fieldsToUpdate, false);
         }
     }

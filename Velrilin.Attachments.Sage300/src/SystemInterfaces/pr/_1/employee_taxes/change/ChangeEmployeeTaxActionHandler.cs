@@ -193,7 +193,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes.cha
             // Merge reports which fields the input changed. The row is converted to the model only
             // after the merge, so the result carries the merged values.
             HashSet<string> fieldsToUpdate = Merge(jObject, cachedChanges);
-            EmployeeTax sageData = ((JToken)(object)cachedChanges).ToObject<EmployeeTax>();
+            EmployeeTax sageData = cachedChanges.ToObject<EmployeeTax>();
             return (sageData, fieldsToUpdate, default(bool));
         }
     }
