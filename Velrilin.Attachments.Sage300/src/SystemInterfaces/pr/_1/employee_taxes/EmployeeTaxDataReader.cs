@@ -53,9 +53,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes
                 }
             };
             
-            var masterEmployees = _sageDataEmployeeFederalTax.ReadJObject(readParameters);
-
-            return masterEmployees;
+            return _sageDataEmployeeFederalTax.ReadJObject(readParameters);
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_taxes
             string cmd = "SELECT TOP 1 tax_level FROM PRX_TAX__TAX WHERE tax_id = ?taxId?";
             // A null taxId is sent as an empty string, so it matches only a blank tax_id; when
             // nothing matches, the result is null.
-            var taxLevl = connection.ExecuteScalar<string>(cmd, new { taxId = taxId ?? string.Empty });
-            return taxLevl;
+            return connection.ExecuteScalar<string>(cmd, new { taxId = taxId ?? string.Empty });
         }
     }
 }

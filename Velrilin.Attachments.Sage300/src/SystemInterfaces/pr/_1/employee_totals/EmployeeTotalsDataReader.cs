@@ -142,9 +142,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_totals
                 }
             };
 
-            var masterEmployees = _sageDataEmployeeTotals.ReadJObject(readParameters);
-
-            return masterEmployees;
+            return _sageDataEmployeeTotals.ReadJObject(readParameters);
         }
 
     }

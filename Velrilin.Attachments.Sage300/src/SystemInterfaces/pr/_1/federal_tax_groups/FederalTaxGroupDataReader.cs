@@ -40,9 +40,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.federal_tax_groups
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var federalTaxGroups = _sageData.ReadJObject(readParameters);
-
-            return federalTaxGroups;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

@@ -40,9 +40,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.fringes
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var payCheckFringes = _sageData.ReadJObject(readParameters);
-
-            return payCheckFringes;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

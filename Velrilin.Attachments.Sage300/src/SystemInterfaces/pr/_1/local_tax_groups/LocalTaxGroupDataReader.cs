@@ -40,9 +40,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.local_tax_groups
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var localTaxes = _sageData.ReadJObject(readParameters);
-
-            return localTaxes;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

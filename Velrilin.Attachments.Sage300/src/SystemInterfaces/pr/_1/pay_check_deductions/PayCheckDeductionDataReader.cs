@@ -54,9 +54,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_deductio
                 }
             };
 
-            var payCheckDeductions = _sageData.ReadJObject(readParameters);
-
-            return payCheckDeductions;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

@@ -42,9 +42,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_fringes
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var payCheckFringes = _sageDataPayCheckFringe.ReadJObject(readParameters);
-
-            return payCheckFringes;
+            return _sageDataPayCheckFringe.ReadJObject(readParameters);
         }
     }
 }

@@ -39,9 +39,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_pay_ids
                 TableName = "PRT_CURRENT__CHECK_PAY"
             };
 
-            var checkPays = _sageData.ReadJObject(readParameters);
-
-            return checkPays;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

@@ -45,9 +45,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_check_taxes
             };
 
             // Reads the whole table with no filter, so every run loads all current check taxes.
-            var payCheckTaxes = _sageData.ReadJObject(readParameters);
-
-            return payCheckTaxes;
+            return _sageData.ReadJObject(readParameters);
         }
 
     }

@@ -41,9 +41,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_checks
                 TableName = "PRT_CURRENT__CHECK"
             };
 
-            var payChecks = _sageData.ReadJObject(readParameters);
-
-            return payChecks;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

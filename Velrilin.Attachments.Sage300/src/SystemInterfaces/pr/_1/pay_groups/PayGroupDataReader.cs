@@ -44,9 +44,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pay_groups
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var payGroups = _sageDataPayGroup.ReadJObject(readParameters);
-
-            return payGroups;
+            return _sageDataPayGroup.ReadJObject(readParameters);
         }
     }
 }

@@ -41,9 +41,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.pays
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var pays = _sageData.ReadJObject(readParameters);
-
-            return pays;
+            return _sageData.ReadJObject(readParameters);
         }
     }
 }

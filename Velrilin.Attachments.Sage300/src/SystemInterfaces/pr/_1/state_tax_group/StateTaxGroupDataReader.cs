@@ -34,8 +34,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.state_tax_group
 
         protected override IEnumerable<Newtonsoft.Json.Linq.JToken> GetSage300Objects()
         {
-            var stateTaxes = GetStateTaxes();
-            return stateTaxes;
+            return GetStateTaxes();
         }
 
         private IEnumerable<Newtonsoft.Json.Linq.JObject> GetStateTaxes()
@@ -48,8 +47,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.state_tax_group
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var stateTaxJson = _sageData.ReadJObject(parameters);
-            return stateTaxJson;
+            return _sageData.ReadJObject(parameters);
 
         }
     }

@@ -34,8 +34,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_classes
 
         protected override IEnumerable<Newtonsoft.Json.Linq.JToken> GetSage300Objects()
         {
-            var unionClasses = GetUnionClasses();
-            return unionClasses;
+            return GetUnionClasses();
         }
 
         private IEnumerable<Newtonsoft.Json.Linq.JObject> GetUnionClasses()
@@ -47,8 +46,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_classes
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var unionClassJson = _sageData.ReadJObject(parameters);
-            return unionClassJson;
+            return _sageData.ReadJObject(parameters);
 
         }
     }

@@ -35,8 +35,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_items
 
         protected override IEnumerable<Newtonsoft.Json.Linq.JToken> GetSage300Objects()
         {
-            var unionItems = GetUnionItem();
-            return unionItems;
+            return GetUnionItem();
         }
 
         private IEnumerable<Newtonsoft.Json.Linq.JToken> GetUnionItem()
@@ -48,8 +47,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_items
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var unionJson = _sageDataUnionItem.ReadJObject(parameters);
-            return unionJson;
+            return _sageDataUnionItem.ReadJObject(parameters);
 
         }
     }

@@ -36,8 +36,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_locals
 
         protected override IEnumerable<Newtonsoft.Json.Linq.JToken> GetSage300Objects()
         {
-            var unionLocals = GetUnionLocals();
-            return unionLocals;
+            return GetUnionLocals();
         }
 
         private IEnumerable<Newtonsoft.Json.Linq.JObject> GetUnionLocals()
@@ -49,8 +48,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.union_locals
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var unionLocalJson = _sageData.ReadJObject(parameters);
-            return unionLocalJson;
+            return _sageData.ReadJObject(parameters);
 
         }
     }

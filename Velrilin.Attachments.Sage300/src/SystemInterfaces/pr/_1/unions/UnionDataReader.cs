@@ -34,8 +34,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.unions
 
         protected override IEnumerable<Newtonsoft.Json.Linq.JToken> GetSage300Objects()
         {
-            var unions = GetUnions();
-            return unions;
+            return GetUnions();
         }
 
         private IEnumerable<Newtonsoft.Json.Linq.JObject> GetUnions()
@@ -47,8 +46,7 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.unions
                 OrderByFields = PRIMARY_KEY_COLUMNS
             };
 
-            var unionJson = _sageData.ReadJObject(parameters);
-            return unionJson;
+            return _sageData.ReadJObject(parameters);
 
         }
     }
