@@ -73,8 +73,7 @@ namespace Velrilin.Attachments.Spectrum
         {
             try
             {
-                var result = await InternalHandleQueuedActionAsync(actionInstance, cancellationToken);
-                return result;
+                return await InternalHandleQueuedActionAsync(actionInstance, cancellationToken);
             }
             catch (Exception e)
             {

@@ -11,8 +11,7 @@ namespace Velrilin.Attachments.Spectrum.Extensions
         /// </summary>
         public static SqlConnection GetOpenConnection(this SpectrumCompanyConfig spectrumCompanyConfig)
         {
-            var connection = new SqlConnection(spectrumCompanyConfig.ConnectionString);
-            return connection;
+            return new SqlConnection(spectrumCompanyConfig.ConnectionString);
         }
     }
 }

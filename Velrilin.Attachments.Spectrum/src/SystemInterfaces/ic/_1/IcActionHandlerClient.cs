@@ -29,8 +29,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ic._1
             // Authorization_ID is already present, so a request cannot be sent twice.
             var spectrumCompanyConfig = GetSpectrumCompanyConfig(request["Company_Code"].ToString());
             request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
-            var result = InvokeFromJObject(jrService, "AddJob_Reqs", request);
-            return result;
+            return InvokeFromJObject(jrService, "AddJob_Reqs", request);
 
         }
         /// <summary>
@@ -46,8 +45,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ic._1
 
             var spectrumCompanyConfig = GetSpectrumCompanyConfig(request["Company_Code"].ToString());
             request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
-            var result = InvokeFromJObject(addInventoryItemService, "AddInv_Req", request);
-            return result;
+            return InvokeFromJObject(addInventoryItemService, "AddInv_Req", request);
         }
     }
 }

@@ -240,9 +240,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.po._1
         sqlQuery += @" AND LTRIM(PO_Number) = @PONumber";
       }
 
-      var details = QueryToJObjectEnumerable(sqlQuery, parameters, connection, jsonSerializer);
-
-      return details;
+      return QueryToJObjectEnumerable(sqlQuery, parameters, connection, jsonSerializer);
     }
 
     private static IEnumerable<JObject> QueryToJObjectEnumerable(string sqlQuery, object parameters, IDbConnection connection, JsonSerializer jsonSerializer)

@@ -25,9 +25,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.cm._1.bank_accounts
         {
             var query = @"SELECT * FROM BR_BANK_ACCOUNT_MC WITH (NOLOCK) WHERE Company_Code = @CompanyCode";
 
-            var objects = QueryToJObjectEnumerable(query, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode }, connection);
-
-            return objects;
+            return QueryToJObjectEnumerable(query, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode }, connection);
         }
     }
 }

@@ -25,9 +25,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.cm._1.bank_acct_card_de
         {
             var query = @"SELECT * FROM BR_CARD_ACCOUNT_DETAIL_MC WITH (NOLOCK) WHERE Company_Code = @CompanyCode";
 
-            var objects = QueryToJObjectEnumerable(query, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode }, connection);
-
-            return objects;
+            return QueryToJObjectEnumerable(query, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode }, connection);
         }
     }
 }

@@ -36,9 +36,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.gl._1.departments
 
             // Returns only the code, the description and the company key. Selecting more columns
             // would change the uploaded object shape.
-            var objects = QueryToJObjectEnumerable(ddl, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode}, connection);
-
-            return objects;
+            return QueryToJObjectEnumerable(ddl, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode}, connection);
         }
     }
 }

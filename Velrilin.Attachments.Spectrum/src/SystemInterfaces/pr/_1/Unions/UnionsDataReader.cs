@@ -220,8 +220,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.pr._1.Unions
                 var queriedDeductions = RunQuery(deductionsSQL);
 
                 // Returns null when no union has this code.
-                var singleUnion = JoinParentAndChildren(queriedUnions, BuildChildForJoin("Fringes_List", queriedFringes), BuildChildForJoin("Deductions_List", queriedDeductions)).FirstOrDefault();
-                return singleUnion;
+                return JoinParentAndChildren(queriedUnions, BuildChildForJoin("Fringes_List", queriedFringes), BuildChildForJoin("Deductions_List", queriedDeductions)).FirstOrDefault();
             }
         }
 
