@@ -114,10 +114,10 @@ public class EmployeesReqApiClient : BaseSpectrumApiClient, IApiClient
         {
             // A reply counts as an error if the first result has an Error_Message, or if it is a
             // bare JSON string containing "Unauthorized:".
-            if (jsont as JObject is JObject responseObject)
+            if (jsont is JObject responseObject)
             {
                 // Only the first element of the returned array is checked for Error_Message.
-                if (responseObject?[_parentJsonName] as JArray is JArray jArray)
+                if (responseObject?[_parentJsonName] is JArray jArray)
                 {
                     if (jArray.Count > 0)
                     {

@@ -16,7 +16,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.jc._1.job_phase_summari
         public JobPhaseSummariesDataReader(SpectrumSystemConfig systemConfig, IServiceJobContext serviceJobContext, ILogger logger) : base(systemConfig, logger)
         {
             // Reads the config once at construction, so changes take effect only on a new reader.
-            var config = (JcCacheWriterConfig)serviceJobContext.ConfigurationProvider.ConfigurationAs<JcCacheWriterConfig>();
+            var config = serviceJobContext.ConfigurationProvider.ConfigurationAs<JcCacheWriterConfig>();
             _jobPhaseSummariesConfig = config.ApiConfig.JobPhaseSummaryConfig;
         }
 
