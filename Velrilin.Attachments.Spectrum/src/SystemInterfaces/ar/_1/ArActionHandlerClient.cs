@@ -32,66 +32,66 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1
 
         public SpectrumDataExchangeResult AddCustomer(JObject request, string authenticationToken)
         {
-            var ddo = new AddCustomerService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
+            var service = new AddCustomerService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
 
             // Company_Code must be present on the request; indexing a missing key yields null, and
             // calling ToString on it throws before anything is sent.
-            var sctsys = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
+            var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
 
             // JObject.Add throws if Authorization_ID is already on the request, so callers must
             // not set it themselves and the same JObject cannot be passed in twice.
-            request.Add("Authorization_ID", sctsys.AuthorizationId);
+            request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
 
             // The operation name passed here must match what the data exchange service expects for
             // this call; it is not the method name.
-            return this.InvokeFromJObject(ddo, "AddCustomer", request);
+            return this.InvokeFromJObject(service, "AddCustomer", request);
         }
         //--------------------------------------------------------------
         public SpectrumDataExchangeResult ARChangeRequest(JObject request, string authenticationToken)
         {
-            var ddo = new ARChangeRequestService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
+            var service = new ARChangeRequestService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
 
-            var sctsys = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
+            var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
 
-            request.Add("Authorization_ID", sctsys.AuthorizationId);
+            request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
 
-            return this.InvokeFromJObject(ddo, "ARChangeRequest", request);
+            return this.InvokeFromJObject(service, "ARChangeRequest", request);
         }
 
         //--------------------------------------------------------------
         public SpectrumDataExchangeResult AddCustomerBillto(JObject request, string authenticationToken)
         {
-            var ddo = new CustomerBilltoService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
+            var service = new CustomerBilltoService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
 
-            var sctsys = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
+            var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
 
-            request.Add("Authorization_ID", sctsys.AuthorizationId);
+            request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
 
             // The operation is named CustomerBillto even though the method is AddCustomerBillto.
-            return this.InvokeFromJObject(ddo, "CustomerBillto", request);
+            return this.InvokeFromJObject(service, "CustomerBillto", request);
         }
         //--------------------------------------------------------------
         public SpectrumDataExchangeResult AddReceipts(JObject request, string authenticationToken)
         {
-            var ddo = new UnpostedCashReceiptsAddService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
+            var service = new UnpostedCashReceiptsAddService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
 
-            var sctsys = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
+            var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
 
-            request.Add("Authorization_ID", sctsys.AuthorizationId);
+            request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
 
             // Receipts go out under the operation name AddCash_Receipts.
-            return this.InvokeFromJObject(ddo, "AddCash_Receipts", request);
+            return this.InvokeFromJObject(service, "AddCash_Receipts", request);
         }
         //--------------------------------------------------------------
         public SpectrumDataExchangeResult UpsertChangeOrder(JObject request, string authenticationToken)
         {
-            var ddo = new ARChangeOrderService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
+            var service = new ARChangeOrderService(SystemConfig.ApiRootUrl) { AuthenticationToken = authenticationToken };
 
-            var sctsys = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
+            var spectrumCompanyConfig = this.GetSpectrumCompanyConfig(request["Company_Code"].ToString());
 
-            request.Add("Authorization_ID", sctsys.AuthorizationId);
+            request.Add("Authorization_ID", spectrumCompanyConfig.AuthorizationId);
 
-            return this.InvokeFromJObject(ddo, "ARChangeOrder", request);
+            return this.InvokeFromJObject(service, "ARChangeOrder", request);
         }
 
     }
