@@ -18,11 +18,11 @@ namespace Velrilin.Attachments.Spectrum.Api.IC.InventoryItems
 
         protected override System.Net.WebRequest GetWebRequest(System.Uri uri)
         {
-            var super = base.GetWebRequest(uri);
+            var webRequest = base.GetWebRequest(uri);
 
-            SetAuthenticationHeader(super.Headers);
+            SetAuthenticationHeader(webRequest.Headers);
 
-            return super;
+            return webRequest;
         }
 
         private System.Threading.SendOrPostCallback AddInv_ReqOperationCompleted;

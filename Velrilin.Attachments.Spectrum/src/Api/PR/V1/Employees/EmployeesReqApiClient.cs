@@ -68,16 +68,16 @@ public class EmployeesReqApiClient : BaseSpectrumApiClient, IApiClient
             jObject.FixDateFormat("Rehire_Date_List2");
             
             // empty string for required fields
-            var employeeSuffixJoken = jObject?["Employee_Suffix"] as JValue;
+            var employeeSuffixValue = jObject?["Employee_Suffix"] as JValue;
             // Only a property that is present and null becomes an empty string. A missing property
             // is not added.
-            if (employeeSuffixJoken != null && employeeSuffixJoken.Value == null)
+            if (employeeSuffixValue != null && employeeSuffixValue.Value == null)
                 jObject!["Employee_Suffix"] = "";
-            var standardWorkingHoursJoken = jObject!["Standard_Work_Hours"] as JValue;
-            if (standardWorkingHoursJoken != null && standardWorkingHoursJoken.Value == null)
+            var standardWorkHoursValue = jObject!["Standard_Work_Hours"] as JValue;
+            if (standardWorkHoursValue != null && standardWorkHoursValue.Value == null)
                 jObject!["Standard_Work_Hours"] = "";
-            var empForeignHoursJoken = jObject!["Emp_Foreign"] as JValue;
-            if (empForeignHoursJoken != null && empForeignHoursJoken.Value == null)
+            var empForeignValue = jObject!["Emp_Foreign"] as JValue;
+            if (empForeignValue != null && empForeignValue.Value == null)
                 jObject!["Emp_Foreign"] = "";
 
         }

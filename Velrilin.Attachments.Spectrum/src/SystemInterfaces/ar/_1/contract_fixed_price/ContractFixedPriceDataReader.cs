@@ -45,12 +45,12 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ar._1.contract_fixed_pr
 
         public IEnumerable<JToken> GetSpectrumObject(ContractKey key, IDbConnection connection)
         {
-            var harderSql = HEADER_SQL.Replace(
+            var headerSql = HEADER_SQL.Replace(
                 "/*and*/",
                 " AND LTRIM(Customer_Code) = LTRIM(@CustomerCode) AND LTRIM(Job_Number) = LTRIM(@JobNumber) ");
             // All three parameters, @CompanyCode, @CustomerCode and @JobNumber, bind from the
             // key's property names.
-            var contracts = QueryToJObjectEnumerable(harderSql, key, connection);
+            var contracts = QueryToJObjectEnumerable(headerSql, key, connection);
 
             // The c prefix is needed because the key columns exist in more than one joined table.
             var headerCustomFieldsSql = HEADER_CUSTOMFIELDS_SQL.Replace(

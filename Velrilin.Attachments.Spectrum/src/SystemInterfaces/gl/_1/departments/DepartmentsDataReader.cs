@@ -22,7 +22,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.gl._1.departments
             SpectrumCompanyConfig systemConfigSpectrumCompanyConfig, 
             IDbConnection connection)
         {
-            var ddl = @"SELECT 
+            var query = @"SELECT 
                             Company_Code,
                             Department_Code,
                             Description
@@ -36,7 +36,7 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.gl._1.departments
 
             // Returns only the code, the description and the company key. Selecting more columns
             // would change the uploaded object shape.
-            return QueryToJObjectEnumerable(ddl, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode}, connection);
+            return QueryToJObjectEnumerable(query, new { CompanyCode = systemConfigSpectrumCompanyConfig.CompanyCode}, connection);
         }
     }
 }
