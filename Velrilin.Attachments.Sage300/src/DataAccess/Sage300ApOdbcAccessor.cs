@@ -71,11 +71,11 @@ namespace Velrilin.Attachments.Sage300.DataAccess
             {
                 // Dapper's Query buffers by default, so all batches are read before the first one
                 // is yielded.
-                IEnumerable<Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_batches.InvoiceBatch> invoices = conn.Query<Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_batches.InvoiceBatch>(BatchSelect);
+                IEnumerable<Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_batches.InvoiceBatch> batches = conn.Query<Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_batches.InvoiceBatch>(BatchSelect);
 
-                foreach (Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_batches.InvoiceBatch invoice in invoices)
+                foreach (Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.invoice_batches.InvoiceBatch batch in batches)
                 {
-                    yield return invoice;
+                    yield return batch;
                 }
             }
         }

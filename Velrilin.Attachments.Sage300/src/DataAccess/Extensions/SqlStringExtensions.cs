@@ -25,14 +25,14 @@ namespace Velrilin.Attachments.Sage300.DataAccess.Extensions
             // Example: new { Job = 1, Phase = 2 } gives " where Job = ? AND Phase = ?".
             sqlString += " where ";
             var lastProp = whereProperties.Last();
-            foreach (var wereProp in whereProperties)
+            foreach (var whereProp in whereProperties)
             {
-                if (wereProp.Equals(lastProp))
+                if (whereProp.Equals(lastProp))
                 {
-                    sqlString += (wereProp.Name + " = ?");
+                    sqlString += (whereProp.Name + " = ?");
                     continue;
                 }
-                sqlString += (wereProp.Name + " = ? AND ");
+                sqlString += (whereProp.Name + " = ? AND ");
             }
 
             return sqlString;
