@@ -124,13 +124,13 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendors.change
         fieldsToUpdate.Remove(field);
 
       // Convert the merged json back to a vendor model
-      var obj = currentVendor.ToObject<VendorModel>();
+      var vendorModel = currentVendor.ToObject<VendorModel>();
       // The key from __key wins over any Vendor value given in the body.
-      obj.Vendor = vendor;
+      vendorModel.Vendor = vendor;
 
       // Handle conditional fields related to T5018 Settings
-      SetUpConditionalInputsForT5018Settings(obj, fieldsToUpdate);
-      return (obj, fieldsToUpdate, customFieldsChanged);
+      SetUpConditionalInputsForT5018Settings(vendorModel, fieldsToUpdate);
+      return (vendorModel, fieldsToUpdate, customFieldsChanged);
     }
 
     /// <summary>
@@ -144,23 +144,23 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.ap._1.vendors.change
 
       // Spaces and dashes are removed before the length check, so "0110-0001 5" is treated as nine
       // digits.
-      string c = routingNumber.Replace(" ", String.Empty).Replace("-", String.Empty);
+      string digits = routingNumber.Replace(" ", String.Empty).Replace("-", String.Empty);
 
-      if (c.Length != 9)
+      if (digits.Length != 9)
         throw new ArgumentException("Parameter Bank_ID should have 9 digits");
 
       int checksum = 0;
 
-      for (int i = 0; i < c.Length; i += 3)
+      for (int i = 0; i < digits.Length; i += 3)
       {
         // A non-digit character makes int.Parse throw a FormatException, not an ArgumentException.
-        int d1 = int.Parse(c[i].ToString());
+        int d1 = int.Parse(digits[i].ToString());
         checksum += d1 * 3;
 
-        int d2 = int.Parse(c[i + 1].ToString());
+        int d2 = int.Parse(digits[i + 1].ToString());
         checksum += d2 * 7;
 
-        int d3 = int.Parse(c[i + 2].ToString());
+        int d3 = int.Parse(digits[i + 2].ToString());
         checksum += d3;
       }
 
