@@ -23,36 +23,36 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			IDbConnection conn = trans.Connection;
 			// The duplicate check runs inside the batch transaction, so rows this same transaction
 			// has already inserted count as existing too.
-			int? num = SubcontractExists(subcontract.SubcontractNumber, trans);
-			if (num.HasValue)
+			int? existingKeyId = SubcontractExists(subcontract.SubcontractNumber, trans);
+			if (existingKeyId.HasValue)
 			{
-				string text = "Subcontract already exists in Viewpoint, so it will not be inserted.";
-				base.Log.Warn(text, null, null);
-				throw new BatchInsertException(text, DownloadErrorCode.DuplicateCode);
+				string duplicateMessage = "Subcontract already exists in Viewpoint, so it will not be inserted.";
+				base.Log.Warn(duplicateMessage, null, null);
+				throw new BatchInsertException(duplicateMessage, DownloadErrorCode.DuplicateCode);
 			}
 			Vendor vendor = subcontract.Vendor;
 			if (vendor == null || !vendor.KeyId.HasValue)
 			{
-				string text4 = "Subcontract cannot be downloaded - vendor has not been downloaded to Viewpoint.";
-				base.Log.Error(text4, null, null);
-				throw new BatchInsertException(text4);
+				string missingVendorMessage = "Subcontract cannot be downloaded - vendor has not been downloaded to Viewpoint.";
+				base.Log.Error(missingVendorMessage, null, null);
+				throw new BatchInsertException(missingVendorMessage);
 			}
 			int vendorNumberByKeyId = GetVendorNumberByKeyId(trans, vendor.KeyId.Value);
 			// One batch sequence number is shared by the header and every item row, which ties the
 			// items to this subcontract within the batch.
 			int nextBatchedItemSequenceNumber = GetNextBatchedItemSequenceNumber(trans, base.BatchMonth, batchId);
 			ViewpointFormatter jobFormatter = DatabaseMutator.JobFormatter;
-			string text2 = subcontract.JobCode;
-			if (text2 == null)
+			string jobCode = subcontract.JobCode;
+			if (jobCode == null)
 			{
-				text2 = subcontract.Job?.JobCode;
+				jobCode = subcontract.Job?.JobCode;
 			}
-			string formattedValue = jobFormatter.GetFormattedValue(text2);
-			if (string.IsNullOrEmpty(formattedValue))
+			string jobNumber = jobFormatter.GetFormattedValue(jobCode);
+			if (string.IsNullOrEmpty(jobNumber))
 			{
-				string text3 = "Subcontract cannot be downloaded - job number has not been assigned.";
-				base.Log.Error(text3, null, null);
-				throw new BatchInsertException(text3);
+				string missingJobMessage = "Subcontract cannot be downloaded - job number has not been assigned.";
+				base.Log.Error(missingJobMessage, null, null);
+				throw new BatchInsertException(missingJobMessage);
 			}
 			// A job or job company of 0 means none was given, so the writer's own company is used;
 			// the same fallback applies to each item's job company.
@@ -61,14 +61,14 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			{
 				receivingCompany = Company;
 			}
-			InsertSubcontract(conn, trans, BatchMonth, batchId, Company, nextBatchedItemSequenceNumber, subcontract.SubcontractNumber, receivingCompany, formattedValue, subcontract.Description, vendor.Group, vendorNumberByKeyId, subcontract.Notes, subcontract.MaxRetainagePercent, subcontract.MaxRetainageAmount, subcontract.StartDate, subcontract.ComplianceGroup);
-			List<SubcontractItem> list = subcontract.SubcontractItems.ToList();
+			InsertSubcontract(conn, trans, BatchMonth, batchId, Company, nextBatchedItemSequenceNumber, subcontract.SubcontractNumber, receivingCompany, jobNumber, subcontract.Description, vendor.Group, vendorNumberByKeyId, subcontract.Notes, subcontract.MaxRetainagePercent, subcontract.MaxRetainageAmount, subcontract.StartDate, subcontract.ComplianceGroup);
+			List<SubcontractItem> items = subcontract.SubcontractItems.ToList();
 			decimal maxRetainagePercent = subcontract.MaxRetainagePercent;
 			// Tax details are looked up once from the header's job and vendor and then applied to
 			// every item, even when an item names another job.
-			CommitmentTaxInfo taxInfo = GetTaxInfo(formattedValue, Company, vendorNumberByKeyId, vendor.Group, CompanyConfig.TaxGroup, true);
+			CommitmentTaxInfo taxInfo = GetTaxInfo(jobNumber, Company, vendorNumberByKeyId, vendor.Group, CompanyConfig.TaxGroup, true);
 			{
-				IEnumerator<SubcontractItem> enumerator = (from x in list
+				IEnumerator<SubcontractItem> enumerator = (from x in items
 					orderby x.InsertOrder
 					select x).GetEnumerator();
 				try
@@ -81,7 +81,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 						// FindKeyIdsAsync looks items up by their sorted index, so the two agree
 						// only when the list is already in InsertOrder. If two items are equal,
 						// IndexOf returns the first match, and both rows get the same SLItem.
-						int subcontractItemPosition = list.IndexOf(current) + 1;
+						int subcontractItemPosition = items.IndexOf(current) + 1;
 						InsertSubcontractItem(conn, trans, BatchMonth, batchId, Company, nextBatchedItemSequenceNumber, subcontractItemPosition, current, maxRetainagePercent, taxInfo);
 					}
 				}
@@ -162,22 +162,22 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			CommandType? commandType = CommandType.StoredProcedure;
 			sqlConnection2.Execute(sql, param, (IDbTransaction)null, (int?)null, (CommandType?)commandType);
 			SqlConnection sqlConnection3 = sqlConnection;
-			string sql2 = "SELECT @@IDENTITY";
-			int? keyId = null;
+			string identitySql = "SELECT @@IDENTITY";
+			int? identityCommandTimeout = null;
 			commandType = null;
 			// @@IDENTITY is the last identity made on this connection in any scope, including by
 			// triggers, so it is the bHQBC key only if the procedure's last identity insert was
 			// that row; it is then mapped to the BatchId the caller needs.
-			int num = sqlConnection3.ExecuteScalar<int>(sql2, null, null, keyId, (CommandType?)commandType);
+			int batchKeyId = sqlConnection3.ExecuteScalar<int>(identitySql, null, null, identityCommandTimeout, (CommandType?)commandType);
 			SqlConnection sqlConnection4 = sqlConnection;
-			string sql3 = "SELECT BatchId FROM bHQBC WHERE KeyID = @keyId";
-			var param2 = new
+			string batchIdSql = "SELECT BatchId FROM bHQBC WHERE KeyID = @keyId";
+			var batchIdParam = new
 			{
-				keyId = num
+				keyId = batchKeyId
 			};
-			int? keyId2 = null;
+			int? batchIdCommandTimeout = null;
 			commandType = null;
-			return sqlConnection4.ExecuteScalar<int>(sql3, param2, null, keyId2, (CommandType?)commandType);
+			return sqlConnection4.ExecuteScalar<int>(batchIdSql, batchIdParam, null, batchIdCommandTimeout, (CommandType?)commandType);
 		}
 
 		protected int? SubcontractExists(string number, IDbTransaction trans)
@@ -220,24 +220,24 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 		private void InsertSubcontractItem(IDbConnection connection, IDbTransaction trans, DateTime month, int batchId, int company, int batchSeq, int subcontractItemPosition, SubcontractItem item, decimal defaultRetainage, CommitmentTaxInfo taxInfo)
 		{
 			string sql = "insert bSLIB (Co, Mth, BatchId, BatchSeq, SLItem,\r\nBatchTransType, ItemType, AddonPct, JCCo, Job, PhaseGroup, Phase, JCCType, Description,\r\nUM, GLCo, GLAcct, WCRetPct, SMRetPct, VendorGroup, OrigUnits, OrigUnitCost,\r\nOrigCost, Notes, JCCmtdTax, OldJCCmtdTax, OldTaxRate, OldGSTRate,\r\nJCRemCmtdTax, OldJCRemCmtdTax,TaxGroup,TaxType,TaxCode, TaxRate, GSTRate,OrigTax)\r\nvalues (@Co, @Mth, @BatchId, @BatchSeq, @SLItem,\r\n'A', 1, 0, @JCCo, @Job, @PhaseGroup, @Phase, @JCCType, @Description,\r\n@UM, @GLCo, @GLAcct, @Retainage, 0, @VendorGroup, @OrigUnits, @OrigUnitCost,\r\n@OrigCost, @Notes, 0, 0, 0, 0, \r\n0, 0,@taxGroup,@taxType, @taxCode, @taxRate, @gstRate,@origTax)";
-			string text = DatabaseMutator.JobFormatter.GetFormattedValue(item.JobCode ?? item.JobPhase?.JobCode ?? item.JobPhase?.Job?.JobCode ?? item.JobCode ?? item.Job?.JobCode);
-			int num4 = item.JobPhase?.Job?.Company ?? item.JobPhase?.JCCo ?? item.JobCompany;
-			if (num4 == 0)
+			string jobNumber = DatabaseMutator.JobFormatter.GetFormattedValue(item.JobCode ?? item.JobPhase?.JobCode ?? item.JobPhase?.Job?.JobCode ?? item.JobCode ?? item.Job?.JobCode);
+			int jobCompany = item.JobPhase?.Job?.Company ?? item.JobPhase?.JCCo ?? item.JobCompany;
+			if (jobCompany == 0)
 			{
-				num4 = company;
+				jobCompany = company;
 			}
 			string compPhaseCode = item.PhaseCode ?? item.JobPhase?.PhaseCode;
-			string formattedValue = DatabaseMutator.PhaseFormatter.GetFormattedValue(compPhaseCode);
-			int num5 = item.JobPhase?.Group ?? item.PhaseGroup;
+			string phase = DatabaseMutator.PhaseFormatter.GetFormattedValue(compPhaseCode);
+			int phaseGroup = item.JobPhase?.Group ?? item.PhaseGroup;
 			// CostTypeReferenceId takes priority over CostTypeCode when it is non-empty; a value
 			// that is not an integer makes int.Parse throw and aborts the whole subcontract.
-			int? num3 = string.IsNullOrEmpty(item.CostType?.CostTypeReferenceId) ? ((int?)null) : new int?(int.Parse(item.CostType.CostTypeReferenceId));
-			int costType2 = num3 ?? item.CostTypeCode;
+			int? costTypeReference = string.IsNullOrEmpty(item.CostType?.CostTypeReferenceId) ? ((int?)null) : new int?(int.Parse(item.CostType.CostTypeReferenceId));
+			int costType = costTypeReference ?? item.CostTypeCode;
 			string unitOfMeasure = ValidateUnitOfMeasure(item.UnitOfMeasureAbbrev, trans);
 			// The GL account is looked up with the writer's company and the company phase group,
 			// not the item's job company or phase group; the item's job company is still written
 			// as GLCo.
-			string defaultGlAccount = GetDefaultGlAccount(text, Company, formattedValue, CompanyConfig.PhaseGroup, costType2, trans);
+			string defaultGlAccount = GetDefaultGlAccount(jobNumber, Company, phase, CompanyConfig.PhaseGroup, costType, trans);
 			connection.Execute(sql, new
 			{
 				Co = company,
@@ -245,14 +245,14 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 				BatchId = batchId,
 				BatchSeq = batchSeq,
 				SLItem = subcontractItemPosition,
-				JCCo = num4,
-				Job = text,
-				PhaseGroup = num5,
-				Phase = formattedValue,
-				JCCType = costType2,
+				JCCo = jobCompany,
+				Job = jobNumber,
+				PhaseGroup = phaseGroup,
+				Phase = phase,
+				JCCType = costType,
 				Description = item.Description?.Substring(0, (item.Description.Length <= 60) ? item.Description.Length : 60),
 				UM = unitOfMeasure,
-				GLCo = num4,
+				GLCo = jobCompany,
 				GLAcct = defaultGlAccount,
 				VendorGroup = item.VendorGroup,
 				OrigUnits = item.OriginalUnits,
