@@ -174,16 +174,16 @@ namespace PriviNia.Partners.Selrotix
         {
             // Grouped job cost headers are built from detail rows in the source database first;
             // the direct cost and line item steps below read from them, so this must stay first.
-            var directCostToDirectCost = new JobCostGroupedHeaderCreation(Log, VpContext, OrganizationId);
-            await directCostToDirectCost.CreateJobCostFromDetailGrouping();
+            var jobCostHeaderCreation = new JobCostGroupedHeaderCreation(Log, VpContext, OrganizationId);
+            await jobCostHeaderCreation.CreateJobCostFromDetailGrouping();
             
-            var directCostRelationship =
+            var jobCostToDirectCost =
                 new JobCostToDirectCost(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
-            await ExecuteAsync(directCostRelationship);
+            await ExecuteAsync(jobCostToDirectCost);
             
-            var directCostRelationship2 =
+            var jobCostDetailToDirectCost =
                 new JobCostDetailToDirectCost(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
-            await ExecuteAsync(directCostRelationship2);
+            await ExecuteAsync(jobCostDetailToDirectCost);
 
             // A null runner option is treated as Both, so the update pass and then the insert
             // passes both run. Capturing it first keeps the branch choices tied to the configured
@@ -196,9 +196,9 @@ namespace PriviNia.Partners.Selrotix
                 // stays changed after this method, so anything later reading JobCostSyncOptions
                 // gets the last mode set here, not the configured one.
                 Config.JobCostSyncOptions.SyncRunnerOption = SyncRunnerOptions.Update;
-                var relationship3 =
+                var lineItemUpdate =
                     new JobCostDetailToDirectCostLineItemUpdate(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
-                await ExecuteAsync(relationship3);
+                await ExecuteAsync(lineItemUpdate);
             }
 
             if (originalSetting == SyncRunnerOptions.Both ||
@@ -207,15 +207,15 @@ namespace PriviNia.Partners.Selrotix
                 // Switched to InsertOnly for the three line-item inserts; when the original
                 // setting was Both, the update pass has already run, so updates precede inserts.
                 Config.JobCostSyncOptions.SyncRunnerOption = SyncRunnerOptions.Insert;
-                var relationship4 =
+                var lineItemInsert =
                     new JobCostDetailToDirectCostLineItem(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
-                await ExecuteAsync(relationship4);
+                await ExecuteAsync(lineItemInsert);
                 
-                var relationship5 = new JobCostDetailToNonSubInvDirectCostLineItem(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
-                await ExecuteAsync(relationship5);
+                var nonSubInvoiceLineItemInsert = new JobCostDetailToNonSubInvDirectCostLineItem(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
+                await ExecuteAsync(nonSubInvoiceLineItemInsert);
                 
-                var relationship6 = new JobCostDetailToSubInvDirectCostLineItem(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
-                await ExecuteAsync(relationship6);
+                var subInvoiceLineItemInsert = new JobCostDetailToSubInvDirectCostLineItem(ServiceId, OrganizationId, Config.JobCostSyncOptions, conformed);
+                await ExecuteAsync(subInvoiceLineItemInsert);
             }
         }
     }
