@@ -224,13 +224,13 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
                 OldJob = (string)null,
                 OldWO = (string)null,
             });
-            qryObj.Add("@msg", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
+            qryObj.Add("@msg", null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
             // When the installed procedure takes @SMCostType, it is sent as null.
             if (hasSmCostTypeParameter)
             {
-                qryObj.Add("@SMCostType", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Input), new int?());
+                qryObj.Add("@SMCostType", null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Input), new int?());
             }
-            qryObj.Add("@rcode", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.ReturnValue), new int?());
+            qryObj.Add("@rcode", null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.ReturnValue), new int?());
             conn.Execute(dbName, param: qryObj, transaction: trans, commandTimeout: null, commandType: CommandType.StoredProcedure);
             // The procedure signals failure through a nonzero return code rather than an
             // exception, with the reason in @msg; without this check a failed add would go
@@ -268,11 +268,11 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
                 BatchMth = batchMonth,
                 Source = source,
             });
-            qryObj.Add("@ItemType", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Output));
-            qryObj.Add("@POItemExists", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
-            qryObj.Add("@POCONum", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Output));
-            qryObj.Add("@msg", (object)null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
-            qryObj.Add("@rcode", (object)null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.ReturnValue));
+            qryObj.Add("@ItemType", null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Output));
+            qryObj.Add("@POItemExists", null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
+            qryObj.Add("@POCONum", null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.Output));
+            qryObj.Add("@msg", null, new DbType?(DbType.String), new ParameterDirection?(ParameterDirection.Output), new int?(255));
+            qryObj.Add("@rcode", null, new DbType?(DbType.Int32), new ParameterDirection?(ParameterDirection.ReturnValue));
             conn.Execute(dbName, param: qryObj, transaction: trans, commandTimeout: null, commandType: CommandType.StoredProcedure);
             if (qryObj.Get<int>("@rcode") != 0)
             {

@@ -160,7 +160,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 				ErrMsg = (string)null
 			};
 			CommandType? commandType = CommandType.StoredProcedure;
-			sqlConnection2.Execute(sql, param, (IDbTransaction)null, (int?)null, (CommandType?)commandType);
+			sqlConnection2.Execute(sql, param, null, null, commandType);
 			SqlConnection sqlConnection3 = sqlConnection;
 			string identitySql = "SELECT @@IDENTITY";
 			int? identityCommandTimeout = null;
@@ -168,7 +168,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			// @@IDENTITY is the last identity made on this connection in any scope, including by
 			// triggers, so it is the bHQBC key only if the procedure's last identity insert was
 			// that row; it is then mapped to the BatchId the caller needs.
-			int batchKeyId = sqlConnection3.ExecuteScalar<int>(identitySql, null, null, identityCommandTimeout, (CommandType?)commandType);
+			int batchKeyId = sqlConnection3.ExecuteScalar<int>(identitySql, null, null, identityCommandTimeout, commandType);
 			SqlConnection sqlConnection4 = sqlConnection;
 			string batchIdSql = "SELECT BatchId FROM bHQBC WHERE KeyID = @keyId";
 			var batchIdParam = new
@@ -177,7 +177,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			};
 			int? batchIdCommandTimeout = null;
 			commandType = null;
-			return sqlConnection4.ExecuteScalar<int>(batchIdSql, batchIdParam, null, batchIdCommandTimeout, (CommandType?)commandType);
+			return sqlConnection4.ExecuteScalar<int>(batchIdSql, batchIdParam, null, batchIdCommandTimeout, commandType);
 		}
 
 		protected int? SubcontractExists(string number, IDbTransaction trans)
@@ -190,7 +190,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			// A number counts as taken if it is pending in the batch header table or already
 			// posted in the subcontract header table; the posted table is queried only when the
 			// batch lookup finds nothing.
-			return trans.Connection.ExecuteScalar<int?>("SELECT KeyID FROM bSLHB WHERE Co = @Company AND SL = @number", param, trans, (int?)null, (CommandType?)null) ?? trans.Connection.ExecuteScalar<int?>("SELECT KeyID FROM bSLHD WHERE SLCo = @Company AND SL = @number", param, trans, (int?)null, (CommandType?)null);
+			return trans.Connection.ExecuteScalar<int?>("SELECT KeyID FROM bSLHB WHERE Co = @Company AND SL = @number", param, trans, null, null) ?? trans.Connection.ExecuteScalar<int?>("SELECT KeyID FROM bSLHD WHERE SLCo = @Company AND SL = @number", param, trans, null, null);
 		}
 
 		private void InsertSubcontract(IDbConnection connection, IDbTransaction transaction, DateTime month, int batchId, int company, int batchSeq, string subcontractNumber, int jobCompany, string jobNumber, string description, int vendorGroup, int vendorNumber, string notes, decimal retainagePercent, decimal retainageAmount, DateTime? startDate, string compGroup)
