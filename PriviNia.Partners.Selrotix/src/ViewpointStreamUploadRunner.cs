@@ -301,9 +301,7 @@ namespace PriviNia.Partners.Selrotix
 
 	            // ExecuteScalar returns null when no row matches the id, so the upload that
 	            // follows receives null bytes.
-	            var attachmentBytes = connection.ExecuteScalar<byte[]>("SELECT AttachmentData FROM bHQAF WHERE AttachmentID = @attachmentid", parameters);
-
-	            return attachmentBytes;
+	            return connection.ExecuteScalar<byte[]>("SELECT AttachmentData FROM bHQAF WHERE AttachmentID = @attachmentid", parameters);
 	        }
     }
 

@@ -1363,8 +1363,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 ap.Notes
             };
             var apHeaderCommand = new CommandDefinition(header, parameters, trans);
-            var id = conn.ExecuteScalar<int>(apHeaderCommand);
-            return id;
+            return conn.ExecuteScalar<int>(apHeaderCommand);
         }
 
         /// <summary>

@@ -56,9 +56,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
             command.Parameters.AddWithValue("@CustGroup", customerGroup);
             // The cast expects the scalar to be an int. Two transactions reading the same maximum
             // would compute the same number.
-            var nextCustomerNumber = 1 + (int)command.ExecuteScalar();
-
-            return nextCustomerNumber;
+            return 1 + (int)command.ExecuteScalar();
         }
 
         /// <summary>

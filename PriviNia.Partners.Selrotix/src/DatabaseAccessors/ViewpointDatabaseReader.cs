@@ -762,8 +762,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
                 throw new InvalidOperationException(
                     "Must specify a set of key IDs to pull or a set of group/companies to pull");
 
-            var dt = helper.QueryForDataTable(helper.BuildQueryString(queryString, keyIdAppend), null);
-            return dt;
+            return helper.QueryForDataTable(helper.BuildQueryString(queryString, keyIdAppend), null);
         }
 
         public HQCoRecord[] GetCompanyGroupConfigurations() {

@@ -29,9 +29,7 @@ namespace PriviNia.Partners.Selrotix.ApInvoicing.Extentions
 
             // QuerySingle throws when the pay terms match no row or more than one, so unknown
             // terms fail the whole call instead of defaulting to zero.
-            var discountRate = trans.Connection.QuerySingle<decimal>(getDiscountRateSql, new { payTerms }, trans);
-
-            return discountRate;
+            return trans.Connection.QuerySingle<decimal>(getDiscountRateSql, new { payTerms }, trans);
         }
     }    
     

@@ -145,7 +145,6 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 		protected int CreateSubcontractBatch(int month, int year)
 		{
 			using SqlConnection sqlConnection = CreateOpenConnection();
-			SqlConnection sqlConnection2 = sqlConnection;
 			string sql = "bspHQBCInsert";
 			var param = new
 			{
@@ -160,16 +159,14 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 				ErrMsg = (string)null
 			};
 			CommandType? commandType = CommandType.StoredProcedure;
-			sqlConnection2.Execute(sql, param, null, null, commandType);
-			SqlConnection sqlConnection3 = sqlConnection;
+			sqlConnection.Execute(sql, param, null, null, commandType);
 			string identitySql = "SELECT @@IDENTITY";
 			int? identityCommandTimeout = null;
 			commandType = null;
 			// @@IDENTITY is the last identity made on this connection in any scope, including by
 			// triggers, so it is the bHQBC key only if the procedure's last identity insert was
 			// that row; it is then mapped to the BatchId the caller needs.
-			int batchKeyId = sqlConnection3.ExecuteScalar<int>(identitySql, null, null, identityCommandTimeout, commandType);
-			SqlConnection sqlConnection4 = sqlConnection;
+			int batchKeyId = sqlConnection.ExecuteScalar<int>(identitySql, null, null, identityCommandTimeout, commandType);
 			string batchIdSql = "SELECT BatchId FROM bHQBC WHERE KeyID = @keyId";
 			var batchIdParam = new
 			{
@@ -177,7 +174,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
 			};
 			int? batchIdCommandTimeout = null;
 			commandType = null;
-			return sqlConnection4.ExecuteScalar<int>(batchIdSql, batchIdParam, null, batchIdCommandTimeout, commandType);
+			return sqlConnection.ExecuteScalar<int>(batchIdSql, batchIdParam, null, batchIdCommandTimeout, commandType);
 		}
 
 		protected int? SubcontractExists(string number, IDbTransaction trans)

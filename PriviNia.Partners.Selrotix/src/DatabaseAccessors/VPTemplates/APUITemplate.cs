@@ -35,8 +35,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
             // An empty or null record list yields null rather than an empty list, so callers must
             // handle null.
             if (convertedData == null || convertedData.Count < 1) return null;
-            var insertStrings = convertedData.Select(i => GenerateAPUIInsertString(i, tempTableName)).ToList();
-            return insertStrings; 
+            return convertedData.Select(i => GenerateAPUIInsertString(i, tempTableName)).ToList();
         }
 
         private string GenerateAPUIInsertString(ApInvoiceVp i, string tempTableName)

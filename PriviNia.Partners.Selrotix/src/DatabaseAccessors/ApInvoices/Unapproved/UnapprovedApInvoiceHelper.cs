@@ -858,8 +858,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
         {
             var query = "select TaxCode,TaxGroup from bAPVM with (nolock) where VendorGroup=@vendorGroup and Vendor=@vendor";
             // Throws if the vendor does not exist. The NOLOCK hint allows uncommitted reads.
-            var res = conn.QuerySingle<VendorTaxDetails>(query, new { vendor, vendorGroup }, transaction: trans);
-            return res;
+            return conn.QuerySingle<VendorTaxDetails>(query, new { vendor, vendorGroup }, transaction: trans);
         }
 
         /// <summary>
@@ -1050,8 +1049,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
 
             try
             {
-                var data = conn.QuerySingleOrDefault<string>(query, new { emCo, equipment}, transaction: trans);
-                return data;
+                return conn.QuerySingleOrDefault<string>(query, new { emCo, equipment}, transaction: trans);
             }
             catch (InvalidOperationException)
             {
@@ -1068,8 +1066,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
 
             try
             {
-                var data = conn.QuerySingleOrDefault<string>(query, new { inCo, location }, transaction: trans);
-                return data;
+                return conn.QuerySingleOrDefault<string>(query, new { inCo, location }, transaction: trans);
             }
             catch (InvalidOperationException)
             {
@@ -1086,8 +1083,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.ApInvoices.Unapproved
 
             try
             {
-                var data = conn.QuerySingleOrDefault<string>(query, new { jcCo, job }, transaction: trans);
-                return data;
+                return conn.QuerySingleOrDefault<string>(query, new { jcCo, job }, transaction: trans);
             }
             catch (InvalidOperationException)
             {
