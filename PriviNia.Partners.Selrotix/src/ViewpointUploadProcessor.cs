@@ -248,7 +248,7 @@ namespace PriviNia.Partners.Selrotix
 
             //Subcontract Inclusions
             var inclusions = await context.SubcontractInclusionExclusions
-                    .Where(i => i.OrganizationId == OrganizationId && i.Type == 0)
+                    .Where(i => i.OrganizationId == OrganizationId && i.Type == InclusionExclusion.Inclusion)
                     .Include(i => i.Subcontract)
                     .Select(s => new
                     {
@@ -263,7 +263,7 @@ namespace PriviNia.Partners.Selrotix
             // The int cast compares the same Type column as the inclusion filter above, which uses
             // 0.
             var exclusions = await context.SubcontractInclusionExclusions
-                    .Where(i => i.OrganizationId == OrganizationId && (int)i.Type == 1)
+                    .Where(i => i.OrganizationId == OrganizationId && (int)i.Type == (int)InclusionExclusion.Exclusion)
                     .Include(i => i.Subcontract)
                     .Select(s => new
                     {

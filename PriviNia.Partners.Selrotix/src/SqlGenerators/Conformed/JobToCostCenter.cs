@@ -45,7 +45,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             SourceField(conformedCustomer, tc => tc.Id).IsEqualTo(t => t.Customer_Id).IsUsedInChangeCompare();
 
 			// Only status 1 counts as active; every other status, including null, maps to 0.
-			DestinationField(t=>t.Active).Case().When(SourceTable, s => s.JobStatus == 1)
+			DestinationField(t=>t.Active).Case().When(SourceTable, s => s.JobStatus == (int)ViewpointJobStatus.Active)
 				.Then(1)
 				.Else(0).IsUsedInChangeCompare();
 

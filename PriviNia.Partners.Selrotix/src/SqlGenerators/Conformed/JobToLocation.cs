@@ -59,7 +59,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             SourceField(s => s.ShippingCountry.Trim()).IsEqualTo(b => b.LocationAddress.Country).IsUsedInChangeCompare();
 
             // Only status 1 counts as active; any other status maps to 0.
-            DestinationField(t=>t.IsActive).Case().When(SourceTable, s => s.JobStatus == 1)
+            DestinationField(t=>t.IsActive).Case().When(SourceTable, s => s.JobStatus == (int)ViewpointJobStatus.Active)
                     .Then(1)
                     .Else(0).IsUsedInChangeCompare();
 

@@ -85,7 +85,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             else
             {
                 this.DestinationField(t => t.Active, false).Case()
-                    .When<Job>(SourceTable, s => s.JobStatus == 1)
+                    .When<Job>(SourceTable, s => s.JobStatus == (int)ViewpointJobStatus.Active)
                     .Then(true)
                     .Else(false).IsUsedInChangeCompare();
             }
