@@ -269,18 +269,18 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
             string tableName,
             T obj,
             Dictionary<string, Func<T, object>> parameters,
-            Action<ViewpointDatabaseMutator, Dictionary<string, object>> beforeInsert,
+            Action<ViewpointDatabaseMutator, Dictionary<string, object>> beforeUpdate,
             SqlTransaction transaction)
         {
             // This exists to produce a dictionary of parameters that will be used for the SQL update statement as well as a dictionary of prettified values to display in the form
             // when something goes wrong. 
-            var beforeInsertParameters = parameters.ToDictionary(p => p.Key,p => p.Value(obj));
+            var beforeUpdateParameters = parameters.ToDictionary(p => p.Key,p => p.Value(obj));
             
             // The callback receives the evaluated values and may add, change or remove entries
             // before the statement text is built from the keys.
-            beforeInsert?.Invoke(this, beforeInsertParameters);
+            beforeUpdate?.Invoke(this, beforeUpdateParameters);
             
-            var command = GetUpdateSqlCommand(tableName, obj, transaction, beforeInsertParameters);
+            var command = GetUpdateSqlCommand(tableName, obj, transaction, beforeUpdateParameters);
             
             await command.ExecuteNonQueryAsync();
         }
