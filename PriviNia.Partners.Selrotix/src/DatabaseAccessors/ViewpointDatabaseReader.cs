@@ -659,14 +659,14 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors {
             using var connection = helper.CreateNewConnection();
 
             var parameters = new DynamicParameters(new { UniqueAttachmentID = uniqueAttachmentUid });
-            var d = connection.Query<HqAttachmentForStoredProc>("vspDMGetAttachments", parameters, commandType: CommandType.StoredProcedure).ToArray();
-            if (!d.Any()) 
+            var storedAttachments = connection.Query<HqAttachmentForStoredProc>("vspDMGetAttachments", parameters, commandType: CommandType.StoredProcedure).ToArray();
+            if (!storedAttachments.Any()) 
             {
                 return new HQAttachment[0];
             }
 
             var attList = new List<HQAttachment>();
-            d.ForEach(x => attList.Add(new HQAttachment
+            storedAttachments.ForEach(x => attList.Add(new HQAttachment
             {
                 RelatedRecordServiceDbId = relatedRecordServiceDbId,
                 Company = x.HQCo,
