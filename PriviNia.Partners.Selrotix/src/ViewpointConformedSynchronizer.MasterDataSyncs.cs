@@ -65,9 +65,9 @@ namespace PriviNia.Partners.Selrotix
         {
             var options = Config.JobPhaseToCostCodeSyncOptions;
 
-            var ContractSync = new JobPhaseToCostCode
+            var costCodeSync = new JobPhaseToCostCode
                 (ServiceId, OrganizationId, options, conformed);
-            await ExecuteAsync(ContractSync);
+            await ExecuteAsync(costCodeSync);
         }
 
         private async Task SyncMasterPhasesToStandardCostCodes(AccountDbContext conformed)
@@ -75,9 +75,9 @@ namespace PriviNia.Partners.Selrotix
             var options = Config.PhaseMasterToStandardCostCodesSyncOptions;
 
             // Transfer phase master to conformed standard cost code
-            var ContractSync = new PhaseMasterToConformedStandardCostCode
+            var standardCostCodeSync = new PhaseMasterToConformedStandardCostCode
                 (ServiceId, OrganizationId, options, conformed);
-            await ExecuteAsync(ContractSync);
+            await ExecuteAsync(standardCostCodeSync);
         }
 
         private async Task SyncEquipmentCategories(AccountDbContext conformed)
@@ -112,9 +112,9 @@ namespace PriviNia.Partners.Selrotix
             await ExecuteInsertAsync(sdbManufacturerSync);
 
             // Transfer sdb manufacturer  to conformed manufacturer
-            var sdbModelSync = new SdbManufacturerToManufacturer
+            var manufacturerSync = new SdbManufacturerToManufacturer
                 (ServiceId, OrganizationId, options, conformed);
-            await ExecuteAsync(sdbModelSync);
+            await ExecuteAsync(manufacturerSync);
         }
 
         private async Task SyncModels(AccountDbContext conformed)
@@ -138,18 +138,18 @@ namespace PriviNia.Partners.Selrotix
 
             // The employee sync and the payroll employee sync below each write employees using
             // separate options. Both target the same kind of conformed record.
-            var placeSync = new EmployeeToEmployee
+            var employeeSync = new EmployeeToEmployee
                 (ServiceId, OrganizationId, options, conformed);
-            await ExecuteAsync(placeSync);
+            await ExecuteAsync(employeeSync);
         }
 
         private async Task SyncPrEmployees(AccountDbContext conformed)
         {
             var options = Config.PrEmployeeToEmployeeSyncOptions;
 
-            var placeSync = new PrEmployeeToEmployee
+            var prEmployeeSync = new PrEmployeeToEmployee
                 (ServiceId, OrganizationId, options, conformed);
-            await ExecuteAsync(placeSync);
+            await ExecuteAsync(prEmployeeSync);
         }
 
         private async Task SyncJobsToLocations(AccountDbContext conformed)
@@ -172,9 +172,9 @@ namespace PriviNia.Partners.Selrotix
 
             // Cost center options are read only after the address insert has completed.
             var options = Config.JobToCostCenterSyncOptions;
-            var equipmentSync = new JobToCostCenter
+            var costCenterSync = new JobToCostCenter
                 (ServiceId, OrganizationId, options, conformed);
-            await ExecuteAsync(equipmentSync);
+            await ExecuteAsync(costCenterSync);
         }
 
         private async Task SyncCustomers(AccountDbContext conformed)

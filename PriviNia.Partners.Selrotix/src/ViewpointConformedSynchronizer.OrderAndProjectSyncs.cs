@@ -27,11 +27,11 @@ namespace PriviNia.Partners.Selrotix
             {
                 // Headers go before line items, so line items synced in this run can find the
                 // purchase orders they belong to.
-                var poStatusMaping = new PurchaseOrderToConformedPurchaseOrder(ServiceId, OrganizationId,Config.PurchaseOrderToPurchaseOrderSyncOptions, conformed);
-                await ExecuteAsync(poStatusMaping);
+                var purchaseOrderMapper = new PurchaseOrderToConformedPurchaseOrder(ServiceId, OrganizationId,Config.PurchaseOrderToPurchaseOrderSyncOptions, conformed);
+                await ExecuteAsync(purchaseOrderMapper);
 
-                var poLineItemStatusMaping = new PoLineItemToConformedPoLineItem(ServiceId, OrganizationId, Config.PurchaseOrderToPurchaseOrderSyncOptions, conformed);
-                await ExecuteAsync(poLineItemStatusMaping);
+                var poLineItemMapper = new PoLineItemToConformedPoLineItem(ServiceId, OrganizationId, Config.PurchaseOrderToPurchaseOrderSyncOptions, conformed);
+                await ExecuteAsync(poLineItemMapper);
             }
 
             else
@@ -59,10 +59,10 @@ namespace PriviNia.Partners.Selrotix
             // parent header.
             await ExecuteAsync(changeOrderMapper);
             
-            var coCOliMapper = new PurchaseOrderChangeOrderItemToPoChangeOrderItem(ServiceId, OrganizationId,
+            var changeOrderItemMapper = new PurchaseOrderChangeOrderItemToPoChangeOrderItem(ServiceId, OrganizationId,
                 Config.PurchaseChangOrderOptions,
                 conformed);
-             await ExecuteAsync(coCOliMapper);
+             await ExecuteAsync(changeOrderItemMapper);
         }
         
         /// <summary>
@@ -81,30 +81,30 @@ namespace PriviNia.Partners.Selrotix
                 conformed);
             await ExecuteAsync(changeOrderMapper);
             
-            var coCOliMapper = new SubcontractChangeOrderItemToSubChangeOrderItem(ServiceId, OrganizationId,
+            var changeOrderItemMapper = new SubcontractChangeOrderItemToSubChangeOrderItem(ServiceId, OrganizationId,
                 Config.SubcontractChangeOrderOptions,
                 conformed);
-             await ExecuteAsync(coCOliMapper);
+             await ExecuteAsync(changeOrderItemMapper);
         }
 
         async Task SyncOriginalEstimates(AccountDbContext conformed)
         {
-            var to = new OriginalEstimatesToBudgetLines(ServiceId, OrganizationId, Config.OriginalEstimatesSyncOptions,
+            var budgetLineMapper = new OriginalEstimatesToBudgetLines(ServiceId, OrganizationId, Config.OriginalEstimatesSyncOptions,
                 conformed);
-            await ExecuteAsync(to);
+            await ExecuteAsync(budgetLineMapper);
         }
 
         async Task SyncCostTypes(AccountDbContext conformed)
         {
-            var cto = new CostTypeToConformedCostType(ServiceId, OrganizationId, Config.CostTypeSyncOptions, conformed);
-            await ExecuteAsync(cto);
+            var costTypeMapper = new CostTypeToConformedCostType(ServiceId, OrganizationId, Config.CostTypeSyncOptions, conformed);
+            await ExecuteAsync(costTypeMapper);
         }
         
         async Task SyncPhaseCostTypes(AccountDbContext conformed)
         {
             var opts = Config.PhaseMasterToStandardCostCodesSyncOptions;
-            var cto = new PhaseCostTypeToStanCcodeCostType(ServiceId, OrganizationId, opts, conformed);
-            await ExecuteAsync(cto);
+            var phaseCostTypeMapper = new PhaseCostTypeToStanCcodeCostType(ServiceId, OrganizationId, opts, conformed);
+            await ExecuteAsync(phaseCostTypeMapper);
         }
         
         async Task SyncSubmittals(AccountDbContext conformed)
