@@ -91,12 +91,12 @@ namespace Velrilin.Attachments.Vista.jc.v2
                     RegisterDataReader<std_item_codes.DataReader>("vista/jc/2/std_item_codes", new CacheWriterObjectConfig{ UploadObject = Config?.ApiConfig?.std_item_codes?.Enable ?? false });
                     // Cost detail uses its own config type with two extra filters. A missing
                     // section gives an empty MthFilter string and a null LookbackPeriodFilter
-                    // rather than a default period. The cast to LookbackPeriod? makes both sides
-                    // of ?? the same nullable type.
-                    RegisterDataReader<cost_detail.DataReader>("vista/jc/2/cost_detail", new cost_detail.DataReaderConfig{ UploadObject = Config?.ApiConfig?.cost_detail?.Enable ?? false, MthFilter = Config?.ApiConfig?.cost_detail?.MthFilter ?? "", LookbackPeriodFilter = (LookbackPeriod?) ((Config?.ApiConfig?.cost_detail?.LookbackPeriodFilter) ?? default(LookbackPeriod?))});
+                    // rather than a default period. default(LookbackPeriod?) makes both sides of ??
+                    // the same nullable type.
+                    RegisterDataReader<cost_detail.DataReader>("vista/jc/2/cost_detail", new cost_detail.DataReaderConfig{ UploadObject = Config?.ApiConfig?.cost_detail?.Enable ?? false, MthFilter = Config?.ApiConfig?.cost_detail?.MthFilter ?? "", LookbackPeriodFilter = ((Config?.ApiConfig?.cost_detail?.LookbackPeriodFilter) ?? default(LookbackPeriod?))});
                     // Same fallbacks as cost_detail, read from the cost_detail_period section.
                     // Keep the two lines in step when changing either one.
-                    RegisterDataReader<cost_detail_period.DataReader>("vista/jc/2/cost_detail_period", new cost_detail_period.DataReaderConfig{ UploadObject = Config?.ApiConfig?.cost_detail_period?.Enable ?? false, MthFilter = Config?.ApiConfig?.cost_detail_period?.MthFilter ?? "", LookbackPeriodFilter = (LookbackPeriod?) ((Config?.ApiConfig?.cost_detail_period?.LookbackPeriodFilter) ?? default(LookbackPeriod?))});
+                    RegisterDataReader<cost_detail_period.DataReader>("vista/jc/2/cost_detail_period", new cost_detail_period.DataReaderConfig{ UploadObject = Config?.ApiConfig?.cost_detail_period?.Enable ?? false, MthFilter = Config?.ApiConfig?.cost_detail_period?.MthFilter ?? "", LookbackPeriodFilter = ((Config?.ApiConfig?.cost_detail_period?.LookbackPeriodFilter) ?? default(LookbackPeriod?))});
                     RegisterDataReader<progress_batches.DataReader>("vista/jc/2/progress_batches", new CacheWriterObjectConfig{ UploadObject = Config?.ApiConfig?.progress_batches?.Enable ?? false });
                     RegisterDataReader<progress_bat_entries.DataReader>("vista/jc/2/progress_bat_entries", new CacheWriterObjectConfig{ UploadObject = Config?.ApiConfig?.progress_bat_entries?.Enable ?? false });
                     RegisterDataReader<proj_bat_entries.DataReader>("vista/jc/2/proj_bat_entries", new CacheWriterObjectConfig{ UploadObject = Config?.ApiConfig?.proj_bat_entries?.Enable ?? false });

@@ -132,7 +132,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Tim
                 var keyId = (long)updatedTimecardBatchEntry["KeyID"];
                 // Single throws if two submitted entries share a KeyID, and an exception thrown
                 // here is not caught by the handler.
-                var timecardBatchEntry = timecardBatchEntries.Single(x => (long?)(x.KeyId) == keyId);
+                var timecardBatchEntry = timecardBatchEntries.Single(x => x.KeyId == keyId);
                 if (timecardBatchEntry != null)
                 {
                     var operation = new JObject

@@ -24,7 +24,7 @@ namespace Velrilin.Attachments.Vista._in.v2.locations
 			{
 				// Moves every field of the nested object to the top level, overwriting any
 				// top-level key with the same name, then drops the wrapper.
-				foreach (var rec in ((JToken)input).Value<JObject>("__InventoryAccounts"))
+				foreach (var rec in input.Value<JObject>("__InventoryAccounts"))
 				{
 					input[rec.Key] = rec.Value;
 				}

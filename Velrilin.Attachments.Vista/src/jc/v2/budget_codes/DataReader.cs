@@ -23,7 +23,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.budget_codes
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
             //This keeps IN clause parameters secure 
-            var companyNumbers = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = (object)a }).ToList();
+            var companyNumbers = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
             using (var conn = GetOpenConnection())
             {
                 // BudgetCode, Phase and UM lose trailing spaces, and null values are kept as they

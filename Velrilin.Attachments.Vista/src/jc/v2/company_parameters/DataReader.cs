@@ -25,7 +25,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.company_parameters
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
             //This keeps IN clause parameters secure 
-            var companyNumbers = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = (object)a }).ToList();
+            var companyNumbers = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
             // The connection stays open while rows are yielded, so it is closed only after the
             // caller finishes enumerating or disposes the enumerator.
             using (var conn = GetOpenConnection())

@@ -25,7 +25,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.projection_notes
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
             //This keeps IN clause parameters secure 
-            var companyNumbers = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = (object)a }).ToList();
+            var companyNumbers = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
             using (var conn = GetOpenConnection())
             {
                 //Note that query must include the primary key of the table along with the ID that is used for cache lookup

@@ -31,7 +31,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.pay_periods
         /// </summary>
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
-            var config = _config as DataReaderConfig;
+            var config = _config;
 
             foreach (var prco in companyConfigSquashed.Companies)
             {

@@ -76,7 +76,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add_addlums
             {
                 form.SetFormPropertyAndActivate("StdCost", stdCostValue, transaction);
             }
-            form.SetFormPropertyAndActivate("StdCostECM", (string)stdCostECMValue, transaction);
+            form.SetFormPropertyAndActivate("StdCostECM", stdCostECMValue, transaction);
 
             if (IsNullOrEmpty(inputObject["Price"]))
             {
@@ -86,7 +86,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats.add_addlums
             {
                 form.SetFormPropertyAndActivate("Price", priceValue, transaction);
             }
-            form.SetFormPropertyAndActivate("PriceECM", (string)priceECMValue, transaction);
+            form.SetFormPropertyAndActivate("PriceECM", priceECMValue, transaction);
 
             // These fields are activated without values so the form treats them as part of the
             // record.

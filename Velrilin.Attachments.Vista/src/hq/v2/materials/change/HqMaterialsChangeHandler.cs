@@ -71,7 +71,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials.change
                 using (var txn = cnn.BeginTransaction())
                 {
                     //VALIDATION
-                    var group = (int)existingMaterial.Value<int>("MatlGroup");
+                    var group = existingMaterial.Value<int>("MatlGroup");
                     // The group comes from the stored material, not the input, so the check
                     // rejects a company that does not own that group before any field is written.
                     var groupIsForCompany =HQCO.GroupBelongsToCompany(txn, company, group, "MatlGroup");

@@ -76,7 +76,7 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
                             ELSE 0
                         END AS IsMember
                     FROM
-                        vDDSG AS g WITH(NOLOCK)", new { User = (string)getUser });
+                        vDDSG AS g WITH(NOLOCK)", new { User = getUser });
                 foreach (var item in getSecurityGroups)
                 {
                     var securityGroup = new ReturnDataSecuritySetup._SecurityGroup
@@ -165,7 +165,7 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
         private bool PassIfMemberOfTheDataTypeDefaultSecurityGroup(JToken queryResult, string dataType, IDbConnection connection)
         {
             // Only the first row is used if several rows match.
-            var dfltSecurityGroup = connection.Query<string>(@"SELECT DfltSecurityGroup FROM DDDTSecurable WITH(NOLOCK) WHERE DfltSecurityGroup is not null AND Datatype = @Datatype AND Secure = 'Y'", new { Datatype = (string)dataType }).FirstOrDefault();
+            var dfltSecurityGroup = connection.Query<string>(@"SELECT DfltSecurityGroup FROM DDDTSecurable WITH(NOLOCK) WHERE DfltSecurityGroup is not null AND Datatype = @Datatype AND Secure = 'Y'", new { Datatype = dataType }).FirstOrDefault();
             var userGroups = GetUserGroups(connection);
 
             // No default group or no groups for the user counts as a failure rather than an error.
@@ -226,7 +226,7 @@ namespace Velrilin.Attachments.Vista.internal_api.v2.health_monitor.run
         {
             // The user is read from the open connection's connection string.
             var user = Service.GetConnectionStringProps(connection.ConnectionString, Service.PropertyName.User);
-            return connection.Query<string>("SELECT SecurityGroup FROM vDDSU WITH(NOLOCK) WHERE VPUserName = @User", new { User = (string)user });
+            return connection.Query<string>("SELECT SecurityGroup FROM vDDSU WITH(NOLOCK) WHERE VPUserName = @User", new { User = user });
         }
     }
 }

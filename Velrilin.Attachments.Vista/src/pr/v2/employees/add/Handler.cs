@@ -36,7 +36,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.add
             // The "Employee" node is taken out of the root before the root is applied to the form,
             // so a range object is never written straight to the Employee property.
             var employeeModel = inputModelRoot?.SelectToken("Employee");
-            ((JObject)(inputModelRoot)).Remove("Employee");
+            inputModelRoot.Remove("Employee");
 
             var payrollDefaultsModel = inputModelRoot?.SelectToken("PayrollDefaults");
             var currentJobModel = inputModelRoot?.SelectToken("CurrentJob");
@@ -60,7 +60,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.add
 
                         // PRCo is required: a missing value makes the indexer return null and the
                         // ToObject call throw, which the catch below turns into a failed outcome.
-                        var prco = (int)inputModelRoot["PRCo"].ToObject<int>();
+                        var prco = inputModelRoot["PRCo"].ToObject<int>();
 
                         // The form must be put into add mode for this company before any property
                         // is set.
@@ -95,7 +95,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.employees.add
 
                             if (parsedCode.range_high != null && parsedCode.range_low != null)
                             {
-                                var codesInRange = StoredProcedures.GetEmployeeCodesInRange((int)prco, parsedCode.range_low.Value, parsedCode.range_high.Value, connection, transaction);
+                                var codesInRange = StoredProcedures.GetEmployeeCodesInRange(prco, parsedCode.range_low.Value, parsedCode.range_high.Value, connection, transaction);
 
                                 // Picks the lowest unused number in the inclusive range; for
                                 // example, low 100, high 103 and used 100 and 101 gives 102. When

@@ -85,9 +85,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batch_entries.add_job
 
                         // TrimEnd is applied before comparing because the stored values can carry
                         // trailing padding, and a padded value would otherwise never match.
-                        if (((string)timeBatch.Source).TrimEnd() != "PR Entry")
+                        if (timeBatch.Source.TrimEnd() != "PR Entry")
                             throw new Exception($"Provided Batch must be for Source 'PR Entry'");
-                        if (((string)timeBatch.TableName).TrimEnd() != "PRTB")
+                        if (timeBatch.TableName.TrimEnd() != "PRTB")
                             throw new Exception($"Provided Batch must be for TableName 'PRTB'");
 
                         if (!timeBatch.PRGroup.HasValue)

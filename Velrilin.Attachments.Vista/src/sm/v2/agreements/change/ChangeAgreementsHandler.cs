@@ -97,7 +97,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.agreements.change
             {
                 return transaction.Connection.Query<AgreementsKey>("SELECT SMAgreementID, SMCo, Agreement, Revision\r\n                    FROM SMAgreementExtended WITH (NOLOCK) \r\n                    WHERE SMAgreementID = @SMAgreementID", new
                 {
-                    SMAgreementID = ((JToken)inputKey["SMAgreementID"]).Value<int>()
+                    SMAgreementID = inputKey["SMAgreementID"].Value<int>()
                 }, transaction, buffered: true, null, null).FirstOrDefault();
             }
             // Value<int>() throws when SMCo or Revision is missing or not numeric; a key with no
@@ -105,15 +105,15 @@ namespace Velrilin.Attachments.Vista.sm.v2.agreements.change
             return transaction.Connection.Query<AgreementsKey>("SELECT SMAgreementID, SMCo, Agreement, Revision\r\n                        FROM SMAgreementExtended WITH (NOLOCK) \r\n                        WHERE SMCo = @SMCo AND Agreement = @Agreement AND Revision = @Revision", new Dictionary<string, object> {
                 {
                     "@SMCo",
-                    ((JToken)inputKey["SMCo"]).Value<int>()
+                    inputKey["SMCo"].Value<int>()
                 },
                 {
                     "@Agreement",
-                    ((JToken)inputKey["Agreement"]).Value<string>()
+                    inputKey["Agreement"].Value<string>()
                 },
                 {
                     "@Revision",
-                    ((JToken)inputKey["Revision"]).Value<int>()
+                    inputKey["Revision"].Value<int>()
                 }
             }, transaction, buffered: true, null, null).FirstOrDefault();
         }

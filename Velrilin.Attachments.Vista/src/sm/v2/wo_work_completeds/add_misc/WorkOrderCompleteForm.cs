@@ -79,22 +79,22 @@ namespace Velrilin.Attachments.Vista.sm.v2.wo_work_completeds.add_misc
                 cmd.Parameters.Add("@Date", SqlDbType.Date);
                 cmd.Parameters["@Date"].Value = GetProperty("Date").Value;
                 cmd.Parameters.Add("@StandardItem", SqlDbType.VarChar);
-                cmd.Parameters["@StandardItem"].Value = GetProperty("StandardItem").Value ?? (object)DBNull.Value;
+                cmd.Parameters["@StandardItem"].Value = GetProperty("StandardItem").Value ?? DBNull.Value;
                 cmd.Parameters.Add("@Agreement", SqlDbType.VarChar);
-                cmd.Parameters["@Agreement"].Value = GetProperty("Agreement").Value ?? (object)DBNull.Value;
+                cmd.Parameters["@Agreement"].Value = GetProperty("Agreement").Value ?? DBNull.Value;
                 cmd.Parameters.Add("@Revision", SqlDbType.Int);
-                cmd.Parameters["@Revision"].Value = GetProperty("Revision").Value ?? (object)DBNull.Value;
+                cmd.Parameters["@Revision"].Value = GetProperty("Revision").Value ?? DBNull.Value;
                 cmd.Parameters.Add("@NonBillable", SqlDbType.Char);
                 // NonBillable defaults to "N" when the form has no value.
                 cmd.Parameters["@NonBillable"].Value = GetProperty("NonBillable").Value ?? "N";
                 cmd.Parameters.Add("@UseAgreementRates", SqlDbType.Char);
                 cmd.Parameters["@UseAgreementRates"].Value = GetProperty("UseAgreementRates").Value;
                 cmd.Parameters.Add("@CostQty", SqlDbType.Decimal);
-                cmd.Parameters["@CostQty"].Value = GetProperty("CostQuantity").Value ?? (object)DBNull.Value;
+                cmd.Parameters["@CostQty"].Value = GetProperty("CostQuantity").Value ?? DBNull.Value;
                 cmd.Parameters.Add("@CostTotal", SqlDbType.Decimal);
-                cmd.Parameters["@CostTotal"].Value = GetProperty("CostTotal").Value ?? (object)DBNull.Value;
+                cmd.Parameters["@CostTotal"].Value = GetProperty("CostTotal").Value ?? DBNull.Value;
                 cmd.Parameters.Add("@PriceQty", SqlDbType.Decimal);
-                cmd.Parameters["@PriceQty"].Value = GetProperty("PriceQuantity").Value ?? (object)DBNull.Value;
+                cmd.Parameters["@PriceQty"].Value = GetProperty("PriceQuantity").Value ?? DBNull.Value;
                 cmd.Parameters.Add("@PredictiveRateTemplate", SqlDbType.VarChar, 10);
                 cmd.Parameters["@PredictiveRateTemplate"].Value = DBNull.Value;
 
