@@ -61,7 +61,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
                 BatchOperations batchOperations = new BatchOperations(transaction, Source, TableName, Logger);
                 // Looks up an already open batch for the same company, month and batch id before
                 // upserting, so its lock state can be captured first.
-                var themThereBatch =
+                var existingBatch =
                 
                 batchOperations.GetOpenBatch(inputObject.Value<int>("Co"),
                     inputObject.Value<string>("Mth"), 
@@ -73,11 +73,11 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
                 // we are going to get the isLocked from the database within the transaction to make
                 // sure what we believe is true. Not sure about the consequence if the batch is 
                 // locked after we receive the request 
-                if (themThereBatch != null)
+                if (existingBatch != null)
                 {
                     // Lock state is read through the same transaction so it matches what this
                     // upsert sees; a missing batch counts as unlocked.
-                    initiallyLocked = await locker.IsLocked(new LockInput(themThereBatch.Co, themThereBatch.Mth.ToString("s"), themThereBatch.BatchId),
+                    initiallyLocked = await locker.IsLocked(new LockInput(existingBatch.Co, existingBatch.Mth.ToString("s"), existingBatch.BatchId),
                         transaction);
                 }
                 else
@@ -88,7 +88,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
                 
                 // before batch create    
                 var beforeBatchCreate =
-                    await BeforeBatchCreate(inputObject, themThereBatch, transaction);
+                    await BeforeBatchCreate(inputObject, existingBatch, transaction);
 
                 if (!beforeBatchCreate.Success)
                 {

@@ -187,8 +187,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PrE
 							}
 							max = shortsInList.Any() ? (shortsInList.OrderByDescending(i => i).FirstOrDefault()) : 0;
 						}
-						var num = max + 1;
-						string append = string.Format("{0}{1}", "~", num);
+						var nextSuffix = max + 1;
+						string append = string.Format("{0}{1}", "~", nextSuffix);
 
 						// Example: the 15-character "ABCDEFGHIJKLMNO" with append "~3" becomes
 						// "ABCDEFGHIJKLM~3", which is 15 characters.

@@ -64,8 +64,8 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.AR
                 var answer = conn.QueryUnbuffered<DistributionCode>(GetSqlString(keyid: _keyId), new { CustGroup = companyConfigSquashed.CustomerGroups, KeyID = _keyId });
                 foreach (var item in answer)
                 {
-                    var theFrickinItem = JObject.FromObject(item);
-                    yield return theFrickinItem;
+                    var itemObject = JObject.FromObject(item);
+                    yield return itemObject;
                 }
             }
         }

@@ -171,14 +171,14 @@ WHERE
                     // The Select is lazy, so the trim runs each time Invoices is enumerated.
                     // Trimming more than once gives the same result. A null APRef would throw on
                     // the trim.
-                    var bootieotherthing = data.Select(x => {
+                    var trimmedInvoices = data.Select(x => {
                         x.APRef = x.APRef.TrimEnd(' ');
                         return x;
                     }
                     );
                     return QueuedActionHandlerOutcome.Successful(new
                     {
-                        Invoices = bootieotherthing
+                        Invoices = trimmedInvoices
                     }, new { });
                 }
             }

@@ -41,14 +41,14 @@ namespace Velrilin.Attachments.Vista.em.v2.work_orders.remove
                 }
 
                 // For emwi component, we need to get what header record includes thie component.
-                var headbbrKeyId = await _service.GetHeaderKeyIDOfLineItem(key, transaction);
+                var headerKeyId = await _service.GetHeaderKeyIDOfLineItem(key, transaction);
 
 
                 // Because we have to remove emwi file's specific item, we should send SQL query directly only for this one.
                 await transaction.Connection.ExecuteAsync("DELETE FROM EMWI WHERE KeyID = @keyId", new { keyId = key }, transaction);
 
 
-                var cacheChanges = _service.GetCacheChanges(headbbrKeyId);
+                var cacheChanges = _service.GetCacheChanges(headerKeyId);
 
                 return Success(new ChangeRemoveActionSuccessOutput()
                 {

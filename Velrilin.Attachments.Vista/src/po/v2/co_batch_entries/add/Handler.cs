@@ -589,7 +589,7 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batch_entries.add
                 {
                     if (!string.IsNullOrEmpty(form.GetProperty(50).Value?.ToString()))
                     {
-                        var(status, hrs, num, un) = StoredProcedures.bspPOCBChgTotCost(
+                        var(status, changeTotalCost, changeTotalTax, message) = StoredProcedures.bspPOCBChgTotCost(
                             form.GetProperty("Co").GetValue<int>(), DateTime.Parse(form.GetProperty("Mth").Value.ToString()),
                             form.GetProperty("BatchId").GetValue<int>(), form.GetProperty("BatchSeq").GetValue<int>(), form.GetProperty("PO").Value.ToString(),
                             int.Parse(form.GetProperty("POItem").Value?.ToString() ?? "0"),
@@ -599,12 +599,12 @@ namespace Velrilin.Attachments.Vista.po.v2.co_batch_entries.add
 
                         if (status == 1)
                         {
-                            return (false, un);
+                            return (false, message);
                         }
 
-                        form.SetFormPropertyAndActivate(143, hrs, transaction);
-                        form.SetFormPropertyAndActivate(106, hrs, transaction);
-                        form.SetFormPropertyAndActivate(107, num, transaction);
+                        form.SetFormPropertyAndActivate(143, changeTotalCost, transaction);
+                        form.SetFormPropertyAndActivate(106, changeTotalCost, transaction);
+                        form.SetFormPropertyAndActivate(107, changeTotalTax, transaction);
                     }
                 }
             }
