@@ -173,14 +173,14 @@ WHERE Co          = @company
 
             // Status 0 is the Open status; the name shown in the message comes from BatchStatus
             // when that enum defines the value.
-            if (batch.Status != 0) // Only open batches can be locked.
+            if (batch.Status != (int)BatchStatus.Open) // Only open batches can be locked.
             {
                 var status = Enum.IsDefined(typeof(BatchStatus), batch.Status) ? Enum.GetName(typeof(BatchStatus), batch.Status) : "undefined";
                 return new LockBatchResult(false, $"Batch can only be locked if it is in an Open status. This batch's current status is '{status}'");
             }
 
             var currentUser = await trans.Connection.ExecuteScalarAsync<string>(GetCurrentUserQuery, transaction: trans);
-            if (batch.Status == 0 && batch.InUseBy != null && batch.InUseBy != currentUser)
+            if (batch.Status == (int)BatchStatus.Open && batch.InUseBy != null && batch.InUseBy != currentUser)
             {
                 return new LockBatchResult(false, $"Batch can only be locked if it is not locked by another user. This batch is currently locked by '{batch.InUseBy}'");
             }
@@ -223,7 +223,7 @@ WHERE Co          = @company
                 return (false, "Batch already locked by other user");
             }
 
-            if (batch.Status != 0 && batch.Status != 3)
+            if (batch.Status != (int)BatchStatus.Open && batch.Status != (int)BatchStatus.Validated)
             {
                 return (false, $"Batch is '{BatchStatusHelper.ToStr(batch.Status)}'");
             }

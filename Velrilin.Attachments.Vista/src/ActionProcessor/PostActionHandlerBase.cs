@@ -12,6 +12,7 @@ using GnetLogger;
 using PriviNia.Core;
 using Polly;
 using Velrilin.Core.InterfaceSystem;
+using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Attachments.Vista.ActionProcessor.Model;
 using Velrilin.Attachments.Vista.ConfigModels;
 using Velrilin.Attachments.Vista.shared;
@@ -238,7 +239,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor
             
             // A value of 2 means that the batch validation failed.
             // https://help.viewpointconnect.com/customize/customize.htm
-            if (status != 2)
+            if (status != (int)BatchStatus.ValidationErrors)
             {
                 return new List<string>();
             }

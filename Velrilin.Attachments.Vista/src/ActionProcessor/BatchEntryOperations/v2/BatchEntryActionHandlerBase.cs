@@ -216,7 +216,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v2
                 return $"Company: {this._BatchEntryConfig.Co} Month: {this._BatchEntryConfig.Mth} BatchId: {this._BatchEntryConfig.BatchId} does not exist";
             }
 
-            if (status != 0)
+            if (status != (int)BatchStatus.Open)
             {
                 return $"Company: {this._BatchEntryConfig.Co} Month: {this._BatchEntryConfig.Mth} BatchId: {this._BatchEntryConfig.BatchId} is not open";
             }

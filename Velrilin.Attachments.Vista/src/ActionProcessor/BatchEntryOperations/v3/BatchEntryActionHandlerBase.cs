@@ -46,7 +46,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3
 
             // Only status 0 counts as open. Both errors can be returned together, unlike the
             // not-found case, which returns at once.
-            if (batchStatus.Status != 0)
+            if (batchStatus.Status != (int)BatchStatus.Open)
             {
                 errors.Add(new ActionError()
                 {
@@ -148,7 +148,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchEntryOperations.v3
             }
             else
             {
-                if (batchStatus != 0)
+                if (batchStatus != (int)BatchStatus.Open)
                 {
                     return $"Company: {_BatchEntryConfig.Co} Month: {_BatchEntryConfig.Mth} BatchId: {_BatchEntryConfig.BatchId} is not open";
                 }

@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 using Polly;
 using Polly.Retry;
 using Velrilin.Attachments.Vista.ActionProcessor;
+using Velrilin.Attachments.Vista.ActionProcessor.BatchOperations;
 using Velrilin.Core.InterfaceSystem;
 using Velrilin.Attachments.Vista.ConfigModels;
 using System.Data.SqlClient;
@@ -154,7 +155,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.payment_histories.post_payment
                     , "", "Unexpected Error");
             }
 
-            if (batchStatus == 2)
+            if (batchStatus == (int)BatchStatus.ValidationErrors)
             {
                 var outComeFailed = ActionFailed(
                     $"Batch failed validation. ({actionInput.Co}, {actionInput.Mth}, {batchId})"
