@@ -178,7 +178,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries.@add
 
 				slItemForm.SetFormPropertiesAndActivateFromJToken(lineItem, transaction);
 
-				slItemForm.ApplyDefaultValueIfNotSet("ItemType", 1, transaction);
+				slItemForm.ApplyDefaultValueIfNotSet("ItemType", (int)SLItemType.Regular, transaction);
 				slItemForm.ApplyDefaultValueIfNotSet("OrigUnitCost", 0M, transaction);
 				slItemForm.ApplyDefaultValueIfNotSet("OrigUnits", 0M, transaction);
 				slItemForm.ApplyDefaultValueIfNotSet("AddonPct", 0M, transaction);
@@ -187,7 +187,7 @@ namespace Velrilin.Attachments.Vista.sl.v2.sl_batch_entries.@add
 
 				// Retainage percentages inherit RetainPct unless the ItemType is 4. In that case,
 				// or when no RetainPct is given, they default to 0.
-				if (slItemForm.GetProperty("RetainPct").IsSet && slItemForm.GetProperty("RetainPct").Value != null && slItemForm.PropValue<int>("ItemType") != 4)
+				if (slItemForm.GetProperty("RetainPct").IsSet && slItemForm.GetProperty("RetainPct").Value != null && slItemForm.PropValue<int>("ItemType") != (int)SLItemType.AddOn)
 				{
 					slItemForm.ApplyDefaultValueIfNotSet("WCRetPct", slItemForm.GetProperty("RetainPct").Value, transaction);
 					slItemForm.ApplyDefaultValueIfNotSet("SMRetPct", slItemForm.GetProperty("RetainPct").Value, transaction);
