@@ -37,13 +37,12 @@ namespace Velrilin.Attachments.Vista
                 // Replace acts on every occurrence and is case-sensitive, and TrimEnd keeps the
                 // token path from getting a double slash. For example, a root of
                 // "portal-host/service/" gives "partner-host/partner/api/token".
-                var result = new IdentityLoginInfo()
+                return new IdentityLoginInfo()
                 {
                     IdentityUrl = existingApiComm.ApiConfig.RootUrl.Replace("portal", "partner").Replace("service", "partner").TrimEnd('/') + "/api/token",
                     Username = existingApiComm.ApiConfig.Username,
                     Password = existingApiComm.ApiConfig.Password,
                 };
-                return result;
             }).AsSelf();
 
             // This is read once at start-up and captured by the client's configure delegate. When

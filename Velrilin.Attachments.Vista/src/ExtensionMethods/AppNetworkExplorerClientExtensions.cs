@@ -17,9 +17,8 @@ namespace Velrilin.Attachments.Vista.ExtensionMethods
             List<ExplorerFilter> explorerFilters)
         {
             var selectProperties = new string[] { nameof(KeyIDModel.KeyID) };
-            var keyIDs = (await appNetworkExplorerClient.GetObjectsFromCacheRecords<KeyIDModel>(subscriberId, dataObjectId,
+            return (await appNetworkExplorerClient.GetObjectsFromCacheRecords<KeyIDModel>(subscriberId, dataObjectId,
                 explorerFilters, selectProperties)).Select(s => s.KeyID);
-            return keyIDs;
         }
 
         /// <summary>

@@ -152,11 +152,9 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.DatabaseAccessors
             {
                 var whereConditionColumnsSetColumns = whereConditionColumns.Select(p => $"{p} = @{p}");
          
-                var sql = $@"UPDATE {tableName} SET {String.Join(", ", setColumns)} WHERE {String.Join(" and ", whereConditionColumnsSetColumns)}";
-                return sql;
+                return $@"UPDATE {tableName} SET {String.Join(", ", setColumns)} WHERE {String.Join(" and ", whereConditionColumnsSetColumns)}";
             }
-            var sql1 = $@"UPDATE {tableName} SET {String.Join(", ", setColumns)}";
-            return sql1;
+            return $@"UPDATE {tableName} SET {String.Join(", ", setColumns)}";
         }
         private async Task<int> ExecuteInsertAsync(string tableName, Dictionary<string, object> parameters, Action<ViewpointDatabaseMutator, Dictionary<string, object>> beforeInsert, SqlConnection connection, SqlTransaction transaction)
         {
@@ -206,8 +204,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.DatabaseAccessors
         public string GetSelectSqlQuery(string tableName, List<string> columns)
         {
             var setColumns = columns.Select(p => $"{p} = @{p}");
-            var sqlQuery = $@"SELECT * from {tableName} WHERE { String.Join(" and ", setColumns)}";
-            return sqlQuery;
+            return $@"SELECT * from {tableName} WHERE { String.Join(" and ", setColumns)}";
         }
 
           

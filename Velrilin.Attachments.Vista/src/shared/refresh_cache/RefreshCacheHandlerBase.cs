@@ -483,10 +483,9 @@ namespace Velrilin.Attachments.Vista.shared.refresh_cache
             }
 
             // Deferred query; it is enumerated only when the request body is built.
-            var syncOperations = changeDetectionResults
+            return changeDetectionResults
                 .Select(ConvertToSyncOperation)
                 .Where(s => s != null);
-            return syncOperations;
         }
 
         /// <summary>

@@ -62,8 +62,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ApB
                         // committed one.
                         transaction.Commit();
 
-                        var outcome = QueuedActionHandlerOutcome.Successful(GetSuccessfulOutcome(result.Batch), GetCacheChanges(actionInstance, result.Batch, connection));
-                        return outcome;
+                        return QueuedActionHandlerOutcome.Successful(GetSuccessfulOutcome(result.Batch), GetCacheChanges(actionInstance, result.Batch, connection));
                     }
                 }
             }

@@ -63,8 +63,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.ApB
                         transaction.Commit();
 
                         // The status is returned as its integer value, not its name.
-                        var outCome = QueuedActionHandlerOutcome.Successful(GetSuccessfulOutcome(result.BatchId, (int)result.Status), GetCacheChanges(actionInstance, result.KeyId, connection));
-                        return outCome;
+                        return QueuedActionHandlerOutcome.Successful(GetSuccessfulOutcome(result.BatchId, (int)result.Status), GetCacheChanges(actionInstance, result.KeyId, connection));
                     }
                 }
             }

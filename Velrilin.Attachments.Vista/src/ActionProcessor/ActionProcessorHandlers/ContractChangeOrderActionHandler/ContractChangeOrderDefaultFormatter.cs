@@ -117,8 +117,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Con
         {
             string queryStmt = @"SELECT PhaseGroup, TaxGroup FROM HQCO WITH (NOLOCK)  WHERE HQCo = @JcCo";
             // QuerySingle throws unless exactly one HQCO row exists for the company.
-            var querySingleResult = trans.Connection.QuerySingle<PhaseAndTaxGroups>(queryStmt, changeOrderRequest, trans, 300);
-            return querySingleResult;
+            return trans.Connection.QuerySingle<PhaseAndTaxGroups>(queryStmt, changeOrderRequest, trans, 300);
         }
 
         private int GetNextAcoSequenceNumber(CreateContractChangeOrderRequest changeOrderRequest, IDbTransaction trans)

@@ -125,8 +125,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Con
         private PhaseAndTaxGroups GetPhaseAndTaxGroupsFromJobCompany(CreateContractChangeOrderRequest changeOrderRequest, IDbTransaction trans)
         {
             string queryStmt = @"SELECT PhaseGroup, TaxGroup FROM HQCO WITH (NOLOCK)  WHERE HQCo = @JcCo";
-            var querySingleResult = trans.Connection.QuerySingle<PhaseAndTaxGroups>(queryStmt, changeOrderRequest, trans, 300);
-            return querySingleResult;
+            return trans.Connection.QuerySingle<PhaseAndTaxGroups>(queryStmt, changeOrderRequest, trans, 300);
         }
 
         private string GetContractFromJob(CreateContractChangeOrderRequest changeOrderRequest, IDbTransaction trans)
@@ -134,8 +133,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.Con
             string queryStmt = @"SELECT Contract FROM JCJM WITH (NOLOCK) WHERE JCCo = @JcCo AND Job = @Job ";
             // QuerySingleOrDefault returns null when no job row exists and throws if more than one
             // does.
-            var querySingleResult = trans.Connection.QuerySingleOrDefault<string>(queryStmt, changeOrderRequest, trans, 300);
-            return querySingleResult;
+            return trans.Connection.QuerySingleOrDefault<string>(queryStmt, changeOrderRequest, trans, 300);
         }
 
         private bool CheckEstimateExistsOnJob(CreateContractChangeOrderRequest createContractChangeOrderRequest, CreatePhaseDetailRequest createPhaseDetailRequest, IDbTransaction trans)

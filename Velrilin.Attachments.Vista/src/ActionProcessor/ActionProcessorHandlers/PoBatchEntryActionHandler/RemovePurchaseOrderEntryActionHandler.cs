@@ -129,9 +129,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.PoB
             var changes = new[] {new {updateType = "delete", uriPart = $"{"keyid"}/{keyId}"}};
             var dataObjectCacheKey =
                 $"{actionInstance.DataObjectAction.DataObject.SystemInterface.Code}/{actionInstance.DataObjectAction.DataObject.SystemInterface.Version}/data/{actionInstance.DataObjectAction.DataObject.UrlPart}";
-            var dataObjectCacheKeyValues = new System.Collections.Generic.Dictionary<string, object>
+            return new System.Collections.Generic.Dictionary<string, object>
                 {{dataObjectCacheKey, JArray.FromObject(changes)}};
-            return dataObjectCacheKeyValues;
         }
     }
 }

@@ -56,8 +56,7 @@ public class AdjBatchEntriesDataReader : DataReaderBase
                 { "@keyID", keyID }
             };
             // Single throws when no row, or more than one, has this KeyID.
-            var jObject = conn.QueryForJObjectWithCustomFields(query, parameters).Single();
-            return jObject;
+            return conn.QueryForJObjectWithCustomFields(query, parameters).Single();
         }
     }
 }

@@ -15,8 +15,7 @@ public class AdjBatchEntriesFunctions
         if (string.IsNullOrEmpty(units) || string.IsNullOrEmpty(unitCost)) { return "0"; }
         var vUnits = form.PropValue<decimal>(AdjBatchEntriesConstants.UNITS_SEQ);
         var vUnitCost = form.PropValue<decimal>(AdjBatchEntriesConstants.UNIT_COST_SEQ);
-        var result = decimal.Multiply(vUnits, vUnitCost).ToString("#########0.00");
-        return result;
+        return decimal.Multiply(vUnits, vUnitCost).ToString("#########0.00");
     }
 
     public static void ApplyCostOverrideConfig(Form form)

@@ -105,7 +105,7 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
         /// </summary>
         internal static async Task<BillOfMatsComponentKey> GetBillOfMatComponentKey(BillOfMatsComponentKey objectKey, IDbTransaction transaction)
         {
-            var result = await transaction.Connection.QueryFirstOrDefaultAsync<BillOfMatsComponentKey>(
+            return await transaction.Connection.QueryFirstOrDefaultAsync<BillOfMatsComponentKey>(
                     sql: $@"SELECT 
                     INCo, LocGroup, MatlGroup, FinMatl, CompMatl, KeyID
                   FROM INBM (NOLOCK)
@@ -113,12 +113,11 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                     param: objectKey,
                     transaction: transaction
                     );
-            return result;
         }
 
         internal static async Task<BillOfMatsComponentKey> GetBillOfMatComponentKey(long keyId, IDbTransaction transaction)
         {
-            var result = await transaction.Connection.QueryFirstOrDefaultAsync<BillOfMatsComponentKey>(
+            return await transaction.Connection.QueryFirstOrDefaultAsync<BillOfMatsComponentKey>(
                     sql: $@"SELECT 
                     INCo, LocGroup, MatlGroup, FinMatl, CompMatl, KeyID
                   FROM INBM (NOLOCK)
@@ -126,7 +125,6 @@ namespace Velrilin.Attachments.Vista._in.v2.bill_of_mats
                     param: new { KeyId = keyId },
                     transaction: transaction
                     );
-            return result;
         }
     }
 }

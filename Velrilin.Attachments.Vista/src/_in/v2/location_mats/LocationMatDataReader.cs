@@ -153,8 +153,7 @@ namespace Velrilin.Attachments.Vista._in.v2.location_mats
                 WHERE " + whereClause;
 
                 // The query returns null when no row matches.
-                var result = conn.ExecuteScalar<long?>(sql, locationMatsKey);
-                return result;
+                return conn.ExecuteScalar<long?>(sql, locationMatsKey);
             }
         }
     }

@@ -52,7 +52,7 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
         {
             var keyIdClause = keyId == null ? "" : " AND APUI.KeyID = @KeyID ";
             var headerClause = header == true ? " AND APUR.Line = -1 " : " AND APUR.Line <> -1 ";
-            var sqlText = $@"SELECT APUR.*
+            return $@"SELECT APUR.*
                     FROM APUR WITH(NOLOCK)
                     INNER JOIN APUI WITH(NOLOCK) ON
                         APUI.APCo = APUR.APCo
@@ -64,7 +64,6 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices
                         {headerClause}
                     ORDER BY APUR.APCo, APUR.UIMth, APUR.UISeq, APUR.Line, APUR.Reviewer
             ";
-            return sqlText;
         }
         public IEnumerable<JObject> GetUnApprovedInvoicesForCompany(int company, long? keyId = null)
         {

@@ -155,9 +155,8 @@ namespace Velrilin.Attachments.Vista.gl.v2.transactions
                 { "GLAcct", jp => jp.TrimTrailingWhiteSpace() }
             };
 
-            var records = conn.QueryForJObjectWithCustomFields(sql, (object)filterParams,
+            return conn.QueryForJObjectWithCustomFields(sql, (object)filterParams,
                 propertyOperations: propertyTransformations);
-            return records;
         }
 
         /// <summary>
@@ -231,9 +230,8 @@ namespace Velrilin.Attachments.Vista.gl.v2.transactions
                 //  This step is necessary because each target system might have a different way of classifying data types
                 //  so that data can be identified back and then map to the right endpoint of the data being pulled
                 var dataTypeId = await httpClient.GetProjectDataObjectId("vista/gl/2/transactions");
-                var recordIds = await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(_organizationContext.GetOrganizationId(), dataTypeId,
+                return await _appNetworkExplorerClient.GetKeyIDsFromCacheRecords(_organizationContext.GetOrganizationId(), dataTypeId,
                     explorerFilters);
-                return recordIds;
             }
 
             return null;

@@ -38,7 +38,7 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials
 			var rcode = p.Get<int>("@rcode");
 			if (rcode == 1) throw new BusinessException(p.Get<String>("@msg"));
 
-			var result = new MaterialsFormLoadProc()
+			return new MaterialsFormLoadProc()
 			{
 				RCode = p.Get<int>("@rcode"),
 				Msg = p.Get<String>("@msg"),
@@ -49,7 +49,6 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials
 				EMGroup = p.Get<int?>("@emgroup"),
 				TaxGroup = p.Get<int?>("@taxgroup"),
 			};
-			return result;
 		}
 
 		public DataReader(ViewpointSystemConfig systemConfig, ILogger logger) : base(systemConfig, logger)

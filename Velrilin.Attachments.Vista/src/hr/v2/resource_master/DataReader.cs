@@ -59,8 +59,7 @@ namespace Velrilin.Attachments.Vista.hr.v2.resource_master
 
             using (var conn = GetOpenConnection())
             {
-                var res = conn.QueryForJObjectWithCustomFields(sql: QUERY, parms).FirstOrDefault();
-                return res;
+                return conn.QueryForJObjectWithCustomFields(sql: QUERY, parms).FirstOrDefault();
             }
         }
     }

@@ -77,8 +77,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders
 
        protected Form GetChangeOrderItemPhaseDetailForm(IDbTransaction transaction)
        {
-           var form = FormFactory.LoadForm<Form>("JCOD", transaction, "JCCo");
-           return form;
+           return FormFactory.LoadForm<Form>("JCOD", transaction, "JCCo");
        }
 
        protected Vista.ActionProcessor.ActionProcessorHandlers.ContractChangeOrderActionHandler.PhaseAndTaxGroups GetPhaseAndTaxGroupsFromJobCompany

@@ -152,8 +152,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts {
             }
 
             using (var conn = GetOpenConnection()) {
-                var contract = QueryContracts(whereClause, queryParameters, conn).FirstOrDefault();
-                return contract;
+                return QueryContracts(whereClause, queryParameters, conn).FirstOrDefault();
             }
         }
 

@@ -60,8 +60,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.job_phases
 
                 // The properties of jobPhaseKey supply the named parameters, so its JCCo, Job,
                 // PhaseGroup and Phase must be set.
-                var keyID = sqlConnection.QuerySingleOrDefault<long?>(@"SELECT KeyID FROM [JCJP] WHERE JCCo = @JCCo AND Job = @Job AND PhaseGroup = @PhaseGroup AND Phase = @Phase", jobPhaseKey);
-                return keyID;
+                return sqlConnection.QuerySingleOrDefault<long?>(@"SELECT KeyID FROM [JCJP] WHERE JCCo = @JCCo AND Job = @Job AND PhaseGroup = @PhaseGroup AND Phase = @Phase", jobPhaseKey);
 
             }
         }

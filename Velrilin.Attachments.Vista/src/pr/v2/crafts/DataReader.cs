@@ -87,7 +87,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
         {
 
 
-            var parentCrafts = conn.QueryForJObjectWithCustomFields(
+            return conn.QueryForJObjectWithCustomFields(
                 $@"
                             SELECT * 
                             FROM PRCM WITH (NOLOCK) 
@@ -97,7 +97,6 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                 {
                     { "@PRCo_List",companyInList },
                 }, timeout: 60, propertyOperations: GetTrimForStringProps<CraftAttributes>());
-            return parentCrafts;
         }
 
         /// <summary>
@@ -109,7 +108,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
 
             var prccMaxKeyId = conn.QueryMaxKeyIdFromView("PRCC", Logger);
 
-            var child = new Velrilin.Attachments.JsonUtilities.ChildForJoin
+            return new Velrilin.Attachments.JsonUtilities.ChildForJoin
             {
                 ParentPropertyNameToCreate = "Classes",
                 Child = conn.QueryForJObjectWithCustomFields(
@@ -136,7 +135,6 @@ namespace Velrilin.Attachments.Vista.pr.v2.crafts
                                     && p["Craft"].ToString().TrimEnd() == c["Craft"].ToString().TrimEnd(),
                 ChildPropertiesToRemove = new List<string> { "PRCo", "Craft" },
             };
-            return child;
         }
 
         /// <summary>

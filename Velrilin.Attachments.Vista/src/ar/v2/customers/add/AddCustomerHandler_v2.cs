@@ -220,8 +220,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers.add
 
 		protected override Form CreateForm(IDbTransaction transaction)
 		{
-			var form = FormFactory.LoadForm<Form>("ARCustomers", transaction, "ARCo");
-			return form;
+			return FormFactory.LoadForm<Form>("ARCustomers", transaction, "ARCo");
 		}
 
 		/// <summary>

@@ -286,8 +286,7 @@ namespace Velrilin.Attachments.Vista.ar.v2.customers.change
         {
             // Uses the ARCustomers form with ARCo as its company field, which is what
             // SetProperty(-1, ...) sets in the handler.
-            var Form = FormFactory.LoadForm<Form>("ARCustomers", transaction, "ARCo");
-            return Form;
+            return FormFactory.LoadForm<Form>("ARCustomers", transaction, "ARCo");
         }
 
         /// <summary>

@@ -33,8 +33,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts.change
 
         protected override Form CreateForm(IDbTransaction transaction)
         {
-            var form = FormFactory.LoadForm<Form>("JCCM", transaction);
-            return form;
+            return FormFactory.LoadForm<Form>("JCCM", transaction);
         }
 
         protected override async Task<FormResult<ChangeRemoveActionSuccessOutput, ActionErrorResponse>> HandleQueuedActionAsync(Form form, IDbTransaction transaction, JObject inputObject)

@@ -29,8 +29,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts.chg_line
 
     protected override Form CreateForm(IDbTransaction transaction)
     {
-        var form = FormFactory.LoadForm<Form>("JCCI", transaction, "JCCI");
-        return form;
+        return FormFactory.LoadForm<Form>("JCCI", transaction, "JCCI");
     }
     
      protected override Task<FormResult<ChangeRemoveActionSuccessOutput, ActionErrorResponse>> HandleQueuedActionAsync(Form form, IDbTransaction transaction, JObject inputObject)

@@ -195,8 +195,7 @@ Job = @job AND Phase = @phase AND PhaseGroup = @phaseGroup AND JCCo = @jcco
 
         protected override Form CreateForm(IDbTransaction transaction)
         {
-            var form = FormFactory.LoadForm<Form>("JCJPEST", transaction);
-            return form;
+            return FormFactory.LoadForm<Form>("JCJPEST", transaction);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                              Value = c
                          })
                            .ToList();
-            var result = connection.QueryForJObjectWithCustomFields(@"
+            return connection.QueryForJObjectWithCustomFields(@"
                     SELECT *
                     FROM PMOH h WITH (NOLOCK)
                     WHERE PMCo IN (@Companies)
@@ -35,7 +35,6 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                                companiesEnumerableResult
                            }
                        });
-            return result;
         }
 
         /// <summary>
@@ -43,7 +42,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
         /// </summary>
         public static JObject QueryByNaturalKeyWithCustomFields(AcoKey naturalKey, IDbConnection connection)
         {
-            var result = connection.QueryForJObjectWithCustomFields(@"
+            return connection.QueryForJObjectWithCustomFields(@"
                     SELECT *
                     FROM PMOH 
                         WITH (NOLOCK)
@@ -67,7 +66,6 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                                naturalKey.ACO
                            }
                        }).FirstOrDefault();
-            return result;
         }
 
         public static JObject QueryByNaturalKey(AcoKey naturalKey, IDbTransaction transaction)
@@ -81,8 +79,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                         {WhereFilters(naturalKey)}
                     ORDER BY PMCo, Project, ACO
                 ", naturalKey, transaction);
-            var result = query == null ? null : JObject.FromObject(query);
-            return result;
+            return query == null ? null : JObject.FromObject(query);
         }
 
         /// <summary>
@@ -104,7 +101,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
         /// </summary>
         public static IEnumerable<JObject> GetAllPcoRelated(AcoKey key, IDbTransaction transaction)
         {
-            var result = transaction.Connection
+            return transaction.Connection
                 .QueryForJObjectWithCustomFields(
                     $@"
                     SELECT DISTINCT p.*
@@ -121,7 +118,6 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                     WHERE
                         {WhereFilters(key)}
                 ", WhereParameters(key), transaction: transaction);
-            return result;
         }
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
         /// </summary>
         public static decimal GetApprovedAmtFromPCO(PcoLineKey key, IDbTransaction transaction)
         {
-            var result = transaction.Connection
+            return transaction.Connection
                 .QuerySingle<decimal>(
                     $@"SELECT 
 	                CASE
@@ -187,7 +187,6 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
 	                PCOType = @PCOType AND
 	                PCO  = @PCO AND
                     PCOItem = @PCOItem", key, transaction);
-            return result;
         }
 
         /// <summary>

@@ -206,10 +206,9 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Form
 			IDbTransaction transaction)
 		{
 			var originalEstimateData = new OriginalEstimateData();
-			var originalEstimate = originalEstimateData.GetOriginalEstimate(
+			return originalEstimateData.GetOriginalEstimate(
 				naturalKey.PMCo.ToString(), naturalKey.Project, naturalKey.PhaseGroup,
 				naturalKey.Phase, naturalKey.CostType, transaction);
-			return originalEstimate;
 		}
 
 		private void RunJobPhaseOriginalEstimateProcedure(IDbTransaction transaction, AcoEstimateKey naturalKey,

@@ -44,8 +44,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Form
 
         public Form CreateForm(IDbTransaction transaction)
         {
-            var form = FormFactory.LoadForm<Form>("PMACOS", transaction, null, null, null, null);
-            return form;
+            return FormFactory.LoadForm<Form>("PMACOS", transaction, null, null, null, null);
         }
 
         /// <summary>
@@ -186,8 +185,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._Form
 
             // Single() throws when the project has no job or more than one job, so Add fails
             // rather than guessing a contract.
-            var contractValue = jobsObjects.Single()["Contract"].Value<string>();
-            return contractValue;
+            return jobsObjects.Single()["Contract"].Value<string>();
         }
 
         /// <summary>

@@ -30,8 +30,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.add_estimate {
                 // cache changes are built and the error response is returned as a failure.
                 var success = _estimateFormDataHandler.Add(form, inputObject, transaction);
                 var cacheChanges = new SuccessResponseBuilder(SystemConfig, Logger).GetCacheChanges(success, "upsert");
-                var result = Success(success, cacheChanges);
-                return result;
+                return Success(success, cacheChanges);
             } catch (ActionErrorException ex) {
                 return Failed(ex.ErrorResponse);
             }

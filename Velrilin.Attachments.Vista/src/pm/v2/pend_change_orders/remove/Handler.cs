@@ -106,7 +106,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.remove
 
         private async Task<int?> QueryApprovedItemCount(long keyId, IDbTransaction transaction)
         {
-            var changeRequestCount = await transaction.Connection.ExecuteScalarAsync<int>(@"
+            return await transaction.Connection.ExecuteScalarAsync<int>(@"
                     SELECT COUNT(0)
                     FROM PMOI i WITH (NOLOCK) JOIN PMOP p ON
                         i.PMCo = p.PMCo AND
@@ -115,7 +115,6 @@ namespace Velrilin.Attachments.Vista.pm.v2.pend_change_orders.remove
                         i.PCO = p.PCO
                     WHERE p.KeyID = @keyId AND Approved = 'Y'
                 ", new { keyId }, transaction);
-            return changeRequestCount;
         }
 
         private async Task Delete(long keyId, IDbTransaction transaction)

@@ -41,8 +41,7 @@ namespace Velrilin.Attachments.Vista.po.v2.purchase_orders.refresh_cache
 
         public override async Task<QueuedActionHandlerOutcome> HandleQueuedActionAsync(ActionInstance actionInstance, CancellationToken cancellationToken)
         {
-            var queuedActionHandlerOutcome = await _refreshCachePurchaseOrders.HandleQueuedActionAsync(actionInstance, cancellationToken);
-            return queuedActionHandlerOutcome;
+            return await _refreshCachePurchaseOrders.HandleQueuedActionAsync(actionInstance, cancellationToken);
         }
     }
 }
