@@ -166,19 +166,19 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts {
             var defaultCompanies = SystemConfig.CompanyGroupConfigs.DefaultCompanies;
 
             using (var conn = GetOpenConnection()) {
-                var input40 = input as JcContractsRefreshCacheInput;
-                if (input40 != null) {
+                var contractsInput = input as JcContractsRefreshCacheInput;
+                if (contractsInput != null) {
                     // get a list of all default companies
                     List<int> companyKeyIds = new List<int>();
-                    if (input40.JCCo == -1) {
+                    if (contractsInput.JCCo == -1) {
                         companyKeyIds.AddRange(defaultCompanies);
                     } else {
-                        if (!defaultCompanies.Contains(input40.JCCo)) {
+                        if (!defaultCompanies.Contains(contractsInput.JCCo)) {
                             // This throw is deferred like the rest of the iterator, so it happens
                             // on first enumeration, not when GetObjects is called.
-                            throw new BusinessException($"JCCo ({input40.JCCo}) must be in System Configuration 'Default Companies'.");
+                            throw new BusinessException($"JCCo ({contractsInput.JCCo}) must be in System Configuration 'Default Companies'.");
                         }
-                        companyKeyIds.Add(input40.JCCo);
+                        companyKeyIds.Add(contractsInput.JCCo);
                     }
 
 
@@ -191,15 +191,15 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts {
 
                         // An empty or null Contract leaves the contract filter off, so every
                         // contract of the company is returned.
-                        if (!string.IsNullOrEmpty(input40.Contract)) {
+                        if (!string.IsNullOrEmpty(contractsInput.Contract)) {
                             // The leading space is needed because this text is added directly
                             // after the JCCo condition.
                             whereClause += " AND JCCM.Contract = @Contract ";
-                            queryParmeters.Add("@Contract",input40.Contract);
+                            queryParmeters.Add("@Contract",contractsInput.Contract);
                         }
-                        IEnumerable<JObject> pgas = QueryContracts(whereClause, queryParmeters, conn);
-                        foreach (var pga in pgas) {
-                            yield return pga;
+                        IEnumerable<JObject> contracts = QueryContracts(whereClause, queryParmeters, conn);
+                        foreach (var contract in contracts) {
+                            yield return contract;
                         }
                     }
                 }
@@ -218,7 +218,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts {
                     {whereClause}
                     ORDER BY JCCo, Contract";
 
-            var sql2 = $@"
+            var itemsSql = $@"
                     SELECT JCCI.*
                     FROM JCCM WITH (NOLOCK)
                     JOIN JCCI WITH (NOLOCK) ON
@@ -234,7 +234,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.contracts {
                 new JProperty("AUUseTrustAccounts", "N"),
             }, _contractPropertyOperations, null, 60);
 
-            IEnumerable<JObject> contractItems = conn.QueryForJObjectWithCustomFields(sql2, queryParameters, null, null, _contractItemsPropertyOperations, null, 60);
+            IEnumerable<JObject> contractItems = conn.QueryForJObjectWithCustomFields(itemsSql, queryParameters, null, null, _contractItemsPropertyOperations, null, 60);
 
             // Items attach to a contract only when JCCo and Contract match exactly. Both fields
             // pass through the trim maps before this match, so padded and unpadded values like
