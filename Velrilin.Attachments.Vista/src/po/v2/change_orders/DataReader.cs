@@ -116,8 +116,8 @@ namespace Velrilin.Attachments.Vista.po.v2.change_orders
                     // Example: first order 2003-07-15 gives a cutoff of '2103-07-01'.
                     if (firstDate.HasValue)
                     {
-                        var y = firstDate.Value.Year + 100;
-                        po2cco_Sql += "\r\n AND OrderDate<'" + y + firstDate.Value.ToString("-MM-") + "01'";
+                        var cutoffYear = firstDate.Value.Year + 100;
+                        po2cco_Sql += "\r\n AND OrderDate<'" + cutoffYear + firstDate.Value.ToString("-MM-") + "01'";
                     }
                 }
 
@@ -192,8 +192,8 @@ namespace Velrilin.Attachments.Vista.po.v2.change_orders
 
                     if (firstDate.HasValue)
                     {
-                        var y = firstDate.Value.Year + 100;
-                        po2cco_Sql += "\r\n AND OrderDate<'" + y + firstDate.Value.ToString("-MM-") + "01'";
+                        var cutoffYear = firstDate.Value.Year + 100;
+                        po2cco_Sql += "\r\n AND OrderDate<'" + cutoffYear + firstDate.Value.ToString("-MM-") + "01'";
                     }
                 }
 

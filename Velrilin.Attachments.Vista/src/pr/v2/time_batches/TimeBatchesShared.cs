@@ -80,13 +80,13 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batches
             }
 
             // replicating vspPRGroupValforBatchAdd from the PR Time Clock form in "Add" mode
-            var x = vspPRGroupValforBatchAdd((bCompany) co, (bGroup) prGroup, conn, transaction);
+            var groupCheck = vspPRGroupValforBatchAdd((bCompany) co, (bGroup) prGroup, conn, transaction);
             // Group validation always runs, even when PRGroup is null.
-            if (x.rcode != 0)
+            if (groupCheck.rcode != 0)
                 actionErrors.Add(new ActionError
                     {Source = {"Co", "PRGroup"}, Text = string.Format(
                         "Failed PRGroup validation for Co: {0} and PRGroup: {1}.  Vista Message: {2}", co, prGroup,
-                        x.msg)});
+                        groupCheck.msg)});
 
             // replicating bspPRBatchDateVal from the PR Time Clock form in "Add" mode
             if (prEndDate.HasValue)

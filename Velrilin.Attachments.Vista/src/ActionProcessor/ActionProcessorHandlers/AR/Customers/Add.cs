@@ -53,7 +53,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.AR.
 				// Wraps the JSON under a "Root" element so the batch's '(/Root/Field)[1]' paths
 				// resolve. A property absent from the JSON yields NULL in SQL, which triggers that
 				// column's default.
-				var a = JsonConvert.DeserializeXNode(actionInstance.InputJson, "Root");
+				var inputXml = JsonConvert.DeserializeXNode(actionInstance.InputJson, "Root");
 				using (var cnn = this.DatabaseMutator.GetOpenConnection())
 				{
 					// The schema probes and the insert share this transaction. A commit happens
@@ -62,7 +62,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.ActionProcessorHandlers.AR.
 					{
 						var p = new DynamicParameters();
 						// The parameter is typed as XML so the batch can call .value() on it.
-						p.Add("@inputXml", a.ToString(), dbType: DbType.Xml, direction: ParameterDirection.Input,size: null, scale: null,  precision: null);
+						p.Add("@inputXml", inputXml.ToString(), dbType: DbType.Xml, direction: ParameterDirection.Input,size: null, scale: null,  precision: null);
 
 						//execute Insert query on DB
 						customer = cnn.Query<AddSuccess>(GetSQL(cnn, transaction), param: p, transaction: transaction).Single();

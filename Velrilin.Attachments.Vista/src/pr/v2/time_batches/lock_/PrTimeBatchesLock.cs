@@ -39,9 +39,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batches.lock_
                 {
                     // The lock takes effect only if the transaction commits. Any exception ends
                     // without a commit.
-                    var x = await locker.Lock(args, transaction);
+                    var lockResult = await locker.Lock(args, transaction);
                     transaction.Commit();
-                    return QueuedActionHandlerOutcome.Successful(x);
+                    return QueuedActionHandlerOutcome.Successful(lockResult);
                 }
                 catch (LockException e)
                 {

@@ -38,11 +38,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.time_batches.unlock
             {
                 try
                 {
-                    var x = await locker.Unlock(args, transaction);
+                    var unlockResult = await locker.Unlock(args, transaction);
                     // Commits only after a successful unlock. On an exception, disposing the
                     // transaction without committing leaves the unlock unapplied.
                     transaction.Commit();
-                    return QueuedActionHandlerOutcome.Successful(x);
+                    return QueuedActionHandlerOutcome.Successful(unlockResult);
                 }
                 catch (LockException e)
                 {
