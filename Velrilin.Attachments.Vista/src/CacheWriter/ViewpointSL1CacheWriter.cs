@@ -36,19 +36,19 @@ namespace Velrilin.Attachments.Vista.CacheWriter
         /// Companies keeps one entry per input row, duplicates included, while each group list
         /// drops nulls and duplicates. An empty array gives empty lists for all of them.
         /// </summary>
-        public static CompanyConfigSquashed From(Hqco[] array)
+        public static CompanyConfigSquashed From(Hqco[] hqcos)
         {
             return new CompanyConfigSquashed
             {
-                Companies = array.Select(x => x.HQCo).ToArray(),
-                CustomerGroups = ExtractProperty(array.Select(x => x.CustGroup)),
-                VendorGroups = ExtractProperty(array.Select(x => x.VendorGroup)),
-                PhaseGroups = ExtractProperty(array.Select(x => x.PhaseGroup)),
-                MaterialGroups = ExtractProperty(array.Select(x => x.MatlGroup)),
-                ContactGroups = ExtractProperty(array.Select(x => x.ContactGroup)),
-                TaxGroups = ExtractProperty(array.Select(x => x.TaxGroup)),
-                ShopGroups = ExtractProperty(array.Select(x => x.ShopGroup)),
-                EMGroups = ExtractProperty(array.Select(x => x.EMGroup))
+                Companies = hqcos.Select(x => x.HQCo).ToArray(),
+                CustomerGroups = ExtractProperty(hqcos.Select(x => x.CustGroup)),
+                VendorGroups = ExtractProperty(hqcos.Select(x => x.VendorGroup)),
+                PhaseGroups = ExtractProperty(hqcos.Select(x => x.PhaseGroup)),
+                MaterialGroups = ExtractProperty(hqcos.Select(x => x.MatlGroup)),
+                ContactGroups = ExtractProperty(hqcos.Select(x => x.ContactGroup)),
+                TaxGroups = ExtractProperty(hqcos.Select(x => x.TaxGroup)),
+                ShopGroups = ExtractProperty(hqcos.Select(x => x.ShopGroup)),
+                EMGroups = ExtractProperty(hqcos.Select(x => x.EMGroup))
             };
         }
 
@@ -56,9 +56,9 @@ namespace Velrilin.Attachments.Vista.CacheWriter
         /// Drops null groups and keeps the first occurrence of each value. For example 3, null, 3,
         /// 5 becomes [3, 5], so the result can be shorter than the company list or empty.
         /// </summary>
-        private static int[] ExtractProperty(IEnumerable<int?> array)
+        private static int[] ExtractProperty(IEnumerable<int?> groups)
         {
-            return array.Where(x => x.HasValue).Select(x => x.Value).Distinct().ToArray();
+            return groups.Where(x => x.HasValue).Select(x => x.Value).Distinct().ToArray();
         }
     }
 
