@@ -175,17 +175,17 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.DatabaseAccessors
         {
             string scopeIdentity = "SCOPE_IDENTITY()";
             var select = "SELECT " + scopeIdentity;
-            string temp = "";
+            string outputClause = "";
             // For DDCIc the new Seq is returned through OUTPUT instead of SCOPE_IDENTITY. The
             // OUTPUT clause must sit between the column list and VALUES.
             if (tableName == "DDCIc")
             {
-                temp = "OUTPUT Inserted.Seq";
+                outputClause = "OUTPUT Inserted.Seq";
                 select = "";
             }
 
             var sql =
-                "INSERT INTO " + tableName + " (" + String.Join(", ", columns.Select(c => "[" + c + "]")) + ") " +  temp + " VALUES (" + String.Join(", ", columns.Select(c => "@" + c)) + ") " + 
+                "INSERT INTO " + tableName + " (" + String.Join(", ", columns.Select(c => "[" + c + "]")) + ") " +  outputClause + " VALUES (" + String.Join(", ", columns.Select(c => "@" + c)) + ") " + 
                 select;
             return sql;
         }

@@ -130,12 +130,12 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries.add_receipt
                     string.IsNullOrEmpty(item["ApplyLine"]?.Value<string>()))
                 { continue; }
 
-                foreach (JToken item1 in inputJObject["LineItems"])
+                foreach (JToken otherItem in inputJObject["LineItems"])
                 {
-                    if (item != item1 &&
-                         item["ApplyMth"]?.Value<string>() == item1["ApplyMth"]?.Value<string>() &&
-                         item["ApplyTrans"]?.Value<string>() == item1["ApplyTrans"]?.Value<string>() &&
-                         item["ApplyLine"]?.Value<string>() == item1["ApplyLine"]?.Value<string>())
+                    if (item != otherItem &&
+                         item["ApplyMth"]?.Value<string>() == otherItem["ApplyMth"]?.Value<string>() &&
+                         item["ApplyTrans"]?.Value<string>() == otherItem["ApplyTrans"]?.Value<string>() &&
+                         item["ApplyLine"]?.Value<string>() == otherItem["ApplyLine"]?.Value<string>())
                     {
                         return (false, GetErrorReturn(new List<string> { "ApplyMth", "ApplyTrans", "ApplyLine" }, "Same ApplyMth, ApplyTrans, ApplyLine (" + item["ApplyMth"]?.Value<string>() + ", "
                             + item["ApplyTrans"]?.Value<string>() + ", "
