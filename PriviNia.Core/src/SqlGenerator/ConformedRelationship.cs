@@ -32,9 +32,9 @@ namespace PriviNia.Core.SqlGenerator
     /// Whichever of TSource or TTarget derives from ConformedBase is read or written through the
     /// conformed context; the other side uses the service database context.
     /// </summary>
-    public DbContext SourceContext => ConformedType == typeof (TSource) ? (DbContext) ConformedContext : ServiceDatabaseContext;
+    public DbContext SourceContext => ConformedType == typeof (TSource) ? ConformedContext : ServiceDatabaseContext;
 
-    public DbContext TargetContext => ConformedType == typeof (TTarget) ? (DbContext) ConformedContext : ServiceDatabaseContext;
+    public DbContext TargetContext => ConformedType == typeof (TTarget) ? ConformedContext : ServiceDatabaseContext;
 
     public ISqlGeneratorExecutionContext ExecutionContext { get; }
 
@@ -51,9 +51,9 @@ namespace PriviNia.Core.SqlGenerator
         if (_defaultParameters != null)
           return _defaultParameters;
         _defaultParameters = new DynamicParameters();
-        _defaultParameters.Add("@OrganizationId", (object) OrganizationId, DbType.Int32);
-        _defaultParameters.Add("@UtcNow", (object) CreatedAndModifiedDateUtc, DbType.DateTime);
-        _defaultParameters.Add("@ServiceId", (object) ServiceId, DbType.Int32);
+        _defaultParameters.Add("@OrganizationId", OrganizationId, DbType.Int32);
+        _defaultParameters.Add("@UtcNow", CreatedAndModifiedDateUtc, DbType.DateTime);
+        _defaultParameters.Add("@ServiceId", ServiceId, DbType.Int32);
         return _defaultParameters;
       }
     }
@@ -71,9 +71,9 @@ namespace PriviNia.Core.SqlGenerator
     /// <summary>
     /// Resolves to whichever of source and destination table holds the conformed entity type.
     /// </summary>
-    public ITable ConformedTable => this.ConformedType != ((ITable) this.SourceTable).EntityType ? (ITable) this.DestinationTable : (ITable) this.SourceTable;
+    public ITable ConformedTable => this.ConformedType != this.SourceTable.EntityType ? (ITable) this.DestinationTable : (ITable) this.SourceTable;
 
-    public ITable ServiceDatabaseTable => this.ConformedType != ((ITable) this.DestinationTable).EntityType ? (ITable) this.DestinationTable : (ITable) this.SourceTable;
+    public ITable ServiceDatabaseTable => this.ConformedType != this.DestinationTable.EntityType ? (ITable) this.DestinationTable : (ITable) this.SourceTable;
 
     /// <summary>
     /// Only single-column primary keys are supported; both zero and several key columns throw.
@@ -110,13 +110,13 @@ namespace PriviNia.Core.SqlGenerator
     /// </summary>
     public DateTime CreatedAndModifiedDateUtc { get; } = DateTime.UtcNow;
 
-    protected ICollection<RelationshipOverride> Overrides { get; } = (ICollection<RelationshipOverride>) new List<RelationshipOverride>();
+    protected ICollection<RelationshipOverride> Overrides { get; } = new List<RelationshipOverride>();
 
     protected internal HashSet<string> ChangeCompareFields { get; } = new HashSet<string>();
 
     [Obsolete("Completely retired the constructor w/o Sync Options")]
     internal ConformedRelationship(int serviceId, int organizationId, bool isSystemOfRecord, PriviNia.Core.ServiceDatabase.SdbContextBase serviceDatabaseContext, AccountDbContext conformedContext = null)
-      : base((ITableProvider) new EntityTableProvider(new DbContext[] { (DbContext) conformedContext ?? (DbContext) new AccountDbContext(), (DbContext) serviceDatabaseContext }))
+      : base(new EntityTableProvider(new DbContext[] { conformedContext ?? new AccountDbContext(), serviceDatabaseContext }))
     {
       // This constructor always throws; the base constructor still runs first and may create an
       // AccountDbContext.
@@ -130,13 +130,13 @@ namespace PriviNia.Core.SqlGenerator
       SyncOptions syncOptions,
       PriviNia.Core.ServiceDatabase.SdbContextBase serviceDatabaseContext,
       AccountDbContext conformedContext = null)
-      : base((ITableProvider) new EntityTableProvider(new DbContext[] { (DbContext) conformedContext ?? (DbContext) new AccountDbContext(), (DbContext) serviceDatabaseContext }))
+      : base(new EntityTableProvider(new DbContext[] { conformedContext ?? new AccountDbContext(), serviceDatabaseContext }))
     {
       // The table provider is built from the conformed context first, so index 0 is the conformed
       // context, including one created here when none was passed.
       this.ConformedContext = (AccountDbContext) ((EntityTableProvider) this.TableProvider).Contexts[0];
-      this.ServiceDatabaseContext = (DbContext) serviceDatabaseContext;
-      this.ExecutionContext = (ISqlGeneratorExecutionContext) new SqlGeneratorExecutionContext(serviceId, organizationId, syncOptions);
+      this.ServiceDatabaseContext = serviceDatabaseContext;
+      this.ExecutionContext = new SqlGeneratorExecutionContext(serviceId, organizationId, syncOptions);
     }
 
     internal ConformedRelationship(
@@ -157,7 +157,7 @@ namespace PriviNia.Core.SqlGenerator
         throw new ArgumentNullException(nameof (serviceDatabaseContext));
       this.ExecutionContext = executionContext;
       this.ConformedContext = conformedContext;
-      this.ServiceDatabaseContext = (DbContext) serviceDatabaseContext;
+      this.ServiceDatabaseContext = serviceDatabaseContext;
     }
 
     private Type IdentifyServiceDatabaseType()
@@ -186,9 +186,9 @@ namespace PriviNia.Core.SqlGenerator
       return flag2 ? type2 : throw new InvalidOperationException("Neither the source or target types are not Conformed types");
     }
 
-    protected override InsertSqlGenerator GetInsertSqlGenerator(ITableProvider tableInfoProvider) => (InsertSqlGenerator) new ConformedInsertSqlGeneratorNew<TSource, TTarget>(this);
+    protected override InsertSqlGenerator GetInsertSqlGenerator(ITableProvider tableInfoProvider) => new ConformedInsertSqlGeneratorNew<TSource, TTarget>(this);
 
-    protected override UpdateSqlGenerator GetUpdateSqlGenerator(ITableProvider tableInfoProvider) => (UpdateSqlGenerator) new ConformedUpdateSqlGeneratorNew<TSource, TTarget>(this);
+    protected override UpdateSqlGenerator GetUpdateSqlGenerator(ITableProvider tableInfoProvider) => new ConformedUpdateSqlGeneratorNew<TSource, TTarget>(this);
 
     public override void SetupModel()
     {
@@ -264,13 +264,13 @@ namespace PriviNia.Core.SqlGenerator
       IEnumerable<ColumnRelationship> updateRelationships)
     {
       // Options with a blank target column are dropped before matching.
-      BusinessKeyOptions[] array = (this.SyncOptions?.BusinessKeyOptions)?.Where<BusinessKeyOptions>((Func<BusinessKeyOptions, bool>) (b => !string.IsNullOrWhiteSpace(b?.TargetColumnName))).ToArray<BusinessKeyOptions>();
+      BusinessKeyOptions[] array = (this.SyncOptions?.BusinessKeyOptions)?.Where<BusinessKeyOptions>(b => !string.IsNullOrWhiteSpace(b?.TargetColumnName)).ToArray<BusinessKeyOptions>();
       // With no usable business-key options, the existing IsBusinessKey flags are left untouched.
-      if (array == null || !((IEnumerable<BusinessKeyOptions>) array).Any<BusinessKeyOptions>())
+      if (array == null || !array.Any<BusinessKeyOptions>())
         return;
       ColumnRelationship[] array1 = relationships as ColumnRelationship[] ?? relationships.ToArray<ColumnRelationship>();
       // ToDictionary throws if two options name the same target column.
-      Dictionary<string, BusinessKeyOptions> dictionary = ((IEnumerable<BusinessKeyOptions>) array).ToDictionary<BusinessKeyOptions, string, BusinessKeyOptions>((Func<BusinessKeyOptions, string>) (b => b.TargetColumnName), (Func<BusinessKeyOptions, BusinessKeyOptions>) (b => b));
+      Dictionary<string, BusinessKeyOptions> dictionary = array.ToDictionary<BusinessKeyOptions, string, BusinessKeyOptions>(b => b.TargetColumnName, b => b);
       foreach (ColumnRelationship columnRelationship in array1)
       {
         // Organization columns are skipped so their business-key flag is never changed here,
@@ -306,8 +306,8 @@ namespace PriviNia.Core.SqlGenerator
       RelationshipContainerStage stage)
     {
       RelationshipOverride relationshipOverride = new RelationshipOverride(stage);
-      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, (ITable) this.DestinationTable);
-      relationshipOverride.ColumnRelationship = (ColumnRelationship) childColumnRelationship;
+      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, this.DestinationTable);
+      relationshipOverride.ColumnRelationship = childColumnRelationship;
       this.Overrides.Add(relationshipOverride);
       return childColumnRelationship;
     }
@@ -326,11 +326,11 @@ namespace PriviNia.Core.SqlGenerator
       where T : class
     {
       RelationshipOverride relationshipOverride = new RelationshipOverride(stage);
-      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, (ITable) this.DestinationTable);
+      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, this.DestinationTable);
       childColumnRelationship.From<T>(sourceTable, sourceExpression);
-      relationshipOverride.ColumnRelationship = (ColumnRelationship) childColumnRelationship;
+      relationshipOverride.ColumnRelationship = childColumnRelationship;
       this.Overrides.Add(relationshipOverride);
-      return (ColumnRelationship) childColumnRelationship;
+      return childColumnRelationship;
     }
 
     public ColumnRelationship AddOverride<T, U>(
@@ -343,11 +343,11 @@ namespace PriviNia.Core.SqlGenerator
       where U : class
     {
       RelationshipOverride relationshipOverride = new RelationshipOverride(stage);
-      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, (ITable) this.DestinationTable);
+      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, this.DestinationTable);
       childColumnRelationship.From<T, U>(sourceTable, sourceTable2, sourceExpression);
-      relationshipOverride.ColumnRelationship = (ColumnRelationship) childColumnRelationship;
+      relationshipOverride.ColumnRelationship = childColumnRelationship;
       this.Overrides.Add(relationshipOverride);
-      return (ColumnRelationship) childColumnRelationship;
+      return childColumnRelationship;
     }
 
     public ColumnRelationship AddOverride<T, U, V>(
@@ -362,11 +362,11 @@ namespace PriviNia.Core.SqlGenerator
       where V : class
     {
       RelationshipOverride relationshipOverride = new RelationshipOverride(stage);
-      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, (ITable) this.DestinationTable);
+      ChildColumnRelationship<TTarget> childColumnRelationship = new ChildColumnRelationship<TTarget>(columnSelector, this.DestinationTable);
       childColumnRelationship.From<T, U, V>(sourceTable, sourceTable2, sourceTable3, sourceExpression);
-      relationshipOverride.ColumnRelationship = (ColumnRelationship) childColumnRelationship;
+      relationshipOverride.ColumnRelationship = childColumnRelationship;
       this.Overrides.Add(relationshipOverride);
-      return (ColumnRelationship) childColumnRelationship;
+      return childColumnRelationship;
     }
 
     /// <summary>
@@ -382,7 +382,7 @@ namespace PriviNia.Core.SqlGenerator
       // Each call registers a new join with a fresh alias, so calling twice for the same table
       // adds two joins.
       ConformedSystemKeyJoinHelper<TConformedType> conformedSystemKeyJoinHelper = new ConformedSystemKeyJoinHelper<TConformedType>(this.TableProvider, this.GetNewTableAlias<TConformedType>(), joinType);
-      this.TableJoins.Add((ITableJoin) conformedSystemKeyJoinHelper);
+      this.TableJoins.Add(conformedSystemKeyJoinHelper);
       return conformedSystemKeyJoinHelper.For(table);
     }
 
@@ -394,7 +394,7 @@ namespace PriviNia.Core.SqlGenerator
       where TSdbType : class, IServiceDatabaseObject
     {
       SdbSystemKeyJoinHelper<TSdbType> sdbSystemKeyJoinHelper = new SdbSystemKeyJoinHelper<TSdbType>(this.TableProvider, this.GetNewTableAlias<TSdbType>(), joinType);
-      this.TableJoins.Add((ITableJoin) sdbSystemKeyJoinHelper);
+      this.TableJoins.Add(sdbSystemKeyJoinHelper);
       return sdbSystemKeyJoinHelper.For(table);
     }
 
@@ -407,7 +407,7 @@ namespace PriviNia.Core.SqlGenerator
       // them.
       DynamicParameters defaultParameters = this.DefaultParameters;
       CommandType? nullable = new CommandType?();
-      return SqlMapper.ExecuteAsync(conn, sqlCommand, (object) defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), nullable);
+      return SqlMapper.ExecuteAsync(conn, sqlCommand, defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), nullable);
     }
 
     protected Task<IEnumerable<T>> QueryAsync<T>(
@@ -417,7 +417,7 @@ namespace PriviNia.Core.SqlGenerator
     {
       DynamicParameters defaultParameters = this.DefaultParameters;
       CommandType? nullable = new CommandType?();
-      return SqlMapper.QueryAsync<T>(conn, sqlCommand, (object) defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), nullable);
+      return SqlMapper.QueryAsync<T>(conn, sqlCommand, defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), nullable);
     }
 
     /// <summary>
@@ -430,13 +430,13 @@ namespace PriviNia.Core.SqlGenerator
       string sql = this.GetSafeInsertSqlThatSelectsValues();
       // Uses the transaction's connection when one is given so the check sees uncommitted rows in
       // it; otherwise it falls back to the service database connection.
-      IEnumerable<int> idsToInsert = await this.QueryAsync<int>(trans?.Connection ?? this.ServiceDatabaseContext.Database.Connection, sql, (IDbTransaction) trans);
+      IEnumerable<int> idsToInsert = await this.QueryAsync<int>(trans?.Connection ?? this.ServiceDatabaseContext.Database.Connection, sql, trans);
       // Any source primary key the generated SELECT returns more than once would become two
       // inserted rows; e.g. ids [4, 7, 7, 9, 9] give duplicates [7, 9] and the exception carries
       // them together with the SQL.
-      List<int> list = idsToInsert.GroupBy<int, int>((Func<int, int>) (i => i)).Where<IGrouping<int, int>>((Func<IGrouping<int, int>, bool>) (g => g.Count<int>() > 1)).Select<IGrouping<int, int>, int>((Func<IGrouping<int, int>, int>) (g => g.Key)).ToList<int>();
+      List<int> list = idsToInsert.GroupBy<int, int>(i => i).Where<IGrouping<int, int>>(g => g.Count<int>() > 1).Select<IGrouping<int, int>, int>(g => g.Key).ToList<int>();
       if (list.Any<int>())
-        throw (Exception) new RowsAreBeingInsertedMoreThanOnceException(list, this.SourceTable, sql);
+        throw new RowsAreBeingInsertedMoreThanOnceException(list, this.SourceTable, sql);
       // With no duplicates this is the number of rows the insert would produce; an empty result
       // returns 0.
       return idsToInsert.Count<int>();
@@ -451,7 +451,7 @@ namespace PriviNia.Core.SqlGenerator
       // Replaces the column list of the insert with the source key column so the same
       // FROM/JOIN/WHERE clauses return one row per row to be inserted. Single() throws when the
       // source table does not have exactly one primary key column.
-      return "SELECT [source]." + ((ITable) this.SourceTable).PrimaryKeyColumns.Single<string>().InBrackets() + Environment.NewLine + secondHalfOfInsertStatement;
+      return "SELECT [source]." + this.SourceTable.PrimaryKeyColumns.Single<string>().InBrackets() + Environment.NewLine + secondHalfOfInsertStatement;
     }
 
     protected async Task<int> AttemptInitialSystemKeyInsert(
@@ -469,7 +469,7 @@ namespace PriviNia.Core.SqlGenerator
       // keep re-inserting, and the exception aborts the surrounding transaction's work.
       int num = await this.ExecuteCommandAsync(conn, initialSystemKeyMatchSql, trans);
       if (num > 0)
-        throw (Exception) new NotExpectingRowsToInsertException("During the matching process, records were matched and then matched again. The system initially inserted " + string.Format("{0} and should have inserted 0 more on the second match - however, {1} more were inserted ", (object) systemKeyInsertCount, (object) num) + "unexpectedly. This insert has been terminated.", initialSystemKeyMatchSql);
+        throw new NotExpectingRowsToInsertException("During the matching process, records were matched and then matched again. The system initially inserted " + string.Format("{0} and should have inserted 0 more on the second match - however, {1} more were inserted ", systemKeyInsertCount, num) + "unexpectedly. This insert has been terminated.", initialSystemKeyMatchSql);
       return systemKeyInsertCount;
     }
 
@@ -481,15 +481,15 @@ namespace PriviNia.Core.SqlGenerator
       string initialSystemKeySelect = generator.GenerateInitialSystemKeyMatchSelectSql();
       // This select uses a fixed 5000-second timeout rather than SqlTimeoutInSeconds (default
       // 900).
-      int[] numArray = ConformedRelationship<TSource, TTarget>.GetDuplicates<int>(await SqlMapper.QueryAsync<int>(conn, initialSystemKeySelect, (object) this.DefaultParameters, (IDbTransaction) trans, new int?(5000), new CommandType?()));
+      int[] numArray = ConformedRelationship<TSource, TTarget>.GetDuplicates<int>(await SqlMapper.QueryAsync<int>(conn, initialSystemKeySelect, this.DefaultParameters, trans, new int?(5000), new CommandType?()));
       if (numArray.Any())
-        throw new RowsAreBeingInsertedMoreThanOnceException(numArray, (ITable) this.SourceTable, initialSystemKeySelect);
+        throw new RowsAreBeingInsertedMoreThanOnceException(numArray, this.SourceTable, initialSystemKeySelect);
     }
 
     /// <summary>
     /// Returns each value that appears more than once, once only; an empty input gives an empty
     /// array.
     /// </summary>
-    protected static T[] GetDuplicates<T>(IEnumerable<T> objs) => objs.GroupBy<T, T>((Func<T, T>) (i => i)).Where<IGrouping<T, T>>((Func<IGrouping<T, T>, bool>) (g => g.Count<T>() > 1)).Select<IGrouping<T, T>, T>((Func<IGrouping<T, T>, T>) (g => g.Key)).ToArray<T>();
+    protected static T[] GetDuplicates<T>(IEnumerable<T> objs) => objs.GroupBy<T, T>(i => i).Where<IGrouping<T, T>>(g => g.Count<T>() > 1).Select<IGrouping<T, T>, T>(g => g.Key).ToArray<T>();
   }
 }
