@@ -164,26 +164,26 @@ namespace PriviNia.Core.SqlGenerator
     {
       // Exactly one side must be a ConformedBase type; if neither is, TTarget is returned here,
       // and IdentifyConformedType throws instead.
-      Type type1 = typeof (TSource);
-      Type type2 = typeof (TTarget);
-      bool flag1 = type1.Is<ConformedBase>();
-      bool flag2 = type2.Is<ConformedBase>();
-      if (flag1 && flag2)
+      Type sourceType = typeof (TSource);
+      Type targetType = typeof (TTarget);
+      bool sourceIsConformed = sourceType.Is<ConformedBase>();
+      bool targetIsConformed = targetType.Is<ConformedBase>();
+      if (sourceIsConformed && targetIsConformed)
         throw new InvalidOperationException("Both the source and the target types cannot be Conformed types");
-      return !flag2 ? type2 : type1;
+      return !targetIsConformed ? targetType : sourceType;
     }
 
     private Type IdentifyConformedType()
     {
-      Type type1 = typeof (TSource);
-      Type type2 = typeof (TTarget);
-      bool flag1 = type1.Is<ConformedBase>();
-      bool flag2 = type2.Is<ConformedBase>();
-      if (flag1 && flag2)
+      Type sourceType = typeof (TSource);
+      Type targetType = typeof (TTarget);
+      bool sourceIsConformed = sourceType.Is<ConformedBase>();
+      bool targetIsConformed = targetType.Is<ConformedBase>();
+      if (sourceIsConformed && targetIsConformed)
         throw new InvalidOperationException("Both the source and the target types cannot be Conformed types");
-      if (flag1)
-        return type1;
-      return flag2 ? type2 : throw new InvalidOperationException("Neither the source or target types are not Conformed types");
+      if (sourceIsConformed)
+        return sourceType;
+      return targetIsConformed ? targetType : throw new InvalidOperationException("Neither the source or target types are not Conformed types");
     }
 
     protected override InsertSqlGenerator GetInsertSqlGenerator(ITableProvider tableInfoProvider) => new ConformedInsertSqlGeneratorNew<TSource, TTarget>(this);
@@ -197,17 +197,17 @@ namespace PriviNia.Core.SqlGenerator
         return;
       // The service must exist in the conformed database; its SystemId is what the service
       // database types are saved under, while conformed types use 0.
-      int? nullable = ConformedContext.Services
+      int? systemId = ConformedContext.Services
           .Select(x => new { x.Id, x.SystemId })
           .SingleOrDefault((x => x.Id == this.ServiceId))
           ?.SystemId;
 
-      if (!nullable.HasValue)
+      if (!systemId.HasValue)
         throw new InvalidOperationException(string.Format("Service ID {0} does not exist in conformed.", ServiceId));
       
       // Both type sets are saved before base.SetupModel builds the model.
       SystemObjectInfo.SaveTypes(ConformedContext, 0);
-      SystemObjectInfo.SaveTypes(ServiceDatabaseContext, nullable.Value);
+      SystemObjectInfo.SaveTypes(ServiceDatabaseContext, systemId.Value);
       base.SetupModel();
     }
 
@@ -220,11 +220,11 @@ namespace PriviNia.Core.SqlGenerator
         // SingleOrDefault throws if two overrides of the same stage target the same column, so at
         // most one override per column and stage is allowed. An override only replaces a mapping
         // that exists; it never adds a column that has no base relationship.
-        RelationshipOverride columnRelationship1 = Overrides.SingleOrDefault(
+        RelationshipOverride columnOverride = Overrides.SingleOrDefault(
           o =>
             o.Stage == RelationshipContainerStage.Both && o.ColumnRelationship?.Transform?.ColumnName == m.Transform?.ColumnName);
-        if (columnRelationship1 != null)
-          yield return columnRelationship1.ColumnRelationship;
+        if (columnOverride != null)
+          yield return columnOverride.ColumnRelationship;
         else
           yield return m;
       }
@@ -234,11 +234,11 @@ namespace PriviNia.Core.SqlGenerator
       {
         foreach (ColumnRelationship m in InsertRelationships)
         {
-          RelationshipOverride columnRelationship2 = Overrides.SingleOrDefault(
+          RelationshipOverride columnOverride = Overrides.SingleOrDefault(
             o =>
               o.Stage == RelationshipContainerStage.Insert && o.ColumnRelationship?.Transform?.ColumnName == m.Transform?.ColumnName);
-          if (columnRelationship2 != null)
-            yield return columnRelationship2.ColumnRelationship;
+          if (columnOverride != null)
+            yield return columnOverride.ColumnRelationship;
           else
             yield return m;
         }
@@ -247,11 +247,11 @@ namespace PriviNia.Core.SqlGenerator
       {
         foreach (ColumnRelationship m in UpdateRelationships)
         {
-          RelationshipOverride columnRelationship3 = Overrides.SingleOrDefault(
+          RelationshipOverride columnOverride = Overrides.SingleOrDefault(
             o =>
               o.Stage == RelationshipContainerStage.Update && o.ColumnRelationship?.Transform?.ColumnName == m.Transform?.ColumnName);
-          if (columnRelationship3 != null)
-            yield return columnRelationship3.ColumnRelationship;
+          if (columnOverride != null)
+            yield return columnOverride.ColumnRelationship;
           else
             yield return m;
         }
@@ -264,14 +264,14 @@ namespace PriviNia.Core.SqlGenerator
       IEnumerable<ColumnRelationship> updateRelationships)
     {
       // Options with a blank target column are dropped before matching.
-      BusinessKeyOptions[] array = (this.SyncOptions?.BusinessKeyOptions)?.Where<BusinessKeyOptions>(b => !string.IsNullOrWhiteSpace(b?.TargetColumnName)).ToArray<BusinessKeyOptions>();
+      BusinessKeyOptions[] keyOptions = (this.SyncOptions?.BusinessKeyOptions)?.Where<BusinessKeyOptions>(b => !string.IsNullOrWhiteSpace(b?.TargetColumnName)).ToArray<BusinessKeyOptions>();
       // With no usable business-key options, the existing IsBusinessKey flags are left untouched.
-      if (array == null || !array.Any<BusinessKeyOptions>())
+      if (keyOptions == null || !keyOptions.Any<BusinessKeyOptions>())
         return;
-      ColumnRelationship[] array1 = relationships as ColumnRelationship[] ?? relationships.ToArray<ColumnRelationship>();
+      ColumnRelationship[] columnRelationships = relationships as ColumnRelationship[] ?? relationships.ToArray<ColumnRelationship>();
       // ToDictionary throws if two options name the same target column.
-      Dictionary<string, BusinessKeyOptions> dictionary = array.ToDictionary<BusinessKeyOptions, string, BusinessKeyOptions>(b => b.TargetColumnName, b => b);
-      foreach (ColumnRelationship columnRelationship in array1)
+      Dictionary<string, BusinessKeyOptions> keyOptionsByColumnName = keyOptions.ToDictionary<BusinessKeyOptions, string, BusinessKeyOptions>(b => b.TargetColumnName, b => b);
+      foreach (ColumnRelationship columnRelationship in columnRelationships)
       {
         // Organization columns are skipped so their business-key flag is never changed here,
         // whatever the options say.
@@ -283,12 +283,12 @@ namespace PriviNia.Core.SqlGenerator
           default:
             // Columns not named in the options are explicitly cleared, so business keys come only
             // from SyncOptions once any option is given.
-            if (!dictionary.ContainsKey(columnRelationship.Transform.ColumnName))
+            if (!keyOptionsByColumnName.ContainsKey(columnRelationship.Transform.ColumnName))
             {
               columnRelationship.IsBusinessKey = false;
               continue;
             }
-            BusinessKeyOptions businessKeyOptions = dictionary[columnRelationship.Transform.ColumnName];
+            BusinessKeyOptions businessKeyOptions = keyOptionsByColumnName[columnRelationship.Transform.ColumnName];
             columnRelationship.IsBusinessKey = true;
             columnRelationship.BusinessKeyCaseSensitivitySetting = businessKeyOptions.CaseSensitivitySetting;
             columnRelationship.BusinessKeyEqualitySetting = businessKeyOptions.BusinessKeyEqualitySetting;
@@ -406,8 +406,8 @@ namespace PriviNia.Core.SqlGenerator
       // Every command gets @OrganizationId, @UtcNow and @ServiceId whether or not the SQL uses
       // them.
       DynamicParameters defaultParameters = this.DefaultParameters;
-      CommandType? nullable = new CommandType?();
-      return SqlMapper.ExecuteAsync(conn, sqlCommand, defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), nullable);
+      CommandType? commandType = new CommandType?();
+      return SqlMapper.ExecuteAsync(conn, sqlCommand, defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), commandType);
     }
 
     protected Task<IEnumerable<T>> QueryAsync<T>(
@@ -416,8 +416,8 @@ namespace PriviNia.Core.SqlGenerator
       IDbTransaction transaction)
     {
       DynamicParameters defaultParameters = this.DefaultParameters;
-      CommandType? nullable = new CommandType?();
-      return SqlMapper.QueryAsync<T>(conn, sqlCommand, defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), nullable);
+      CommandType? commandType = new CommandType?();
+      return SqlMapper.QueryAsync<T>(conn, sqlCommand, defaultParameters, transaction, new int?(this.SqlTimeoutInSeconds), commandType);
     }
 
     /// <summary>
@@ -434,9 +434,9 @@ namespace PriviNia.Core.SqlGenerator
       // Any source primary key the generated SELECT returns more than once would become two
       // inserted rows; e.g. ids [4, 7, 7, 9, 9] give duplicates [7, 9] and the exception carries
       // them together with the SQL.
-      List<int> list = idsToInsert.GroupBy<int, int>(i => i).Where<IGrouping<int, int>>(g => g.Count<int>() > 1).Select<IGrouping<int, int>, int>(g => g.Key).ToList<int>();
-      if (list.Any<int>())
-        throw new RowsAreBeingInsertedMoreThanOnceException(list, this.SourceTable, sql);
+      List<int> duplicateIds = idsToInsert.GroupBy<int, int>(i => i).Where<IGrouping<int, int>>(g => g.Count<int>() > 1).Select<IGrouping<int, int>, int>(g => g.Key).ToList<int>();
+      if (duplicateIds.Any<int>())
+        throw new RowsAreBeingInsertedMoreThanOnceException(duplicateIds, this.SourceTable, sql);
       // With no duplicates this is the number of rows the insert would produce; an empty result
       // returns 0.
       return idsToInsert.Count<int>();
@@ -467,9 +467,9 @@ namespace PriviNia.Core.SqlGenerator
       // Runs the same match SQL a second time to check it is idempotent: anything matched on the
       // first pass must be excluded on the second, so any rows affected now mean the match would
       // keep re-inserting, and the exception aborts the surrounding transaction's work.
-      int num = await this.ExecuteCommandAsync(conn, initialSystemKeyMatchSql, trans);
-      if (num > 0)
-        throw new NotExpectingRowsToInsertException("During the matching process, records were matched and then matched again. The system initially inserted " + string.Format("{0} and should have inserted 0 more on the second match - however, {1} more were inserted ", systemKeyInsertCount, num) + "unexpectedly. This insert has been terminated.", initialSystemKeyMatchSql);
+      int secondInsertCount = await this.ExecuteCommandAsync(conn, initialSystemKeyMatchSql, trans);
+      if (secondInsertCount > 0)
+        throw new NotExpectingRowsToInsertException("During the matching process, records were matched and then matched again. The system initially inserted " + string.Format("{0} and should have inserted 0 more on the second match - however, {1} more were inserted ", systemKeyInsertCount, secondInsertCount) + "unexpectedly. This insert has been terminated.", initialSystemKeyMatchSql);
       return systemKeyInsertCount;
     }
 
@@ -481,9 +481,9 @@ namespace PriviNia.Core.SqlGenerator
       string initialSystemKeySelect = generator.GenerateInitialSystemKeyMatchSelectSql();
       // This select uses a fixed 5000-second timeout rather than SqlTimeoutInSeconds (default
       // 900).
-      int[] numArray = ConformedRelationship<TSource, TTarget>.GetDuplicates<int>(await SqlMapper.QueryAsync<int>(conn, initialSystemKeySelect, this.DefaultParameters, trans, new int?(5000), new CommandType?()));
-      if (numArray.Any())
-        throw new RowsAreBeingInsertedMoreThanOnceException(numArray, this.SourceTable, initialSystemKeySelect);
+      int[] duplicateIds = ConformedRelationship<TSource, TTarget>.GetDuplicates<int>(await SqlMapper.QueryAsync<int>(conn, initialSystemKeySelect, this.DefaultParameters, trans, new int?(5000), new CommandType?()));
+      if (duplicateIds.Any())
+        throw new RowsAreBeingInsertedMoreThanOnceException(duplicateIds, this.SourceTable, initialSystemKeySelect);
     }
 
     /// <summary>
