@@ -98,7 +98,7 @@ namespace PriviNia.Core.ApiClient
             // being sent until the caller resets credentials.
             if (string.IsNullOrWhiteSpace(Token))
             {
-                FormUrlEncodedContent x = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
+                FormUrlEncodedContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
                         {
                             new KeyValuePair<string, string>("grant_type", "password"),
                             new KeyValuePair<string, string>("username", ApiConfig.Username),
@@ -108,7 +108,7 @@ namespace PriviNia.Core.ApiClient
                 // "portal" or "service" in the root URL is rewritten to "partner". A root URL
                 // holding neither word is used as is, and "api/token" is appended, so RootUrl must
                 // end with a slash.
-                HttpResponseMessage response = await HttpClient.PostAsync(ApiConfig.RootUrl.Replace("portal", "partner").Replace("service", "partner") + "api/token", x);
+                HttpResponseMessage response = await HttpClient.PostAsync(ApiConfig.RootUrl.Replace("portal", "partner").Replace("service", "partner") + "api/token", content);
                 if (response.IsSuccessStatusCode)
                 {
                     Token = (await response.Content.ReadAsAsync<BearerToken>()).access_token;
@@ -137,17 +137,17 @@ namespace PriviNia.Core.ApiClient
 
             // Reference loops are dropped rather than thrown on, so navigation properties that
             // point back to a parent serialize without error.
-            HttpContent x = new StringContent(JsonConvert.SerializeObject(tracking, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
-            x.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(tracking, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
             HttpResponseMessage response;
             //if this is an existing tracking object then put (update). Otherwise post (insert).
             if (tracking.Id != 0)
             {
-                response = await HttpClient.PutAsync(ApiConfig.RootUrl + "api/Trackings/" + tracking.Id.ToString(), x);
+                response = await HttpClient.PutAsync(ApiConfig.RootUrl + "api/Trackings/" + tracking.Id.ToString(), content);
             }
             else
             {
-                response = await HttpClient.PostAsync(ApiConfig.RootUrl + "api/Trackings/", x);
+                response = await HttpClient.PostAsync(ApiConfig.RootUrl + "api/Trackings/", content);
             }
 
             if (!response.IsSuccessStatusCode)
@@ -531,8 +531,8 @@ namespace PriviNia.Core.ApiClient
 
             HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", GetToken());
 
-            HttpContent x = new StringContent(JsonConvert.SerializeObject(objToPost, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
-            x.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(objToPost, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
             
             var query = ApiConfig.RootUrl + "api/" + endPointToPostTo + "?realTime=";
             if (realTime)
@@ -547,10 +547,10 @@ namespace PriviNia.Core.ApiClient
             switch (httpMethod.Method)
             {
                 case "PUT":
-                    response = HttpClient.PutAsync(query, x).Result;
+                    response = HttpClient.PutAsync(query, content).Result;
                     break;
                 case "POST":
-                    response = HttpClient.PostAsync(query, x).Result;
+                    response = HttpClient.PostAsync(query, content).Result;
                     break;
                 default:
                     // This overload binds "Methods supported..." to paramName and
@@ -631,10 +631,10 @@ namespace PriviNia.Core.ApiClient
         {
             HttpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", GetToken());
 
-            HttpContent x = new StringContent(JsonConvert.SerializeObject(notification, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
-            x.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(notification, new JsonSerializerSettings() { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
-            HttpResponseMessage response = HttpClient.PostAsync(ApiConfig.RootUrl + "api/Notifications", x).Result;
+            HttpResponseMessage response = HttpClient.PostAsync(ApiConfig.RootUrl + "api/Notifications", content).Result;
 
             if (!response.IsSuccessStatusCode)
             {
@@ -726,13 +726,13 @@ namespace PriviNia.Core.ApiClient
 
             // When no job id is supplied one is generated here, and that id is returned so the
             // caller can track the job.
-            var random = jobId ?? Guid.NewGuid();
+            var resolvedJobId = jobId ?? Guid.NewGuid();
             HttpResponseMessage response = await client.PostAsJsonAsync(
                 ApiConfig.RootUrl + "api/ServiceRunnerJobLogs",
                 new ServiceRunnerJobLogPostParams
                 {
                     ServiceConfigurationId = serviceConfigurationId,
-                    JobId = random,
+                    JobId = resolvedJobId,
                     JobStatus = JobStatus.Queued,
                     ServiceSequenceJobId = serviceSequenceJobLogId,
                     ExpirationDateUtc = DateTime.UtcNow.AddMinutes(5)
@@ -746,7 +746,7 @@ namespace PriviNia.Core.ApiClient
                 throw response.CreateException(msg);
             }
 
-            return random;
+            return resolvedJobId;
         }
 
         public async Task StartCoordinatorServiceSaga(Guid coordinatorServiceJobId,
@@ -792,7 +792,7 @@ namespace PriviNia.Core.ApiClient
         public async Task<Guid> SignalServiceRunnerJobStartedAsync(int serviceConfigurationId, Guid? jobId = default,
             Guid? serviceSequenceJobLogId = default)
         {
-            var random = jobId ?? Guid.NewGuid();
+            var resolvedJobId = jobId ?? Guid.NewGuid();
             HttpResponseMessage response = await GetHttpClient().PostAsJsonAsync(
                 ApiConfig.RootUrl + "api/ServiceRunnerJobLogs",
                 new ServiceRunnerJobLogPostParams
@@ -800,7 +800,7 @@ namespace PriviNia.Core.ApiClient
                     ServiceConfigurationId = serviceConfigurationId,
                     StartDateUtc = DateTime.UtcNow,
                     JobStatus = JobStatus.Started,
-                    JobId = random,
+                    JobId = resolvedJobId,
                     ServiceSequenceJobId = serviceSequenceJobLogId,
                     ExpirationDateUtc = DateTime.UtcNow.AddMinutes(5)
                 });
@@ -813,7 +813,7 @@ namespace PriviNia.Core.ApiClient
                 throw response.CreateException(msg);
             }
 
-            return random;
+            return resolvedJobId;
         }
 
         public async Task<IEnumerable<ServiceRunnerJobLog>> GetQueuedJobsForOrganizationAsync(string organizationName)
@@ -881,13 +881,13 @@ namespace PriviNia.Core.ApiClient
         {
             HttpClient client = GetHttpClient();
 
-            var random = jobId ?? Guid.NewGuid();
+            var resolvedJobId = jobId ?? Guid.NewGuid();
             HttpResponseMessage response = await client.PostAsJsonAsync(
                 ApiConfig.RootUrl + "api/ServiceSequenceJobLogs",
                 new ServiceSequenceScheduleJobLog
                 {
                     ServiceSequenceScheduleId = serviceSequenceScheduleId,
-                    JobId = random,
+                    JobId = resolvedJobId,
                     ExpirationDateUtc = DateTime.UtcNow.AddMinutes(5),
                     StartDateUtc = DateTime.UtcNow,
                     JobStatus = JobStatus.Started
@@ -901,7 +901,7 @@ namespace PriviNia.Core.ApiClient
                 throw response.CreateException(msg);
             }
 
-            return random;
+            return resolvedJobId;
         }
         
         public async Task SignalSequenceScheduleJobStatusChangedAsync(Guid jobId, JobStatus jobStatus)
@@ -1161,10 +1161,10 @@ namespace PriviNia.Core.ApiClient
         public async Task<SystemConfiguration> GetSystemConfigurationAsync(string orgName, int systemId)
         {
             HttpClient http = GetHttpClient();
-            var orgName2 = System.Uri.EscapeDataString(orgName);
+            var escapedOrgName = System.Uri.EscapeDataString(orgName);
             // .Result blocks within this async method, as in the other blocking calls.
             HttpResponseMessage response = http.GetAsync(ApiConfig.RootUrl + "api/Systems/" + systemId.ToString() +
-                                                         "/ConnectConfiguration?orgName=" + orgName2).Result;
+                                                         "/ConnectConfiguration?orgName=" + escapedOrgName).Result;
 
             if (!response.IsSuccessStatusCode)
             {
@@ -1182,11 +1182,11 @@ namespace PriviNia.Core.ApiClient
                 throw new InvalidOperationException(msg);
             }
 
-            var responseless = JsonConvert.DeserializeObject<SystemConfiguration>(await response.Content.ReadAsStringAsync());
+            var systemConfiguration = JsonConvert.DeserializeObject<SystemConfiguration>(await response.Content.ReadAsStringAsync());
 
             // A configuration whose Configuration text is empty or whitespace is also treated as
             // absent.
-            return string.IsNullOrWhiteSpace(responseless.Configuration) ? null : responseless;
+            return string.IsNullOrWhiteSpace(systemConfiguration.Configuration) ? null : systemConfiguration;
         }
 
         public async Task<List<IntegrationSubscription>> GetIntegrationSubscriptionAsync(int organizationId)
