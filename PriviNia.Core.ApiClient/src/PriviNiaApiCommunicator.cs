@@ -230,9 +230,7 @@ namespace PriviNia.Core.ApiClient
                 throw new HttpResponseException(response,msg);
             }
 
-            IEnumerable<ApInvoice> responseless = JsonConvert.DeserializeObject<IEnumerable<ApInvoice>>(await response.Content.ReadAsStringAsync());
-
-            return responseless;
+            return JsonConvert.DeserializeObject<IEnumerable<ApInvoice>>(await response.Content.ReadAsStringAsync());
         }
 
         public ApInvoice GetApInvoiceById(int invoiceId)
@@ -254,9 +252,7 @@ namespace PriviNia.Core.ApiClient
                 throw new InvalidOperationException(msg);
             }
 
-            ApInvoice responseless = JsonConvert.DeserializeObject<ApInvoice>(await response.Content.ReadAsStringAsync());
-
-            return responseless;
+            return JsonConvert.DeserializeObject<ApInvoice>(await response.Content.ReadAsStringAsync());
         }
 
         public async Task<IList<T>> GetConformedObjectsAsync<T>(int? forServiceId = null, IDictionary<string, object> queryParameters = null)
@@ -317,8 +313,7 @@ namespace PriviNia.Core.ApiClient
                 throw new HttpResponseException(response, msg);
             }
 
-            IEnumerable<ArInvoice> responseless = JsonConvert.DeserializeObject<IEnumerable<ArInvoice>>(await response.Content.ReadAsStringAsync());
-            return responseless;
+            return JsonConvert.DeserializeObject<IEnumerable<ArInvoice>>(await response.Content.ReadAsStringAsync());
         }
 
         /// <summary>
@@ -370,9 +365,7 @@ namespace PriviNia.Core.ApiClient
                 throw new InvalidOperationException(msg); ;
             }
 
-            var responseless = JsonConvert.DeserializeObject<List<ServiceConfigurationModel>>(await response.Content.ReadAsStringAsync());
-
-            return responseless;
+            return JsonConvert.DeserializeObject<List<ServiceConfigurationModel>>(await response.Content.ReadAsStringAsync());
         }
 
         public byte[] GetReportInvoice(int invoiceID, string reportPath, string recordType)
@@ -519,9 +512,7 @@ namespace PriviNia.Core.ApiClient
                 throw new InvalidOperationException(msg);
             }
 
-            var responseless = JsonConvert.DeserializeObject<List<Service>>(await response.Content.ReadAsStringAsync());
-
-            return responseless;
+            return JsonConvert.DeserializeObject<List<Service>>(await response.Content.ReadAsStringAsync());
         }
 
         public void UploadStaticObject(object objToPost, string endPointToPostTo, bool realTime = false, HttpMethod httpMethod = null) { 
@@ -1014,9 +1005,7 @@ namespace PriviNia.Core.ApiClient
                 throw new InvalidOperationException(msg);
             }
 
-            IList<Tracking> responseless = JsonConvert.DeserializeObject<List<Tracking>>(await response.Content.ReadAsStringAsync());
-
-            return responseless;
+            return JsonConvert.DeserializeObject<List<Tracking>>(await response.Content.ReadAsStringAsync());
         }
 
         public async Task<T> GetAsync<T>(string url)
@@ -1205,9 +1194,7 @@ namespace PriviNia.Core.ApiClient
                 throw new InvalidOperationException(msg);
             }
 
-            var responseless = JsonConvert.DeserializeObject<List<IntegrationSubscription>>(await response.Content.ReadAsStringAsync());
-
-            return responseless;
+            return JsonConvert.DeserializeObject<List<IntegrationSubscription>>(await response.Content.ReadAsStringAsync());
         }
 
         /// <summary>Sets up a Polly retry policy for http calls.  Retries only on Timeout and 500+ errors</summary>
