@@ -123,8 +123,7 @@ public class ServiceDatabaseLinkReaderAndWriter : IServiceDatabaseLinkWriter, IS
 
         // Find checks the context's tracked entities before querying, and returns null if the
         // linked row is gone.
-        var otherObject = (IServiceDatabaseObject) context.Set(serviceDatabaseTypeToFind).Find(key.ObjectTwoServiceDbId);
-        return otherObject;
+        return (IServiceDatabaseObject) context.Set(serviceDatabaseTypeToFind).Find(key.ObjectTwoServiceDbId);
     }
 
     /// <summary>
@@ -142,8 +141,7 @@ public class ServiceDatabaseLinkReaderAndWriter : IServiceDatabaseLinkWriter, IS
             && sk.ObjectTwoInfo_Id == twoInfo.Id
         ).ToArray().Select(c => new Tuple<int, int>(c.ObjectOneServiceDbId, c.ObjectTwoServiceDbId)).Select(x => x);
 
-        var linkedIdList = new HashSet<Tuple<int, int>>(objectTupleList);
-        return linkedIdList;
+        return new HashSet<Tuple<int, int>>(objectTupleList);
     }
 
     public async Task<TFound> FindLinkedObjectAsync<TFound>(IServiceDatabaseObject serviceDatabaseObject) where TFound : IServiceDatabaseObject

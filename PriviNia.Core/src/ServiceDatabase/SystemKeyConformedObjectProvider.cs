@@ -13,8 +13,7 @@ public class SystemKeyConformedObjectProvider : IConformedObjectProvider
     /// </summary>
     public TConformed FindConformedObject<TConformed>(IServiceDatabaseObject serviceDatabaseObject, AccountDbContext context = null, DbContext targetContext = null) where TConformed : ConformedBase
     {
-        var o = SystemKey.FindObject<TConformed>(serviceDatabaseObject, context, targetContext);
-        return o;
+        return SystemKey.FindObject<TConformed>(serviceDatabaseObject, context, targetContext);
     }
 
     /// <summary>
@@ -23,7 +22,6 @@ public class SystemKeyConformedObjectProvider : IConformedObjectProvider
     /// </summary>
     public object FindConformedObject(Type serviceDatabaseType, Type conformedType, int sourceObjectId, AccountDbContext context = null)
     {
-        var o = SystemKey.FindObject(serviceDatabaseType, conformedType, sourceObjectId, context);
-        return o;
+        return SystemKey.FindObject(serviceDatabaseType, conformedType, sourceObjectId, context);
     }
 }

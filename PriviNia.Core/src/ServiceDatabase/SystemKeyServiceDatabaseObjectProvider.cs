@@ -11,7 +11,6 @@ public class SystemKeyServiceDatabaseObjectProvider : IServiceDatabaseObjectProv
 {
     public TSdbObject FindServiceDatabaseObject<TSdbObject>(ConformedBase conformedObject, AccountDbContext conformedContext = null, DbContext serviceDatabaseContext = null) where TSdbObject : class, IServiceDatabaseObject
     {
-        var o = SystemKey.FindObject<TSdbObject>(conformedObject, conformedContext, serviceDatabaseContext);
-        return o;
+        return SystemKey.FindObject<TSdbObject>(conformedObject, conformedContext, serviceDatabaseContext);
     }
 }

@@ -118,8 +118,7 @@ public abstract class SdbToConformedRelationship<TSource, TTarget>
 		// Putting SELECT [destination].[Id] in front of the update's own body returns one id per
 		// destination row the update would write. An id that appears twice means one destination
 		// row is matched by more than one source row.
-		var transformationSql = "SELECT [destination].[Id]" + Environment.NewLine + preTransformationSql;
-		return transformationSql;
+		return "SELECT [destination].[Id]" + Environment.NewLine + preTransformationSql;
 	}
 
 	/// <summary>

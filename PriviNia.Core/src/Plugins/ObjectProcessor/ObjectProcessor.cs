@@ -130,8 +130,7 @@ namespace PriviNia.Core.Plugins.ObjectProcessor
                 throw new ArgumentOutOfRangeException(nameof(filterName), $"No object with name {filterName} is registered for processing.");
             }
 
-            var objects = await ObjectProcessorsFiltered[filterName].Invoke(organizationId, filterValue);
-            return objects;
+            return await ObjectProcessorsFiltered[filterName].Invoke(organizationId, filterValue);
         }
 
         public IEnumerable<string> GetObjectProperties(string objectName)
