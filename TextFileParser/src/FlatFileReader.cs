@@ -116,8 +116,7 @@ namespace TextFileParser
                 itemDict.Add(config.TargetFieldName, parsedItem);
             }
 
-            var result = ConvertToUsageBase<TUBase>(itemDict);
-            return result;
+            return ConvertToUsageBase<TUBase>(itemDict);
         }
 
         public string ParseItemFromLine(string line, FlatFileLineConfig config)
