@@ -442,7 +442,7 @@ namespace PriviNia.Core.ConnectorService
                 // The config file is read on every call, so a change applies to the next job
                 // without a restart. Keys match case-sensitively; a duplicated key makes
                 // SingleOrDefault throw, which ends in the catch and returns false.
-                var xElement = doc.Element("configuration")
+                var settingValue = doc.Element("configuration")
                                   ?.Element("appSettings")
                                   ?.Elements()
                                   .SingleOrDefault(
@@ -450,7 +450,7 @@ namespace PriviNia.Core.ConnectorService
                                   ?.Attribute("value")
                                   ?.Value;
                 // A missing, empty or unparsable value means no isolation.
-                return bool.TryParse(xElement, out var shouldIsolatedServiceRuns) && shouldIsolatedServiceRuns;
+                return bool.TryParse(settingValue, out var shouldIsolatedServiceRuns) && shouldIsolatedServiceRuns;
             }
             catch (Exception ex)
             {
@@ -465,7 +465,7 @@ namespace PriviNia.Core.ConnectorService
             {
                 XDocument doc = XDocument.Load(Path.Combine(new FileInfo(Assembly.GetEntryAssembly().Location).DirectoryName, "PriviNia.Core.ConnectorService.exe.config"));
 
-                var xElement = doc.Element("configuration")
+                var settingValue = doc.Element("configuration")
                                   ?.Element("appSettings")
                                   ?.Elements()
                                   .SingleOrDefault(
@@ -474,7 +474,7 @@ namespace PriviNia.Core.ConnectorService
                                   ?.Value;
                 // Fractional minutes are accepted, e.g. "1.5" gives a 90-second limit; a missing
                 // or unparsable value, or a duplicated key, gives the default.
-                return double.TryParse(xElement, out var minutes) ? minutes : RunServiceParameters.DefaultMinuteTimeout;
+                return double.TryParse(settingValue, out var minutes) ? minutes : RunServiceParameters.DefaultMinuteTimeout;
             }
             catch (Exception ex)
             {
