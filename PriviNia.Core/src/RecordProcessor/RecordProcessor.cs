@@ -425,9 +425,9 @@ namespace PriviNia.Core.RecordProcessor
             // key, so the key column is never inserted either way.
             if (nonInsertableColumnsLess.Any())
             {
-                var arr = nonInsertableColumnsLess.ToList();
-                arr.Add(primaryKeyColumnName);
-                nonInsertableColumnsLess = arr.ToArray();
+                var nonInsertableColumnList = nonInsertableColumnsLess.ToList();
+                nonInsertableColumnList.Add(primaryKeyColumnName);
+                nonInsertableColumnsLess = nonInsertableColumnList.ToArray();
             }
 
             var tempName = GetTempTableName(type);
@@ -609,9 +609,9 @@ namespace PriviNia.Core.RecordProcessor
             // Always exclude the ID primary key
             if (nonInsertableColumnsLess.Any())
             {
-                var arr = nonInsertableColumnsLess.ToList();
-                arr.Add(primaryKeyColumnName);
-                nonInsertableColumnsLess = arr.ToArray();
+                var nonInsertableColumnList = nonInsertableColumnsLess.ToList();
+                nonInsertableColumnList.Add(primaryKeyColumnName);
+                nonInsertableColumnsLess = nonInsertableColumnList.ToArray();
             }
 
             var tempName = GetTempTableName(type);
@@ -674,7 +674,7 @@ namespace PriviNia.Core.RecordProcessor
             {
                 if(!e.Message.Contains("Invalid column name 'ModifiedUtc'")) { throw; }
             }
-            var mUtc = Options.UpdateStrategy == RecordProcessorUpdateStrategy.MassUpdate;
+            var isMassUpdate = Options.UpdateStrategy == RecordProcessorUpdateStrategy.MassUpdate;
             modifiedUtc = modifiedUtc ?? DateTime.UtcNow;
 
             var returnSql = new StringBuilder();
@@ -687,7 +687,7 @@ namespace PriviNia.Core.RecordProcessor
             // ModifiedUtc is stamped only when the target has that column and the strategy is not
             // MassUpdate. It is written separately because DefaultNonUpdatableProperties keeps it
             // out of the SET list.
-            if (!mUtc && isModifiedUtcSupported) { returnSql.AppendLine("," + "ModifiedUtc".InBrackets() + " = @modifiedUtc "); }
+            if (!isMassUpdate && isModifiedUtcSupported) { returnSql.AppendLine("," + "ModifiedUtc".InBrackets() + " = @modifiedUtc "); }
             returnSql.AppendLine($"FROM {targetName} [target]");
             returnSql.AppendLine(GetUpdateJoinStatement(type, tempName));
             returnSql.AppendLine($"WHERE [target].[OrganizationId] = @organizationId");

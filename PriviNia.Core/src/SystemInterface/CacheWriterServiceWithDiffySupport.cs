@@ -283,32 +283,32 @@ namespace PriviNia.Core.SystemInterface
                 // makes ElementAt throw. IndexOf scans the array on each pass, so a batch of 100
                 // costs about 5,050 comparisons.
                 var idx = results.IndexOf(result);
-                var sourceIdeal = changeDetectionResults.ElementAt(idx);
+                var detectionResult = changeDetectionResults.ElementAt(idx);
                 // Any status other than "Failed", compared without regard to case, counts as
                 // success; a missing "status" property makes this line throw, and the whole reader
                 // is then caught as an error.
                 if (!result["status"].ToString().Equals("Failed", StringComparison.OrdinalIgnoreCase))
                 {
-                    successfulRecords.Add(sourceIdeal);
+                    successfulRecords.Add(detectionResult);
                     continue;
                 }
                 
                 // A failed delete is counted as a success so that it is still marked as accepted;
                 // otherwise a record already missing from the cache would be inferred as deleted
                 // again on every run.
-                if (sourceIdeal.Type == ChangeDetectionResultType.Deleted)
+                if (detectionResult.Type == ChangeDetectionResultType.Deleted)
                 {
                     Log.Info(
-                        $"Record {pointer}/{sourceIdeal.UniqueValue} is marked as to be deleted, but was not found in our " +
+                        $"Record {pointer}/{detectionResult.UniqueValue} is marked as to be deleted, but was not found in our " +
                         "data cache - this item will be removed from the diffy cache's list of deleted items. No action needs to be taken.");
 
-                    successfulRecords.Add(sourceIdeal);
+                    successfulRecords.Add(detectionResult);
 
                     continue;
                 }
 
                 Log.Error($"Failed to write object to cache: {result["error"]}");
-                failedRecords.Add(sourceIdeal);
+                failedRecords.Add(detectionResult);
             }
 
             return (successfulRecords, failedRecords);
@@ -441,12 +441,12 @@ namespace PriviNia.Core.SystemInterface
                 // An HTTP error throws here and stops the rest of the upload; batches already sent
                 // stay in the cache.
                 resp.EnsureSuccessStatusCode();
-                var rspObj = await resp.Content.ReadAsStringAsync();
+                var responseBody = await resp.Content.ReadAsStringAsync();
                 try
                 {
                     // A body that is not a JSON array is logged and not rethrown, so the batch
                     // still counts as processed.
-                    var result = JArray.Parse(rspObj);
+                    var result = JArray.Parse(responseBody);
                     foreach (var jToken in result)
                     {
                         // The comparison here is case-sensitive, unlike the change-tracked path,

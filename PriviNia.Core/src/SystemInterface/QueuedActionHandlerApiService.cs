@@ -286,11 +286,11 @@ namespace PriviNia.Core.SystemInterface
                                                                 $"Status Code: {actionGetResult.StatusCode}. Response: {await actionGetResult.RequestResponseToStringAsync()}");
                         }
 
-                        var readContentAsAsync = await actionGetResult.Content.ReadAsAsync<QueuedActions>();
+                        var queuedActionsPage = await actionGetResult.Content.ReadAsAsync<QueuedActions>();
                         // All pages are buffered before any handling begins. Actions taken by
                         // others in the meantime are not re-checked for Queued status here.
-                        queuedActions.AddRange(readContentAsAsync.Data);
-                        apiEndpointUrl = readContentAsAsync.Next;
+                        queuedActions.AddRange(queuedActionsPage.Data);
+                        apiEndpointUrl = queuedActionsPage.Next;
                     }
 
                     foreach (var queuedActionNew in queuedActions)
