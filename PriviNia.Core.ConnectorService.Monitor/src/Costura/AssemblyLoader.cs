@@ -220,12 +220,12 @@ namespace Costura
         {
             // 81920 bytes matches the default Stream.CopyTo buffer and stays below the large
             // object heap threshold of 85000 bytes.
-            var array = new byte[81920];
+            var buffer = new byte[81920];
             int count;
             // Read returns 0 only at the end of the stream.
-            while ((count = source.Read(array, 0, array.Length)) != 0)
+            while ((count = source.Read(buffer, 0, buffer.Length)) != 0)
             {
-                destination.Write(array, 0, count);
+                destination.Write(buffer, 0, count);
             }
         }
 
