@@ -25,7 +25,7 @@ namespace PriviNia.Core.RuleEngine
                 var values = ((IEnumerable) rule.TargetValue).Cast<object>().Select(v => ConvertTo(v, memberType)).ToList();
                 var contains = Expression.Call(typeof(Enumerable), nameof(Enumerable.Contains), new[] { typeof(object) },
                     Expression.Constant(values), Expression.Convert(member, typeof(object)));
-                body = rule.Operator == Operator.FoundIn ? (Expression) contains : Expression.Not(contains);
+                body = rule.Operator == Operator.FoundIn ? contains : Expression.Not(contains);
             }
             else
             {

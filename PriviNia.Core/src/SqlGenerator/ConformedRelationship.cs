@@ -71,9 +71,9 @@ namespace PriviNia.Core.SqlGenerator
     /// <summary>
     /// Resolves to whichever of source and destination table holds the conformed entity type.
     /// </summary>
-    public ITable ConformedTable => this.ConformedType != this.SourceTable.EntityType ? (ITable) this.DestinationTable : (ITable) this.SourceTable;
+    public ITable ConformedTable => this.ConformedType != this.SourceTable.EntityType ? this.DestinationTable : this.SourceTable;
 
-    public ITable ServiceDatabaseTable => this.ConformedType != this.DestinationTable.EntityType ? (ITable) this.DestinationTable : (ITable) this.SourceTable;
+    public ITable ServiceDatabaseTable => this.ConformedType != this.DestinationTable.EntityType ? this.DestinationTable : this.SourceTable;
 
     /// <summary>
     /// Only single-column primary keys are supported; both zero and several key columns throw.

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -146,7 +145,7 @@ namespace PriviNia.Core.SystemInterface
                                     // Enumeration is lazy, so records are compared while batches
                                     // are being written, and WriteObjectsToCache can await between
                                     // items.
-                                    var changeDetectionResults = changeDetector.DetectChanges((IEnumerable)readerObjects);
+                                    var changeDetectionResults = changeDetector.DetectChanges(readerObjects);
                                     var buffer = new List<ChangeDetectionResult>();
 
                                     // Deleted results are not expected from DetectChanges; any
