@@ -287,7 +287,7 @@ namespace PriviNia.Processors.ServiceRunners.Upload
                 Log.Debug($"Found target type {targetType.Name}");
 
                 EntityTableMetadataProvider entityTableMetadataProvider
-                    = new EntityTableMetadataProvider((DbContext)ConnectorSdb);
+                    = new EntityTableMetadataProvider(ConnectorSdb);
 
                 RecordProcessor processor = new RecordProcessor(OrganizationContext,
                     entityTableMetadataProvider, Config as IRecordProcessorOptions);
