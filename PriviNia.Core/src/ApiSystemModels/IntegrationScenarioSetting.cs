@@ -11,10 +11,10 @@ namespace PriviNia.Core.ApiSystemModels
         /// The unique index pairs the scenario with Name, so setting names must be distinct within
         /// one scenario but may repeat across scenarios.
         /// </summary>
-        [Index("IX_Name_IntegrationScenario", 1, IsUnique = true)]
         [ForeignKey(nameof(IntegrationScenario_Id))]
         public IntegrationScenario IntegrationScenario { get; set; }
 
+        [Index("IX_Name_IntegrationScenario", 1, IsUnique = true)]
         public int IntegrationScenario_Id { get; set; }
         [MaxLength(100)]
         [Index("IX_Name_IntegrationScenario", 2, IsUnique = true)]
