@@ -30,5 +30,11 @@ namespace PriviNia.Tests.PriviNiaCore
         {
             Assert.Equal(new[] { "IntegrationScenario_Id", "Name" }, IndexColumns("IntegrationScenarioSetting", "IX_Name_IntegrationScenario"));
         }
+
+        [Fact]
+        public void An_employee_is_linked_to_a_project_once()
+        {
+            Assert.Equal(new[] { "Project_Id", "Employee_Id" }, IndexColumns("ProjectEmployee", "IX_Project_Employee"));
+        }
     }
 }

@@ -12,24 +12,24 @@ namespace PriviNia.Core.ConformedDbModels
         /// The <see cref="Project"/> associated with the <see cref="ProjectEmployee"/>
         /// </summary>
         [ForeignKey("Project_Id")]
-        [Index("IX_Project_Employee", 1, IsUnique = true)]
         public Project Project { get; set; }
 
         /// <summary>
         /// Id of the <see cref="Project"/> associated with the <see cref="ProjectEmployee"/>
         /// </summary>
+        [Index("IX_Project_Employee", 1, IsUnique = true)]
         public int Project_Id { get; set; }    
 
         /// <summary>
         /// The <see cref="Employee"/> associated with the project
         /// </summary>
         [ForeignKey("Employee_Id")]
-        [Index("IX_Project_Employee", 2, IsUnique = true)]
         public Employee Employee { get; set; }
             
         /// <summary>
         /// Id of the <see cref="Employee"/> associated with the <see cref="ProjectEmployee"/>
         /// </summary>
+        [Index("IX_Project_Employee", 2, IsUnique = true)]
         public int Employee_Id { get; set; }
 
     }
