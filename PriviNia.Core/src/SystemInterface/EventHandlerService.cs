@@ -221,10 +221,10 @@ namespace PriviNia.Core.SystemInterface
                                 }
                                 outcome = null;
                             }
-
-                            //save our position
-                            checkpoint.VelrilinEventId = evt.Id;
                         }
+
+                        //save our position
+                        checkpoint.VelrilinEventId = evt.Id;
                     }
                     Log.Info($"Batch of {velrilinEvents.Length} complete!");
                     // Saving per batch limits how much work is repeated if a later batch aborts
