@@ -159,6 +159,30 @@ namespace PriviNia.Tests.SpectrumAttachments
             Assert.Equal("Vendor is on hold", (string)closed["resultData"]["Errors"].Single()["Details"]["Error_Message"]);
         }
         [Fact]
+        public async Task Invoice_images_are_fetched_from_the_app_network_host_alone()
+        {
+            var cloud = new FakeCloud();
+            foreach (var host in new[] { "cloud.test", "files.cloud.test" })
+            {
+                var invoice = Invoice("V1", "OK-" + host);
+                invoice["Images"] = new JArray(new JObject { ["Image_File"] = $"http://{host}/appnetwork/subscribers/acme/files/7" });
+                cloud.Queued.Add(new JObject { ["Id"] = Guid.NewGuid(), ["DataObjectCode"] = "unposted_invoices", ["ActionCode"] = "add_many", ["Status"] = "Queued",
+                    ["Data"] = new JObject { ["Company_Code"] = "AB", ["APInvoices"] = new JArray(invoice) } });
+            }
+            var spectrum = new FakeHttp { Answer = (method, path, body) => (HttpStatusCode.OK, JObject.Parse(body)) };
+            using var job = await SpectrumJob.BuildAsync("spectrum/ap/1 Action Processor", new { ApiConfig = new { Invoices = new { Enable_add_many = true } } },
+                SpectrumJob.SystemConfig(), cloud, spectrum);
+
+            await SpectrumJob.RunAsync(job);
+
+            Assert.Single(cloud.Requests, r => r.Path == "/appnetwork/subscribers/acme/files/7");
+            var sent = JObject.Parse(spectrum.Requests.Single().Body)["APInvoices"][0];
+            Assert.Equal(("OK-cloud.test", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("{}"))), ((string)sent["Invoice_Number"], (string)sent["Images"][0]["Image_File"]));
+            var refused = cloud.ClosedActions.Last().Body;
+            Assert.Equal(("Failed", "Bad Request"), ((string)refused["status"], (string)refused["resultData"]["code"]));
+            Assert.Contains("http://files.cloud.test/appnetwork/subscribers/acme/files/7", (string)refused["resultData"]["errors"].Single()["text"]);
+        }
+        [Fact]
         public async Task Jc_action_processor_sends_a_queued_job_to_the_data_exchange_service_and_reports_its_errors()
         {
             using var dataExchange = new FakeDataExchange { Reply = body => new[] { ("E", "Job already exists", "Job_Number") } };

@@ -281,14 +281,13 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
             var uri = new Uri(fileUri);
             string path = uri.PathAndQuery;
             HttpResponseMessage fileResponse;
-            if (uri.Host.Contains(_appNetworkHttpClient.BaseAddress.Host))
+            if (string.Equals(uri.Host, _appNetworkHttpClient.BaseAddress.Host, StringComparison.OrdinalIgnoreCase))
             {
                 fileResponse = await _appNetworkHttpClient.GetAsync(path);
             }
             else
             {
-                var _client = _httpClientFactory.CreateClient();
-                fileResponse = await _client.GetAsync(fileUri);
+                return $"Error: Could not retrieve File Bytes from a host other than {_appNetworkHttpClient.BaseAddress.Host} FileUrl: {fileUri}";
             }
             if (!fileResponse.IsSuccessStatusCode)
             {
