@@ -64,12 +64,8 @@ namespace PriviNia.Partners.SeltaZa.RemoteDatabase
         [StringLength(1)]
         public string All_Cost_Centers { get; set; }
 
-        /// <summary>
-        /// The id is an int, so the string length rule has no effect on it.
-        /// </summary>
         [Required]
         [Column(Order = 10)]
-        [StringLength(30)]
         public int id { get; set; }
     }
 }

@@ -104,5 +104,17 @@ namespace PriviNia.Tests.SeltaZaPart
 
             Assert.Throws<InvalidOperationException>(() => SeltaZaUploaderBase.GetSelectSql<Csv.ScaleTicket>(0, 10));
         }
+
+        [Fact]
+        public void Gl_account_with_all_its_fields_passes_its_validation_rules()
+        {
+            var account = new GL_MASTER_MC
+            {
+                Company_Code = "U01", GL_Account = "1000", Description = "Cash", Short_Description = "Cash", Account_Type_Code = "A",
+                Post_AP_Detail_Flag = "N", Direct_Cost_Flag = "N", Status = "A", All_Cost_Centers = "Y", id = 12
+            };
+            Assert.True(System.ComponentModel.DataAnnotations.Validator.TryValidateObject(
+                account, new System.ComponentModel.DataAnnotations.ValidationContext(account), null, true));
+        }
     }
 }
