@@ -70,6 +70,26 @@ namespace PriviNia.Tests.SeltaZaPart
                 Assert.Contains("([source].[OrganizationId] = '7')", insert);
             });
         }
+
+        /// <summary>What a vendor mapping writes to each destination column (its relationships, built without a conformed database).</summary>
+        private static System.Collections.Generic.Dictionary<string, string> ColumnValues(object mapping)
+        {
+            mapping.GetType().GetMethod("DefineObjectRelationship").Invoke(mapping, null);
+            var relationships = (System.Collections.IEnumerable) mapping.GetType().GetProperty("Relationships", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mapping);
+            return System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Cast<global::SqlGenerator.FieldRelationships.ColumnRelationship>(relationships), r => r.Transform.ColumnName, r => r.Transform.SqlValue);
+        }
+
+        [Fact]
+        public void Service_synchronizer_writes_the_vendor_email_to_the_spectrum_vendor_email()
+        {
+            WithServiceDatabase(() =>
+            {
+                var columns = ColumnValues(new PriviNia.Partners.SeltaZa.SqlGenerators.Service.ConformedVendorsToSdbVendors(3, 7, new PriviNia.Core.ConfigModels.Synchronizer.SyncOptions(), new AccountDbContext()));
+
+                Assert.Contains("[Email]", columns["VendorEmail"]);
+                Assert.False(columns.ContainsKey("ContactPhone"));
+            });
+        }
     
         [Fact]
         public void Upload_processor_stores_each_uploaded_spectrum_table_as_its_service_database_model()

@@ -33,7 +33,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
             SourceField(s => s.Number.Trim()).IsEqualTo(t => t.Code).IsPartOfBusinessKey();
             SourceField(s => s.PaymentTerms).IsEqualTo(v => v.TermsDays).IsUsedInChangeCompare();
             SourceField(s => s.ContactName).IsEqualTo(t => t.ContactName).IsUsedInChangeCompare();
-            SourceField(s => s.Email).IsEqualTo(v => v.ContactPhone).IsUsedInChangeCompare();
+            SourceField(s => s.Email).IsEqualTo(v => v.VendorEmail).IsUsedInChangeCompare();
         }
     }
 }
