@@ -90,6 +90,17 @@ namespace PriviNia.Tests.SeltaZaPart
                 Assert.False(columns.ContainsKey("ContactPhone"));
             });
         }
+
+        [Fact]
+        public void Conformed_synchronizer_writes_the_spectrum_vendor_email_to_the_vendor_email()
+        {
+            WithServiceDatabase(() =>
+            {
+                var columns = ColumnValues(new VendorToVendor(3, 7, new PriviNia.Core.ConfigModels.Synchronizer.SyncOptions(), new AccountDbContext()));
+
+                Assert.Contains("[VendorEmail]", columns["Email"]);
+            });
+        }
     
         [Fact]
         public void Upload_processor_stores_each_uploaded_spectrum_table_as_its_service_database_model()

@@ -70,8 +70,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators
                 .IsEqualTo(t => t.ContactName)
                 .IsUsedInChangeCompare();
 
-            // Contact phone is written to the Email field.
-            this.SourceField(s => s.ContactPhone)
+            this.SourceField(s => s.VendorEmail)
                 .IsEqualTo(v => v.Email)
                 .IsUsedInChangeCompare();
         }
