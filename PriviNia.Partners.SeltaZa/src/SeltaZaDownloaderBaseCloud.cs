@@ -209,7 +209,8 @@ namespace PriviNia.Partners.SeltaZa
             using (var sdbContext = new PelrodorSdbContext())
             {
                 var scaleTickets = sdbContext.ScaleTickets
-                    .Where(x => x.OrganizationId == OrganizationId && x.Download);
+                    .Where(x => x.OrganizationId == OrganizationId && x.Download)
+                    .ToList();
 
                 if (!scaleTickets.Any())
                 {
@@ -239,11 +240,14 @@ namespace PriviNia.Partners.SeltaZa
                     }
                 }
 
-                // The EntityFramework.Extended batch update runs straight against the database,
-                // re-evaluating the same filter, and does not go through SaveChanges. Flags are
-                // cleared only when SendFileAsync reported a delivery attempt.
+                // Only the tickets written to the file are cleared; a ticket flagged after the read
+                // stays pending. Flags are cleared only when SendFileAsync reported a delivery
+                // attempt.
                 if (sendFile)
-                    scaleTickets.Update(st => new Models.ScaleTicket { Download = false, ModifiedUtc = DateTime.UtcNow });
+                {
+                    scaleTickets.ForEach(st => { st.Download = false; st.ModifiedUtc = DateTime.UtcNow; });
+                    sdbContext.SaveChanges();
+                }
             }
         }
 
