@@ -495,7 +495,8 @@ namespace PriviNia.Partners.SeltaZa
             using (var sdbContext = new PelrodorSdbContext())
             {
                 var timeCards = sdbContext.PreTimeCardImports
-                    .Where(preTimeCard => preTimeCard.Download && preTimeCard.OrganizationId == OrganizationId);
+                    .Where(preTimeCard => preTimeCard.Download && preTimeCard.OrganizationId == OrganizationId)
+                    .ToList();
 
                 //One staticFilename per export (specified by hour:minute:seconds var)
                 var staticFilename = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_PreTimeCardImport.csv";
@@ -512,8 +513,8 @@ namespace PriviNia.Partners.SeltaZa
                     }
                     else //Default behavior, one file per datafile (split into PRE/POST)
                     {
-                        // ToList materializes the query once for grouping. The later Update
-                        // re-queries the database.
+                        // The time cards were read once above; only those have their flag cleared
+                        // below.
                         timeCardsPerFile = timeCards.ToList().GroupBy(timeCard => timeCard.SourceFilename);
                     }
 
@@ -558,10 +559,10 @@ namespace PriviNia.Partners.SeltaZa
 
                     // sendFile is overwritten on every pass of the loop, so only the outcome of
                     // the last group decides whether the flags are cleared. When it is set, the
-                    // flags are cleared for every pending time card of the organization.
+                    // flags are cleared for every time card read above.
                     if (sendFile)
                     {
-                        timeCards.Update(preTimeCard => new PreTimeCardImport { Download = false });
+                        timeCards.ForEach(preTimeCard => preTimeCard.Download = false);
                         sdbContext.SaveChanges();
                     }
                 }
