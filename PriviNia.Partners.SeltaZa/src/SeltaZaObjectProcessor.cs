@@ -319,8 +319,12 @@ namespace PriviNia.Partners.SeltaZa
                 var array = await collection.ToArrayAsync();
                 if (markAsDownloaded)
                 {
-                    collection.Update(q => new T { Download = false });
-                    collection.Update(q => new T { ModifiedUtc = DateTime.UtcNow });
+                    foreach (var item in array)
+                    {
+                        item.Download = false;
+                        item.ModifiedUtc = DateTime.UtcNow;
+                    }
+                    await Context.SaveChangesAsync();
                 }
                 return array;
             });
