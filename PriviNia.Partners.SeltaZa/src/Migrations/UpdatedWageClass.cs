@@ -9,7 +9,7 @@ namespace PriviNia.Partners.SeltaZa.Migrations
         {
             AddColumn("dbo.WageClasses", "Union_Code_Number", c => c.String(maxLength: 10));
             // Wage classes now reference a union by key instead of by text code.
-            AddColumn("dbo.WageClasses", "UnionSdbId", c => c.Int(nullable: false));
+            AddColumn("dbo.WageClasses", "UnionSdbId", c => c.Int());
             CreateIndex("dbo.WageClasses", "UnionSdbId");
             AddForeignKey("dbo.WageClasses", "UnionSdbId", "dbo.Unions", "ServiceDbId");
             // Old text code values are not carried into UnionSdbId.
