@@ -6,9 +6,9 @@ namespace PriviNia.Partners.SeltaZa.Migrations
     {
         public override void Up()
         {
-            AddColumn("dbo.JobPhases", "JobSdbId", c => c.Int(nullable: false));
+            AddColumn("dbo.JobPhases", "JobSdbId", c => c.Int());
             CreateIndex("dbo.JobPhases", "JobSdbId");
-            // Each phase must then point at an existing Jobs.ServiceDbId.
+            // A phase with a job must then point at an existing Jobs.ServiceDbId.
             AddForeignKey("dbo.JobPhases", "JobSdbId", "dbo.Jobs", "ServiceDbId");
         }
         
