@@ -31,9 +31,9 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             this.SourceField(conformedCostCode, src => src.Id).IsEqualTo(dest => dest.CostCode_Id).IsUsedInChangeCompare();
 
 
-            // This matches the cost type on the detail's cost code column, as the cost code join
-            // does, so both resolve from the same value.
-            var costType = this.LeftJoin<Models.CostType>().On(this.SourceTable, (type, line) => (line.CostCode == type.ServiceDbId.ToString() && line.OrganizationId == type.OrganizationId));
+            // This matches the cost type on the detail's cost type column, as the cost code join
+            // does on its own column.
+            var costType = this.LeftJoin<Models.CostType>().On(this.SourceTable, (type, line) => (line.CostType == type.ServiceDbId && line.OrganizationId == type.OrganizationId));
             var conformedCostType = this.ConformedTableFor<Core.ConformedDbModels.CostType>(costType, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);
 
             this.SourceField(conformedCostType, src => src.Id).IsEqualTo(dest => dest.CostType_Id).IsUsedInChangeCompare();
