@@ -36,11 +36,12 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
             AddColumn("dbo.BudgetAndSubChangeDetails", "SubcontractLineSdbId", c => c.Int());
             AddColumn("dbo.BudgetAndSubChangeDetails", "CostCodeSdbId", c => c.Int());
             AddColumn("dbo.BudgetAndSubChangeDetails", "CostTypeSdbId", c => c.Int());
-            // Fixed-length non-Unicode char(8): shorter values come back padded with spaces, e.g.
-            // "CO12" reads as "CO12    ", and longer ones are rejected on save.
+            // ParentChangeOrderRef is fixed-length non-Unicode char(8): shorter values come back
+            // padded with spaces, e.g. "CO12" reads as "CO12    ", and longer ones are rejected on
+            // save. Description and Notes hold free text of any length.
             AddColumn("dbo.BudgetAndSubChangeDetails", "ParentChangeOrderRef", c => c.String(maxLength: 8, fixedLength: true, unicode: false));
-            AddColumn("dbo.ChangeOrders", "Description", c => c.String(maxLength: 8, fixedLength: true, unicode: false));
-            AddColumn("dbo.ChangeOrders", "Notes", c => c.String(maxLength: 8, fixedLength: true, unicode: false));
+            AddColumn("dbo.ChangeOrders", "Description", c => c.String());
+            AddColumn("dbo.ChangeOrders", "Notes", c => c.String());
             AddColumn("dbo.ChangeOrders", "JobSdbId", c => c.Int());
             AddColumn("dbo.ChangeOrders", "JobPhaseSdbId", c => c.Int());
             AddColumn("dbo.PrimeChangeDetails", "ParentChangeOrderRef", c => c.String(maxLength: 8, fixedLength: true, unicode: false));

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Data.Entity.Migrations.Model;
+using System.Data.Entity.SqlServer;
+using System.Linq;
+using System.Reflection;
+using PriviNia.Partners.Sage100Contractor.Migrations;
+using Xunit;
+
+namespace PriviNia.Tests.Sage100ContractorPart
+{
+    public class Sage100MigrationTests
+    {
+        [Fact]
+        public void Change_order_description_and_notes_columns_hold_free_text()
+        {
+            var migration = new changeOrdersAgain();
+            migration.Up();
+            var operations = (IEnumerable<MigrationOperation>)typeof(System.Data.Entity.Migrations.DbMigration)
+                .GetProperty("Operations", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(migration);
+            var sql = string.Join("\n", new SqlServerMigrationSqlGenerator().Generate(operations.ToList(), "2008").Select(s => s.Sql));
+
+            Assert.Contains("ALTER TABLE [dbo].[ChangeOrders] ADD [Description] [nvarchar](max)", sql);
+            Assert.Contains("ALTER TABLE [dbo].[ChangeOrders] ADD [Notes] [nvarchar](max)", sql);
+        }
+    }
+}
