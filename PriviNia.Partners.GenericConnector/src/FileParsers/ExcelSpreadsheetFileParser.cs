@@ -16,6 +16,14 @@ namespace PriviNia.Partners.GenericConnector.FileParsers
 
         public override string FileExtension => "xlsx";
 
+        /// <summary>
+        /// Data Source is the workbook itself, so the schema query lists its sheets.
+        /// </summary>
+        protected override string GetConnectionString(FileInfo file, bool isHeader)
+        {
+            return $@"Provider=Microsoft.ACE.OLEDB.12.0; Data Source={file.FullName};Extended Properties=""{(FileExtension == "xls" ? "Excel 8.0" : "Excel 12.0 Xml")};HDR={(isHeader ? "YES" : "NO")}""";
+        }
+
         protected override string GetQuery(string filePath, OleDbConnection connection)
         {
             // The first table returned by the schema query is read; any other sheets are ignored.

@@ -10,8 +10,8 @@ using PriviNia.Partners.GenericConnector.Extensions;
 namespace PriviNia.Partners.GenericConnector.FileParsers
 {
     /// <summary>
-    /// Copies the upload to a temporary file and queries it through the Jet OLE DB provider, which
-    /// reads only from disk.
+    /// Copies the upload to a temporary file and queries it through the Jet (or, for workbooks,
+    /// ACE) OLE DB provider, which reads only from disk.
     /// </summary>
     public abstract class JetOledbFileParser : UploadFileParser
     {
@@ -47,6 +47,14 @@ namespace PriviNia.Partners.GenericConnector.FileParsers
             return tempFile;
         }
 
+        /// <summary>
+        /// Data Source is the directory, not the file; GetQuery chooses which file to read.
+        /// </summary>
+        protected virtual string GetConnectionString(FileInfo file, bool isHeader)
+        {
+            return $@"Provider=Microsoft.Jet.OleDb.4.0; Data Source={file.DirectoryName};Extended Properties=""Text;HDR={(isHeader ? "YES" : "NO")};FMT=Delimited""";
+        }
+
         public override async Task<FileParseResult> ParseAsync(FileParserOptions fileParserOptions, PropertyNameOverride[] propertyNameOverrides)
         {
             var tempFile = await WriteInputStreamToTemporaryFileAsync();
@@ -57,9 +65,7 @@ namespace PriviNia.Partners.GenericConnector.FileParsers
             // Same header default as the Excel reader: absent means true, and it maps to HDR=YES
             // or NO.
             var isHeader = string.Equals(fileParserOptions?.GetOption("FirstRowIsHeader")?.Value ?? bool.TrueString, bool.TrueString, StringComparison.CurrentCultureIgnoreCase);
-            // Data Source is the directory, not the file; GetQuery chooses which file or sheet to
-            // read.
-            var connectionString = $@"Provider=Microsoft.Jet.OleDb.4.0; Data Source={fi.DirectoryName};Extended Properties=""Text;HDR={(isHeader ? "YES" : "NO")};FMT=Delimited""";
+            var connectionString = GetConnectionString(fi, isHeader);
             using (var conn = new OleDbConnection(connectionString))
             {
                 conn.Open();
