@@ -287,7 +287,7 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                         // update overall account balance and insert values as needed
 
                         var ledger = database.GetByRecnumOrDefault<LedgerAccount>(detail.LedgerAccount.Value);
-                        ledger.EndingBalance = ledger.EndingBalance + arInvoiceLine.DebitAmount;
+                        ledger.EndingBalance = ledger.EndingBalance + arInvoiceLine.CreditAmount;
                         database.Update<LedgerAccount>(new { EndingBalance = ledger.EndingBalance }, new { AccountNum = ledger.AccountNum });
                     }
 
