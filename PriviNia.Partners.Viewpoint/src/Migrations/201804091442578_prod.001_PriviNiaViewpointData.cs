@@ -269,7 +269,7 @@ namespace PriviNia.Partners.Viewpoint.Migrations
                         PSLGLOffsetAcct = c.Int(),
                         udConv = c.String(maxLength: 1, fixedLength: true, unicode: false),
                         udConvFactor = c.Decimal(precision: 18, scale: 2),
-                        KeyID = c.Int(),
+                        POITKeyID = c.Int(),
                         CurrCost = c.Decimal(precision: 18, scale: 2),
                         CurRetgCost = c.Decimal(precision: 18, scale: 2),
                         APNewReconcStatus = c.String(maxLength: 1, fixedLength: true, unicode: false),
