@@ -104,8 +104,7 @@ namespace PriviNia.Partners.Selrotix.ConfigModels.ServiceSync
 
     #region insurance syncs
     /// <summary>
-    /// Each bool? enables the generators named on it; InsurancePolicySyncOptions also names the
-    /// coverage-set generator, so either flag can reach that generator.
+    /// Each bool? enables the generators named on it.
     /// </summary>
     public class InsuranceSyncOptions : PriviNia.Core.ConfigModels.Synchronizer.SyncOptions
     {
@@ -121,7 +120,7 @@ namespace PriviNia.Partners.Selrotix.ConfigModels.ServiceSync
         [Title("Sync Vendor / Subcontract Compliances to Viewpoint?"), ConfigurationFor(typeof(SqlGenerators.Service.Insurance.ConformedVendorCompliancesToSdb)), ConfigurationFor(typeof(SqlGenerators.Service.Insurance.ConformedSubcontractVendorCompliancesToSdb))]
         public bool? ComplianceSyncOptions { get; set; }
 
-        [Title("Sync Vendor / Subcontract Insurance Policies to Viewpoint?"), ConfigurationFor(typeof(SqlGenerators.Service.Insurance.ConformedVendorInsuranceCoverageSetsToSdb)), ConfigurationFor(typeof(SqlGenerators.Service.Insurance.ConformedSubcontractVendorInsurancePoliciesToSdb))]
+        [Title("Sync Vendor / Subcontract Insurance Policies to Viewpoint?"), ConfigurationFor(typeof(SqlGenerators.Service.Insurance.ConformedVendorInsurancePoliciesToSdb)), ConfigurationFor(typeof(SqlGenerators.Service.Insurance.ConformedSubcontractVendorInsurancePoliciesToSdb))]
         public bool? InsurancePolicySyncOptions { get; set; }
     }
     #endregion
