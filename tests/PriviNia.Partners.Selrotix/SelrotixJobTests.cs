@@ -160,6 +160,23 @@ namespace PriviNia.Tests.SelrotixPart
         }
 
         [Fact]
+        public void Submittal_insert_fills_one_staging_row_with_its_listed_columns()
+        {
+            var template = new PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates.PMSMTemplate();
+            var submittal = new Submittal { Company = 1, ProjectNumber = "12", SubmittalType = "SHOP", PhaseCode = "01-100", Notes = "n", Status = "OPEN", DateRecd = new DateTime(2024, 3, 4) };
+            var batch = new PriviNia.Partners.Selrotix.DatabaseAccessors.VPClasses.VPBatchelor<Submittal>(new List<Submittal> { submittal }, template, 1, DateTime.Today);
+            var insert = Assert.Single(template.GenerateInsertStringsAndModifiers(batch, "Staging", "S1"));
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                connection.Open();
+                Dapper.SqlMapper.Execute(connection, "CREATE TABLE Staging (Col1, Col2, Col3, Col4, Col5, Col6, Col7, Col8, Col9, Col10)");
+                Dapper.SqlMapper.Execute(connection, insert);
+                var row = Assert.Single(Dapper.SqlMapper.Query(connection, "SELECT Col1, Col2, Col4, Col7 FROM Staging"));
+                Assert.Equal(new object[] { 1L, "12", "SHOP", "OPEN" }, ((IDictionary<string, object>)row).Values.ToArray());
+            }
+        }
+
+        [Fact]
         public void Subcontract_query_reads_the_retainage_option_into_the_model()
         {
             using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))

@@ -42,19 +42,16 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.VPTemplates
 		private string GeneratePMSMInsertString(Submittal rec, string tempTableName)
 		{
 			string strFormat = ", '{0}' ";
-			string intFormat = ", {0}";
 			var m_sb = new StringBuilder();
 			m_sb.Clear();
 			m_sb.Append("INSERT INTO " + tempTableName);
 			m_sb.Append(" (Col1, Col2, Col4, Col5, Col6, Col7, Col8) VALUES (");
 			m_sb.Append(rec.Company);
 			m_sb.Append(string.Format(strFormat, rec.ProjectNumber.Replace("'", "''")));
-			m_sb.Append(string.Format(intFormat, rec.SubmittalType));
+			m_sb.Append(string.Format(strFormat, rec.SubmittalType?.Replace("'", "''")));
 			m_sb.Append(string.Format(strFormat, rec.PhaseCode?.Replace("'", "''")));
 			m_sb.Append(string.Format(strFormat, rec.Notes?.Replace("'", "''")));
 			m_sb.Append(string.Format(strFormat, rec.Status?.Replace("'", "''")));
-			m_sb.Append(string.Format(strFormat, rec.ProjectNumber.Replace("'", "''")));
-			m_sb.Append(string.Format(strFormat, rec.DateRecd));
 			m_sb.Append(string.Format(strFormat, rec.DateRecd));
 			m_sb.Append("),");
 			m_sb.Length -= 1; // strip off trailing comma
