@@ -156,7 +156,7 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
             var sepChar = "~";
             // The 11-character prefix is only taken when the sort name contains '~' and is longer
             // than 11. For example "SMITHJOHN~1234" becomes "SMITHJOHN~1", and the prefix is what
-            // gets checked when the uniqueness query finds a match or is skipped.
+            // gets checked when the uniqueness query is skipped.
             var lastNameLengthTrim = sortName.Contains(sepChar) && sortName.Length>maxLength ? sortName.Substring(0,maxLength) : sortName;
 
             // Starts at 0 so the uniqueness branch can be skipped without a query.
@@ -171,17 +171,17 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
 
                 }
             }
-            // The whole sort name is checked only when uniqueness was checked and no other
-            // employee in the company has it. In every other case the trimmed value is checked.
-            // Either way, the result depends only on every character being upper case.
-            if (!(countResult == 0 && validateUniqueness))
+            // Without the uniqueness check the trimmed value is checked. With it, the sort name
+            // fails when another employee in the company has it, and else the whole sort name is
+            // checked. Either way, a checked value passes only when every character is upper case.
+            if (!validateUniqueness)
             {
                 // Char.IsUpper is false for '~', digits and spaces, so any of those inside the
                 // checked text fails validation. An empty string passes, because All returns true
                 // on no elements.
                 return lastNameLengthTrim.All(Char.IsUpper);
             }
-            return sortName.All(Char.IsUpper);
+            return countResult == 0 && sortName.All(Char.IsUpper);
         }
 
         public bool ValidatePrEmployeeStateAndCountry(PrEmployee prEmployee)
