@@ -67,9 +67,9 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors
                 conn.Open();
                 var cmd = new SqlCommand("SELECT Notes FROM SLHDPM WHERE KeyID = @KeyID", conn);
                 cmd.Parameters.AddWithValue("@KeyID", subcontract.KeyId);
-                // ExecuteScalar returns null when no row matches KeyID, so ToString throws for a
-                // subcontract with no stored row.
-                var currentRecordNotes = cmd.ExecuteScalar().ToString();
+                // ExecuteScalar returns null when no row matches KeyID; such a subcontract, like one
+                // with no stored notes, is merged as having empty notes.
+                var currentRecordNotes = Convert.ToString(cmd.ExecuteScalar());
 
                 var builder = new StringBuilder();
                 var coiNotes = "";
