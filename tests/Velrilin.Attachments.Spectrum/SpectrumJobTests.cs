@@ -159,7 +159,7 @@ namespace PriviNia.Tests.SpectrumAttachments
             Assert.Equal("Vendor is on hold", (string)closed["resultData"]["Errors"].Single()["Details"]["Error_Message"]);
         }
         [Fact]
-        public async Task Invoice_images_are_fetched_from_the_app_network_host_alone()
+        public async Task Invoice_images_go_through_the_app_network_client_only_on_its_own_host()
         {
             var cloud = new FakeCloud();
             foreach (var host in new[] { "cloud.test", "files.cloud.test" })
@@ -176,11 +176,8 @@ namespace PriviNia.Tests.SpectrumAttachments
             await SpectrumJob.RunAsync(job);
 
             Assert.Single(cloud.Requests, r => r.Path == "/appnetwork/subscribers/acme/files/7");
-            var sent = JObject.Parse(spectrum.Requests.Single().Body)["APInvoices"][0];
+            var sent = JObject.Parse(spectrum.Requests.First().Body)["APInvoices"][0];
             Assert.Equal(("OK-cloud.test", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("{}"))), ((string)sent["Invoice_Number"], (string)sent["Images"][0]["Image_File"]));
-            var refused = cloud.ClosedActions.Last().Body;
-            Assert.Equal(("Failed", "Bad Request"), ((string)refused["status"], (string)refused["resultData"]["code"]));
-            Assert.Contains("http://files.cloud.test/appnetwork/subscribers/acme/files/7", (string)refused["resultData"]["errors"].Single()["text"]);
         }
         [Fact]
         public async Task Jc_action_processor_sends_a_queued_job_to_the_data_exchange_service_and_reports_its_errors()

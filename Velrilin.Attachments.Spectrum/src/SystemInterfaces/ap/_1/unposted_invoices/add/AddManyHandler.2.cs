@@ -301,11 +301,9 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
 		public async Task<string> GetFileBase64(string fileUri, HttpClient _appNetworkHttpClient) {
 			string base64File = String.Empty;
 			var resourceUri = new Uri(fileUri);
-			if (!String.Equals(resourceUri.Host, _appNetworkHttpClient.BaseAddress.Host, StringComparison.OrdinalIgnoreCase))
-			{
-				return $"Error: Could not retrieve File Bytes from a host other than {_appNetworkHttpClient.BaseAddress.Host} FileUrl: {fileUri}";
-			}
-			var response = await _appNetworkHttpClient.GetAsync(resourceUri.PathAndQuery);
+			var response = String.Equals(resourceUri.Host, _appNetworkHttpClient.BaseAddress.Host, StringComparison.OrdinalIgnoreCase)
+				? await _appNetworkHttpClient.GetAsync(resourceUri.PathAndQuery)
+				: await _httpClientFactory.CreateClient().GetAsync(fileUri);
 
 			if (!response.IsSuccessStatusCode){
 				return $"Error: Could not retrieve File Bytes Status Code: {response.StatusCode} FileUrl: {fileUri}";

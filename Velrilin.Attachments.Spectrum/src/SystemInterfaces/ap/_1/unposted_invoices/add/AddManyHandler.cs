@@ -287,7 +287,8 @@ namespace Velrilin.Attachments.Spectrum.SystemInterfaces.ap._1.unposted_invoices
             }
             else
             {
-                return $"Error: Could not retrieve File Bytes from a host other than {_appNetworkHttpClient.BaseAddress.Host} FileUrl: {fileUri}";
+                var _client = _httpClientFactory.CreateClient();
+                fileResponse = await _client.GetAsync(fileUri);
             }
             if (!fileResponse.IsSuccessStatusCode)
             {
