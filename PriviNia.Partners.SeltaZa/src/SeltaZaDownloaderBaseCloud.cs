@@ -509,13 +509,13 @@ namespace PriviNia.Partners.SeltaZa
                     if (Config.DownloadCsvPreTimeImport.OutputOneFile)
                     {
                         //Group per use of static filename w/ time.
-                        timeCardsPerFile = timeCards.ToList().GroupBy(timeCard => staticFilename);
+                        timeCardsPerFile = timeCards.GroupBy(timeCard => staticFilename);
                     }
                     else //Default behavior, one file per datafile (split into PRE/POST)
                     {
                         // The time cards were read once above; only those have their flag cleared
                         // below.
-                        timeCardsPerFile = timeCards.ToList().GroupBy(timeCard => timeCard.SourceFilename);
+                        timeCardsPerFile = timeCards.GroupBy(timeCard => timeCard.SourceFilename);
                     }
 
                     var sendFile = false;
