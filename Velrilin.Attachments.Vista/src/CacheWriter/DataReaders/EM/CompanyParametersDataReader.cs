@@ -38,7 +38,8 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.EM
         protected override IEnumerable<string> UniqueProperties => new[] { "KeyID" };
 
         /// <summary>
-        /// Never assigned in the shown code, so the query always runs without a WHERE clause.
+        /// Never assigned in the shown code, so it stays null and only the company-filtered query
+        /// runs.
         /// </summary>
         private int? _keyId;
 
@@ -59,16 +60,16 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.EM
         }
 
         /// <summary>
-        /// Unlike the other EM readers, this query has no company filter, so it reads every
-        /// company's row whatever companyConfigSquashed holds.
+        /// Like the other EM readers, this reads only the rows of the companies in
+        /// companyConfigSquashed.
         /// </summary>
         protected override IEnumerable<JToken> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
             using (var conn = GetOpenConnection())
             {
-                // Only KeyId is passed; SQL Server parameter names are not case-sensitive, so it
-                // binds to @KeyID in the keyed query.
-                var data = conn.QueryUnbuffered<CompanyParameters>(GetSqlString(_keyId), new { KeyId = _keyId });
+                // SQL Server parameter names are not case-sensitive, so KeyId binds to @KeyID in
+                // the keyed query.
+                var data = conn.QueryUnbuffered<CompanyParameters>(GetSqlString(_keyId), new { Companies = companyConfigSquashed.Companies, KeyId = _keyId });
                 foreach (var item in data)
                 {
                     yield return JObject.FromObject(item);
@@ -77,13 +78,14 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.EM
         }
 
         /// <summary>
-        /// A null key gives the whole table, unordered; a key adds a KeyID filter.
+        /// A null key gives the rows of the configured companies, unordered; a key adds a KeyID
+        /// filter.
         /// </summary>
         public static string GetSqlString(int? keyId = null)
         {
             if (keyId == null)
             {
-                return SqlString ?? "";
+                return SqlString + " WHERE EMCo IN @Companies";
             }
             return SqlString + "\r\n                        WHERE KeyID = @KeyID";
         }
