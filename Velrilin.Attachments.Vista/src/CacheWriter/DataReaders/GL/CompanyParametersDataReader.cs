@@ -13,8 +13,8 @@ using System.Net.Http;
 namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.GL;
 
 /// <summary>
-/// Streams GL company parameter rows from bGLCO. Unlike the other GL readers it applies no company
-/// filter, so every company row is read.
+/// Streams GL company parameter rows from bGLCO for the configured companies, like the other GL
+/// readers.
 /// </summary>
 public class CompanyParametersDataReader : ViewpointDataReaderBase
 {
@@ -36,21 +36,21 @@ public class CompanyParametersDataReader : ViewpointDataReaderBase
     protected override IEnumerable<JToken> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
     {
         using var conn = GetOpenConnection();
-        // Only KeyID is bound, and the companyConfigSquashed argument is not used in the query.
-        foreach (var company in conn.QueryUnbuffered<CompanyParameters>(GetSqlString(_keyId), new { KeyID = _keyId }))
+        // Dapper expands Companies into an IN list.
+        foreach (var company in conn.QueryUnbuffered<CompanyParameters>(GetSqlString(_keyId), new { Companies = companyConfigSquashed.Companies, KeyID = _keyId }))
         {
             yield return JObject.FromObject(company);
         }
     }
 
     /// <summary>
-    /// With no key the plain SELECT runs. With a key only that row is returned, and it is matched
-    /// on KeyID alone.
+    /// With no key the rows of the configured companies are returned. With a key only that row is
+    /// returned, and it is matched on KeyID alone.
     /// </summary>
     public static string GetSqlString(int? keyId = null)
     {
         return keyId == null
-            ? $"{SqlString}"
+            ? $"{SqlString} WHERE GLCo IN @Companies"
             : $@"{SqlString}
                         WHERE KeyID = @KeyID";
     }

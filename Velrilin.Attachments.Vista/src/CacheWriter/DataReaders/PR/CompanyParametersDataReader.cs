@@ -15,7 +15,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR
     {
         /// <summary>
         /// Nothing in this class assigns it, so it stays null and GetSqlString(_keyId) always
-        /// returns the unfiltered query.
+        /// returns the company-filtered query.
         /// </summary>
         private int? _keyId;
         public CompanyParametersDataReader(ViewpointSystemConfig systemConfig, IOrganizationContext organizationContext, ILogger logger, IHttpClientFactory httpClientFactory, ILifetimeScope autofac) 
@@ -42,8 +42,8 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR
         /// <summary>
         /// This is an iterator. The connection opens only when enumeration starts and closes when
         /// enumeration finishes or the enumerator is disposed. Rows stream one at a time, so the
-        /// caller holds the connection open while it consumes the sequence. The query takes no PRCo
-        /// filter, so companyConfigSquashed has no effect and every bPRCO row is read.
+        /// caller holds the connection open while it consumes the sequence. PRCo binds the company
+        /// list as an IN list, so only the bPRCO rows of the configured companies are read.
         /// </summary>
         protected override IEnumerable<JToken> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
@@ -51,6 +51,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR
             {
                 var results = conn.QueryUnbuffered<CompanyParameters>(GetSqlString(_keyId), new
                 {
+                    PRCo = companyConfigSquashed.Companies,
                     _keyId
                 });
                 foreach (var result in results)
@@ -61,12 +62,12 @@ namespace Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR
         }
 
         /// <summary>
-        /// With no key, the result is the bare SELECT over all of bPRCO. With a key, a KeyID
-        /// equality clause is appended.
+        /// With no key, the result is the SELECT over the configured companies' bPRCO rows. With a
+        /// key, a KeyID equality clause is appended.
         /// </summary>
         public static string GetSqlString(int? keyId = default)
         {
-            if (!keyId.HasValue)return SqlString + "";
+            if (!keyId.HasValue)return SqlString + " WHERE PRCo IN @PRCo";
             return SqlString + @"
                         WHERE KeyID = @KeyID";
         }
