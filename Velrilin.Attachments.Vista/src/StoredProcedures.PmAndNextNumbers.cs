@@ -125,10 +125,9 @@ namespace Velrilin.Attachments.Vista
 
     public static int GetNextCustomerCode(int group, IDbConnection conn, IDbTransaction tran)
     {
-      // MAX returns NULL when the group has no customers, and QuerySingle<int> then throws instead
-      // of returning a first number.
-      var query = $"SELECT MAX(Customer) +1 FROM ARCM (NOLOCK) WHERE CustGroup = {group}";
-      return conn.QuerySingle<int>(query, transaction: tran);//throws excpetion if null
+      // MAX returns NULL when the group has no customers, so ISNULL makes 1 the first number.
+      var query = $"SELECT ISNULL(MAX(Customer), 0) +1 FROM ARCM (NOLOCK) WHERE CustGroup = {group}";
+      return conn.QuerySingle<int>(query, transaction: tran);
     }
     public static IEnumerable<int> GetCustomerCodesInRange(int group, int low, int high, IDbConnection conn, IDbTransaction tran)
     {
