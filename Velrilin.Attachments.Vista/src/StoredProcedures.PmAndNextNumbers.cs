@@ -171,7 +171,7 @@ namespace Velrilin.Attachments.Vista
             transaction);
       }
       else return transaction.Connection.ExecuteScalar<int>
-      (@"  SELECT MAX(Vendor) + 1
+      (@"  SELECT ISNULL(MAX(Vendor), 0) + 1
                           FROM APVM WITH (NOLOCK)
                          WHERE VendorGroup = @VendorGroup",
             new { VendorGroup = vendorGroup }, transaction);
