@@ -99,15 +99,10 @@ namespace Velrilin.Attachments.Vista.ap.v2.inv_batch_entries.replace
                 await this._Locker.Lock(this._LockInput, transaction);
 
                 // Lines are removed by _KeyDetails.KeyID, which is set by the base class, not by
-                // the KeyID returned from GetKey above.
-                var linesRemoved = this._ApInvoiceEntryUtil.RemoveLines(this._KeyDetails.KeyID, transaction);
+                // the KeyID returned from GetKey above. The result is not checked, because an
+                // entry with no lines deletes no line rows and is still replaced.
+                this._ApInvoiceEntryUtil.RemoveLines(this._KeyDetails.KeyID, transaction);
 
-                // A false result means no line rows were deleted. That also happens when the entry
-                // has no lines, and this step then fails in that case too.
-                if (!linesRemoved)
-                {
-                    return new BaseEventReturn(false, "No effected rows were returned from the delete action of the lines. The Viewpoint user may not have permissions to remove records from Viewpoint.");
-                }
                 return new BaseEventReturn() { Success = true };
             }
 
