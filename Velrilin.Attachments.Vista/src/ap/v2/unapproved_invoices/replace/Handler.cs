@@ -51,12 +51,10 @@ namespace Velrilin.Attachments.Vista.ap.v2.unapproved_invoices.replace {
                 using (var connection = GetOpenConnection())
                 using (var transaction = connection.BeginTransaction())
                 {
-                    // Lines go first so the new line set never mixes with the old one; returning
-                    // here disposes the transaction without a commit, so nothing is kept.
-                    if (!RemoveLines(invoiceKeyId.Value, transaction))
-                    {
-                        return QueuedActionHandlerOutcome.Failed(new { errors = new[] { new { description = "No effected rows were returned from the delete action of the lines. The Viewpoint user may not have permissions to remove records from Viewpoint." } } });
-                    }
+                    // Lines go first so the new line set never mixes with the old one. The result
+                    // is ignored, because an invoice with no lines deletes zero line rows and is
+                    // still replaced.
+                    RemoveLines(invoiceKeyId.Value, transaction);
 
                     var form = GetApHeaderForm(transaction);
                     // The header is loaded inside the same transaction, so it reads the state
