@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Odbc;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
+using Dapper;
 using Newtonsoft.Json.Linq;
 using PriviNia.Core.Plugins.ServiceRunner;
 using PriviNia.Core.SystemInterface;
@@ -12,6 +15,7 @@ using Velrilin.Attachments.Foundation.Models;
 using Velrilin.Attachments.Foundation.SystemInterface.po.v1._Models;
 using Xunit;
 using Account = Velrilin.Attachments.Foundation.SystemInterface.gl.v1._Models.Account;
+using JobCostClass = Velrilin.Attachments.Foundation.SystemInterface.jc.v1._Models.JobCostClass;
 using Phase = Velrilin.Attachments.Foundation.SystemInterface.jc.v1._Models.Phase;
 using SalesTax = Velrilin.Attachments.Foundation.SystemInterface.ap.v1._Models.SalesTax;
 using SalesTaxRate = Velrilin.Attachments.Foundation.SystemInterface.ap.v1._Models.SalesTaxRate;
@@ -130,6 +134,36 @@ namespace PriviNia.Tests.FoundationAttachments
             Assert.Equal(Subscriber + "foundation/jc/1/data/phases/cache/sync", sync.Path);
             Assert.True(JToken.DeepEquals(new JObject { ["x"] = "A", ["y"] = null }, sync.Body[0]["data"]["__custom_fields"]));
             Assert.Null(sync.Body[1]["data"]["__custom_fields"]);
+        }
+
+        [Fact]
+        public async Task Jc_cache_writer_uploads_a_budget_with_no_cost_to_complete_estimate_as_null()
+        {
+            // The budget rows as the client's Dapper read gives them, here from a SQLite job_budgets over ODBC.
+            var file = Path.Combine(Path.GetTempPath(), "foundation_budgets_" + Guid.NewGuid().ToString("N") + ".db");
+            var db = new FakeFoundationDb();
+            try
+            {
+                using (var connection = new OdbcConnection($"Driver=SQLite3;Database={file}"))
+                {
+                    connection.Execute("CREATE TABLE job_budgets (row_unique_id INTEGER, company_no INTEGER, job_no TEXT, orig_est_dollars NUMERIC, orig_est_cost_to_comp NUMERIC)");
+                    connection.Execute("INSERT INTO job_budgets VALUES (7, 1, 'J1', 2.5, NULL), (8, 1, 'J2', 3, 4.25)");
+                    db.Rows[typeof(JobCostClass)] = connection.Query<JobCostClass>("SELECT * FROM job_budgets ORDER BY row_unique_id").Cast<object>().ToArray();
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            var cloud = new FakeCloud();
+
+            using var job = await FoundationJob.BuildAsync("foundation/jc/1 Cache Writer", new { CacheWriterServiceConfig = new { JobCostClasses = new { Enable = true } } }, cloud, db);
+            await FoundationJob.RunAsync(job);
+
+            var sync = Assert.Single(cloud.CacheSyncs);
+            Assert.Equal(Subscriber + "foundation/jc/1/data/job_cost_classes/cache/sync", sync.Path);
+            Assert.Equal(new[] { "J1:2.5:", "J2:3:4.25" }, sync.Body.Select(o => $"{o["data"]["job_no"]}:{(decimal?)o["data"]["orig_est_dollars"]}:{(decimal?)o["data"]["orig_est_cost_to_comp"]}"));
+            Assert.Equal(JTokenType.Null, sync.Body[0]["data"]["orig_est_cost_to_comp"].Type);
         }
 
         [Fact]

@@ -104,12 +104,11 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.jc.v1._Models
         public string phase_id { get; set; }
 
         /// <summary>
-        /// Non-nullable unlike the other estimates, so a database null here cannot map to this
-        /// property and the row will not read cleanly.
+        /// Nullable like the other estimates, so a row with no cost-to-complete estimate keeps null.
         /// </summary>
         [JsonProperty("orig_est_cost_to_comp")]
         [JsonConverter(typeof(DecimalConverter))]
-        public decimal orig_est_cost_to_comp { get; set; }
+        public decimal? orig_est_cost_to_comp { get; set; }
 
         /// <summary>
         /// Guid is a value type, so a missing value serializes as the all-zero Guid rather than

@@ -25,8 +25,7 @@ namespace Velrilin.Attachments.Foundation.SystemInterface.jc.v1.job_cost_classes
         public override async Task<IEnumerable<JObject>> GetFoundationDataAsync(CancellationToken cancellationToken)
         {
             var data = await SQLClient.GetDataWithTrimmedStringsAsync<JobCostClass>(QUERY);
-            // Deferred projection into JObjects. A null orig_est_cost_to_comp in a row surfaces as
-            // an error from the typed read above.
+            // Deferred projection into JObjects.
             return data.Select(o => JObject.FromObject(o));
         }
     }
