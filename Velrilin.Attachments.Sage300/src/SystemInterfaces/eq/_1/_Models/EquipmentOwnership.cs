@@ -35,12 +35,7 @@ public class EquipmentOwnership
     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     [MaxLength(30)]
     public string Appraised_by { get; set; }
-    /// <summary>
-    /// MaxLength is placed on a DateTime? here. It has no length to check, so this limit does
-    /// nothing for this member.
-    /// </summary>
     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-    [MaxLength(30)]
     public DateTime? Date_sold { get; set; }
     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
     [JsonConverter(typeof(DecimalConverter))]
