@@ -76,8 +76,8 @@ WHERE d.Company_Code = @CompanyCode ORDER BY Company_Code, Transfer_Type, Transa
         }
 
         /// <summary>
-        /// Returns headers for one company, batch and warehouse. Each header carries only the
-        /// detail lines for one item. A header with no detail line for that item is still returned.
+        /// Returns headers for one company, batch and warehouse, each with all of its detail lines.
+        /// A header with no detail line is still returned.
         /// </summary>
         public async Task<IEnumerable<JToken>> GetSpectrumObjectsFiltered(string connectionString,
             string companyCode,
@@ -106,8 +106,8 @@ WHERE d.Company_Code = @CompanyCode ORDER BY Company_Code, Transfer_Type, Transa
                     connection);
 
                 var childResult = QueryToJObjectEnumerable(QUERY_CHILD
-                        .Replace("/*and*/", $" AND RTRIM(LTRIM(d.Item_Code)) = RTRIM(LTRIM(@itemCode)) AND RTRIM(LTRIM(h.Batch_Code)) = RTRIM(LTRIM(@batchCode)) AND RTRIM(LTRIM(h.From_Warehouse)) = RTRIM(LTRIM(@fromWarehouse)) ")
-                    , new { companyCode, itemCode, batchCode, fromWarehouse },
+                        .Replace("/*and*/", $" AND RTRIM(LTRIM(h.Batch_Code)) = RTRIM(LTRIM(@batchCode)) AND RTRIM(LTRIM(h.From_Warehouse)) = RTRIM(LTRIM(@fromWarehouse)) ")
+                    , new { companyCode, batchCode, fromWarehouse },
                     connection);
 
                 // ToList forces the results to be built while the connection is still open, before
