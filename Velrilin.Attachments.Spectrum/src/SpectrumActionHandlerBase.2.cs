@@ -43,8 +43,8 @@ namespace Velrilin.Attachments.Spectrum
 
         /// <summary>
         /// Builds a one-entry map keyed "code/version/data/urlPart" whose value is an array with a
-        /// single {operation, changes} item, e.g. "SPX/1/data/jobs" -&gt; [{ "operation": "update",
-        /// "changes": ... }].
+        /// single {operation, data} item, e.g. "SPX/1/data/jobs" -&gt; [{ "operation": "update",
+        /// "data": ... }].
         /// </summary>
         protected static dynamic GetCacheChanges(ActionInstance actionInstance, JToken changes, string operation)
         {
@@ -52,7 +52,7 @@ namespace Velrilin.Attachments.Spectrum
                       $"{actionInstance.DataObjectAction.DataObject.SystemInterface.Version}/" +
                       $"data/{actionInstance.DataObjectAction.DataObject.UrlPart}";
             var changeList = new Dictionary<string, dynamic>();
-            var value = new[] { new { operation, changes } };
+            var value = new[] { new { operation, data = changes } };
             changeList.Add(key, JArray.FromObject(value));
 
             return changeList;
