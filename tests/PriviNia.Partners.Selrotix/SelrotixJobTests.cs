@@ -196,6 +196,23 @@ INSERT INTO bJCJM VALUES (1, '12', 7);");
         }
 
         [Fact]
+        public void Pending_change_order_query_reads_each_initiator_code_into_its_own_value()
+        {
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                connection.Open();
+                Dapper.SqlMapper.Execute(connection, @"CREATE TABLE bPMOP (PMCo INT, Project TEXT, PCOType TEXT, PCO TEXT, Description TEXT, Issue INT, Contract TEXT,
+PendingStatus INT, Date1 DATETIME, Date2 DATETIME, Date3 DATETIME, ApprovalDate DATETIME, Notes TEXT, IntExt TEXT, KeyID INT, ROMAmount NUMERIC, Details TEXT,
+Reference TEXT, InitiatedBy TEXT, Priority INT, ReasonCode TEXT, BudgetType TEXT, SubType TEXT, ContractType TEXT, Status TEXT, POType TEXT,
+ResponsiblePerson INT, DateCreated DATETIME, VendorGroup INT, ResponsibleFirm INT, PricingMethod TEXT);
+INSERT INTO bPMOP (PMCo, Project, PCO, PendingStatus, KeyID, InitiatedBy, Priority, VendorGroup) VALUES
+(1, '12', '1', 0, 1, 'C', 3, 1), (1, '12', '2', 0, 2, 'A', 3, 1), (1, '12', '3', 0, 3, 'O', 3, 1), (1, '12', '4', 0, 4, NULL, 3, 1);");
+                var orders = Dapper.SqlMapper.Query<PendingChangeOrder>(connection, PendingChangeOrder.SqlQuery(), new { CompanyCode = 1 }).OrderBy(o => o.KeyId);
+                Assert.Equal(new[] { InitiatedBy.Customer, InitiatedBy.Architect, InitiatedBy.Owner, InitiatedBy.Other }, orders.Select(o => o.InitiatedBy).ToArray());
+            }
+        }
+
+        [Fact]
         public void Job_cost_query_writes_the_filter_date_the_same_under_any_culture()
         {
             var culture = Thread.CurrentThread.CurrentCulture;

@@ -12,7 +12,8 @@ namespace PriviNia.Partners.Selrotix.Models
         Vendor,
         Internal,
         Owner,
-        // The initiators that the pending change order query passes on.
+        // Vista's codes are C, A, S, V, I and O above; the pending change order query gives Other
+        // to a PCO with none of them.
         Client,
         Contractor,
         Engineer,

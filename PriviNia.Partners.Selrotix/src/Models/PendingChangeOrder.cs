@@ -122,9 +122,9 @@ namespace PriviNia.Partners.Selrotix.Models
 
         public static string SqlQuery()
         {
-            // Every InitiatedBy branch tests 'C', so only the first THEN can match; any other code
-            // falls through to Other. Reordering the format arguments would swap enum values
-            // between branches.
+            // Each InitiatedBy code maps to the enum value in the same place among the format
+            // arguments; a null or unknown code falls through to Other. Reordering the format
+            // arguments would swap enum values between branches.
             return string.Format(@"SELECT 
 poco.PMCo {0}
 ,poco.Project {1} 
@@ -145,11 +145,11 @@ poco.PMCo {0}
 ,poco.Details
 ,poco.Reference
 ,CASE poco.InitiatedBy WHEN 'C' THEN {4}
-WHEN 'C' THEN {5}
-WHEN 'C' THEN {6}
-WHEN 'C' THEN {7}
-WHEN 'C' THEN {8}
-WHEN 'C' THEN {9}
+WHEN 'A' THEN {5}
+WHEN 'S' THEN {6}
+WHEN 'V' THEN {7}
+WHEN 'I' THEN {8}
+WHEN 'O' THEN {9}
 ELSE {10} END InitiatedBy
 ,poco.Priority
 ,CASE poco.ReasonCode WHEN 'Y' THEN 1 ELSE 0 END ReasonCode
@@ -166,8 +166,8 @@ ELSE {10} END InitiatedBy
 ELSE {12} END PricingMethod
 FROM bPMOP poco
 WHERE poco.PMCo = @CompanyCode",
-"Company","ProjectCode","PCOType","PCO",(int)InitiatedBy.Architect,(int)InitiatedBy.Client,(int)InitiatedBy.Contractor,
-(int)InitiatedBy.Engineer,(int)InitiatedBy.FollowUp,(int)InitiatedBy.ProjectManager,(int)InitiatedBy.Other,(int)PricingMethod.UnitPrice,
+"Company","ProjectCode","PCOType","PCO",(int)InitiatedBy.Customer,(int)InitiatedBy.Architect,(int)InitiatedBy.Subcontractor,
+(int)InitiatedBy.Vendor,(int)InitiatedBy.Internal,(int)InitiatedBy.Owner,(int)InitiatedBy.Other,(int)PricingMethod.UnitPrice,
 (int)PricingMethod.LumpSum);
         }
     }
