@@ -213,6 +213,23 @@ INSERT INTO bPMOP (PMCo, Project, PCO, PendingStatus, KeyID, InitiatedBy, Priori
         }
 
         [Fact]
+        public void Pending_change_order_item_query_reads_only_items_without_a_fixed_amount_as_calculated_totals()
+        {
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=:memory:"))
+            {
+                connection.Open();
+                Dapper.SqlMapper.Execute(connection, @"CREATE TABLE bPMOI (PMCo INT, Project TEXT, PCOType TEXT, PCO TEXT, PCOItem TEXT, ACO TEXT, ACOItem TEXT, Description TEXT,
+Status TEXT, ApprovedDate DATETIME, UM TEXT, Units NUMERIC, UnitPrice NUMERIC, PendingAmount NUMERIC, ApprovedAmt NUMERIC, Issue INT, Date1 DATETIME,
+Date2 DATETIME, Date3 DATETIME, Contract TEXT, ContractItem TEXT, Approved TEXT, ApprovedBy TEXT, ForcePhaseYN TEXT, FixedAmountYN TEXT, FixedAmount NUMERIC,
+Notes TEXT, BillGroup TEXT, ChangeDays INT, InterfacedDate DATETIME, ProjectCopy TEXT, BudgetNo TEXT, RFIType TEXT, RFI TEXT, KeyID INT, InterfacedBy TEXT);
+INSERT INTO bPMOI (PMCo, Project, PCO, PCOItem, Units, UnitPrice, FixedAmountYN, FixedAmount, KeyID) VALUES
+(1, '12', '1', '1', 0, 0, 'Y', 500, 1), (1, '12', '1', '2', 0, 0, 'N', NULL, 2);");
+                var items = Dapper.SqlMapper.Query<PendingChangeOrderItem>(connection, PendingChangeOrderItem.SqlQuery(), new { CompanyCode = 1 }).OrderBy(i => i.KeyId);
+                Assert.Equal(new[] { false, true }, items.Select(i => i.IsCalculatedTotal));
+            }
+        }
+
+        [Fact]
         public void Job_cost_query_writes_the_filter_date_the_same_under_any_culture()
         {
             var culture = Thread.CurrentThread.CurrentCulture;

@@ -78,8 +78,8 @@ namespace PriviNia.Partners.Selrotix.Models
         public bool SetContractItemToMatchPhase { get; set; }
 
         /// <summary>
-        /// Filled from FixedAmountYN, so it is true only when the source flag is 'Y'; the name does
-        /// not follow the column name.
+        /// Filled from FixedAmountYN: an item is a calculated total unless the source flag is 'Y'
+        /// (a fixed amount).
         /// </summary>
         public bool IsCalculatedTotal { get; set; }
 
@@ -108,7 +108,8 @@ namespace PriviNia.Partners.Selrotix.Models
         public static string SqlQuery()
         {
             // Yes/no columns become 1 only for 'Y'; null or any other letter maps to 0, which
-            // Dapper then binds to the bool properties as false.
+            // Dapper then binds to the bool properties as false. IsCalculatedTotal is the inverse
+            // of FixedAmountYN.
             return @"SELECT
 poi.PMCo Company
 ,poi.Project ProjectCode
@@ -134,7 +135,7 @@ poi.PMCo Company
 ,CASE poi.Approved WHEN 'Y' THEN 1 ELSE 0 END Approved
 ,poi.ApprovedBy
 ,CASE poi.ForcePhaseYN WHEN 'Y' THEN 1 ELSE 0 END SetContractItemToMatchPhase
-,CASE poi.FixedAmountYN WHEN 'Y' THEN 1 ELSE 0 END IsCalculatedTotal
+,CASE poi.FixedAmountYN WHEN 'Y' THEN 0 ELSE 1 END IsCalculatedTotal
 ,poi.FixedAmount
 ,poi.Notes
 ,poi.BillGroup
