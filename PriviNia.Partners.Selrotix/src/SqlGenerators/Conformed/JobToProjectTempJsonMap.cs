@@ -42,10 +42,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
             foreach (var job in materialProgressEntryJob)
             {
-                // This issues one query per job. The match uses the source id alone, with no
-                // organization filter.
+                // This issues one query per job, matched on the source id within this
+                // organization.
                 var project = await _conformedContext.Set<Project>()
-                    .Where(a => a.OriginalSourceObjectId == job.ServiceDbId)
+                    .Where(a => a.Organization_Id == _organizationId && a.OriginalSourceObjectId == job.ServiceDbId)
                     .FirstOrDefaultAsync();
                 if (project == null)
                 {
