@@ -27,12 +27,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             CompanyConfig = companyConfig;
         }
 
-        public ProjectToJob(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext)
+        public ProjectToJob(CompanyGroupConfiguration companyConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext)
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
-            // This constructor never sets CompanyConfig, so the insert-only defaults that read
-            // CompanyConfig.CompanyId depend on the other constructor having been used.
             SyncOptions = (ProjectToJobSyncOptions) executionContext.SyncOptions;
+            CompanyConfig = companyConfig;
         }
 
         public override void DefineObjectRelationshipForInsertsOnly()

@@ -1,0 +1,45 @@
+using System.Data.Entity;
+using System.Linq;
+using PriviNia.Core;
+using PriviNia.Core.ConfigModels.Synchronizer;
+using PriviNia.Core.SqlGenerator;
+using PriviNia.Partners.Selrotix;
+using PriviNia.Partners.Selrotix.ConfigModels.ServiceSync;
+using PriviNia.Partners.Selrotix.Models;
+using PriviNia.Partners.Selrotix.SqlGenerators.Service;
+using PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs;
+using SqlGenerator;
+using SqlGenerator.FieldRelationships;
+using Xunit;
+
+namespace PriviNia.Tests.SelrotixPart
+{
+    /// <summary>The service synchronizer's generators as a host builds them from an execution context.</summary>
+    public class SelrotixServiceGeneratorTests
+    {
+        private static readonly CompanyGroupConfiguration Group = new CompanyGroupConfiguration { OrganizationId = 7, CompanyId = 4, PhaseGroup = 5, VendorGroup = 6 };
+
+        private static ISqlGeneratorExecutionContext Context(SyncOptions options) => new SqlGeneratorExecutionContext(3, 7, options);
+
+        /// <summary>The insert-only values of a generator, column name to SQL value.</summary>
+        private static ILookup<string, string> InsertValues<TSource, TTarget>(ConformedToSdbRelationship<TSource, TTarget> generator)
+            where TSource : Core.ConformedDbModels.ConformedBase where TTarget : class, Core.ServiceDatabase.IServiceDatabaseObject
+        {
+            generator.DefineRelationshipForInsertsOnly();
+            return generator.GetAllMappers().Select(m => m.Transform).ToLookup(t => t.ColumnName, t => t.SqlValue);
+        }
+
+        [Fact]
+        public void Job_insert_from_an_execution_context_takes_the_configured_company()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var conformed = new AccountDbContext())
+            using (var sdb = new ViewpointContext())
+            {
+                var job = InsertValues(new ProjectToJob(Group, Context(new ProjectToJobSyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb));
+
+                Assert.Equal(new[] { "'4'" }, job["Company"]);
+            }
+        }
+    }
+}
