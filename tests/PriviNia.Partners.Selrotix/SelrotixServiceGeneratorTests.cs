@@ -41,5 +41,19 @@ namespace PriviNia.Tests.SelrotixPart
                 Assert.Equal(new[] { "'4'" }, job["Company"]);
             }
         }
+
+        [Fact]
+        public void Estimate_change_insert_from_an_execution_context_takes_the_configured_company_and_phase_group()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var conformed = new AccountDbContext())
+            using (var sdb = new ViewpointContext())
+            {
+                var change = InsertValues(new ConformedEstimateChangeToEstimateChange(Group, Context(new SyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb));
+
+                Assert.Equal(new[] { "'4'" }, change["Company"]);
+                Assert.Equal(new[] { "'5'" }, change["PhaseGroup"]);
+            }
+        }
     }
 }

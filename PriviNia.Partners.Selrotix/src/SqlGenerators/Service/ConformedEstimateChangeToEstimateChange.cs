@@ -21,10 +21,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             GroupConfig = companyGroupConfig;
         }
 
-        public ConformedEstimateChangeToEstimateChange(Core.SqlGenerator.ISqlGeneratorExecutionContext executionContext,
+        public ConformedEstimateChangeToEstimateChange(Models.CompanyGroupConfiguration companyGroupConfig, Core.SqlGenerator.ISqlGeneratorExecutionContext executionContext,
             SqlGenerator.ITableProvider tableProvider, Core.AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            GroupConfig = companyGroupConfig;
         }
 
         public override void DefineObjectRelationshipForInsertsOnly()
@@ -36,8 +37,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             // The month is stamped once at insert time from the local clock and is not part of the
             // change compare, so later syncs never move it.
             DestinationField(x => x.MonthAdded).TransformsDirectlyTo(DateTime.Now);
-            // GroupConfig is only set by the first constructor. Built through the
-            // execution-context constructor it stays null, and these two lines would then throw.
             DestinationField(x => x.Company).TransformsDirectlyTo(GroupConfig.CompanyId);
             DestinationField(x => x.PhaseGroup).TransformsDirectlyTo(GroupConfig.PhaseGroup);
         }
