@@ -55,5 +55,19 @@ namespace PriviNia.Tests.SelrotixPart
                 Assert.Equal(new[] { "'5'" }, change["PhaseGroup"]);
             }
         }
+
+        [Fact]
+        public void Sheet_attachment_insert_from_an_execution_context_takes_the_configured_company()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var conformed = new AccountDbContext())
+            using (var sdb = new ViewpointContext())
+            {
+                var attachment = InsertValues(new SheetAttachmentToHqAttachmentSdb(Group, Context(new SyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb));
+
+                Assert.Equal(new[] { "'4'" }, attachment["Company"]);
+                Assert.Equal(new[] { "'PMDR'" }, attachment["TableName"]);
+            }
+        }
     }
 }

@@ -48,13 +48,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
         }
 
         /// <summary>
-        /// Used when the framework supplies the execution context; CompanyConfig stays null on this
-        /// path, so the insert mapping would fail if it ran from here.
+        /// Used when the framework supplies the execution context.
         /// </summary>
-        public SheetAttachmentToHqAttachmentSdb(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider,
+        public SheetAttachmentToHqAttachmentSdb(CompanyGroupConfiguration companyConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider,
             AccountDbContext conformedContext, ViewpointContext sdbContext)
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyConfig = companyConfig;
         }
 
         /// <summary>
@@ -76,7 +76,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             DestinationField(b => b.TableName).TransformsDirectlyTo("PMDR");
             DestinationField(b => b.FormName).TransformsDirectlyTo("PMDrawingLogsRev");
             DestinationField(b => b.FileMovedFromUploadedFiles).TransformsDirectlyTo(true);
-            // Needs CompanyConfig, which only the first constructor sets.
             DestinationField(b => b.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
         }
 
