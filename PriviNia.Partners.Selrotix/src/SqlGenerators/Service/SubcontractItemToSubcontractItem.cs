@@ -20,8 +20,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         : ViewpointConformedToSdbRelationship<ConformedSubcontractItem, SdbSubcontractItem>
     {
         /// <summary>
-        /// Set only by the first constructor; the insert-only mapping reads it for company and
-        /// vendor group values.
+        /// The insert-only mapping reads it for company and vendor group values.
         /// </summary>
         private CompanyGroupConfiguration CompanyGroupConfiguration { get; }
 
@@ -31,9 +30,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             CompanyGroupConfiguration = groupConfig;
         }
 
-        public SubContractItemToSubcontractItem(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
+        public SubContractItemToSubcontractItem(CompanyGroupConfiguration groupConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyGroupConfiguration = groupConfig;
         }
 
         /// <summary>
