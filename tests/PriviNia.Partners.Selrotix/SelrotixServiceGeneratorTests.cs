@@ -1,4 +1,3 @@
-using System.Data.Entity;
 using System.Linq;
 using PriviNia.Core;
 using PriviNia.Core.ConfigModels.Synchronizer;
@@ -9,7 +8,6 @@ using PriviNia.Partners.Selrotix.Models;
 using PriviNia.Partners.Selrotix.SqlGenerators.Service;
 using PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs;
 using SqlGenerator;
-using SqlGenerator.FieldRelationships;
 using Xunit;
 
 namespace PriviNia.Tests.SelrotixPart
@@ -67,6 +65,45 @@ namespace PriviNia.Tests.SelrotixPart
 
                 Assert.Equal(new[] { "'4'" }, attachment["Company"]);
                 Assert.Equal(new[] { "'PMDR'" }, attachment["TableName"]);
+            }
+        }
+
+        [Fact]
+        public void Contract_issue_rfi_drawing_and_phase_inserts_from_an_execution_context_take_the_configured_company_and_groups()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var conformed = new AccountDbContext())
+            using (var sdb = new ViewpointContext())
+            {
+                var provider = new EntityTableProvider(conformed, sdb);
+                var context = Context(new SyncOptions { Sync = true });
+
+                Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedContractItemToContractItem(Group, context, provider, conformed, sdb))["Company"]);
+                Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedContractChangeOrderToContractChangeOrder(Group, context, provider, conformed, sdb))["Company"]);
+                Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedContractChangeOrderItemToChangeOrderItem(Group, context, provider, conformed, sdb))["Company"]);
+                Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedIssueToViewpointProjectIssue(Group, context, provider, conformed, sdb))["Company"]);
+                Assert.Equal(new[] { "'4'" }, InsertValues(new IssueAttachmentToHqAttachmentSdb(Group, context, provider, conformed, sdb))["Company"]);
+                var rfi = InsertValues(new RfiToRfi(Group, context, provider, conformed, sdb));
+                Assert.Equal(new[] { "'4'" }, rfi["Company"]);
+                Assert.Equal(new[] { "'6'" }, rfi["Group"]);
+                var revision = InsertValues(new ConformedSheetsToViewpointDrawingLogRevisions(Group, Context(new DrawingLogSyncOptions { Sync = true }), provider, conformed, sdb));
+                Assert.Equal(new[] { "'4'" }, revision["Company"]);
+                Assert.Equal(new[] { "'5'" }, InsertValues(new CostCodeToSdbJobPhase(5, 4, context, provider, conformed, sdb))["Group"]);
+            }
+        }
+
+        [Fact]
+        public void Material_category_sync_from_an_execution_context_copies_only_material_categories_into_the_material_group()
+        {
+            using (new SelrotixServiceDatabase())
+            using (var conformed = new AccountDbContext())
+            using (var sdb = new ViewpointContext())
+            {
+                var group = new CompanyGroupConfiguration { CompanyId = 4, MaterialGroup = 8 };
+                var categories = new CategoryToMaterialCategorySdb(group, Context(new SyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb);
+
+                Assert.Equal(new[] { "'8'" }, categories.GetAllMappers().Select(m => m.Transform).Where(t => t.ColumnName == "Group").Select(t => t.SqlValue));
+                Assert.Contains(categories.GetAllWhereClauses(), c => c.Contains("'Material'"));
             }
         }
     }

@@ -18,14 +18,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         public BudgetItemsToOriginalEstimates(int companyId, int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null)
             : base(serviceId, organizationId, syncOptions, conformedContext)
         {
-            // Only the first constructor sets CompanyId; with the execution-context constructor it
-            // stays 0 and new estimates are written with company 0.
             CompanyId = companyId;
         }
 
-        public BudgetItemsToOriginalEstimates(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
+        public BudgetItemsToOriginalEstimates(int companyId, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyId = companyId;
         }
 
         private int CompanyId { get; }

@@ -21,8 +21,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 			PriviNia.Core.AccountDbContext conformedContext = null)
 			: base(serviceId, organizationId, syncOptions, conformedContext)
 		{
-			// Only categories of type "Material" are copied. This filter and the fixed group are
-			// applied only when this constructor is used.
+			// Only categories of type "Material" are copied.
 			this.SourceWhere(s => s.CategoryType == "Material");
 
 			// Every copied category gets the material group from the company group configuration,
@@ -32,12 +31,17 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 		}
 
 		public CategoryToMaterialCategorySdb(
+			CompanyGroupConfiguration companyGroupConfiguration,
 			ISqlGeneratorExecutionContext executionContext,
 			ITableProvider tableProvider,
 			PriviNia.Core.AccountDbContext conformedContext,
 			ViewpointContext sdbContext)
 			: base(executionContext, tableProvider, conformedContext, sdbContext)
 		{
+			this.SourceWhere(s => s.CategoryType == "Material");
+
+			this.DestinationField(m => m.Group)
+				.TransformsDirectlyTo(companyGroupConfiguration.MaterialGroup);
 		}
 
 		public override void DefineObjectRelationship()

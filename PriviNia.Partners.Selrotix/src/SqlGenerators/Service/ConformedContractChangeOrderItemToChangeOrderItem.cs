@@ -21,9 +21,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             (GroupConfig) = (companyGroupConfig);
 
         }
-        public ConformedContractChangeOrderItemToChangeOrderItem(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
+        public ConformedContractChangeOrderItemToChangeOrderItem(Models.CompanyGroupConfiguration companyGroupConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            GroupConfig = companyGroupConfig;
         }
 
         private Models.CompanyGroupConfiguration GroupConfig { get; }
@@ -31,8 +32,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         public override void DefineObjectRelationshipForInsertsOnly()
         {
             base.DefineObjectRelationshipForInsertsOnly();
-            // Throws if the execution-context constructor was used, because GroupConfig is only
-            // set by the other constructor.
             DestinationField(x => x.Company, false).TransformsDirectlyTo(GroupConfig.CompanyId);
         }
         public override void DefineObjectRelationship()

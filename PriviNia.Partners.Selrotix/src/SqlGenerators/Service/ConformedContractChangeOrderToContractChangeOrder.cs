@@ -33,11 +33,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         }
 
         public ConformedContractChangeOrderToContractChangeOrder(
+            Models.CompanyGroupConfiguration companyGroupConfig,
             ISqlGeneratorExecutionContext executionContext,
             ITableProvider tableProvider,
             AccountDbContext conformedContext,
             ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            GroupConfig = companyGroupConfig;
         }
 
         /// <summary>
@@ -50,8 +52,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 
             DestinationField(x => x.IntExt, false).TransformsDirectlyTo("E");
             DestinationField(x => x.ChangeDays, false).TransformsDirectlyTo(0);
-            // Requires GroupConfig, which only the serviceId constructor sets; with the other
-            // constructor this line throws on null.
             DestinationField(x => x.Company, false).TransformsDirectlyTo(GroupConfig.CompanyId);
         }
 

@@ -32,11 +32,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         }
 
         public ConformedContractItemToContractItem(
+            Models.CompanyGroupConfiguration companyGroupConfig,
             ISqlGeneratorExecutionContext executionContext,
             ITableProvider tableProvider,
             AccountDbContext conformedContext,
             ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            GroupConfig = companyGroupConfig;
         }
 
         /// <summary>
@@ -64,8 +66,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             DestinationField(x => x.BillCurrentAmount, false).TransformsDirectlyTo(0);
             DestinationField(x => x.RetainagePercentage, false).TransformsDirectlyTo(0);
             DestinationField(x => x.MarkUpRate, false).TransformsDirectlyTo(0);
-            // Company and TaxGroup come from GroupConfig, which only the serviceId constructor
-            // sets.
+            // Company and TaxGroup come from GroupConfig.
             DestinationField(x => x.Company, false).TransformsDirectlyTo(GroupConfig.CompanyId);
             DestinationField(x => x.TaxGroup, false).TransformsDirectlyTo(GroupConfig.TaxGroup);
         }

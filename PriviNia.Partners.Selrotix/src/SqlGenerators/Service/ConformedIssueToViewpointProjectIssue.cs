@@ -24,15 +24,15 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         }
 
 
-        public ConformedIssueToViewpointProjectIssue(Core.SqlGenerator.ISqlGeneratorExecutionContext executionContext,
+        public ConformedIssueToViewpointProjectIssue(CompanyGroupConfiguration companyConfig, Core.SqlGenerator.ISqlGeneratorExecutionContext executionContext,
             SqlGenerator.ITableProvider tableProvider, Core.AccountDbContext conformedContext, ViewpointContext sdbContext)
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyConfig = companyConfig;
         }
 
         /// <summary>
-        /// CompanyConfig is null when built through the execution-context constructor, and the
-        /// company is then not mapped on insert.
+        /// With no company configuration, the company is not mapped on insert.
         /// </summary>
         public override void DefineObjectRelationshipForInsertsOnly()
         {

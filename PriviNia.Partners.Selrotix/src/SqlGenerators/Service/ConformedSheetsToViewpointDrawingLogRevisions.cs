@@ -21,8 +21,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
         private DrawingLogSyncOptions _options;
 
         /// <summary>
-        /// Only the first constructor sets this, so the insert-only mapping below needs an instance
-        /// built with a company configuration.
+        /// Supplies the company that the insert-only mapping below writes.
         /// </summary>
         private CompanyGroupConfiguration CompanyConfig { get; }
 
@@ -38,7 +37,8 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             CompanyConfig = companyConfig;
         }
 
-        public ConformedSheetsToViewpointDrawingLogRevisions(ISqlGeneratorExecutionContext executionContext,
+        public ConformedSheetsToViewpointDrawingLogRevisions(CompanyGroupConfiguration companyConfig,
+                                                             ISqlGeneratorExecutionContext executionContext,
                                                              ITableProvider tableProvider,
                                                              AccountDbContext conformedContext,
                                                              ViewpointContext sdbContext)
@@ -47,6 +47,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             // The cast assumes the execution context carries DrawingLogSyncOptions; any other
             // options type throws InvalidCastException here.
             _options = (DrawingLogSyncOptions)executionContext.SyncOptions;
+            CompanyConfig = companyConfig;
         }
 
         /// <summary>

@@ -13,10 +13,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
     /// </summary>
     public class CostCodeToSdbJobPhase : ViewpointConformedToSdbRelationship<CostCode, JobPhase>
     {
-        /// <summary>
-        /// groupCode and companyCode are only set by this constructor; the other leaves them 0,
-        /// which then becomes the written Group and JCCo.
-        /// </summary>
         public CostCodeToSdbJobPhase(int groupCode, int companyCode, int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) 
             : base(serviceId, organizationId, syncOptions, conformedContext)
         {
@@ -24,9 +20,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             CompanyId = companyCode;
         }
 
-        public CostCodeToSdbJobPhase(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
+        public CostCodeToSdbJobPhase(int groupCode, int companyCode, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) 
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            GroupId = groupCode;
+            CompanyId = companyCode;
         }
 
         private int GroupId { get; }

@@ -22,12 +22,9 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
 
         private CompanyGroupConfiguration CompanyConfig { get; }
 
-        /// <summary>
-        /// CompanyConfig stays null with this constructor, so the insert-only defaults reading it
-        /// rely on the other constructor.
-        /// </summary>
-        public ProjectToMasterContract(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
+        public ProjectToMasterContract(CompanyGroupConfiguration companyConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyConfig = companyConfig;
         }
 
         public override void DefineObjectRelationshipForInsertsOnly()

@@ -21,10 +21,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             this.CompanyGroupConfiguration = companyGroup;
         }
 
-        public PurchaseOrderItemToPurchaseOrderItem(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, PriviNia.Core.AccountDbContext conformedContext, ViewpointContext sdbContext)
+        public PurchaseOrderItemToPurchaseOrderItem(CompanyGroupConfiguration companyGroup, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, PriviNia.Core.AccountDbContext conformedContext, ViewpointContext sdbContext)
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
-
+            this.CompanyGroupConfiguration = companyGroup;
         }
 
         /// <summary>

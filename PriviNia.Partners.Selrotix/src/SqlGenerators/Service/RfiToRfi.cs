@@ -23,8 +23,9 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service
             CompanyConfig = companyConfig;
         }
 
-        public RfiToRfi(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
+        public RfiToRfi(CompanyGroupConfiguration companyConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, ViewpointContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyConfig = companyConfig;
         }
 
         public override void DefineObjectRelationshipForInsertsOnly()

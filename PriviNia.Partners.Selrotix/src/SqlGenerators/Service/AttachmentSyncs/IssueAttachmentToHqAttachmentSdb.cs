@@ -49,14 +49,11 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             CompanyConfig = companyConfig;
         }
 
-        /// <summary>
-        /// CompanyConfig is not set by this constructor, so the insert mapping would fail if it ran
-        /// from here.
-        /// </summary>
-        public IssueAttachmentToHqAttachmentSdb(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider,
+        public IssueAttachmentToHqAttachmentSdb(CompanyGroupConfiguration companyConfig, ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider,
             AccountDbContext conformedContext, ViewpointContext sdbContext)
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyConfig = companyConfig;
         }
 
         /// <summary>
@@ -78,7 +75,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             DestinationField(b => b.TableName).TransformsDirectlyTo("PMIM");
             DestinationField(b => b.FormName).TransformsDirectlyTo("PMProjectIssues");
             DestinationField(b => b.FileMovedFromUploadedFiles).TransformsDirectlyTo(true);
-            // Needs CompanyConfig, which is null when the second constructor is used.
             DestinationField(b => b.Company).TransformsDirectlyTo(CompanyConfig.CompanyId);
         }
 

@@ -18,7 +18,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
     internal class RfiAttachmentToHqAttachmentSdb : ViewpointConformedToSdbRelationship<Core.ConformedDbModels.Attachment, PriviNia.Partners.Selrotix.Models.HQAttachment>
     {
         /// <summary>
-        /// Supplies the company id written on inserted rows; only the first constructor sets it.
+        /// Supplies the company id written on inserted rows.
         /// </summary>
         private CompanyGroupConfiguration CompanyConfig { get; }
 
@@ -32,12 +32,14 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             CompanyConfig = companyConfig;
         }
 
-        public RfiAttachmentToHqAttachmentSdb(ISqlGeneratorExecutionContext executionContext,
+        public RfiAttachmentToHqAttachmentSdb(CompanyGroupConfiguration companyConfig,
+            ISqlGeneratorExecutionContext executionContext,
             ITableProvider tableProvider,
             AccountDbContext conformedContext,
             ViewpointContext sdbContext)
             : base(executionContext, tableProvider, conformedContext, sdbContext)
         {
+            CompanyConfig = companyConfig;
         }
 
         /// <summary>
@@ -60,8 +62,6 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Service.AttachmentSyncs
             // Flagged as already moved so these rows are handled differently from ones that still
             // need uploading.
             DestinationField(b => b.FileMovedFromUploadedFiles, false).TransformsDirectlyTo(true);
-            // Throws if this object was built with the constructor that does not set the company
-            // configuration.
             DestinationField(b => b.Company, false).TransformsDirectlyTo(CompanyConfig.CompanyId);
         }
 
