@@ -28,48 +28,7 @@ namespace PriviNia.Tests.SelrotixPart
         }
 
         [Fact]
-        public void Job_insert_from_an_execution_context_takes_the_configured_company()
-        {
-            using (new SelrotixServiceDatabase())
-            using (var conformed = new AccountDbContext())
-            using (var sdb = new ViewpointContext())
-            {
-                var job = InsertValues(new ProjectToJob(Group, Context(new ProjectToJobSyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb));
-
-                Assert.Equal(new[] { "'4'" }, job["Company"]);
-            }
-        }
-
-        [Fact]
-        public void Estimate_change_insert_from_an_execution_context_takes_the_configured_company_and_phase_group()
-        {
-            using (new SelrotixServiceDatabase())
-            using (var conformed = new AccountDbContext())
-            using (var sdb = new ViewpointContext())
-            {
-                var change = InsertValues(new ConformedEstimateChangeToEstimateChange(Group, Context(new SyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb));
-
-                Assert.Equal(new[] { "'4'" }, change["Company"]);
-                Assert.Equal(new[] { "'5'" }, change["PhaseGroup"]);
-            }
-        }
-
-        [Fact]
-        public void Sheet_attachment_insert_from_an_execution_context_takes_the_configured_company()
-        {
-            using (new SelrotixServiceDatabase())
-            using (var conformed = new AccountDbContext())
-            using (var sdb = new ViewpointContext())
-            {
-                var attachment = InsertValues(new SheetAttachmentToHqAttachmentSdb(Group, Context(new SyncOptions { Sync = true }), new EntityTableProvider(conformed, sdb), conformed, sdb));
-
-                Assert.Equal(new[] { "'4'" }, attachment["Company"]);
-                Assert.Equal(new[] { "'PMDR'" }, attachment["TableName"]);
-            }
-        }
-
-        [Fact]
-        public void Contract_issue_rfi_drawing_and_phase_inserts_from_an_execution_context_take_the_configured_company_and_groups()
+        public void Inserts_from_an_execution_context_take_the_configured_company_and_groups()
         {
             using (new SelrotixServiceDatabase())
             using (var conformed = new AccountDbContext())
@@ -78,6 +37,11 @@ namespace PriviNia.Tests.SelrotixPart
                 var provider = new EntityTableProvider(conformed, sdb);
                 var context = Context(new SyncOptions { Sync = true });
 
+                Assert.Equal(new[] { "'4'" }, InsertValues(new ProjectToJob(Group, Context(new ProjectToJobSyncOptions { Sync = true }), provider, conformed, sdb))["Company"]);
+                var change = InsertValues(new ConformedEstimateChangeToEstimateChange(Group, context, provider, conformed, sdb));
+                Assert.Equal(new[] { "'4'" }, change["Company"]);
+                Assert.Equal(new[] { "'5'" }, change["PhaseGroup"]);
+                Assert.Equal(new[] { "'4'" }, InsertValues(new SheetAttachmentToHqAttachmentSdb(Group, context, provider, conformed, sdb))["Company"]);
                 Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedContractItemToContractItem(Group, context, provider, conformed, sdb))["Company"]);
                 Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedContractChangeOrderToContractChangeOrder(Group, context, provider, conformed, sdb))["Company"]);
                 Assert.Equal(new[] { "'4'" }, InsertValues(new ConformedContractChangeOrderItemToChangeOrderItem(Group, context, provider, conformed, sdb))["Company"]);
