@@ -35,16 +35,9 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
                 miscDistsForm.Add(transaction, company);
                 // CustGroup is copied from property index 3 of the newly added record.
                 miscDistsForm.SetFormPropertyAndActivate("CustGroup", miscDistsForm.GetProperty(3).Value, transaction);
-                // The key fields are set before the input so that they tie each distribution to
-                // the saved header entry.
-                miscDistsForm.SetFormPropertyAndActivate("Mth", mth, transaction);
-                miscDistsForm.SetFormPropertyAndActivate("BatchId", batchEntryConfig.BatchId, transaction);
-                miscDistsForm.SetFormPropertyAndActivate("BatchSeq", savedRecordSet["BatchSeq"], transaction);
-                miscDistsForm.SetFormPropertyAndActivate("Co", batchEntryConfig.Co, transaction);
-                miscDistsForm.SetFormPropertyAndActivate("TransType", "A", transaction);
                 miscDistsForm.SetAllFormPropertiesToActive();
-                // Input values are applied after the keys and can overwrite any key field they
-                // include.
+                // Input values are applied before the keys, so a key field they include is replaced
+                // below.
                 miscDistsForm.SetFormPropertiesAndActivateFromJToken(miscDist, transaction);
           
                 var customFields = miscDist["__custom_fields"];
@@ -54,6 +47,13 @@ namespace Velrilin.Attachments.Vista.ar.v2.batch_entries
                 {
                     miscDistsForm.SetFormPropertiesAndActivateFromJToken(customFields, transaction);
                 }
+                // The key fields are set after the input so that they tie each distribution to
+                // the saved header entry.
+                miscDistsForm.SetFormPropertyAndActivate("Mth", mth, transaction);
+                miscDistsForm.SetFormPropertyAndActivate("BatchId", batchEntryConfig.BatchId, transaction);
+                miscDistsForm.SetFormPropertyAndActivate("BatchSeq", savedRecordSet["BatchSeq"], transaction);
+                miscDistsForm.SetFormPropertyAndActivate("Co", batchEntryConfig.Co, transaction);
+                miscDistsForm.SetFormPropertyAndActivate("TransType", "A", transaction);
             }
             // A validation failure returns its results rather than throwing.
             var (success, records, validationResults) = miscDistsForm.Save(transaction);
