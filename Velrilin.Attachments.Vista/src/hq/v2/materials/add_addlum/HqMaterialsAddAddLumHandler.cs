@@ -86,10 +86,6 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials.add_addlum
 
                     (var success, var outputList, var validationResults) = form.Save(txn);
                    
-                    // The transaction is committed before the save result is checked, so whatever
-                    // the save wrote stays even when a failure is returned.
-                    txn.Commit();
-
                     if (!success)
                     {
                         return QueuedActionHandlerOutcome.Failed(new
@@ -106,6 +102,10 @@ namespace Velrilin.Attachments.Vista.hq.v2.materials.add_addlum
                             }
                         });
                     }
+
+                    // Commit happens only after a successful save; returning early disposes the
+                    // transaction uncommitted.
+                    txn.Commit();
 
                     // The saved row's group and material are used to find the material's KeyID, so
                     // the cache entry is keyed by the material, not by the new unit row.
