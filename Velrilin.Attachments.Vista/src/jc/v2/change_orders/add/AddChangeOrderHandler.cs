@@ -35,7 +35,9 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.add {
                 using(var tran = conn.BeginTransaction()) {
                     var changeOrderJObject = JObject.Parse(actionInstance.InputJson);
                     var outcome = await HandleQueuedActionAsync(changeOrderJObject, tran);
-                    tran.Commit();
+                    if(outcome.Type == QueuedActionHandlerOutcomeType.Successful) {
+                        tran.Commit();
+                    }
                     return outcome;
                 }
             }
