@@ -47,8 +47,8 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.remove_line
                     // anything is deleted.
                     var changeOrderLineKeyId = RetrieveKeyId(entryObject, tran);
 
-                    // Phase details go first so no JCOD rows are left under a deleted line; this
-                    // runs only when the input key has KeyID 0.
+                    // Phase details go first so no JCOD rows are left under a deleted line; a key
+                    // with a KeyID finds them through that JCOI line.
                     RemovePhaseDetail(GetChangeOrderLineKey(entryObject), tran);
                     var removeResult = Remove(changeOrderLineKeyId, tran);
 
@@ -102,8 +102,8 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.remove_line
         private static string RemoveSql => @"DELETE FROM JCOI WHERE KeyID = @KeyID";
 
         /// <summary>
-        /// Returns 0 for a null key and returns KeyID unchanged when it is nonzero, without
-        /// deleting anything; otherwise it deletes by natural key.
+        /// Returns 0 for a null key; a nonzero KeyID deletes the phase details of that JCOI line
+        /// and is returned unchanged; otherwise it deletes by natural key.
         /// </summary>
         private static long RemovePhaseDetail(ChangeOrderLineKey changeOrderKey, IDbTransaction transaction)
         {
@@ -115,6 +115,7 @@ namespace Velrilin.Attachments.Vista.jc.v2.change_orders.remove_line
 
             if (changeOrderKey.KeyID != 0)
             {
+                transaction.Connection.Execute(@"DELETE d FROM [JCOD] d JOIN [JCOI] i ON d.JCCo = i.JCCo AND d.Job = i.Job AND d.ACO = i.ACO AND d.ACOItem = i.ACOItem WHERE i.KeyID = @KeyID", changeOrderKey, transaction);
                 return changeOrderKey.KeyID;
             }
 
