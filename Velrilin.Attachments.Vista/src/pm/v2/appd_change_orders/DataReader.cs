@@ -107,13 +107,13 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders
             {
                 using (var transaction = connection.BeginTransaction())
                 {
-                    var order = ApprovedChangeOrderDataAccess.QueryByNaturalKeyWithCustomFields(naturalKey, connection);
+                    var order = ApprovedChangeOrderDataAccess.QueryByNaturalKeyWithCustomFields(naturalKey, connection, transaction);
                     var approvedChangeOrders = new List<JObject>() { order };
 
-                    // Line items are read through the transaction, while the order and the
-                    // estimate details are read on the bare connection.
+                    // The order, line items and estimate details are all read through the
+                    // transaction.
                     var lineItems = LineItemsDataAccess.QueryByNaturalKeyWithCustomFields(transaction, naturalKey);
-                    var estimateDetails = EstimateDetailsDataAccess.QueryByAcoWithCustomFields(connection, naturalKey);
+                    var estimateDetails = EstimateDetailsDataAccess.QueryByAcoWithCustomFields(connection, naturalKey, transaction);
 
                     var lineItemsEstimateDetailsJoined =
                         this.JoinParentAndChildren(

@@ -40,7 +40,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
         /// <summary>
         /// Returns null when no change order matches; the natural key selects at most one row.
         /// </summary>
-        public static JObject QueryByNaturalKeyWithCustomFields(AcoKey naturalKey, IDbConnection connection)
+        public static JObject QueryByNaturalKeyWithCustomFields(AcoKey naturalKey, IDbConnection connection, IDbTransaction transaction = null)
         {
             return connection.QueryForJObjectWithCustomFields(@"
                     SELECT *
@@ -65,7 +65,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                                "@ACO",
                                naturalKey.ACO
                            }
-                       }).FirstOrDefault();
+                       }, transaction: transaction).FirstOrDefault();
         }
 
         public static JObject QueryByNaturalKey(AcoKey naturalKey, IDbTransaction transaction)

@@ -72,10 +72,10 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
 
 
         /// <summary>
-        /// Returns all estimate lines of one approved change order across its items. This call runs
-        /// outside any transaction.
+        /// Returns all estimate lines of one approved change order across its items, inside the
+        /// given transaction if any.
         /// </summary>
-        public static IEnumerable<JObject> QueryByAcoWithCustomFields(IDbConnection connection, AcoKey acoKey)
+        public static IEnumerable<JObject> QueryByAcoWithCustomFields(IDbConnection connection, AcoKey acoKey, IDbTransaction transaction = null)
         {
             return connection.QueryForJObjectWithCustomFields(
                $@" SELECT l.* 
@@ -100,7 +100,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                                                          {"@Project", acoKey.Project},
                                                          {"@ACO", acoKey.ACO},
 
-                                                    });
+                                                    }, transaction: transaction);
         }
 
 

@@ -142,7 +142,7 @@ namespace Velrilin.Attachments.Vista.pm.v2.appd_change_orders._DataAccess
                     WHERE 
                         {ApprovedChangeOrderDataAccess.WhereFilters(naturalKey)}
                     {ORDERBY}
-                ", ApprovedChangeOrderDataAccess.WhereParameters(naturalKey));
+                ", ApprovedChangeOrderDataAccess.WhereParameters(naturalKey), transaction: transaction);
 
             return result;
         }
