@@ -35,8 +35,8 @@ namespace Velrilin.Attachments.Vista.po.v2.pending_po_headers.Add
         }
 
         /// <summary>
-        /// The transaction is committed only when the inner call returns; a failed outcome is
-        /// returned, not thrown, so it is committed too.
+        /// The transaction is committed only when the inner call returns a successful outcome; a
+        /// failed outcome leaves it uncommitted, so disposing it rolls the header and lines back.
         /// </summary>
         public override async Task<QueuedActionHandlerOutcome> HandleQueuedActionAsync(ActionInstance actionInstance, CancellationToken cancellationToken)
         {
@@ -46,7 +46,8 @@ namespace Velrilin.Attachments.Vista.po.v2.pending_po_headers.Add
                 var obj = JObject.Parse(actionInstance.InputJson);
 
                 var result = await HandleQueuedActionAsync(obj, tran);
-                tran.Commit();
+                if (result.Type == QueuedActionHandlerOutcomeType.Successful)
+                    tran.Commit();
 
                 return result;
             }
