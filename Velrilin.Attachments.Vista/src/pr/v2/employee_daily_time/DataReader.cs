@@ -4,6 +4,7 @@ using Velrilin.Attachments.Vista.ConfigModels;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
 using System.Data.SqlClient;
+using System.Linq;
 
 namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time
 {
@@ -26,7 +27,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time
                 [UniqueAttchID] [UniqueAttchID],
                 [KeyID]         [KeyID]
             FROM
-                [vPREmployeeDailyTime] (NOLOCK)";
+                [vPREmployeeDailyTime] (NOLOCK)
+            WHERE
+                [PRCo] IN (@PRCo_List)";
 
         /// <summary>
         /// Adds the job, service, GPS and audit columns; selecting them where they do not exist
@@ -61,7 +64,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time
                 [CreatedByUserKeyID]  [CreatedByUserKeyID],
                 [ModifiedByUserKeyID] [ModifiedByUserKeyID]
             FROM
-                [vPREmployeeDailyTime] (NOLOCK)";
+                [vPREmployeeDailyTime] (NOLOCK)
+            WHERE
+                [PRCo] IN (@PRCo_List)";
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger)
             : base(systemConfig, logger)
@@ -76,9 +81,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_daily_time
                 // requested only when the view has them.
                 string QUERY = KDS.IsEmployeePortalInstalled(Query.EmployeeDailyTimeColumns(conn)) ? QUERY_WITH_EMPLOYEE_PORTAL : QUERY_NO_EMPLOYEE_PORTAL;
 
-                // No company filter is applied, so rows for every company in the view are
-                // returned.
-                foreach (var entity in conn.QueryForJObjectWithCustomFields(QUERY))
+                // Only rows of the configured companies are returned.
+                var companyInList = companyConfigSquashed.Companies.Select(x => new DbConnectionExtensions.InClauseValue() { Value = x }).ToList();
+                foreach (var entity in conn.QueryForJObjectWithCustomFields(QUERY, new Dictionary<string, object> { { "@PRCo_List", companyInList } }))
                     yield return entity;
             }
         }

@@ -1,5 +1,6 @@
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 using Velrilin.Attachments.Vista.CacheWriter;
@@ -15,11 +16,11 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_leaves
     public class DataReader : DataReaderBase
     {
         /// <summary>
-        /// No company filter is applied, so every employee in every company is returned.
+        /// Only the configured companies' employees are returned.
         /// </summary>
-        private string _employeeLeavesQuery = @"select * from PREL with (nolock) order by PRCo, Employee, LeaveCode";
+        private string _employeeLeavesQuery = @"select * from PREL with (nolock) where PRCo in (@PRCo_List) order by PRCo, Employee, LeaveCode";
 
-        private string _accrualQuery = @"select * from PRLB with (nolock) order by PRCo, Employee, LeaveCode";
+        private string _accrualQuery = @"select * from PRLB with (nolock) where PRCo in (@PRCo_List) order by PRCo, Employee, LeaveCode";
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) 
             : base(systemConfig, logger)
@@ -30,8 +31,9 @@ namespace Velrilin.Attachments.Vista.pr.v2.employee_leaves
         {
             using (var conn = GetOpenConnection())
             {
-                var objects = conn.QueryForJObjectWithCustomFields(_employeeLeavesQuery);
-                var accruals = conn.QueryForJObjectWithCustomFields(_accrualQuery);
+                var companyInList = companyConfigSquashed.Companies.Select(x => new DbConnectionExtensions.InClauseValue() { Value = x }).ToList();
+                var objects = conn.QueryForJObjectWithCustomFields(_employeeLeavesQuery, new Dictionary<string, object> { { "@PRCo_List", companyInList } });
+                var accruals = conn.QueryForJObjectWithCustomFields(_accrualQuery, new Dictionary<string, object> { { "@PRCo_List", companyInList } });
 
                 // The nested rows drop the three key fields because the parent already carries
                 // PRCo, Employee and LeaveCode.

@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 namespace Velrilin.Attachments.Vista.pr.v2.leave_batches
 {
     /// <summary>
-    /// Reads batch headers whose Source is 'PR Leave', across all companies.
+    /// Reads batch headers whose Source is 'PR Leave', for the configured companies.
     /// </summary>
     public class DataReader : DataReaderBase
     {
@@ -20,7 +20,7 @@ namespace Velrilin.Attachments.Vista.pr.v2.leave_batches
         /// in.
         /// </summary>
         private string _leaveBatchesQuery =
-            @"select * from HQBC with (nolock) where Source = 'PR Leave'";
+            @"select * from HQBC with (nolock) where Co in (@Co_List) and Source = 'PR Leave'";
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) 
             : base(systemConfig, logger)
@@ -31,7 +31,8 @@ namespace Velrilin.Attachments.Vista.pr.v2.leave_batches
         {
             using (var conn = GetOpenConnection())
             {
-                var objects = conn.QueryForJObjectWithCustomFields(_leaveBatchesQuery);
+                var companies = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
+                var objects = conn.QueryForJObjectWithCustomFields(_leaveBatchesQuery, new Dictionary<string, object> { { "@Co_List", companies } });
                 foreach (var o in objects)
                 {
                     yield return o;

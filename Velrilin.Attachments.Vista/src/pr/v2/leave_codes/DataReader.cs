@@ -16,17 +16,17 @@ namespace Velrilin.Attachments.Vista.pr.v2.leave_codes
     public class DataReader : DataReaderBase
     {
         /// <summary>
-        /// These queries have no company filter, so every company's leave codes are read whatever
-        /// companyConfigSquashed holds.
+        /// These queries read only the leave codes of the companies that companyConfigSquashed
+        /// holds.
         /// </summary>
         private string _leaveCodeQuery =
-            @"select * from PRLV with (nolock) order by PRCo, LeaveCode";
+            @"select * from PRLV with (nolock) where PRCo in (@PRCo_List) order by PRCo, LeaveCode";
 
         private string _accrualQuery =
-            @"select * from PRAU with (nolock) order by PRCo, LeaveCode";
+            @"select * from PRAU with (nolock) where PRCo in (@PRCo_List) order by PRCo, LeaveCode";
 
         private string _earnLeaveQuery =
-            @"select * from PRLVEarnLeave with (nolock) order by PRCo, LeaveCode";
+            @"select * from PRLVEarnLeave with (nolock) where PRCo in (@PRCo_List) order by PRCo, LeaveCode";
 
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config)
             : base(systemConfig, logger)
@@ -38,9 +38,10 @@ namespace Velrilin.Attachments.Vista.pr.v2.leave_codes
             using (var conn = GetOpenConnection())
             {
                 // All three queries run on one connection before the join.
-                var objects = conn.QueryForJObjectWithCustomFields(_leaveCodeQuery);
-                var accruals = conn.QueryForJObjectWithCustomFields(_accrualQuery);
-                var leaveOverrides = conn.QueryForJObjectWithCustomFields(_earnLeaveQuery);
+                var companyInList = companyConfigSquashed.Companies.Select(x => new DbConnectionExtensions.InClauseValue() { Value = x }).ToList();
+                var objects = conn.QueryForJObjectWithCustomFields(_leaveCodeQuery, new Dictionary<string, object> { { "@PRCo_List", companyInList } });
+                var accruals = conn.QueryForJObjectWithCustomFields(_accrualQuery, new Dictionary<string, object> { { "@PRCo_List", companyInList } });
+                var leaveOverrides = conn.QueryForJObjectWithCustomFields(_earnLeaveQuery, new Dictionary<string, object> { { "@PRCo_List", companyInList } });
 
                 // Both children use the same PRCo plus LeaveCode match. The key columns are
                 // removed from nested rows because the parent already holds them.
