@@ -18,6 +18,13 @@ namespace PriviNia.Tests.VistaAttachments
 {
     public class VistaRulesTests
     {
+        [Fact]
+        public void Jc_cache_writer_config_starts_every_group_switched_off()
+        {
+            var api = new Velrilin.Attachments.Vista.jc.v2.CacheWriterConfig().ApiConfig;
+            Assert.False(api.cost_adj_batches.Enable || api.progress_batches.Enable || api.progress_bat_entries.Enable || api.proj_batches.Enable || api.proj_bat_entries.Enable);
+        }
+
         [Theory]
         [InlineData("http://cloud.test/api2/", "http://cloud.test/api/explorer/")]
         [InlineData("https://eu.velrilin.com/api2", "https://eu.velrilin.com/api/appnetwork/explorer/")]
