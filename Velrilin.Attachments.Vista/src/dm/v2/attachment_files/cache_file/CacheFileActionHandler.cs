@@ -109,13 +109,13 @@ namespace Velrilin.Attachments.Vista.dm.v2.attachment_files.cache_file
                             fileResult.Errors.Add(new AttachmentError { Text = CurrentErrorText, Details = e.Message });
                         }
 
-                        // Only files without errors are uploaded and returned; an upload failure
-                        // is not caught here and fails the whole request.
+                        // Only files without errors are uploaded; every file is returned, with its
+                        // errors. An upload failure is not caught here and fails the whole request.
                         if (fileResult.Errors?.Count == 0 && fileContent != null)
                         {
                             fileResult.VelrilinFileId = await PostFileToVelrilinFileApi(fileContent, fileName);
-                            results.Add(fileResult);
                         }
+                        results.Add(fileResult);
 
                         // Clears the references so a large file's bytes are not held into the next
                         // iteration.
