@@ -16,12 +16,14 @@ namespace PriviNia.Tests.VelrilinCore
         /// <summary>
         /// A document database gateway on 127.0.0.1 for database "db", collection "coll": answers the
         /// account, collection and query-plan lookups, reads document "abc", and serves query pages
-        /// of one document each from the given documents, with the index as continuation token.
+        /// of one document each from the given documents, with the index as continuation token; a
+        /// collection created under "db" is kept in CreatedCollection.
         /// </summary>
         private sealed class FakeGateway : IDisposable
         {
             private readonly HttpListener _listener = new HttpListener();
             public string Url { get; }
+            public string CreatedCollection { get; private set; }
 
             public FakeGateway(params string[] docs)
             {
@@ -53,6 +55,12 @@ namespace PriviNia.Tests.VelrilinCore
                     body = "{\"id\":\"coll\",\"_rid\":\"q2ZzAKQ5V0Y=\",\"_self\":\"dbs/q2ZzAA==/colls/q2ZzAKQ5V0Y=/\",\"partitionKey\":{\"paths\":[\"/partitionKey\"],\"kind\":\"Hash\"}}";
                 else if (path == "/dbs/db/colls/coll/docs/abc")
                     body = "{\"id\":\"abc\",\"subscriberId\":5}";
+                else if (path == "/dbs/db/colls" && ctx.Request.HttpMethod == "POST")
+                {
+                    using (var reader = new StreamReader(ctx.Request.InputStream)) CreatedCollection = reader.ReadToEnd();
+                    status = 201;
+                    body = "{\"id\":\"new\",\"_rid\":\"q2ZzAKQ5V0Y=\",\"_self\":\"dbs/q2ZzAA==/colls/q2ZzAKQ5V0Y=/\"}";
+                }
                 else if (path.EndsWith("/docs") && ctx.Request.Headers["x-ms-cosmos-is-query-plan-request"] != null)
                     body = "{\"partitionedQueryExecutionInfoVersion\":2,\"queryInfo\":{\"distinctType\":\"None\",\"orderBy\":[],\"orderByExpressions\":[],\"groupByExpressions\":[],\"aggregates\":[],\"groupByAliasToAggregateType\":{},\"rewrittenQuery\":\"\",\"hasSelectValue\":true},\"queryRanges\":[{\"min\":\"\",\"max\":\"FF\",\"isMinInclusive\":true,\"isMaxInclusive\":false}]}";
                 else if (path.EndsWith("/docs") && ctx.Request.HttpMethod == "POST")
@@ -78,6 +86,12 @@ namespace PriviNia.Tests.VelrilinCore
             public DocumentDbRepository Repository() => new DocumentDbRepository(Url, Convert.ToBase64String(new byte[64]), "db", "coll");
 
             public void Dispose() => _listener.Close();
+        }
+
+        private sealed class CollectionCreator : DocumentDbRepository
+        {
+            public CollectionCreator(string url) : base(url, Convert.ToBase64String(new byte[64]), "db", "new") { }
+            public Task CreateAsync() => CreateCollectionIfNotExistsAsync();
         }
 
         private static string[] Docs(int count) =>
@@ -131,6 +145,16 @@ namespace PriviNia.Tests.VelrilinCore
             {
                 Assert.Equal(5, (int)(await gateway.Repository().GetItemAsync<JObject>("abc", Guid.NewGuid()))["subscriberId"]);
                 Assert.Null(await gateway.Repository().GetItemAsync<JObject>("missing", Guid.NewGuid()));
+            }
+        }
+
+        [Fact]
+        public async Task CreateCollectionIfNotExistsAsync_partitions_a_new_collection_on_the_path_the_operations_key_on()
+        {
+            using (var gateway = new FakeGateway())
+            {
+                await new CollectionCreator(gateway.Url).CreateAsync();
+                Assert.Equal("/partitionKey", (string)JObject.Parse(gateway.CreatedCollection)["partitionKey"]?["paths"]?.Single());
             }
         }
     }

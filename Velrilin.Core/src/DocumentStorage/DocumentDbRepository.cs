@@ -430,11 +430,11 @@ namespace Velrilin.Core.DocumentStorage
             {
                 if (e.StatusCode == HttpStatusCode.NotFound)
                 {
-                    // The collection is created with no partition key definition and a provisioned
-                    // throughput of 400.
+                    // The collection is partitioned on the "partitionKey" property that every
+                    // operation here keys on, with a provisioned throughput of 400.
                     await this.Client.CreateDocumentCollectionAsync(
                         UriFactory.CreateDatabaseUri(DatabaseId),
-                        new DocumentCollection { Id = CollectionId },
+                        new DocumentCollection { Id = CollectionId, PartitionKey = new PartitionKeyDefinition { Paths = { "/partitionKey" } } },
                         new RequestOptions { OfferThroughput = 400 });
                 }
                 else
