@@ -120,8 +120,8 @@ namespace Velrilin.Core.Migrations
         }
 
         /// <summary>
-        /// This reverses Up in the opposite order. Overrides and ActionPath values are discarded,
-        /// and the restored columns do not recover their former values.
+        /// This reverses Up in the opposite order. Overrides and ActionPath values are discarded;
+        /// DataObjectActionId is refilled from each ActionPath, and OrganizationId stays empty.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
@@ -130,6 +130,25 @@ namespace Velrilin.Core.Migrations
             migrationBuilder.DropTable(
                 name: "ActionHandlerRegistrationOverrides",
                 schema: "InterfaceApi");
+
+            // A non-nullable column added to a table that already has rows needs a default. Every
+            // existing row therefore gets 0 here, and then the action that its ActionPath names.
+            migrationBuilder.AddColumn<int>(
+                name: "DataObjectActionId",
+                table: "ActionHandlerRegistrations",
+                nullable: false,
+                defaultValue: 0,
+                schema: "InterfaceApi");
+
+            migrationBuilder.Sql(@"
+update r
+set DataObjectActionId = a.Id
+from InterfaceApi.Actions a
+join InterfaceApi.DataObjects d on d.Id = a.DataObjectId
+join Platform.SystemInterfaces s on s.Id = d.SystemInterfaceId
+join dbo.Organizations o on o.Id = s.PartnerSystemId
+join InterfaceApi.ActionHandlerRegistrations r on r.ActionPath = o.UrlPart + '/' + s.Code + '/' + cast(s.Version as nvarchar(11)) + '/' + d.UrlPart + '/' + a.UrlPart
+");
 
             // The filtered unique index has to go before its column can be dropped.
             migrationBuilder.DropIndex(
@@ -140,15 +159,6 @@ namespace Velrilin.Core.Migrations
             migrationBuilder.DropColumn(
                 name: "ActionPath",
                 table: "ActionHandlerRegistrations",
-                schema: "InterfaceApi");
-
-            // A non-nullable column added to a table that already has rows needs a default. Every
-            // existing row therefore gets 0 here.
-            migrationBuilder.AddColumn<int>(
-                name: "DataObjectActionId",
-                table: "ActionHandlerRegistrations",
-                nullable: false,
-                defaultValue: 0,
                 schema: "InterfaceApi");
 
             // This column is nullable, so registration rows can exist without an organization.
