@@ -134,5 +134,16 @@ namespace PriviNia.Tests.PriviNiaCore
             Assert.True(once.CanRunOnRequestedDate(null, TimeZoneInfo.Utc, new DateTime(2026, 1, 1, 8, 0, 0), TimeZoneInfo.Utc));
             Assert.False(once.CanRunOnRequestedDate(null, TimeZoneInfo.Utc, new DateTime(2026, 1, 2, 9, 0, 0), TimeZoneInfo.Utc));
         }
+
+        [Fact]
+        public void Schedule_without_a_time_zone_is_read_in_local_time()
+        {
+            var hourly = new ServiceSequenceScheduleDateTimeInfo
+            {
+                StartDateTime = new DateTime(2026, 1, 1, 8, 0, 0), TimeZone = "", Interval = 1, IntervalType = IntervalType.Hour
+            };
+
+            Assert.True(hourly.CanRunOnRequestedDate(null, TimeZoneInfo.Local, new DateTime(2026, 1, 1, 9, 0, 0), TimeZoneInfo.Local));
+        }
     }
 }

@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 namespace PriviNia.Core.Scheduler
 {
     /// <summary>
-    /// When and how often a schedule fires. Dates are read in TimeZone.
+    /// When and how often a schedule fires. Dates are read in TimeZone, or in local time when it is blank.
     /// </summary>
     public class ServiceSequenceScheduleDateTimeInfo
     {
@@ -66,7 +66,7 @@ namespace PriviNia.Core.Scheduler
             DateTime requestedRunDate, //DateTime of job run date with schedule start DateTime as the baseline
             TimeZoneInfo requestedRunTimeZone) //Timezone of requested job
         {
-            var scheduleTimeZone = GetTimeZone();
+            var scheduleTimeZone = GetTimeZone() ?? TimeZoneInfo.Local;
             // All comparisons below are done in the schedule's own time zone.
             var scheduleRunDateTime = TimeZoneInfo.ConvertTime(requestedRunDate, requestedRunTimeZone, scheduleTimeZone);
 
