@@ -25,6 +25,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 
         public override void DefineObjectRelationship()
         {
+            base.DefineObjectRelationship();
             // Inner joins drop any invoice line lacking a cost center, item or cost code.
             var costCenter = base.InnerJoin<CostCenter>().On<ApInvoiceLine>(this.SourceTable, (center, line) => center.Id == line.CostCenter_Id);
             var apInvoice = base.InnerJoin<Item>().On<ApInvoiceLine>(this.SourceTable, (center, line) => center.Id == line.Item_Id);

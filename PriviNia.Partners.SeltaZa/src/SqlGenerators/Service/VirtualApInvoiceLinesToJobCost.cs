@@ -35,6 +35,7 @@ namespace PriviNia.Partners.SeltaZa.SqlGenerators.Service
 
     public override void DefineObjectRelationship()
     {
+      base.DefineObjectRelationship();
       // Inner joins mean lines lacking a matching cost center or cost code produce no job cost
       // entry.
       TableJoinWithPredicate<CostCenter, ApInvoiceLine> costCenter = InnerJoin<CostCenter>()
