@@ -22,5 +22,22 @@ namespace PriviNia.Tests.Sage100ContractorPart
             Assert.Contains("ALTER TABLE [dbo].[ChangeOrders] ADD [Description] [nvarchar](max)", sql);
             Assert.Contains("ALTER TABLE [dbo].[ChangeOrders] ADD [Notes] [nvarchar](max)", sql);
         }
+
+        [Fact]
+        public void Keyed_links_are_filled_from_the_old_references_before_the_keys_are_added()
+        {
+            var invoices = Generate(new AddForeignKeysToArApInvoices());
+            Assert.InRange(invoices.IndexOf("SET VendorSdbId = v.ServiceDbId"), 0, invoices.IndexOf("FOREIGN KEY ([VendorSdbId])"));
+            Assert.InRange(invoices.IndexOf("SET JobSdbId = j.ServiceDbId"), 0, invoices.IndexOf("FOREIGN KEY ([JobSdbId])"));
+
+        }
+
+        private static string Generate(System.Data.Entity.Migrations.DbMigration migration)
+        {
+            migration.Up();
+            var operations = (IEnumerable<MigrationOperation>)typeof(System.Data.Entity.Migrations.DbMigration)
+                .GetProperty("Operations", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(migration);
+            return string.Join("\n", new SqlServerMigrationSqlGenerator().Generate(operations.ToList(), "2008").Select(s => s.Sql));
+        }
     }
 }

@@ -6,8 +6,9 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
     public partial class AddForeignKeysToArApInvoices : DbMigration
     {
         /// <summary>
-        /// Replaces the plain vendor and job reference columns with required keyed links. The old
-        /// columns are dropped only after the links are in place.
+        /// Replaces the plain vendor and job reference columns with required keyed links, filled
+        /// from the old vendor and job numbers. The old columns are dropped only after the links
+        /// are in place.
         /// </summary>
         public override void Up()
         {
@@ -15,6 +16,8 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
             AddColumn("dbo.ArInvoices", "JobSdbId", c => c.Int(nullable: false));
             CreateIndex("dbo.ApInvoices", "VendorSdbId");
             CreateIndex("dbo.ArInvoices", "JobSdbId");
+            Sql("\r\nUPDATE a\r\nSET VendorSdbId = v.ServiceDbId\r\nFROM ApInvoices a\r\nINNER JOIN Vendors v ON v.ObjectRef = CAST(a.VendorId AS nvarchar(128)) AND v.OrganizationId = a.OrganizationId");
+            Sql("\r\nUPDATE a\r\nSET JobSdbId = j.ServiceDbId\r\nFROM ArInvoices a\r\nINNER JOIN Jobs j ON j.ObjectRef = a.JobRef AND j.OrganizationId = a.OrganizationId");
             AddForeignKey("dbo.ApInvoices", "VendorSdbId", "dbo.Vendors", "ServiceDbId");
             AddForeignKey("dbo.ArInvoices", "JobSdbId", "dbo.Jobs", "ServiceDbId");
             DropColumn("dbo.ApInvoices", "VendorId");
