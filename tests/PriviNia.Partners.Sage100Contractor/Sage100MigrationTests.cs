@@ -30,6 +30,8 @@ namespace PriviNia.Tests.Sage100ContractorPart
             Assert.InRange(invoices.IndexOf("SET VendorSdbId = v.ServiceDbId"), 0, invoices.IndexOf("FOREIGN KEY ([VendorSdbId])"));
             Assert.InRange(invoices.IndexOf("SET JobSdbId = j.ServiceDbId"), 0, invoices.IndexOf("FOREIGN KEY ([JobSdbId])"));
 
+            var clients = Generate(new SalesPersonRef_ServiceIdOnClient());
+            Assert.InRange(clients.IndexOf("SET SalespersonRef_ServiceId = e.ServiceDbId"), 0, clients.IndexOf("ALTER COLUMN [SalespersonRef_ServiceId]"));
         }
 
         private static string Generate(System.Data.Entity.Migrations.DbMigration migration)

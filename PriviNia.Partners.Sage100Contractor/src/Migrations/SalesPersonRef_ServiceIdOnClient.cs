@@ -7,8 +7,10 @@ namespace PriviNia.Partners.Sage100Contractor.Migrations
     {
         public override void Up()
         {
-            // Turns the salesperson reference into an optional keyed link to Employees. Unlike the
-            // job client change, no existing values are filled in here.
+            // Turns the salesperson reference into an optional keyed link to Employees. Before the
+            // type change, each value is rebuilt from the employee whose Id is the salesperson ref,
+            // or NULL where none matches, so it converts and satisfies the key.
+            Sql("\r\nUPDATE c\r\nSET SalespersonRef_ServiceId = e.ServiceDbId\r\nFROM Clients c\r\nLEFT JOIN Employees e ON e.Id = c.SalespersonRef AND e.OrganizationId = c.OrganizationId");
             AlterColumn("dbo.Clients", "SalespersonRef_ServiceId", c => c.Int());
             CreateIndex("dbo.Clients", "SalespersonRef_ServiceId");
             AddForeignKey("dbo.Clients", "SalespersonRef_ServiceId", "dbo.Employees", "ServiceDbId");
