@@ -15,6 +15,16 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
         {
         }
 
+        /// <summary>
+        /// The full amount seeds the balance of a new invoice, so the balance starts equal to the
+        /// total; after that the accounting system keeps it as payments come in.
+        /// </summary>
+        public override void DefineObjectRelationshipForInsertsOnly()
+        {
+            base.DefineObjectRelationshipForInsertsOnly();
+            SourceField(apInvoice => apInvoice.Amount).IsEqualTo((sdbInvoice => sdbInvoice.InvoiceBalance));
+        }
+
         public override void DefineObjectRelationship()
         {
             // Inner join, so an invoice whose vendor is missing or belongs to another organization
@@ -30,9 +40,6 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Service
             SourceField((apInvoice) => apInvoice.DiscountDate).IsEqualTo(sdbInvoice => sdbInvoice.DiscountDate).IsUsedInChangeCompare();
             DestinationField(invoice => invoice.Status, false).TransformsDirectlyTo(1);
             SourceField(apInvoice => apInvoice.Amount).IsEqualTo((sdbInvoice => sdbInvoice.InvoiceTotal)).IsUsedInChangeCompare();
-            // The full amount seeds both the total and the balance, so the balance always starts
-            // equal to the total.
-            SourceField(apInvoice => apInvoice.Amount).IsEqualTo((sdbInvoice => sdbInvoice.InvoiceBalance)).IsUsedInChangeCompare();
             SourceField((apInvoice) => apInvoice.SubtotalAmount).IsEqualTo((sdbInvoice => sdbInvoice.SubTotal)).IsUsedInChangeCompare();
             SourceField((apInvoice) => apInvoice.Memo).IsEqualTo(sdbInvoice => sdbInvoice.Notes).IsUsedInChangeCompare();
             // When no description is given, the invoice number is used instead.
