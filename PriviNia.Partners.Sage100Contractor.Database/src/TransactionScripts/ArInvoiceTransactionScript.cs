@@ -291,11 +291,6 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                         database.Update<LedgerAccount>(new { EndingBalance = ledger.EndingBalance }, new { AccountNum = ledger.AccountNum });
                     }
 
-                    // update account balance for subaccounting
-                    var subactAccount = accountsreceivable;
-                    subactAccount.EndingBalance = subactAccount.EndingBalance + newArInvoice.InvoiceTotal;
-                    database.Update<LedgerAccount>(new { EndingBalance = accountsreceivable.EndingBalance }, new { AccountNum = accountsreceivable.AccountNum });
-
 
                     //create and insert subsidiary subaccount fills
                     foreach (var detail in consolidatedLines)
