@@ -184,7 +184,9 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
             var mergedProperties = Merge(updateColumns, filterColumns);
 
             // Normalization covers the filter columns too, so their string values are cut to size
-            // as well.
+            // as well; but they pick the row to update, so only the values set are made unique.
+            var filterProperties = GenerateClassMetaData<T>(filterColumns).ColumnMetaData.Select(c => c.PropertyName).ToList();
+            classMetadata.ColumnMetaData.ForEach(c => c.ShouldBeUnique &= !filterProperties.Contains(c.PropertyName));
             mergedProperties = NormalizeParameters(classMetadata, mergedProperties, DatabaseMethod.Update);
 
             Connection.Execute(sql, mergedProperties, transaction: Transaction);
@@ -269,8 +271,6 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                                     keyColumn != null &&
                                     prms.ContainsKey(keyColumn.PropertyName);
 
-                                // This stays true for an update without the key. Such a value is
-                                // always treated as taken and is renamed.
                                 bool checkIfColumnIsTaken = true;
 
                                 if (isUpdateWithKey)
@@ -281,13 +281,13 @@ namespace PriviNia.Partners.Sage100Contractor.Database.TransactionScripts
                                     // renamed. Otherwise the value is treated as taken.
                                     checkIfColumnIsTaken = Connection.ExecuteScalar<string>(keyQuery, prms, transaction: Transaction) != parameterValue;
                                 }
-                                else if (databaseMethod == DatabaseMethod.Insert)
+                                else
                                 {
-                                    //an insert has no row to exclude, so check if an entity of this type has the value already.
+                                    //an insert, or an update without the key, has no row to exclude, so check if an entity of this type has the value already.
                                     string selectExisting = $"SELECT recnum FROM {tableName} WHERE {columnName} = @parameterValue";
                                     var existing = Connection.ExecuteScalar<long?>(selectExisting, new { parameterValue }, transaction: Transaction);
-                                    // For an insert, the value counts as taken when any row
-                                    // already holds it.
+                                    // The value counts as taken when any row already holds
+                                    // it.
                                     checkIfColumnIsTaken = existing != null;
                                 }
 
