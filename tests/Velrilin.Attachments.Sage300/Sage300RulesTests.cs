@@ -67,6 +67,23 @@ namespace PriviNia.Tests.Sage300Attachments
         }
 
         [Fact]
+        public async Task An_ownership_change_of_equipment_without_an_ownership_row_is_answered_not_found()
+        {
+            using var db = new SageDb()
+                .Table("EQM_MASTER__EQUIPMENT_OWNERSHIP", "Equipment*", "Purchased_from")
+                .Row("EQM_MASTER__EQUIPMENT_OWNERSHIP", "E1", "Acme");
+            var cloud = new FakeCloud();
+            cloud.Queue("equipment_ownerships", "change", new { __key = new { Equipment = "E9" }, Purchased_from = "Zed" });
+            using var job = await Sage300Job.BuildAsync("sage300/eq/1 Action Processor", new { ApiConfig = new { EquipmentOwnership = new { Enable_change = true } } }, cloud, db);
+
+            await Sage300Job.RunAsync(job);
+
+            var close = Assert.Single(cloud.ClosedActions).Body;
+            Assert.Equal(("Failed", "Not Found"), ((string)close["status"], (string)close["resultData"]["Code"]));
+            Assert.Equal(new[] { new object[] { "E1", "Acme" } }, db.Query("SELECT * FROM EQM_MASTER__EQUIPMENT_OWNERSHIP"));
+        }
+
+        [Fact]
         public async Task A_change_whose_reader_throws_fails_with_the_reason()
         {
             using var db = Sage300JobTests.ComplianceDb();

@@ -43,9 +43,12 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.eq._1.equipment_ownershi
 
             EquipmentOwnership equipmentOwnership = fromSystemJObject["__key"].ToObject<EquipmentOwnership>();
 
-            // If no row exists for this Equipment this is null and the indexer below throws, so
-            // the request must name an existing ownership.
+            // If no row exists for this Equipment this is null, and the base reports not found.
             JObject toCacheJObject = _dataReader.GetCachedChanges(equipmentOwnership);
+            if (toCacheJObject == null)
+            {
+                return (null, null, false);
+            }
             HashSet<string> changedFields = new HashSet<string>();
             foreach (var prop in fromSystemJObject.OfType<JProperty>())
             {

@@ -95,6 +95,10 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_deduction
             // cached row; a request without "__key" fails here.
             var key = input["__key"].ToObject<EmployeeDeduction>();
             var changes = _dataReader.GetCachedChanges(key);
+            if (changes == null)
+            {
+                return (null, null, false);
+            }
             var fieldsChanged = new HashSet<string>();
             foreach (var input_property in input.OfType<JProperty>())
             {

@@ -107,9 +107,11 @@ namespace Velrilin.Attachments.Sage300.SystemInterfaces.pr._1.employee_fringes.c
         {
             var inputObject = JObject.Parse(actionInstance.InputJson);
             var employeeFringeKey = inputObject["__key"].ToObject<EmployeeFringe>();
-            // Unlike the pay handler, there is no null check here: a missing __key or a key with
-            // no stored row fails on the first merge.
+            // A missing __key fails on the first merge; a key with no stored row is reported as
+            // not found.
             var cachedChanges = _dataReader.GetCachedChanges(employeeFringeKey);
+            if (cachedChanges == null)
+                return (null, null, false);
 
             var fieldsToUpdate = new HashSet<string>();
             foreach (var property in inputObject.OfType<JProperty>())
