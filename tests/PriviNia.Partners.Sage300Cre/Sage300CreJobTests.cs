@@ -159,5 +159,35 @@ namespace PriviNia.Tests.Sage300CrePart
             var e = Assert.Throws<Exception>(() => Sage300CreUploadProcessor.GetSourceTargetTypePairStatic("Gadget", new GnetLogger.Logger(GetType())));
             Assert.StartsWith("Type named: Gadget not found in [", e.Message);
         }
+
+        [Fact]
+        public void Conformed_synchronizer_writes_the_vendor_recipient_id_to_the_tax_id()
+        {
+            // The contexts take their connection from PartialConnectionString; one is set for the
+            // test, and the models are built for SQL Server 2008 without a server.
+            var connectionStrings = System.Configuration.ConfigurationManager.ConnectionStrings;
+            (typeof(System.Configuration.ConfigurationElementCollection).GetField("bReadOnly", BindingFlags.Instance | BindingFlags.NonPublic)
+             ?? typeof(System.Configuration.ConfigurationElement).GetField("readOnly", BindingFlags.Instance | BindingFlags.NonPublic)).SetValue(connectionStrings, false);
+            connectionStrings.Add(new System.Configuration.ConnectionStringSettings("PartialConnectionString", "Data Source=127.0.0.1,1;Initial Catalog="));
+            try
+            {
+                System.Data.Entity.Database.SetInitializer<Sage300CreContext>(null);
+                System.Data.Entity.Database.SetInitializer<Core.AccountDbContext>(null);
+                var sqlServer = new System.Data.Entity.Infrastructure.DbProviderInfo("System.Data.SqlClient", "2008");
+                new System.Data.Entity.Infrastructure.DbContextInfo(typeof(Sage300CreContext), sqlServer).CreateInstance().Dispose();
+                new System.Data.Entity.Infrastructure.DbContextInfo(typeof(Core.AccountDbContext), sqlServer).CreateInstance().Dispose();
+
+                var mapping = new Partners.Sage300Cre.SqlGenerators.ToConformed.Sage300CreVendorToConformedVendors(3, 7, new Core.ConfigModels.Synchronizer.SyncOptions());
+                mapping.DefineObjectRelationship();
+                var relationships = (System.Collections.IEnumerable)mapping.GetType().GetProperty("Relationships", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mapping);
+                var taxId = relationships.Cast<global::SqlGenerator.FieldRelationships.ColumnRelationship>().Single(r => r.Transform.ColumnName == "TaxId");
+
+                Assert.Contains("[Recipient_ID]", taxId.Transform.SqlValue);
+            }
+            finally
+            {
+                connectionStrings.Remove("PartialConnectionString");
+            }
+        }
     }
 }

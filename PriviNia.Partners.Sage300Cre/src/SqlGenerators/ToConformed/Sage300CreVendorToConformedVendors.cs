@@ -107,8 +107,8 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToConformed
                 .IsEqualTo(confVendor => confVendor.ShippingZip)
                 .IsUsedInChangeCompare();
 
-            // The tax ID name column feeds TaxId.
-            SourceField(sdbVendor => sdbVendor.Recipient_Tax_ID_Name)
+            // The recipient ID, the vendor's tax identifier, feeds TaxId.
+            SourceField(sdbVendor => sdbVendor.Recipient_ID)
                 .IsEqualTo(confVendor => confVendor.TaxId)
                 .IsUsedInChangeCompare();
             // Deleted has no source column and is always written as false.
