@@ -24,7 +24,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators
         public new SyncOptions SyncOptions { get; }
 
         protected ConformedToSdbBase(int serviceId, int organizationId, SyncOptions syncOptions, Core.AccountDbContext conformedContext = null)
-            : base(serviceId, organizationId, syncOptions)
+            : base(serviceId, organizationId, syncOptions, new Sage300CreContext(), conformedContext)
         {
             SyncOptions = syncOptions;
             // Re-exposes the base context with the Sage-specific type; the cast throws if the base

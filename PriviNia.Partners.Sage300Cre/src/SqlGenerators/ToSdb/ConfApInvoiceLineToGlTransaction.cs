@@ -14,7 +14,7 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb
     /// </summary>
     public class ConfApInvoiceLineToGlTransaction : ConformedToSdbRelationship<ApInvoiceLine, GlTransaction>
     {
-        public ConfApInvoiceLineToGlTransaction(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions)
+        public ConfApInvoiceLineToGlTransaction(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions, new Sage300CreContext(), conformedContext)
         {
             
 

@@ -20,7 +20,9 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb
                                                                 AccountDbContext conformedContext = null)
             : base(serviceId,
                      organizationId,
-                     syncOptions)
+                     syncOptions,
+                     new Sage300CreContext(),
+                     conformedContext)
         {
             _jobCostCsvSyncOptions = syncOptions;
 

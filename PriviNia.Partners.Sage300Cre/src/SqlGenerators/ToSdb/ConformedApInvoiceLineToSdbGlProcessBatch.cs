@@ -10,10 +10,9 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb
     public class ConformedApInvoiceLineToSdbGlProcessBatch : ConformedToSdbRelationship<ApInvoiceLine, GlProcessBatch>
     {
         /// <summary>
-        /// The conformedContext argument is accepted but never passed to the base constructor or
-        /// stored.
+        /// Without a conformedContext the base opens its own.
         /// </summary>
-        public ConformedApInvoiceLineToSdbGlProcessBatch(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions) 
+        public ConformedApInvoiceLineToSdbGlProcessBatch(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions, new Sage300CreContext(), conformedContext) 
         {
         }
         public override void DefineObjectRelationship()

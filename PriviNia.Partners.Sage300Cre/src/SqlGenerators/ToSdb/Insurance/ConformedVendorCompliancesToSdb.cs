@@ -14,10 +14,9 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb.Insurance
     public class ConformedVendorCompliancesToSdb : ConformedToSdbBase<VendorCompliances, VendorCompliance>
     {
         /// <summary>
-        /// This constructor passes null to the base in place of the conformedContext argument it
-        /// receives.
+        /// Without a conformedContext the base opens its own.
         /// </summary>
-        public ConformedVendorCompliancesToSdb(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions, null)
+        public ConformedVendorCompliancesToSdb(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions, conformedContext)
         {}
 
         public ConformedVendorCompliancesToSdb(ISqlGeneratorExecutionContext executionContext, ITableProvider tableProvider, AccountDbContext conformedContext, Sage300CreContext sdbContext) : base(executionContext, tableProvider, conformedContext, sdbContext)

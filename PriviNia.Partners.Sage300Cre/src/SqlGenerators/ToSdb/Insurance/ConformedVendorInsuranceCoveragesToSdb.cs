@@ -14,10 +14,9 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb.Insurance
     public class ConformedVendorInsuranceCoveragesToSdb : ConformedToSdbBase<VendorInsuranceCoverages, VendorInsuranceCoverage>
     {
         /// <summary>
-        /// This constructor passes null to the base in place of the conformedContext argument it
-        /// receives.
+        /// Without a conformedContext the base opens its own.
         /// </summary>
-        public ConformedVendorInsuranceCoveragesToSdb(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions, null)
+        public ConformedVendorInsuranceCoveragesToSdb(int serviceId, int organizationId, SyncOptions syncOptions, AccountDbContext conformedContext = null) : base(serviceId, organizationId, syncOptions, conformedContext)
         {
 
         }

@@ -16,13 +16,12 @@ namespace PriviNia.Partners.Sage300Cre.SqlGenerators.ToSdb.Insurance
     public class ConformedVendorInsurancePoliciesToSdb : ConformedToSdbBase<VendorInsurancePolicies, VendorInsurancePolicy>
     {
         /// <summary>
-        /// The conformedContext argument is accepted but never forwarded; the base always receives
-        /// null here.
+        /// Without a conformedContext the base opens its own.
         /// </summary>
         public ConformedVendorInsurancePoliciesToSdb(int serviceId, int organizationId,
             SyncOptions syncOptions,
             AccountDbContext conformedContext = null) :
-            base(serviceId, organizationId, syncOptions, null)
+            base(serviceId, organizationId, syncOptions, conformedContext)
 
         {
 
