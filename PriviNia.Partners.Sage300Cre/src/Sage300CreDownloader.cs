@@ -87,7 +87,9 @@ namespace PriviNia.Partners.Sage300Cre
                     var csvWriter = new CsvWriter(sw, config);
                     csvWriter.Configuration.RegisterClassMap<JobCostCsvMap>();
                     Log.Debug("Creating csv (the file is formatted as a csv but uses a .jcd extension used for importing into Sage300Cre)");
-                    csvWriter.WriteRecords(dataForCsv);
+                    var written = dataForCsv.ToList();
+                    csvWriter.WriteRecords(written);
+                    var writtenIds = written.Select(csv => csv.ServiceDbId).ToList();
                     sw.Flush();
                     
                     var filename = $"Sage300Cre_JobCostImport_{ts}.jcd";
@@ -99,7 +101,7 @@ namespace PriviNia.Partners.Sage300Cre
                     var done = await SendFileAsync(importSettings, "Job Cost Import", filename, ms);
 
                     if (done)
-                        dataForCsv.Update(st => new JobCostCsv
+                        dataForCsv.Where(csv => writtenIds.Contains(csv.ServiceDbId)).Update(st => new JobCostCsv
                         {
                             Download = false,
                             ModifiedUtc = DateTime.UtcNow
@@ -131,9 +133,8 @@ namespace PriviNia.Partners.Sage300Cre
                 if(entityName.EndsWith("Csv")) entityName = entityName.Replace("Csv","");
                 var dataForCsv = context.Set<TEntity>()
                     .Where(csv => csv.OrganizationId == OrganizationId && csv.Download);
-                // Count and Any each run a separate database query, and the write and the update
-                // each run the filter again, so the rows seen may differ between steps if the
-                // table changes during the run.
+                // Count, Any and the write each run a separate database query, so the rows seen
+                // may differ between steps if the table changes during the run.
                 Log.Debug($"{entityName}s found: {dataForCsv.Count()}");
                 if (!dataForCsv.Any())
                 {
@@ -151,7 +152,9 @@ namespace PriviNia.Partners.Sage300Cre
                     var csvWriter = new CsvWriter(sw, config);
                     csvWriter.Configuration.RegisterClassMap<TMap>();
                     Log.Debug("Creating csv (the file is formatted as a csv but uses a .jcc extension used for importing into Sage300Cre)");
-                    csvWriter.WriteRecords(dataForCsv);
+                    var written = dataForCsv.ToList();
+                    csvWriter.WriteRecords(written);
+                    var writtenIds = written.Select(csv => csv.ServiceDbId).ToList();
                     // Flush pushes buffered text into the MemoryStream; without it the attachment
                     // could be empty or cut short.
                     sw.Flush();
@@ -166,10 +169,10 @@ namespace PriviNia.Partners.Sage300Cre
 
                     // Clears the Download flag only after the send step reports success, so
                     // records stay pending and are picked up again on the next run if nothing went
-                    // out. The filter is re-run at update time, so rows flagged after the file was
-                    // written are cleared too without having been sent.
+                    // out. Only the rows written to the file are cleared, so rows flagged after it
+                    // was written stay pending.
                     if (done)
-                        dataForCsv.Update(st => new TEntity
+                        dataForCsv.Where(csv => writtenIds.Contains(csv.ServiceDbId)).Update(st => new TEntity
                         {
                             Download = false,
                             ModifiedUtc = DateTime.UtcNow
