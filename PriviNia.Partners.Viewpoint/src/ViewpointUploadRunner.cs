@@ -37,10 +37,11 @@ namespace PriviNia.Partners.Viewpoint
             _jobId = jobId;
 
         }
-        public ViewpointUploadRunner(IPriviNiaApiCommunicator priviNiaCommunicator,  ViewpointDatabaseReader dbReader, VpNotificationBuilder notificationBuilder, ILogger log)
+        public ViewpointUploadRunner(IPriviNiaApiCommunicator priviNiaCommunicator, ServiceConfigurationBase serviceConfiguration, ViewpointDatabaseReader dbReader, VpNotificationBuilder notificationBuilder, ILogger log)
         {
             this.log = log;
             this.priviNiaCommunicator = priviNiaCommunicator;
+            _serviceConfiguration = serviceConfiguration;
             notifier = notificationBuilder;
             this.dbReader = dbReader;
         }

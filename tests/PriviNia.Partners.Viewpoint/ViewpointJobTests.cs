@@ -146,10 +146,18 @@ namespace PriviNia.Tests.ViewpointPart
         }
 
         [Fact]
+        public async Task Upload_runner_built_with_its_parts_runs_on_the_given_configuration()
+        {
+            var runner = new ViewpointUploadRunner(null, Configuration("Viewpoint Upload", UploadConfig()), null, null, new Logger(typeof(ViewpointJobTests)));
+
+            await Assert.ThrowsAsync<SqlException>(() => runner.RunAsync());
+        }
+
+        [Fact]
         public void Upload_runner_publishes_its_real_time_request_even_when_real_time_is_off()
         {
             var configuration = Configuration("Viewpoint Upload", UploadConfig(realTime: false));
-            var runner = new ViewpointUploadRunner(null, null, null, new Logger(typeof(ViewpointJobTests)));
+            var runner = new ViewpointUploadRunner(null, configuration, null, null, new Logger(typeof(ViewpointJobTests)));
             RealTimeServiceEventArgs request = null;
             runner.RealTimeServiceRequestReceived += (sender, e) => request = e;
 
