@@ -261,6 +261,18 @@ namespace PriviNia.Tests.ViewpointPart
         }
 
         [Fact]
+        public void Jobs_already_stored_get_no_customer_link_when_the_customer_columns_are_added()
+        {
+            var migration = new PriviNia.Partners.Viewpoint.Migrations.prod_002_PriviNiaViewpointData();
+            migration.Up();
+            var operations = (IEnumerable<System.Data.Entity.Migrations.Model.MigrationOperation>)typeof(System.Data.Entity.Migrations.DbMigration)
+                .GetProperty("Operations", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(migration);
+            var sql = string.Join("\n", new System.Data.Entity.SqlServer.SqlServerMigrationSqlGenerator().Generate(operations.ToList(), "2008").Select(s => s.Sql));
+
+            Assert.Contains("ALTER TABLE [dbo].[Jobs] ADD [Customer_Id] [int]\n", sql + "\n");
+        }
+
+        [Fact]
         public void Equipment_operator_of_another_company_is_matched_to_the_employee_number_with_that_company_suffix()
         {
             Database.SetInitializer<ViewpointContext>(null);

@@ -6,8 +6,8 @@ namespace PriviNia.Partners.Viewpoint.Migrations
     {
         public override void Up()
         {
-            AddColumn("dbo.Jobs", "CustomerCode", c => c.Int(nullable: false));
-            AddColumn("dbo.Jobs", "Customer_Id", c => c.Int(nullable: false));
+            AddColumn("dbo.Jobs", "CustomerCode", c => c.Int());
+            AddColumn("dbo.Jobs", "Customer_Id", c => c.Int());
             CreateIndex("dbo.Jobs", "Customer_Id");
             // Deleting a customer that still has jobs is rejected, not cascaded.
             AddForeignKey("dbo.Jobs", "Customer_Id", "dbo.Customers", "Id", cascadeDelete: false);
