@@ -420,8 +420,8 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
 
             // The company/month/batch overload refuses when the lock is not held by the current
             // login, including when the batch has no lock at all (null vs. login). The keyId
-            // overload instead succeeds without action on a batch that is open and not held by
-            // another login.
+            // overload instead unlocks a batch that is open and not held by another login, lock
+            // or no lock.
             var (isValid, value) = CanUnlock(batch);
             if (!isValid)
                 return new UnlockBatchResult(false, value);
@@ -438,11 +438,10 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
             if (batch == null)
                 return new UnlockBatchResult(false, BatchMessages.BatchNotFound);
 
-            // No update happens when the batch is open (or validated) and not held by another
-            // login. Otherwise, even a batch in another status or held by someone else is forced
-            // back to open.
-            if (!IsBatchInUseAndOpen(batch))
-                return new UnlockBatchResult(true, null);
+            // A batch in another status than open (or validated), or held by another login, is
+            // refused and left as it is.
+            if (IsBatchInUseAndOpen(batch))
+                return new UnlockBatchResult(false, BatchMessages.BatchIsInUse);
 
             await OpenBatchAndRemoveInUseByLock(batch.Co, batch.Mth, batch.BatchId, Transaction.Connection, Transaction);
 
