@@ -112,6 +112,16 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.Equal("CA", Velrilin.Attachments.Vista.pr.v2.time_batch_entries._Extensions.AddTimeBatchEntriesFormExtensions.GetDefaultUnempState(form));
         }
 
+        [Fact]
+        public async Task Viewpoint_cache_writer_uploads_batch_control_by_its_own_setting()
+        {
+            using var job = await VistaJob.BuildAsync("Viewpoint Cache Writer", new { HqBatchControlConfig = new { UploadObject = true } }, VistaJob.SystemConfig(), new FakeCloud());
+            var runner = job.Container.Resolve<PriviNia.Core.Plugins.ServiceRunner.IServiceRunner>();
+            var readers = (IEnumerable<PriviNia.Core.SystemInterface.CacheHandlerInfo>)runner.GetType().BaseType
+                .GetProperty("ReaderObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(runner);
+            Assert.Equal(typeof(Velrilin.Attachments.Vista.CacheWriter.DataReaders.HQ.BatchDataReader), readers.Single(r => r.Config?.UploadObject == true).HandlerType);
+        }
+
         /// <summary>A form whose active record holds the given fields, as Add and the input would leave it.</summary>
         private class FieldsForm : Form
         {

@@ -91,7 +91,7 @@ namespace Velrilin.Attachments.Vista.CacheWriter
             RegisterDataCacheHandler<Velrilin.Attachments.Vista.CacheWriter.DataReaders.PR.CompanyParametersDataReader>(Config.PrCompanyParametersConfig);
             RegisterDataCacheHandler<ContactDataReader>(Config.HqContactConfig);
             RegisterDataCacheHandler<CountryDataReader>(Config.HqCountryConfig);
-            RegisterDataCacheHandler<BatchDataReader>(Config.HqContactConfig);
+            RegisterDataCacheHandler<BatchDataReader>(Config.HqBatchControlConfig);
             RegisterDataCacheHandler<LiabilityTypesDataReader>(Config.LiabilityTypesConfig);
             RegisterDataCacheHandler<MaterialCategoriesDataReader>(Config.MaterialCategoriesConfig);
             RegisterDataCacheHandler<PaymentTermsDataReader>(Config.PaymentTermsConfig);
