@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dapper;
 using GnetLogger;
 using Newtonsoft.Json.Linq;
@@ -10,8 +11,8 @@ using Newtonsoft.Json;
 namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
 {
     /// <summary>
-    /// Reads meter-reading batch entries from EMBF for the cache, one JObject per row; only rows
-    /// whose Source is 'EMMeter' are returned.
+    /// Reads meter-reading batch entries of the configured companies from EMBF for the cache, one
+    /// JObject per row; only rows whose Source is 'EMMeter' are returned.
     /// </summary>
     public class DataReader : DataReaderBase
     {
@@ -21,7 +22,7 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
         /// NOLOCK lets the read run without waiting on writers, so rows from uncommitted batch work
         /// can appear in the results.
         /// </summary>
-        private const string SqlString = @"SELECT * FROM [EMBF] WITH (NOLOCK) WHERE Source = 'EMMeter'";
+        private const string SqlString = @"SELECT * FROM [EMBF] WITH (NOLOCK) WHERE Co in (@Co_List) AND Source = 'EMMeter'";
         /// <summary>
         /// Columns in this list are left out of each returned object. It covers cost, revenue, AP,
         /// PR, IN, JC and tax fields plus every "Old" copy, which a meter-reading entry does not
@@ -171,7 +172,7 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_batch_entries
         {
             using (var conn = GetOpenConnection())
             {
-                var results = conn.QueryForJObjectWithCustomFields(SqlString, null, _excludedProperties);
+                var results = conn.QueryForJObjectWithCustomFields(SqlString, new Dictionary<string, object> { { "@Co_List", companyConfigSquashed.Companies.Select(c => new DbConnectionExtensions.InClauseValue { Value = c }).ToList() } }, _excludedProperties);
 
                 foreach (var obj in results)
                 {

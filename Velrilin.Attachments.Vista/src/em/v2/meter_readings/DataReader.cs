@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlClient;
 using Newtonsoft.Json.Linq;
 using Velrilin.Attachments.Vista.ConfigModels;
@@ -16,7 +17,7 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_readings
         /// NOLOCK reads without taking shared locks, so rows from uncommitted transactions may be
         /// returned.
         /// </summary>
-        private const string SqlString = "SELECT * FROM [EMMR] WITH (NOLOCK)";
+        private const string SqlString = "SELECT * FROM [EMMR] WITH (NOLOCK) WHERE EMCo in (@EMCo_List)";
 
         public DataReader(
             ViewpointSystemConfig systemConfig,
@@ -25,8 +26,7 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_readings
         { }
 
         /// <summary>
-        /// Reads all meter readings, with custom fields, in one query. The parameter is not used,
-        /// so no filter by company is applied.
+        /// Reads the meter readings of the configured companies, with custom fields, in one query.
         /// </summary>
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
@@ -34,7 +34,7 @@ namespace Velrilin.Attachments.Vista.em.v2.meter_readings
             // because the method yields rows lazily.
             using (var conn = GetOpenConnection())
             {
-                foreach (var o in conn.QueryForJObjectWithCustomFields(SqlString))
+                foreach (var o in conn.QueryForJObjectWithCustomFields(SqlString, new Dictionary<string, object> { { "@EMCo_List", companyConfigSquashed.Companies.Select(c => new DbConnectionExtensions.InClauseValue { Value = c }).ToList() } }))
                 {
                     yield return JObject.FromObject(o);
                 }
