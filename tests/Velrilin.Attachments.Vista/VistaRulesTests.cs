@@ -122,6 +122,22 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.Equal(typeof(Velrilin.Attachments.Vista.CacheWriter.DataReaders.HQ.BatchDataReader), readers.Single(r => r.Config?.UploadObject == true).HandlerType);
         }
 
+        [Fact]
+        public async Task Jc_cost_detail_refresh_looks_up_the_cached_ids_of_its_date_range_only()
+        {
+            var cloud = new FakeCloud();
+            cloud.Answer = (method, path, body) => (System.Net.HttpStatusCode.OK, path.EndsWith("/cache_records") ? new JObject { ["Documents"] = new JArray() } : new JObject { ["Id"] = 5 });
+            using var job = await VistaJob.BuildAsync("vista/jc/2 Cache Writer", new { }, VistaJob.SystemConfig(), cloud);
+            var reader = new Velrilin.Attachments.Vista.jc.v2.cost_detail.DataReader(job.Container.Resolve<ViewpointSystemConfig>(), new Logger(GetType()), new Velrilin.Attachments.Vista.jc.v2.cost_detail.DataReaderConfig(),
+                new Velrilin.Core.AppNetworkExplorerClient(new HttpClient(cloud) { BaseAddress = new Uri("http://cloud.test/api/explorer/") }), job.Container.Resolve<IHttpClientFactory>(), job.Container.Resolve<PriviNia.Core.IOrganizationContext>());
+
+            await reader.GetKeyIdsOfCachedRecordsAsync(new Velrilin.Attachments.Vista.jc.v2.shared.refresh_cache.Input { JCCo = 1, StartDate = "2024-01-01", EndDate = "2024-02-01" });
+
+            var filters = JObject.Parse(cloud.Requests.Single(r => r.Path.EndsWith("/cache_records")).Body)["filters"];
+            Assert.Equal(new[] { "JCCo Equal 1", "PostedDate GreaterThanOrEqual 2024-01-01", "PostedDate LessThan 2024-02-01" },
+                filters.Select(f => $"{f["PropertyName"]} {f["Operator"]} {f["Value"]}"));
+        }
+
         /// <summary>A form whose active record holds the given fields, as Add and the input would leave it.</summary>
         private class FieldsForm : Form
         {

@@ -209,7 +209,8 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_detail
         /// <summary>
         /// Builds cache-side filters that mirror GetObjects so the ids can be compared with the
         /// rows just read. Unlike GetObjects, JCCo and CostType are added whenever present,
-        /// including zero or negative values, and the date range is not applied.
+        /// including zero or negative values. The date range is the same half-open one on
+        /// PostedDate.
         /// </summary>
         public async Task<IEnumerable<int>> GetKeyIdsOfCachedRecordsAsync<T>(T input) where T : IRefreshCacheInput
         {
@@ -236,6 +237,16 @@ namespace Velrilin.Attachments.Vista.jc.v2.cost_detail
                 if (cgcsInput.CostType.HasValue)
                 {
                     explorerFilters.Add(new ExplorerFilter { PropertyName = "CostType", Operator = "Equal", Value = cgcsInput.CostType });
+                }
+
+                if (!string.IsNullOrEmpty(cgcsInput.StartDate))
+                {
+                    explorerFilters.Add(new ExplorerFilter { PropertyName = "PostedDate", Operator = "GreaterThanOrEqual", Value = cgcsInput.StartDate });
+                }
+
+                if (!string.IsNullOrEmpty(cgcsInput.EndDate))
+                {
+                    explorerFilters.Add(new ExplorerFilter { PropertyName = "PostedDate", Operator = "LessThan", Value = cgcsInput.EndDate });
                 }
 
                 // The cache data object id is looked up by the same endpoint path the refresh
