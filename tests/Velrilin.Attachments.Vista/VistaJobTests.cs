@@ -87,6 +87,23 @@ namespace PriviNia.Tests.VistaAttachments
             Assert.Equal(new[] { "vista/ms/2/tickets" }, runner.ReaderObjects.Where(r => r.Config.UploadObject).Select(r => r.DataObjectPointer.ToString()));
         }
 
+        /// <summary>A quote header form whose save Vista's validation refuses.</summary>
+        private class RefusedQuoteForm : Velrilin.Attachments.Vista.FormToolingV2.Form, Velrilin.Attachments.Vista.FormToolingV2.IForm
+        {
+            public RefusedQuoteForm() => Properties = new Velrilin.Attachments.Vista.FormToolingV2.FormProperty[0];
+            (bool success, IEnumerable<IDictionary<string, object>> rows, IEnumerable<Velrilin.Attachments.Vista.FormToolingV2.ValidationResult> validationResults)
+                Velrilin.Attachments.Vista.FormToolingV2.IForm.Save(System.Data.IDbTransaction transaction, bool? overrideValidation) =>
+                (false, null, new[] { new Velrilin.Attachments.Vista.FormToolingV2.ValidationResult { ErrorMessage = "Customer 9 is not on file." } });
+        }
+
+        [Fact]
+        public async Task Ms_quote_whose_header_save_is_refused_returns_the_validation_errors()
+        {
+            var data = new JObject { ["QuoteType"] = "C", ["MSCo"] = 1, ["Quote"] = "Q1", ["Customer"] = 9 };
+            var (_, errors) = await Velrilin.Attachments.Vista.ms.v2._Form.QuotesForm.Add(new RefusedQuoteForm(), data, null, new GnetLogger.Logger(GetType()));
+            Assert.Equal(new[] { "Customer 9 is not on file." }, errors);
+        }
+
         /// <summary>The rows the Vista database would give a reader.</summary>
         private class RowsReader : PriviNia.Core.Partners.IDataReader
         {

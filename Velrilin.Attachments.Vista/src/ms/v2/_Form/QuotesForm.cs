@@ -145,6 +145,13 @@ namespace Velrilin.Attachments.Vista.ms.v2._Form
             var result = form.Save(tran);
             var savedRecordSet = result.rows;
 
+            // A header that is not saved returns its validation errors, and no detail is added.
+            if (!result.success)
+            {
+                errors.AddRange(result.validationResults.Select(vr => vr.ErrorMessage));
+                return (CreatedKey: null, Errors: errors);
+            }
+
             // Details are saved after the header so each detail refers to a quote that already
             // exists in the transaction.
             foreach (JToken qd in quoteDetails)
