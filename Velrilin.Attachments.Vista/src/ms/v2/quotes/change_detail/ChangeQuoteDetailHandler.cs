@@ -61,6 +61,11 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.change_detail
             // up under its new number.
             var (quoteKeyId, quoteType) = await GetQuoteInfo(form.GetProperty("MSCo").GetValue<int>(), form.GetProperty("Quote").Value.ToString(), transaction);
 
+            if (quoteType == null)
+            {
+                return BadRequest().WithError("Quote", "Invalid 'Quote'. No quote header found for this company");
+            }
+
             // Phase is only kept for job quotes.
             if (quoteType != "J" && form.GetProperty("Phase").Value != null)
             {
@@ -93,8 +98,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.change_detail
         }
 
         /// <summary>
-        /// Returns the parent quote's KeyID and type; a missing quote leaves quoteObject null and
-        /// throws.
+        /// Returns the parent quote's KeyID and type; a missing quote returns (0, null).
         /// </summary>
         private async Task<(long, string)> GetQuoteInfo(int msCo, string quote, IDbTransaction transaction)
         {
@@ -105,7 +109,7 @@ namespace Velrilin.Attachments.Vista.ms.v2.quotes.change_detail
             };
             var quoteObject = await transaction.Connection.QueryFirstOrDefaultAsync(@"SELECT KeyID, QuoteType from MSQH with (NOLOCK) WHERE MSCo = @MSCo AND Quote = @Quote", queryParams, transaction) as IDictionary<string, object>;
 
-            return (long.Parse(quoteObject["KeyID"].ToString()), quoteObject["QuoteType"].ToString());
+            return quoteObject == null ? (0, null) : (long.Parse(quoteObject["KeyID"].ToString()), quoteObject["QuoteType"].ToString());
         }
 
         /// <summary>
