@@ -5,31 +5,34 @@ using Velrilin.Attachments.Vista.CacheWriter;
 using Velrilin.Attachments.Vista.ConfigModels;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Linq;
 
 namespace Velrilin.Attachments.Vista.sm.v2.service_sites
 {
     public class DataReader : DataReaderBase
     {
         /// <summary>
-        /// All three queries read every company with no SMCo filter, unlike the per-company
-        /// readers. The ORDER BY keeps the rows of one site together.
+        /// All three queries read the configured companies only. The ORDER BY keeps the rows of one
+        /// site together.
         /// </summary>
-        private readonly string _serviceSitesQuery = @"select * from SMServiceSite with (nolock) order by SMCo, ServiceSite";
-        private readonly string _serviceSitesItemsQuery = @"select * from SMServiceItems with (nolock) order by SMCo, ServiceSite";
-        private readonly string _serviceSitesContactQuery = @"select * from SMServiceSiteContact with (nolock) order by SMCo, ServiceSite";
+        private readonly string _serviceSitesQuery = @"select * from SMServiceSite with (nolock) where SMCo in (@SMCoList) order by SMCo, ServiceSite";
+        private readonly string _serviceSitesItemsQuery = @"select * from SMServiceItems with (nolock) where SMCo in (@SMCoList) order by SMCo, ServiceSite";
+        private readonly string _serviceSitesContactQuery = @"select * from SMServiceSiteContact with (nolock) where SMCo in (@SMCoList) order by SMCo, ServiceSite";
         public DataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterObjectConfig config) : base(systemConfig, logger)
         {
         }
 
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
+            var companyList = companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList();
+            var args = new Dictionary<string, object> { { "@SMCoList", companyList } };
             using (var conn = GetOpenConnection())
             {
                 // All three result sets are read on one open connection, which stays open until
                 // the caller finishes enumerating.
-                var serviceSites = conn.QueryForJObjectWithCustomFields(_serviceSitesQuery, timeout: 60);
-                var itemsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesItemsQuery, timeout: 60);
-                var contactsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesContactQuery, timeout: 60);
+                var serviceSites = conn.QueryForJObjectWithCustomFields(_serviceSitesQuery, args, timeout: 60);
+                var itemsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesItemsQuery, args, timeout: 60);
+                var contactsForSearch = conn.QueryForJObjectWithCustomFields(_serviceSitesContactQuery, args, timeout: 60);
 
                 // Every item and contact whose SMCo and ServiceSite match a site is nested under
                 // that site. The two key columns are then removed from the child because the
