@@ -16,9 +16,9 @@ namespace Velrilin.Attachments.Vista.sm.v2.agreements {
         public AgreementsDataReader(ViewpointSystemConfig systemConfig, ILogger logger) : base(systemConfig, logger) { }
 
         /// <summary>
-        /// Every revision of every agreement is read, with no company filter.
+        /// Every revision of every agreement of the configured companies is read.
         /// </summary>
-        private const string _query = @"SELECT * FROM SMAgreementExtended WITH(NOLOCK) ORDER BY SMCo, Agreement, Revision";
+        private const string _query = @"SELECT * FROM SMAgreementExtended WITH(NOLOCK) WHERE SMCo IN (@SMCoList) ORDER BY SMCo, Agreement, Revision";
         
 
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed) {           
@@ -26,7 +26,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.agreements {
             // the enumerator.
             using (var sqlConn = this.GetOpenConnection())
             {
-                foreach (var res in sqlConn.QueryForJObjectWithCustomFields(_query))
+                foreach (var res in sqlConn.QueryForJObjectWithCustomFields(_query, new Dictionary<string, object> { { "@SMCoList", companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() } }))
                 {
                     yield return res;
                 }

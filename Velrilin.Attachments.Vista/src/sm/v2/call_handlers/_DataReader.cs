@@ -14,16 +14,16 @@ namespace Velrilin.Attachments.Vista.sm.v2.call_handlers
     public class CallHandlersDataReader : DataReaderBase
     {
         /// <summary>
-        /// No company filter: rows for every company are returned, ordered by company then call.
+        /// Rows of the configured companies are returned, ordered by company then call.
         /// </summary>
-        private const string CALL_HANDLER_QUERY = "select * from SMCall with (nolock) order by SMCo, Call";
+        private const string CALL_HANDLER_QUERY = "select * from SMCall with (nolock) where SMCo in (@SMCoList) order by SMCo, Call";
 
         public CallHandlersDataReader(ViewpointSystemConfig systemConfig, ILogger logger, CacheWriterConfig config) : base(systemConfig, logger) { }
         protected override IEnumerable<JObject> GetViewpointObjects(CompanyConfigSquashed companyConfigSquashed)
         {
             using (var conn = GetOpenConnection())
             {
-                foreach (var dto in conn.QueryForJObjectWithCustomFields(CALL_HANDLER_QUERY))
+                foreach (var dto in conn.QueryForJObjectWithCustomFields(CALL_HANDLER_QUERY, new Dictionary<string, object> { { "@SMCoList", companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() } }))
                 {
                     yield return dto;
                 }

@@ -18,7 +18,7 @@ namespace Velrilin.Attachments.Vista.sm.v2.customers
     public class CustomerDataReader : DataReaderBase
     {
 
-        private string _customerQuery = @"select * from SMCustomer with (nolock) order by SMCo, CustGroup, Customer";
+        private string _customerQuery = @"select * from SMCustomer with (nolock) where SMCo in (@SMCoList) order by SMCo, CustGroup, Customer";
 
         /// <summary>
         /// Rows with a null SMCo, CustGroup or Customer are filtered out, so MatchContact's int
@@ -29,7 +29,7 @@ select
     s.*
 from SMCustomerContact s with (nolock)
 join SMCustomer c with (nolock) on s.SMCo = c.SMCo and s.CustGroup = c.CustGroup and s.Customer = c.Customer
-where s.SMCo is not null and s.CustGroup is not null and s.Customer is not null
+where s.SMCo is not null and s.CustGroup is not null and s.Customer is not null and s.SMCo in (@SMCoList)
 order by s.SMCo, s.CustGroup, s.Customer
 ";
 
@@ -44,8 +44,9 @@ order by s.SMCo, s.CustGroup, s.Customer
 
                 // Both queries run before the join, and the yield loop below keeps the connection
                 // open until the caller finishes enumerating.
-                var customers = conn.QueryForJObjectWithCustomFields(_customerQuery) ;
-                var contacts = conn.QueryForJObjectWithCustomFields(_customerContactQuery) ;
+                var args = new Dictionary<string, object> { { "@SMCoList", companyConfigSquashed.Companies.Select(a => new DbConnectionExtensions.InClauseValue { Value = a }).ToList() } };
+                var customers = conn.QueryForJObjectWithCustomFields(_customerQuery, args) ;
+                var contacts = conn.QueryForJObjectWithCustomFields(_customerContactQuery, args) ;
 
                 // The contact's key columns are removed after matching, so nested contacts do not
                 // repeat their parent's key.
