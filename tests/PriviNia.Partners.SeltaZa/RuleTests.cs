@@ -38,6 +38,18 @@ namespace PriviNia.Tests.SeltaZaPart
         }
 
         [Fact]
+        public void Pre_time_card_without_a_day_of_month_sends_todays_day_number()
+        {
+            using (var spectrum = new LocalServer(r => (200, SoapReply("PreTimeCard", "<returnData><response><error_code>E1</error_code></response></returnData>"))))
+            {
+                var service = Activator.CreateInstance(typeof(SdxExtensions).Assembly.GetType("PriviNia.Partners.SeltaZa.Sdx.PreTimeCardService"), spectrum.Root);
+                typeof(SdxExtensions).GetMethod("AddPreTimeCard").Invoke(null, new[] { service, "AUTH", Guid.Empty, "U01", new PreTimeCard { Employee_Code = "E1" } });
+
+                Assert.Contains($"<Work_Date xmlns=\"\">{DateTime.UtcNow.Day}</Work_Date>", spectrum.Requests.Single().Text);
+            }
+        }
+
+        [Fact]
         public void Ap_invoice_csv_is_the_header_line_then_one_line_per_detail_of_the_organization()
         {
             var headers = new[]

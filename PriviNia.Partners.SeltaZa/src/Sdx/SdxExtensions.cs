@@ -226,9 +226,8 @@ namespace PriviNia.Partners.SeltaZa.Sdx
 
         /// <summary>
         /// Fields are passed with no null guards except Day_Of_Month. When that is null, the
-        /// current UTC date and time is sent in full in the current culture's general format, not
-        /// just a day number. The numeric hours, quantity and rate fields use culture-dependent
-        /// ToString.
+        /// current UTC day of the month is sent. The numeric hours, quantity and rate fields use
+        /// culture-dependent ToString.
         /// </summary>
         public static ServiceResponse AddPreTimeCard(this PreTimeCardService service,
             string authorizationId, Guid sessionGuid, string companyCode, PreTimeCard preTimeCard)
@@ -270,7 +269,7 @@ namespace PriviNia.Partners.SeltaZa.Sdx
             */
             return ParseResponse(service.PreTimeCard(authorizationId, sessionGuid.ToString(), companyCode, preTimeCard.Batch_Code, 
                 preTimeCard.Employee_Code, preTimeCard.Department_Code, preTimeCard.Pay_Type, preTimeCard.Hours_Employee.ToString(), 
-                preTimeCard.Job_Number, preTimeCard.Phase_Code, preTimeCard.Cost_Type, preTimeCard.Day_Of_Month ?? DateTime.UtcNow.ToString(), 
+                preTimeCard.Job_Number, preTimeCard.Phase_Code, preTimeCard.Cost_Type, preTimeCard.Day_Of_Month ?? DateTime.UtcNow.Day.ToString(), 
                 preTimeCard.Message, preTimeCard.Pay_Rate_Code, preTimeCard.Wage_Code, preTimeCard.Union_Code, preTimeCard.Worker_Comp_Code, 
                 preTimeCard.State, preTimeCard.Work_County, preTimeCard.Work_Locality, preTimeCard.Equipment_Code, preTimeCard.Equipment_Hours.ToString(), 
                 preTimeCard.Additional_JTD_Quantity.ToString(), preTimeCard.Company_Code_2, preTimeCard.Pay_Rate.ToString(), preTimeCard.Cost_Category_Code, 
