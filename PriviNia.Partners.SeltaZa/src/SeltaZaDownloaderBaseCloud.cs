@@ -76,6 +76,7 @@ namespace PriviNia.Partners.SeltaZa
                 sw.WriteLine($"Last Processed Time Entry Approval: {approvalDates.MaxTimeEntryApprovedDate}");
                 sw.WriteLine($"Last Processed Expense Approval: {approvalDates.MaxExpensesApprovedDate}");
                 sw.Flush();
+                ms.Seek(0, SeekOrigin.Begin);
                 
                 string newFile;
                 if (appendTimestamp)
