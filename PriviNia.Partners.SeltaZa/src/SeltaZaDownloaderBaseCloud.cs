@@ -303,6 +303,8 @@ namespace PriviNia.Partners.SeltaZa
             if (importSettings.SendFtp)
             {
                 Log.Info($"Writing {processName} file to FTP.");
+                // An email attachment above reads the stream to its end.
+                ms.Seek(0, SeekOrigin.Begin);
                 UploadFtpFile(filename, ms);
                 downloadAttempted = true;
             }
