@@ -55,13 +55,12 @@ namespace PriviNia.Partners.GenericConnector
         #region Private Methods
 
         /// <summary>
-        /// Returns 32 uppercase hex characters. ASCII encoding turns non-ASCII characters into '?',
-        /// so such values can map to the same input.
+        /// Returns 32 uppercase hex characters of the input's UTF-8 bytes.
         /// </summary>
         private static string CalculateMD5Hash(string input)
         {
             using var md5 = MD5.Create();
-            var inputBytes = Encoding.ASCII.GetBytes(input);
+            var inputBytes = Encoding.UTF8.GetBytes(input);
             var hash = md5.ComputeHash(inputBytes);
             var sb = new StringBuilder();
             for (int i = 0; i < hash.Length; i++)

@@ -57,6 +57,20 @@ namespace PriviNia.Tests.GenericConnectorPart
         }
 
         [Fact]
+        public async Task Delta_upload_gives_keys_that_differ_only_in_accented_letters_their_own_identifiers()
+        {
+            Environment.SetEnvironmentVariable("SqliteDbLocation", ConnectorHost.TempDir());
+            var db = JobTests.SourceDatabase("create table Parts(Id integer, Name text, Qty integer); insert into Parts values (1, 'Zoë', 1), (2, 'Zoé', 1);");
+            using (var cloud = JobTests.UploadCloud())
+            {
+                await ConnectorHost.RunAsync(typeof(GenericConnectorUploaderCloud), JobTests.UploadConfig(db, new[] { "Name" }, delta: true), cloud);
+
+                var rows = JobTests.UploadedRows(cloud.Where("POST", "/service/api/Upload").Single());
+                Assert.Equal(2, rows.Select(r => (string) r["UniqueIdentifier"]).Distinct().Count());
+            }
+        }
+
+        [Fact]
         public async Task Delta_upload_skips_an_object_without_keys()
         {
             var db = JobTests.SourceDatabase("create table Parts(Id integer, Name text, Qty integer); insert into Parts values (1, 'Bolt', 5);");
