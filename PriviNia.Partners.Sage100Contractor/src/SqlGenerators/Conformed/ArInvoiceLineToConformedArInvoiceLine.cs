@@ -55,10 +55,10 @@ namespace PriviNia.Partners.Sage100Contractor.SqlGenerators.Conformed
             // Only an explicit "N" is non-taxable; null or any other value maps to taxable.
             DestinationField(arInvoice => arInvoice.Taxable).Case().When<ArInvoiceLine>(SourceTable, ar => ar.IsTaxable == "N").Then(false).Else(true);
 
-            // UnitPrice feeds unit price, extended price and extended cost alike; a null price
-            // becomes 0 in all three.
+            // UnitPrice feeds unit price and extended cost alike, and the line's ExtendedPrice
+            // feeds extended price; a null price becomes 0.
             SourceField(sdbInvoiceLine => ((sdbInvoiceLine.UnitPrice) ?? (decimal)0)).IsEqualTo(confInvoiceLine => confInvoiceLine.UnitPrice).IsUsedInChangeCompare();
-            SourceField(sdbInvoiceLine => ((sdbInvoiceLine.UnitPrice) ?? (decimal)0)).IsEqualTo(confInvoiceLine => confInvoiceLine.ExtendedPrice).IsUsedInChangeCompare();
+            SourceField(sdbInvoiceLine => ((sdbInvoiceLine.ExtendedPrice) ?? (decimal)0)).IsEqualTo(confInvoiceLine => confInvoiceLine.ExtendedPrice).IsUsedInChangeCompare();
             SourceField(sdbInvoiceLine => ((sdbInvoiceLine.UnitPrice) ?? (decimal)0)).IsEqualTo(confInvoiceLine => confInvoiceLine.ExtendedCost).IsUsedInChangeCompare();
             SourceField(sdbInvoiceLine => sdbInvoiceLine.LineID).IsEqualTo(confInvoiceLine => confInvoiceLine.LineNumber).IsUsedInChangeCompare();
             #endregion
