@@ -226,8 +226,8 @@ namespace PriviNia.Partners.Selrotix.DatabaseAccessors.BatchedRecordInserters
         {
             // ISNULL makes an empty batch yield 1. Otherwise the one after the current highest
             // BatchSeq is returned: with rows 1 to 3 the result is 4.
-            const string sql = @"SELECT ISNULL(MAX(BatchSeq), 0) + 1 
-                                                FROM bAPHB 
+            var sql = $@"SELECT ISNULL(MAX(BatchSeq), 0) + 1 
+                                                FROM b{TableName} 
                                                 WHERE Co = @Company
                                                 AND Mth = @monthField 
                                                 AND BatchId = @batchId";
