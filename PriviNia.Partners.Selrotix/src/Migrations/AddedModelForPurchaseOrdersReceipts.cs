@@ -16,7 +16,7 @@ namespace PriviNia.Partners.Selrotix.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        OrganizationId = c.String(),
+                        OrganizationId = c.String(maxLength: 128),
                         ReceiptNumber = c.String(),
                         PurchaseOrderNumber = c.String(),
                         PackingSlip = c.String(),

@@ -20,8 +20,8 @@ namespace PriviNia.Partners.Selrotix.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        ServiceDbId = c.String(),
-                        OrganizationId = c.String(),
+                        ServiceDbId = c.String(maxLength: 128),
+                        OrganizationId = c.String(maxLength: 128),
                         CmpyId = c.String(),
                         Category = c.String(),
                         Class = c.String(),
@@ -64,8 +64,8 @@ namespace PriviNia.Partners.Selrotix.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        ServiceDbId = c.String(),
-                        OrganizationId = c.String(),
+                        ServiceDbId = c.String(maxLength: 128),
+                        OrganizationId = c.String(maxLength: 128),
                         CmpyId = c.String(),
                         Craft = c.String(),
                         Class = c.String(),
