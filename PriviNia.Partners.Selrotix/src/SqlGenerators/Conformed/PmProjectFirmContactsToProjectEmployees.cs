@@ -23,8 +23,8 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
         {
             // Inner joins drop contacts whose firm has no project firm row or whose job has no
             // conformed project, so those contacts yield no project employee.
-            var projectFirmTable = InnerJoin<PmProjectFirm>().On<PmFirmContact>(SourceTable, (consultantContact, pmFirm) => consultantContact.SdbFirmId == pmFirm.FirmSdbId);
-            ITable<Project> vmProject = ConformedTableFor<Project>(InnerJoin<Job>().On<PmProjectFirm>(projectFirmTable, (cC, pf) => cC.ServiceDbId == pf.SdbJobId));
+            var projectFirmTable = InnerJoin<PmProjectFirm>().On<PmFirmContact>(SourceTable, (consultantContact, pmFirm) => consultantContact.OrganizationId == pmFirm.OrganizationId && consultantContact.SdbFirmId == pmFirm.FirmSdbId);
+            ITable<Project> vmProject = ConformedTableFor<Project>(InnerJoin<Job>().On<PmProjectFirm>(projectFirmTable, (cC, pf) => cC.OrganizationId == pf.OrganizationId && cC.ServiceDbId == pf.SdbJobId));
 
            
             // Matches on both employee number and organization, so a contact code reused in

@@ -38,7 +38,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
             var projectTable = this
                 .InnerJoin<Job>()
-                .On<PmProjectFirm>(projectFirmTable, (job, projectFirm) => job.ServiceDbId == projectFirm.SdbJobId);
+                .On<PmProjectFirm>(projectFirmTable, (job, projectFirm) => job.OrganizationId == projectFirm.OrganizationId && job.ServiceDbId == projectFirm.SdbJobId);
 
             var conProject = this.ConformedTableFor<Project>(projectTable, JoinType.Inner);
             // The conformed contact comes straight from the source row; only the contact id is in

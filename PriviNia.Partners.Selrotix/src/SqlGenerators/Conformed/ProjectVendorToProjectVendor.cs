@@ -22,14 +22,13 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
         public override void DefineObjectRelationship()
         {
-            // Unlike the other joins here, neither join matches on organization, only on the
-            // source id.
-            ITable<Core.ConformedDbModels.Vendor> vmVendor = ConformedTableFor<Core.ConformedDbModels.Vendor>(InnerJoin<Models.Vendor>().On<Models.ProjectVendor>(SourceTable, (ven, pv) => ven.ServiceDbId == pv.SdbVendorId));
+            // Both joins match on organization as well as the source id.
+            ITable<Core.ConformedDbModels.Vendor> vmVendor = ConformedTableFor<Core.ConformedDbModels.Vendor>(InnerJoin<Models.Vendor>().On<Models.ProjectVendor>(SourceTable, (ven, pv) => ven.OrganizationId == pv.OrganizationId && ven.ServiceDbId == pv.SdbVendorId));
 
             SourceField(vmVendor, v => v.Id).IsEqualTo(c => c.Vendor_Id).IsUsedInChangeCompare();
 
             // An inner join, so a project vendor whose job has no conformed project yields no row.
-            ITable<Project> vmProject = ConformedTableFor<Project>(InnerJoin<Job>().On<Models.ProjectVendor>(SourceTable, (cPc, pf) => cPc.ServiceDbId == pf.SdbJobId));
+            ITable<Project> vmProject = ConformedTableFor<Project>(InnerJoin<Job>().On<Models.ProjectVendor>(SourceTable, (cPc, pf) => cPc.OrganizationId == pf.OrganizationId && cPc.ServiceDbId == pf.SdbJobId));
 
             SourceField(vmProject, v => v.Id).IsEqualTo(c => c.Project_Id).IsUsedInChangeCompare();
         }

@@ -53,14 +53,14 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             var vendor = this
                 .LeftJoin<Firm>()
                 .On<PmRfiResponse>(this.SourceTable, (cVen, sVen) =>
-                    cVen.ServiceDbId == sVen.RespondFirmSdbId);
+                    cVen.OrganizationId == sVen.OrganizationId && cVen.ServiceDbId == sVen.RespondFirmSdbId);
 
             // The vendor is reached through the responding firm's vendor id, needing both joins to
             // match before a vendor id is set.
             var vendorJoin = this
                 .LeftJoin<Models.Vendor>()
                 .On<Firm>(vendor, (ven, firm) =>
-                    firm.SdbVendorId == ven.ServiceDbId);
+                    firm.OrganizationId == ven.OrganizationId && firm.SdbVendorId == ven.ServiceDbId);
 
             var conFirm = this.ConformedTableFor<ConformedDbModels.Vendor>(vendorJoin);
 

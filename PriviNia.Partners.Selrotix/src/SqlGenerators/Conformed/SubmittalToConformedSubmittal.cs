@@ -36,10 +36,10 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             this.SourceField(vs => vs.Rev).IsEqualTo(s => s.Revision).IsUsedInChangeCompare();
             
             // A left join, so a submittal with no matching job is still synced, with no project
-            // id; unlike other maps, this join does not match on organization.
+            // id.
             var projectTable = this
                 .LeftJoin<Job>()
-                .On<Models.Submittal>(this.SourceTable, (job, submittal) => job.ServiceDbId == submittal.JobSdbId);
+                .On<Models.Submittal>(this.SourceTable, (job, submittal) => job.OrganizationId == submittal.OrganizationId && job.ServiceDbId == submittal.JobSdbId);
 
             var conProject = this.ConformedTableFor<Project>(projectTable);
 

@@ -47,7 +47,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             // This is an inner join, so issues whose job has no matching row are dropped entirely
             // rather than synced without a project.
             var jobJoin = InnerJoin<Job>()
-                .On(SourceTable, (job, rfi) => job.ServiceDbId == rfi.Job_ServiceDbId);
+                .On(SourceTable, (job, rfi) => job.OrganizationId == rfi.OrganizationId && job.ServiceDbId == rfi.Job_ServiceDbId);
 
             var project = ConformedTableFor<PriviNia.Core.ConformedDbModels.Project>(jobJoin);
                 

@@ -70,7 +70,7 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
             DestinationField(d => d.Status, false).From(SourceTable, s => s.Status).IsUsedInChangeCompare();
 
             //Project
-            var jobJoin = InnerJoin<Selrotix.Models.Job>().On<PmRequestForInfo>( SourceTable, (job, rfi) => job.ServiceDbId == rfi.Job_ServiceDbId);
+            var jobJoin = InnerJoin<Selrotix.Models.Job>().On<PmRequestForInfo>( SourceTable, (job, rfi) => job.OrganizationId == rfi.OrganizationId && job.ServiceDbId == rfi.Job_ServiceDbId);
             // The job join and the conformed project lookup are both inner joins, so an RFI whose
             // job has no conformed project is dropped rather than synced with an empty project.
             var projectTable = ConformedTableFor<Core.ConformedDbModels.Project>(jobJoin, SqlGenerator.FieldRelationships.Joins.JoinType.Inner);

@@ -46,8 +46,8 @@ namespace PriviNia.Partners.Selrotix.SqlGenerators.Conformed
 
             // Left joins keep contacts whose firm or vendor row is absent; the Vendor_Id and
             // CompanyName mappings then come through empty.
-            var firmJoin = LeftJoin<Firm>().On(SourceTable, (firm, contact) => firm.ServiceDbId == contact.FirmSdbId);
-            var vendorJoin = LeftJoin<PriviNia.Partners.Selrotix.Models.Vendor>().On(firmJoin, (ven, firm) => ven.ServiceDbId == firm.SdbVendorId);
+            var firmJoin = LeftJoin<Firm>().On(SourceTable, (firm, contact) => firm.OrganizationId == contact.OrganizationId && firm.ServiceDbId == contact.FirmSdbId);
+            var vendorJoin = LeftJoin<PriviNia.Partners.Selrotix.Models.Vendor>().On(firmJoin, (ven, firm) => ven.OrganizationId == firm.OrganizationId && ven.ServiceDbId == firm.SdbVendorId);
             // The conformed vendor is reached through the source vendor join, so Vendor_Id holds a
             // conformed Id rather than a source key.
             var conformedVendor = ConformedTableFor<PriviNia.Core.ConformedDbModels.Vendor>(vendorJoin);
