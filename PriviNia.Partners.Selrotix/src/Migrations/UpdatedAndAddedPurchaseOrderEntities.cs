@@ -32,7 +32,7 @@ namespace PriviNia.Partners.Selrotix.Migrations {
                 c => new
                     {
                         ServiceDbId = c.Int(nullable: false, identity: true),
-                        OrganizationId = c.String(),
+                        OrganizationId = c.String(maxLength: 128),
                         Name = c.String(),
                         Address1 = c.String(),
                         Address2 = c.String(),
