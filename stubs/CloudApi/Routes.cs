@@ -412,6 +412,7 @@ namespace CloudApi
                 case "In": return expected is JArray values && values.Any(v => Compare(value, v) == 0);
                 case "GreaterThanOrEqual": return Compare(value, expected) >= 0;
                 case "LessThanOrEqual": return Compare(value, expected) <= 0;
+                case "LessThan": return Compare(value, expected) < 0;
                 default: throw new NotSupportedException($"Unknown filter operator {filter["Operator"]}.");
             }
         }
