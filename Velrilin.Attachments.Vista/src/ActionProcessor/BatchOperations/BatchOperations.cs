@@ -441,7 +441,7 @@ namespace Velrilin.Attachments.Vista.ActionProcessor.BatchOperations
             // A batch in another status than open (or validated), or held by another login, is
             // refused and left as it is.
             if (IsBatchInUseAndOpen(batch))
-                return new UnlockBatchResult(false, BatchMessages.BatchIsInUse);
+                return new UnlockBatchResult(false, string.Format(BatchMessages.BatchIsInUse, batch.InUseBy));
 
             await OpenBatchAndRemoveInUseByLock(batch.Co, batch.Mth, batch.BatchId, Transaction.Connection, Transaction);
 
